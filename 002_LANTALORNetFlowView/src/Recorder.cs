@@ -1,0 +1,697 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Windows.Forms;
+using LANTALOR.Net.FlowWorks;
+using LANTALOR.Net.Utilities;
+
+namespace LANTALOR.Net.FlowView {
+    /// <summary>
+    ///		This object is an augmentation layer for the FlowChartEditor. It holds the undo and redo stacks of
+    ///		recorded operations and the helpers that delete, restore, create and change blocks, connections,
+    ///		connectors, rows and notes on the FlowChartEditor.
+    ///	</summary>
+    sealed internal class Recorder {
+        #region fields
+        RecorderStates _recorderState;											// The state of the Recorder object.
+        RecorderOperation _recorderBuffer;										// A step is put on the buffer until it is finished.
+
+        Stack<RecorderOperation> _unDoStack;									// The undo stack.
+        Stack<RecorderOperation> _reDoStack;									// The redo stack.
+
+        FrmFlowView _host;														// The FlowChartEditorForm reference.
+        FrmFlowChartEditor _fce;													// The FlowChartEditor reference.
+        #endregion
+
+
+        #region Constructors
+        public Recorder(FrmFlowView host, FrmFlowChartEditor editor) {
+            _host = host;
+            _fce = editor;
+            _recorderState = RecorderStates.Stopped;
+            _recorderBuffer = null;
+            _unDoStack = new Stack<RecorderOperation>();
+            _reDoStack = new Stack<RecorderOperation>();
+        }
+        #endregion
+
+
+        #region Public Properties
+        public RecorderStates State { get { return _recorderState; } set { _recorderState = value; } }
+        public Stack<RecorderOperation> UnDoStack { get { return _unDoStack; } }
+        public Stack<RecorderOperation> ReDoStack { get { return _reDoStack; } }
+        #endregion
+
+
+        #region Public Methods
+        #region Record Step Functions
+
+        public void RecordNoOpStep(RecorderStepActions action, string comment) {
+        }
+
+        public void RecordBlockStep(RecorderStepActions action, CBlockBase block) {
+        }
+
+        public void RecordConnectionStep(RecorderStepActions action, CBlockBase sourceBlock, Connection connection) {
+        }
+
+        public void RecordConnectorStep(RecorderStepActions action, int connectorID, bool saveBlockState) {
+        }
+
+        public void RecordConnectorStep(RecorderStepActions action, FCEConnectorList fceConnectors, int connectorID) {
+        }
+
+        public void RecordRowStep(RecorderStepActions action, int rowIndex) {
+        }
+
+        public void RecordNoteStep(RecorderStepActions action, long noteID, CNote note) {
+        }
+        #endregion
+
+        public void UnDo() {
+        }
+
+        public void ReDo() {
+        }
+
+        public void Start(RecorderOperationTypes opType, string itemStr) {
+        }
+
+        public void Pause() {
+        }
+
+        public void ReStart() {
+        }
+
+        public void Stop() {
+        }
+
+        public void Rewind() {
+        }
+
+        public void EraseAll() {
+        }
+
+        public void EraseLastItem() {
+        }
+        #endregion
+
+        #region Utility Methods
+
+        /// <summary>
+        /// Returns a localized string version of what to call a particular elementary operation.
+        /// </summary>
+        /// <param name="action">RecorderStepAction to localize.</param>
+        /// <returns>(localized) step name</returns>
+        private string LocalizedStepName(RecorderStepActions action) {
+            switch (action) {
+                case RecorderStepActions.Create:
+                    return FlowChart_Resources.UnDo_StepAction_Create;
+
+                case RecorderStepActions.Delete:
+                    return FlowChart_Resources.UnDo_StepAction_Delete;
+
+                case RecorderStepActions.Change:
+                    return FlowChart_Resources.UnDo_StepAction_Change;
+
+                default:
+                    // Any step action outside Create, Delete and Change throws.
+                    throw new Exception("FlowChartEditor.OperationTypeName: Undefined Op Type Passed");
+            }
+        }
+
+        /// <summary>
+        /// Returns a localized string version of what to call a particular type of macro operation.
+        /// </summary>
+        /// <param name="operation">RecorderOperationType to localize.</param>
+        /// <returns>(localized) operation name</returns>
+        private string LocalizedOperationName(RecorderOperationTypes operation) {
+            switch (operation) {
+                case RecorderOperationTypes.Create:
+                    return FlowChart_Resources.UnDo_Operation_Create;
+                case RecorderOperationTypes.Cut:
+                    return FlowChart_Resources.UnDo_Operation_Cut;
+                case RecorderOperationTypes.Delete:
+                    return FlowChart_Resources.UnDo_Operation_Delete;
+                case RecorderOperationTypes.Edit:
+                    return FlowChart_Resources.UnDo_Operation_Edit;
+                case RecorderOperationTypes.Insert:
+                    return FlowChart_Resources.UnDo_Operation_Insert;
+                case RecorderOperationTypes.Move:
+                    return FlowChart_Resources.UnDo_Operation_Move;
+                case RecorderOperationTypes.Paste:
+                    return FlowChart_Resources.UnDo_Operation_Paste;
+                case RecorderOperationTypes.Resize:
+                    return FlowChart_Resources.UnDo_Operation_Resize;
+                default:
+                    throw new Exception("FlowChartEditor.OperationTypeName: Undefined Op Type Passed");
+            }
+        }
+
+        /// <summary>
+        /// Enables/Disables the Undo/Redo MenuItem based on the contents of the stacks at the time this function is called.
+        /// </summary>
+        private void RecorderMenuEnable() {
+            // Each menu item is enabled only while its stack has at least one operation, so this
+            // must be called after every push or pop.
+            _fce.EditMenuItemEnable(_unDoStack.Count > 0, EditMenuItems.UnDo);
+            _fce.EditMenuItemEnable(_reDoStack.Count > 0, EditMenuItems.ReDo);
+        }
+
+        /// <summary>
+        /// Delete the specified block, assume that a block referece is stored in the step
+        /// </summary>
+        /// <param name="blockStep">The BlockStep to use for the delete.</param>
+        private void DeleteBlock(BlockStep blockStep) {
+            CBlockBase deletedBlock = _fce.Cells[blockStep.RecordedBlock.Address].Block;
+            App.DebugAssert(deletedBlock != null);
+
+            // The block is removed from the flowchart model, from the grid cells and from the
+            // host, so all three stay in step.
+            _fce.Flowchart.DeleteBlock(deletedBlock.Address);
+            _fce.DeleteCellBlock(deletedBlock.Address);
+            _host.DeleteBlock(deletedBlock);
+        }
+
+        /// <summary>
+        /// Restore the specified block, assume that a block refenence is stored in the step.
+        /// </summary>
+        /// <param name="blockStep">The BlockStep to use for the restore.</param>
+        private void RestoreBlock(BlockStep blockStep) {
+            CBlockBase restoredBlock = blockStep.OriginalBlock;
+
+            _fce.Flowchart.RestoreBlock(restoredBlock.OID);
+
+            Cell cell = null;
+
+            // A block of Height n occupies n cells stacked downward from its address. Only the top
+            // cell is the root, and the others point back to it; for example, Height 3 at row 5
+            // fills rows 5, 6 and 7.
+            for (int height = 0; height < restoredBlock.Height; height++) {
+                cell = _fce.Cells.GetCell(restoredBlock.Row + height, restoredBlock.Col);
+                App.DebugAssert(cell != null);
+                // The target cells are expected to be free; restoring over an existing block would
+                // orphan it.
+                App.DebugAssert(cell.Block == null);
+
+                cell.Block = restoredBlock;
+                if (height == 0) {
+                    cell.RootCell = null;
+                    cell.IsRootCell = true;
+                }
+                else {
+                    cell.RootCell = _fce.Cells.GetCell(restoredBlock.Address);
+                    cell.IsRootCell = false;
+                }
+            }
+            _fce.Layout_CellText(_fce.Cells.GetCell(restoredBlock.Address), restoredBlock.Height);
+        }
+
+        /// <summary>
+        /// Create the specified block, assume that a block reference is stored in the step.
+        /// </summary>
+        /// <param name="blockStep">The BlockStep to use for the create.</param>
+        private void CreateBlock(BlockStep blockStep) {
+            // A deep copy is added, so the recorded block stays unchanged when the same step is
+            // replayed later.
+            CBlockBase createdBlock = blockStep.RecordedBlock.DeepCopy();
+
+            // Pre versino 4 files were written without the InsideText and OutsideText properties. The
+            // updating of the text there should be handled when reading the blocks in. Here we don't write
+            // a version 4 file so we can just force an update via the Update() call
+            createdBlock.UpdateBlockText();
+
+            // The copy may carry Deleted from when it was recorded; it must be cleared or the
+            // flowchart would treat the re-added block as deleted.
+            createdBlock.Deleted = false;
+
+            _fce.Flowchart.AddBlock(createdBlock, false);
+
+            Cell cell = null;
+
+            for (int height = 0; height < createdBlock.Height; height++) {
+                cell = _fce.Cells.GetCell(createdBlock.Row + height, createdBlock.Col);
+                App.DebugAssert(cell != null);
+                App.DebugAssert(cell.Block == null);
+
+                cell.Block = createdBlock;
+                if (height == 0) {
+                    cell.RootCell = null;
+                    cell.IsRootCell = true;
+                }
+                else {
+                    cell.RootCell = _fce.Cells.GetCell(createdBlock.Address);
+                    cell.IsRootCell = false;
+                }
+            }
+            _fce.Layout_CellText(_fce.Cells.GetCell(createdBlock.Address), createdBlock.Height);
+        }
+        #endregion
+
+        /// <summary>
+        /// Change the specified block, assume that a block reference is stored in the step.
+        /// </summary>
+        /// <param name="blockStep">The BlockStep to use for the swap.</param>
+        /// <remarks>
+        /// To Change a block we have to first instantiate a Recorder Step from the block that is currently there. 
+        /// Then we swap the current block with the recorded state. Than we change recorderStep.Action to the swapped
+        /// action. In calling function we are swapping undo and redo modes. This means that recorderStep has the wrong 
+        /// action. The action has to match the mode.
+        /// </remarks>
+        private void ChangeBlock(BlockStep blockStep) {
+            // The block that will be changed is pointed to by the recordedBlock
+            CBlockBase recordedBlock = blockStep.RecordedBlock;
+
+            // This is the block that we will change
+            CBlockBase targetBlock = _fce.Flowchart.BlockReferenceForAddress(recordedBlock.Address);
+            App.DebugAssert(targetBlock != null, "targetBlock != null");
+
+            // This is what we should store on the undo/redo stack
+            BlockStep swappedBlockStep = new BlockStep(RecorderStepActions.Change, targetBlock);
+
+            // Swap Certain thigs, thigns that are not changed by the Block Change Dialog Box
+            if (targetBlock.ExpressionString != recordedBlock.ExpressionString || targetBlock.Description != recordedBlock.Description || targetBlock.AuxInfo != recordedBlock.AuxInfo) {
+                // I am only going to copy what can be changed by the block change dialog box...
+                targetBlock.ExpressionString = recordedBlock.ExpressionString;
+                targetBlock.Description = recordedBlock.Description;
+                targetBlock.AuxInfo = recordedBlock.AuxInfo;
+
+                //Can't change connections with the block edit dialog box.
+                // We need to update the XRef because the expression may contain variables with
+                // reference counting.  Block updates don't use the fcl so we have to use something
+                // a bit more complicated to perform the change.
+
+                string strInside = "";
+                string strOutside = "";
+
+                // The inside and outside text comes back through the ref arguments, so both
+                // strings must be initialised before the call, and they are assigned to the block
+                // only after it returns.
+                _fce._host.UpdateBlockContents(
+                    ((CFlowchartBase)_fce.Flowchart).OID,
+                    targetBlock.OID,
+                    targetBlock.Description,
+                    targetBlock.ExpressionString,
+                    ref strInside,
+                    ref strOutside
+                );
+                targetBlock.InsideText = strInside;
+                targetBlock.OutsideText = strOutside;
+            }
+            // The cast of targetBlock assumes the block at that address has the same type as the
+            // recorded one. BlockSwapYesNo toggles the state, so it is called only when the two
+            // flags differ; calling it unconditionally would flip a block that already matches.
+            if (recordedBlock is CTwoDestinationBlock && ((CTwoDestinationBlock)recordedBlock).ConnectionsSwapped != ((CTwoDestinationBlock)targetBlock).ConnectionsSwapped) {
+                // JUST toggle the swapping of the two connections of the block
+                _fce._host.BlockSwapYesNo((CTwoDestinationBlock)targetBlock, false);
+            }
+
+            // The text is rebuilt and laid out again even when only the Yes/No swap changed.
+            targetBlock.UpdateBlockText();
+            _fce.Layout_CellText(_fce.Cells[targetBlock.Address], recordedBlock.Height);
+            // The cross references are refreshed after the text update, because the expression may
+            // have changed the variables it refers to.
+            targetBlock.UpdateXRef();
+
+            // The step now holds the state just replaced, with the same Change action. Running
+            // this step again returns the block to its earlier state, which is how one step serves
+            // both undo and redo.
+            blockStep.SwapOperation(swappedBlockStep);
+        }
+
+        private void DeleteConnection(ConnectionStep connectionStep) {
+            App.DebugAssert(_fce.Cells[connectionStep.SourceAddress] != null);
+            App.DebugAssert(_fce.Cells[connectionStep.SourceAddress].Block != null);
+
+            CBlockBase sourceBlock = _fce.Cells[connectionStep.SourceAddress].Block;
+            Connection connection = sourceBlock.Connections.FindConnection(connectionStep.ConnectionType);
+            App.DebugAssert(connection != null);
+
+            connection.SourceAnchor = connectionStep.SourceAnchor;
+            // A cleared connection goes back to having no destination block, with DestAnchor set
+            // to Left and OneScanWait off.
+            connection.DestAnchor = Anchor.Left;
+            connection.DestBlock = null;
+            connection.OneScanWait = false;
+        }
+
+        private void CreateConnection(ConnectionStep connectionStep) {
+            App.DebugAssert(_fce.Cells[connectionStep.SourceAddress] != null);
+            App.DebugAssert(_fce.Cells[connectionStep.SourceAddress].Block != null);
+
+            CBlockBase sourceBlock = _fce.Cells[connectionStep.SourceAddress].Block;
+
+            CBlockBase destBlock = null;
+            // BlockAddress.None means the connection had no destination, so DestBlock stays null.
+            if (connectionStep.DestAddress != BlockAddress.None) {
+                App.DebugAssert(_fce.Cells[connectionStep.DestAddress] != null);
+                App.DebugAssert(_fce.Cells[connectionStep.DestAddress].Block != null);
+
+                destBlock = _fce.Cells[connectionStep.DestAddress].Block;
+            }
+
+            Connection connection = sourceBlock.Connections.FindConnection(connectionStep.ConnectionType);
+            App.DebugAssert(connection != null);
+
+            connection.SourceAnchor = connectionStep.SourceAnchor;
+            connection.DestAnchor = connectionStep.DestAnchor;
+            connection.DestBlock = destBlock;
+            connection.OneScanWait = connectionStep.OneScanWait;
+        }
+
+        /// <summary>
+        /// Change the specified connection, assume that a connection reference is stored in the step.
+        /// </summary>
+        /// <param name="connectionStep">The ConnectionStep to use for the swap.</param>
+        private void ChangeConnection(ConnectionStep connectionStep) {
+            App.DebugAssert(_fce.Cells[connectionStep.SourceAddress] != null);
+            App.DebugAssert(_fce.Cells[connectionStep.SourceAddress].Block != null);
+
+            // Get the current connection
+            CBlockBase sourceBlock = _fce.Cells[connectionStep.SourceAddress].Block;
+            App.DebugAssert(sourceBlock != null);
+
+            Connection targetConnection = sourceBlock.Connections.FindConnection(connectionStep.ConnectionType);
+            App.DebugAssert(targetConnection != null);
+
+            // Record the current edit for a redo/undo operation.
+            ConnectionStep swappedConnectionStep = new ConnectionStep(RecorderStepActions.Change, sourceBlock, targetConnection);
+
+            // Do the change
+            targetConnection.DestAnchor = connectionStep.DestAnchor;
+            targetConnection.OneScanWait = connectionStep.OneScanWait;
+
+            if (connectionStep.DestAddress == BlockAddress.None) {
+                targetConnection.DestBlock = null;
+            }
+            else {
+                App.DebugAssert(_fce.Cells[connectionStep.DestAddress] != null);
+                App.DebugAssert(_fce.Cells[connectionStep.DestAddress].Block != null);
+
+                targetConnection.DestBlock = _fce.Cells[connectionStep.DestAddress].Block;
+            }
+            // After the swap the step holds the connection as it was before this change, so
+            // applying it again reverts it.
+            connectionStep.SwapOperation(swappedConnectionStep);
+        }
+
+        /// <summary>
+        /// Delete the specified connector, assume that a connector reference is stored in the step
+        /// </summary>
+        /// <param name="connectorStep">The ConnectorStep to use for the delete.</param>
+        private void DeleteConnector(ConnectorStep connectorStep) {
+
+            int connectorID = _fce.FCEConnectors.GetConnectorID(connectorStep.Connector.FirstSegmentPoint);
+            // GetConnectorID returns -1 when no connector starts at that point; in that case
+            // nothing is deleted.
+            if (connectorID != -1) {
+                _fce.FCEConnectors.DeleteConnector(_fce.Cells, connectorID);
+            }
+        }
+
+        /// <summary>
+        /// Create the specified connector, assume that a connector reference is stored in the step.
+        /// </summary>
+        /// <param name="connectorStep">The Connector Step to use for the create.</param>
+        private void CreateConnector(ConnectorStep connectorStep) {
+            // Restore/create the segments and connector from scratch. Neither exists at this point.
+            // Restore the connector
+            FCEConnector connector = connectorStep.Connector;
+
+            // Restore/create the Segments
+            foreach (Segment segment in connector) {
+                // A segment is registered in every cell it touches: once at its start cell, and
+                // again at its end cell when that is a different cell.
+                _fce.Cells[segment.Start.Address].Segments.Add(segment);
+                if (segment.Start.Address != segment.End.Address) {
+                    // The end cell may not exist yet in the sparse grid, so it is created on
+                    // demand.
+                    if (_fce.Cells[segment.End.Address] == null)
+                        _fce.Cells[segment.End.Address] = new Cell(segment.End.Address.Row, segment.End.Address.Col);
+                    _fce.Cells[segment.End.Address].Segments.Add(segment);
+                }
+            }
+
+            CBlockBase rootBlock = _fce.Cells[connector.StartCellAddress].Block;
+            Anchor sourceAnchor = connector.FirstSegmentPoint.Anchor;
+            // The root block's connection is looked up by the anchor where the connector's first
+            // segment leaves it.
+            Connection sourceConnection = rootBlock.Connections.FindConnection(sourceAnchor);
+            App.DebugAssert(sourceConnection != null);
+
+            sourceConnection.DestAnchor = connector.LastSegmentPoint.Anchor;
+
+            // Restore Connector
+            _fce.FCEConnectors.RestoreConnector(connector, connectorStep.ConnectorID);
+        }
+
+
+        private void ChangeConnector(ConnectorStep connectorStep) {
+            // Change is not implemented for ConnectorSteps
+            App.DebugAssert(false, "ChangeConnector Not Implemented");
+        }
+
+        /// <summary>
+        /// Restore the specified connector, assume that a connector reference is stored in the step.
+        /// </summary>
+        /// <param name="connectorStep">The Connector Step to use for the restore.</param>
+        private void RestoreConnector(ConnectorStep connectorStep) {
+            // A deep copy is restored, so the step's own connector is never modified and the step
+            // stays replayable.
+            _fce.FCEConnectors.RestoreConnector(connectorStep.Connector.DeepCopy(), connectorStep.ConnectorID);
+            // We need to relink the cells with the segments that they originally contain.
+            _fce.FCEConnectors.LinkSegmentsToCells(_fce.Cells, connectorStep.ConnectorID);
+        }
+
+        /// <summary>
+        /// Remove the specified connector, assume that a connector reference is stored in the step.
+        /// </summary>
+        /// <param name="connectorStep">The Connector Step to use for the remove.</param>
+        private void RemoveConnector(ConnectorStep connectorStep) {
+            // Segments are unlinked from the cells while the connector can still be found by ID,
+            // and only then is it removed.
+            _fce.FCEConnectors.UnlinkSegmentsFromCells(_fce.Cells, connectorStep.ConnectorID);
+            _fce.FCEConnectors.RemoveConnector(connectorStep.ConnectorID);
+        }
+
+        /// <summary>
+        /// Delete the specified row, assume that a row index is stored in the step.
+        /// </summary>
+        /// <param name="rowStep">The RowStep to use for the delete.</param>
+        private void DeleteRow(RowStep rowStep) {
+            Cells cells = _fce.Cells;
+
+            // Rows are walked top-down so each cell pulls from the row below before that row is
+            // overwritten. The last row is cleared because nothing lies below it to shift in.
+            // Example: with 10 rows and RowIndex 3, rows 3..8 take rows 4..9, and row 9 becomes
+            // null.
+            for (int row = rowStep.RowIndex; row < _fce.FlowChartContainer.NumberOfRows; row++) {
+                for (int column = 0; column < _fce.FlowChartContainer.NumberOfCols; column++) {
+
+                    if (row == _fce.FlowChartContainer.NumberOfRows - 1) {
+                        cells[row, column] = null;
+                    }
+                    else {
+                        cells[row, column] = cells[row + 1, column];
+
+                        if (cells[row, column] != null) {
+                            cells[row, column].Row = row;
+
+                            if (!cells.IsEmpty(row, column)) {
+
+                                // Only the root cell carries the block's own Row; the cells below
+                                // it that the block also covers point to it through RootCell.
+                                if (cells.ContainsBlock(row, column) && cells[row, column].IsRootCell) cells[row, column].Block.Row = row;
+
+                                foreach (Segment segment in cells[row, column].Segments) {
+
+                                    // A segment that spans two cells is reached from both of them.
+                                    // The check against row + 1 means only endpoints still at the
+                                    // old row are shifted, so the second visit does not shift them
+                                    // again.
+                                    if (segment.Start.Address.Row == row + 1) segment.Start.Address.Row--;
+                                    if (segment.End.Address.Row == row + 1) segment.End.Address.Row--;
+
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Insert a specified row, assume that a row index is stored in the step.
+        /// </summary>
+        /// <param name="rowStep">The RowStep to use for the insert.</param>
+        private void InsertRow(RowStep rowStep) {
+            Cells cells = _fce.Cells;
+
+            // Rows are walked bottom-up so each cell moves down into a slot already vacated; a
+            // top-down walk would copy the same row over and over. The last row's contents
+            // (NumberOfRows - 1) are overwritten and lost, and the loop stops at RowIndex, which
+            // is left empty.
+            for (int row = _fce.FlowChartContainer.NumberOfRows - 2; row >= rowStep.RowIndex; row--) {
+                for (int column = 0; column < _fce.FlowChartContainer.NumberOfCols; column++) {
+
+                    if (row == rowStep.RowIndex) {
+                        // Remake the vacated row blank
+                        cells[row, column] = null;
+                    }
+                    else {
+                        cells[row, column] = cells[row - 1, column];
+
+                        if (cells[row, column] != null) {
+                            cells[row, column].Row = row;
+
+                            if (!cells.IsEmpty(row, column)) {
+                                // Only the root cell updates Block.Row, so a block spanning
+                                // several rows is moved once.
+                                if (cells.ContainsBlock(row, column) && cells[row, column].IsRootCell) cells[row, column].Block.Row = row;
+
+                                foreach (Segment segment in cells[row, column].Segments) {
+
+                                    // Mirrors DeleteRow: only endpoints still at the old row (row
+                                    // - 1) are moved, so a segment shared by two cells is shifted
+                                    // once, not twice.
+                                    if (segment.Start.Address.Row == row - 1) segment.Start.Address.Row++;
+                                    if (segment.End.Address.Row == row - 1) segment.End.Address.Row++;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Delete the specified note, assume that a note index is stored in the step
+        /// </summary>
+        /// <param name="noteStep">The NoteStep to use for the delete.</param>
+        private void DeleteNote(NoteStep noteStep) {
+            CNote deletedNote = _fce.Flowchart.FindNote(noteStep.NoteID);
+            App.DebugAssert(deletedNote != null);
+
+            // The note is removed from the model first; the cell is then found from the note's own
+            // address, not from the step.
+            _fce.Flowchart.DeleteNote(deletedNote);
+
+            Cell noteCell = _fce.Cells[deletedNote.Address];
+            App.DebugAssert(noteCell != null);
+
+            noteCell.Notes.Remove(noteStep.NoteID);
+        }
+
+        /// <summary>
+        /// Add a note that was recorded in the NoteStep.RecordedNote
+        /// </summary>
+        /// <param name="noteStep">The step to use to add the note</param>
+        private void CreateNote(NoteStep noteStep) {
+            // The note is looked up by ID and must still exist in Notes. Undoing a delete reuses
+            // the note's existing entry and replaces it in place, so it keeps its position in the
+            // list.
+            CNote note = _fce.Flowchart.FindNote(noteStep.NoteID);
+
+            int noteIndex = _fce.Flowchart.Notes.IndexOf(note);
+            App.DebugAssert(noteIndex != -1);
+
+            // The recorded note is flagged as no longer deleted before it is put back.
+            noteStep.RecordedNote.Deleted = false;
+            // Replace it ok
+            _fce.Flowchart.ReplaceNote(noteStep.RecordedNote, noteStep.RecordedNote);
+
+            Cell noteCell = _fce.Cells.GetCell(noteStep.RecordedNote.Address.Row,
+                                                noteStep.RecordedNote.Address.Col);
+            App.DebugAssert(noteCell != null);
+
+            noteCell.Notes.Add(
+                noteStep.RecordedNote.ID, _fce.Layout_Note(noteStep.RecordedNote));
+        }
+
+        /// <summary>
+        /// Change the specified note
+        /// </summary>
+        /// <param name="noteStep">The NoteStep to use for the swap.</param>
+        private void ChangeNote(NoteStep noteStep) {
+            CNote targetNote = _fce.Flowchart.FindNote(noteStep.NoteID);
+
+            // The note's current state must be captured before any of its properties are copied
+            // over.
+            NoteStep swappedNoteStep = new NoteStep(RecorderStepActions.Change, noteStep.NoteID, targetNote);
+
+            if (targetNote.Address != noteStep.RecordedNote.Address) {
+                targetNote.Address = new BlockAddress(noteStep.RecordedNote.Address.Row, noteStep.RecordedNote.Address.Col);
+            }
+
+            if (targetNote.LayoutRect != noteStep.RecordedNote.LayoutRect) {
+                targetNote.LayoutRect = new System.Drawing.RectangleF(
+                    noteStep.RecordedNote.LayoutRect.X,
+                    noteStep.RecordedNote.LayoutRect.Y,
+                    noteStep.RecordedNote.LayoutRect.Width,
+                    noteStep.RecordedNote.LayoutRect.Height
+                );
+            }
+
+            if (targetNote.Font != noteStep.RecordedNote.Font) targetNote.Font = noteStep.RecordedNote.Font;
+            if (targetNote.Alignment != noteStep.RecordedNote.Alignment) targetNote.Alignment = noteStep.RecordedNote.Alignment;
+            if (targetNote.Border != noteStep.RecordedNote.Border) targetNote.Border = noteStep.RecordedNote.Border;
+            if (targetNote.Text != noteStep.RecordedNote.Text) targetNote.Text = noteStep.RecordedNote.Text;
+
+            // The old layout entry is removed before adding the new one under the same ID. This
+            // re-lays out the note after a font, size or text change. It is keyed on the note's
+            // new address, so if the note has moved, the entry at the old cell is not removed
+            // here.
+            _fce.Cells[targetNote.Address].Notes.Remove(noteStep.NoteID);
+            _fce.Cells[targetNote.Address].Notes.Add(noteStep.NoteID, _fce.Layout_Note(targetNote));
+
+            // Swapping in the prior state lets the same step be replayed in the opposite
+            // direction.
+            noteStep.SwapOperation(swappedNoteStep);
+        }
+
+        private void RestoreDeletedDoLoopConnections(List<ConnectorStep> doLoopConnectorSteps) {
+        }
+
+        /// <summary>
+        /// Dump the stacks
+        /// </summary>
+        private void Dump() {
+            Debug.WriteLine("Undo/Redo Recorder State:" + _recorderState.ToString());
+
+            if (_recorderBuffer != null) {
+                Debug.WriteLine("Current Record Buffer");
+                Debug.Indent();
+                foreach (RecorderStep step in _recorderBuffer.Steps) step.Dump();
+                Debug.Unindent();
+            }
+            Debug.WriteLine(string.Format("{0} Operation(s) on Undo stack", _unDoStack.Count));
+            Debug.Indent();
+            // ToArray lists the items in pop order, so Op# 0 is the operation that would be undone
+            // next.
+            RecorderOperation[] unDoOperations = _unDoStack.ToArray();
+
+            for (int j = 0; j < unDoOperations.Length; j++) {
+                Debug.WriteLine(string.Format("Op# {0}: {1} ", j, unDoOperations[j].Description));
+                Debug.Indent();
+                foreach (RecorderStep step in unDoOperations[j].Steps) step.Dump();
+                Debug.Unindent();
+            }
+            Debug.Unindent();
+            Debug.WriteLine(string.Format("{0} Operation(s) on Redo stack", _reDoStack.Count));
+            Debug.Indent();
+            // As with the undo stack, Op# 0 is the next operation to redo.
+            RecorderOperation[] reDoOperations = _reDoStack.ToArray();
+
+            for (int j = 0; j < reDoOperations.Length; j++) {
+                Debug.WriteLine(string.Format("Op# {0}: {1} ", j, reDoOperations[j].Description));
+                Debug.Indent();
+                foreach (RecorderStep step in reDoOperations[j].Steps) step.Dump();
+                Debug.Unindent();
+            }
+            Debug.Unindent();
+            Debug.WriteLine(string.Empty);
+        }
+    }
+}

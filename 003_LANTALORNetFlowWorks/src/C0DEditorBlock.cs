@@ -1,0 +1,12 @@
+using LANTALOR.Net.Utilities;
+
+namespace LANTALOR.Net.FlowWorks
+{
+    /// <summary>
+    /// Base for block kinds with no dimension; every subclass must supply ReCalcContents.
+    /// </summary>
+    public abstract class C0DEditorBlock : CEditorBlock
+    {
+        public abstract override void ReCalcContents(bool bExpandIfNecessary = false);
+    }
+}

@@ -1,0 +1,14 @@
+using LANTALOR.Net.Utilities;
+
+namespace LANTALOR.Net.FlowWorks
+{
+    public partial class CFreezeEditorBlock : C0DEditorBlock
+    {
+        /// <summary>
+        /// Recalculation does nothing, so the block contents stay as they were.
+        /// </summary>
+        public override void ReCalcContents(bool bExpandIfNecessary)
+        {
+        }
+    }
+}

@@ -1,0 +1,1876 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using LANTALOR.Net.DataWorks;
+using LANTALOR.Net.Utilities;
+using COID = LANTALOR.Net.Utilities.COID;
+
+#pragma warning disable 1591
+namespace LANTALOR.Net.FlowWorks
+{
+    /// <summary>
+    /// This compiles a flowchart block's calc or compare expression. The text is scanned into infix
+    /// nodes, mid calls are rewritten as span functions, and the infix list is converted to
+    /// postfix. Types and load hints are then settled, and finally tokens are pushed onto the
+    /// runtime stack.
+    /// </summary>
+    public class CMathExpression : CExpressionBase
+    {
+        public struct MathOpInfo
+        {
+            public int Precedence;
+            public NodeType Type;
+
+            public int ArgumentCount;
+            public MathType MathType;
+            public MathType LoadType;
+            public CompareToken CompareToken;
+
+            /// <summary>
+            /// Note the parameter order. The fourth argument becomes LoadType and the fifth becomes
+            /// MathType, so table rows list the input hint first and the math type second.
+            /// </summary>
+            public MathOpInfo(int precedence, NodeType type, int argumentCount, MathType nodeIn, MathType nodeMath, CompareToken compToken)
+            {
+                MathType = nodeMath;
+                Type = type;
+                LoadType = nodeIn;
+                Precedence = precedence;
+                ArgumentCount = argumentCount;
+                CompareToken = compToken;
+            }
+
+            public override string ToString()
+            {
+                return $"Type-{MathType}, Hint-{LoadType}, Compare-{CompareToken}, Precedence-{Precedence}, #Params-{ArgumentCount}";
+            }
+        }
+
+        /// <summary>
+        /// This is a compact dictionary key combining input math type, case flag and operator.
+        /// </summary>
+        public struct TokenKey
+        {
+            private readonly uint val;
+            public TokenKey(MathType mathType, bool caseSensitive, MathOperator mathOperator)
+            {
+                // Packs the key into one uint: the flag sets bit 24, the math type is shifted into
+                // bits 16 to 23, and the operator fills the low 16 bits. For example, a math type
+                // of 2, an operator of 7 and the flag set give 0x0102_0007. Two keys are equal
+                // only when all three parts match. A math type above 0xFF or an operator above
+                // 0xFFFF would spill into the next field and could collide with another key. In
+                // the compare path, the value passed for caseSensitive is the node's
+                // CaseInsensitive setting.
+                val = (caseSensitive ? 0x0100_0000U : 0) + ((uint)mathType << 16) + (uint) mathOperator;
+            }
+            public override string ToString()
+            {
+                return $"0x{val:x}";
+            }
+        }
+
+        #region Fields
+        public static readonly Dictionary<string, MathOperator> String2MathOp;
+        public static readonly Dictionary<MathOperator, string> MathOp2String;
+        public static readonly Dictionary<TokenKey, Token> MathOp2Token;
+        public static readonly Dictionary<MathOperator, MathOpInfo> OperatorInfo;
+
+        #endregion
+
+        public struct DateTimeInfo
+        {
+            public DataItemType DIType;
+            public CRTID RTID;
+
+            public DateTimeInfo(CRTID rtid, DataItemType diType)
+            {
+                DIType = diType;
+                RTID = rtid;
+            }
+        }
+
+        public static readonly Dictionary<MathOperator, DateTimeInfo> MathOpToDateTimeInfo;
+        private enum ExpressionType { Calc, Compare }
+        protected List<CMathNode> InfixList;
+        protected List<CMathNode> InfixListWithSpan;
+        protected List<CMathNode> PostfixList;
+        protected MathTree ExpressionTree;
+        private ExpressionType _expressionType;
+        #region Properties
+
+        /// <summary>
+        /// This exposes the infix list as scanned, before the mid rewrite.
+        /// </summary>
+        public List<CMathNode> Nodes => InfixList;
+
+        #endregion
+
+        /// <summary>
+        /// The maps are filled once, in this order, before any instance can read them. Add throws
+        /// on a duplicate key, so every table entry must be unique.
+        /// </summary>
+        static CMathExpression()
+        {
+            String2MathOp = new Dictionary<string, MathOperator>();
+            InitializeString2MathOpMap();
+            MathOp2String = new Dictionary<MathOperator, string>();
+            InitializeMathOp2StringMap();
+            MathOp2Token = new Dictionary<TokenKey, Token>();
+            InitializeMathOp2TokenMap();
+            OperatorInfo = new Dictionary<MathOperator, MathOpInfo>();
+            InitializeOperatorInfoMap();
+            MathOpToDateTimeInfo = new Dictionary<MathOperator, DateTimeInfo>();
+            InitializeMathOpToDateTimeInfoMap();
+        }
+
+        #region Constructors
+
+        public CMathExpression() { /* required so builder class can create empty objects. */ }
+        public CMathExpression(CBlockBase block) : base(block) { }
+        public CMathExpression(CExpressionBase expression) : base(expression) { }
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Empties any existing data from the expression.
+        /// </summary>
+        public override void Empty()
+        {
+            InfixList = null;
+            PostfixList = null;
+            ExpressionTree = null;
+        }
+
+        public override bool IsEmpty()
+        {
+            // Emptiness depends only on the infix list; the postfix list and the tree are not
+            // checked.
+            return InfixList == null;
+        }
+
+        /// <summary>
+        /// Parses a comma delimited string into the expression pieces consisting of constants, DIs, operators and functions.
+        /// </summary>
+        /// <param name="csExpression">The expression string to parse.</param>
+        /// <returns>true if successful</returns>
+        public override bool ParseIntoExpression(string csExpression)
+        {
+            // An empty string returns success without calling Empty, so any previously parsed
+            // content is kept.
+            if (csExpression == "")
+                return true;
+            Empty();
+            // GetInfixList returns null when the string splits into no tokens. The steps below
+            // expect a list, so their behaviour on null is not handled here.
+            InfixList = GetInfixList(csExpression);
+            InfixListWithSpan = GetInfixListWithSpan();
+            PostfixList = GetPostfixList(InfixListWithSpan);
+            // The calc/compare kind must be set before SetConversionSpecs, which picks different
+            // relational conversions for each kind.
+            _expressionType = (this is CCalcExpression) ? ExpressionType.Calc : ExpressionType.Compare;
+            // The tree is built from the postfix list before the conversion pass, which reads node
+            // leaves and writes types into them.
+            ExpressionTree = new MathTree(PostfixList);
+            // This must run last, because it depends on both the postfix order and the expression
+            // kind.
+            SetConversionSpecs();
+            return true;        
+        }
+
+        public override bool Validate(ValidateMode mode)
+        {
+            return true;
+        }
+
+        public override string GetExpressionString()
+        {
+            return "";
+        }
+        public override bool GetDisplayStrings(List<string> insideStrings, List<string> outsideStrings)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Converts the postfix list into a list of compiled token values which are pushed
+        /// onto the tokenStack.
+        /// </summary>
+        /// <param name="tokenStack"></param>
+        public override void Tokenize(CLantalorStack tokenStack)
+        {
+            tokenStack.SetStartCount();
+            // An expression with no postfix nodes still emits a start and an end token, so the
+            // runtime sees an empty but well-formed expression.
+            if (PostfixList.Count == 0)
+            {
+                //Not yet defined expression code.
+                tokenStack.AddUInt16((UInt16) Token.ExpStart); //1
+                tokenStack.AddUInt16((UInt16)Token.ExpEnd); //3
+                return;
+            }
+            // Case-insensitive dropping of LCASE applies only when the project flag is set, this
+            // is a compare expression, and the first postfix node is a string constant.
+            bool ciFlag = App.ProjInfo.Settings.HasFlag(eProjFlags.CaseInsensitiveDI) && this is CCompareExpression &&
+                          PostfixList[0].IsOperand && PostfixList[0].OperandRef.IsConstRef && PostfixList[0].OperandRef.IsString;
+            CMathNode assignmentNode = null;
+            int nodeIndex = 0;
+            bool hasAssgnNodeHas2Leaves = false;
+            bool isStrExpr = false;
+            if (_expressionType == ExpressionType.Calc)
+            {
+                // if we are tokenizing an assignment, first node is an operand and second is an assignment operator: word := dword [1]
+                // It can also be 3 operands if type conversion is <word|dword> := <anytype>
+                assignmentNode = PostfixList[nodeIndex];
+                // The loop starts after the target so it is not tokenized as a load.
+                ++nodeIndex;
+                // Exactly three postfix nodes (target, source operand, assignment) means a direct
+                // conversion assignment. For that shape, operand load hints get the type flags
+                // below, and the assignment emits a conversion before the store.
+                hasAssgnNodeHas2Leaves = PostfixList.Count == 3;
+            }
+            for (; nodeIndex < PostfixList.Count; ++nodeIndex)
+            {
+                var node = PostfixList[nodeIndex];
+                if (node.IsAssignment)
+                {
+                    if (assignmentNode != null)
+                    {
+                        if(hasAssgnNodeHas2Leaves)
+                            TokenizeAssignmentConversion(tokenStack, node);
+                        // The store uses the target's own explicit LoadHint if it has one;
+                        // otherwise the hint is derived from its math and output types.
+                        var hint = MathType2LoadHint(assignmentNode);
+                        assignmentNode.OperandRef.TokenizeStandardStore(tokenStack, true, hint);
+                    }
+                }
+                else if (node.IsOperand)
+                {
+                    // This looks one node ahead without a bounds check. It relies on an operand
+                    // never being the last postfix node, which holds when an operator or an
+                    // assignment always follows. A trailing operand would throw
+                    // ArgumentOutOfRangeException.
+                    bool addLoadOp = (PostfixList[nodeIndex+1].IsOperand || PostfixList[nodeIndex + 1].IsNoParamFunction);
+                    // A hint already set on the node wins over one derived from its types.
+                    var loadHint = (node.HasNewHintType) ? node.LoadHint : MathType2LoadHint(node);
+                    if (hasAssgnNodeHas2Leaves)
+                    {
+                        // For a direct assignment, a Word source is loaded from word data, and a
+                        // StringChar source is tagged with StrChar.
+                        switch (node.NodeMath)
+                        {
+                            case MathType.Word:
+                                loadHint |= LoadHint.FromDIWOdata;
+                                break;
+                            case MathType.StringChar:
+                                loadHint |= LoadHint.StrChar;
+                                break;
+                            default:
+                                loadHint |= LoadHint.Default;
+                                break;
+                        }
+                    }
+                    else if (_expressionType == ExpressionType.Calc)
+                    {
+                        // In other calc expressions, Word operands also load from word data so
+                        // that the arithmetic sees a widened value.
+                        if (node.NodeMath == MathType.Word)
+                            loadHint |= LoadHint.FromDIWOdata;
+                    }
+
+                    node.OperandRef.TokenizeStandardLoad(tokenStack, addLoadOp, loadHint);
+                    // A multipath element compared with an unsigned 32-bit hint is converted to a
+                    // double after loading, matching the float operand on the other side.
+                    if (_expressionType == ExpressionType.Compare && node.OperandRef.BaseType == DataItemType.CMultipathElement
+                        && loadHint == LoadHint.DIUnsigned32)
+                    {
+                        tokenStack.Push(Token.Unf2Dou); 
+                    }
+                    // This records whether the most recent operand was a string. It selects StrItm
+                    // or Value when a no-parameter function follows an operator.
+                    isStrExpr = node.IsString; 
+                }
+                else if (node.IsOperator || node.IsFunction)
+                {
+                    // When ciFlag is set, the first LCASE node emits nothing; case folding is then
+                    // left to the case-insensitive compare token. The single & evaluates both
+                    // sides, which gives the same result as && here because both are plain bools.
+                    if (!(node.Operator == MathOperator.LCASE_Function & ciFlag))
+                    {
+                        TokenizeOperation(tokenStack, node);
+                        TokenizeConversion(tokenStack, node);
+                    }
+
+                    // ciFlag is cleared after the first operator or function, so at most one LCASE
+                    // is ever skipped, and only if it is the first operator reached.
+                    ciFlag = false;
+                    // After an operator, a following no-parameter function or operand needs a
+                    // separator token. The string-ness of the last operand chooses which one.
+                    if (PeekNextNode(nodeIndex)?.IsNoParamFunction ?? false)
+                    {
+                        if (isStrExpr)
+                            tokenStack.Add(Token.StrItm);
+                        else
+                            tokenStack.Add(Token.Value);
+                    }
+
+                    if (PeekNextNode(nodeIndex)?.IsOperand ?? false)
+                    {
+                        // Before an operand, the separator follows this node's output type: StrItm
+                        // when it produces a string, otherwise Value.
+                        if (node.NodeOut == MathType.String)
+                            tokenStack.Add(Token.StrItm);
+                        else
+                            tokenStack.Add(Token.Value);
+                    }
+                }
+            }
+        }
+        
+        CMathNode PeekNextNode(int i)
+        {
+            if (!(i + 1 < PostfixList.Count))
+                return null;
+            return PostfixList[i + 1];
+        }
+
+        public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<UInt16> pModifierArray)
+        {
+            // Both output lists are cleared first, so callers always get only this expression's
+            // items. The modifier list is never filled here.
+            pDIArray.Clear();
+            pModifierArray?.Clear();
+            // Nodes is the raw infix list, so a data item appearing inside a mid rewrite is still
+            // found.
+            if (Nodes == null)
+                return;
+            foreach (CMathNode node in Nodes)
+            {
+                if(node.IsDataItem)
+                {
+                    var diRef = (CDataItemRef) node.OperandRef;
+                    var dataItem = diRef.DataItem;
+                    // Each data item is listed once even if the expression uses it several times.
+                    // The linear Contains check makes this quadratic in the number of data items.
+                    if (!pDIArray.Contains(dataItem))
+                        pDIArray.Add(dataItem);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds cross-reference info to the xref object
+        /// </summary>
+        /// <param name="xref">The xref object to add to</param>
+        public override void XRef(CXref xref)
+        {
+            // An unparsed or empty expression contributes no cross references.
+            if (PostfixList == null || PostfixList.Count == 0)
+                return;
+            App.DebugAssert(PostfixList[0].IsOperand);
+            // skip the first one if it is the RESULTS DI of a calc block
+            int nStart = 0;
+            // In a calc block the first postfix node is the result target, so it is recorded as
+            // "Results". Every other operand is recorded as "Operand".
+            if (Block.Type == BlockType.Calc)
+                PostfixList[nStart++].OperandRef.XRefChart(xref, Block.Flowchart.OID, Block.OID, Block.Number, "Results");
+            for (int i = nStart; i < PostfixList.Count; ++i)
+            {
+                if (PostfixList[i].IsOperand)
+                    PostfixList[i].OperandRef.XRefChart(xref, Block.Flowchart.OID, Block.OID, Block.Number, "Operand");
+            }
+        }
+        #endregion
+
+        #region Protected Methods
+        /// <summary>
+        /// Scans the expression string and converts each value into a CExpressionCode-derived object. This returns
+        /// an infix expression representing the equation to evaluate.  Unary operators such as "+" are changed to
+        /// POS enum to simplify parsing.
+        /// </summary>
+        /// <param name="csExpression">The expression string to scan</param>
+        /// <returns>A list of infix expression codes</returns>
+        public virtual List<CMathNode> GetInfixList(string csExpression)
+        {
+            // Paren depth is tracked statically in CMathNode, so it is reset before every scan.
+            // Two scans running at once would share that counter.
+            CMathNode.ResetParenDepth();
+            bool ciFlag = false; //set to true if the LCASE_Function is scanned
+            // If the string splits into no tokens, the result is null rather than an empty list,
+            // and IsEmpty then stays true.
+            var tokenArray = App.SplitExpressionString(csExpression); // array of "code" values
+            if (tokenArray.Count == 0)
+            {
+                return null;
+            }
+
+            var infixList = new List<CMathNode>();
+            int index = 0;
+            CMathNode operand;
+            switch (this)
+            {
+                case CCalcExpression _:
+                    // First value in expression is a DI
+                    if (tokenArray[0].StartsWith("$"))
+                    {
+                        var tokenDataItemRef = new CDataItemRef(tokenArray[index], FieldEncoding, Block?.OID);
+                        operand = new CMathNode(tokenDataItemRef);
+                    }
+                    else
+                    {
+                        operand = new CMathNode(tokenArray[0]);
+                    }
+
+                    infixList.Add(operand);
+                    ++index;
+                    // assignment operator immediately follows the DI
+                    if (tokenArray.Count > 1 && tokenArray[1] == "=")
+                    {
+                        infixList.Add(new CMathNode(MathOperator.ASSIGN));
+                        ++index;
+                    }
+
+                    break;
+                // A compare expression may begin with "="; it is skipped so it is not parsed as an
+                // EQ with no left operand.
+                case CCompareExpression _ when tokenArray[0] == "=":
+                    // '=' symbol at start of compare expression is documented'
+                    ++index;
+                    break;
+            }
+
+            //Not empty, so we have tokens to parse
+            while (index < tokenArray.Count)
+            {
+                string token = tokenArray[index++];
+                // After these two steps the token is fully lower-cased, so operator lookup ignores
+                // case. Keys containing upper-case letters in String2MathOp cannot match here.
+                var tokenLowered = token.Substring(0,1).ToLower() + token.Substring(1);
+                tokenLowered = tokenLowered.ToLower();
+                // Because && binds tighter than ||, a token is a constant when it starts with a
+                // quote, starts with "|~", or is not a lone "." and starts with a digit or ".".
+                // For example, "3.5" and ".5" are constants, while "." falls through to the
+                // operator checks.
+                if (token.StartsWith("'") || token.StartsWith(@"|~") || token != "." && "0123456789.".Contains(token.Substring(0, 1)))
+                {
+                    var constDataItemRef = new CConstItemRef(token);
+                    var value = new CMathNode(constDataItemRef);
+                    infixList.Add(value);
+                }
+                else if (token.StartsWith("$"))
+                {
+                    // it contains a DataItem
+                    var tokenDataItemRef = new CDataItemRef(token, FieldEncoding, Block?.OID);
+                    operand = new CMathNode(tokenDataItemRef);
+                    infixList.Add(operand);
+                }
+                else if (String2MathOp.ContainsKey(tokenLowered))
+                {
+                    // it is an operator
+                    var op = String2MathOp[tokenLowered];
+                    ciFlag |= op == MathOperator.LCASE_Function;
+                    switch (op)
+                    {
+                        case MathOperator.ADD:
+                        case MathOperator.SUB:
+                            // + or - becomes unary POS or NEG when it follows an operator, a comma
+                            // or an open paren. This reads the previous node, so a sign as the
+                            // very first scanned token, with the list still empty, throws
+                            // ArgumentOutOfRangeException.
+                            var prevNode = infixList[infixList.Count - 1];
+                            var node = new CMathNode(op);
+                            if (prevNode.IsOperator || prevNode.IsComma || prevNode.IsOpenParen)
+                            {
+                                node = new CMathNode(op == MathOperator.ADD
+                                    ? MathOperator.POS
+                                    : MathOperator.NEG);
+                            }
+
+                            infixList.Add(node);
+                            break;
+                        case MathOperator.GT:
+                        case MathOperator.LT:
+                        case MathOperator.GE:
+                        case MathOperator.LE:
+                        case MathOperator.EQ:
+                        case MathOperator.NE:
+                            node = new CMathNode(op);
+                            // A relational operator is marked case-insensitive when any lcase
+                            // appeared earlier in the scan. ciFlag is never cleared, so every
+                            // later compare is marked too.
+                            node.CaseInsensitive = ciFlag;
+                            infixList.Add(node);
+                            break;
+                        case MathOperator.TIME:
+                        case MathOperator.SECS:
+                        case MathOperator.MINS:
+                        case MathOperator.HOURS:
+                        case MathOperator.DATE:
+                        case MathOperator.DAY:
+                        case MathOperator.DAY_OF_WEEK:
+                        case MathOperator.MONTH:
+                        case MathOperator.YEAR:
+                            node = new CMathNode(op);
+                            infixList.Add(node);
+                            // on date and time functions, the parameter parens are skipped
+                            if (index < (tokenArray.Count - 2) && tokenArray[index + 1] == "(")
+                                index += 2;
+                            break;
+                        default:
+                            node = new CMathNode(op);
+                            infixList.Add(node);
+                            break;
+                    }
+                }
+                else
+                {
+                    // treat as a function or unknown item
+                    var node = new CMathNode(token);
+                    infixList.Add(node);
+                }
+            }
+            // Signs directly before constants are folded into the constants before the expression
+            // is used.
+            RemoveConstantUnaryOperators(infixList);
+            return infixList;
+        }
+
+        //overload for use by builder.
+        public static List<CMathNode> GetInfixList(string csExpression, COID.FieldEncode fieldEncoding, COID contextOID)
+        {
+            CMathNode.ResetParenDepth();
+            bool ciFlag = false; //set to true if the LCASE_Function is scanned
+            var tokenArray = App.SplitExpressionString(csExpression); // array of "code" values
+            if (tokenArray.Count == 0)
+            {
+                return null;
+            }
+
+            CMathNode operand;
+            var infixList = new List<CMathNode>();
+            int index = 0;
+            //Not empty, so we have tokens to parse
+            while (index < tokenArray.Count)
+            {
+                string token = tokenArray[index++];
+                // Only the first character is lower-cased here, unlike the instance overload.
+                // "keyPress" therefore matches in this overload, and operator case matching
+                // differs between the two.
+                var tokenLowered = token.Substring(0, 1).ToLower() + token.Substring(1);
+                
+                if (token.StartsWith("'") || token.StartsWith(@"|~") || token != "." && "0123456789.".Contains(token.Substring(0, 1)))
+                {
+                    var constDataItemRef = new CConstItemRef(token);
+                    var value = new CMathNode(constDataItemRef);
+                    infixList.Add(value);
+                }
+                else if (token.StartsWith("$"))
+                {
+                    // it contains a DataItem
+                    var tokenDataItemRef = new CDataItemRef(token, fieldEncoding, contextOID);
+                    operand = new CMathNode(tokenDataItemRef);
+                    infixList.Add(operand);
+                }
+                else if (String2MathOp.ContainsKey(tokenLowered))
+                {
+                    // it is an operator
+                    var op = String2MathOp[tokenLowered];
+                    ciFlag |= op == MathOperator.LCASE_Function;
+                    switch (op)
+                    {
+                        case MathOperator.ADD:
+                        case MathOperator.SUB:
+                            var prevNode = infixList[infixList.Count - 1];
+                            var node = new CMathNode(op);
+                            if (prevNode.IsOperator || prevNode.IsComma || prevNode.IsOpenParen)
+                            {
+                                node = new CMathNode(op == MathOperator.ADD
+                                    ? MathOperator.POS
+                                    : MathOperator.NEG);
+                            }
+
+                            infixList.Add(node);
+                            break;
+                        case MathOperator.GT:
+                        case MathOperator.LT:
+                        case MathOperator.GE:
+                        case MathOperator.LE:
+                        case MathOperator.EQ:
+                        case MathOperator.NE:
+                            node = new CMathNode(op);
+                            node.CaseInsensitive = ciFlag;
+                            infixList.Add(node);
+                            break;
+                        case MathOperator.TIME:
+                        case MathOperator.SECS:
+                        case MathOperator.MINS:
+                        case MathOperator.HOURS:
+                        case MathOperator.DATE:
+                        case MathOperator.DAY:
+                        case MathOperator.DAY_OF_WEEK:
+                        case MathOperator.MONTH:
+                        case MathOperator.YEAR:
+                            node = new CMathNode(op);
+                            infixList.Add(node);
+                            // Skips the two tokens after a date or time function with no check of
+                            // their content or of the remaining count.
+                            index += 2;
+                            break;
+                        default:
+                            node = new CMathNode(op);
+                            infixList.Add(node);
+                            break;
+                    }
+                }
+                else
+                {
+                    // treat as a function or unknown item
+                    var node = new CMathNode(token);
+                    infixList.Add(node);
+                }
+            }
+            RemoveConstantUnaryOperators(infixList);
+            return infixList;
+        }
+
+        /// <summary>
+        /// Searches the infix list for a unary operator followed by a constant and replaces the two with a single negated constant.
+        /// </summary>
+        /// <param name="infixList"></param>
+        static void RemoveConstantUnaryOperators(List<CMathNode> infixList)
+        {
+            // The scan runs backwards so that removing a node does not shift positions still to be
+            // visited. It stops at index 1 because a unary sign needs a node before the constant.
+            int i = infixList.Count - 1;
+            while (i > 0)
+            {
+                // Any unary node before a constant triggers NegateValue, whichever unary operator
+                // it is. For example, NEG followed by 5 becomes the single constant -5.
+                if (infixList[i].IsConstant && infixList[i-1].IsUnary)
+                {
+                    var constDataItemRef = (CConstItemRef)infixList[i].OperandRef;
+                    constDataItemRef.NegateValue();
+                    // The constant keeps its position and the unary node before it is removed. The
+                    // extra decrement skips over the removed slot.
+                    --i;
+                    infixList.RemoveAt(i);
+                }
+                --i;
+            }
+        }
+
+        /// <summary>
+        /// The midspan code copies portions of the math expression and calls it another function (e.g. LEFT, RIGHT, MID, STRSPAN).
+        /// The separate function is inserted in the place where the original operand resided (a string).  This method handles the
+        /// parsing the existing infix list and converts the mid operator into a mid function so that it can easily be post-fixed by
+        /// the Shunting Yard algorithm and assigned math types etc.
+        /// </summary>
+        List<CMathNode> GetInfixListWithSpan()
+        {
+            // Fast path: with no mid in the expression, the infix list is used unchanged.
+            var infixQueue = new Queue<CMathNode>(InfixList);
+            if (!NodeQueueContainsMid(infixQueue))
+                return InfixList;
+            var list = new List<CMathNode>();
+            // Each pass rewrites the first remaining mid into mid( s , SPAN_DELIMITER ( a , b ) ).
+            // The whole queue is rebuilt from the result, and the loop repeats until no plain MID
+            // is left.
+            while (NodeQueueContainsMid(infixQueue))
+            {
+                list.Clear();
+                // Peek cannot run past the end here, because the loop condition guarantees a MID
+                // is still in the queue.
+                while (infixQueue.Peek().Operator != MathOperator.MID)
+                {
+                    list.Add(infixQueue.Dequeue());
+                }
+
+                // The mid is renamed to StrSpan so the loop condition and the scan above do not
+                // find it again. It is renamed back to MID after all passes.
+                infixQueue.Peek().Operator = MathOperator.StrSpan;
+                list.Add(infixQueue.Dequeue()); // MID operator
+                // The depth is read from the "(" right after mid. Parameter scans stop only at
+                // delimiters at this depth, so commas and parens nested inside the arguments stay
+                // inside the argument.
+                var depth = infixQueue.Peek().ParenDepth;
+                list.Add(infixQueue.Dequeue()); // '(' operator to start list of function parameters
+                AddMidParamToList(list, infixQueue, MathOperator.CM, depth); // StrInput
+                // SPAN_DELIMITER and the new "(" wrap the offset and length arguments, so that
+                // postfix conversion treats them as one two-argument function.
+                var node = new CMathNode(MathOperator.SPAN_DELIMITER);
+                list.Add(node);
+                node = new CMathNode(MathOperator.OP);
+                list.Add(node);
+                AddMidParamToList(list, infixQueue, MathOperator.CM, depth); //OffsetFrom
+                AddMidParamToList(list, infixQueue, MathOperator.CP, depth); //StrLen
+                // This closes the inserted "(". The ")" taken with the length argument closes the
+                // original mid call.
+                node = new CMathNode(MathOperator.CP);
+                list.Add(node);
+                while (infixQueue.Count > 0)
+                    list.Add(infixQueue.Dequeue());
+                infixQueue = new Queue<CMathNode>(list);
+            }
+
+            // The rewrite inserted extra parens, so every depth is recomputed. An open paren takes
+            // the depth after incrementing and a close paren takes it before decrementing. For
+            // example, in mid ( s , SD ( a , b ) ) the outer parens are depth 1 and the inner
+            // parens depth 2.
+            int parenDepth = 0;
+            foreach (var node in list)
+            {
+                if(node.Operator == MathOperator.StrSpan)
+                    node.Operator = MathOperator.MID;
+                switch (node.Operator)
+                {
+                    case MathOperator.OP: 
+                        node.ParenDepth = ++parenDepth;
+                        break;
+                    case MathOperator.CP: 
+                        node.ParenDepth = parenDepth--;
+                        break;
+                    default:
+                        node.ParenDepth = parenDepth;
+                        break;
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Indicates if any of the nodes in the queue contains a mid function node
+        /// </summary>
+        /// <param name="infixQueue"></param>
+        bool NodeQueueContainsMid(Queue<CMathNode> infixQueue)
+        {
+            foreach (var node in infixQueue)
+                if(node.Operator == MathOperator.MID)
+                    return true;
+            return false;
+        }
+
+        /// <summary>
+        /// Adds the next operand (with operators and nested parens) to the nodeList until either the delimiter or paren depth has been reached.
+        /// </summary>
+        /// <param name="nodeList"></param>
+        /// <param name="nodeQueue"></param>
+        /// <param name="delimiter"></param>
+        /// <param name="depth"></param>
+        void AddMidParamToList(List<CMathNode> nodeList, Queue<CMathNode> nodeQueue, MathOperator delimiter, int depth)
+        {
+            // Nodes are copied until the delimiter is found at the given depth, and the delimiter
+            // is included. If the queue runs out first, Peek throws InvalidOperationException.
+            while (nodeQueue.Peek().Operator != delimiter || !(nodeQueue.Peek().ParenDepth == depth))
+            {
+                nodeList.Add(nodeQueue.Dequeue());
+            }
+            nodeList.Add(nodeQueue.Dequeue());
+        }
+
+        /// <summary>
+        /// Converts the infix list into a postfix list
+        /// </summary>
+        /// <returns>A list of expression codes in postfix form</returns>
+        public List<CMathNode> GetPostfixList(List<CMathNode> infixList)
+        {
+            var postfixList = new List<CMathNode>();
+            var stack = new Stack<CMathNode>();
+            foreach (var node in infixList)
+            {
+                switch (node.NodeType)
+                {
+                    case NodeType.Operand:
+                        postfixList.Add(node);
+                        break;
+                    case NodeType.Operator:
+                    case NodeType.Function:
+                    case NodeType.Comma:
+                    case NodeType.OpenParen:
+                    case NodeType.CloseParen:
+                        // date and time functions go out as dword
+                        switch (node.Operator)
+                        {
+                            // Date and time functions are typed as dword and pushed without
+                            // popping anything, since they take no operands.
+                            case MathOperator.SECS:
+                            case MathOperator.MINS:
+                            case MathOperator.HOURS:
+                            case MathOperator.DAY:
+                            case MathOperator.DAY_OF_WEEK:
+                            case MathOperator.MONTH:
+                            case MathOperator.YEAR:
+                                node.NodeOut = MathType.Dword;
+                                stack.Push(node);
+                                break;
+                            case MathOperator.CM:
+                                // A comma releases everything down to the matching open paren but
+                                // leaves the paren, so the next argument is kept separate. A comma
+                                // outside any parens empties the stack and then Peek throws.
+                                while (stack.Peek().Operator != MathOperator.OP)
+                                    postfixList.Add(stack.Pop());
+                                break;
+                            case MathOperator.OP:
+                                stack.Push(node);
+                                break;
+                            case MathOperator.CP:
+                                // A close paren releases everything down to its open paren and
+                                // then discards the paren. A function pushed before that paren
+                                // stays on the stack until a later operator of equal or lower
+                                // precedence, or the final drain, releases it.
+                                while (stack.Peek().Operator != MathOperator.OP)
+                                    postfixList.Add(stack.Pop());
+                                stack.Pop();
+                                break;
+                            default:
+                                // Using >= makes operators of equal precedence leave left to
+                                // right. For example, a - b - c becomes a b - c -, and 2 ^ 3 ^ 2
+                                // is also grouped from the left.
+                                while (stack.Count > 0 && stack.Peek().Precedence >= node.Precedence)
+                                    postfixList.Add(stack.Pop());
+                                stack.Push(node);
+                                break;
+                        }
+                        break;
+                }
+            }
+            // Operators still on the stack are emitted last, with the most recently pushed first.
+            while (stack.Count > 0)
+                postfixList.Add(stack.Pop());
+            return postfixList;
+        }
+
+        #endregion
+
+        #region private Methods
+
+        CItemRef CreateItemRef(string csItem)
+        {
+            return (csItem[0] == '$') ? (CItemRef)new CDataItemRef(csItem, FieldEncoding, Block?.OID) : new CConstItemRef(csItem);
+        }
+        void SetConversionSpecs()
+        {
+            // Walking in postfix order visits children before their parent, so a parent can still
+            // overwrite a leaf's output type and load hint after the leaf has been handled.
+            foreach (CMathNode node in PostfixList)
+            {
+                if (node.IsOperand)
+                {
+                    continue;  //since the node type of the operand is set when the node is created, nothing else to do.
+                }
+                // Every non-operand node must have an OperatorInfo entry; otherwise the indexer
+                // throws KeyNotFoundException.
+                var info = OperatorInfo[node.Operator];
+                switch (node.Operator)
+                {
+                    case MathOperator.ASSIGN: // assignment operator
+                        if (info.MathType == MathType.RelOp)
+                        {
+                            node.NodeMath = MathType.Dword; // Pre V9 assignment node math hint was not set for relational assignments.
+                        }
+                        else 
+                        {
+                            // The right side is forced to produce the target's type. The
+                            // assignment's math type then equals that forced type, and that drives
+                            // the conversion emitted before the store.
+                            node.RightLeaf.NodeOut = node.LeftLeaf.NodeOut;
+                            if (node.RightLeaf.Operator == MathOperator.VAL)
+                                node.RightLeaf.NodeMath = node.RightLeaf.NodeOut;
+                            node.NodeOut = node.LeftLeaf.NodeOut;
+                            node.NodeIn = node.LeftLeaf.NodeOut;
+                            node.NodeMath = node.RightLeaf.NodeOut;
+                        }
+                        break;
+                    case MathOperator.SPAN_DELIMITER:
+                        // Both span arguments (offset and length) are loaded as dwords with a lazy
+                        // hint.
+                        node.SetLeafNodeOut(LeafType.Both, MathType.Dword);
+                        node.SetLeafLoadHint(LeafType.Both, LoadHint.LazyHint);
+                        break;
+                    case MathOperator.VAL:
+                        node.NodeOut = MathType.Dword;
+                        break;
+                    case MathOperator.CHR_Function:
+                        node.NodeOut = MathType.Dword;
+                        // The argument of chr is loaded lazily.
+                        node.LeftLeaf.LoadHint = LoadHint.LazyHint;
+                        break;
+                    case MathOperator.MID: // note, this is the operator, not a function which was fixed up above in getInfixWithSpan
+                        node.NodeOut = MathType.String;
+                        // The right leaf of mid is the span pair and is loaded lazily.
+                        node.RightLeaf.LoadHint = LoadHint.LazyHint;
+                        break;
+                    case MathOperator.ADD:
+                    case MathOperator.SUB:
+                    case MathOperator.MUL:
+                    case MathOperator.DIV:
+                    case MathOperator.INT_DIV:
+                    case MathOperator.MOD:
+                    case MathOperator.EXP:
+                        SetBasicMathConversion(node);
+                        break;
+                    case MathOperator.AND:
+                    case MathOperator.OR:
+                    case MathOperator.XOR:
+                        // The logical operators force both operands to dword.
+                        node.SetLeafNodeOut(LeafType.Both, MathType.Dword);
+                        break;
+                    default:
+                        switch (node.NodeMath)
+                        {
+                            case MathType.RelOp:
+                                if (_expressionType == ExpressionType.Compare)
+                                    SetCompareRelOpConversions(node);
+                                else
+                                    SetCalcRelOpConversions(node);
+                                break;
+                            case MathType.Float:
+                                if (node.HasFloatLeaf || node.NodeIn == MathType.Float)
+                                {
+                                    // Once any leaf or the input is float, every leaf is pushed to
+                                    // float and force-loaded as float, so the operation never
+                                    // mixes integer and float values.
+                                    foreach (CMathNode leaf in node.Leaves.Values)
+                                    {
+                                        if (leaf == null)
+                                            continue;
+                                        leaf.NodeOut = MathType.Float;
+                                        leaf.LoadHint = LoadHint.ForceFloat;
+                                        if (leaf.Operator == MathOperator.VAL)
+                                            leaf.NodeMath = MathType.Float;
+                                    }
+                                    node.NodeIn = MathType.Float;
+                                    node.NodeMath = MathType.Float;
+                                    node.NodeOut = MathType.Float;
+                                }
+                                break;
+                            case MathType.Any:
+                            case MathType.Numeric:
+                                // A string leaf makes the whole node string. This takes priority
+                                // over float and integer leaves.
+                                if (node.HasStringLeaf && (node.NodeMath == MathType.Any || node.NodeMath == MathType.Numeric))
+                                {
+                                    node.SetLeafNodeOut(LeafType.Both, MathType.String);
+                                    node.NodeIn = MathType.String;
+                                    node.NodeMath = MathType.String;
+                                    node.NodeOut = MathType.String;
+                                }
+                                else if (node.HasFloatLeaf)
+                                {
+                                    foreach (CMathNode leaf in node.Leaves.Values)
+                                    {
+                                        if (leaf == null)
+                                            continue;
+                                        leaf.NodeOut = MathType.Float;
+                                        if (leaf.Operator == MathOperator.VAL)
+                                            leaf.NodeMath = MathType.Float;
+                                    }
+                                    node.NodeIn = MathType.Float;
+                                    node.NodeMath = MathType.Float;
+                                    node.NodeOut = MathType.Float;
+                                }
+                                else if (node.HasDwordLeaf || node.HasDateTimeLeaf)
+                                {
+                                    foreach (CMathNode leaf in node.Leaves.Values)
+                                    {
+                                        // Word leaves keep their Word output; only other leaves
+                                        // are widened to Dword. The node itself still computes as
+                                        // Dword.
+                                        if (leaf == null || leaf.NodeOut == MathType.Word)
+                                            continue;
+                                        leaf.NodeOut = MathType.Dword;
+                                    }
+                                    node.NodeIn = MathType.Dword;
+                                    node.NodeMath = MathType.Dword;
+                                    node.NodeOut = MathType.Dword;
+                                }
+                                else if (node.HasWordLeaf)
+                                {
+                                    foreach (CMathNode leaf in node.Leaves.Values)
+                                    {
+                                        if (leaf == null || leaf.NodeOut == MathType.Word)
+                                            continue;
+                                        leaf.NodeOut = MathType.Dword;
+                                    }
+                                    node.NodeIn = MathType.Dword;
+                                    node.NodeMath = MathType.Dword;
+                                    node.NodeOut = MathType.Dword;
+                                }
+                                else if (node.HasByteLeaf)
+                                {
+                                    node.NodeIn = MathType.Dword;
+                                    node.NodeMath = MathType.Dword;
+                                    node.NodeOut = MathType.Dword;
+                                }
+                                else if (node.HasBitLeaf)
+                                {
+                                    node.NodeIn = MathType.Dword;
+                                    node.NodeMath = MathType.Dword;
+                                    node.NodeOut = MathType.Dword;
+                                }
+                                else
+                                {
+                                    // An Any or Numeric node with no typed leaf reaches this
+                                    // assert, and it is left unresolved in release builds.
+                                    Debug.Assert(false);
+                                }
+                                break;
+                            case MathType.String:
+                                switch (node.Operator)
+                                {
+                                    case MathOperator.BIN_Function:
+                                    case MathOperator.HEX_Function:
+                                        node.LeftLeaf.NodeOut = MathType.Dword;
+                                        node.NodeOut = MathType.String;
+                                        break;
+                                    case MathOperator.STR_Function:
+                                        // The str function takes its input type from its argument.
+                                        // This type selects among Int2Str and Num2Str in the token
+                                        // table.
+                                        node.NodeIn = node.LeftLeaf.NodeOut;
+                                        node.NodeOut = MathType.String;
+                                        break;
+                                    case MathOperator.LEN:
+                                    case MathOperator.ASC_Function:
+                                        node.NodeOut = MathType.Dword;
+                                        break;
+                                    case MathOperator.IND_FunctionI:
+                                    case MathOperator.IND_Function:
+                                        node.NodeOut = MathType.Dword;
+                                        break;
+                                    case MathOperator.LEFT:
+                                    case MathOperator.RIGHT:
+                                        node.NodeOut = MathType.String;
+                                        break;
+                                    case MathOperator.LCASE_Function:
+                                    case MathOperator.UCASE_Function:
+                                        node.NodeOut = MathType.String;
+                                        break;
+                                }
+                                break;
+                        }
+                        break;
+                }
+            }
+        }
+
+        void SetCalcRelOpConversions(CMathNode node)
+        {
+            // A relational result is always a dword truth value, whatever the operand types.
+            node.NodeOut = MathType.Dword;
+            if (node.LeftLeaf.IsString || node.RightLeaf.IsString)
+            {
+                node.NodeIn = MathType.String;
+                node.SetLeafLoadHint(LeafType.Both, LoadHint.StrPtr);
+            }
+            else 
+            {
+                // Calc comparisons of numbers are always done in float. Each leaf's hint only
+                // chooses how it is loaded: float data as float, bytes with DIAndPlain, everything
+                // else as unsigned 32-bit.
+                node.NodeIn = MathType.Float;
+                foreach (CMathNode leaf in node.Leaves.Values)
+                {
+                    if (leaf.IsFloat)
+                        leaf.LoadHint = LoadHint.DIFloat;
+                    else if (leaf.IsByte)
+                        leaf.LoadHint = LoadHint.DIAndPlain;
+                    else
+                        leaf.LoadHint = LoadHint.DIUnsigned32;
+                }
+            }
+        }
+
+        void SetCompareRelOpConversions(CMathNode node)
+        {
+            node.NodeOut = MathType.Dword;
+            if (node.LeftLeaf.IsString || node.RightLeaf.IsString)
+            {
+                node.SetLeafLoadHint(LeafType.Both, LoadHint.StrPtr);
+                node.NodeIn = MathType.String;
+            }
+            else if (node.LeftLeaf.IsFloat || node.RightLeaf.IsFloat)
+            {
+                node.SetLeafNodeOut(LeafType.Both, MathType.Float);
+                node.NodeIn = MathType.Float;
+                // Only the float side loads as float. The other side loads as unsigned 32-bit and
+                // is converted to float for the compare.
+                node.LeftLeaf.LoadHint = node.LeftLeaf.IsFloat ? LoadHint.DIFloat : LoadHint.DIUnsigned32;
+                node.RightLeaf.LoadHint = node.RightLeaf.IsFloat ? LoadHint.DIFloat : LoadHint.DIUnsigned32;
+            }
+            else if ((node.LeftLeaf.IsByte && node.RightLeaf.IsByte) || node.LeftLeaf.IsByte && node.RightLeaf.IsWord
+                || node.LeftLeaf.IsWord && node.RightLeaf.IsByte || (node.LeftLeaf.IsWord && node.RightLeaf.IsWord))
+            {
+                node.SetLeafNodeOut(LeafType.Both, MathType.Word);
+                node.NodeIn = MathType.Word;
+                node.SetLeafLoadHint(LeafType.Both, LoadHint.FromDIBOdata);
+            }
+            else
+            {
+                node.SetLeafNodeOut(LeafType.Both, MathType.Dword);
+                node.NodeIn = MathType.Dword;
+                node.SetLeafLoadHint(LeafType.Both, LoadHint.FromDIWOdata);
+            }
+        }
+
+        void SetBasicMathConversion(CMathNode node)
+        {
+            if (node.HasStringLeaf)
+            {
+                // since we don't allow things like string + dword, then both leaves must be strings
+                Debug.Assert(node.LeftLeaf.IsString && node.RightLeaf.IsString);
+                node.SetLeafNodeOut(LeafType.Both, MathType.String);
+                node.NodeIn = MathType.String;
+                node.NodeMath = MathType.String;
+                node.NodeOut = MathType.String;
+            }
+            else if (node.HasFloatLeaf || node.Operator == MathOperator.DIV || node.Operator == MathOperator.EXP)
+            {
+                node.SetLeafNodeOut(LeafType.Both, MathType.Float);
+                foreach (CMathNode leaf in node.Leaves.Values)
+                {
+                    if(leaf.IsFloat)
+                        continue;
+                    // Non-float leaves are converted. Bytes use DIAndPlain and all others are
+                    // loaded as unsigned 32-bit.
+                    leaf.LoadHint = leaf.IsByte ? LoadHint.DIAndPlain : LoadHint.DIUnsigned32;
+                }
+                node.NodeIn = MathType.Float;
+                node.NodeMath = MathType.Float;
+                node.NodeOut = MathType.Float;
+            }
+            else
+            {
+                foreach (CMathNode leaf in node.Leaves.Values)
+                {
+                    // In integer math, bytes load from byte data and all other leaves load from
+                    // word data.
+                    leaf.LoadHint = leaf.IsByte ? LoadHint.FromDIBOdata : LoadHint.FromDIWOdata;
+                }
+                node.NodeIn = MathType.Dword;
+                node.NodeMath = MathType.Dword;
+                node.NodeOut = MathType.Dword;
+            }
+        }
+
+        UInt32 TokenizeOperation(CLantalorStack tokenStack, CMathNode node)
+        {
+            tokenStack.SetStartCount();
+            switch (node.Operator)
+            {
+                case MathOperator.INT_DIV:
+                    // Float integer division divides and then truncates. For example, 7.5 \ 2 is
+                    // 3.75 before truncation and gives 3.
+                    if (node.NodeMath == MathType.Float)
+                    {
+                        tokenStack.Add(Token.DDIV);
+                        tokenStack.Add(Token.DTrc);
+                    }
+                    else
+                    {
+                        tokenStack.Add(Token.Divide);
+                    }
+                    break;
+                case MathOperator.SPAN_DELIMITER:
+                    break;
+                case MathOperator.SECS:
+                case MathOperator.MINS:
+                case MathOperator.HOURS:
+                case MathOperator.DAY_OF_WEEK:
+                case MathOperator.DAY:
+                case MathOperator.MONTH:
+                    // Date and time extraction is followed by the 32-bit raw RTID from
+                    // MathOpToDateTimeInfo, which selects the field to extract.
+                    tokenStack.Add(Token.ExtractDWDate);
+                    tokenStack.AddUInt32(MathOpToDateTimeInfo[node.Operator].RTID.RawValue);
+                    break;
+                case MathOperator.YEAR:
+                    tokenStack.Add(Token.ExtractDWTime);
+                    tokenStack.AddUInt32(MathOpToDateTimeInfo[node.Operator].RTID.RawValue);
+                    break;
+                case MathOperator.LT:
+                case MathOperator.LE:
+                case MathOperator.GT:
+                case MathOperator.GE:
+                case MathOperator.EQ:
+                case MathOperator.NE:
+                    // Relational operands must be resolved to string, float, dword or word by this
+                    // point; any other type is rejected as a parse error.
+                    switch (node.NodeIn)
+                    {   // The "node.NodeIn" type is the type of the operands in the compare statement (e.g. "dword = string" would have node.NodeIn == string)
+                        case MathType.String:
+                            tokenStack.Add(Token.Dstr);
+                            break;
+                        case MathType.Float:
+                            tokenStack.Add(Token.CmpSf);
+                            break;
+                        case MathType.Dword:
+                            tokenStack.Add(Token.CmpSdw);
+                            break;
+                        case MathType.Word:
+                            tokenStack.Add(Token.CmpSif);
+                            break;
+                        default:
+                            throw new LantalorParseException("Invalid compare expression");
+                    }
+                    bool caseInsensitive = this is CCompareExpression && node.CaseInsensitive;
+                    var tokenKey = new TokenKey(node.NodeIn, caseInsensitive, node.Operator);
+                    // Only the low nibble of the mapped token is written. It follows the
+                    // Dstr/CmpSf/CmpSdw/CmpSif prefix pushed above, so the compare kind is carried
+                    // by that prefix, not by the full token. For example, a token value of 0x1A is
+                    // emitted as 0x0A. If a key has no entry in MathOp2Token, the indexer throws
+                    // KeyNotFoundException.
+                    tokenStack.Add((byte)((int)MathOp2Token[tokenKey] & 0x0F));
+                    // NE is emitted as the mapped compare token followed by a Not token, which
+                    // inverts its result.
+                    if (node.Operator == MathOperator.NE)
+                        tokenStack.Add(Token.Not);
+                    break;
+                case MathOperator.IND_Function:
+                case MathOperator.IND_FunctionI:
+                    if (this is CCompareExpression)
+                    {
+                        tokenStack.Add(Token.Dstr);
+                        // In compare expressions the find functions go out as a Dstr prefix plus a
+                        // selector byte: 0 for find and 4 for findi. In calc expressions they are
+                        // looked up in MathOp2Token instead.
+                        tokenStack.Add(node.Operator == MathOperator.IND_Function ? (byte) 0 : (byte)4);
+                    }
+                    else
+                    {
+                        var opToken = MathOp2Token[new TokenKey(node.NodeIn, false, node.Operator)];
+                        tokenStack.Add(opToken);                        
+                    }
+                    break;
+                case MathOperator.VAL:
+                    tokenStack.Add(Token.Unf);
+                    if (node.NodeOut == MathType.Dword)
+                        tokenStack.Add(Token.Dou2Dw);
+                    break;
+                case MathOperator.NOT:
+                    // A not applied to a bit operand is a logical Not. Otherwise it is a bitwise
+                    // inversion.
+                    tokenStack.Add(node.HasBitLeaf ? Token.Not : Token.Inv);
+                    break;
+                default:
+                    var key = new TokenKey(node.NodeIn, false, node.Operator);
+                    // Operators with no entry for their input type emit nothing. This is how
+                    // parens, commas and the date and time keys typed None pass through.
+                    if (!MathOp2Token.ContainsKey(key))
+                        break;
+                    var defaultToken = MathOp2Token[key];
+                    tokenStack.Add(defaultToken);                    
+                    break;
+            }
+
+            return tokenStack.GetCountFromStart();
+        }
+
+        /// <summary>
+        /// This emits the conversion from the type a node computes in to the type its parent
+        /// expects. Float math going into an integer type gets Dou2Dw, and dword or relational math
+        /// going into float gets Unf2Dou. Every other pairing needs no token.
+        /// </summary>
+        void TokenizeConversion(CLantalorStack tokenStack, CMathNode node)
+        {
+            switch (node.NodeOut)
+            {
+                // what is this node going out ?
+                case MathType.Byte:
+                    switch (node.NodeMath)
+                    {
+                        case MathType.Float:
+                            tokenStack.Add(Token.Dou2Dw);
+                            break;
+                        case MathType.Dword:
+                        case MathType.RelOp:
+                        case MathType.String:
+                            break;
+                    }
+                    break;
+                case MathType.Word:
+                case MathType.Dword:
+                    switch (node.NodeMath)
+                    {
+                        case MathType.Float:
+                            tokenStack.Add(Token.Dou2Dw);
+                            break;
+                        case MathType.Dword:
+                        case MathType.RelOp:
+                        case MathType.String:
+                            break;
+                    }
+                    break;
+                case MathType.Float:
+                    switch (node.NodeMath)
+                    {
+                        case MathType.Dword:
+                        case MathType.RelOp:
+                            tokenStack.Add(Token.Unf2Dou); // Use IntToDouble since its a real 32 bit value
+                            break;
+                        case MathType.Float:
+                            break;
+                        case MathType.String:
+                            App.DebugAssert(false, "Figure out what to do here");
+                            break;
+                    }
+                    break;
+                case MathType.String:
+                    switch (node.NodeMath)
+                    {
+                        case MathType.Float:
+                        case MathType.Dword:
+                        case MathType.RelOp:
+                            
+                        case MathType.String:
+                            break;
+                    }
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Tokenizes the conversion from the right hand side of the assignment operator '=' to the type on the left hand side
+        /// </summary>
+        /// <param name="tokenStack"></param>
+        /// <param name="node"></param>
+        void TokenizeAssignmentConversion(CLantalorStack tokenStack, CMathNode node)
+        {
+            switch (node.RightLeaf.NodeMath)
+            {
+                // what does this node's right leaf produce?
+                case MathType.Float:
+                    // expression's right hand side is a "float" type
+                    switch (node.NodeIn)
+                    {
+                        case MathType.Float:
+                            break; // no conversion
+                        case MathType.Dword:
+                            tokenStack.Add(Token.Dou2Dw);
+                            break;
+                        case MathType.Word:
+                            // A float going into a word target is narrowed with Int2ShortDw
+                            // instead of Dou2Dw.
+                            tokenStack.Add(Token.Int2ShortDw);
+                            break;
+                        case MathType.Byte:
+                            break;
+                        case MathType.Bit:
+                            break;
+                        case MathType.String:
+                            // Any numeric right-hand side assigned to a string target is turned
+                            // into text. Float uses Num2Str, dword uses Int2Str, and word, byte
+                            // and bit use ShortToStr.
+                            tokenStack.Add(Token.Num2Str);  // num or real to string based on it's type.
+                            break;
+                    }
+                    break;
+                case MathType.Dword:
+                    switch (node.NodeIn)
+                    {
+                        case MathType.Float:
+                            tokenStack.Add(Token.Unf2Dou); // Use UnfToDouble since its a real 32 bit value
+                            break;
+                        case MathType.Dword:
+                            break;
+                        case MathType.Word:
+                            break;
+                        case MathType.Byte:
+                            break;
+                        case MathType.Bit:
+                            break;
+                        case MathType.String:
+                            tokenStack.Add(Token.Int2Str);
+                            break;
+                    }
+                    break;
+                case MathType.Word:
+                    switch (node.NodeIn)
+                    {
+                        case MathType.Float:
+                            break;
+                        case MathType.Dword:
+                            break;
+                        case MathType.Word:
+                            break;
+                        case MathType.Byte:
+                            break;
+                        case MathType.Bit:
+                            break;
+                        case MathType.String:
+                            tokenStack.Add(Token.ShortToStr);
+                            break;
+                    }
+                    break;
+                case MathType.Byte:
+                    switch (node.NodeIn)
+                    {
+                        case MathType.Bit:
+                        case MathType.Byte:
+                        case MathType.Float:
+                        case MathType.Word:
+                        case MathType.Dword:
+                        case MathType.StringChar:
+                            break;
+                        case MathType.String:
+                            tokenStack.Add(Token.ShortToStr);
+                            break;
+                    }               
+                    break;
+                case MathType.Bit:
+                    switch (node.NodeIn)
+                    {
+                        case MathType.Float:
+                            break;
+                        case MathType.Dword:
+                            break;
+                        case MathType.Word:
+                            break;
+                        case MathType.Byte:
+                            break;
+                        case MathType.Bit:
+                            break;
+                        case MathType.String:
+                            tokenStack.Add(Token.ShortToStr);
+                            break;
+                    }
+                    break;
+                case MathType.String:   //NodeOut for string math will always be of type string.
+                    switch (node.NodeIn)
+                    {
+                        case MathType.Float:
+                            break;
+                        case MathType.Dword:
+                            break;
+                        case MathType.Word:
+                            break;
+                        case MathType.Byte:
+                            break;
+                        case MathType.Bit:
+                            break;
+                        case MathType.String:
+                            break;
+                    }
+                    break;
+            }
+        }
+        static LoadHint MathType2LoadHint(CMathNode node)
+        {
+            // An explicit load hint always wins. The mapping below applies only when no hint has
+            // been set, and any pairing not listed yields None.
+            if (node.LoadHint != LoadHint.None)
+                return node.LoadHint;
+            var nodeMath = node.NodeMath;
+            var nodeOut = node.NodeOut;
+            switch (nodeMath)
+            {
+                case MathType.Word:
+                    if (nodeOut == MathType.Float) return LoadHint.DIFloat;
+                    if (nodeOut == MathType.Dword) return LoadHint.FromDIWOdata;
+                    if (nodeOut == MathType.Word) return LoadHint.FromDIWOdata;
+                    break;
+                case MathType.Dword:
+                    if (nodeOut == MathType.Float) return LoadHint.DIFloat;
+                    if (nodeOut == MathType.Word) return LoadHint.FromDIWOdata;
+                    break;
+                case MathType.Float:
+                    if (nodeOut == MathType.Dword) return LoadHint.FromDIWOdata;
+                    break;
+                case MathType.RelOp:
+                    if (nodeOut == MathType.Float) return LoadHint.DIFloat;
+                    break;
+                case MathType.String:
+                    break;
+            }
+            return LoadHint.None;
+        }
+        private void DumpList(List<CMathNode> list)
+        {
+            foreach (var node in list)
+            {
+                // This writes each node's text to the debug output.
+                System.Diagnostics.Debug.WriteLine(node.ToString());
+            }
+        }
+
+        #endregion
+
+        #region Initialize Static dictionaries
+
+        static void InitializeString2MathOpMap()
+        {
+            //General Math operations.
+            String2MathOp.Add("^", MathOperator.EXP);
+            String2MathOp.Add("*", MathOperator.MUL);
+            String2MathOp.Add("/", MathOperator.DIV);
+            String2MathOp.Add("mod", MathOperator.MOD);
+            String2MathOp.Add("\\", MathOperator.INT_DIV);
+            String2MathOp.Add("+", MathOperator.ADD);
+            String2MathOp.Add("-", MathOperator.SUB);
+            
+            //Bitwise operations.
+            String2MathOp.Add(">>", MathOperator.SHR);
+            String2MathOp.Add("<<", MathOperator.SHL);
+            String2MathOp.Add("r>>", MathOperator.ROR);
+            String2MathOp.Add("r<<", MathOperator.ROL);
+            String2MathOp.Add("and", MathOperator.AND);
+            String2MathOp.Add("nand", MathOperator.NAND);
+            String2MathOp.Add("or", MathOperator.OR);
+            String2MathOp.Add("xor", MathOperator.XOR);
+
+            //Boolean operations.
+            String2MathOp.Add(">", MathOperator.GT);
+            String2MathOp.Add("<", MathOperator.LT);
+            String2MathOp.Add(">=", MathOperator.GE);
+            String2MathOp.Add("<=", MathOperator.LE);
+            String2MathOp.Add("=", MathOperator.EQ);
+            String2MathOp.Add("<>", MathOperator.NE);
+            String2MathOp.Add("not", MathOperator.NOT);
+
+            //Frameworks
+            String2MathOp.Add(")", MathOperator.CP); // close paren: )
+            String2MathOp.Add("(", MathOperator.OP); //Open paren: "("
+            String2MathOp.Add(",", MathOperator.CM); // comma 
+
+            //Operand functions
+            String2MathOp.Add("sqr", MathOperator.SQRT);
+            String2MathOp.Add("sin", MathOperator.SIN);
+            String2MathOp.Add("cos", MathOperator.COS);
+            String2MathOp.Add("tan", MathOperator.TAN);
+            String2MathOp.Add("abs", MathOperator.ABS_Function);
+            String2MathOp.Add("round", MathOperator.ROUND_Function);
+            String2MathOp.Add("trunc", MathOperator.TRUNCATE_Function);
+            String2MathOp.Add("log", MathOperator.LOG);
+            String2MathOp.Add("log10", MathOperator.LOG10);
+            String2MathOp.Add("exp", MathOperator.FEXP);
+            String2MathOp.Add("pi", MathOperator.PI);
+            String2MathOp.Add("radians", MathOperator.RADIANS);
+            String2MathOp.Add("degrees", MathOperator.DEGREES);
+
+            //Time & date functions
+            String2MathOp.Add("hours", MathOperator.HOURS);
+            String2MathOp.Add("mins", MathOperator.MINS);
+            String2MathOp.Add("secs", MathOperator.SECS);
+            String2MathOp.Add("year", MathOperator.YEAR);
+            String2MathOp.Add("month", MathOperator.MONTH);
+            String2MathOp.Add("day", MathOperator.DAY);
+            // "day" and "dayofmonth" both map to DAY, so the reverse map keeps only the single
+            // spelling "dayOfMonth".
+            String2MathOp.Add("dayofmonth", MathOperator.DAY);
+            String2MathOp.Add("dayofweek", MathOperator.DAY_OF_WEEK);
+
+            String2MathOp.Add("keyPress", MathOperator.KEY_PRESS);
+            
+            //string functions
+            String2MathOp.Add("find", MathOperator.IND_Function);
+            String2MathOp.Add("findi", MathOperator.IND_FunctionI);
+            String2MathOp.Add("len", MathOperator.LEN);
+            String2MathOp.Add("right", MathOperator.RIGHT);
+            String2MathOp.Add("left", MathOperator.LEFT);
+            String2MathOp.Add("mid", MathOperator.MID);
+            String2MathOp.Add("asc", MathOperator.ASC_Function);
+            String2MathOp.Add("chr", MathOperator.CHR_Function);
+            String2MathOp.Add("val", MathOperator.VAL);
+            String2MathOp.Add("str", MathOperator.STR_Function);
+            String2MathOp.Add("bin", MathOperator.BIN_Function);
+            String2MathOp.Add("hex", MathOperator.HEX_Function);
+            String2MathOp.Add("lcase", MathOperator.LCASE_Function);
+            String2MathOp.Add("ucase", MathOperator.UCASE_Function);
+        }
+
+        static void InitializeMathOp2StringMap()
+        {
+            // NEG and SUB share "-", and ASSIGN and EQ share "=". The reverse map therefore cannot
+            // tell which was meant from the text alone.
+            MathOp2String.Add(MathOperator.NEG, "-");
+            MathOp2String.Add(MathOperator.ASSIGN, "=");
+            MathOp2String.Add(MathOperator.EXP, "^");
+            MathOp2String.Add(MathOperator.MUL, "*");
+            MathOp2String.Add(MathOperator.DIV, "/");
+            MathOp2String.Add(MathOperator.MOD, "mod");
+            MathOp2String.Add(MathOperator.INT_DIV, "\\");
+            MathOp2String.Add(MathOperator.ADD, "+");
+            MathOp2String.Add(MathOperator.SUB, "-");
+
+            //Bitwise operations.
+            MathOp2String.Add(MathOperator.SHR, ">>");
+            MathOp2String.Add(MathOperator.SHL, "<<");
+            MathOp2String.Add(MathOperator.ROR, "r>>");
+            MathOp2String.Add(MathOperator.ROL, "r<<");
+            MathOp2String.Add(MathOperator.AND, "and");
+            MathOp2String.Add(MathOperator.NAND, "nand");
+            MathOp2String.Add(MathOperator.OR, "or");
+            MathOp2String.Add(MathOperator.XOR, "xor");
+
+            //Boolean operations.
+            MathOp2String.Add(MathOperator.GT, ">");
+            MathOp2String.Add(MathOperator.LT, "<");
+            MathOp2String.Add(MathOperator.GE, ">=");
+            MathOp2String.Add(MathOperator.LE, "<=");
+            MathOp2String.Add(MathOperator.EQ, "=");
+            MathOp2String.Add(MathOperator.NE, "<>");
+            MathOp2String.Add(MathOperator.NOT, "not");
+
+            //Frameworks
+            MathOp2String.Add(MathOperator.CP, ")");
+            MathOp2String.Add(MathOperator.OP, "(");
+            MathOp2String.Add(MathOperator.CM, ",");
+
+            //Operand functions
+            MathOp2String.Add(MathOperator.SQRT, "sqr");
+            MathOp2String.Add(MathOperator.SIN, "sin");
+            MathOp2String.Add(MathOperator.COS, "cos");
+            MathOp2String.Add(MathOperator.TAN, "tan");
+            MathOp2String.Add(MathOperator.ABS_Function, "abs");
+            MathOp2String.Add(MathOperator.ROUND_Function, "round");
+            MathOp2String.Add(MathOperator.TRUNCATE_Function, "trunc");
+            MathOp2String.Add(MathOperator.LOG, "log");
+            MathOp2String.Add(MathOperator.LOG10, "log10");
+            MathOp2String.Add(MathOperator.FEXP, "exp");
+            MathOp2String.Add(MathOperator.PI, "pi");
+            MathOp2String.Add(MathOperator.RADIANS, "radians");
+            MathOp2String.Add(MathOperator.DEGREES, "degrees");
+
+            //Time & date functions
+            MathOp2String.Add(MathOperator.HOURS, "hours");
+            MathOp2String.Add(MathOperator.MINS, "mins");
+            MathOp2String.Add(MathOperator.SECS, "secs");
+            MathOp2String.Add(MathOperator.YEAR, "year");
+            MathOp2String.Add(MathOperator.MONTH, "month");
+            MathOp2String.Add(MathOperator.DAY, "dayOfMonth");
+            MathOp2String.Add(MathOperator.DAY_OF_WEEK, "dayOfWeek");
+            MathOp2String.Add(MathOperator.KEY_PRESS, "keyPress");
+
+            //string functions
+            MathOp2String.Add(MathOperator.IND_Function, "find");
+            MathOp2String.Add(MathOperator.IND_FunctionI, "findi");
+            MathOp2String.Add(MathOperator.LEN, "len");
+            MathOp2String.Add(MathOperator.RIGHT, "right");
+            MathOp2String.Add(MathOperator.LEFT, "left");
+            MathOp2String.Add(MathOperator.MID, "mid");
+            MathOp2String.Add(MathOperator.ASC_Function, "asc");
+            MathOp2String.Add(MathOperator.CHR_Function, "chr");
+            MathOp2String.Add(MathOperator.VAL, "val");
+            MathOp2String.Add(MathOperator.STR_Function, "str");
+            MathOp2String.Add(MathOperator.BIN_Function, "bin");
+            MathOp2String.Add(MathOperator.HEX_Function, "hex");
+            MathOp2String.Add(MathOperator.LCASE_Function, "lcase");
+            MathOp2String.Add(MathOperator.UCASE_Function, "ucase");
+        }
+
+        /// <summary>
+        /// This table is keyed by the input math type, the case flag and the operator. An operator
+        /// gets a token only for the input types listed here, and any other type emits nothing in
+        /// the default path.
+        /// </summary>
+        static void InitializeMathOp2TokenMap()
+        {
+            //Calc functions
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.ADD), Token.Add);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.ADD), Token.DADD);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.SUB), Token.Subtract);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.SUB), Token.DSUB);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.MUL), Token.Multiply);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.MUL), Token.DMUL);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.DIV), Token.Divide);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.DIV), Token.DDIV);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.INT_DIV), Token.Divide);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.INT_DIV), Token.DDIV);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.MOD), Token.Modulo);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.MOD), Token.DouMod);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.ABS_Function), Token.Abs);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.ABS_Function), Token.Dabs);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.SIN), Token.Sin);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.COS), Token.Cos);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.TAN), Token.Tan);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.FEXP), Token.Exp);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.EXP), Token.DblIntPwr);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.SQRT), Token.Sqrt);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.ROUND_Function), Token.DRnd);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.TRUNCATE_Function), Token.DTrc);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.LOG), Token.Ln);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.LOG10), Token.Log10);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.DEGREES), Token.DEGREES);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.RADIANS), Token.RADIANS);
+
+            //Boolean functions
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.AND), Token.And);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.OR), Token.Or);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.INV), Token.Inv);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.NOT), Token.Inv);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.XOR), Token.Xor);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.SHL), Token.LmPll);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.SHR), Token.LmRsh);
+
+            //String functions
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.BIN_Function), Token.BinDstr);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.HEX_Function), Token.HexDstr);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.CHR_Function), Token.ShortToStr);
+            MathOp2Token.Add(new TokenKey(MathType.Bit, false, MathOperator.STR_Function), Token.Int2Str);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.STR_Function), Token.Int2Str);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.STR_Function), Token.Int2Str);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.STR_Function), Token.Num2Str);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.ASC_Function), Token.Asv);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.VAL), Token.Unf);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LEN), Token.Len);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.IND_Function), Token.Ind);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.IND_FunctionI), Token.InD2);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LEFT), Token.Left);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.RIGHT), Token.Right);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.MID), Token.Mid);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LCASE_Function), Token.LowerD);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.UCASE_Function), Token.UpprD);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.ADD), Token.StaD);
+
+            // numeric rel op numeric
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.GT), Token.Gt);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.GE), Token.Ge);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.LT), Token.Lt);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.LE), Token.Le);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.NE), Token.Ne);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.EQ), Token.Ne);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.GT), Token.Gt);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.GE), Token.Ge);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.LT), Token.Lt);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.LE), Token.Le);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.NE), Token.Ne);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.EQ), Token.Ne);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.GT), Token.Gt);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.GE), Token.Ge);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.LT), Token.Lt);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.LE), Token.Le);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.NE), Token.Ne);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.EQ), Token.Ne);
+            
+            // string rel op string
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.GT), Token.Ne);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.GT), Token.GtI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.GE), Token.StrGe);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.GE), Token.GeI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LT), Token.Ge);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.LT), Token.LtI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LE), Token.StrLe);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.LE), Token.LeI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.NE), Token.Lt);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.NE), Token.EqI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.EQ), Token.Lt);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.EQ), Token.EqI);
+
+            //Operand Codes
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.NEG), Token.Neg);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.NEG), Token.DNeg);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.POS), Token.None);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.POS), Token.None);
+
+            //Date & Time functions
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.MONTH), Token.ExtractDWDate);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.DAY), Token.ExtractDWDate);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.YEAR), Token.ExtractDWTime);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.HOURS), Token.ExtractDWDate);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.MINS), Token.ExtractDWDate);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.SECS), Token.ExtractDWDate);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.DAY_OF_WEEK), Token.ExtractDWDate);
+        }
+
+        static void InitializeOperatorInfoMap()
+        {
+            //Calc functions
+            OperatorInfo.Add(MathOperator.EXP, new MathOpInfo(10, NodeType.Operator, 2, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.MUL, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.DIV, new MathOpInfo(9, NodeType.Operator, 2, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.MOD, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.INT_DIV, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.ADD, new MathOpInfo(8, NodeType.Operator, 2, MathType.Any, MathType.Any, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.SUB, new MathOpInfo(8, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.SHR, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.SHL, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.ROR, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.ROL, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+
+            OperatorInfo.Add(MathOperator.GT, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.GT));
+            OperatorInfo.Add(MathOperator.LT, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.LT));
+            OperatorInfo.Add(MathOperator.GE, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.GE));
+            OperatorInfo.Add(MathOperator.LE, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.LE));
+            OperatorInfo.Add(MathOperator.EQ, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.EQ));
+            OperatorInfo.Add(MathOperator.NE, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.EQ));
+            
+            OperatorInfo.Add(MathOperator.POS, new MathOpInfo(11, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.NEG, new MathOpInfo(11, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.NOT, new MathOpInfo(5, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.INV, new MathOpInfo(10, NodeType.Operator, 1, MathType.None, MathType.Numeric, CompareToken.Always));
+
+            OperatorInfo.Add(MathOperator.AND, new MathOpInfo(4, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.NAND, new MathOpInfo(4, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.OR, new MathOpInfo(3, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.XOR, new MathOpInfo(2, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+
+            OperatorInfo.Add(MathOperator.ASSIGN, new MathOpInfo(1, NodeType.Operator, 2, MathType.Any, MathType.Numeric, CompareToken.Always));
+
+            OperatorInfo.Add(MathOperator.NULL_OP, new MathOpInfo(0, NodeType.Operator, 0, MathType.None, MathType.None, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.OP, new MathOpInfo(0, NodeType.OpenParen, 0, MathType.None, MathType.None, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.CP, new MathOpInfo(0, NodeType.CloseParen, 0, MathType.None, MathType.None, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.CM, new MathOpInfo(0, NodeType.Comma, 0, MathType.None, MathType.None, CompareToken.Always));
+
+            OperatorInfo.Add(MathOperator.ABS_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.COS, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.DEGREES, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.FEXP, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.LOG, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.LOG10, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.PI, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.RADIANS, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.ROUND_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.SIN, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.SQRT, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.TAN, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.TRUNCATE_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.BIN_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.HEX_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.CHR_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));         
+            OperatorInfo.Add(MathOperator.STR_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Numeric, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.ASC_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.VAL, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
+
+            OperatorInfo.Add(MathOperator.IND_Function, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.IND_FunctionI, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.LEN, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.LEFT, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.RIGHT, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.MID, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.LCASE_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.UCASE_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.String, CompareToken.Always));
+
+            // Date and time functions take no arguments and compute in dword.
+            OperatorInfo.Add(MathOperator.HOURS, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.MINS, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.SECS, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.YEAR, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.MONTH, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.DAY, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.DAY_OF_WEEK, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.KEY_PRESS, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.SPAN_DELIMITER, new MathOpInfo(99, NodeType.Function, 2, MathType.Dword, MathType.StrSpan, CompareToken.Always));
+        }
+
+
+        /// <summary>
+        /// Each date or time operator is paired with the raw runtime id emitted after its extract
+        /// token, and with the data item type of its result.
+        /// </summary>
+        static void InitializeMathOpToDateTimeInfoMap()
+        {
+            MathOpToDateTimeInfo.Add(MathOperator.TIME, new DateTimeInfo(new CRTID(0x250000U), DataItemType.CWord));
+            MathOpToDateTimeInfo.Add(MathOperator.HOURS, new DateTimeInfo(new CRTID(0x250000U), DataItemType.CHours));
+            MathOpToDateTimeInfo.Add(MathOperator.MINS, new DateTimeInfo(new CRTID(0x250001U), DataItemType.CMinutes));
+            MathOpToDateTimeInfo.Add(MathOperator.SECS, new DateTimeInfo(new CRTID(0x250002U), DataItemType.CSeconds));
+            MathOpToDateTimeInfo.Add(MathOperator.DATE, new DateTimeInfo(new CRTID(0x240000U), DataItemType.CDword));
+            MathOpToDateTimeInfo.Add(MathOperator.YEAR, new DateTimeInfo(new CRTID(0x240000U), DataItemType.CYear));
+            MathOpToDateTimeInfo.Add(MathOperator.MONTH, new DateTimeInfo(new CRTID(0x240001U), DataItemType.CMonth));
+            MathOpToDateTimeInfo.Add(MathOperator.DAY, new DateTimeInfo(new CRTID(0x240002U), DataItemType.CDayOfMonth));
+            MathOpToDateTimeInfo.Add(MathOperator.DAY_OF_WEEK, new DateTimeInfo(new CRTID(0x250003U), DataItemType.CDayOfWeek));
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+using LANTALOR.Net.Utilities;
+
+namespace LANTALOR.Net.FlowWorks
+{
+    public partial class CReturnEditorBlock : C0DEditorBlock
+    {
+    }
+}

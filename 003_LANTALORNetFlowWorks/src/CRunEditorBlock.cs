@@ -1,0 +1,15 @@
+using LANTALOR.Net.Utilities;
+
+namespace LANTALOR.Net.FlowWorks
+{
+    public partial class CRunEditorBlock : C1DEditorBlock
+    {
+        /// <summary>
+        /// Leaves the flow block unset; call SetFlowBlock before recalculating contents.
+        /// </summary>
+        public CRunEditorBlock()
+          : base()
+        {
+        }
+    }
+}

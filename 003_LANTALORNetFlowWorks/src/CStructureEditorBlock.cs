@@ -1,0 +1,8 @@
+using LANTALOR.Net.Utilities;
+
+namespace LANTALOR.Net.FlowWorks
+{
+    public partial class CStructureEditorBlock : C1DEditorBlock
+    {
+    }
+}

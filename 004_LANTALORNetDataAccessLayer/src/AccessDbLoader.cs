@@ -1,0 +1,63 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+using System.Linq;
+using System.IO;
+
+namespace LANTALOR.Net.DataAccessLayer
+{
+    public static class AccessDbLoader
+    {
+        /// <summary>
+        /// Returns null when the file does not exist. Otherwise it loads every non-system table in
+        /// full into memory.
+        /// </summary>
+        public static DataSet LoadFromFile(string fileName)
+        {
+            if (!File.Exists(fileName)) return null;
+            // The data set is named after the file, with spaces turned into underscores.
+            var dataSet = new DataSet { DataSetName = Path.GetFileNameWithoutExtension(fileName).Replace(" ", "_") };
+            fileName = Path.GetFullPath(fileName);
+
+            // Needs the ACE OLE DB provider installed. The path is made absolute first so the
+            // provider does not resolve it against another directory.
+            string connectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileName + ";User Id=Admin;Password=";
+
+            using (var connection = new OleDbConnection(connectionString))
+            {
+                try
+                {
+                    connection.Open();
+                }
+                catch (OleDbException)
+                {
+                    throw;
+                }
+
+                DataTable dt = connection.GetSchema("Tables");
+
+                // Tables starting with MSys are the file's own system tables and are skipped.
+                var tables = dt.AsEnumerable().Select(dr => dr.Field<string>("TABLE_NAME")).Where(dr => !dr.StartsWith("MSys")).ToList();
+
+            
+                foreach (string table in tables)
+                {
+                    // A ']' inside a name is doubled so the bracketed identifier stays intact.
+                    using (var command = new OleDbCommand("SELECT * FROM [" + table.Replace("]", "]]") + "]", connection))
+                    {
+                        using (var adapter = new OleDbDataAdapter(command))
+                        {
+                            // The DataTable keeps the surrounding brackets in its name, so lookups
+                            // must include them.
+                            var t = new DataTable("[" + table + "]");
+                            adapter.Fill(t);
+                            dataSet.Tables.Add(t);
+                        }
+                    }
+                }
+            }
+
+            return dataSet;
+        }
+    }
+}

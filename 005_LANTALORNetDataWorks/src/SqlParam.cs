@@ -1,0 +1,394 @@
+using System;
+using System.Data;
+using LANTALOR.Net.Utilities;
+using LANTALOR.Net.Utilities.DataSets;
+
+namespace LANTALOR.Net.DataWorks
+{
+	/// <summary>
+	/// Summary description for SqlParam.
+	/// </summary>
+	public class SqlParam
+	{
+        public static CDataWorks DataWorks;
+        
+		/// <summary>
+		/// Prefixed to the item name in every parameter row written by Build.
+		/// </summary>
+		private const string	TagID = "::=";
+		
+		// Used for all types
+		public COID				QueryOID;
+		public SqlItemType		Type;
+		public int				Sequence;
+
+		public SqlModifier		Modifier;		// Used for where & Order clauses (operator, and/or, asc/desc)
+
+		// Used for Mapping, Where, Order, From, Into clause types
+		public string			Table;
+		public string			Column;
+
+		// Used for Mapping, Where, Into, Value clause types
+		public COID				ItemOID;
+		public CRTID			ItemRTID;
+		public string			ItemName;
+		public DataItemType		DiType;
+
+        public string Field { get { return Table + "." + Column; } }
+
+        #region Constructors
+        public SqlParam(SqlItemType type)
+		{
+            Type = type;
+
+            Table = "";
+            Column = "";
+        }
+
+        /// <summary>
+        /// Merges an Into/Value pair: the column and order come from the Into item and the data
+        /// item comes from the Value item. The result's type is SqlUnknown.
+        /// </summary>
+        public SqlParam(SqlParam valueItem, SqlParam intoItem)
+        {
+            QueryOID = intoItem.QueryOID;
+            Type = SqlItemType.SqlUnknown;
+
+            Sequence = intoItem.Sequence;
+            Modifier = intoItem.Modifier;
+
+            Table = intoItem.Table;
+            Column = intoItem.Column;
+
+            ItemOID = valueItem.ItemOID;
+            ItemRTID = valueItem.ItemRTID;
+            ItemName = valueItem.ItemName;
+        }
+
+        /// <summary>
+        /// The expected form of csItem depends on the type. Any other type leaves every field at
+        /// its default, so Table and Column stay null.
+        /// </summary>
+        public SqlParam(SqlItemType type, int sequence, string csItem)
+        {
+            Sequence = sequence;
+            Type = type;
+
+            switch (type)
+            {
+                case SqlItemType.SqlMapping:
+                    ParseMappingType(csItem);
+                    break;
+                case SqlItemType.SqlWhere:
+                    ParseWhereType(csItem);
+                    break;
+                case SqlItemType.SqlOrder:
+                    ParseOrderType(csItem);
+                    break;
+                case SqlItemType.SqlFrom:
+                    ParseFromType(csItem);
+                    break;
+                case SqlItemType.SqlInto:
+                    ParseIntoType(csItem);
+                    break;
+                case SqlItemType.SqlValue:
+                    ParseValueType(csItem);
+                    break;
+
+                default:
+                    break;
+            }
+        }
+        #endregion Constructors
+
+        #region ParseTypes
+        private void ParseMappingType(string csItem)
+        {
+            // Expects "table.column=item". Text with no '=' throws IndexOutOfRangeException.
+            string[] aFields = csItem.Split('=');
+
+            ParseField(aFields[0]);
+            SetDataItem(aFields[1]);
+        }
+
+        private void ParseWhereType(string csItem)
+        {
+            // Expects single-space-separated tokens, e.g. "T.C >= $1A LIKE"-style "field op item
+            // [AND|OR]". Extra spaces yield empty tokens and shift the fields.
+            string[] aFields = csItem.Split(' ');
+
+            ParseField(aFields[0]);
+            SetOperator(aFields[1]);
+            SetDataItem(aFields[2]);
+
+            if (aFields.Length > 3)
+                SetAndOr(aFields[3]);
+        }
+
+        private void ParseOrderType(string csItem)
+        {
+            string[] aFields = csItem.Trim().Split(' ');
+            ParseField(aFields[0].Trim());
+            SetOrder(aFields[1].Trim());
+        }
+
+        private void ParseFromType(string csItem)
+        {
+            Table = csItem;
+        }
+
+        private void ParseIntoType(string csItem)
+        {
+            // A bare column leaves Table as set before; "T.C" sets both.
+            if (!csItem.Contains("."))
+            {
+                Column = csItem.Trim();
+            }
+            else
+            {
+                string[] aFields = csItem.Split('.');
+
+                Table = aFields[0];
+                Column = aFields[1];
+            }
+        }
+
+        private void ParseValueType(string csItem)
+        {
+            SetDataItem(csItem);
+        }
+
+        private void ParseField(string csField)
+        {
+            // With no '.', IndexOf returns -1 and Substring throws.
+            Table = csField.Substring(0, csField.IndexOf('.')).Trim();
+            Column = csField.Substring(csField.IndexOf('.') + 1).Trim();
+        }
+
+        public void SetDataItem(string csField)
+        {
+            csField = csField.Trim();
+
+            // A leading '$' means the rest is an OID; otherwise the text is looked up as a
+            // tagname. An unknown item passes in release builds and then throws a
+            // NullReferenceException.
+            if (csField.StartsWith("$"))
+            {
+                ItemOID = new COID(csField.Substring(1), COID.OIDType.DataItemOID);
+                CDataItem dataItem = DataWorks.FindByOID(ItemOID);
+                System.Diagnostics.Debug.Assert(dataItem != null);
+                ItemRTID = dataItem.RTID;
+                ItemName = dataItem.Tagname;
+            }
+            else
+            {
+                CDataItem dataItem = DataWorks.FindByTagname(csField.Trim());
+                System.Diagnostics.Debug.Assert(dataItem != null);
+                ItemOID = dataItem.OID;
+                ItemRTID = dataItem.RTID;
+                ItemName = dataItem.Tagname;
+            }
+        }
+
+        public void SetOperator(string csOperator)
+        {
+            // Clears only the operator bits so any AND/OR or ASC/DESC bits are kept. An
+            // unrecognised operator leaves no operator set.
+            Modifier &= ~(SqlModifier.ModifyWhereOp);
+
+            switch (csOperator)
+            {
+                case "=":
+                    Modifier |= SqlModifier.ModifyEQ;
+                    break;
+                case "<>":
+                    Modifier |= SqlModifier.ModifyNE;
+                    break;
+                case "<":
+                    Modifier |= SqlModifier.ModifyLT;
+                    break;
+                case ">":
+                    Modifier |= SqlModifier.ModifyGT;
+                    break;
+                case "<=":
+                    Modifier |= SqlModifier.ModifyLE;
+                    break;
+                case ">=":
+                    Modifier |= SqlModifier.ModifyGE;
+                    break;
+                case "LIKE":
+                    Modifier |= SqlModifier.ModifyLIKE;
+                    break;
+
+                default:
+                    break;
+            }
+        }
+
+        public void SetAndOr(string csAndOr)
+        {
+            Modifier &= ~(SqlModifier.ModifyAND | SqlModifier.ModifyOR);
+            // Any text other than exactly "AND" is taken as OR.
+            Modifier |= (csAndOr == "AND") ? SqlModifier.ModifyAND : SqlModifier.ModifyOR;
+        }
+
+        public void SetOrder(string csOrder)
+        {
+            Modifier &= ~(SqlModifier.ModifyASC | SqlModifier.ModifyDESC);
+            // Any text other than exactly "ASC" is taken as DESC.
+            Modifier |= (csOrder == "ASC") ? SqlModifier.ModifyASC : SqlModifier.ModifyDESC;
+        }
+
+        public string GetOperator()
+        {
+            switch (Modifier & SqlModifier.ModifyWhereOp)
+            {
+                case SqlModifier.ModifyEQ:
+                    return "=";
+                case SqlModifier.ModifyNE:
+                    return "<>";
+                case SqlModifier.ModifyLT:
+                    return "<";
+                case SqlModifier.ModifyGT:
+                    return ">";
+                case SqlModifier.ModifyLE:
+                    return "<=";
+                case SqlModifier.ModifyGE:
+                    return ">=";
+                case SqlModifier.ModifyLIKE:
+                    return "LIKE";
+                default:
+                    return "";
+            }
+        }
+
+        public string GetAndOr()
+        {
+            switch (Modifier & (SqlModifier.ModifyAND | SqlModifier.ModifyOR))
+            {
+                case SqlModifier.ModifyAND:
+                    return "AND";
+                case SqlModifier.ModifyOR:
+                    return "OR";
+                default:
+                    return "";
+            }
+        }
+
+        public string GetOrder()
+        {
+            switch (Modifier & (SqlModifier.ModifyASC | SqlModifier.ModifyDESC))
+            {
+                case SqlModifier.ModifyASC:
+                    return "ASC";
+                case SqlModifier.ModifyDESC:
+                    return "DESC";
+                default:
+                    return "";
+            }
+        }
+#endregion ParseTypes
+
+		#region Overrides
+		public override string ToString()
+		{
+			switch (Type)
+			{
+				case SqlItemType.SqlMapping :
+					return string.Format("{0} {1} {2}.{3} {4}", 
+                        Sequence.ToString(), Type.ToString(),
+                        Table,Column,ItemName);
+				case SqlItemType.SqlWhere :
+                    return string.Format("{0} {1} {2}.{3} {4} {5}",
+                        Sequence.ToString(), Type.ToString(),
+								Table, Column,
+								Modifier.ToString(), ItemName);
+				case SqlItemType.SqlOrder :
+                    return string.Format("{0} {1} {2}.{3} {4}",
+                        Sequence.ToString(), Type.ToString(),
+								Table, Column,
+								Modifier.ToString());
+				case SqlItemType.SqlFrom :
+                    return string.Format("{0} {1} {2}",
+                                Sequence.ToString(), Type.ToString(), Table);
+				default :
+					return "";
+			}
+		}
+
+		public override bool Equals(object obj)
+		{
+            if (obj == null)
+                return false;
+
+			SqlParam param = obj as SqlParam;
+
+			if (param == null)
+				return false;
+
+			return Equals(param);
+		}
+
+		public override int GetHashCode()
+		{
+			// Uses only Field, which is consistent with Equals because equal params always share
+			// Field.
+			return Field.GetHashCode();
+		}
+		#endregion
+
+		#region Public Methods
+		public bool Equals(SqlParam other)
+		{
+			if (null == other)
+				return false;
+
+			if (!(Type == other.Type))
+				return false;
+
+			if (Field != other.Field)
+				return false;
+
+			// For item-bearing types, equality also requires the same item OID; From and Order
+			// compare only type and field.
+			switch (Type)
+			{
+				case SqlItemType.SqlMapping :
+				case SqlItemType.SqlWhere :
+				case SqlItemType.SqlInto :
+				case SqlItemType.SqlValue :
+				case SqlItemType.SqlIndex :
+					return ItemOID == other.ItemOID;
+			}
+
+			return true;
+		}
+
+		public void Build(LantalorSqlDataSet rtSqlDS)
+		{
+            // A param whose ItemOID equals the default COID is not written.
+            if (ItemOID == new COID())
+                return;
+
+			LantalorSqlDataSet.ParamDataTable paramTable = rtSqlDS.Param;
+			LantalorSqlDataSet.ParamRow paramRow = paramTable.NewParamRow();
+            paramRow.QueryOID = QueryOID.HexValue;
+            paramRow.Sequence = Sequence;
+            paramRow.ItemType = (int)Type;
+            paramRow.ItemName = TagID + ItemName;
+            paramRow.ItemRTID = ItemRTID.HexValue;
+            rtSqlDS.Param.Rows.Add(paramRow);
+        }
+        #endregion Public Methods
+
+		#region Update RTIDs
+        public void UpdateRTID(CDataWorks dataWorks)
+        {
+            CDataItem dataItem = dataWorks.FindByOID(ItemOID);
+            // ItemRTID is kept as it is when the item is no longer found.
+            if (dataItem != null)
+                ItemRTID = dataItem.RTID;
+        }
+        #endregion Update RTIDs
+    }
+}
