@@ -13,11 +13,6 @@ namespace LANTALOR.Net.Utilities
     {
         #region Route List
     
-        /// <summary>
-        /// Stays null until something assigns a list. The generator methods call Add on it and
-        /// ValidateRoutes enumerates it, so both throw NullReferenceException if run before that.
-        /// </summary>
-        public static List<KeyValuePair<RouteDescriptor, RouteList>> AdjacentRoutes = null;
     
         /// <summary>
         /// Walks every route on a 9x9 sub-grid: 3x3 cells, each split into 3x3 sub-cells, with the

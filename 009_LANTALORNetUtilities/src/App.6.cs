@@ -1002,13 +1002,13 @@ namespace LANTALOR.Net.Utilities
             public Anchor StartAnchor;
             public Anchor EndAnchor;
 
-            public RouteDescriptor(uint number, Anchor start, Anchor end, AdjacentCellDirections adjacentcell, uint priority)
+            public RouteDescriptor(uint number, Anchor start, Anchor end, AdjacentCellDirections adjacentcell, uint driveCase)
             {
                 RouteCode = number;
                 StartAnchor = start;
                 EndAnchor = end;
                 DestinationDirection = adjacentcell;
-                RoutePriority = priority;
+                RoutePriority = driveCase;
             }
 
             /*
@@ -1073,7 +1073,7 @@ namespace LANTALOR.Net.Utilities
             /// Copies the directions in array order. The first element is the starting direction
             /// that AdjacentCellRoute.CompareTo reads.
             /// </summary>
-            public RouteList(Directions[] path)
+            public RouteList(params Directions[] path)
             {
                 for (int i = 0; i < path.Length; i++)
                     this.Add((Directions)path[i]);

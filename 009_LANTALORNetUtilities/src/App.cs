@@ -15,8 +15,6 @@ namespace LANTALOR.Net.Utilities {
 		public const ushort FlowchartSchema = 2;
 
 		public const string PreferencesFolderRoot = @"\Fernhill Works\DALSALIA";
-		public const string UserPreferencesFile = @"UserPreferences.xml";
-		public const string DefaultProjectPreferencesFile = @"Default_FlowViewPreferences.xml";
 		/// <summary>
 		/// Appended to a project name to form that project's preferences file name.
 		/// </summary>

@@ -851,4 +851,44 @@ namespace LANTALOR.Net.Utilities
         DataLogSet,
         IOMapping,
     }
+
+    public enum ConstantType
+    {
+        String,
+        ASCII,
+        Bit,
+        Number,
+        Float
+    }
+
+    /// <summary>
+    /// What a data entry field accepts; single bits, so that a byte constant is IntegerConst | Hex.
+    /// </summary>
+    [Flags]
+    public enum DataEntryType : uint
+    {
+        None         = 0,
+        TagOrDI      = 0x1,
+        IntegerConst = 0x2,
+        Hex          = 0x4,
+        FloatConst   = 0x8,
+        StringConst  = 0x10,
+    }
+
+    /// <summary>
+    /// How an operand's value is shown and entered (names as UIResources_Invariant.DISubTypeName_*).
+    /// </summary>
+    public enum DISubType
+    {
+        None,
+        Integer,
+        Boolean,
+        Date,
+        Time,
+        DOW,
+        HMS,
+        Sec10,
+        Message,
+        Deleted
+    }
 }

@@ -536,11 +536,11 @@ namespace LANTALOR.Net.Utilities
             // Timer and ComPort share class 64 and differ only by sub type. Code that compares
             // only the class byte cannot tell them apart.
             DIType2OID.Add(DataItemType.Timer, new COID(ObjectType.DataItem, structuredClass, (byte)DataItemType.Timer, 0u));
-            DIType2OID.Add(DataItemType.ComPort, new COID(ObjectType.DataItem, structuredClass, (byte)DataItemType.ComPort, 0u));
+            DIType2OID.Add(DataItemType.Comm, new COID(ObjectType.DataItem, structuredClass, (byte)DataItemType.Comm, 0u));
 
             // These are added after the structured types, but each gets a COID of the same
             // class-equals-sub-type form as the plain types.
-            foreach (DataItemType type in new[] { DataItemType.Parameter, DataItemType.Local, DataItemType.SqlQuery })
+            foreach (DataItemType type in new[] { DataItemType.Param, DataItemType.Local, DataItemType.SqlQuery })
             {
                 DIType2OID.Add(type, new COID(ObjectType.DataItem, (byte)type, (byte)type, 0u));
             }
@@ -552,7 +552,7 @@ namespace LANTALOR.Net.Utilities
         /// </summary>
         public static void InitializeType2Alias()
         {
-            DIType2Alias.Add(DataItemType.None, "null");
+            DIType2Alias.Add(DataItemType.Null, "null");
             DIType2Alias.Add(DataItemType.Input, UIResources_Invariant.DIPrefix_Input);
             DIType2Alias.Add(DataItemType.Flag, UIResources_Invariant.DIPrefix_Flag);
             DIType2Alias.Add(DataItemType.Timer, UIResources_Invariant.DIPrefix_Timer_LantaLor);
@@ -566,14 +566,14 @@ namespace LANTALOR.Net.Utilities
             DIType2Alias.Add(DataItemType.Array, UIResources_Invariant.DIPrefix_Array);
             DIType2Alias.Add(DataItemType.String, UIResources_Invariant.DIPrefix_String);
             DIType2Alias.Add(DataItemType.Local, UIResources_Invariant.DIPrefix_Local);
-            DIType2Alias.Add(DataItemType.Parameter, UIResources_Invariant.DIPrefix_Parameter);
+            DIType2Alias.Add(DataItemType.Param, UIResources_Invariant.DIPrefix_Parameter);
             DIType2Alias.Add(DataItemType.Byte, UIResources_Invariant.DIPrefix_Byte);
             // The three timer variants share the Timer prefix. For that reason this map has no
             // reverse lookup, since one prefix would map to several types.
             DIType2Alias.Add(DataItemType.OnDelayTimer, UIResources_Invariant.DIPrefix_Timer_LantaLor);
             DIType2Alias.Add(DataItemType.OffDelayTimer, UIResources_Invariant.DIPrefix_Timer_LantaLor);
             DIType2Alias.Add(DataItemType.RetentiveTimer, UIResources_Invariant.DIPrefix_Timer_LantaLor);
-            DIType2Alias.Add(DataItemType.ComPort, UIResources_Invariant.DIPrefix_ComPort);
+            DIType2Alias.Add(DataItemType.Comm, UIResources_Invariant.DIPrefix_ComPort);
             DIType2Alias.Add(DataItemType.SqlQuery, UIResources_Invariant.DIPrefix_SqlQuery);
         }
 
@@ -622,14 +622,14 @@ namespace LANTALOR.Net.Utilities
             DIType2Text.Add(DataItemType.String, UIResources.DIName_String);
             DIType2Text.Add(DataItemType.Byte, UIResources.DIName_Byte);
             DIType2Text.Add(DataItemType.Timer, UIResources.DIName_Timer_LantaLor);
-            DIType2Text.Add(DataItemType.ComPort, UIResources.DIName_ComPort);
-            DIType2Text.Add(DataItemType.Parameter, UIResources.DIName_Parameter);
+            DIType2Text.Add(DataItemType.Comm, UIResources.DIName_ComPort);
+            DIType2Text.Add(DataItemType.Param, UIResources.DIName_Parameter);
             DIType2Text.Add(DataItemType.Local, UIResources.DIName_Local);
             DIType2Text.Add(DataItemType.SqlQuery, UIResources.DIName_SqlQuery);
             DIType2Text.Add(DataItemType.CurrentDate, UIResources.DIName_CurrentDate);
             DIType2Text.Add(DataItemType.CurrentTime, UIResources.DIName_CurrentTime);
             DIType2Text.Add(DataItemType.ByteConst, UIResources.DIName_ByteConstant);
-            DIType2Text.Add(DataItemType.ASCIIConst, UIResources.DIName_ASCIIConstant);
+            DIType2Text.Add(DataItemType.AsciiConst, UIResources.DIName_ASCIIConstant);
             DIType2Text.Add(DataItemType.IntegerConst, UIResources.DIName_IntegerConst);
             DIType2Text.Add(DataItemType.FloatConst, UIResources.DIName_FloatConst);
             DIType2Text.Add(DataItemType.StringConst, UIResources.DIName_StringConst);
@@ -700,7 +700,7 @@ namespace LANTALOR.Net.Utilities
             DIType2Filter.Add(DataItemType.Timer, 0x1000u);
             // Bits 0x2000 to 0x8000 are left unassigned; the constant kinds start at 0x10000.
             DIType2Filter.Add(DataItemType.ByteConst, 0x10000u);
-            DIType2Filter.Add(DataItemType.ASCIIConst, 0x20000u);
+            DIType2Filter.Add(DataItemType.AsciiConst, 0x20000u);
             DIType2Filter.Add(DataItemType.FloatConst, 0x40000u);
             DIType2Filter.Add(DataItemType.IntegerConst, 0x80000u);
             DIType2Filter.Add(DataItemType.StringConst, 0x100000u);
@@ -725,7 +725,7 @@ namespace LANTALOR.Net.Utilities
             {
                 DataItemType.Array, DataItemType.Byte, DataItemType.Counter, DataItemType.Float,
                 DataItemType.Number, DataItemType.Register, DataItemType.String, DataItemType.System,
-                DataItemType.Timer, DataItemType.Parameter, DataItemType.Local
+                DataItemType.Timer, DataItemType.Param, DataItemType.Local
             };
             foreach (DataItemType type in tagOrDITypes)
             {

@@ -18,7 +18,7 @@ namespace LANTALOR.Net.FlowWorks {
     public string[] ParamNames;
     public DataItemType[] ParamTypes;
     public static readonly Dictionary<string,DataItemType> String2TypeMap = new Dictionary<string,DataItemType>
-      { { "Flag",DataItemType.Flag },{ "Float",DataItemType.Float },{ "Number",DataItemType.Int },
+      { { "Flag",DataItemType.Flag },{ "Float",DataItemType.Float },{ "Number",DataItemType.Number },
         { "String",DataItemType.String },{ "Combo",DataItemType.Enum },
         { "Parameter",DataItemType.Enum } };
     public string Description;
