@@ -65,7 +65,7 @@ namespace LANTALOR.Net.FlowView
 
             txtNote.Font = _orgNote.Font;
 
-            App.Preferences[PrefType.FlowView].Prefix = "Nano.FlowChart";
+            App.Preferences[PrefType.Project].Prefix = "Nano.FlowChart";
           
             txtNote.Text = _orgNote.Text;
             txtNote.Select(0, 0);
@@ -125,7 +125,7 @@ namespace LANTALOR.Net.FlowView
         
         private void btnHelp_Click(object sender, EventArgs e)
         {
-            Help.ShowHelp(this, App.HelpFile, HelpNavigator.Topic, App.HelpTopics[HelpID.DlgNote]);
+            Help.ShowHelp(this, App.HelpFile, HelpNavigator.Topic, App.HelpTopics[HelpID.Dialog_NoteBlock]);
         }
 
         private void DlgEditNote_KeyDown(object sender, KeyEventArgs e)
@@ -170,7 +170,7 @@ namespace LANTALOR.Net.FlowView
 
             e.Graphics.ScaleTransform(1.0F, 1.0F);
 
-            using (SolidBrush brush = new SolidBrush(App.Preferences[PrefType.FlowView].Color("BlockTextColor")))
+            using (SolidBrush brush = new SolidBrush(App.Preferences[PrefType.Project].Color("BlockTextColor")))
             {
                 Size size = Size.Ceiling(e.Graphics.MeasureString(s, _note.Font));
                 Point p = new Point((pnlNoteTextSample.ClientRectangle.Width - size.Width) / 2, (pnlNoteTextSample.ClientRectangle.Height - size.Height) / 2);

@@ -82,15 +82,15 @@ namespace LANTALOR.Net.FlowView {
 		public void Setup(CFCContainer fcContainer) {
 			treeFlowcharts.ImageList = _nodeImages;
 
-			foreach (CFlowchartBase fc in fcContainer.GetSortedList(FCKind.Standard123, FCSortOrder.ByName, false, false)) {
+			foreach (CFlowchartBase fc in fcContainer.GetSortedList(FCKind.Standard, FCSortOrder.ByName, false, false)) {
 				TreeNode node = new TreeNode(fc.Name);
 				_node2FC.Add(node, fc);
 				SetNodeImageIndex(node);
 				_nodeStandard.Nodes.Add(node);
 			}
-			foreach (CFlowchartBase fc in fcContainer.GetSortedList(FCKind.FlowchartType_ALLABC, FCSortOrder.ByName, true, false)) {
+			foreach (CFlowchartBase fc in fcContainer.GetSortedList(FCKind.AllCharts, FCSortOrder.ByName, true, false)) {
                 // Subcharts are left out here because the Subchart group lists them.
-                if (fc.Kind==FCKind.SubchartABC) continue;	// Do not add subcharts to this page.
+                if (fc.Kind==FCKind.Subchart) continue;	// Do not add subcharts to this page.
                 TreeNode node = new TreeNode(fc.Name);
 				_node2FC.Add(node, fc);
 				SetNodeImageIndex(node);
@@ -102,8 +102,8 @@ namespace LANTALOR.Net.FlowView {
 				SetNodeImageIndex(node);
 				_nodeSubchart.Nodes.Add(node);
 			}
-			// Unused flowcharts are ordered by last change, not by name.
-			foreach (CFlowchartBase fc in fcContainer.GetSortedList(FCKind.Unused, FCSortOrder.UnusedByLastModified, false, false)) {
+			// Unused flowcharts are ordered by chart order (charts carry no change time).
+			foreach (CFlowchartBase fc in fcContainer.GetSortedList(FCKind.Unused, FCSortOrder.ByOrder, false, false)) {
 				TreeNode node = new TreeNode(fc.Name);
 				_node2FC.Add(node, fc);
 				SetNodeImageIndex(node);
@@ -136,7 +136,7 @@ namespace LANTALOR.Net.FlowView {
 				// its image.
 				CFlowchartBase fc = _node2FC[node];
 				App.DebugAssert(fc!=null, "");
-				if (fc.Kind==FCKind.Standard123) {
+				if (fc.Kind==FCKind.Standard) {
 					if (fc.Unused==true) {
 						node.ImageIndex = (int) NodeImage.StandardUnused;
 					}

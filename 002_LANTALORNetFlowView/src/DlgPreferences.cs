@@ -71,7 +71,7 @@ namespace LANTALOR.Net.FlowView
             // ====================================
             // GENERAL TAB
             // ====================================
-            App.Preferences[PrefType.User].Prefix = "User";
+            App.Preferences[PrefType.User].Prefix = "LantaLor.User";
             // The tab index saved by FormClosing. A non-numeric stored value makes Convert.ToInt32
             // throw FormatException.
             MainTab.SelectedIndex                  = Convert.ToInt32(App.Preferences[PrefType.User].Item("Prefs"));
@@ -426,7 +426,7 @@ namespace LANTALOR.Net.FlowView
         /// </summary>
         private void DlgPreferences_FormClosing(object sender, FormClosingEventArgs e)
         {
-            App.Preferences[PrefType.User].Prefix = "User";
+            App.Preferences[PrefType.User].Prefix = "LantaLor.User";
             App.Preferences[PrefType.User].UpdateDataElement("Prefs", Convert.ToString(MainTab.SelectedIndex));
         }
 
@@ -861,7 +861,7 @@ namespace LANTALOR.Net.FlowView
             // ====================================
             // GENERAL TAB
             // ====================================
-            App.Preferences[PrefType.User].Prefix = "User";
+            App.Preferences[PrefType.User].Prefix = "LantaLor.User";
             App.Preferences[PrefType.User].UpdateDataElement("ToolBarLabels", chkToolbarLabels.Checked ? "1" : "0");
             // Any state other than Large is stored as "2".
             App.Preferences[PrefType.User].UpdateDataElement("ToolBarIcons", rbToolbarIconsLarge.Checked ? "1" : "2");
@@ -1056,7 +1056,7 @@ namespace LANTALOR.Net.FlowView
         private void btnHelp_Click(object sender, EventArgs e)
         {
             // Opens the index topic with the host window as parent.
-            Help.ShowHelp(_host, App.HelpFile, HelpNavigator.Topic, App.HelpTopics[HelpID.Index]);
+            Help.ShowHelp(_host, App.HelpFile, HelpNavigator.Topic, App.HelpTopics[HelpID.Dialog_Preferences]);
         }
 
         private void DlgPreferences_KeyDown(object sender, KeyEventArgs e)

@@ -357,9 +357,16 @@ namespace LANTALOR.Net.FlowView {
 				// would not match the printer.
 				string escapedPrinterName = _printInfo.PrinterName.Replace("\\", "\\\\").Replace("'", "\\'");
 
-				using(ManagementObject mo = new ManagementObject(string.Format("win32_printer.DeviceId='{0}'", escapedPrinterName))) {
-					mo.Get();
-					printerStatus = (PrinterStatuses)Convert.ToInt32(mo.Properties["PrinterStatus"].Value);
+				// WMI exists only on Windows (Mono's System.Management throws): the status is then
+				// unknown and the dialog goes on.
+				try {
+					using(ManagementObject mo = new ManagementObject(string.Format("win32_printer.DeviceId='{0}'", escapedPrinterName))) {
+						mo.Get();
+						printerStatus = (PrinterStatuses)Convert.ToInt32(mo.Properties["PrinterStatus"].Value);
+					}
+				}
+				catch(Exception) {
+					printerStatus = PrinterStatuses.Unknown;
 				}
 
 				switch(printerStatus) {

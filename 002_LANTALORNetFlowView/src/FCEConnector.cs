@@ -79,7 +79,7 @@ namespace LANTALOR.Net.FlowView
         // Assumes that all argments are in range and valid.
         public static SegmentPoint CreatetAdjacentSegmentPoint(SegmentPoint segmentPoint, Directions direction) {
             // If invalid Direction, there is no point there.
-            if(direction == Directions.Nowhere) return null;
+            if(direction == Directions.None) return null;
 
 
             // Make a copy of the point to move.
@@ -107,13 +107,13 @@ namespace LANTALOR.Net.FlowView
                         case Anchor.TopCenter       : adjacentPoint.Anchor = Anchor.BottomCenter;       break;
                         case Anchor.TopRight        : adjacentPoint.Anchor = Anchor.BottomRight;        break;
 
-                        case Anchor.CenterLeft      : adjacentPoint.Anchor = Anchor.TopLeft;            break;
-                        case Anchor.Center          : adjacentPoint.Anchor = Anchor.TopCenter;          break;
-                        case Anchor.CenterRight     : adjacentPoint.Anchor = Anchor.TopRight;           break;
+                        case Anchor.MidLeft      : adjacentPoint.Anchor = Anchor.TopLeft;            break;
+                        case Anchor.MidCenter          : adjacentPoint.Anchor = Anchor.TopCenter;          break;
+                        case Anchor.MidRight     : adjacentPoint.Anchor = Anchor.TopRight;           break;
 
-                        case Anchor.BottomLeft      : adjacentPoint.Anchor = Anchor.CenterLeft;         break;
-                        case Anchor.BottomCenter    : adjacentPoint.Anchor = Anchor.Center;             break;
-                        case Anchor.BottomRight     : adjacentPoint.Anchor = Anchor.CenterRight;        break;
+                        case Anchor.BottomLeft      : adjacentPoint.Anchor = Anchor.MidLeft;         break;
+                        case Anchor.BottomCenter    : adjacentPoint.Anchor = Anchor.MidCenter;             break;
+                        case Anchor.BottomRight     : adjacentPoint.Anchor = Anchor.MidRight;        break;
                         // Block anchors and NoAnchor are not part of the 3x3 grid, so they have no
                         // neighbour and yield null. The row may already have been changed on the
                         // copy, but the copy is dropped.
@@ -131,12 +131,12 @@ namespace LANTALOR.Net.FlowView
                         adjacentPoint.Address.Row++;
                     }
                     switch(adjacentPoint.Anchor) {
-                        case Anchor.TopLeft         : adjacentPoint.Anchor = Anchor.CenterLeft;         break;
-                        case Anchor.TopCenter       : adjacentPoint.Anchor = Anchor.Center;             break;
-                        case Anchor.TopRight        : adjacentPoint.Anchor = Anchor.CenterRight;        break;
-                        case Anchor.CenterLeft      : adjacentPoint.Anchor = Anchor.BottomLeft;         break;
-                        case Anchor.Center          : adjacentPoint.Anchor = Anchor.BottomCenter;       break;
-                        case Anchor.CenterRight     : adjacentPoint.Anchor = Anchor.BottomRight;        break;
+                        case Anchor.TopLeft         : adjacentPoint.Anchor = Anchor.MidLeft;         break;
+                        case Anchor.TopCenter       : adjacentPoint.Anchor = Anchor.MidCenter;             break;
+                        case Anchor.TopRight        : adjacentPoint.Anchor = Anchor.MidRight;        break;
+                        case Anchor.MidLeft      : adjacentPoint.Anchor = Anchor.BottomLeft;         break;
+                        case Anchor.MidCenter          : adjacentPoint.Anchor = Anchor.BottomCenter;       break;
+                        case Anchor.MidRight     : adjacentPoint.Anchor = Anchor.BottomRight;        break;
                         case Anchor.BottomLeft      : adjacentPoint.Anchor = Anchor.TopLeft;            break;
                         case Anchor.BottomCenter    : adjacentPoint.Anchor = Anchor.TopCenter;          break;
                         case Anchor.BottomRight     : adjacentPoint.Anchor = Anchor.TopRight;           break;
@@ -160,9 +160,9 @@ namespace LANTALOR.Net.FlowView
                         case Anchor.TopCenter       : adjacentPoint.Anchor = Anchor.TopLeft;            break;
                         case Anchor.TopRight        : adjacentPoint.Anchor = Anchor.TopCenter;          break;
 
-                        case Anchor.CenterLeft      : adjacentPoint.Anchor = Anchor.CenterRight;        break;
-                        case Anchor.Center          : adjacentPoint.Anchor = Anchor.CenterLeft;         break;
-                        case Anchor.CenterRight     : adjacentPoint.Anchor = Anchor.Center;             break;
+                        case Anchor.MidLeft      : adjacentPoint.Anchor = Anchor.MidRight;        break;
+                        case Anchor.MidCenter          : adjacentPoint.Anchor = Anchor.MidLeft;         break;
+                        case Anchor.MidRight     : adjacentPoint.Anchor = Anchor.MidCenter;             break;
 
                         case Anchor.BottomLeft      : adjacentPoint.Anchor = Anchor.BottomRight;        break;
                         case Anchor.BottomCenter    : adjacentPoint.Anchor = Anchor.BottomLeft;         break;
@@ -186,9 +186,9 @@ namespace LANTALOR.Net.FlowView
                         case Anchor.TopCenter       : adjacentPoint.Anchor = Anchor.TopRight;           break;
                         case Anchor.TopRight        : adjacentPoint.Anchor = Anchor.TopLeft;            break;
 
-                        case Anchor.CenterLeft      : adjacentPoint.Anchor = Anchor.Center;             break;
-                        case Anchor.Center          : adjacentPoint.Anchor = Anchor.CenterRight;        break;
-                        case Anchor.CenterRight     : adjacentPoint.Anchor = Anchor.CenterLeft;         break;
+                        case Anchor.MidLeft      : adjacentPoint.Anchor = Anchor.MidCenter;             break;
+                        case Anchor.MidCenter          : adjacentPoint.Anchor = Anchor.MidRight;        break;
+                        case Anchor.MidRight     : adjacentPoint.Anchor = Anchor.MidLeft;         break;
 
                         case Anchor.BottomLeft      : adjacentPoint.Anchor = Anchor.BottomCenter;       break;
                         case Anchor.BottomCenter    : adjacentPoint.Anchor = Anchor.BottomRight;        break;
@@ -213,7 +213,7 @@ namespace LANTALOR.Net.FlowView
         /// <param name="direction"></param>
         public void MoveToNextPoint(Directions direction) {
             // If invalid Direction, there is no point there.
-            if(direction == Directions.Nowhere) return;
+            if(direction == Directions.None) return;
 
             // Do a direction depended caculation, and crossing over a cell boundary.
             switch(direction) {
@@ -234,14 +234,14 @@ namespace LANTALOR.Net.FlowView
                         case Anchor.TopCenter       : Anchor = Anchor.BottomCenter;         break;
                         case Anchor.TopRight        : Anchor = Anchor.BottomRight;          break;
 
-                        case Anchor.CenterLeft      : Anchor = Anchor.TopLeft;              break;
-                        case Anchor.Center          : Anchor = Anchor.TopCenter;            break;
-                        case Anchor.CenterRight     : Anchor = Anchor.TopRight;             break;
+                        case Anchor.MidLeft      : Anchor = Anchor.TopLeft;              break;
+                        case Anchor.MidCenter          : Anchor = Anchor.TopCenter;            break;
+                        case Anchor.MidRight     : Anchor = Anchor.TopRight;             break;
 
-                        case Anchor.BottomLeft      : Anchor = Anchor.CenterLeft;           break;
-                        case Anchor.BottomCenter    : Anchor = Anchor.Center;               break;
+                        case Anchor.BottomLeft      : Anchor = Anchor.MidLeft;           break;
+                        case Anchor.BottomCenter    : Anchor = Anchor.MidCenter;               break;
                         // An anchor outside the 3x3 grid matches no case and is left as it is.
-                        case Anchor.BottomRight     : Anchor = Anchor.CenterRight;          break;
+                        case Anchor.BottomRight     : Anchor = Anchor.MidRight;          break;
                     }
                     break;
 
@@ -251,12 +251,12 @@ namespace LANTALOR.Net.FlowView
                         Address.Row++;
                     }
                     switch(Anchor) {
-                        case Anchor.TopLeft         : Anchor = Anchor.CenterLeft;           break;
-                        case Anchor.TopCenter       : Anchor = Anchor.Center;               break;
-                        case Anchor.TopRight        : Anchor = Anchor.CenterRight;          break;
-                        case Anchor.CenterLeft      : Anchor = Anchor.BottomLeft;           break;
-                        case Anchor.Center          : Anchor = Anchor.BottomCenter;         break;
-                        case Anchor.CenterRight     : Anchor = Anchor.BottomRight;          break;
+                        case Anchor.TopLeft         : Anchor = Anchor.MidLeft;           break;
+                        case Anchor.TopCenter       : Anchor = Anchor.MidCenter;               break;
+                        case Anchor.TopRight        : Anchor = Anchor.MidRight;          break;
+                        case Anchor.MidLeft      : Anchor = Anchor.BottomLeft;           break;
+                        case Anchor.MidCenter          : Anchor = Anchor.BottomCenter;         break;
+                        case Anchor.MidRight     : Anchor = Anchor.BottomRight;          break;
                         case Anchor.BottomLeft      : Anchor = Anchor.TopLeft;              break;
                         case Anchor.BottomCenter    : Anchor = Anchor.TopCenter;            break;
                         case Anchor.BottomRight     : Anchor = Anchor.TopRight;             break;
@@ -273,9 +273,9 @@ namespace LANTALOR.Net.FlowView
                         case Anchor.TopCenter       : Anchor = Anchor.TopLeft;              break;
                         case Anchor.TopRight        : Anchor = Anchor.TopCenter;            break;
 
-                        case Anchor.CenterLeft      : Anchor = Anchor.CenterRight;          break;
-                        case Anchor.Center          : Anchor = Anchor.CenterLeft;           break;
-                        case Anchor.CenterRight     : Anchor = Anchor.Center;               break;
+                        case Anchor.MidLeft      : Anchor = Anchor.MidRight;          break;
+                        case Anchor.MidCenter          : Anchor = Anchor.MidLeft;           break;
+                        case Anchor.MidRight     : Anchor = Anchor.MidCenter;               break;
 
                         case Anchor.BottomLeft      : Anchor = Anchor.BottomRight;          break;
                         case Anchor.BottomCenter    : Anchor = Anchor.BottomLeft;           break;
@@ -293,9 +293,9 @@ namespace LANTALOR.Net.FlowView
                         case Anchor.TopCenter       : Anchor = Anchor.TopRight;             break;
                         case Anchor.TopRight        : Anchor = Anchor.TopLeft;              break;
 
-                        case Anchor.CenterLeft      : Anchor = Anchor.Center;               break;
-                        case Anchor.Center          : Anchor = Anchor.CenterRight;          break;
-                        case Anchor.CenterRight     : Anchor = Anchor.CenterLeft;           break;
+                        case Anchor.MidLeft      : Anchor = Anchor.MidCenter;               break;
+                        case Anchor.MidCenter          : Anchor = Anchor.MidRight;          break;
+                        case Anchor.MidRight     : Anchor = Anchor.MidLeft;           break;
 
                         case Anchor.BottomLeft      : Anchor = Anchor.BottomCenter;         break;
                         case Anchor.BottomCenter    : Anchor = Anchor.BottomRight;          break;
@@ -329,7 +329,7 @@ namespace LANTALOR.Net.FlowView
         public bool IsEmpty() {
             // A point is empty if either its address is None or its anchor is NoAnchor; one of the
             // two is enough.
-            return Address == BlockAddress.None || Anchor == Anchor.NoAnchor;
+            return Address == BlockAddress.None || Anchor == Anchor.None;
         }
 
         // support methods required to use for Hashtable keys
@@ -405,6 +405,12 @@ namespace LANTALOR.Net.FlowView
         }
 
         /// <summary>
+        /// A segment of no connector yet (connector ID -1), as the in-process line builds them.
+        /// </summary>
+        public Segment(SegmentPoint newStart, SegmentPoint newEnd, LineType newType, Directions newDirection)
+            : this(newStart, newEnd, newType, newDirection, -1) { }
+
+        /// <summary>
         /// Creates and returns a new Segment with the same values as "this" segemnt.
         /// </summary>
         /// <returns></returns>
@@ -443,8 +449,8 @@ namespace LANTALOR.Net.FlowView
             // Each read builds a new instance with NoAnchor and None points, so changing one
             // result never affects another.
             return new Segment(
-                    new SegmentPoint(false, false, Anchor.NoAnchor, BlockAddress.None), 
-                    new SegmentPoint(false, false, Anchor.NoAnchor, BlockAddress.None), 
+                    new SegmentPoint(false, false, Anchor.None, BlockAddress.None), 
+                    new SegmentPoint(false, false, Anchor.None, BlockAddress.None), 
                     LineType.Normal, Directions.None, 0);
         }}
 
@@ -468,7 +474,7 @@ namespace LANTALOR.Net.FlowView
                     switch(End.Anchor) {
                         case Anchor.TopLeft         : return SegmentID.TL_TC;           // End.Anchor
                         case Anchor.TopRight        : return SegmentID.TC_TR;
-                        case Anchor.Center          : return SegmentID.TC_CC;
+                        case Anchor.MidCenter          : return SegmentID.TC_CC;
                         case Anchor.BlockTop        : return SegmentID.TC_BkT;
                         case Anchor.BottomCenter    : return SegmentID.TC_pBC;
 
@@ -478,27 +484,27 @@ namespace LANTALOR.Net.FlowView
                 case Anchor.TopLeft:						// Top Left
                     switch(End.Anchor) {
                         case Anchor.TopCenter       : return SegmentID.TL_TC;
-                        case Anchor.CenterLeft      : return SegmentID.TL_CL;
+                        case Anchor.MidLeft      : return SegmentID.TL_CL;
                         case Anchor.BottomLeft      : return SegmentID.TL_pBL;
                         case Anchor.TopRight        : return SegmentID.TL_pTR;
 
                         default                     : return SegmentID.BadCellSegmentID;
                     }
 
-                case Anchor.CenterLeft:							// Center Left
+                case Anchor.MidLeft:							// Center Left
                     switch(End.Anchor) {
                         case Anchor.TopLeft         : return SegmentID.TL_CL;
-                        case Anchor.Center          : return SegmentID.CL_CC;
+                        case Anchor.MidCenter          : return SegmentID.CL_CC;
                         case Anchor.BottomLeft      : return SegmentID.CL_BL;
-                        case Anchor.BlockLeftSide   : return SegmentID.CL_BkL;
-                        case Anchor.CenterRight     : return SegmentID.CL_pCR;
+                        case Anchor.BlockLeft   : return SegmentID.CL_BkL;
+                        case Anchor.MidRight     : return SegmentID.CL_pCR;
 
                         default                     : return SegmentID.BadCellSegmentID;
                    }
 
                 case Anchor.BottomLeft :							// Bottom Left
                     switch(End.Anchor) {
-                        case Anchor.CenterLeft      : return SegmentID.CL_BL;
+                        case Anchor.MidLeft      : return SegmentID.CL_BL;
                         // BlockBottom is matched like BottomCenter here and in the Center and
                         // BottomRight cases, so it gives the same IDs.
                         case Anchor.BottomCenter: case Anchor.BlockBottom:
@@ -512,7 +518,7 @@ namespace LANTALOR.Net.FlowView
                 // BlockBottom as a start is treated like BottomCenter.
                 case Anchor.BottomCenter: case Anchor.BlockBottom:// Bottom Center
                     switch(End.Anchor) {
-                        case Anchor.Center          : return SegmentID.CC_BC;
+                        case Anchor.MidCenter          : return SegmentID.CC_BC;
                         case Anchor.BottomLeft      : return SegmentID.BL_BC;
                         case Anchor.BottomRight     : return SegmentID.BC_BR;
                         case Anchor.TopCenter       : return SegmentID.BC_nTC;
@@ -522,23 +528,23 @@ namespace LANTALOR.Net.FlowView
 
                 case Anchor.BottomRight:							// Bottom Right
                     switch(End.Anchor) {
-                        case Anchor.CenterRight     : return SegmentID.CR_BR;
+                        case Anchor.MidRight     : return SegmentID.CR_BR;
                         case Anchor.BottomCenter: case Anchor.BlockBottom:
                                                       return SegmentID.BC_BR;
                         case Anchor.BottomLeft      : return SegmentID.BR_nBL;
                         case Anchor.TopRight        : return SegmentID.BR_nTR;
-                        case Anchor.BlockBottomRight: return SegmentID.BkBR_BR;
+                        case Anchor.BlockRightBottom: return SegmentID.BkBR_BR;
 
                         default                     : return SegmentID.BadCellSegmentID;
                     }
 
-                case Anchor.CenterRight:							// Center Right
+                case Anchor.MidRight:							// Center Right
                     switch(End.Anchor) {
                         case Anchor.TopRight        : return SegmentID.TR_CR;
-                        case Anchor.Center          : return SegmentID.CC_CR;
-                        case Anchor.CenterLeft      : return SegmentID.CR_nCL;
+                        case Anchor.MidCenter          : return SegmentID.CC_CR;
+                        case Anchor.MidLeft      : return SegmentID.CR_nCL;
                         case Anchor.BottomRight     : return SegmentID.CR_BR;
-                        case Anchor.BlockRightSide  : return SegmentID.BkR_CR;
+                        case Anchor.BlockRight  : return SegmentID.BkR_CR;
 
                         default                     : return SegmentID.BadCellSegmentID;
                     }
@@ -547,17 +553,17 @@ namespace LANTALOR.Net.FlowView
                     switch(End.Anchor) {
                         case Anchor.TopCenter       : return SegmentID.TC_TR;
                         case Anchor.TopLeft         : return SegmentID.TR_nTL;
-                        case Anchor.CenterRight     : return SegmentID.TR_CR;
+                        case Anchor.MidRight     : return SegmentID.TR_CR;
                         case Anchor.BottomRight     : return SegmentID.TR_pBR;
 
                         default                     : return SegmentID.BadCellSegmentID;
                     }
 
-                case Anchor.Center:							// Center
+                case Anchor.MidCenter:							// Center
                     switch(End.Anchor) {
                         case Anchor.TopCenter       : return SegmentID.TC_CC;
-                        case Anchor.CenterLeft      : return SegmentID.CL_CC;
-                        case Anchor.CenterRight     : return SegmentID.CC_CR;
+                        case Anchor.MidLeft      : return SegmentID.CL_CC;
+                        case Anchor.MidRight     : return SegmentID.CC_CR;
                         case Anchor.BottomCenter: case Anchor.BlockBottom:
                                                       return SegmentID.CC_BC;
 
@@ -567,19 +573,19 @@ namespace LANTALOR.Net.FlowView
                 // (BlockTop and BlockRightSide). Any other end gives BadCellSegmentID.
                 case Anchor.BlockTop:
                     if(End.Anchor == Anchor.TopCenter) return SegmentID.TC_BkT;
-                    if(End.Anchor == Anchor.BlockRightSide)return SegmentID.BkR_BkT;
+                    if(End.Anchor == Anchor.BlockRight)return SegmentID.BkR_BkT;
                     return SegmentID.BadCellSegmentID;
 
-                case Anchor.BlockLeftSide:
-                    if(End.Anchor == Anchor.CenterLeft) return SegmentID.CL_BkL;
+                case Anchor.BlockLeft:
+                    if(End.Anchor == Anchor.MidLeft) return SegmentID.CL_BkL;
                     return SegmentID.BadCellSegmentID;
 
-                case Anchor.BlockRightSide:
-                    if(End.Anchor == Anchor.CenterRight) return SegmentID.BkR_CR;
+                case Anchor.BlockRight:
+                    if(End.Anchor == Anchor.MidRight) return SegmentID.BkR_CR;
                     if(End.Anchor == Anchor.BlockTop) return SegmentID.BkR_BkT;
                     return SegmentID.BadCellSegmentID;
 
-                case Anchor.BlockBottomRight:
+                case Anchor.BlockRightBottom:
                     if(End.Anchor == Anchor.BottomRight)return SegmentID.BkBR_BR;
                     return SegmentID.BadCellSegmentID;
                 
@@ -769,36 +775,36 @@ namespace LANTALOR.Net.FlowView
             // is traced.
             if(Count == 1) {
                 if(this[0].Type != LineType.LoopBack) {
-                    App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.InvalidLoopBack, "Connector with only one segment is not flagged as a loopback segment.");
+                    App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_1SegNotLoopback, "Connector with only one segment is not flagged as a loopback segment.");
                 } else if(this[0].Start.Address != this[0].End.Address) {
-                    App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.LoopBackAddressMismatch, "Start and end points of a loopback segment have different addresses.");
-                } else if(this[0].Start.Anchor != Anchor.BlockRightSide) {
-                    App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.LoopBackStartAnchorBad, "First point in loopback connector not anchored at BlockRightSide.");
+                    App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_LoopbackToDiffBlock, "Start and end points of a loopback segment have different addresses.");
+                } else if(this[0].Start.Anchor != Anchor.BlockRight) {
+                    App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_LoopbackStartNotRight, "First point in loopback connector not anchored at BlockRightSide.");
                 } else if(this[0].End.Anchor != Anchor.BlockTop) {
-                    App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.LoopBackEndAnchorBad, "Second point in loopback connector anchored at BlockTop.");
+                    App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_LoopbackEndNotTop, "Second point in loopback connector anchored at BlockTop.");
                 }
             } else {
                 for(int i = 0; i < Count; i++) {
-                    if(this[i].Type == LineType.Normal || this[i].Type == LineType.LoopBack)
-                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.MisplacedLoopBack, "Normal or DoLoop segment marked as a LoopBack.");
+                    if(this[i].Type == LineType.LoopBack)
+                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_LoopbackNot1Seg, "Normal or DoLoop segment marked as a LoopBack.");
                     // Each segment is measured from its own points and must be in a straight line,
                     // agree with its stored Direction, and span exactly one step.
                     Measurement measurement = FCEUtil.MeasureDistance(this[i].Start.Address, this[i].Start.Anchor, this[i].End.Address, this[i].End.Anchor);
 
                     if(measurement.Direction == Directions.None)
-                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.SegmentNotInLine, "Start and end point in a segment are not in a line.");
+                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_SegPointsNotInLine, "Start and end point in a segment are not in a line.");
                     else if(measurement.Direction != this[i].Direction) 
-                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.SegmentDirectionBad, "Segment direction does not match actual direction.");
+                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_SegDirectionWrong, "Segment direction does not match actual direction.");
                     else if(measurement.Segments == 0)
-                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.ZeroLengthSegment, "Start and end point in a segment are the same point.");
+                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_SegPointsSame, "Start and end point in a segment are the same point.");
                     else if(measurement.Segments != 1)
-                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.SegmentTooLong, "Start and end points are further apart then one segment.");
+                        App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_SegTooLong, "Start and end points are further apart then one segment.");
 
                     // The last segment has no successor, so the link check stops one segment
                     // short. Points are compared by anchor and address only.
                     if(i < Count-1) {
                         if(this[i].End != this[i+1].Start)
-                            App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.PathBroken, "End point of a segment is not the same as the start point of the next segment.");
+                            App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCECon_SegLinkBroken, "End point of a segment is not the same as the start point of the next segment.");
                     }
                 }
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.ProjectWorks;
 using System.Resources;
 using LANTALOR.Net.Utilities;
 
@@ -53,11 +52,11 @@ namespace LANTALOR.Net.FlowView
         }
         internal static Boolean OnTheLeft(Anchor TargetAnchor)
         {
-            return TargetAnchor == Anchor.TopLeft || TargetAnchor == Anchor.MiddleLeft || TargetAnchor == Anchor.BottomLeft;
+            return TargetAnchor == Anchor.TopLeft || TargetAnchor == Anchor.MidLeft || TargetAnchor == Anchor.BottomLeft;
         }
         internal static Boolean OnTheRight(Anchor TargetAnchor)
         {
-            return TargetAnchor == Anchor.TopRight || TargetAnchor == Anchor.MiddleRight || TargetAnchor == Anchor.BottomRight;
+            return TargetAnchor == Anchor.TopRight || TargetAnchor == Anchor.MidRight || TargetAnchor == Anchor.BottomRight;
         }
         /// <summary>
         /// MiddleMiddle counts as horizontal centre here. MiddleTop and MiddleBottom are not
@@ -65,8 +64,8 @@ namespace LANTALOR.Net.FlowView
         /// </summary>
         internal static Boolean OnTheHorizontalCenter(Anchor TargetAnchor)
         {
-            return TargetAnchor == Anchor.MiddleLeft || TargetAnchor == Anchor.MiddleCenter ||
-                TargetAnchor == Anchor.MiddleRight || TargetAnchor == Anchor.MiddleMiddle;
+            return TargetAnchor == Anchor.MidLeft || TargetAnchor == Anchor.BlockRight ||
+                TargetAnchor == Anchor.MidRight || TargetAnchor == Anchor.MidCenter;
         }
         /// <summary>
         /// MiddleTop and BottomTop are included as vertical-centre anchors, so a vertical run
@@ -74,8 +73,8 @@ namespace LANTALOR.Net.FlowView
         /// </summary>
         internal static Boolean OnTheVerticalCenter(Anchor TargetAnchor)
         {
-            return TargetAnchor == Anchor.TopCenter || TargetAnchor == Anchor.MiddleMiddle ||
-                TargetAnchor == Anchor.BottomCenter || TargetAnchor == Anchor.MiddleTop || TargetAnchor == Anchor.BottomTop;
+            return TargetAnchor == Anchor.TopCenter || TargetAnchor == Anchor.MidCenter ||
+                TargetAnchor == Anchor.BottomCenter || TargetAnchor == Anchor.BlockTop || TargetAnchor == Anchor.BlockLeft;
         }
         /// <summary>
         /// Two anchors are in the same row when both are top, both are horizontal centre, or both
@@ -97,7 +96,7 @@ namespace LANTALOR.Net.FlowView
         /// </summary>
         internal static Boolean GoesThroughCenter(Segment segment)
         {
-            return ((segment.Start.Anchor == Anchor.MiddleMiddle) || (segment.End.Anchor == Anchor.MiddleMiddle));
+            return ((segment.Start.Anchor == Anchor.MidCenter) || (segment.End.Anchor == Anchor.MidCenter));
         }
         /// <summary>
         /// Both ends must be in the same cell and on its top edge. A top-edge run that spans two
@@ -130,20 +129,20 @@ namespace LANTALOR.Net.FlowView
                     return 0;
 
                 //Middle Row
-                case Anchor.MiddleLeft:
-                case Anchor.MiddleRight:
-                case Anchor.MiddleMiddle:
-                case Anchor.MiddleTop:
-                case Anchor.MiddleBottom:
-                case Anchor.MiddleCenter:
+                case Anchor.MidLeft:
+                case Anchor.MidRight:
+                case Anchor.MidCenter:
+                case Anchor.BlockTop:
+                case Anchor.BlockBottom:
+                case Anchor.BlockRight:
+                case Anchor.BlockLeft:
                     return 1;
 
                 //Bottom Row
                 case Anchor.BottomLeft:
                 case Anchor.BottomCenter:
                 case Anchor.BottomRight:
-                case Anchor.BottomTop:
-                case Anchor.BottomMiddle:
+                case Anchor.BlockRightBottom:
                     return 2;
 
                 //Not a row
@@ -162,24 +161,24 @@ namespace LANTALOR.Net.FlowView
             {
                 //Left Column
                 case Anchor.TopLeft:
-                case Anchor.MiddleLeft:
+                case Anchor.MidLeft:
                 case Anchor.BottomLeft:
                     return 0;
 
                 //Middle Column
                 case Anchor.TopCenter:
                 case Anchor.BottomCenter:
-                case Anchor.MiddleMiddle:
-                case Anchor.MiddleTop:
-                case Anchor.MiddleBottom:
-                case Anchor.MiddleCenter:
-                case Anchor.BottomTop:
-                case Anchor.BottomMiddle:
+                case Anchor.MidCenter:
+                case Anchor.BlockTop:
+                case Anchor.BlockBottom:
+                case Anchor.BlockRight:
+                case Anchor.BlockLeft:
+                case Anchor.BlockRightBottom:
                     return 1;
 
                 //Right Column
                 case Anchor.TopRight:
-                case Anchor.MiddleRight:
+                case Anchor.MidRight:
                 case Anchor.BottomRight:
                     return 2;
 
@@ -250,8 +249,8 @@ namespace LANTALOR.Net.FlowView
             // route.
             if (startAddress == endAddress)
             {
-                if ((startAnchor == Anchor.BottomCenter && endAnchor == Anchor.MiddleTop) ||
-                    (startAnchor == Anchor.BottomCenter && endAnchor == Anchor.MiddleBottom))
+                if ((startAnchor == Anchor.BottomCenter && endAnchor == Anchor.BlockTop) ||
+                    (startAnchor == Anchor.BottomCenter && endAnchor == Anchor.BlockBottom))
                     return Measurement.NullRoute;
             }
             Measurement calcMeasurement = Measurement.NullRoute;
@@ -269,16 +268,16 @@ namespace LANTALOR.Net.FlowView
                 //Segments = distance between rows
                 calcMeasurement.Segments = System.Math.Abs(endRow - startRow);
                 // Equal rows leave Segments at 0 and keep the Direction from NullRoute.
-                if (startRow < endRow) calcMeasurement.Direction = Directions.Up;
-                else if (startRow > endRow) calcMeasurement.Direction = Directions.Down;
+                if (startRow < endRow) calcMeasurement.Direction = Directions.Down;
+                else if (startRow > endRow) calcMeasurement.Direction = Directions.Up;
             }
             else if (startRow == endRow)
             {
                 //Drawing horizontally
                 //Segments = distance between columns
                 calcMeasurement.Segments = System.Math.Abs(endCol - startCol);
-                if (startCol < endCol) calcMeasurement.Direction = Directions.Leftward;
-                else if (startCol > endCol) calcMeasurement.Direction = Directions.Rightward;
+                if (startCol < endCol) calcMeasurement.Direction = Directions.Right;
+                else if (startCol > endCol) calcMeasurement.Direction = Directions.Left;
             }
             return calcMeasurement;
         }
@@ -289,12 +288,12 @@ namespace LANTALOR.Net.FlowView
         {
             switch (Direction)
             {
-                case Directions.Down: return Directions.Up;
                 case Directions.Up: return Directions.Down;
-                case Directions.Rightward: return Directions.Leftward;
-                case Directions.Leftward: return Directions.Rightward;
+                case Directions.Down: return Directions.Up;
+                case Directions.Left: return Directions.Right;
+                case Directions.Right: return Directions.Left;
             }
-            return Directions.Invalid;
+            return Directions.None;
         }
         /// <summary>
         /// Removes adjacent pairs of opposite moves from the route, such as Up followed by Down.
@@ -312,7 +311,7 @@ namespace LANTALOR.Net.FlowView
                 // ReverseDirection is declared outside the inner loop, so an entry that is not one
                 // of the four directions keeps the value from the previous step.
                 Directions LastDirection = Route[0];
-                Directions ReverseDirection = Directions.Invalid;
+                Directions ReverseDirection = Directions.None;
                 for (int RouteDepth = 1; RouteDepth < Route.Count; RouteDepth++)
                 {
                     if (RouteDepth == 1 && SkipFirst)
@@ -322,10 +321,10 @@ namespace LANTALOR.Net.FlowView
                     }
                     switch (Route[RouteDepth])
                     {
-                        case Directions.Down: ReverseDirection = Directions.Up; break;
                         case Directions.Up: ReverseDirection = Directions.Down; break;
-                        case Directions.Rightward: ReverseDirection = Directions.Leftward; break;
-                        case Directions.Leftward: ReverseDirection = Directions.Rightward; break;
+                        case Directions.Down: ReverseDirection = Directions.Up; break;
+                        case Directions.Left: ReverseDirection = Directions.Right; break;
+                        case Directions.Right: ReverseDirection = Directions.Left; break;
                     }
                     if (LastDirection == ReverseDirection)
                     {
@@ -365,13 +364,13 @@ namespace LANTALOR.Net.FlowView
                 case Anchor.TopLeft:
                 case Anchor.TopCenter:
                 case Anchor.TopRight:
-                case Anchor.MiddleLeft:
-                case Anchor.MiddleRight:
-                case Anchor.MiddleMiddle:
+                case Anchor.MidLeft:
+                case Anchor.MidRight:
+                case Anchor.MidCenter:
                 case Anchor.BottomLeft:
                 case Anchor.BottomCenter:
-                case Anchor.MiddleCenter:
-                case Anchor.BottomMiddle:
+                case Anchor.BlockRight:
+                case Anchor.BlockRightBottom:
                     foreach (Segment segment in cells[address].Segments)
                     {
                         if ((segment.Start.Anchor == mouseAnchor) && (segment.Start.Address == address))
@@ -407,13 +406,13 @@ namespace LANTALOR.Net.FlowView
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.Left_Center:
-                        if ((segment.Start.Anchor == Anchor.MiddleLeft && segment.End.Anchor == Anchor.MiddleMiddle) ||
-                                (segment.End.Anchor == Anchor.MiddleLeft && segment.Start.Anchor == Anchor.MiddleMiddle))
+                        if ((segment.Start.Anchor == Anchor.MidLeft && segment.End.Anchor == Anchor.MidCenter) ||
+                                (segment.End.Anchor == Anchor.MidLeft && segment.Start.Anchor == Anchor.MidCenter))
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.Center_Right:
-                        if ((segment.Start.Anchor == Anchor.MiddleMiddle && segment.End.Anchor == Anchor.MiddleRight) ||
-                                (segment.End.Anchor == Anchor.MiddleMiddle && segment.Start.Anchor == Anchor.MiddleRight))
+                        if ((segment.Start.Anchor == Anchor.MidCenter && segment.End.Anchor == Anchor.MidRight) ||
+                                (segment.End.Anchor == Anchor.MidCenter && segment.Start.Anchor == Anchor.MidRight))
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.BottomLeft_BottomCenter:
@@ -427,33 +426,33 @@ namespace LANTALOR.Net.FlowView
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.TopLeft_Left:
-                        if ((segment.Start.Anchor == Anchor.TopLeft && segment.End.Anchor == Anchor.MiddleLeft) ||
-                                (segment.End.Anchor == Anchor.TopLeft && segment.Start.Anchor == Anchor.MiddleLeft))
+                        if ((segment.Start.Anchor == Anchor.TopLeft && segment.End.Anchor == Anchor.MidLeft) ||
+                                (segment.End.Anchor == Anchor.TopLeft && segment.Start.Anchor == Anchor.MidLeft))
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.Left_BottomLeft:
-                        if ((segment.Start.Anchor == Anchor.MiddleLeft && segment.End.Anchor == Anchor.BottomLeft) ||
-                                (segment.End.Anchor == Anchor.MiddleLeft && segment.Start.Anchor == Anchor.BottomLeft))
+                        if ((segment.Start.Anchor == Anchor.MidLeft && segment.End.Anchor == Anchor.BottomLeft) ||
+                                (segment.End.Anchor == Anchor.MidLeft && segment.Start.Anchor == Anchor.BottomLeft))
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.TopCenter_Center:
-                        if ((segment.Start.Anchor == Anchor.TopCenter && segment.End.Anchor == Anchor.MiddleMiddle) ||
-                                (segment.End.Anchor == Anchor.TopCenter && segment.Start.Anchor == Anchor.MiddleMiddle))
+                        if ((segment.Start.Anchor == Anchor.TopCenter && segment.End.Anchor == Anchor.MidCenter) ||
+                                (segment.End.Anchor == Anchor.TopCenter && segment.Start.Anchor == Anchor.MidCenter))
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.Center_BottomCenter:
-                        if ((segment.Start.Anchor == Anchor.MiddleMiddle && segment.End.Anchor == Anchor.BottomCenter) ||
-                                (segment.End.Anchor == Anchor.MiddleMiddle && segment.Start.Anchor == Anchor.BottomCenter))
+                        if ((segment.Start.Anchor == Anchor.MidCenter && segment.End.Anchor == Anchor.BottomCenter) ||
+                                (segment.End.Anchor == Anchor.MidCenter && segment.Start.Anchor == Anchor.BottomCenter))
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.TopRight_Right:
-                        if ((segment.Start.Anchor == Anchor.TopRight && segment.End.Anchor == Anchor.MiddleRight) ||
-                                (segment.End.Anchor == Anchor.TopRight && segment.Start.Anchor == Anchor.MiddleRight))
+                        if ((segment.Start.Anchor == Anchor.TopRight && segment.End.Anchor == Anchor.MidRight) ||
+                                (segment.End.Anchor == Anchor.TopRight && segment.Start.Anchor == Anchor.MidRight))
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.Right_BottomRight:
-                        if ((segment.Start.Anchor == Anchor.MiddleRight && segment.End.Anchor == Anchor.BottomRight) ||
-                                (segment.End.Anchor == Anchor.MiddleRight && segment.Start.Anchor == Anchor.BottomRight))
+                        if ((segment.Start.Anchor == Anchor.MidRight && segment.End.Anchor == Anchor.BottomRight) ||
+                                (segment.End.Anchor == Anchor.MidRight && segment.Start.Anchor == Anchor.BottomRight))
                             selectedList.Add(segment);
                         break;
                     // For the block-bottom link, the segment must also start in this exact cell,
@@ -465,20 +464,20 @@ namespace LANTALOR.Net.FlowView
                             selectedList.Add(segment);
                         break;
                     case MouseSegments.BlockTop_Top:
-                        if ((segment.Start.Anchor == Anchor.TopCenter && segment.End.Anchor == Anchor.MiddleTop) ||
-                                (segment.End.Anchor == Anchor.TopCenter && segment.Start.Anchor == Anchor.MiddleTop))
+                        if ((segment.Start.Anchor == Anchor.TopCenter && segment.End.Anchor == Anchor.BlockTop) ||
+                                (segment.End.Anchor == Anchor.TopCenter && segment.Start.Anchor == Anchor.BlockTop))
                             selectedList.Add(segment);
                         break;
                     // This match depends on direction: only a segment going from MiddleCenter to
                     // MiddleRight is picked.
                     case MouseSegments.BlockRightSide_Right:
-                        if (segment.Start.Anchor == Anchor.MiddleCenter && segment.End.Anchor == Anchor.MiddleRight)
+                        if (segment.Start.Anchor == Anchor.BlockRight && segment.End.Anchor == Anchor.MidRight)
                             selectedList.Add(segment);
                         break;
                     // Only the first loop segment found is returned, even when the cell holds
                     // several.
                     case MouseSegments.LoopBack:
-                        if (segment.Type == LineType.Loop)
+                        if (segment.Type == LineType.LoopBack)
                         {
                             selectedList.Add(segment);
                             return selectedList;
@@ -511,14 +510,14 @@ namespace LANTALOR.Net.FlowView
                 // whether this step crosses into the neighbouring cell.
                 FromAnchor = FCEUtil.AdjacentAnchor(MoveToAnchor, Direction, false);
                 // Reaching a far-edge anchor means the step has left the current cell, so the
-                // address moves one row or column. A Down step lowers Row and an Up step raises
+                // address moves one row or column. An Up step lowers Row and a Down step raises
                 // it. The column rule follows the same pattern.
-                if (Direction == Directions.Down && (FromAnchor == Anchor.BottomLeft || FromAnchor == Anchor.BottomCenter || FromAnchor == Anchor.BottomRight)) MoveToAddress.Row--;
-                if (Direction == Directions.Up && (FromAnchor == Anchor.TopLeft || FromAnchor == Anchor.TopCenter || FromAnchor == Anchor.TopRight)) MoveToAddress.Row++;
-                if (Direction == Directions.Rightward && (FromAnchor == Anchor.TopRight || FromAnchor == Anchor.MiddleRight || FromAnchor == Anchor.BottomRight)) MoveToAddress.Col--;
-                if (Direction == Directions.Leftward && (FromAnchor == Anchor.TopLeft || FromAnchor == Anchor.MiddleLeft || FromAnchor == Anchor.BottomLeft)) MoveToAddress.Col++;
+                if (Direction == Directions.Up && (FromAnchor == Anchor.BottomLeft || FromAnchor == Anchor.BottomCenter || FromAnchor == Anchor.BottomRight)) MoveToAddress.Row--;
+                if (Direction == Directions.Down && (FromAnchor == Anchor.TopLeft || FromAnchor == Anchor.TopCenter || FromAnchor == Anchor.TopRight)) MoveToAddress.Row++;
+                if (Direction == Directions.Left && (FromAnchor == Anchor.TopRight || FromAnchor == Anchor.MidRight || FromAnchor == Anchor.BottomRight)) MoveToAddress.Col--;
+                if (Direction == Directions.Right && (FromAnchor == Anchor.TopLeft || FromAnchor == Anchor.MidLeft || FromAnchor == Anchor.BottomLeft)) MoveToAddress.Col++;
                 // The next anchor is worked out again for the cell being entered. An occupied cell
-                // makes lines stop at MiddleCenter or MiddleTop instead of running to MiddleMiddle
+                // makes lines stop at BlockRight or BlockTop instead of running to MidCenter
                 // through the block.
                 MoveToAnchor = AdjacentAnchor(MoveToAnchor, Direction, null != cells[MoveToAddress.Row, MoveToAddress.Col] && null != cells[MoveToAddress.Row, MoveToAddress.Col].Block);
                 Cell connectorNextCell = cells.GetCell(MoveToAddress.Row, MoveToAddress.Col);
@@ -532,74 +531,74 @@ namespace LANTALOR.Net.FlowView
         }
         /// <summary>
         /// Returns the next anchor one step in the given direction. Edge anchors wrap to the
-        /// opposite edge of the neighbouring cell, for example TopLeft moving Down gives
-        /// BottomLeft. Occupied changes the result only for MiddleRight moving Rightward and
-        /// TopCenter moving Up. Any pair not listed throws.
+        /// opposite edge of the neighbouring cell, for example TopLeft moving Up gives
+        /// BottomLeft. Occupied changes the result only for MidRight moving Left and
+        /// TopCenter moving Down. Any pair not listed throws.
         /// </summary>
         internal static Anchor AdjacentAnchor(Anchor Anchor, Directions Direction, Boolean Occupied)
         {
             switch (Direction)
             {
-                case Directions.Rightward:
+                case Directions.Left:
                     switch (Anchor)
                     {
                         case Anchor.TopLeft: return Anchor.TopRight;
-                        case Anchor.MiddleLeft: return Anchor.MiddleRight;
+                        case Anchor.MidLeft: return Anchor.MidRight;
                         case Anchor.BottomLeft: return Anchor.BottomRight;
                         case Anchor.TopCenter: return Anchor.TopLeft;
-                        case Anchor.MiddleMiddle: return Anchor.MiddleLeft;
+                        case Anchor.MidCenter: return Anchor.MidLeft;
                         case Anchor.BottomCenter: return Anchor.BottomLeft;
                         case Anchor.TopRight: return Anchor.TopCenter;
-                        case Anchor.MiddleRight:
-                            if (Occupied) return Anchor.MiddleCenter;
-                            else return Anchor.MiddleMiddle;
+                        case Anchor.MidRight:
+                            if (Occupied) return Anchor.BlockRight;
+                            else return Anchor.MidCenter;
                         case Anchor.BottomRight: return Anchor.BottomCenter;
-                        case Anchor.MiddleCenter: return Anchor.MiddleMiddle;
+                        case Anchor.BlockRight: return Anchor.MidCenter;
                     }
                     break;
-                case Directions.Leftward:
+                case Directions.Right:
                     switch (Anchor)
                     {
                         case Anchor.TopLeft: return Anchor.TopCenter;
-                        case Anchor.MiddleLeft: return Anchor.MiddleMiddle;
+                        case Anchor.MidLeft: return Anchor.MidCenter;
                         case Anchor.BottomLeft: return Anchor.BottomCenter;
                         case Anchor.TopCenter: return Anchor.TopRight;
-                        case Anchor.MiddleMiddle: return Anchor.MiddleRight;
+                        case Anchor.MidCenter: return Anchor.MidRight;
                         case Anchor.BottomCenter: return Anchor.BottomRight;
                         case Anchor.TopRight: return Anchor.TopLeft;
-                        case Anchor.MiddleRight: return Anchor.MiddleLeft;
+                        case Anchor.MidRight: return Anchor.MidLeft;
                         case Anchor.BottomRight: return Anchor.BottomLeft;
-                    }
-                    break;
-                case Directions.Down:
-                    switch (Anchor)
-                    {
-                        case Anchor.TopLeft: return Anchor.BottomLeft;
-                        case Anchor.MiddleLeft: return Anchor.TopLeft;
-                        case Anchor.BottomLeft: return Anchor.MiddleLeft;
-                        case Anchor.TopCenter: return Anchor.BottomCenter;
-                        case Anchor.MiddleMiddle: return Anchor.TopCenter;
-                        case Anchor.BottomCenter: return Anchor.MiddleMiddle;
-                        case Anchor.TopRight: return Anchor.BottomRight;
-                        case Anchor.MiddleRight: return Anchor.TopRight;
-                        case Anchor.BottomRight: return Anchor.MiddleRight;
                     }
                     break;
                 case Directions.Up:
                     switch (Anchor)
                     {
-                        case Anchor.TopLeft: return Anchor.MiddleLeft;
-                        case Anchor.MiddleLeft: return Anchor.BottomLeft;
+                        case Anchor.TopLeft: return Anchor.BottomLeft;
+                        case Anchor.MidLeft: return Anchor.TopLeft;
+                        case Anchor.BottomLeft: return Anchor.MidLeft;
+                        case Anchor.TopCenter: return Anchor.BottomCenter;
+                        case Anchor.MidCenter: return Anchor.TopCenter;
+                        case Anchor.BottomCenter: return Anchor.MidCenter;
+                        case Anchor.TopRight: return Anchor.BottomRight;
+                        case Anchor.MidRight: return Anchor.TopRight;
+                        case Anchor.BottomRight: return Anchor.MidRight;
+                    }
+                    break;
+                case Directions.Down:
+                    switch (Anchor)
+                    {
+                        case Anchor.TopLeft: return Anchor.MidLeft;
+                        case Anchor.MidLeft: return Anchor.BottomLeft;
                         case Anchor.BottomLeft: return Anchor.TopLeft;
                         case Anchor.TopCenter:
-                            if (Occupied) return Anchor.MiddleTop;
-                            else return Anchor.MiddleMiddle;
-                        case Anchor.MiddleMiddle: return Anchor.BottomCenter;
+                            if (Occupied) return Anchor.BlockTop;
+                            else return Anchor.MidCenter;
+                        case Anchor.MidCenter: return Anchor.BottomCenter;
                         case Anchor.BottomCenter: return Anchor.TopCenter;
-                        case Anchor.TopRight: return Anchor.MiddleRight;
-                        case Anchor.MiddleRight: return Anchor.BottomRight;
+                        case Anchor.TopRight: return Anchor.MidRight;
+                        case Anchor.MidRight: return Anchor.BottomRight;
                         case Anchor.BottomRight: return Anchor.TopRight;
-                        case Anchor.MiddleTop: return Anchor.MiddleMiddle;
+                        case Anchor.BlockTop: return Anchor.MidCenter;
                     }
                     break;
             }
@@ -676,11 +675,11 @@ namespace LANTALOR.Net.FlowView
             {
                 case BlockType.Begin:
                     return FlowChart_Resources.BlockTitle_Begin;
-                case BlockType.Calculate:
+                case BlockType.Calc:
                     return FlowChart_Resources.BlockTitle_Calculation;
                 case BlockType.Call:
                     return FlowChart_Resources.BlockTitle_Call;
-                case BlockType.Communication:
+                case BlockType.COM:
                     return FlowChart_Resources.BlockTitle_Communication;
                 case BlockType.Compare:
                     return FlowChart_Resources.BlockTitle_Compare;
@@ -698,7 +697,7 @@ namespace LANTALOR.Net.FlowView
                     return FlowChart_Resources.BlockTitle_Message;
                 case BlockType.Motion:
                     return FlowChart_Resources.BlockTitle_Motion;
-                case BlockType.MotionControl:
+                case BlockType.Move:
                     return FlowChart_Resources.BlockTitle_Move;
                 case BlockType.PID:
                     return FlowChart_Resources.BlockTitle_PID;
@@ -723,11 +722,11 @@ namespace LANTALOR.Net.FlowView
             {
                 case BlockType.Begin:
                     return FlowChart_Resources.BlockName_Begin;
-                case BlockType.Calculate:
+                case BlockType.Calc:
                     return FlowChart_Resources.BlockName_Calculation;
                 case BlockType.Call:
                     return FlowChart_Resources.BlockName_Call;
-                case BlockType.Communication:
+                case BlockType.COM:
                     return FlowChart_Resources.BlockName_Communication;
                 case BlockType.Compare:
                     return FlowChart_Resources.BlockName_Compare;
@@ -745,7 +744,7 @@ namespace LANTALOR.Net.FlowView
                     return FlowChart_Resources.BlockName_Message;
                 case BlockType.Motion:
                     return FlowChart_Resources.BlockName_Motion;
-                case BlockType.MotionControl:
+                case BlockType.Move:
                     return FlowChart_Resources.BlockName_Move;
                 case BlockType.PID:
                     return FlowChart_Resources.BlockName_PID;

@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.Data.Odbc;
 
 using LANTALOR.Net.Utilities;
-using LANTALOR.Net.ProjectWorks;
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Common;
 
 namespace LANTALOR.Net.FlowView
 {

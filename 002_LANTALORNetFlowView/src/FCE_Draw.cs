@@ -264,7 +264,7 @@ namespace LANTALOR.Net.FlowView
 			bool loop = false;
 			foreach (Segment segment in targetCell.Segments)
 			{
-				if (segment.Type == LineType.Loop)
+				if (segment.Type == LineType.LoopBack)
 				{
 					loop = true;
 					break;
@@ -281,7 +281,7 @@ namespace LANTALOR.Net.FlowView
 			// letters are swapped so each label still matches its branch.
 			string yesVerbage;
 			string noVerbage;
-			if (yesConnection.SourceAnchor == Anchor.Bottom)
+			if (yesConnection.SourceAnchor == Anchor.BottomCenter)
 			{
 				yesVerbage = FlowChart_Resources.N;
 				noVerbage = FlowChart_Resources.Y;
@@ -569,7 +569,7 @@ namespace LANTALOR.Net.FlowView
 			// For a block taller than one cell, a bottom anchor belongs to the block's last row,
 			// so that cell's segments are searched. For example, a block of Height 3 at row 5 is
 			// searched at row 7. Every other anchor is searched on the block's own cell.
-			Cell anchorCell = (targetCell.Block.Height > 1) && (originAnchor == Anchor.Bottom) ? cells[targetCell.Address.Row + (targetCell.Block.Height - 1), targetCell.Address.Col] : targetCell;
+			Cell anchorCell = (targetCell.Block.Height > 1) && (originAnchor == Anchor.BottomCenter) ? cells[targetCell.Address.Row + (targetCell.Block.Height - 1), targetCell.Address.Col] : targetCell;
 			// The result is the highest ConnectorID among segments that start at this anchor in
 			// the anchor cell, or -1 when no such segment exists. Callers treat -1 as "stub not
 			// connected".
@@ -620,7 +620,7 @@ namespace LANTALOR.Net.FlowView
 		/// called for each segment which is connected across block
 		/// </summary>
 		public void Segment(Graphics g, LineStyles lineType, Segment targetSegment, Directions nextSegmentDirection, BlockAddress cellAddress
-			, bool firstSegment, bool lastSegment, bool selected, bool drawInColor, CrossOverOptions crossOverOption, EasyTracStates easyTracState)
+			, bool firstSegment, bool lastSegment, bool selected, bool drawInColor, CrossOverOptions crossOverOption, EasyTracStates easyTracState = EasyTracStates.Off)
 		{
 			PointF startPoint;
 			PointF endPoint;
@@ -735,25 +735,25 @@ namespace LANTALOR.Net.FlowView
 				{
 					switch (targetSegment.Direction)
 					{
-						case Directions.North:
+						case Directions.Up:
 							startPoint.Y -= DrawingMetrics.HopOverOffset;
 							bottomHopOverPoint = startPoint;
 							if (crossOverOption == CrossOverOptions.HopOver)
 								bottomHopOverSwapped = true;
 							break;
-						case Directions.South:
+						case Directions.Down:
 							startPoint.Y += DrawingMetrics.HopOverOffset;
 							topHopOverPoint = startPoint;
 							if (crossOverOption == CrossOverOptions.HopOver)
 								topHopOverSwapped = true;
 							break;
-						case Directions.East:
+						case Directions.Right:
 							bottomHopOverPoint = new PointF(startPoint.X - DrawingMetrics.HopOverOffset, startPoint.Y);
 							startPoint.X += DrawingMetrics.HopOverOffset;
 							if (crossOverOption == CrossOverOptions.HopOver)
 								bottomHopOverSwapped = true;
 							break;
-						case Directions.West:
+						case Directions.Left:
 							topHopOverPoint = new PointF(startPoint.X + DrawingMetrics.HopOverOffset, startPoint.Y);
 							startPoint.X -= DrawingMetrics.HopOverOffset;
 							if (crossOverOption == CrossOverOptions.HopOver)
@@ -769,25 +769,25 @@ namespace LANTALOR.Net.FlowView
 				{
 					switch (targetSegment.Direction)
 					{
-						case Directions.North:
+						case Directions.Up:
 							endPoint.Y += DrawingMetrics.HopOverOffset;
 							topHopOverPoint = endPoint;
 							if (crossOverOption == CrossOverOptions.HopOver)
 								topHopOverSwapped = true;
 							break;
-						case Directions.South:
+						case Directions.Down:
 							endPoint.Y -= DrawingMetrics.HopOverOffset;
 							bottomHopOverPoint = endPoint;
 							if (crossOverOption == CrossOverOptions.HopOver)
 								bottomHopOverSwapped = true;
 							break;
-						case Directions.East:
+						case Directions.Right:
 							topHopOverPoint = new PointF(endPoint.X + DrawingMetrics.HopOverOffset, endPoint.Y);
 							endPoint.X -= DrawingMetrics.HopOverOffset;
 							if (crossOverOption == CrossOverOptions.HopOver)
 								topHopOverSwapped = true;
 							break;
-						case Directions.West:
+						case Directions.Left:
 							bottomHopOverPoint = new PointF(endPoint.X - DrawingMetrics.HopOverOffset, endPoint.Y);
 							endPoint.X += DrawingMetrics.HopOverOffset;
 							if (crossOverOption == CrossOverOptions.HopOver)
@@ -804,16 +804,16 @@ namespace LANTALOR.Net.FlowView
 			{
 				switch (targetSegment.Direction)
 				{
-					case Directions.North:
+					case Directions.Up:
 						startPoint.Y -= DrawingMetrics.HopOverOffset;
 						break;
-					case Directions.South:
+					case Directions.Down:
 						startPoint.Y += DrawingMetrics.HopOverOffset;
 						break;
-					case Directions.East:
+					case Directions.Right:
 						startPoint.X += DrawingMetrics.HopOverOffset;
 						break;
-					case Directions.West:
+					case Directions.Left:
 						startPoint.X -= DrawingMetrics.HopOverOffset;
 						break;
 				}
@@ -829,48 +829,48 @@ namespace LANTALOR.Net.FlowView
 			{
 				switch (targetSegment.Direction)
 				{
-					case Directions.North:
+					case Directions.Up:
 						endPoint.Y += DrawingMetrics.HopOverOffset;
 						switch (nextSegmentDirection)
 						{
-							case Directions.West:
+							case Directions.Left:
 								cornerPoint = new PointF(endPoint.X - (DrawingMetrics.HopOverOffset * 2f), endPoint.Y - DrawingMetrics.HopOverOffset);
 								cornerStartAngle = 270;
 								cornerSweepAngle = 90;
 								break;
-							case Directions.East:
+							case Directions.Right:
 								cornerPoint = new PointF(endPoint.X, endPoint.Y - DrawingMetrics.HopOverOffset);
 								cornerStartAngle = 180;
 								cornerSweepAngle = 90;
 								break;
 						}
 						break;
-					case Directions.South:
+					case Directions.Down:
 						endPoint.Y -= DrawingMetrics.HopOverOffset;
 						switch (nextSegmentDirection)
 						{
-							case Directions.West:
+							case Directions.Left:
 								cornerPoint = new PointF(endPoint.X - (DrawingMetrics.HopOverOffset * 2f), endPoint.Y - DrawingMetrics.HopOverOffset);
 								cornerStartAngle = 0;
 								cornerSweepAngle = 90;
 								break;
-							case Directions.East:
+							case Directions.Right:
 								cornerPoint = new PointF(endPoint.X, endPoint.Y - DrawingMetrics.HopOverOffset);
 								cornerStartAngle = 90;
 								cornerSweepAngle = 90;
 								break;
 						}
 						break;
-					case Directions.East:
+					case Directions.Right:
 						endPoint.X -= DrawingMetrics.HopOverOffset;
 						switch (nextSegmentDirection)
 						{
-							case Directions.North:
+							case Directions.Up:
 								cornerPoint = new PointF(endPoint.X - DrawingMetrics.HopOverOffset, endPoint.Y - (DrawingMetrics.HopOverOffset * 2f));
 								cornerStartAngle = 0;
 								cornerSweepAngle = 90;
 								break;
-							case Directions.South:
+							case Directions.Down:
 								cornerPoint = new PointF(endPoint.X - DrawingMetrics.HopOverOffset, endPoint.Y);
 								cornerStartAngle = 0;
 								// A negative sweep draws the arc clockwise. This keeps the turn on
@@ -879,16 +879,16 @@ namespace LANTALOR.Net.FlowView
 								break;
 						}
 						break;
-					case Directions.West:
+					case Directions.Left:
 						endPoint.X += DrawingMetrics.HopOverOffset;
 						switch (nextSegmentDirection)
 						{
-							case Directions.North:
+							case Directions.Up:
 								cornerPoint = new PointF(endPoint.X - DrawingMetrics.HopOverOffset, endPoint.Y - (DrawingMetrics.HopOverOffset * 2f));
 								cornerStartAngle = 90;
 								cornerSweepAngle = 90;
 								break;
-							case Directions.South:
+							case Directions.Down:
 								cornerPoint = new PointF(endPoint.X - DrawingMetrics.HopOverOffset, endPoint.Y);
 								cornerStartAngle = 270;
 								cornerSweepAngle = -90;
@@ -924,11 +924,11 @@ namespace LANTALOR.Net.FlowView
 						case LineStyles.Permanent:
 							switch (targetSegment.Type)
 							{
-								case LineType.Standard:
+								case LineType.Normal:
 									linePen = _drawingCache.LinePen;
 									lineBrush = _drawingCache.LineBrush;
 									break;
-								case LineType.Loop:
+								case LineType.LoopBack:
 									linePen = _drawingCache.LinePen;
 									lineBrush = _drawingCache.LineBrush;
 									break;
@@ -987,12 +987,12 @@ namespace LANTALOR.Net.FlowView
 			// Loop segments ignore the computed start and end points. They draw the fixed LoopBack
 			// outline instead. Point 2 is not joined to point 3, which leaves a break in the
 			// outline, and the end is always drawn as a south-facing line end.
-			if (targetSegment.Type == LineType.Loop)
+			if (targetSegment.Type == LineType.LoopBack)
 			{
 				g.DrawLine(linePen, DrawingMetrics.LoopBack[0], DrawingMetrics.LoopBack[1]);
 				g.DrawLine(linePen, DrawingMetrics.LoopBack[1], DrawingMetrics.LoopBack[2]);
 				g.DrawLine(linePen, DrawingMetrics.LoopBack[3], DrawingMetrics.LoopBack[4]);
-				DrawPermanentLineEnd(g, Directions.South, DrawingMetrics.AnchorPoints[(int)targetSegment.End.Anchor], linePen, lineBrush, selected);
+				DrawPermanentLineEnd(g, Directions.Down, DrawingMetrics.AnchorPoints[(int)targetSegment.End.Anchor], linePen, lineBrush, selected);
 				LANTALOR.Net.Utilities.App.FV_PaintTrace.TraceEvent(System.Diagnostics.TraceEventType.Verbose, 10, String.Format("Drawing a loopback line in cell @ {0},{1}", targetSegment.Start.Address.Row, targetSegment.Start.Address.Col));
 			}
 			else
@@ -1004,7 +1004,7 @@ namespace LANTALOR.Net.FlowView
 				// default smoothing.
 				if (topHopOverSwapped)
 				{
-					if ((targetSegment.Direction == Directions.North) || (targetSegment.Direction == Directions.South))
+					if ((targetSegment.Direction == Directions.Up) || (targetSegment.Direction == Directions.Down))
 						g.DrawArc(linePen, topHopOverPoint.X - DrawingMetrics.HopOverOffset, topHopOverPoint.Y - (DrawingMetrics.HopOverOffset * 2f), DrawingMetrics.HopOverArcSize.Width, DrawingMetrics.HopOverArcSize.Height, 90f, -90f);
 					else
 						g.DrawArc(linePen, topHopOverPoint.X - (DrawingMetrics.HopOverOffset * 2f), topHopOverPoint.Y - DrawingMetrics.HopOverOffset, DrawingMetrics.HopOverArcSize.Width, DrawingMetrics.HopOverArcSize.Height, 270f, -90f);
@@ -1017,7 +1017,7 @@ namespace LANTALOR.Net.FlowView
 
 				if (bottomHopOverSwapped)
 				{
-					if ((targetSegment.Direction == Directions.North) || (targetSegment.Direction == Directions.South))
+					if ((targetSegment.Direction == Directions.Up) || (targetSegment.Direction == Directions.Down))
 						g.DrawArc(linePen, bottomHopOverPoint.X - DrawingMetrics.HopOverOffset, bottomHopOverPoint.Y, DrawingMetrics.HopOverArcSize.Width, DrawingMetrics.HopOverArcSize.Height, -90f, 90f);
 					else
 						g.DrawArc(linePen, bottomHopOverPoint.X, bottomHopOverPoint.Y - DrawingMetrics.HopOverOffset, DrawingMetrics.HopOverArcSize.Width, DrawingMetrics.HopOverArcSize.Height, 270f, 90f);
@@ -1041,7 +1041,7 @@ namespace LANTALOR.Net.FlowView
 
 				switch (targetSegment.Direction)
 				{
-					case Directions.North:
+					case Directions.Up:
 						middlePoint.X = startPoint.X;
 						// The arrow sits halfway along the segment after all the trimming above.
 						// For example, a north line from y=40 to y=10 puts the arrow tip at y=25
@@ -1049,17 +1049,17 @@ namespace LANTALOR.Net.FlowView
 						middlePoint.Y = startPoint.Y - ((startPoint.Y - endPoint.Y) / 2f);
 						lineLength = startPoint.Y - endPoint.Y;
 						break;
-					case Directions.South:
+					case Directions.Down:
 						middlePoint.X = endPoint.X;
 						middlePoint.Y = endPoint.Y - ((endPoint.Y - startPoint.Y) / 2f);
 						lineLength = endPoint.Y - startPoint.Y;
 						break;
-					case Directions.West:
+					case Directions.Left:
 						middlePoint.Y = startPoint.Y;
 						middlePoint.X = startPoint.X - ((startPoint.X - endPoint.X) / 2f);
 						lineLength = startPoint.X - endPoint.X;
 						break;
-					case Directions.East:
+					case Directions.Right:
 						middlePoint.Y = endPoint.Y;
 						middlePoint.X = endPoint.X - ((endPoint.X - startPoint.X) / 2f);
 						lineLength = endPoint.X - startPoint.X;
@@ -1082,10 +1082,10 @@ namespace LANTALOR.Net.FlowView
 						case LineStyles.Permanent:
 							switch (targetSegment.Type)
 							{
-								case LineType.Standard:
+								case LineType.Normal:
 									arrowPen = _drawingCache.LinePen;
 									break;
-								case LineType.Loop:
+								case LineType.LoopBack:
 									arrowPen = _drawingCache.LinePen;
 									break;
 								case LineType.DoLoop:
@@ -1108,19 +1108,19 @@ namespace LANTALOR.Net.FlowView
 
 					switch (targetSegment.Direction)
 					{
-						case Directions.North:
+						case Directions.Up:
 							g.DrawLine(arrowPen, middlePoint.X, middlePoint.Y, middlePoint.X - DrawingMetrics.ArrowOffsetX, middlePoint.Y + DrawingMetrics.ArrowOffsetY);
 							g.DrawLine(arrowPen, middlePoint.X, middlePoint.Y, middlePoint.X + DrawingMetrics.ArrowOffsetX, middlePoint.Y + DrawingMetrics.ArrowOffsetY);
 							return;
-						case Directions.South:
+						case Directions.Down:
 							g.DrawLine(arrowPen, middlePoint.X, middlePoint.Y, middlePoint.X - DrawingMetrics.ArrowOffsetX, middlePoint.Y - DrawingMetrics.ArrowOffsetY);
 							g.DrawLine(arrowPen, middlePoint.X, middlePoint.Y, middlePoint.X + DrawingMetrics.ArrowOffsetX, middlePoint.Y - DrawingMetrics.ArrowOffsetY);
 							return;
-						case Directions.West:
+						case Directions.Left:
 							g.DrawLine(arrowPen, middlePoint.X, middlePoint.Y, middlePoint.X + DrawingMetrics.ArrowOffsetY, middlePoint.Y - DrawingMetrics.ArrowOffsetX);
 							g.DrawLine(arrowPen, middlePoint.X, middlePoint.Y, middlePoint.X + DrawingMetrics.ArrowOffsetY, middlePoint.Y + DrawingMetrics.ArrowOffsetX);
 							return;
-						case Directions.East:
+						case Directions.Right:
 							g.DrawLine(arrowPen, middlePoint.X, middlePoint.Y, middlePoint.X - DrawingMetrics.ArrowOffsetY, middlePoint.Y - DrawingMetrics.ArrowOffsetX);
 							g.DrawLine(arrowPen, middlePoint.X, middlePoint.Y, middlePoint.X - DrawingMetrics.ArrowOffsetY, middlePoint.Y + DrawingMetrics.ArrowOffsetX);
 							return;
@@ -1143,17 +1143,17 @@ namespace LANTALOR.Net.FlowView
 			// and nothing is drawn.
 			switch (direction)
 			{
-				case Directions.East:
+				case Directions.Right:
 					endPath.AddLine(endAddress.X, endAddress.Y, endAddress.X - DrawingMetrics.LineEndOffset, endAddress.Y - DrawingMetrics.LineEndOffset);
 					endPath.AddLine(endAddress.X, endAddress.Y, endAddress.X - DrawingMetrics.LineEndOffset, endAddress.Y + DrawingMetrics.LineEndOffset);
 					endPath.AddLine(endAddress.X - DrawingMetrics.LineEndOffset, endAddress.Y - DrawingMetrics.LineEndOffset, endAddress.X - DrawingMetrics.LineEndOffset, endAddress.Y + DrawingMetrics.LineEndOffset);
 					break;
-				case Directions.West:
+				case Directions.Left:
 					endPath.AddLine(endAddress.X, endAddress.Y, endAddress.X + DrawingMetrics.LineEndOffset, endAddress.Y - DrawingMetrics.LineEndOffset);
 					endPath.AddLine(endAddress.X, endAddress.Y, endAddress.X + DrawingMetrics.LineEndOffset, endAddress.Y + DrawingMetrics.LineEndOffset);
 					endPath.AddLine(endAddress.X + DrawingMetrics.LineEndOffset, endAddress.Y - DrawingMetrics.LineEndOffset, endAddress.X + DrawingMetrics.LineEndOffset, endAddress.Y + DrawingMetrics.LineEndOffset);
 					break;
-				case Directions.South:
+				case Directions.Down:
 					endPath.AddLine(endAddress.X, endAddress.Y, endAddress.X - DrawingMetrics.LineEndOffset, endAddress.Y - DrawingMetrics.LineEndOffset);
 					endPath.AddLine(endAddress.X - DrawingMetrics.LineEndOffset, endAddress.Y - DrawingMetrics.LineEndOffset, endAddress.X + DrawingMetrics.LineEndOffset, endAddress.Y - DrawingMetrics.LineEndOffset);
 					endPath.AddLine(endAddress.X + DrawingMetrics.LineEndOffset, endAddress.Y - DrawingMetrics.LineEndOffset, endAddress.X, endAddress.Y);

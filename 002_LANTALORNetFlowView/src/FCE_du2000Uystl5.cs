@@ -12,18 +12,32 @@ namespace LANTALOR.Net.FlowView
 {
 	public class FrmBlockMagnifier : Form
 	{
+		/// <summary>The editor paints the block under the mouse into this bitmap (one cell, scaled to its width).</summary>
 		public Bitmap BlockBitmap = null;
 
+		/// <summary>True when the screen point lies on the visible magnifier window.</summary>
 		public bool HitTest(Point mousePoint)
 		{
-			return false;
+			return Visible && Bounds.Contains(mousePoint);
 		} /* HitTest() */
 
 
 		public FrmBlockMagnifier()
 		{
+			Text = "Block Magnifier";
+			FormBorderStyle = FormBorderStyle.FixedToolWindow;
+			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.Manual;
+			// Twice the size of a cell at 100% zoom shown at 40%: 370 x 300 scaled by 0.8.
+			ClientSize = new Size(296, 240);
+			BlockBitmap = new Bitmap(ClientSize.Width, ClientSize.Height);
+			DoubleBuffered = true;
 		} /* ctor() */
 
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			if (BlockBitmap != null) e.Graphics.DrawImage(BlockBitmap, 0, 0);
+		}
 	}
 
 
@@ -62,8 +76,8 @@ namespace LANTALOR.Net.FlowView
 
 		static Measurement()
 		{
-			// Direction here is just a filler value; NoRoute reads only Segments.
-			NullRoute.Direction = Directions.Up;
+			// No direction: the callers test Direction == None for points that are not in line.
+			NullRoute.Direction = Directions.None;
 			NullRoute.Segments = -1;
 		}
 
@@ -433,7 +447,7 @@ namespace LANTALOR.Net.FlowView
 			// New cells begin as their own root. Cells that make up the rest of a larger block
 			// must clear this flag and set RootCell.
 			IsRootCell = true;
-			HotZone = Anchor.Center;
+			HotZone = Anchor.None;
 
 			Segments = new List<Segment>();
 			InsideText = new List<BlockText>();

@@ -215,4 +215,159 @@ namespace LANTALOR.Net.FlowView
     FVEChartProps = 0x00000100,
     FVEEditDesc = 0x00000200
   }
+
+  /// <summary>What a mouse action on the grid does.</summary>
+  internal enum GridModes
+  {
+    Drawing = 0,
+    BlockDrop = 1,
+    BlockDrag = 2,
+    Paste = 3,
+    Debug = 4,
+    Monitor = 5
+  }
+
+  /// <summary>InProcess while a connector line is being drawn.</summary>
+  internal enum ConnectModes
+  {
+    None = 0,
+    InProcess = 1
+  }
+
+  internal enum CursorTypes
+  {
+    Default = 0,
+    Block = 1,
+    Connect = 2,
+    Diamond = 3,
+    Move = 4,
+    Paste = 5,
+    NoteResize = 6,
+    NoDrop = 7
+  }
+
+  /// <summary>What becomes of a chart window when it closes.</summary>
+  internal enum CloseOptions
+  {
+    Unknown = 0
+  }
+
+  [Flags]
+  internal enum EditMenuItems
+  {
+    None = 0,
+    Cut = 0x01,
+    Copy = 0x02,
+    Paste = 0x04,
+    PasteOffset = 0x08,
+    UnDo = 0x10,
+    ReDo = 0x20,
+    CCP = Cut | Copy | Paste | PasteOffset,
+    All = CCP | UnDo | ReDo
+  }
+
+  /// <summary>Why a selection is taken out of the chart.</summary>
+  internal enum EditOpTypes
+  {
+    Move = 0,
+    Paste = 1,
+    Delete = 2,
+    Cut = 3
+  }
+
+  internal enum LineStyles
+  {
+    Permanent = 0,
+    InProcess = 1,
+    InProcessMouse = 2
+  }
+
+  /// <summary>The values are the ones the preferences store ("0", "1", "2").</summary>
+  internal enum CrossOverOptions
+  {
+    None = 0,
+    Break = 1,
+    HopOver = 2
+  }
+
+  /// <summary>The connector segment under the mouse; one per DrawingMetrics.Segment_* area.</summary>
+  internal enum MouseSegments
+  {
+    None = 0,
+    TopLeft_TopCenter,
+    TopCenter_TopRight,
+    Left_Center,
+    Center_Right,
+    BottomLeft_BottomCenter,
+    BottomCenter_BottomRight,
+    TopLeft_Left,
+    Left_BottomLeft,
+    TopCenter_Center,
+    Center_BottomCenter,
+    TopRight_Right,
+    Right_BottomRight,
+    BlockBottom_Bottom,
+    BlockTop_Top,
+    BlockRightSide_Right,
+    LoopBack
+  }
+
+  /// <summary>The side of a cell a route around its block may take.</summary>
+  internal enum InCellRoutes
+  {
+    None = 0,
+    AllBlocked,
+    AcrossTheTopLeftRight,
+    AcrossTheTopRightLeft,
+    AcrossTheBottomLeftRight,
+    AcrossTheBottomRightLeft,
+    AcrossTheLeftSideTopBottom,
+    AcrossTheLeftSideBottomTop,
+    AcrossTheRightSideTopBottom,
+    AcrossTheRightSideBottomTop
+  }
+
+  public enum ChartVisibility
+  {
+    Visible = 0,
+    Hidden = 1
+  }
+
+  /// <summary>How the IDE asks FlowView to open a chart: New for a chart just created.</summary>
+  [Flags]
+  public enum ChartOptions
+  {
+    None = 0,
+    Slow = 1,
+    New = 2
+  }
+
+  [Flags]
+  public enum DoNotShowDialog
+  {
+    None = 0,
+    DeleteRowWarning = 1,
+    InsertRowWarning = 2
+  }
+
+  /// <summary>Trace event ids of App.FV_PaintTrace.</summary>
+  internal enum PaintTraceID
+  {
+    Flowchart_Editor_OnMouseDown = 1,
+    Flowchart_Editor_FCE_Paint = 2
+  }
+
+  /// <summary>BitVector32 masks of the keys held down (set in the editor's constructor).</summary>
+  internal struct KeyBits
+  {
+    public int Alt, BackSpace, Control, Delete, DownArrow, Escape, LeftArrow, RightArrow, Shift, UpArrow,
+               ShiftToggle, Home, End, PageUp, PageDown;
+  }
+
+  /// <summary>One candidate hop of an auto-route: where it ends and the steps to get there.</summary>
+  internal struct BestPath
+  {
+    public FlowChartPoint End;
+    public LANTALOR.Net.Utilities.App.RouteList Route;
+  }
 }

@@ -150,8 +150,8 @@ namespace LANTALOR.Net.FlowView
         {
             switch (blockType)
             {
-                case BlockType.EnableDisable:
-                case BlockType.Assignment:
+                case BlockType.Enable:
+                case BlockType.Begin:
                     return false;
                 default:
                     return true;
@@ -313,9 +313,9 @@ namespace LANTALOR.Net.FlowView
                 if (_cells[blockAddress] == null || _cells[blockAddress].Block == null)
                     continue;
 
-                if ((_cells[blockAddress].Block.Type != BlockType.EnableDisable &&
-                    _cells[blockAddress].Block.Type != BlockType.FreezeEnable &&
-                    _cells[blockAddress].Block.Type != BlockType.Assignment) && _cells[blockAddress].Block.Type != BlockType.Return)
+                if ((_cells[blockAddress].Block.Type != BlockType.Enable &&
+                    _cells[blockAddress].Block.Type != BlockType.Freeze &&
+                    _cells[blockAddress].Block.Type != BlockType.Begin) && _cells[blockAddress].Block.Type != BlockType.Return)
                     continue;
 
                 // The message is a format string. {0} receives the display name of the permanent
@@ -370,7 +370,7 @@ namespace LANTALOR.Net.FlowView
         }
         private void Selection_Delete(EditOpTypes opType, Boolean recordDeletion, Boolean validateAfterDelete)
         {
-            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FV_FC_SelectionDelete, "Selection_Delete in flowchart '"+ _flowchart.Name +"'!");
+            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.DeleteEvent, "Selection_Delete in flowchart '"+ _flowchart.Name +"'!");
             App.IndentEditEventsTrace();
 
             // For a move, the permanent-block prompt is skipped and those blocks are deleted along
@@ -492,7 +492,7 @@ namespace LANTALOR.Net.FlowView
                     {
                         foreach (Connection connection in block.Connections)
                         {
-                            if (connection.DestAnchor == Anchor.Right)
+                            if (connection.DestAnchor == Utilities.Anchor.None)
                                 _recorder.RecordConnectionStep(RecorderStepActions.Delete, block, connection);
                         }
                     }
@@ -501,7 +501,7 @@ namespace LANTALOR.Net.FlowView
                         foreach (Connection connection in block.Connections)
                             if (connection.DestBlock != null && _selection.HasBlock(connection.DestBlock.Address))
                             {
-                                if (connection.DestAnchor == Anchor.Right)
+                                if (connection.DestAnchor == Utilities.Anchor.None)
                                     _recorder.RecordConnectionStep(RecorderStepActions.Delete, block, connection);
                             }
                     }
@@ -521,7 +521,7 @@ namespace LANTALOR.Net.FlowView
                     CBlockBase sourceBlock = _cells[_fceConnectors[connectorId].StartCellAddress].Block;
                     if (sourceBlock is COneDestinationBlock)
                     {
-                        sourceBlock.UpdateConnection(ConnectionType.Out, null, Anchor.Bottom, Anchor.Right);
+                        sourceBlock.UpdateConnection(ConnectionType.Out, null, Utilities.Anchor.BottomCenter, Utilities.Anchor.None);
                     }
                     else if (sourceBlock is CTwoDestinationBlock)
                     {
@@ -531,7 +531,7 @@ namespace LANTALOR.Net.FlowView
                         Connection connection = sourceBlock.Connections.Find(
                             o => o.SourceAnchor == startAnchorType);
 
-                        sourceBlock.UpdateConnection(connection.Type, null, connection.SourceAnchor, Anchor.Right);
+                        sourceBlock.UpdateConnection(connection.Type, null, connection.SourceAnchor, Utilities.Anchor.None);
                     }
                 }
                 else
@@ -540,34 +540,34 @@ namespace LANTALOR.Net.FlowView
                     if (sourceBlock is COneDestinationBlock)
                     {
                         Connection connection = sourceBlock.Connections.Find(Connections.IsOutConnection);
-                        sourceBlock.UpdateConnection(ConnectionType.Out, connection.DestBlock, Anchor.Bottom, Anchor.Right);
+                        sourceBlock.UpdateConnection(ConnectionType.Out, connection.DestBlock, Utilities.Anchor.BottomCenter, Utilities.Anchor.None);
                     }
                     else if (sourceBlock is CTwoDestinationBlock)
                     {
                         Connection connection = null;
 
-                        // Bottom maps to the bottom-anchored connection. Origin and RightSide both
-                        // map to the right-side one.
+                        // BottomCenter maps to the bottom-anchored connection. BlockRight and
+                        // BlockRightBottom both map to the right-side one.
                         switch (_fceConnectors[connectorId][0].Start.Anchor)
                         {
-                            case Anchor.Bottom:
+                            case Utilities.Anchor.BottomCenter:
                                 connection = sourceBlock.Connections.Find(Connections.IsBottomAnchorSource);
                                 break;
-                            case Anchor.Origin:
-                            case Anchor.RightSide:
+                            case Utilities.Anchor.BlockRight:
+                            case Utilities.Anchor.BlockRightBottom:
                                 connection = sourceBlock.Connections.Find(Connections.IsRightSideAnchorSource);
                                 break;
                         }
 
                         switch (connection.Type)
                         {
-                            case ConnectionType.Else:
+                            case ConnectionType.Yes:
                                 Connection ElseConnection = sourceBlock.Connections.Find(Connections.IsYes);
-                                sourceBlock.UpdateConnection(ConnectionType.Else, ElseConnection.DestBlock, ElseConnection.SourceAnchor, Anchor.Right);
+                                sourceBlock.UpdateConnection(ConnectionType.Yes, ElseConnection.DestBlock, ElseConnection.SourceAnchor, Utilities.Anchor.None);
                                 break;
-                            case ConnectionType.Then:
+                            case ConnectionType.No:
                                 Connection ThenConnection = sourceBlock.Connections.Find(Connections.IsNo);
-                                sourceBlock.UpdateConnection(ConnectionType.Then, ThenConnection.DestBlock, ThenConnection.SourceAnchor, Anchor.Right);
+                                sourceBlock.UpdateConnection(ConnectionType.No, ThenConnection.DestBlock, ThenConnection.SourceAnchor, Utilities.Anchor.None);
                                 break;
                         }
                     }
@@ -613,7 +613,7 @@ namespace LANTALOR.Net.FlowView
                             Connection connection = block.Connections.Find(Connections.IsOutConnection);
                             if (connection.DestBlock != null && connection.DestBlock.Deleted)
                             {
-                                block.UpdateConnection(ConnectionType.Out, null, Anchor.Bottom, Anchor.Right);
+                                block.UpdateConnection(ConnectionType.Out, null, Utilities.Anchor.BottomCenter, Utilities.Anchor.None);
                             }
                         }
                         else if (block is CTwoDestinationBlock)
@@ -622,12 +622,12 @@ namespace LANTALOR.Net.FlowView
                             Connection ElseConnection = block.Connections.Find(Connections.IsYes);
                             if (ThenConnection.DestBlock != null && ThenConnection.DestBlock.Deleted)
                             {
-                                block.UpdateConnection(ConnectionType.Then, null);
+                                block.UpdateConnection(ConnectionType.No, null);
                             }
 
                             if (ElseConnection.DestBlock != null && ElseConnection.DestBlock.Deleted)
                             {
-                                block.UpdateConnection(ConnectionType.Else, null);
+                                block.UpdateConnection(ConnectionType.Yes, null);
                             }
                         }
                     }
@@ -794,19 +794,19 @@ namespace LANTALOR.Net.FlowView
         {
             switch (targetCell.Block.Type)
             {
-                case BlockType.Assignment:
+                case BlockType.Begin:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.EnableBlockFill;
                     break;
-                case BlockType.CalculateEnable:
+                case BlockType.Calc:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.CalculateBlockFill;
                     break;
-                case BlockType.ChartCall:
+                case BlockType.Call:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.CallBlockFill;
                     break;
-                case BlockType.ControlInput:
+                case BlockType.Control:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.ControlBlockFill;
                     break;
-                case BlockType.Comm:
+                case BlockType.COM:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.CommBlockFill;
                     break;
                 case BlockType.Compare:
@@ -815,13 +815,13 @@ namespace LANTALOR.Net.FlowView
                 case BlockType.Decision:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.DecisionBlockFill;
                     break;
-                case BlockType.DoLoopStart:
+                case BlockType.DoLoop:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.DoLoopBlockFill;
                     break;
-                case BlockType.EnableDisable:
+                case BlockType.Enable:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.EnableBlockFill;
                     break;
-                case BlockType.FreezeEnable:
+                case BlockType.Freeze:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.FreezeBlockFill;
                     break;
                 case BlockType.Motion:
@@ -830,16 +830,16 @@ namespace LANTALOR.Net.FlowView
                 case BlockType.Move:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.MoveBlockFill;
                     break;
-                case BlockType.PIDControl:
+                case BlockType.PID:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.PIDBlockFill;
                     break;
                 case BlockType.Return:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.ReturnBlockFill;
                     break;
-                case BlockType.RunPG5Program:
+                case BlockType.RunPgm:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.RunPgmBlockFill;
                     break;
-                case BlockType.SQLRecordset:
+                case BlockType.SQL:
                     _drawingCache.BlockFillBrush.Color = _drawingCache.SQLBlockFill;
                     break;
                 case BlockType.Wait:

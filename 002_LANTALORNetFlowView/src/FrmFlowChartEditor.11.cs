@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using LANTALOR.Net.FlowWorks;
 using LANTALOR.Net;
 using LANTALOR.Net.Utilities;
-using LANTALOR.Net.FlowView.Properties;
 
 namespace LANTALOR.Net.FlowView
 {
@@ -25,7 +24,7 @@ namespace LANTALOR.Net.FlowView
 			//-----------------------------------
 			// read in the preferencess
 			//-----------------------------------
-			IPreferences	prefs	= App.Preferences[App.ApplicationDataLocation];
+			Preferences	prefs	= App.Preferences[PrefType.Project];
 			// Keys are read relative to the current Prefix, so each group below sets its Prefix
 			// first. The order of these sections decides which key each read resolves to.
 			prefs.Prefix			= _preferencesPrefix;
@@ -317,7 +316,7 @@ namespace LANTALOR.Net.FlowView
 			Block_Edit(EditDialogTab.properties);
 		}
 		/// <summary>
-		/// The column is kept and only the row moves. South anchors start at the block's last row,
+		/// The column is kept and only the row moves. The BottomCenter anchor starts at the block's last row,
 		/// other anchors at its middle row using integer division. Example: at row 10, Height 5
 		/// gives 14 for south and 12 otherwise; Height 4 gives 13 and 11.
 		/// </summary>
@@ -325,7 +324,7 @@ namespace LANTALOR.Net.FlowView
 		{
 			BlockAddress	ret		= new BlockAddress(block.Row, block.Col);
 			int				adjust;
-			if (con.SourceAnchor == Anchor.south)
+			if (con.SourceAnchor == Utilities.Anchor.BottomCenter)
 				adjust			= block.Height-1;
 			else
 				adjust			= (block.Height-1)/2;
@@ -416,7 +415,7 @@ namespace LANTALOR.Net.FlowView
 				bChanges					|= oldBlock.Connections[iLoop].ToString() != theBlock.Connections[iLoop].ToString();
 			// When nothing changed, or the block ends up of unknown type, the started operation is
 			// rewound so no empty undo entry is left.
-			if ((bChanges == false) || (theBlock.Type == BlockType.btUnknown))
+			if ((bChanges == false) || (theBlock.Type == BlockType.None))
 			{
 				_recorder.Rewind();
 			}
@@ -428,7 +427,7 @@ namespace LANTALOR.Net.FlowView
 				// taken before the dialog opened.
 				for (int Loop = 0; Loop < theBlock.Connections.Count; Loop++)
 				{
-					if (oldBlock.Connections[Loop].DestAnchor == Anchor.none && theBlock.Connections[Loop].DestAnchor != Anchor.none)
+					if (oldBlock.Connections[Loop].DestAnchor == Utilities.Anchor.None && theBlock.Connections[Loop].DestAnchor != Utilities.Anchor.None)
 					{
 						BlockAddress	curAddr		= GetConnectorStartAddress(theBlock,theBlock.Connections[Loop]);
 						SegmentPoint	sPt			= new SegmentPoint(true, false, theBlock.Connections[Loop].SourceAnchor, curAddr);
@@ -527,11 +526,11 @@ namespace LANTALOR.Net.FlowView
 			// the old one's place, address and connections.
 			switch (proposedTermBlock.Type)
 			{
-				case BlockType.btCompare:	
-					targetBlock	= _flowchart.CreateNewBlock(BlockType.btCompare) as CCompareBlock;	
+				case BlockType.Compare:	
+					targetBlock	= _flowchart.CreateNewBlock(BlockType.Compare) as CCompareBlock;	
 					break;
-				case BlockType.btDecision:	
-					targetBlock = _flowchart.CreateNewBlock(BlockType.btDecision) as CDecisionBlock; 
+				case BlockType.Decision:	
+					targetBlock = _flowchart.CreateNewBlock(BlockType.Decision) as CDecisionBlock; 
 					break;
 			}
 			App.DebugAssert(targetBlock != null, String.Empty);
@@ -591,7 +590,7 @@ namespace LANTALOR.Net.FlowView
 			// Block found, find the $ and bring up the subchart
 			//-----------------------------------
 			string				strOID				= callBlock.ExpressionString.Substring(((string)"Call $").Length, 16);
-			COID				oid					= new COID(strOID, COID.OIDType.flowchart);
+			COID				oid					= new COID(strOID, COID.OIDType.DALSALIA);
 			if (oid.IsEmpty)
 				return;
 			_host.OpenFlowchart(oid, ChartVisibility.Visible);
@@ -653,7 +652,7 @@ namespace LANTALOR.Net.FlowView
 			{
 				case 0: Layout_OneDestinationBlockText (targetCell, fixedBlockHeight); break;
 				case 1:	
-					if (targetCell.Block.Type == BlockType.btDoLoop)
+					if (targetCell.Block.Type == BlockType.DoLoop)
 						Layout_TwoDestinationBlockText(targetCell, fixedBlockHeight); 
 					else
 						Layout_OneDestinationBlockText(targetCell, fixedBlockHeight); 

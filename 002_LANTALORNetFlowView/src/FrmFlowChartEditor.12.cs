@@ -4,14 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using LANTALOR.Net.ProjectWorksTypes;
-using LANTALOR.Net.TreeViewPicker;
 using LANTALOR.Net.FlowView;
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Licensing;
 using LANTALOR.Net.Utilities;
-using WSH = IWshRuntimeLibrary;
 
 namespace LANTALOR.Net.FlowView
 {
@@ -37,26 +33,26 @@ namespace LANTALOR.Net.FlowView
             {
                 switch (targetCell.Block.Type)
                 {
-                    case BlockType.Assign:
-                    case BlockType.Remark:
+                    case BlockType.Calc:
+                    case BlockType.Comment:
                     case BlockType.Call:
                         Layout_AlternatingOpOpText(graphics, targetCell, fixedBlockHeight, true);
                         break;
-                    case BlockType.MessageBlock:
+                    case BlockType.Message:
                         Layout_FormattedText(graphics, targetCell, fixedBlockHeight);
                         break;
-                    case BlockType.Do:
-                    case BlockType.Get:
+                    case BlockType.DoLoop:
+                    case BlockType.SQL:
                     case BlockType.Return:
-                    case BlockType.While:
+                    case BlockType.Wait:
                         Layout_FreeFormText(graphics, targetCell, fixedBlockHeight, true);
                         break;
-                    case BlockType.Dim:
-                    case BlockType.Increment:
-                    case BlockType.Message:
-                    case BlockType.PopUpResponse:
-                    case BlockType.Tally:
-                    case BlockType.WindowCards:
+                    case BlockType.Begin:
+                    case BlockType.Control:
+                    case BlockType.COM:
+                    case BlockType.Motion:
+                    case BlockType.Move:
+                    case BlockType.PID:
                         Layout_TwoColumnText(graphics, targetCell, fixedBlockHeight);
                         break;
                 }
@@ -105,7 +101,7 @@ namespace LANTALOR.Net.FlowView
             if (targetCell.Block.Description.Length == 0) {Layout_Title(g, targetCell); g.Dispose(); return;}
             RectangleF targetRect;
             switch (targetCell.Block.Type) {
-                case BlockType.MessageBlock: targetRect = new Rectangle(54, 35, 191, 232 * targetCell.Block.Height); break;
+                case BlockType.Message: targetRect = new Rectangle(54, 35, 191, 232 * targetCell.Block.Height); break;
                 case BlockType.Compare:
                 case BlockType.Decision: targetRect = new RectangleF(82, 80, 135, 139*targetCell.Block.Height); break;
                 default: targetRect = new RectangleF(35, 35, 232, 232 * targetCell.Block.Height); break;
@@ -128,8 +124,8 @@ namespace LANTALOR.Net.FlowView
             // Free-form, two-column and formatted layouts start at the current height and can only
             // grow.
             int rows = 1;
-            float textPositionX = (targetCell.Block.Type == BlockType.MessageBlock ? 54 : 35);
-            float wtextWidth = (targetCell.Block.Type == BlockType.MessageBlock ? 191 : 232);
+            float textPositionX = (targetCell.Block.Type == BlockType.Message ? 54 : 35);
+            float wtextWidth = (targetCell.Block.Type == BlockType.Message ? 191 : 232);
             foreach (string s in insideStrings)
             {
                 // This is a measuring pass. A zero-height rectangle at the column width comes back
@@ -313,8 +309,8 @@ namespace LANTALOR.Net.FlowView
             float textPositionY = 35F;
             float testPositionY = 267F;
             int rows = targetCell.Block.Height;
-            float textPositionX = targetCell.Block.Type == BlockType.MessageBlock ? 46 : 35;
-            float wtextWidth = targetCell.Block.Type == BlockType.MessageBlock ? 199 : 232;
+            float textPositionX = targetCell.Block.Type == BlockType.Message ? 46 : 35;
+            float wtextWidth = targetCell.Block.Type == BlockType.Message ? 199 : 232;
             foreach (string liness in insideStrings)
             {
                 // Tabs are removed, so two-column lines flow as a single run of text.
@@ -451,33 +447,33 @@ namespace LANTALOR.Net.FlowView
             List<FlowChartPoint[]> reCreated = new List<FlowChartPoint[]>();
             foreach (Connection connection in rootCell.Block.Connections)
             {
-                // Only connections leaving through Bottom, CenterRight or BottomRight are rebuilt,
-                // and only when they do not arrive at the destination's Left or TopLeft.
-                if (connection.DestAnchor != Anchor.Left && connection.DestAnchor != Anchor.TopLeft)
+                // Only connections leaving through BottomCenter, BlockRight or BlockRightBottom are
+                // rebuilt, and only when they arrive at a routed destination anchor.
+                if (connection.DestAnchor != Utilities.Anchor.None && connection.DestAnchor != Utilities.Anchor.NullAnchor)
                 {
-                    if (connection.SourceAnchor != Anchor.Bottom && connection.SourceAnchor != Anchor.CenterRight && connection.SourceAnchor != Anchor.BottomRight)
+                    if (connection.SourceAnchor != Utilities.Anchor.BottomCenter && connection.SourceAnchor != Utilities.Anchor.BlockRight && connection.SourceAnchor != Utilities.Anchor.BlockRightBottom)
                         continue;
                     // The selection is cleared only before the first match. The delete below then
                     // removes exactly the connectors gathered here, and nothing the user had
                     // selected.
                     if (reCreated.Count <= 0) Selection_Clear();
                     FlowChartPoint[] fcPoint = new FlowChartPoint[2];
-                    if (connection.SourceAnchor == Anchor.Bottom)
+                    if (connection.SourceAnchor == Utilities.Anchor.BottomCenter)
                     {
                         // A bottom exit moves to the last row the block will occupy. For example,
                         // root row 4 at height 2 gives row 5.
                         fcPoint[0].Address = new BlockAddress(rootCell.Address.Row + blockHeight - 1, rootCell.Col);
                         fcPoint[0].Anchor = connection.SourceAnchor;
                     }
-                    else if (connection.SourceAnchor == Anchor.CenterRight || connection.SourceAnchor == Anchor.BottomRight)
+                    else if (connection.SourceAnchor == Utilities.Anchor.BlockRight || connection.SourceAnchor == Utilities.Anchor.BlockRightBottom)
                     {
                         // Right-side exits move to the vertical middle of the resized block. At
-                        // height 2, deltaRows is 0 and the exit sits at BottomRight of the root
+                        // height 2, deltaRows is 0 and the exit sits at BlockRightBottom of the root
                         // row, which is the boundary between the two rows. At height 3, deltaRows
-                        // is 1 and the exit sits at CenterRight of the middle row.
+                        // is 1 and the exit sits at BlockRight of the middle row.
                         int deltaRows = (blockHeight - 1) / 2;
                         fcPoint[0].Address = new BlockAddress(rootCell.Address.Row + deltaRows, rootCell.Col);
-                        fcPoint[0].Anchor = blockHeight % 2 == 0 ? Anchor.BottomRight : Anchor.CenterRight;
+                        fcPoint[0].Anchor = blockHeight % 2 == 0 ? Utilities.Anchor.BlockRightBottom : Utilities.Anchor.BlockRight;
                     }
                     fcPoint[1].Address = connection.DestBlock.Address;
                     fcPoint[1].Anchor = connection.DestAnchor;
@@ -583,10 +579,10 @@ namespace LANTALOR.Net.FlowView
                 }
                 // A connector turning through the bottom edge of the current cell would lie in the
                 // area the block grows into.
-                if ((segment.Start.Anchor == Anchor.Right && segment.End.Anchor == Anchor.Bottom) ||
-                    (segment.Start.Anchor == Anchor.Bottom && segment.End.Anchor == Anchor.Right) ||
-                    (segment.Start.Anchor == Anchor.Bottom && segment.End.Anchor == Anchor.BottomLeft) ||
-                    (segment.Start.Anchor == Anchor.BottomLeft && segment.End.Anchor == Anchor.Bottom))
+                if ((segment.Start.Anchor == Utilities.Anchor.BottomRight && segment.End.Anchor == Utilities.Anchor.BottomCenter) ||
+                    (segment.Start.Anchor == Utilities.Anchor.BottomCenter && segment.End.Anchor == Utilities.Anchor.BottomRight) ||
+                    (segment.Start.Anchor == Utilities.Anchor.BottomCenter && segment.End.Anchor == Utilities.Anchor.BottomLeft) ||
+                    (segment.Start.Anchor == Utilities.Anchor.BottomLeft && segment.End.Anchor == Utilities.Anchor.BottomCenter))
 
                     return false;
             }
@@ -606,11 +602,11 @@ namespace LANTALOR.Net.FlowView
                 }
                 // Growth is blocked by a connector in the cell below that enters through its top
                 // or passes through its centre.
-                if ((segment.Start.Anchor == Anchor.TopRight && segment.End.Anchor == Anchor.Top) ||
-                    (segment.Start.Anchor == Anchor.Top && segment.End.Anchor == Anchor.TopRight) ||
-                    (segment.Start.Anchor == Anchor.Top && segment.End.Anchor == Anchor.CenterLeft) ||
-                    (segment.Start.Anchor == Anchor.CenterLeft && segment.End.Anchor == Anchor.Top) ||
-                    segment.Start.Anchor == Anchor.Center || segment.End.Anchor == Anchor.Center)
+                if ((segment.Start.Anchor == Utilities.Anchor.TopRight && segment.End.Anchor == Utilities.Anchor.TopCenter) ||
+                    (segment.Start.Anchor == Utilities.Anchor.TopCenter && segment.End.Anchor == Utilities.Anchor.TopRight) ||
+                    (segment.Start.Anchor == Utilities.Anchor.TopCenter && segment.End.Anchor == Utilities.Anchor.TopLeft) ||
+                    (segment.Start.Anchor == Utilities.Anchor.TopLeft && segment.End.Anchor == Utilities.Anchor.TopCenter) ||
+                    segment.Start.Anchor == Utilities.Anchor.MidCenter || segment.End.Anchor == Utilities.Anchor.MidCenter)
 
                     return false;
             }

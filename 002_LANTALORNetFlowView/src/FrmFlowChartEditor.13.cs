@@ -690,7 +690,7 @@ namespace LANTALOR.Net.FlowView
 
                     // The start of the line being drawn in the editor, if there is one, is passed
                     // to the shapes that take a segment point. Otherwise a default point is used.
-                    if (_inProcessSegmentStart.Anchor != Anchor.none)
+                    if (_inProcessSegmentStart.Anchor != Utilities.Anchor.None)
                     {
                         if (_inProcessLine.Count > 0)
                             pCell = _inProcessLine[0].Start;
@@ -860,7 +860,7 @@ namespace LANTALOR.Net.FlowView
 
                                 // The wait marker's position depends on which anchor the right
                                 // connection leaves from.
-                                if (rightConn.SourceAnchor == Anchor.bottomRight)
+                                if (rightConn.SourceAnchor == Utilities.Anchor.BlockRightBottom)
                                 {
                                     waitPt = DrawingMetrics.BottomRightConnectorWaitOneScan;
                                 }
@@ -959,7 +959,7 @@ namespace LANTALOR.Net.FlowView
                                 false,
                                 _printInfo.ColorPrinting,
                                 _crossOverOption,
-                                EasyTracStates.NotInUse);
+                                EasyTracStates.Off);
                         }
 
                     }
@@ -1032,11 +1032,11 @@ namespace LANTALOR.Net.FlowView
 
                         // A centered note is centered both ways. Any other alignment starts at the
                         // top left.
-                        withLayout.LineAlignment = cnote.Alignment == NoteAlign.center
+                        withLayout.LineAlignment = cnote.Alignment == NoteAlign.Center
                             ? StringAlignment.Center
                             : StringAlignment.Near;
 
-                        withLayout.Alignment = cnote.Alignment == NoteAlign.center
+                        withLayout.Alignment = cnote.Alignment == NoteAlign.Center
                             ? StringAlignment.Center
                             : StringAlignment.Near;
 
@@ -1063,15 +1063,15 @@ namespace LANTALOR.Net.FlowView
             {
                 // The preference colors are reloaded only when the document's page settings are
                 // not color.
-                App.Preferences[PrefType.Flowchart].Prefix = "LantaLor.FlowChart";
-                _drawingCache.GridPen.Color = App.Preferences[PrefType.Flowchart].Color("GridLinesColor");
-                _drawingCache.DesignerBrush.Color = App.Preferences[PrefType.Flowchart].Color("BackColor");
-                _drawingCache.BlockTextBrush.Color = App.Preferences[PrefType.Flowchart].Color("BlockTextColor");
-                _drawingCache.BlockSelectedText = App.Preferences[PrefType.Flowchart].Color("BlockSelectedTextColor");
-                _drawingCache.BlockEdgePen.Color = App.Preferences[PrefType.Flowchart].Color("BlockBorder");
-                _drawingCache.LinePen.Color = App.Preferences[PrefType.Flowchart].Color("ConnectingLinesColor");
-                _drawingCache.LinePenSelected.Color = App.Preferences[PrefType.Flowchart].Color("ConnectingLinesSelectedColor"); 
-                _drawingCache.LineBrush.Color = App.Preferences[PrefType.Flowchart].Color("ConnectingLinesColor");
+                App.Preferences[PrefType.Project].Prefix = "LantaLor.FlowChart";
+                _drawingCache.GridPen.Color = App.Preferences[PrefType.Project].Color("GridLinesColor");
+                _drawingCache.DesignerBrush.Color = App.Preferences[PrefType.Project].Color("BackColor");
+                _drawingCache.BlockTextBrush.Color = App.Preferences[PrefType.Project].Color("BlockTextColor");
+                _drawingCache.BlockSelectedText = App.Preferences[PrefType.Project].Color("BlockSelectedTextColor");
+                _drawingCache.BlockEdgePen.Color = App.Preferences[PrefType.Project].Color("BlockBorder");
+                _drawingCache.LinePen.Color = App.Preferences[PrefType.Project].Color("ConnectingLinesColor");
+                _drawingCache.LinePenSelected.Color = App.Preferences[PrefType.Project].Color("ConnectingLinesSelectedColor"); 
+                _drawingCache.LineBrush.Color = App.Preferences[PrefType.Project].Color("ConnectingLinesColor");
             }
 
             // Advance the page number and determine if we have more pages to print.

@@ -6,25 +6,9 @@ using System.Diagnostics;
 using System.Diagnostics.Contracts;
 using System.Text;
 using System.Windows.Forms;
-using DiagramWorks;
-using WinFormsSyntaxHighlighter;
-using LANTALOR.Net.FlowWorks.IO;
 using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.FlowView.Logging;
-using LANTALOR.Net.FlowView.Templating;
-using LANTALOR.Net.LIST;
-using LANTALOR.Net.Management;
-using LANTALOR.Net.ProjectWorks;
-using LANTALOR.Net.ProjectWorks.IO;
-using LANTALOR.Net.ProjectWorks.Logic;
-using LANTALOR.Net.ProjectWorks.Process;
-using LANTALOR.Net.ProjectWorks.Program;
-using LANTALOR.Net.ProjectWorks.Process.DataCorrelation;
-using LANTALOR.Net.ProjectWorks.Validation;
 using LANTALOR.Net.Utilities;
-using LANTALOR.Net.Utilities.Exceptions;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Utilities.Unit.Navigation;
 
 namespace LANTALOR.Net.FlowView
 {
@@ -37,7 +21,7 @@ namespace LANTALOR.Net.FlowView
         private bool ValidateFlowchartEditorState(ErrorList errorList)
         {
             bool returnValue = true;
-            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.ValidatingFlowChart, string.Format("Validating FCE State for flowchart '{0}'", _flowchart.Name));
+            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCE_Validate, string.Format("Validating FCE State for flowchart '{0}'", _flowchart.Name));
             // Indent and the UnIndent below must stay paired. Nothing between them returns, so the
             // trace indentation is always restored.
             App.IndentEditEventsTrace();
@@ -46,7 +30,7 @@ namespace LANTALOR.Net.FlowView
             // cell array is expected to match them.
             if (!_cells.ValidateSize(FlowChartContainer.NumberOfRows, FlowChartContainer.NumberOfCols))
             {
-                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.CellsSizeMismatch, string.Format("FCE _Cells array does not match the expected size"));
+                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.CellsBoundsError, string.Format("FCE _Cells array does not match the expected size"));
                 returnValue = false;
             }
             // These use &= rather than &&, so every later check still runs after an earlier one
@@ -61,9 +45,9 @@ namespace LANTALOR.Net.FlowView
             returnValue &= ValidateDuplicateConnectors();
             App.UnIndentEditEventsTrace();
             if (returnValue)
-                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.ValidatingFlowChartEnd, "FCE State Validated for flowchart '" + _flowchart.Name + "'");
+                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCE_Validated, "FCE State Validated for flowchart '" + _flowchart.Name + "'");
             else
-                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.ValidatingFlowChartEnd, "Invalid FCE State for flowchart '" + _flowchart.Name + "'");
+                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCE_Validated, "Invalid FCE State for flowchart '" + _flowchart.Name + "'");
 
             if (!returnValue)
             {
@@ -100,17 +84,17 @@ namespace LANTALOR.Net.FlowView
                 // block.
                 if (_cells[block.Row, block.Col] == null)
                 {
-                    App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FC_CellReferenceNull, "The corresponding cell for the Flowchart block at " + block.Address.ToString() + " is null.");
+                    App.TraceEditEvent(TraceEventType.Verbose, EditEventID.CellIsNull, "The corresponding cell for the Flowchart block at " + block.Address.ToString() + " is null.");
                     continue;
                 }
                 if (_cells[block.Row, block.Col].Block == null)
                 {
-                    App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FC_CellBlockReferenceNull, string.Format("The corresponding cell for the Flowchart block at {0} contains a null block reference.", block.Address.ToString()));
+                    App.TraceEditEvent(TraceEventType.Verbose, EditEventID.CellHasNullBlock, string.Format("The corresponding cell for the Flowchart block at {0} contains a null block reference.", block.Address.ToString()));
                     continue;
                 }
                 if (_cells[block.Row, block.Col].Block != block)
                 {
-                    App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FC_CellBlockMismatch, string.Format("The corresponding cell for the Flowchart block at {0} contains a reference to block ID-{1} at {2}.", block.Address.ToString(), _cells[block.Row, block.Col].Block.OID.RawValue, _cells[block.Row, block.Col].Block.Address.ToString()));
+                    App.TraceEditEvent(TraceEventType.Verbose, EditEventID.CellHasWrongBlock, string.Format("The corresponding cell for the Flowchart block at {0} contains a reference to block ID-{1} at {2}.", block.Address.ToString(), _cells[block.Row, block.Col].Block.OID.RawValue, _cells[block.Row, block.Col].Block.Address.ToString()));
                 }
             }
             return origEditTraceCount == LANTALOR.Net.Utilities.App.EditEventsTraceCount;
@@ -142,9 +126,9 @@ namespace LANTALOR.Net.FlowView
                             // A cell that holds a block may not also carry a segment anchored at
                             // BlockCenter. Break so the cell is traced once, however many such
                             // segments it has.
-                            if (seg.Start.Anchor == Anchor.BlockCenter || seg.End.Anchor == Anchor.BlockCenter)
+                            if (seg.Start.Anchor == Utilities.Anchor.MidCenter || seg.End.Anchor == Utilities.Anchor.MidCenter)
                             {
-                                LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FC_CellBlockSegmentCenterConflict, string.Format("The cell at {0}contains both a block and a center connector segment.", cellBlock.Address));
+                                LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.CellBlockAndCenterSegment, string.Format("The cell at {0}contains both a block and a center connector segment.", cellBlock.Address));
                                 break;
                             }
                         }
@@ -190,9 +174,9 @@ namespace LANTALOR.Net.FlowView
                 if (sourceBlock == null || destinationBlock == null)
                 {
                     if (sourceBlock == null)
-                        App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorNoSource, string.Format("FCEConnector[{0}]: There is no source block in the first anchor's cell.", item.Key));
+                        App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_NullSourceBlock, string.Format("FCEConnector[{0}]: There is no source block in the first anchor's cell.", item.Key));
                     if (destinationBlock == null)
-                        App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorNoDest, string.Format("FCEConnector[{0}]: There is no destination block in the last anchor's cell.", item.Key));
+                        App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_NullDestBlock, string.Format("FCEConnector[{0}]: There is no destination block in the last anchor's cell.", item.Key));
                     connector.Validate();
                     continue;
                 }
@@ -201,55 +185,55 @@ namespace LANTALOR.Net.FlowView
                 // connector. The angled anchors count as the same side as their straight forms.
                 switch (startPoint.Anchor)
                 {
-                    case Anchor.BlockRightSide:
-                    case Anchor.RightSideAngled:
+                    case Utilities.Anchor.BlockRight:
+                    case Utilities.Anchor.BlockRightBottom:
                         connection = sourceBlock.Connections.Find(Connections.IsRightSideAnchorSource);
                         if (connection == null)
-                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorSourceNoRightAnchor, string.Format("FCEConnector[{0}]: Source block does not have a RightSide connection.", item.Key));
+                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_NoBlkRightSource, string.Format("FCEConnector[{0}]: Source block does not have a RightSide connection.", item.Key));
                         break;
-                    case Anchor.BlockBottom:
-                    case Anchor.BottomAngled:
+                    case Utilities.Anchor.BottomCenter:
+                    case Utilities.Anchor.BlockBottom:
                         connection = sourceBlock.Connections.Find(Connections.IsBottomAnchorSource);
                         if (connection == null)
-                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorSourceNoBottomAnchor, string.Format("FCEConnector[{0}]: Source block does not have a Bottom connection.", item.Key));
+                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_NoBlkBottomSource, string.Format("FCEConnector[{0}]: Source block does not have a Bottom connection.", item.Key));
                         break;
-                    case Anchor.BlockLeftSide:
+                    case Utilities.Anchor.BlockLeft:
                         connection = sourceBlock.Connections.Find(Connections.IsLeftSideAnchorSource);
                         if (connection == null)
-                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorSourceNoLeftAnchor, string.Format("FCEConnector[{0}]: Source block does not have a LeftSide connection.", item.Key));
+                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_NoBlkLeftSource, string.Format("FCEConnector[{0}]: Source block does not have a LeftSide connection.", item.Key));
                         break;
                     default:
-                        App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorSourceInvalidAnchor, string.Format("FCEConnector[{0}]: {1} is not a valid start anchor.", item.Key, startPoint.Anchor));
+                        App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_InvalidSourceAnchor, string.Format("FCEConnector[{0}]: {1} is not a valid start anchor.", item.Key, startPoint.Anchor));
                         break;
                 }
                 // Only the first mismatch in this chain is traced for a connection.
                 if (connection != null)
                 {
                     if (connection.DestBlock == null)
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorDestBlockReferenceNull, string.Format("FCEConnector[{0}]: Connection's destination block is null.", item.Key));
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_DestBlockNull, string.Format("FCEConnector[{0}]: Connection's destination block is null.", item.Key));
                     else if (connection.DestBlock.Deleted)
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorDestBlockReferenceDeleted, string.Format("FCEConnector[{0}]: Connection's destination block is marked as deleted.", item.Key));
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_DestBlockDeleted, string.Format("FCEConnector[{0}]: Connection's destination block is marked as deleted.", item.Key));
                     else if (connection.DestBlock.Address != endPoint.Address)
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorBlockAddressMismatch, string.Format("FCEConnector[{0}]: Connection's destination address does not match connector's.", item.Key));
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_DestAddressMismatch, string.Format("FCEConnector[{0}]: Connection's destination address does not match connector's.", item.Key));
                     else if (connection.DestAnchor != endPoint.Anchor)
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorBlockAnchorMismatch, string.Format("FCEConnector[{0}]: Connection's destination anchor does not match connector's.", item.Key));
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_DestAnchorMismatch, string.Format("FCEConnector[{0}]: Connection's destination anchor does not match connector's.", item.Key));
                 }
                 // The end anchor is checked against the source block's connections using the
                 // destination predicates. This reuses and overwrites the connection found above.
                 switch (endPoint.Anchor)
                 {
-                    case Anchor.BlockTop:
+                    case Utilities.Anchor.BlockTop:
                         connection = sourceBlock.Connections.Find(Connections.IsTopAnchorDestination);
                         if (connection == null)
-                            LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorSourceNoTopDestAnchor, string.Format("FCEConnector[{0}]: Source block does not connect to the destination block's Top anchor.", item.Key));
+                            LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_NoBlkTopDest, string.Format("FCEConnector[{0}]: Source block does not connect to the destination block's Top anchor.", item.Key));
                         break;
-                    case Anchor.BlockLeftSide:
+                    case Utilities.Anchor.BlockLeft:
                         connection = sourceBlock.Connections.Find(Connections.IsLeftSideAnchorDestination);
                         if (connection == null)
-                            LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorSourceNoLeftDestAnchor, string.Format("FCEConnector[{0}]: Source block does not connect to the destination block's LeftSide anchor.", item.Key));
+                            LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_NoBlkLeftDest, string.Format("FCEConnector[{0}]: Source block does not connect to the destination block's LeftSide anchor.", item.Key));
                         break;
                     default:
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorDestInvalidAnchor, string.Format("FCEConnector[{0}]: {1} is not a valid end anchor.", item.Key, endPoint.Anchor));
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon_InvalidDestAnchor, string.Format("FCEConnector[{0}]: {1} is not a valid end anchor.", item.Key, endPoint.Anchor));
                         break;
                 }
                 connector.Validate();
@@ -272,7 +256,7 @@ namespace LANTALOR.Net.FlowView
                 foreach (Connection connection in block.Connections)
                 {
                     connectorAnchorOffset = 0;
-                    if (connection.SourceAnchor == Anchor.BlockBottom)
+                    if (connection.SourceAnchor == Utilities.Anchor.BottomCenter)
                     {
                         connectorAnchorOffset = block.Height - 1;
                     }
@@ -293,10 +277,10 @@ namespace LANTALOR.Net.FlowView
 
                     // A connection whose DestAnchor is None is unused, so no connector may start
                     // at its anchor. Any other connection must have exactly such a connector.
-                    if (connection.DestAnchor != Anchor.None && !srcBlockReferenced)
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.BlockMissingConnector, string.Format("No FCE connector was found that matches the {0} connection of the block at {1}!", connection.Type.ToString(), block.Address.ToString()));
-                    else if (connection.DestAnchor == Anchor.None && srcBlockReferenced)
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.BlockUnexepctedConnector, string.Format("No FCE connector was found that matches the {0} connection of the block at {1}!", connection.Type.ToString(), block.Address.ToString()));
+                    if (connection.DestAnchor != Utilities.Anchor.None && !srcBlockReferenced)
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.MissingFCEConnector, string.Format("No FCE connector was found that matches the {0} connection of the block at {1}!", connection.Type.ToString(), block.Address.ToString()));
+                    else if (connection.DestAnchor == Utilities.Anchor.None && srcBlockReferenced)
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.ExtraFCEConnector, string.Format("No FCE connector was found that matches the {0} connection of the block at {1}!", connection.Type.ToString(), block.Address.ToString()));
                 }
             }
             return origEditTraceCount == LANTALOR.Net.Utilities.App.EditEventsTraceCount;
@@ -313,7 +297,7 @@ namespace LANTALOR.Net.FlowView
                     // it ends in.
                     Cell cell = _cells[seg.Start.Address];
                     if (cell == null)
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_SegmentNoCellForStart, "The cell where this segment should start is empty.");
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon2Cell_EmptyStartCell, "The cell where this segment should start is empty.");
                     else
                     {
                         bool looksOK = false;
@@ -326,11 +310,11 @@ namespace LANTALOR.Net.FlowView
                             }
                         }
                         if (!looksOK)
-                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_SegmentMappingError, "The cell where this segment should start does not contain a reference to this segment.");
+                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon2Cell_NoSegInStartCell, "The cell where this segment should start does not contain a reference to this segment.");
                     }
                     cell = _cells[seg.End.Address];
                     if (cell == null)
-                        App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_SegmentNoCellForEnd, "The cell where this segment should end is empty.");
+                        App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon2Cell_EmptyEndCell, "The cell where this segment should end is empty.");
                     else
                     {
                         bool looksOK = false;
@@ -343,7 +327,7 @@ namespace LANTALOR.Net.FlowView
                             }
                         }
                         if (!looksOK)
-                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_SegmentEndMappingError, "The cell where this segment should end does not contain a reference to this segment.");
+                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCECon2Cell_NoSegInEndCell, "The cell where this segment should end does not contain a reference to this segment.");
                     }
                 }
             }
@@ -364,7 +348,7 @@ namespace LANTALOR.Net.FlowView
                             List<Segment> connector = _fceConnectors[seg.ConnectorID];
                             if (connector == null)
                             {
-                                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FC_SegmentConnectorNull, "The cell where this segment should end does not contain a reference to this segment.");
+                                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.Seg2FCECon_NoSegInStartCell, "The cell where this segment should end does not contain a reference to this segment.");
                                 continue;
                             }
                             bool exactInstanceFound = false;
@@ -377,7 +361,7 @@ namespace LANTALOR.Net.FlowView
                                 }
                             }
                             if (!exactInstanceFound)
-                                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FC_SegmentMappingError, "The cell where this segment should end does not contain a reference to this segment.");
+                                App.TraceEditEvent(TraceEventType.Verbose, EditEventID.Seg2FCECon_NoSegInEndCell, "The cell where this segment should end does not contain a reference to this segment.");
                         }
                     }
                 }
@@ -400,7 +384,7 @@ namespace LANTALOR.Net.FlowView
                     validationList.Add(connectorKey, connectorKey);
                 else
                 {
-                    App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorDuplicateAddress, "Duplicate connector found:  " + connectorKey);
+                    App.TraceEditEvent(TraceEventType.Verbose, EditEventID.DuplicateConnector, "Duplicate connector found:  " + connectorKey);
                     returnValue = false;
                 }
             }
@@ -431,9 +415,9 @@ namespace LANTALOR.Net.FlowView
                 for (j = i + 1; j < segmentPointList.Count; j++)
                 {
                     if ((object)segmentPointList[i] == (object)segmentPointList[j])
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorSegmentPointReferenceMatch, "Shared SegmentPoint objects found in FCEConnectors collection.");
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.SharedSegPointsInFCEConnectors, "Shared SegmentPoint objects found in FCEConnectors collection.");
                     if ((object)segmentPointList[i].Address == (object)segmentPointList[j].Address)
-                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FCX_ConnectorBlockAddressReferenceMatch, "Shared BlockAddress objects found in FCEConnectors collection.");
+                        LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.SharedBlkAddrsInFCEConnectors, "Shared BlockAddress objects found in FCEConnectors collection.");
                 }
             }
             for (int r = 0; r < FlowChartContainer.NumberOfRows; r++)
@@ -460,7 +444,7 @@ namespace LANTALOR.Net.FlowView
                         }
                         if (!exactInstanceFound)
                         {
-                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.FC_CellSegmentReferenceMismatch, "No matching FCEConnectors segment found for segment in Cell.");
+                            App.TraceEditEvent(TraceEventType.Verbose, EditEventID.CellSegmentNotInFCEConnectors, "No matching FCEConnectors segment found for segment in Cell.");
                         }
                     }
                 }
@@ -533,8 +517,8 @@ namespace LANTALOR.Net.FlowView
                 Connection conn;
                 switch (pointList[0].Anchor)
                 {
-                    case Anchor.BlockRightSide:
-                    case Anchor.RightSideAngled:	//both of these mean the same thing here
+                    case Utilities.Anchor.BlockRight:
+                    case Utilities.Anchor.BlockRightBottom:	//both of these mean the same thing here
                         conn = sourceBlock.Connections.Find(Connections.IsRightSideAnchorSource);
                         if (conn == null)
                             _errors.Add("Source block does not have a RightSide connection.");
@@ -546,8 +530,8 @@ namespace LANTALOR.Net.FlowView
                                 _errors.Add("Connection's destination anchor does not match connector's.");
                         }
                         break;
-                    case Anchor.BlockBottom:
-                    case Anchor.BottomAngled:	//both of these mean the same thing here
+                    case Utilities.Anchor.BottomCenter:
+                    case Utilities.Anchor.BlockBottom:	//both of these mean the same thing here
                         conn = sourceBlock.Connections.Find(Connections.IsBottomAnchorSource);
                         if (conn == null)
                             _errors.Add("Source block does not have a Bottom connection.");
@@ -561,7 +545,7 @@ namespace LANTALOR.Net.FlowView
                                 _errors.Add("Connection's destination anchor does not match connector's.");
                         }
                         break;
-                    case Anchor.BlockLeftSide:
+                    case Utilities.Anchor.BlockLeft:
                         conn = sourceBlock.Connections.Find(Connections.IsLeftSideAnchorSource);
                         if (conn == null)
                             _errors.Add("Source block does not have a LeftSide connection.");
@@ -580,12 +564,12 @@ namespace LANTALOR.Net.FlowView
 
                 switch (pointList[pointList.Count - 1].Anchor)
                 {
-                    case Anchor.BlockTop:
+                    case Utilities.Anchor.BlockTop:
                         conn = sourceBlock.Connections.Find(Connections.IsTopAnchorDestination);
                         if (conn == null)
                             _errors.Add("Source block does not connect to the destination block's Top anchor.");
                         break;
-                    case Anchor.BlockLeftSide:
+                    case Utilities.Anchor.BlockLeft:
                         conn = sourceBlock.Connections.Find(Connections.IsLeftSideAnchorDestination);
                         if (conn == null)
                             _errors.Add("Source block does not connect to the destination block's LeftSide anchor.");
@@ -602,11 +586,11 @@ namespace LANTALOR.Net.FlowView
             {
                 if (pointList[0].Type != LineType.LoopBack)
                     _errors.Add("First point in loopback connector it not of LineType.LoopBack.");
-                else if (pointList[0].Anchor != Anchor.BlockRightSide)
+                else if (pointList[0].Anchor != Utilities.Anchor.BlockRight)
                     _errors.Add("First point in loopback connector not anchored at BlockRightSide.");
                 else if (pointList[1].Type != LineType.LoopBack)
                     _errors.Add("Second point in loopback connector it not of LineType.LoopBack.");
-                else if (pointList[1].Anchor != Anchor.BlockTop)
+                else if (pointList[1].Anchor != Utilities.Anchor.BlockTop)
                     _errors.Add("Second point in loopback connector anchored at BlockTop.");
                 else if (pointList[0].Address != pointList[1].Address)
                     _errors.Add("Loopback connector does not start and end in the same cell.");
@@ -648,7 +632,7 @@ namespace LANTALOR.Net.FlowView
                     continue;
                 foreach (Connection blockConnection in block.Connections)
                 {
-                    if (blockConnection.DestBlock != null && blockConnection.DestAnchor == Anchor.None)
+                    if (blockConnection.DestBlock != null && blockConnection.DestAnchor == Utilities.Anchor.None)
                     {
                         foreach (KeyValuePair<int, FCEConnector> connectorPair in _fceConnectors)
                         {
@@ -662,7 +646,7 @@ namespace LANTALOR.Net.FlowView
                                 // Any source anchor other than BlockRightSide is reported as a
                                 // bottom connection. Row is shown offset by App.FirstRow, and the
                                 // column through App.ColumnNames.
-                                if (blockConnection.SourceAnchor == Anchor.BlockRightSide)
+                                if (blockConnection.SourceAnchor == Utilities.Anchor.BlockRight)
                                     msg.Append(string.Format("The block @ {0}{1} was found to have a broken right side connection/connector linkage and was repaired", App.ColumnNames[block.Address.Col], block.Address.Row + App.FirstRow));
                                 else
                                     msg.Append(string.Format("The block @ {0}{1} was found to have a broken bottom connection/connector linkage and was repaired", App.ColumnNames[block.Address.Col], block.Address.Row + App.FirstRow));

@@ -9,9 +9,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Drawing;
-using LANTALOR.Net.Drawing.Flow.Controls;
-using LANTALOR.Net.Drawing.Flow.Routing;
 using DrawingPoint = System.Drawing.Point;
 
 using System.Windows.Forms.Design;
@@ -142,7 +139,7 @@ namespace LANTALOR.Net.FlowView
 			_popUpMenu = false;
 			_inProcessLine = new List<Segment>();
 			_inProcessSegmentStart = new SegmentPoint();
-			_inProcessSegmentStart.Anchor = LANTALOR.Net.Utilities.Anchor.Grid;
+			_inProcessSegmentStart.Anchor = LANTALOR.Net.Utilities.Anchor.None;
 			_inProcessMouseLine= new List<Segment>();
 			_inProcessDoLoop = new DoLoopInfo(BlockAddress.None, BlockAddress.None);
 			_editBlockAddress= BlockAddress.None;
@@ -170,7 +167,7 @@ namespace LANTALOR.Net.FlowView
 			_mouse.CellRelative= DrawingPoint.Empty;
 			_mouse.Row= 2;
 			_mouse.Col= 2;
-			_mouse.Anchor= LANTALOR.Net.Utilities.Anchor.Grid;
+			_mouse.Anchor= LANTALOR.Net.Utilities.Anchor.None;
 			_mouse.Segment= MouseSegments.None;
 			_mouse.NoteResizeSide= Sides.None;
 			_mouse.AutoScroll= false;
@@ -360,7 +357,7 @@ namespace LANTALOR.Net.FlowView
 			{
 				case GridModes.Drawing:
 					// Scroll Keys
-					if (!_keyDown[_key.Control] && _inProcessSegmentStart.Anchor == LANTALOR.Net.Utilities.Anchor.Grid)
+					if (!_keyDown[_key.Control] && _inProcessSegmentStart.Anchor == LANTALOR.Net.Utilities.Anchor.None)
 					{
 						switch (e.KeyCode)
 						{
@@ -412,7 +409,7 @@ namespace LANTALOR.Net.FlowView
 					// Delete block/line/connector
 					if (_keyDown[_key.Delete])
 					{
-						if (_inProcessSegmentStart.Anchor == LANTALOR.Net.Utilities.Anchor.Grid)
+						if (_inProcessSegmentStart.Anchor == LANTALOR.Net.Utilities.Anchor.None)
 						{
 							// Only a single selected row at or above the last populated visible
 							// row is deleted as a row. MaxPopulatedRowNum is -1 when nothing
@@ -455,7 +452,7 @@ namespace LANTALOR.Net.FlowView
 						{
 							ConnectorEdit_Reset();
 						}
-						if (_inProcessSegmentStart.Anchor != LANTALOR.Net.Utilities.Anchor.Grid)
+						if (_inProcessSegmentStart.Anchor != LANTALOR.Net.Utilities.Anchor.None)
 						{
 							IPL_Reset();
 						}
@@ -484,7 +481,7 @@ namespace LANTALOR.Net.FlowView
 					// 
 					// Segment drawing section
 					// 
-					if (_inProcessSegmentStart.Anchor != LANTALOR.Net.Utilities.Anchor.Grid)
+					if (_inProcessSegmentStart.Anchor != LANTALOR.Net.Utilities.Anchor.None)
 					{
 						// Remove one IPL segment
 						if (_keyDown[_key.BackSpace])
@@ -522,12 +519,12 @@ namespace LANTALOR.Net.FlowView
 							{
 								if (_inProcessLine.Count == 0)
 								{
-									if (_inProcessSegmentStart.Anchor == LANTALOR.Net.Utilities.Anchor.End && _direction == Directions.Left)
+									if (_inProcessSegmentStart.Anchor == LANTALOR.Net.Utilities.Anchor.MidRight && _direction == Directions.Left)
 									{
 										// Implies a wrap from one line to another.
 										IPL_Reset();
 									}
-									else if (_inProcessSegmentStart.Anchor == LANTALOR.Net.Utilities.Anchor.Out && _direction == Directions.Up)
+									else if (_inProcessSegmentStart.Anchor == LANTALOR.Net.Utilities.Anchor.BottomCenter && _direction == Directions.Up)
 									{
 										IPL_Reset();
 									}

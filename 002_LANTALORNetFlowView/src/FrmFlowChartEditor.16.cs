@@ -31,11 +31,11 @@ namespace LANTALOR.Net.FlowView
 			ResetDrawMode();
 			switch (blockType)
 			{
-				case BlockType.Calculator: _host.Status = FlowChart_Resources.Status_CalculateBlockDrop; break;
+				case BlockType.Calc: _host.Status = FlowChart_Resources.Status_CalculateBlockDrop; break;
 				case BlockType.Call: _host.Status = FlowChart_Resources.Status_CallBlockDrop; break;
 				case BlockType.Compare: _host.Status = FlowChart_Resources.Status_CompareBlockDrop; break;
 				case BlockType.Control: _host.Status = FlowChart_Resources.Status_ControlBlockDrop; break;
-				case BlockType.Communication:
+				case BlockType.COM:
 				{
 					_host.Status = FlowChart_Resources.Status_CommBlockDrop;
 				}
@@ -45,8 +45,8 @@ namespace LANTALOR.Net.FlowView
 				case BlockType.Message: _host.Status = FlowChart_Resources.Status_MessageBlockDrop; break;
 				case BlockType.Move: _host.Status = FlowChart_Resources.Status_MoveBlockDrop; break;
 				case BlockType.Motion: _host.Status = FlowChart_Resources.Status_MotionBlockDrop; break;
-				case BlockType.Pid: _host.Status = FlowChart_Resources.Status_PIDBlockDrop; break;
-				case BlockType.Program: _host.Status = FlowChart_Resources.Status_RunPgmBlockDrop; break;
+				case BlockType.PID: _host.Status = FlowChart_Resources.Status_PIDBlockDrop; break;
+				case BlockType.RunPgm: _host.Status = FlowChart_Resources.Status_RunPgmBlockDrop; break;
 				case BlockType.SQL: _host.Status = FlowChart_Resources.Status_SQLBlockDrop; break;
 				case BlockType.Wait: _host.Status = FlowChart_Resources.Status_WaitBlockDrop; break;
 				case BlockType.Note: _host.Status = FlowChart_Resources.Status_NoteBlockDrop; break;
@@ -67,7 +67,7 @@ namespace LANTALOR.Net.FlowView
 			Selection_Clear();
 			switch (_blockDrawingMode)
 			{
-				case BlockType.Calculator:
+				case BlockType.Calc:
 				{
 					Cursor = _blockCursor;
 					_cursorType = CursorTypes.Block;
@@ -79,7 +79,7 @@ namespace LANTALOR.Net.FlowView
 					_cursorType = CursorTypes.Block;
 				}
 				break;
-				case BlockType.Communication:
+				case BlockType.COM:
 				{
 					Cursor = _blockCursor;
 					_cursorType = CursorTypes.Block;
@@ -127,13 +127,13 @@ namespace LANTALOR.Net.FlowView
 					_cursorType = CursorTypes.Block;
 				}
 				break;
-				case BlockType.Pid:
+				case BlockType.PID:
 				{
 					Cursor = _blockCursor;
 					_cursorType = CursorTypes.Block;
 				}
 				break;
-				case BlockType.Program:
+				case BlockType.RunPgm:
 				{
 					Cursor = _blockCursor;
 					_cursorType = CursorTypes.Block;
@@ -160,7 +160,7 @@ namespace LANTALOR.Net.FlowView
 			}
 			switch (blockType)
 			{
-				case BlockType.Calculator:
+				case BlockType.Calc:
 				{
 					_host.Status = FlowChart_Resources.Status_CalculateBlockDrop;
 				}
@@ -175,7 +175,7 @@ namespace LANTALOR.Net.FlowView
 					_host.Status = FlowChart_Resources.Status_ControlBlockDrop;
 				}
 				break;
-				case BlockType.Communication:
+				case BlockType.COM:
 				{
 					_host.Status = FlowChart_Resources.Status_CommBlockDrop;
 				}
@@ -210,12 +210,12 @@ namespace LANTALOR.Net.FlowView
 					_host.Status = FlowChart_Resources.Status_MotionBlockDrop;
 				}
 				break;
-				case BlockType.Pid:
+				case BlockType.PID:
 				{
 					_host.Status = FlowChart_Resources.Status_PIDBlockDrop;
 				}
 				break;
-				case BlockType.Program:
+				case BlockType.RunPgm:
 				{
 					_host.Status = FlowChart_Resources.Status_RunPgmBlockDrop;
 				}
@@ -298,7 +298,7 @@ namespace LANTALOR.Net.FlowView
 
 		private void mnuFileSave_Click(object sender, EventArgs e)
 		{
-			if (_mode == Modes.Create)
+			if (_mode == Modes.New)
 			{
 				ResetDrawMode();
 				// Ask for a name before saving...
@@ -311,6 +311,7 @@ namespace LANTALOR.Net.FlowView
 					_host.FocusDialog = Rename;
 					Rename.ShowDialog();
 					_host.FocusDialog = null;
+					if (Rename.DialogResult == DialogResult.OK) _flowchart.Rename(Rename.NewName, out string renameError);
 				}
 			}
 			try
@@ -332,9 +333,9 @@ namespace LANTALOR.Net.FlowView
 
 		private void mnuFileSaveAs_Click(object sender, EventArgs e)
 		{
-			// A chart still in Create mode has no name yet, so Save As goes through Save, which
+			// A chart still in New mode has no name yet, so Save As goes through Save, which
 			// prompts for one.
-			if (_mode == Modes.Create)
+			if (_mode == Modes.New)
 			{
 				mnuFileSave_Click(sender, e);
 			}
@@ -532,7 +533,7 @@ namespace LANTALOR.Net.FlowView
 			// stack.
 			if (_recorder.UnDoStack.Count == 0) return;
 			// Send flowchart name cuz the event will post/send before fileworks changes the property
-			App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose,EditEventID.Undo,String.Format("Undo of {0} in '{1}'!",_recorder.UnDoStack.Peek().Description,_flowchart.Name));
+			App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose,EditEventID.UnDoEvent,String.Format("Undo of {0} in '{1}'!",_recorder.UnDoStack.Peek().Description,_flowchart.Name));
 			// The indent is paired with the UnIndent below so that trace output raised during UnDo
 			// nests under the "Undo of" line.
 			App.IndentEditEventsTrace();
@@ -558,7 +559,7 @@ namespace LANTALOR.Net.FlowView
 			// Can be called by normal menu handler or from the shortcut key CTRL + Y
 			if (App.OnLine) return;	// These are disabled when online but these can still get called.
 			if (_recorder.ReDoStack.Count == 0) return;
-			App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.Redo, String.Format("Redo of {0} in '{1}'!", _recorder.ReDoStack.Peek().Description, _flowchart.Name));
+			App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.ReDoEvent, String.Format("Redo of {0} in '{1}'!", _recorder.ReDoStack.Peek().Description, _flowchart.Name));
 			App.IndentEditEventsTrace();
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 			// This status stays visible only while ReDo runs. It is replaced by Ready at the end
@@ -703,9 +704,9 @@ namespace LANTALOR.Net.FlowView
 			// The prefix is set before both the write and the read-back. The mode is then re-read
 			// from preferences, so it matches what was stored ("1" or "0").
 			_descriptionMode = mnuViewComments.Checked;
-			App.Preferences[PrefType.View].Prefix = _preferencesPrefix;
-			App.Preferences[PrefType.View].UpdateDataElement("TextMode", _descriptionMode ? "1" : "0");
-			_descriptionMode = App.Preferences[PrefType.View].Item("TextMode") == "1";
+			App.Preferences[PrefType.Project].Prefix = _preferencesPrefix;
+			App.Preferences[PrefType.Project].UpdateDataElement("TextMode", _descriptionMode ? "1" : "0");
+			_descriptionMode = App.Preferences[PrefType.Project].Item("TextMode") == "1";
 			Layout_AllText();
 		}
 

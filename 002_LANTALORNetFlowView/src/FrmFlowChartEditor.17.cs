@@ -6,8 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using LANTALOR.Net.FlowWorks;
 using LANTALOR.Net.Utilities;
-using LANTALOR.Net.ProjectWorks;
-using LANTALOR.Net.Data;
 
 namespace LANTALOR.Net.FlowView
 {
@@ -26,8 +24,8 @@ namespace LANTALOR.Net.FlowView
             try
             {
 
-                App.Preferences[(LANTALOR.Net.Utilities.PrefType)App.PreferencesType.General].Prefix = "LantaLor.FlowChart";
-                columns = int.Parse(App.Preferences[(LANTALOR.Net.Utilities.PrefType)App.PreferencesType.General].Item("DefaultNumberOfColumns"));
+                App.Preferences[PrefType.Project].Prefix = "LantaLor.FlowChart";
+                columns = int.Parse(App.Preferences[PrefType.Project].Item("DefaultNumberOfColumns"));
 
             }
             catch
@@ -40,17 +38,17 @@ namespace LANTALOR.Net.FlowView
             if (_flowchart.IsSubchart() == false)
             {
 
-                // A main chart starts with LoopStart at (0,0) and LoopEnd at (0,4) on the same
-                // row. Subcharts instead place SubEnd at (3,0) below SubStart. Start and end
+                // A main chart starts with Enable at (0,0) and Freeze at (0,4) on the same
+                // row. Subcharts instead place Return at (3,0) below Begin. Start and end
                 // blocks always get the numbers 65535 and 65534.
-                _flowchart.AddBlock(_flowchart.CreateNewBlock(BlockType.LoopStart), true);
+                _flowchart.AddBlock(_flowchart.CreateNewBlock(BlockType.Enable), true);
                 _flowchart.BlockList[0].Row = 0;
                 _flowchart.BlockList[0].Col = 0;
                 _flowchart.BlockList[0].Number = 65535;
                 _cells[0, 0] = new Cell(0, 0);
                 _cells[0, 0].Block = _flowchart.BlockList[0];
 
-                _flowchart.AddBlock(_flowchart.CreateNewBlock(BlockType.LoopEnd), true);
+                _flowchart.AddBlock(_flowchart.CreateNewBlock(BlockType.Freeze), true);
                 _flowchart.BlockList[1].Number = 65534;
                 Flowchart.BlockList[1].Row = 0;
                 Flowchart.BlockList[1].Col = 4;
@@ -61,14 +59,14 @@ namespace LANTALOR.Net.FlowView
             else
             {
 
-                _flowchart.AddBlock(_flowchart.CreateNewBlock(BlockType.SubStart), true);
+                _flowchart.AddBlock(_flowchart.CreateNewBlock(BlockType.Begin), true);
                 _flowchart.BlockList[0].Row = 0;
                 _flowchart.BlockList[0].Col = 0;
                 _flowchart.BlockList[0].Number = 65535;
                 _cells[0, 0] = new Cell(0, 0);
                 _cells[0, 0].Block = _flowchart.BlockList[0];
 
-                _flowchart.AddBlock(_flowchart.CreateNewBlock(BlockType.SubEnd), true);
+                _flowchart.AddBlock(_flowchart.CreateNewBlock(BlockType.Return), true);
                 _flowchart.BlockList[1].Number = 65534;
                 Flowchart.BlockList[1].Row = 3;
                 Flowchart.BlockList[1].Col = 0;
@@ -101,12 +99,12 @@ namespace LANTALOR.Net.FlowView
             _recorder.State = RecorderStates.Stopped;
 
             // Preferences file error
-            if (App.Preferences[(LANTALOR.Net.Utilities.PrefType)App.PreferencesType.General].Errors.Count > 0)
+            if (App.Preferences[PrefType.Project].Errors.Count > 0)
             {
 
                 StringBuilder prefErrors = new StringBuilder();
 
-                foreach (string prefErr in App.Preferences[(LANTALOR.Net.Utilities.PrefType)App.PreferencesType.General].Errors)
+                foreach (string prefErr in App.Preferences[PrefType.Project].Errors)
                 {
                     prefErrors.Append(prefErr);
                     prefErrors.Append(Environment.NewLine);
@@ -121,7 +119,7 @@ namespace LANTALOR.Net.FlowView
         override internal void Open(ErrorList errors, bool importing)
         {
 
-            App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FceOpen, "Opening Flowchart " + _flowchart.Name + ". ");
+            App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCE_Open, "Opening Flowchart " + _flowchart.Name + ". ");
             App.IndentEditEventsTrace();
 
             ErrorList recoverableOpenErrorLog = new ErrorList();
@@ -275,7 +273,7 @@ namespace LANTALOR.Net.FlowView
                         for (int i = 0; i < recoverableOpenErrorLog.Count; i++)
                         {
                             writer.WriteLine(recoverableOpenErrorLog[i]);
-                            App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, LANTALOR.Net.Utilities.EditEventID.FceOpenError, recoverableOpenErrorLog[i]);
+                            App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, LANTALOR.Net.Utilities.EditEventID.FCE_OpenError, recoverableOpenErrorLog[i]);
                         }
 
                     }
@@ -313,12 +311,12 @@ namespace LANTALOR.Net.FlowView
             _recorder.State = RecorderStates.Stopped;
 
             // Preferences file error
-            if (App.Preferences[(LANTALOR.Net.Utilities.PrefType)App.PreferencesType.General].Errors.Count > 0)
+            if (App.Preferences[PrefType.Project].Errors.Count > 0)
             {
 
                 StringBuilder prefErrors = new StringBuilder();
 
-                foreach (string prefErr in App.Preferences[(LANTALOR.Net.Utilities.PrefType)App.PreferencesType.General].Errors)
+                foreach (string prefErr in App.Preferences[PrefType.Project].Errors)
                 {
                     prefErrors.Append(prefErr);
                     prefErrors.Append(Environment.NewLine);
@@ -341,7 +339,7 @@ namespace LANTALOR.Net.FlowView
                 flowchartEditorStateValidated = ValidateFlowchartEditorState(_errors);
 
             App.UnIndentEditEventsTrace();
-            App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FceOpenSuccess, "Flowchart Opened");
+            App.TraceEditEvent(System.Diagnostics.TraceEventType.Verbose, EditEventID.FCE_Opened, "Flowchart Opened");
 
         }
 
@@ -387,7 +385,7 @@ namespace LANTALOR.Net.FlowView
 
                 // Connectors leaving a DoLoopStart through ExitBottom are not rebuilt from the
                 // saved points.
-                if (_cells[cpPoints[0].Address].Block.Type == BlockType.DoLoopStart && cpPoints[0].Anchor == Anchor.ExitBottom)
+                if (_cells[cpPoints[0].Address].Block.Type == BlockType.DoLoop && cpPoints[0].Anchor == Utilities.Anchor.BottomCenter)
                 {
                     continue;
                 }
@@ -398,7 +396,7 @@ namespace LANTALOR.Net.FlowView
 
                     SegmentPoint Start = new SegmentPoint(true, false, cpPoints[0].Anchor, new BlockAddress(cpPoints[0].Address));
                     SegmentPoint End = new SegmentPoint(false, true, cpPoints[1].Anchor, new BlockAddress(cpPoints[1].Address));
-                    rebuildConnector.Add(new Segment(Start, End, LineType.EntryLink, Directions.Assigned, key));
+                    rebuildConnector.Add(new Segment(Start, End, LineType.LoopBack, Directions.Loop, key));
                     _fceConnectors.AddConnector(_cells, new FCEConnector(rebuildConnector));
 
                     // Multi-segment connectors
@@ -446,14 +444,14 @@ namespace LANTALOR.Net.FlowView
                     // A Compare or Decision block that belongs to a do-loop and connects back to
                     // that loop's DoLoopStart is drawn as a dependency line rather than a normal
                     // flow line.
-                    loopBackAndForth = ((_cells[connectionStart].Block != null && _cells[connectionStart].Block.Type == BlockType.Compare) && (_cells[connectionEnd].Block != null && _cells[connectionEnd].Block.Type == BlockType.DoLoopStart) && (((CCompareBlock)_cells[connectionStart].Block).DoLoopBlock != null && ((CCompareBlock)_cells[connectionStart].Block).DoLoopBlock == (CDoLoopBlock)_cells[connectionEnd].Block))
-                        || ((_cells[connectionStart].Block != null && _cells[connectionStart].Block.Type == BlockType.Decision) && (_cells[connectionEnd].Block != null && _cells[connectionEnd].Block.Type == BlockType.DoLoopStart) && ((CDecisionBlock)_cells[connectionStart].Block).DoLoopBlock != null && ((CDecisionBlock)_cells[connectionStart].Block).DoLoopBlock == (CDoLoopBlock)_cells[connectionEnd].Block);
+                    loopBackAndForth = ((_cells[connectionStart].Block != null && _cells[connectionStart].Block.Type == BlockType.Compare) && (_cells[connectionEnd].Block != null && _cells[connectionEnd].Block.Type == BlockType.DoLoop) && (((CCompareBlock)_cells[connectionStart].Block).DoLoopBlock != null && ((CCompareBlock)_cells[connectionStart].Block).DoLoopBlock == (CDoLoopBlock)_cells[connectionEnd].Block))
+                        || ((_cells[connectionStart].Block != null && _cells[connectionStart].Block.Type == BlockType.Decision) && (_cells[connectionEnd].Block != null && _cells[connectionEnd].Block.Type == BlockType.DoLoop) && ((CDecisionBlock)_cells[connectionStart].Block).DoLoopBlock != null && ((CDecisionBlock)_cells[connectionStart].Block).DoLoopBlock == (CDoLoopBlock)_cells[connectionEnd].Block);
 
                     if (loopBackAndForth)
                     {
 
                         foreach (Segment seg in _fceConnectors[_fceConnectors.Count - 1])
-                            seg.Type = LineType.Dependency;
+                            seg.Type = LineType.DoLoop;
 
                     }
 
@@ -474,22 +472,22 @@ namespace LANTALOR.Net.FlowView
             foreach (CBlockBase block in _flowchart.BlockList)
             {
 
-                if (block.Deleted || block.Type != BlockType.DoLoopStart)
+                if (block.Deleted || block.Type != BlockType.DoLoop)
                     continue;
 
                 CTwoDestinationBlock loopEndBlock = ((CDoLoopBlock)block).LoopEndBlock;
                 App.DebugAssert(loopEndBlock != null, "loopEndBlock != null", 2211, "AutoRouteGenerate", @"D:\.DALSALIA\LANTALOR.Net\FlowView\MDI_Children\FlowchartDesigner\FrmFlowChartEditor.cs");
                 App.DebugAssert(loopEndBlock.Col == block.Col, "loopEndBlock.Col == block.Col", 2212, "AutoRouteGenerate", @"D:\.DALSALIA\LANTALOR.Net\FlowView\MDI_Children\FlowchartDesigner\FrmFlowChartEditor.cs");
-                Connection bottomConnection = loopEndBlock.Connections.FindConnection(Anchor.Bottom);
+                Connection bottomConnection = loopEndBlock.Connections.FindConnection(Utilities.Anchor.BottomCenter);
                 App.DebugAssert(bottomConnection != null, "bottomConnection != null", 2215, "AutoRouteGenerate", @"D:\.DALSALIA\LANTALOR.Net\FlowView\MDI_Children\FlowchartDesigner\FrmFlowChartEditor.cs");
                 App.DebugAssert(bottomConnection.DestBlock == block, "bottomConnection.DestAnchor == block", 2216, "AutoRouteGenerate", @"D:\.DALSALIA\LANTALOR.Net\FlowView\MDI_Children\FlowchartDesigner\FrmFlowChartEditor.cs");
                 address = loopEndBlock.Address;
                 address.Row += loopEndBlock.Height - 1;
 
-                IPL_AutoRoute(new FlowChartPoint(address, bottomConnection.SourceAnchor), new FlowChartPoint(bottomConnection.DestBlock.Address, Anchor.Top), false, false, true, false);
+                IPL_AutoRoute(new FlowChartPoint(address, bottomConnection.SourceAnchor), new FlowChartPoint(bottomConnection.DestBlock.Address, Utilities.Anchor.BlockTop), false, false, true, false);
 
                 foreach (Segment seg in _fceConnectors[_fceConnectors.Count - 1])
-                    seg.Type = LineType.Dependency;
+                    seg.Type = LineType.DoLoop;
 
                 bottomConnection.Routed = true;
 
@@ -500,7 +498,7 @@ namespace LANTALOR.Net.FlowView
             foreach (CBlockBase block in _flowchart.BlockList)
             {
 
-                if (block.Deleted || block.Type == BlockType.LoopEnd || block.Type == BlockType.SubEnd)
+                if (block.Deleted || block.Type == BlockType.Freeze || block.Type == BlockType.Return)
                     continue;
 
                 foreach (Connection dest in block.Connections)
@@ -509,7 +507,7 @@ namespace LANTALOR.Net.FlowView
                     if (dest.DestBlock == null)
                         continue;
 
-                    if (dest.DestAnchor == Anchor.DummyConnector)
+                    if (dest.DestAnchor == Utilities.Anchor.NullAnchor)
                     {
                         continue;
                     }
@@ -529,7 +527,7 @@ namespace LANTALOR.Net.FlowView
                         // 1.
                         int vAddend = block.Height - 1;
 
-                        if ((block.Type == BlockType.Decision || block.Type == BlockType.Compare) && dest.SourceAnchor == Anchor.ExitRight)
+                        if ((block.Type == BlockType.Decision || block.Type == BlockType.Compare) && dest.SourceAnchor == Utilities.Anchor.BlockRight)
                         {
                             vAddend /= 2;
                         }
@@ -542,7 +540,7 @@ namespace LANTALOR.Net.FlowView
                     if (Math.Abs(address.Row - dest.DestBlock.Row) <= 1 && (Math.Abs(address.Col - dest.DestBlock.Col) <= 1))
                     {
 
-                        IPL_AutoRoute(new FlowChartPoint(address, dest.SourceAnchor), new FlowChartPoint(dest.DestBlock.Address, Anchor.Top), false, false, true, false);
+                        IPL_AutoRoute(new FlowChartPoint(address, dest.SourceAnchor), new FlowChartPoint(dest.DestBlock.Address, Utilities.Anchor.BlockTop), false, false, true, false);
                         dest.Routed = true;
 
                     }
@@ -555,7 +553,7 @@ namespace LANTALOR.Net.FlowView
             foreach (CBlockBase block in _flowchart.BlockList)
             {
 
-                if (block.Deleted || block.Type == BlockType.LoopEnd || block.Type == BlockType.SubEnd)
+                if (block.Deleted || block.Type == BlockType.Freeze || block.Type == BlockType.Return)
                     continue;
 
                 foreach (Connection dest in block.Connections)
@@ -564,9 +562,9 @@ namespace LANTALOR.Net.FlowView
                     // Dummy-connector destinations are never routed. Here their anchor is turned
                     // into Left, and this happens even when the setting below skips all other
                     // routing in this pass.
-                    if (dest.DestAnchor == Anchor.DummyConnector)
+                    if (dest.DestAnchor == Utilities.Anchor.NullAnchor)
                     {
-                        dest.DestAnchor = Anchor.Left;
+                        dest.DestAnchor = Utilities.Anchor.BlockLeft;
                         continue;
                     }
 
@@ -589,7 +587,7 @@ namespace LANTALOR.Net.FlowView
 
                         int vAddend = block.Height - 1;
 
-                        if ((block.Type == BlockType.Decision || block.Type == BlockType.Compare) && dest.SourceAnchor == Anchor.ExitRight)
+                        if ((block.Type == BlockType.Decision || block.Type == BlockType.Compare) && dest.SourceAnchor == Utilities.Anchor.BlockRight)
                         {
                             vAddend /= 2;
                         }
@@ -597,7 +595,7 @@ namespace LANTALOR.Net.FlowView
                         address.Row += vAddend;
                     }
 
-                    IPL_AutoRoute(new FlowChartPoint(address, dest.SourceAnchor), new FlowChartPoint(dest.DestBlock.Address, Anchor.Top), false, false, true, false);
+                    IPL_AutoRoute(new FlowChartPoint(address, dest.SourceAnchor), new FlowChartPoint(dest.DestBlock.Address, Utilities.Anchor.BlockTop), false, false, true, false);
                     dest.Routed = true;
 
                 }
@@ -657,7 +655,7 @@ namespace LANTALOR.Net.FlowView
             ((CFlowchartBase)_flowchart).ModifyDate = DateTime.Now;
             _flowchart.Save();
 
-            _mode = Modes.Open;
+            _mode = Modes.Existing;
 
             FCE_CreateThumbnail();
 
@@ -722,7 +720,7 @@ namespace LANTALOR.Net.FlowView
             PointF origin = new PointF(note.LayoutRect.X, note.LayoutRect.Y);
             // This is the right edge of the last column's right anchor. For example, with a cell
             // width of 100, 5 columns and a right anchor at X 90, it is 500 - 10 = 490.
-            float MaxRight = FlowChartContainer.NumberOfCols * DrawingMetrics.CellSize.Width - (DrawingMetrics.CellSize.Width - DrawingMetrics.AnchorPoints[(int)Anchor.Right].X);
+            float MaxRight = FlowChartContainer.NumberOfCols * DrawingMetrics.CellSize.Width - (DrawingMetrics.CellSize.Width - DrawingMetrics.AnchorPoints[(int)Utilities.Anchor.MidRight].X);
             float TextBoxLeft = note.ChartCol * DrawingMetrics.CellSize.Width + origin.X;
             // A note is at most two cells wide and never extends past MaxRight.
             double Width = Math.Min(Math.Ceiling(DrawingMetrics.CellSize.Width * 2), MaxRight - TextBoxLeft);

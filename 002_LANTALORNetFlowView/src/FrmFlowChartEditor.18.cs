@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using LANTALOR.Net.Utilities;
-using LANTALOR.Net.Utilities.App;
+using static LANTALOR.Net.Utilities.App;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Database;
 using LANTALOR.Net.DataWorks;
 
 namespace LANTALOR.Net.FlowView
@@ -73,11 +72,11 @@ namespace LANTALOR.Net.FlowView
 
             foreach (Segment segment1 in targetCell.Segments)
             {
-                if (segment1.Start.Anchor == Anchor.Left && segment1.End.Anchor == Anchor.Center)
+                if (segment1.Start.Anchor == Utilities.Anchor.MidLeft && segment1.End.Anchor == Utilities.Anchor.MidCenter)
                 {
                     foreach (Segment segment2 in targetCell.Segments)
                     {
-                        if (segment2.Start.Anchor == Anchor.Center && segment2.End.Anchor == Anchor.Right && segment2.ConnectorID == segment1.ConnectorID)
+                        if (segment2.Start.Anchor == Utilities.Anchor.MidCenter && segment2.End.Anchor == Utilities.Anchor.MidRight && segment2.ConnectorID == segment1.ConnectorID)
                         {
                             InCellRouteAround routeAround = new InCellRouteAround();
 
@@ -90,11 +89,11 @@ namespace LANTALOR.Net.FlowView
                         }
                     }
                 }
-                if (segment1.Start.Anchor == Anchor.Right && segment1.End.Anchor == Anchor.Center)
+                if (segment1.Start.Anchor == Utilities.Anchor.MidRight && segment1.End.Anchor == Utilities.Anchor.MidCenter)
                 {
                     foreach (Segment segment2 in targetCell.Segments)
                     {
-                        if (segment2.Start.Anchor == Anchor.Center && segment2.End.Anchor == Anchor.Left && segment2.ConnectorID == segment1.ConnectorID)
+                        if (segment2.Start.Anchor == Utilities.Anchor.MidCenter && segment2.End.Anchor == Utilities.Anchor.MidLeft && segment2.ConnectorID == segment1.ConnectorID)
                         {
                             InCellRouteAround routeAround = new InCellRouteAround();
 
@@ -106,11 +105,11 @@ namespace LANTALOR.Net.FlowView
                         }
                     }
                 }
-                if (segment1.Start.Anchor == Anchor.Top && segment1.End.Anchor == Anchor.Center)
+                if (segment1.Start.Anchor == Utilities.Anchor.TopCenter && segment1.End.Anchor == Utilities.Anchor.MidCenter)
                 {
                     foreach (Segment segment2 in targetCell.Segments)
                     {
-                        if (segment2.Start.Anchor == Anchor.Center && segment2.End.Anchor == Anchor.Bottom && segment2.ConnectorID == segment1.ConnectorID)
+                        if (segment2.Start.Anchor == Utilities.Anchor.MidCenter && segment2.End.Anchor == Utilities.Anchor.BottomCenter && segment2.ConnectorID == segment1.ConnectorID)
                         {
                             InCellRouteAround routeAround = new InCellRouteAround();
 
@@ -122,11 +121,11 @@ namespace LANTALOR.Net.FlowView
                         }
                     }
                 }
-                if (segment1.Start.Anchor == Anchor.Bottom && segment1.End.Anchor == Anchor.Center)
+                if (segment1.Start.Anchor == Utilities.Anchor.BottomCenter && segment1.End.Anchor == Utilities.Anchor.MidCenter)
                 {
                     foreach (Segment segment2 in targetCell.Segments)
                     {
-                        if (segment2.Start.Anchor == Anchor.Center && segment2.End.Anchor == Anchor.Top && segment2.ConnectorID == segment1.ConnectorID)
+                        if (segment2.Start.Anchor == Utilities.Anchor.MidCenter && segment2.End.Anchor == Utilities.Anchor.TopCenter && segment2.ConnectorID == segment1.ConnectorID)
                         {
                             InCellRouteAround routeAround = new InCellRouteAround();
 
@@ -147,10 +146,10 @@ namespace LANTALOR.Net.FlowView
                 {
                     case MoveableRouteTypes.HorizontalLeft2Right:
                         //route is blocked so long as there is a segment anywhere along the route around
-                        if (!IPL_SegmentExistsInCell(targetCell, Anchor.TopLeft, Anchor.Left, Directions.Down) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.Top, Anchor.TopLeft, Directions.Right) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.TopRight, Anchor.Top, Directions.Right) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.Right, Anchor.TopRight, Directions.Up))
+                        if (!IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopLeft, Utilities.Anchor.MidLeft, Directions.Down) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopCenter, Utilities.Anchor.TopLeft, Directions.Right) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopRight, Utilities.Anchor.TopCenter, Directions.Right) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.MidRight, Utilities.Anchor.TopRight, Directions.Up))
                         {
                             // Only routes earlier in the list can have a side by now, so the first
                             // route to claim a side wins. Two routes may not run along the same
@@ -174,10 +173,10 @@ namespace LANTALOR.Net.FlowView
                         // OpenRoute None.
                         if (routeAround.OpenRoute == InCellRoutes.None)
                         {
-                            if (!IPL_SegmentExistsInCell(targetCell, Anchor.BottomLeft, Anchor.Left, Directions.Up) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.Bottom, Anchor.BottomLeft, Directions.Right) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.BottomRight, Anchor.Bottom, Directions.Right) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.Right, Anchor.BottomRight, Directions.Down))
+                            if (!IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomLeft, Utilities.Anchor.MidLeft, Directions.Up) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomCenter, Utilities.Anchor.BottomLeft, Directions.Right) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomRight, Utilities.Anchor.BottomCenter, Directions.Right) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.MidRight, Utilities.Anchor.BottomRight, Directions.Down))
                             {
                                 bool routeAlreadyOpen = false;
 
@@ -194,10 +193,10 @@ namespace LANTALOR.Net.FlowView
                         }
                         break;
                     case MoveableRouteTypes.HorizontalRight2Left:
-                        if (!IPL_SegmentExistsInCell(targetCell, Anchor.TopRight, Anchor.Right, Directions.Down) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.Top, Anchor.TopRight, Directions.Left) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.TopLeft, Anchor.Top, Directions.Left) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.Left, Anchor.TopLeft, Directions.Up))
+                        if (!IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopRight, Utilities.Anchor.MidRight, Directions.Down) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopCenter, Utilities.Anchor.TopRight, Directions.Left) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopLeft, Utilities.Anchor.TopCenter, Directions.Left) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.MidLeft, Utilities.Anchor.TopLeft, Directions.Up))
                         {
                             bool routeAlreadyOpen = false;
 
@@ -213,10 +212,10 @@ namespace LANTALOR.Net.FlowView
                         }
                         if (routeAround.OpenRoute == InCellRoutes.None)
                         {
-                            if (!IPL_SegmentExistsInCell(targetCell, Anchor.BottomRight, Anchor.Right, Directions.Down) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.Bottom, Anchor.BottomRight, Directions.Left) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.BottomLeft, Anchor.Bottom, Directions.Left) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.BottomLeft, Anchor.Left, Directions.Up))
+                            if (!IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomRight, Utilities.Anchor.MidRight, Directions.Down) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomCenter, Utilities.Anchor.BottomRight, Directions.Left) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomLeft, Utilities.Anchor.BottomCenter, Directions.Left) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomLeft, Utilities.Anchor.MidLeft, Directions.Up))
                             {
                                 bool routeAlreadyOpen = false;
 
@@ -233,10 +232,10 @@ namespace LANTALOR.Net.FlowView
                         }
                         break;
                     case MoveableRouteTypes.VerticalTopToBottom:
-                        if (!IPL_SegmentExistsInCell(targetCell, Anchor.TopLeft, Anchor.Top, Directions.Right) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.Left, Anchor.TopLeft, Directions.Up) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.BottomLeft, Anchor.Left, Directions.Up) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.Bottom, Anchor.BottomLeft, Directions.Left))
+                        if (!IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopLeft, Utilities.Anchor.TopCenter, Directions.Right) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.MidLeft, Utilities.Anchor.TopLeft, Directions.Up) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomLeft, Utilities.Anchor.MidLeft, Directions.Up) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomCenter, Utilities.Anchor.BottomLeft, Directions.Left))
                         {
                             bool routeAlreadyOpen = false;
 
@@ -252,10 +251,10 @@ namespace LANTALOR.Net.FlowView
                         }
                         if (routeAround.OpenRoute == InCellRoutes.None)
                         {
-                            if (!IPL_SegmentExistsInCell(targetCell, Anchor.TopRight, Anchor.Top, Directions.Left) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.Right, Anchor.TopRight, Directions.Up) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.BottomRight, Anchor.Right, Directions.Up) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.Bottom, Anchor.BottomRight, Directions.Right))
+                            if (!IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopRight, Utilities.Anchor.TopCenter, Directions.Left) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.MidRight, Utilities.Anchor.TopRight, Directions.Up) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomRight, Utilities.Anchor.MidRight, Directions.Up) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomCenter, Utilities.Anchor.BottomRight, Directions.Right))
                             {
                                 bool routeAlreadyOpen = false;
 
@@ -272,10 +271,10 @@ namespace LANTALOR.Net.FlowView
                         }
                         break;
                     case MoveableRouteTypes.VerticalBottomToTop:
-                        if (!IPL_SegmentExistsInCell(targetCell, Anchor.BottomLeft, Anchor.Bottom, Directions.Right) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.Left, Anchor.BottomLeft, Directions.Down) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.TopLeft, Anchor.Left, Directions.Down) &&
-                            !IPL_SegmentExistsInCell(targetCell, Anchor.Top, Anchor.TopLeft, Directions.Left))
+                        if (!IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomLeft, Utilities.Anchor.BottomCenter, Directions.Right) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.MidLeft, Utilities.Anchor.BottomLeft, Directions.Down) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopLeft, Utilities.Anchor.MidLeft, Directions.Down) &&
+                            !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopCenter, Utilities.Anchor.TopLeft, Directions.Left))
                         {
                             bool routeAlreadyOpen = false;
 
@@ -291,10 +290,10 @@ namespace LANTALOR.Net.FlowView
                         }
                         if (routeAround.OpenRoute == InCellRoutes.None)
                         {
-                            if (!IPL_SegmentExistsInCell(targetCell, Anchor.BottomRight, Anchor.Bottom, Directions.Left) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.Right, Anchor.BottomRight, Directions.Down) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.TopRight, Anchor.Right, Directions.Down) &&
-                                !IPL_SegmentExistsInCell(targetCell, Anchor.Top, Anchor.TopRight, Directions.Right))
+                            if (!IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.BottomRight, Utilities.Anchor.BottomCenter, Directions.Left) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.MidRight, Utilities.Anchor.BottomRight, Directions.Down) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopRight, Utilities.Anchor.MidRight, Directions.Down) &&
+                                !IPL_SegmentExistsInCell(targetCell, Utilities.Anchor.TopCenter, Utilities.Anchor.TopRight, Directions.Right))
                             {
                                 bool routeAlreadyOpen = false;
 
@@ -345,20 +344,20 @@ namespace LANTALOR.Net.FlowView
                         switch (routeAround.Type)
                         {
                             case MoveableRouteTypes.HorizontalLeft2Right:
-                                if (segment.Start.Anchor == Anchor.Left && segment.End.Anchor == Anchor.Center) routeAround.Segment1 = segment;
-                                if (segment.Start.Anchor == Anchor.Center && segment.End.Anchor == Anchor.Right) routeAround.Segment2 = segment;
+                                if (segment.Start.Anchor == Utilities.Anchor.MidLeft && segment.End.Anchor == Utilities.Anchor.MidCenter) routeAround.Segment1 = segment;
+                                if (segment.Start.Anchor == Utilities.Anchor.MidCenter && segment.End.Anchor == Utilities.Anchor.MidRight) routeAround.Segment2 = segment;
                                 break;
                             case MoveableRouteTypes.HorizontalRight2Left:
-                                if (segment.Start.Anchor == Anchor.Right && segment.End.Anchor == Anchor.Center) routeAround.Segment1 = segment;
-                                if (segment.Start.Anchor == Anchor.Center && segment.End.Anchor == Anchor.Left) routeAround.Segment2 = segment;
+                                if (segment.Start.Anchor == Utilities.Anchor.MidRight && segment.End.Anchor == Utilities.Anchor.MidCenter) routeAround.Segment1 = segment;
+                                if (segment.Start.Anchor == Utilities.Anchor.MidCenter && segment.End.Anchor == Utilities.Anchor.MidLeft) routeAround.Segment2 = segment;
                                 break;
                             case MoveableRouteTypes.VerticalTopToBottom:
-                                if (segment.Start.Anchor == Anchor.Top && segment.End.Anchor == Anchor.Center) routeAround.Segment1 = segment;
-                                if (segment.Start.Anchor == Anchor.Center && segment.End.Anchor == Anchor.Bottom) routeAround.Segment2 = segment;
+                                if (segment.Start.Anchor == Utilities.Anchor.TopCenter && segment.End.Anchor == Utilities.Anchor.MidCenter) routeAround.Segment1 = segment;
+                                if (segment.Start.Anchor == Utilities.Anchor.MidCenter && segment.End.Anchor == Utilities.Anchor.BottomCenter) routeAround.Segment2 = segment;
                                 break;
                             case MoveableRouteTypes.VerticalBottomToTop:
-                                if (segment.Start.Anchor == Anchor.Bottom && segment.End.Anchor == Anchor.Center) routeAround.Segment1 = segment;
-                                if (segment.Start.Anchor == Anchor.Center && segment.End.Anchor == Anchor.Top) routeAround.Segment2 = segment;
+                                if (segment.Start.Anchor == Utilities.Anchor.BottomCenter && segment.End.Anchor == Utilities.Anchor.MidCenter) routeAround.Segment1 = segment;
+                                if (segment.Start.Anchor == Utilities.Anchor.MidCenter && segment.End.Anchor == Utilities.Anchor.TopCenter) routeAround.Segment2 = segment;
                                 break;
                         }
                     }
@@ -409,20 +408,20 @@ namespace LANTALOR.Net.FlowView
                     switch (routeAround.Type)
                     {
                         case MoveableRouteTypes.HorizontalLeft2Right:
-                            if (segment.Start.Anchor == Anchor.Left && segment.End.Anchor == Anchor.Center) segment1 = segment;
-                            if (segment.Start.Anchor == Anchor.Center && segment.End.Anchor == Anchor.Right) segment2 = segment;
+                            if (segment.Start.Anchor == Utilities.Anchor.MidLeft && segment.End.Anchor == Utilities.Anchor.MidCenter) segment1 = segment;
+                            if (segment.Start.Anchor == Utilities.Anchor.MidCenter && segment.End.Anchor == Utilities.Anchor.MidRight) segment2 = segment;
                             break;
                         case MoveableRouteTypes.HorizontalRight2Left:
-                            if (segment.Start.Anchor == Anchor.Right && segment.End.Anchor == Anchor.Center) segment1 = segment;
-                            if (segment.Start.Anchor == Anchor.Center && segment.End.Anchor == Anchor.Left) segment2 = segment;
+                            if (segment.Start.Anchor == Utilities.Anchor.MidRight && segment.End.Anchor == Utilities.Anchor.MidCenter) segment1 = segment;
+                            if (segment.Start.Anchor == Utilities.Anchor.MidCenter && segment.End.Anchor == Utilities.Anchor.MidLeft) segment2 = segment;
                             break;
                         case MoveableRouteTypes.VerticalTopToBottom:
-                            if (segment.Start.Anchor == Anchor.Top && segment.End.Anchor == Anchor.Center) segment1 = segment;
-                            if (segment.Start.Anchor == Anchor.Center && segment.End.Anchor == Anchor.Bottom) segment2 = segment;
+                            if (segment.Start.Anchor == Utilities.Anchor.TopCenter && segment.End.Anchor == Utilities.Anchor.MidCenter) segment1 = segment;
+                            if (segment.Start.Anchor == Utilities.Anchor.MidCenter && segment.End.Anchor == Utilities.Anchor.BottomCenter) segment2 = segment;
                             break;
                         case MoveableRouteTypes.VerticalBottomToTop:
-                            if (segment.Start.Anchor == Anchor.Bottom && segment.End.Anchor == Anchor.Center) segment1 = segment;
-                            if (segment.Start.Anchor == Anchor.Center && segment.End.Anchor == Anchor.Top) segment2 = segment;
+                            if (segment.Start.Anchor == Utilities.Anchor.BottomCenter && segment.End.Anchor == Utilities.Anchor.MidCenter) segment1 = segment;
+                            if (segment.Start.Anchor == Utilities.Anchor.MidCenter && segment.End.Anchor == Utilities.Anchor.TopCenter) segment2 = segment;
                             break;
                     }
 
@@ -473,6 +472,35 @@ namespace LANTALOR.Net.FlowView
         #region Hots... 
         //----------------------------------------------------------------------------------------
 
+        /// <summary>
+        /// Sets the corner and hop-over flags of every connector again: a point is a corner where
+        /// the connector turns, and a hop-over where a straight run crosses another line.
+        /// </summary>
+        private void ResetCornersAndHopOvers()
+        {
+            foreach (FCEConnector connector in _fceConnectors.Values)
+            {
+                if (connector == null) continue;
+                for (int i = 0; i < connector.Count; i++)
+                {
+                    Segment segment = connector[i];
+                    segment.Start.CrossOver = false;
+                    segment.End.CrossOver = false;
+                    segment.Start.Corner = i > 0 && connector[i - 1].Direction != segment.Direction;
+                    segment.End.Corner = i < connector.Count - 1 && connector[i + 1].Direction != segment.Direction;
+                }
+            }
+            foreach (FCEConnector connector in _fceConnectors.Values)
+            {
+                if (connector == null) continue;
+                foreach (Segment segment in connector)
+                {
+                    if (_cells[segment.Start.Address] != null && _cells[segment.End.Address] != null)
+                        IPL_ToggleCrossOver(segment, true);
+                }
+            }
+        }
+
         private void ClearHots(RedrawCellList hotties)
         {
             // Despite the names, Row is one past BottomRow and FarRow is one past RightCol. Both
@@ -486,9 +514,9 @@ namespace LANTALOR.Net.FlowView
                     {
                         // Only cells whose hot zone actually changes are added to hotties, so the
                         // redraw list holds just those.
-                        if (_cells[Row2, Col].HotZone != Anchor.None)
+                        if (_cells[Row2, Col].HotZone != Utilities.Anchor.None)
                         {
-                            _cells[Row2, Col].HotZone = Anchor.None;
+                            _cells[Row2, Col].HotZone = Utilities.Anchor.None;
                             hotties.Add(new BlockAddress(Row2, Col));
                         }
                     }

@@ -10,8 +10,6 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using LANTALOR.Net.FlowWorks; // for FlowWorks Chart stuff
-using LANTALOR.Net.ProjectWorksEngine;
-using LANTALOR.Net.Properties; // for FlowWorks Chart stuff
 using LANTALOR.Net.Utilities;
 
 namespace LANTALOR.Net.FlowView

@@ -31,7 +31,7 @@ namespace LANTALOR.Net.FlowView
 		{
 			int NumBlocks = 0, NumConnections = 0, NumNotes = 0;
 
-			LANTALOR.Net.Utilities.App.TraceEditEvent( TraceEventType.Verbose, EditEventID.CCP_Move, "CCP_Move in flowchart '" + this._flowchart.Name + "'!" );
+			LANTALOR.Net.Utilities.App.TraceEditEvent( TraceEventType.Verbose, EditEventID.MoveEvent, "CCP_Move in flowchart '" + this._flowchart.Name + "'!" );
 			LANTALOR.Net.Utilities.App.IndentEditEventsTrace();
 
 			try
@@ -141,6 +141,8 @@ namespace LANTALOR.Net.FlowView
 						this.CCP_TestDoLoopRules( EditOpTypes.Move, errorSB, null );
 					}
 
+				}
+
 					// If the selection can't move, show the user all of the errors.
 					if ( errorSB.Length > 0 )
 					{
@@ -155,7 +157,7 @@ namespace LANTALOR.Net.FlowView
 						_inProcessSegmentStart = new SegmentPoint();
 						// The routability test may leave a half-built line and drawing mode
 						// behind, so both are put back before returning.
-						_inProcessSegmentStart.Anchor = Anchor.Auto;
+						_inProcessSegmentStart.Anchor = Utilities.Anchor.None;
 						_inProcessLine = new List<Segment>();
 						_gridMode  = GridModes.Drawing;
 						_cursorType = CursorTypes.Default;
@@ -206,7 +208,7 @@ namespace LANTALOR.Net.FlowView
 										// tall block, and side anchors leave from the middle row.
 										// For example, a block of height 4 at row 10 starts at row
 										// 13 for Bottom and at row 11 for Left or Right.
-										if ( c.SourceAnchor == Anchor.Bottom || c.SourceAnchor == Anchor.Next ) ba.Row = ba.Row + b.Height - 1;
+										if ( c.SourceAnchor == Utilities.Anchor.BottomCenter ) ba.Row = ba.Row + b.Height - 1;
 										else ba.Row = ba.Row + (b.Height - 1) / 2;
 
 										FCEConnector ld = this._fceConnectors.GetConnector( new SegmentPoint( true, false, c.SourceAnchor, ba ) );
@@ -384,7 +386,7 @@ namespace LANTALOR.Net.FlowView
 								if ( loopEndBlock != null )
 								{
 									bool BlockAlreadyHasDoLoop;
-									FrmFlowChartEditor.Block_MakeLoopConnection( this._flowchart.OID, pasteBlock,
+									Block_MakeLoopConnection( this._flowchart.OID, pasteBlock,
 										loopEndBlock, loopEndBlock.ConnectionsSwapped, out BlockAlreadyHasDoLoop );
 								}
 							}
@@ -407,7 +409,7 @@ namespace LANTALOR.Net.FlowView
 
 							Connection sourceConn = null;
 							// Regenerate connection.
-							if ( connectionItem.ConnectionType == ConnectionType.Main )
+							if ( connectionItem.ConnectionType == ConnectionType.Out )
 							{
 								List<Connection> outConnections = pasteSourceBlock2.Connections;
 								sourceConn = outConnections.Find( Connections.IsOutConnection );
@@ -444,7 +446,7 @@ namespace LANTALOR.Net.FlowView
 									// The start point follows the same row rule as the
 									// cross-border scan, counting from the block's new address.
 									this._inProcessSegmentStart.Address = new BlockAddress( pasteSourceBlock.BlockPasteAddress );
-									if ( sourceConn.SourceAnchor == Anchor.Next || sourceConn.SourceAnchor == Anchor.Bottom )
+									if ( sourceConn.SourceAnchor == Utilities.Anchor.BottomCenter )
 										this._inProcessSegmentStart.Row += pasteSourceBlock2.Height - 1;
 									else
 										this._inProcessSegmentStart.Row += (pasteSourceBlock2.Height-1)/2;
@@ -461,12 +463,12 @@ namespace LANTALOR.Net.FlowView
 									if ( !this._iplError )
 									{
 										// Second pass...
-										if ( connectionItem.LineType == LineType.Separate )
+										if ( connectionItem.LineType == LineType.DoLoop )
 										{
 											// LastConnectorID is the connector just built. A
 											// Separate line, the return to a Do Loop, has all of
 											// its segments retagged.
-											foreach ( Segment seg in this._fceConnectors[this._fceConnectors.LastConnectorID] ) seg.Type = LineType.Separate;
+											foreach ( Segment seg in this._fceConnectors[this._fceConnectors.LastConnectorID] ) seg.Type = LineType.DoLoop;
 										}
 
 										this._recorder.RecordConnectorStep( RecorderStepActions.Create, this._fceConnectors.LastConnectorID, false );
@@ -477,7 +479,7 @@ namespace LANTALOR.Net.FlowView
 										// discarded and the connection falls back to an Auto
 										// anchor with no drawn connector.
 										this.IPL_Reset();
-										sourceConn.DestAnchor = Anchor.Auto;
+										sourceConn.DestAnchor = Utilities.Anchor.None;
 									}
 								}
 							}
@@ -507,7 +509,7 @@ namespace LANTALOR.Net.FlowView
 							conn.DestAnchor = connectionItem.DestAnchor;
 							conn.DestBlock = destBlock;
 							conn.OneScanWait = connectionItem.OneScanWait;
-							conn.DestAnchor = Anchor.Auto;
+							conn.DestAnchor = Utilities.Anchor.None;
 
 							this._recorder.RecordConnectionStep( RecorderStepActions.Create, sourceBlock, conn );
 
@@ -519,9 +521,9 @@ namespace LANTALOR.Net.FlowView
 								int prevConnectorCount = this._fceConnectors.Count;
 
 								BlockAddress startCellAddress = sourceBlock.Address;
-								if ( conn.SourceAnchor == Anchor.Bottom || conn.SourceAnchor == Anchor.Next )
+								if ( conn.SourceAnchor == Utilities.Anchor.BottomCenter )
 									startCellAddress.Row = startCellAddress.Row + sourceBlock.Height - 1;
-								else if ( conn.SourceAnchor == Anchor.Left || conn.SourceAnchor == Anchor.Right )
+								else if ( conn.SourceAnchor == Utilities.Anchor.BlockRight || conn.SourceAnchor == Utilities.Anchor.BlockRightBottom )
 								{
 									// This is a centered-block...
 									startCellAddress.Row = startCellAddress.Row + (sourceBlock.Height-1)/2;
@@ -529,8 +531,8 @@ namespace LANTALOR.Net.FlowView
 									// Right and an odd height anchors Left. For example, height 2
 									// at row 4 starts at row 4 on the Right, and height 3 at row 4
 									// starts at row 5 on the Left.
-									if ( sourceBlock.Height%2 == 0 ) conn.SourceAnchor = Anchor.Right;
-									else conn.SourceAnchor = Anchor.Left;
+									if ( sourceBlock.Height%2 == 0 ) conn.SourceAnchor = Utilities.Anchor.BlockRightBottom;
+									else conn.SourceAnchor = Utilities.Anchor.BlockRight;
 								}
 								this.IPL_AutoRoute( new FlowChartPoint( startCellAddress, conn.SourceAnchor ),
 												new FlowChartPoint( connectionItem.DestAddress, connectionItem.DestAnchor ),
@@ -605,7 +607,6 @@ namespace LANTALOR.Net.FlowView
 
 						return true;					
 					}
-				}
 			}
 			finally
 			{
@@ -646,17 +647,17 @@ namespace LANTALOR.Net.FlowView
 						// YesNoSwapped is true whenever Yes leaves from any anchor other than
 						// Bottom.
 						if ( c.Type == ConnectionType.Yes )
-							newPasteBlock.YesNoSwapped = !( c.SourceAnchor == Anchor.Bottom );
+							newPasteBlock.YesNoSwapped = !( c.SourceAnchor == Utilities.Anchor.BottomCenter );
 
 						// Add connection...
 						if ( c.DestBlock == null ) continue;
 
 						BlockAddress startCellAddress = BA;
 						RouteList routeList = null;
-						LineType	lineType = LineType.Single;
+						LineType	lineType = LineType.Normal;
 
 						// If routed...
-						if ( c.DestAnchor != Anchor.Auto )
+						if ( c.DestAnchor != Utilities.Anchor.None )
 						{
 							// Get starting cell address for route and route list.
 							int	fceConnectorID = this.CCP_FindConnectorID( BA, c.SourceAnchor );
@@ -669,7 +670,7 @@ namespace LANTALOR.Net.FlowView
 						}
 
 						// Determine type of line.
-						lineType = LineType.Single;
+						lineType = LineType.Normal;
 						CTwoDestinationBlock b2 = b as CTwoDestinationBlock;
 						if ( b2 != null )
 						{
@@ -677,12 +678,12 @@ namespace LANTALOR.Net.FlowView
 							// connection back to itself is treated as a Do line.
 							if ( b2.DoLoopBlock != null && b2.DoLoopBlock.Address == c.DestBlock.Address )
 							{
-								lineType = LineType.Separate;
+								lineType = LineType.DoLoop;
 							}
-							else if ( c.DestBlock.Address == BA && c.SourceAnchor == Anchor.Left )
+							else if ( c.DestBlock.Address == BA && c.SourceAnchor == Utilities.Anchor.BlockRight )
 							{
 								// We delayed considering this connection a "Do-Loop" until just now...
-								lineType = LineType.Do;
+								lineType = LineType.LoopBack;
 							}
 						}
 
@@ -720,7 +721,7 @@ namespace LANTALOR.Net.FlowView
 			{
 				// Only Bottom searches the last row. Every other anchor, Next included, searches
 				// the middle row.
-				if ( anchor == Anchor.Bottom ) cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1),sourceCell.Address.Col];
+				if ( anchor == Utilities.Anchor.BottomCenter ) cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1),sourceCell.Address.Col];
 				else cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1)/2,sourceCell.Address.Col];
 			}
 			else cell = sourceCell;
@@ -755,9 +756,9 @@ namespace LANTALOR.Net.FlowView
 			Cell cell = null;
 			if ( sourceCell.Block.Height > 1 )
 			{
-				if ( anchor == Anchor.Bottom ) cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1),sourceCell.Address.Col];
-				else if ( anchor == Anchor.Left ) cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1)/2,sourceCell.Address.Col];
-				else if ( anchor == Anchor.Right ) cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1)/2,sourceCell.Address.Col];
+				if ( anchor == Utilities.Anchor.BottomCenter ) cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1),sourceCell.Address.Col];
+				else if ( anchor == Utilities.Anchor.BlockRight ) cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1)/2,sourceCell.Address.Col];
+				else if ( anchor == Utilities.Anchor.BlockRightBottom ) cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1)/2,sourceCell.Address.Col];
 				else cell = this._cells[sourceCell.Address.Row+(sourceCell.Block.Height-1)/2,sourceCell.Address.Col];
 			}
 			else cell = sourceCell;

@@ -6,7 +6,6 @@ using System.Drawing.Printing;
 using System.Text;
 using System.Windows.Forms;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.txtView;
 using LANTALOR.Net.Project;
 using LANTALOR.Net.Utilities;
 
@@ -272,14 +271,14 @@ namespace LANTALOR.Net.FlowView
                 // at the drop position. Right and Bottom anchors use the block's last row. Other
                 // anchors use the middle row by integer division, so a 3-row block starts at
                 // offset 1 and a 2-row block at offset 0.
-                if (pasteConnection.LineType != LineType.HotLink)
+                if (pasteConnection.LineType != LineType.LoopBack)
                 {
                     // Test the connection to see if it can route... 
                     var address = new BlockAddress(source.BlockPasteAddress);
 
                     // Choose the correct connection point.  If the anchor is in the middle
                     // of our block, choose the center (2 rows / 2 ==> 1)
-                    if (pasteConnection.SourceAnchor == Anchor.Right || pasteConnection.SourceAnchor == Anchor.Bottom)
+                    if (pasteConnection.SourceAnchor == Utilities.Anchor.BottomCenter)
                         address.Row += source.Height - 1;
                     else
                         address.Row += (source.Height - 1) / 2;
@@ -365,7 +364,7 @@ namespace LANTALOR.Net.FlowView
                         var item = pi as BlockPasteItem;
 
                         // We only care about DO's...
-                        if (item.BlockType != BlockType.Do)
+                        if (item.BlockType != BlockType.DoLoop)
                         {
                             continue;
                         }
@@ -392,7 +391,7 @@ namespace LANTALOR.Net.FlowView
                     var item = pi as BlockPasteItem;
 
                     // We only care about DO's...
-                    if (item.BlockType != BlockType.Do)
+                    if (item.BlockType != BlockType.DoLoop)
                     {
                         continue;
                     }
@@ -557,7 +556,7 @@ namespace LANTALOR.Net.FlowView
 
             // First off, we need to make sure that we are given our root cell, and offer its address...
             if (!_cells[_mouse.Row, _mouse.Col].IsRootCell
-                && !(_cells[_cells[_mouse.Row, _mouse.Col].RootCell.Address].HotZone == Anchor.Right))
+                && !(_cells[_cells[_mouse.Row, _mouse.Col].RootCell.Address].HotZone == Utilities.Anchor.BlockBottom))
             {
                 // The redirect happens unless the clicked cell is itself a root cell or its root
                 // cell's HotZone is Right.
@@ -583,7 +582,7 @@ namespace LANTALOR.Net.FlowView
             {
                 // A connection whose DestAnchor is None is treated as unused. Any other value
                 // means this block's only output is already taken.
-                if (outConnection.DestAnchor != Anchor.None)
+                if (outConnection.DestAnchor != Utilities.Anchor.None)
                 {
                     MessageBox.Show(string.Format(FlowChart_Resources.Error_InProcessLine_OutboundConnectionExists,
                         FCEUtil.BlockTitle(outConnection.DestBlock.Type)),
@@ -592,7 +591,7 @@ namespace LANTALOR.Net.FlowView
                 }
 
                 // A single destination block can only start from its Right anchor (which becomes Bottom)
-                else if (_mouse.Anchor != Anchor.Right)
+                else if (_mouse.Anchor != Utilities.Anchor.BlockBottom)
                 {
                     // Any other anchor on a one-destination block ends here without a message.
                     return;
@@ -611,7 +610,7 @@ namespace LANTALOR.Net.FlowView
             {
                 // Both outputs taken means no new line can start from this block, whatever anchor
                 // was clicked.
-                if (yesConnection.DestAnchor != Anchor.None && noConnection.DestAnchor != Anchor.None)
+                if (yesConnection.DestAnchor != Utilities.Anchor.None && noConnection.DestAnchor != Utilities.Anchor.None)
                 {
                     MessageBox.Show(FlowChart_Resources.Error_InProcessLine_CompareFull,
                         FlowChart_Resources.MsgBox_ActionIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -620,7 +619,7 @@ namespace LANTALOR.Net.FlowView
 
                 // On a Compare, an occupied right-side output blocks only a start from the Yes
                 // anchor. On a Decision below, it blocks a start from Yes or No.
-                if (rightSideConnection.DestAnchor != Anchor.None && _mouse.Anchor == Anchor.Yes)
+                if (rightSideConnection.DestAnchor != Utilities.Anchor.None && _mouse.Anchor == Utilities.Anchor.BlockRight)
                 {
                     switch (rightSideConnection.Type)
                     {
@@ -640,7 +639,7 @@ namespace LANTALOR.Net.FlowView
 
                 // The Right anchor is checked against the bottom output because a start from Right
                 // is turned into a Bottom start further down.
-                if (bottomConnection.DestAnchor != Anchor.None && _mouse.Anchor == Anchor.Right)
+                if (bottomConnection.DestAnchor != Utilities.Anchor.None && _mouse.Anchor == Utilities.Anchor.BlockBottom)
                 {
                     switch (bottomConnection.Type)
                     {
@@ -661,7 +660,7 @@ namespace LANTALOR.Net.FlowView
 
             if (cell.Block.Type == BlockType.Decision)
             {
-                if (yesConnection.DestAnchor != Anchor.None && noConnection.DestAnchor != Anchor.None)
+                if (yesConnection.DestAnchor != Utilities.Anchor.None && noConnection.DestAnchor != Utilities.Anchor.None)
                 {
                     MessageBox.Show(FlowChart_Resources.Error_InProcessLine_DecisionFull,
                         FlowChart_Resources.MsgBox_ActionIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -670,7 +669,7 @@ namespace LANTALOR.Net.FlowView
 
                 // Unlike Compare, both the Yes and the No anchor are refused here when the
                 // right-side output is taken.
-                if (rightSideConnection.DestAnchor != Anchor.None && (_mouse.Anchor == Anchor.Yes || _mouse.Anchor == Anchor.No))
+                if (rightSideConnection.DestAnchor != Utilities.Anchor.None && (_mouse.Anchor == Utilities.Anchor.BlockRight || _mouse.Anchor == Utilities.Anchor.BlockRightBottom))
                 {
                     switch (rightSideConnection.Type)
                     {
@@ -689,7 +688,7 @@ namespace LANTALOR.Net.FlowView
                     }
                 }
 
-                if (bottomConnection.DestAnchor != Anchor.None && _mouse.Anchor == Anchor.Right)
+                if (bottomConnection.DestAnchor != Utilities.Anchor.None && _mouse.Anchor == Utilities.Anchor.BlockBottom)
                 {
                     switch (bottomConnection.Type)
                     {
@@ -724,9 +723,9 @@ namespace LANTALOR.Net.FlowView
 
             // Should never really connect to the right side, but we need to
             // attach to the bottom instead...
-            if (_mouse.Anchor == Anchor.Right)
+            if (_mouse.Anchor == Utilities.Anchor.BlockBottom)
             {
-                _mouse.Anchor = Anchor.Bottom;
+                _mouse.Anchor = Utilities.Anchor.BottomCenter;
             }
 
             _inProcessSegmentStart.Anchor = _mouse.Anchor;
@@ -753,26 +752,26 @@ namespace LANTALOR.Net.FlowView
             {
                 // Also filter out invalid Anchors, right now the code below only accounts for Left and Right
                 // with the Yes and No Anchors as the initial transfer point...
-                if (_inProcessSegmentStart.Anchor == Anchor.Yes || _inProcessSegmentStart.Anchor == Anchor.No)
+                if (_inProcessSegmentStart.Anchor == Utilities.Anchor.BlockRight || _inProcessSegmentStart.Anchor == Utilities.Anchor.BlockRightBottom)
                 {
-                    if (_inProcessSegmentStart.Anchor == Anchor.Yes)
+                    if (_inProcessSegmentStart.Anchor == Utilities.Anchor.BlockRight)
                     {
                         // A Yes or No start first gets a segment within the same cell: Yes runs
                         // out to the Left side, No to the RightSide. The start then moves to that
                         // segment's end, so routing continues horizontally from the side of the
                         // block.
                         _inProcessLine.Add(new Segment(
-                            new SegmentPoint(true, false, Anchor.Yes, _inProcessSegmentStart.Address),
-                            new SegmentPoint(false, false, Anchor.Left, _inProcessSegmentStart.Address),
-                            LineType.Arrow, Directions.XY, -1));
+                            new SegmentPoint(true, false, Utilities.Anchor.BlockRight, _inProcessSegmentStart.Address),
+                            new SegmentPoint(false, false, Utilities.Anchor.MidRight, _inProcessSegmentStart.Address),
+                            LineType.Normal, Directions.Right, -1));
                     }
 
-                    else if (_inProcessSegmentStart.Anchor == Anchor.No)
+                    else if (_inProcessSegmentStart.Anchor == Utilities.Anchor.BlockRightBottom)
                     {
                         _inProcessLine.Add(new Segment(
-                            new SegmentPoint(true, false, Anchor.No, _inProcessSegmentStart.Address),
-                            new SegmentPoint(false, false, Anchor.RightSide, _inProcessSegmentStart.Address),
-                            LineType.Arrow, Directions.XY, -1));
+                            new SegmentPoint(true, false, Utilities.Anchor.BlockRightBottom, _inProcessSegmentStart.Address),
+                            new SegmentPoint(false, false, Utilities.Anchor.BottomRight, _inProcessSegmentStart.Address),
+                            LineType.Normal, Directions.Right, -1));
                     }
 
                     // From here on the line's start is the side point, not the Yes or No anchor

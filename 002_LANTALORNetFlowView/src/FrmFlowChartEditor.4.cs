@@ -20,9 +20,9 @@ namespace LANTALOR.Net.FlowView
 			// the line.
 			switch (_inProcessLine[0].Start.Anchor)
 			{
-				case Anchor.Right:
-				case Anchor.Bottom:
-				case Anchor.Left:
+				case Utilities.Anchor.BlockRight:
+				case Utilities.Anchor.BottomCenter:
+				case Utilities.Anchor.BlockRightBottom:
 					break;
 				default:
 					App.DebugAssert(false, $"Oops! Bad Start Anchor: {_inProcessLine[0].Start.Anchor.ToString()}");
@@ -36,16 +36,16 @@ namespace LANTALOR.Net.FlowView
 			// A line from a two-destination block's right anchor back to its own top is a
 			// self-loop. The whole line is replaced by one Invalid-type segment spanning Right|Up
 			// in that cell, so the stored connector holds a single segment, not the drawn path.
-			if (segFirst.Type != LineType.Invalid &&
+			if (segFirst.Type != LineType.LoopBack &&
 				segFirst.Start.Address == segLast.End.Address &&
-				segFirst.Start.Anchor == Anchor.Right && segLast.End.Anchor == Anchor.Top &&
+				segFirst.Start.Anchor == Utilities.Anchor.BlockRight && segLast.End.Anchor == Utilities.Anchor.BlockTop &&
 				_cells[segFirst.Start.Address].Block is CTwoDestinationBlock
 				)
 			{
 				Segment s = new Segment(
-					new SegmentPoint(true, false, Anchor.Right, segFirst.Start.Address),
-					new SegmentPoint(false, true, Anchor.Top, segFirst.Start.Address),
-					LineType.Invalid, Directions.Right | Directions.Up, -1);
+					new SegmentPoint(true, false, Utilities.Anchor.BlockRight, segFirst.Start.Address),
+					new SegmentPoint(false, true, Utilities.Anchor.BlockTop, segFirst.Start.Address),
+					LineType.LoopBack, Directions.Right | Directions.Up, -1);
 				_inProcessLine.Clear();
 				_inProcessLine.Add(s);
 			}
@@ -87,9 +87,9 @@ namespace LANTALOR.Net.FlowView
 							_cells[_inProcessLine[0].Start.Address].Block, cp);
 					}
 					_cells[_inProcessLine[0].Start.Address].Block.UpdateConnection(
-						ConnectionType.Simple,
+						ConnectionType.Out,
 						_cells[_inProcessLine[_inProcessLine.Count - 1].End.Address].Block,
-						Anchor.Bottom,
+						Utilities.Anchor.BottomCenter,
 						_inProcessLine[_inProcessLine.Count - 1].End.Anchor
 						);
 				}
@@ -100,12 +100,12 @@ namespace LANTALOR.Net.FlowView
 					// right-side source. Other anchors were rejected above.
 					switch (_inProcessLine[0].Start.Anchor)
 					{
-						case Anchor.Bottom:
+						case Utilities.Anchor.BottomCenter:
 							cpTwoDest = _cells[_inProcessLine[0].Start.Address].Block.Connections.Find(
 								new System.Predicate<Connection>(Connections.IsBottomAnchorSource));
 							break;
-						case Anchor.Right:
-						case Anchor.Left:
+						case Utilities.Anchor.BlockRight:
+						case Utilities.Anchor.BlockRightBottom:
 							cpTwoDest = _cells[_inProcessLine[0].Start.Address].Block.Connections.Find(
 								new System.Predicate<Connection>(Connections.IsRightSideAnchorSource));
 							break;
@@ -141,7 +141,7 @@ namespace LANTALOR.Net.FlowView
 			_inProcessLine = new List<Segment>();
 			_inProcessMouseLine = new List<Segment>();
 			_inProcessSegmentStart = new SegmentPoint();
-			_inProcessSegmentStart.Anchor = Anchor.Any;
+			_inProcessSegmentStart.Anchor = Utilities.Anchor.None;
 			ResetCornersAndHopOvers();
 
 			if (paintFlag)
@@ -157,7 +157,7 @@ namespace LANTALOR.Net.FlowView
 
 		private void IPL_ExtendbyMany(bool paintFlag, bool connectFlag, bool recordFlag)
 		{
-			Anchor startAnchor = Anchor.Any;
+			Anchor startAnchor = Utilities.Anchor.None;
 			Cell startCell = null;
 
 			if (_inProcessLine.Count == 0)
@@ -259,10 +259,10 @@ namespace LANTALOR.Net.FlowView
 			// Same-cell loop from the right anchor to the top. It is drawn as four single steps
 			// (Right, Up, Left, Down) around the cell instead of using the route tables.
 			if (startFCP.Address == endFCP.Address &&
-				startFCP.Anchor == Anchor.Right && endFCP.Anchor == Anchor.Top
+				startFCP.Anchor == Utilities.Anchor.BlockRight && endFCP.Anchor == Utilities.Anchor.BlockTop
 				)
 			{
-				_inProcessSegmentStart = new SegmentPoint(true, false, Anchor.Right, startFCP.Address);
+				_inProcessSegmentStart = new SegmentPoint(true, false, Utilities.Anchor.BlockRight, startFCP.Address);
 				_direction = Directions.Right;
 				IPL_ExtendByOne(paintFlag, connectFlag, recordFlag, false, true);
 				_direction = Directions.Up;
@@ -285,7 +285,7 @@ namespace LANTALOR.Net.FlowView
 			cellDirection = IPL_AutoRoute_AdjacentCell(startFCP.Address, endFCP.Address);
 			// Only non-adjacent, distinct cells use FindRoute. Adjacent cells use the route
 			// tables. The same cell also goes there, because AdjacentCell returns Invalid for it.
-			if (cellDirection == AdjacentCellDirections.Invalid &&
+			if (cellDirection == AdjacentCellDirections.None &&
 				(endFCP.Address.Row != startFCP.Address.Row ||
 				endFCP.Address.Col != startFCP.Address.Col)
 				)
@@ -387,13 +387,13 @@ namespace LANTALOR.Net.FlowView
 			// Check for a two-destination block whose route starts at its connected top:
 			if (_cells.ContainsBlock(route.Segments[0].Start.Address) && 
 				_cells[route.Segments[0].Start.Address].Block is CTwoDestinationBlock &&
-				route.Segments[0].Start.Anchor == Anchor.ConnectedTop && _inProcessPrepend == null
+				route.Segments[0].Start.Anchor == Utilities.Anchor.MidRight && _inProcessPrepend == null
 				)
 			{
 				// Then insert a segment from the right anchor before it:
 				BlockAddress seggy = route.Segments[0].Start.Address;
-				route.Segments.Insert(0, new Segment(new SegmentPoint(true, false, Anchor.Right, seggy),
-					new SegmentPoint(false, false, Anchor.ConnectedTop, seggy), LineType.Simple, Directions.Right, -1)
+				route.Segments.Insert(0, new Segment(new SegmentPoint(true, false, Utilities.Anchor.BlockRight, seggy),
+					new SegmentPoint(false, false, Utilities.Anchor.MidRight, seggy), LineType.Normal, Directions.Right, -1)
 					);
 			}
 
@@ -594,26 +594,26 @@ namespace LANTALOR.Net.FlowView
 		{
 			// Same-cell or non-neighbour addresses return Invalid. Example: origin row 5, col 3
 			// with destination row 4, col 4 gives NorthEastToWest.
-			AdjacentCellDirections direction = AdjacentCellDirections.Invalid;
+			AdjacentCellDirections direction = AdjacentCellDirections.None;
 			if (destination.Row == origin.Row)
 			{
-				if (destination.Col == origin.Col + 1) direction = AdjacentCellDirections.EastToWest;
-				if (destination.Col == origin.Col - 1) direction = AdjacentCellDirections.WestToEast;
+				if (destination.Col == origin.Col + 1) direction = AdjacentCellDirections.East;
+				if (destination.Col == origin.Col - 1) direction = AdjacentCellDirections.West;
 			}
 			if (destination.Col == origin.Col)
 			{
-				if (destination.Row == origin.Row - 1) direction = AdjacentCellDirections.SouthToNorth;
-				if (destination.Row == origin.Row + 1) direction = AdjacentCellDirections.NorthToSouth;
+				if (destination.Row == origin.Row - 1) direction = AdjacentCellDirections.North;
+				if (destination.Row == origin.Row + 1) direction = AdjacentCellDirections.South;
 			}
 			if (destination.Row == origin.Row - 1)
 			{
-				if (destination.Col == origin.Col + 1) direction = AdjacentCellDirections.NorthEastToWest;
-				if (destination.Col == origin.Col - 1) direction = AdjacentCellDirections.NorthWestToEast;
+				if (destination.Col == origin.Col + 1) direction = AdjacentCellDirections.NorthEast;
+				if (destination.Col == origin.Col - 1) direction = AdjacentCellDirections.NorthWest;
 			}
 			if (destination.Row == origin.Row + 1)
 			{
-				if (destination.Col == origin.Col + 1) direction = AdjacentCellDirections.SouthEastToWest;
-				if (destination.Col == origin.Col - 1) direction = AdjacentCellDirections.SouthWestToEast;
+				if (destination.Col == origin.Col + 1) direction = AdjacentCellDirections.SouthEast;
+				if (destination.Col == origin.Col - 1) direction = AdjacentCellDirections.SouthWest;
 			}
 			return direction;
 		}

@@ -34,29 +34,29 @@ namespace LANTALOR.Net.FlowView
                     {
                         if ((!(ignoreSelectionFlag)) && (!_selection.HasBlock(currentSegment.Start.Address)))
                         {
-                            if ((currentSegment.Start.Anchor == Anchor.Bottom) && (currentSegment.End.Anchor == Anchor.TopRight))
+                            if ((currentSegment.Start.Anchor == Utilities.Anchor.BottomCenter) && (currentSegment.End.Anchor == Utilities.Anchor.TopRight))
                             {
                                 badIndex = segIndex;
                                 break;
                             }
-                            else if ((segmentList[segIndex].Start.Anchor == Anchor.Right) && (segmentList[segIndex].End.Anchor == Anchor.TopLeft))
+                            else if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.MidRight) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.TopLeft))
                             {
                                 badIndex = segIndex;
                                 break;
                             }
-                            else if ((segmentList[segIndex].Start.Anchor == Anchor.BottomLeft) && (segmentList[segIndex].End.Anchor == Anchor.RightUp))
+                            else if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.BottomLeft) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.BlockRight))
                             {
                                 badIndex = segIndex;
                                 break;
                             }
-                            else if ((segmentList[segIndex].Start.Anchor == Anchor.BottomRight) && (segmentList[segIndex].End.Anchor == Anchor.TopRight))
+                            else if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.BottomRight) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.TopRight))
                             {
                                 badIndex = segIndex;
                                 break;
                             }
                             else if (
-                                (segmentList[segIndex].Start.Anchor == Anchor.InternalBottom)
-                                && (segmentList[segIndex].End.Anchor == Anchor.Bottom)
+                                (segmentList[segIndex].Start.Anchor == Utilities.Anchor.BlockBottom)
+                                && (segmentList[segIndex].End.Anchor == Utilities.Anchor.BottomCenter)
                                 && _cells[segmentList[segIndex].Start.Address].Block.Height > 1
                                 && _cells[segmentList[segIndex].Start.Address].IsRootCell
                             )
@@ -65,8 +65,8 @@ namespace LANTALOR.Net.FlowView
                                 break;
                             }
                             else if (
-                                (segmentList[segIndex].Start.Anchor == Anchor.InternalLeft)
-                                && (segmentList[segIndex].End.Anchor == Anchor.Bottom)
+                                (segmentList[segIndex].Start.Anchor == Utilities.Anchor.BlockLeft)
+                                && (segmentList[segIndex].End.Anchor == Utilities.Anchor.BottomCenter)
                                 && (_cells[segmentList[segIndex].Start.Address].Block.Height > 1)
                                 && _cells[segmentList[segIndex].Start.Address].IsRootCell
                             )
@@ -82,22 +82,22 @@ namespace LANTALOR.Net.FlowView
                                 // Height 3 covers rows 4 to 6, and only row 6 is the last row.
                                 if (!((rootBA.Row + _cells[rootBA].Block.Height - 1) == _cells[segmentList[segIndex].Start.Address].Address.Row))
                                 {
-                                    if ((segmentList[segIndex].Start.Anchor == Anchor.InternalTop) && (segmentList[segIndex].End.Anchor == Anchor.Right))
+                                    if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.BlockTop) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.MidRight))
                                     {
                                         badIndex = segIndex;
                                         break;
                                     }
-                                    else if ((segmentList[segIndex].Start.Anchor == Anchor.InternalRight) && (segmentList[segIndex].End.Anchor == Anchor.Right))
+                                    else if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.MidCenter) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.MidRight))
                                     {
                                         badIndex = segIndex;
                                         break;
                                     }
-                                    else if ((segmentList[segIndex].Start.Anchor == Anchor.InternalBottom) && (segmentList[segIndex].End.Anchor == Anchor.Bottom))
+                                    else if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.BlockBottom) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.BottomCenter))
                                     {
                                         badIndex = segIndex;
                                         break;
                                     }
-                                    else if ((segmentList[segIndex].Start.Anchor == Anchor.InternalLeft) && (segmentList[segIndex].End.Anchor == Anchor.Bottom))
+                                    else if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.BlockLeft) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.BottomCenter))
                                     {
                                         badIndex = segIndex;
                                         break;
@@ -112,12 +112,12 @@ namespace LANTALOR.Net.FlowView
                                 BlockAddress rootBA = _cells[segmentList[segIndex].Start.Address].RootCell.Address;
                                 if ((rootBA.Row + _cells[rootBA].Block.Height - 1) == _cells[segmentList[segIndex].Start.Address].Address.Row)
                                 {
-                                    if ((segmentList[segIndex].Start.Anchor == Anchor.InternalTop) && (segmentList[segIndex].End.Anchor == Anchor.Right))
+                                    if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.BlockTop) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.MidRight))
                                     {
                                         badIndex = segIndex;
                                         break;
                                     }
-                                    else if ((segmentList[segIndex].Start.Anchor == Anchor.InternalRight) && (segmentList[segIndex].End.Anchor == Anchor.Right))
+                                    else if ((segmentList[segIndex].Start.Anchor == Utilities.Anchor.MidCenter) && (segmentList[segIndex].End.Anchor == Utilities.Anchor.MidRight))
                                     {
                                         badIndex = segIndex;
                                         break;
@@ -275,10 +275,10 @@ namespace LANTALOR.Net.FlowView
             if (_cells.ContainsBlock(startFCP.Address))
             {
                 // A route that fails from a bottom anchor is reported as starting at Top.
-                if (startFCP.Anchor == Anchor.Bottom)
+                if (startFCP.Anchor == Utilities.Anchor.BottomCenter)
                 {
                     overrideBlockRedefinition = true;
-                    overrideAnchor = Anchor.Top;
+                    overrideAnchor = Utilities.Anchor.BlockBottom;
                 }
                 else if (_cells[startFCP.Address].Block is CTwoDestinationBlock)
                 {
@@ -321,47 +321,47 @@ namespace LANTALOR.Net.FlowView
                 if (_cells[startFCP.Address].Block is COneDestinationBlock)
                 {
                     _cells[startFCP.Address].Block.UpdateConnection(
-                        ConnectionType.Sequential
+                        ConnectionType.Out
                         , _cells[endFCP.Address].Block
-                        , Anchor.Bottom
-                        , Anchor.Left
+                        , Utilities.Anchor.BottomCenter
+                        , Utilities.Anchor.None
                     );
                 }
                 else if (_cells[startFCP.Address].Block is CTwoDestinationBlock)
                 {
                     Connection con = null;
-                    // Only the Bottom, RightUp and RightDown anchors rewrite a two-destination
+                    // Only the BottomCenter, BlockRight and BlockRightBottom anchors rewrite a two-destination
                     // block. Any other anchor leaves it unchanged.
                     switch (startFCP.Anchor)
                     {
-                        case Anchor.Bottom:
+                        case Utilities.Anchor.BottomCenter:
                             con = _cells[startFCP.Address].Block.Connections.Find(Connections.IsBottomAnchorSource);
                             _cells[startFCP.Address].Block.UpdateConnection(
                                 con.Type
                                 , _cells[endFCP.Address].Block
-                                , Anchor.Bottom
-                                , Anchor.Left
+                                , Utilities.Anchor.BottomCenter
+                                , Utilities.Anchor.None
                             );
                             break;
-                        case Anchor.RightUp:
-                        case Anchor.RightDown:
+                        case Utilities.Anchor.BlockRight:
+                        case Utilities.Anchor.BlockRightBottom:
                             con = _cells[startFCP.Address].Block.Connections.Find(Connections.IsRightSideAnchorSource);
                             _cells[startFCP.Address].Block.UpdateConnection(
                                 con.Type
                                 , _cells[endFCP.Address].Block
                                 , startFCP.Anchor
-                                , Anchor.Left
+                                , Utilities.Anchor.None
                             );
                             break;
                     }
                 }
             }
-            // An Anchor.Left start marks that no connector is in progress. ResetDrawMode and
+            // An Utilities.Anchor.None start marks that no connector is in progress. ResetDrawMode and
             // Mouse_Down both test for it.
             IPL_Reset();
             _connectMode = ConnectModes.None;
             _inProcessSegmentStart = new SegmentPoint();
-            _inProcessSegmentStart.Anchor = Anchor.Left;
+            _inProcessSegmentStart.Anchor = Utilities.Anchor.None;
             _inProcessLine = new List<Segment>();
             _inProcessMouseLine = new List<Segment>();
 
@@ -387,12 +387,12 @@ namespace LANTALOR.Net.FlowView
         #endregion
         #region " InProcess Edit Connector "
         /// <summary>
-        /// An in-process segment start with any anchor other than Left means a line is being drawn,
+        /// An in-process segment start with any anchor other than None means a line is being drawn,
         /// and only then is it cancelled.
         /// </summary>
         internal override void ResetDrawMode()
         {
-            if (!(_inProcessSegmentStart.Anchor == Anchor.Left))
+            if (!(_inProcessSegmentStart.Anchor == Utilities.Anchor.None))
             {
                 IPL_Reset();
             }
@@ -453,9 +453,9 @@ namespace LANTALOR.Net.FlowView
             if (blockStart is COneDestinationBlock)
             {
                 blockStart.UpdateConnection(
-                    ConnectionType.Sequential
+                    ConnectionType.Out
                     , blockEnd
-                    , Anchor.Bottom
+                    , Utilities.Anchor.BottomCenter
                     , sLast.End.Anchor
                 );
             }
@@ -464,17 +464,17 @@ namespace LANTALOR.Net.FlowView
                 Connection ActiveIndex = null;
                 switch (sFirst.Start.Anchor)
                 {
-                    case Anchor.Bottom:
+                    case Utilities.Anchor.BottomCenter:
                         ActiveIndex = _cells[_inProcessLine[0].Start.Address].Block.Connections.Find(Connections.IsBottomAnchorSource);
                         blockStart.UpdateConnection(
                             ActiveIndex.Type
                             , blockEnd
-                            , Anchor.Bottom
+                            , Utilities.Anchor.BottomCenter
                             , sLast.End.Anchor
                         );
                         break;
-                    case Anchor.RightUp:
-                    case Anchor.RightDown:
+                    case Utilities.Anchor.BlockRight:
+                    case Utilities.Anchor.BlockRightBottom:
                         ActiveIndex = blockStart.Connections.Find(Connections.IsRightSideAnchorSource);
                         blockStart.UpdateConnection(
                             ActiveIndex.Type
@@ -582,26 +582,25 @@ namespace LANTALOR.Net.FlowView
                                 bool isConnected = false;
                                 if (_cells.ContainsBlock(_mouse.Row, _mouse.Col))
                                 {
-                                    if (_mouse.Anchor == Anchor.Top)
+                                    if (_mouse.Anchor == Utilities.Anchor.BlockBottom)
                                     {
                                         IPL_Start();
                                         isConnected = true;
                                     }
                                     else
                                     {
-                                        // A press on BottomLeft or InternalLeft starts from the
-                                        // matching right-side exit.
-                                        if (_mouse.Anchor == Anchor.BottomLeft)
-                                            _mouse.Anchor = Anchor.RightUp;
+                                        // A press on a right-side exit starts from that exit.
+                                        if (_mouse.Anchor == Utilities.Anchor.BlockRight)
+                                            _mouse.Anchor = Utilities.Anchor.BlockRight;
                                         else
-                                            if (_mouse.Anchor == Anchor.InternalLeft)
-                                            _mouse.Anchor = Anchor.RightDown;
+                                            if (_mouse.Anchor == Utilities.Anchor.BlockRightBottom)
+                                            _mouse.Anchor = Utilities.Anchor.BlockRightBottom;
                                         BlockAddress targetBlockAddress = new BlockAddress(_mouse.Row, _mouse.Col);
                                         // Hot zones are read from the block's root cell, since a
                                         // press may land on any row of a multi-row block.
                                         if (!_cells[targetBlockAddress].IsRootCell)
                                             targetBlockAddress = _cells[targetBlockAddress].RootCell.Address;
-                                        if (_cells[targetBlockAddress].HotZone != Anchor.Left)
+                                        if (_cells[targetBlockAddress].HotZone != Utilities.Anchor.None)
                                         {
                                             IPL_Start();
                                             isConnected = true;
@@ -638,7 +637,7 @@ namespace LANTALOR.Net.FlowView
             App.FV_MouseTrace.TraceEvent(TraceEventType.Verbose, 30, string.Format("Down: [{0},{1}] Button {2}", e.X, e.Y, e.Button));
 
             // Do nothing if we are connecting, pasting or dropping a block
-            if (!(_inProcessSegmentStart.Anchor == Anchor.Left) || _gridMode == GridModes.Paste || _gridMode == GridModes.BlockDrop)
+            if (!(_inProcessSegmentStart.Anchor == Utilities.Anchor.None) || _gridMode == GridModes.Paste || _gridMode == GridModes.BlockDrop)
             {
                 return;
             }
@@ -663,7 +662,7 @@ namespace LANTALOR.Net.FlowView
             {
                 // A press on a line segment in an occupied cell, away from any note, does not
                 // change the selection.
-                if ((_mouse.Segment != Segments.None) && !_cells.IsEmpty(_mouse.Row, _mouse.Col) && _mouse.NoteResizeSide == Sides.None && _mouse.NoteID == -1L)
+                if ((_mouse.Segment != MouseSegments.None) && !_cells.IsEmpty(_mouse.Row, _mouse.Col) && _mouse.NoteResizeSide == Sides.None && _mouse.NoteID == -1L)
                 {
                     return;
                 }
@@ -696,7 +695,7 @@ namespace LANTALOR.Net.FlowView
                     deselectLastSelection = true;
                 else
                 if (!_cells.IsEmpty(_mouse.Row, _mouse.Col) && !_mouse.CellHasBlock &&
-                    _mouse.Segment == Segments.None && _mouse.NoteID == -1L && _mouse.NoteResizeSide == Sides.None && Selection_ItemsSelected)
+                    _mouse.Segment == MouseSegments.None && _mouse.NoteID == -1L && _mouse.NoteResizeSide == Sides.None && Selection_ItemsSelected)
                     deselectLastSelection = true;
 
                 #region Set affected Cells (formerly selected; now unselected) and unselect them
@@ -731,7 +730,7 @@ namespace LANTALOR.Net.FlowView
             }
             else
             {
-                if (_inProcessSegmentStart.Anchor == Anchor.Left)
+                if (_inProcessSegmentStart.Anchor == Utilities.Anchor.None)
                 {
                     Selection_Clear();
                 }
@@ -809,7 +808,7 @@ namespace LANTALOR.Net.FlowView
                                 (DrawingMetrics.BlockRect.Width + (_cells[blockAddress].Block.Height - 1) * DrawingMetrics.CellSize.Height) * FlowChartContainer.Zoom.sy
                             );
                             DragObject currentDragObject = new DragObject(
-                                FlowChartObjectTypes.FlowChartBlock,
+                                FlowChartObjectTypes.Block,
                                 PointToScreen(Point.Ceiling(PointGeneric)),
                                 Size.Ceiling(sizeForBlockRect)
                             );
@@ -828,7 +827,7 @@ namespace LANTALOR.Net.FlowView
                             sizeForNoteRect.Height += 1;
                             sizeForNoteRect.Width += 1;
                             _drag.Add(new DragObject(
-                                FlowChartObjectTypes.FlowChartNote,
+                                FlowChartObjectTypes.Note,
                                 PointToScreen(Point.Ceiling(PointGeneric)),
                                 Size.Ceiling(sizeForNoteRect)));
                             _drag[_drag.Count - 1].NoteNumber = noteNumber;

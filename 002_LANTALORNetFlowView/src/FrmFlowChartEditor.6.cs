@@ -53,7 +53,7 @@ namespace LANTALOR.Net.FlowView
             this._mouse.NoteID = -1;
             this._mouse.Segment = MouseSegments.None;
             this._mouse.Position = new Point(e.X, e.Y);
-            this._mouse.Anchor = Anchor.Center;
+            this._mouse.Anchor = Utilities.Anchor.None;
 
             //Mode Management.
             if (App.OnLine)
@@ -133,7 +133,7 @@ namespace LANTALOR.Net.FlowView
                 }
                 // Once a connector is started the Connect cursor overrides note cursors, and
                 // monitor mode then overrides everything.
-                if (this._inProcessSegmentStart.Anchor != Anchor.Center)
+                if (this._inProcessSegmentStart.Anchor != Utilities.Anchor.None)
                 {
                     cType = CursorTypes.Connect;
                 }
@@ -403,7 +403,7 @@ namespace LANTALOR.Net.FlowView
                             {
                                 cell = cell.RootCell;
                             }
-                            var anchor = Anchor.Center;
+                            var anchor = Utilities.Anchor.None;
                             // With no connector started, only source anchors whose outgoing
                             // connection is still unconnected light up. Once a connector is
                             // started, only anchors that can accept it do. An EXIT block accepts
@@ -411,11 +411,11 @@ namespace LANTALOR.Net.FlowView
                             if (cell.Block is CNoDestinationBlock)
                             {
                                 // It's an EXIT shape
-                                if (cell.Block.Type == BlockType.EXIT_POINT)
+                                if (cell.Block.Type == BlockType.Return)
                                 {
-                                    if (this._inProcessSegmentStart.Anchor != Anchor.Center)
+                                    if (this._inProcessSegmentStart.Anchor != Utilities.Anchor.None)
                                     {
-                                        if (this._mouse.Anchor == Anchor.TopArrow) anchor = this._mouse.Anchor;
+                                        if (this._mouse.Anchor == Utilities.Anchor.BlockTop) anchor = this._mouse.Anchor;
                                     }
                                 }
                             }
@@ -424,16 +424,16 @@ namespace LANTALOR.Net.FlowView
                                 if (cell.Block is COneDestinationBlock)
                                 {
                                     // One of the multi-row CPX and similar
-                                    if (this._inProcessSegmentStart.Anchor == Anchor.Center)
+                                    if (this._inProcessSegmentStart.Anchor == Utilities.Anchor.None)
                                     {
-                                        if (this._mouse.Anchor == Anchor.LeftArrow && cell.Block.Connections.Find(Connections.IsOutConnection).DestAnchor == Anchor.Center) anchor = this._mouse.Anchor;
+                                        if (this._mouse.Anchor == Utilities.Anchor.BlockBottom && cell.Block.Connections.Find(Connections.IsOutConnection).DestAnchor == Utilities.Anchor.None) anchor = this._mouse.Anchor;
                                     }
                                     else
                                     {
                                         if (cell.Block.IncomingConnectionsAllowed)
                                         {
-                                            if (this._mouse.Anchor == Anchor.TopArrow) anchor = this._mouse.Anchor;
-                                            if (this._mouse.Anchor == Anchor.BottomArrow) anchor = this._mouse.Anchor;
+                                            if (this._mouse.Anchor == Utilities.Anchor.BlockTop) anchor = this._mouse.Anchor;
+                                            if (this._mouse.Anchor == Utilities.Anchor.BlockLeft) anchor = this._mouse.Anchor;
                                         }
                                     }
                                 }
@@ -441,20 +441,20 @@ namespace LANTALOR.Net.FlowView
                                 {
                                     if (cell.Block is CTwoDestinationBlock)
                                     {
-                                        if (this._inProcessSegmentStart.Anchor == Anchor.Center)
+                                        if (this._inProcessSegmentStart.Anchor == Utilities.Anchor.None)
                                         {
-                                            if (this._mouse.Anchor == Anchor.RTopArrow && cell.Block.Connections.Find(Connections.IsRightSideAnchorSource).DestAnchor == Anchor.Center)
+                                            if (this._mouse.Anchor == Utilities.Anchor.BlockRight && cell.Block.Connections.Find(Connections.IsRightSideAnchorSource).DestAnchor == Utilities.Anchor.None)
                                             {
                                                 anchor = this._mouse.Anchor;
                                             }
-                                            if (this._mouse.Anchor == Anchor.RBottomArrow && cell.Block.Connections.Find(Connections.IsRightSideAnchorSource).DestAnchor == Anchor.Center)
+                                            if (this._mouse.Anchor == Utilities.Anchor.BlockRightBottom && cell.Block.Connections.Find(Connections.IsRightSideAnchorSource).DestAnchor == Utilities.Anchor.None)
                                             {
                                                 anchor = this._mouse.Anchor;
                                             }
                                             // The bottom connection may be absent, so it is
                                             // checked for null before use.
                                             var conn = cell.Block.Connections.Find(Connections.IsBottomAnchorSource);
-                                            if (this._mouse.Anchor == Anchor.LeftArrow && conn != null && conn.DestAnchor == Anchor.Center)
+                                            if (this._mouse.Anchor == Utilities.Anchor.BlockBottom && conn != null && conn.DestAnchor == Utilities.Anchor.None)
                                             {
                                                 anchor = this._mouse.Anchor;
                                             }
@@ -462,9 +462,9 @@ namespace LANTALOR.Net.FlowView
                                         // not a start
                                         else
                                         {
-                                            if (this._mouse.Anchor == Anchor.TopArrow) anchor = this._mouse.Anchor;
-                                            if (this._mouse.Anchor == Anchor.BottomArrow) anchor = this._mouse.Anchor;
-                                            if (this._mouse.Anchor == Anchor.RBottomArrow) anchor = this._mouse.Anchor;
+                                            if (this._mouse.Anchor == Utilities.Anchor.BlockTop) anchor = this._mouse.Anchor;
+                                            if (this._mouse.Anchor == Utilities.Anchor.BlockLeft) anchor = this._mouse.Anchor;
+                                            if (this._mouse.Anchor == Utilities.Anchor.BlockRightBottom) anchor = this._mouse.Anchor;
                                         }
                                     }
                                 }
@@ -487,7 +487,7 @@ namespace LANTALOR.Net.FlowView
 
                     // Connector drawing only runs while the pointer is on an anchor and a
                     // connector start exists; otherwise the move ends here.
-                    if (this._mouse.Anchor == Anchor.Center || this._inProcessSegmentStart.Anchor == Anchor.Center || this._inProcessSegmentStart.Address == BlockAddress.None)
+                    if (this._mouse.Anchor == Utilities.Anchor.None || this._inProcessSegmentStart.Anchor == Utilities.Anchor.None || this._inProcessSegmentStart.Address == BlockAddress.None)
                     {
                         this._mouse.InMove = false;
                     }
@@ -511,8 +511,8 @@ namespace LANTALOR.Net.FlowView
                         // Directions start at North, flow clock-wise
 
                         srcBlock = BlockAddress.None;
-                        srcAncr = Anchor.Center;
-                        srcDir = Directions.Center;
+                        srcAncr = Utilities.Anchor.NullAnchor;
+                        srcDir = Directions.None;
                         // With no committed segments the line grows from where the connector was
                         // started. Otherwise it grows from the end of the last committed segment,
                         // whose direction is then used to forbid reversing.
@@ -541,7 +541,7 @@ namespace LANTALOR.Net.FlowView
                             ((float)this._mouse.Col * DrawingMetrics.CellSize.Width) + DrawingMetrics.AnchorPoints[(int)this._mouse.Anchor].X,
                             ((float)this._mouse.Row * DrawingMetrics.CellSize.Height) + DrawingMetrics.AnchorPoints[(int)this._mouse.Anchor].Y));
 
-                        deltaDir = Directions.Center;
+                        deltaDir = Directions.None;
                         // The dominant axis picks the direction, but a segment may not reverse the
                         // last committed one; in that case the other axis is used. Example: src
                         // (100,50), dest (300,80) gives East, or South if srcDir is West. A tie
@@ -549,61 +549,61 @@ namespace LANTALOR.Net.FlowView
                         if (Math.Abs(srcPoint.X - destPoint.X) > Math.Abs(srcPoint.Y - destPoint.Y))
                         {
                             // Horizontal Segment
-                            if (destPoint.X > srcPoint.X && srcDir != Directions.West)
+                            if (destPoint.X > srcPoint.X && srcDir != Directions.Left)
                             {
                                 // East
-                                deltaDir = Directions.East;
+                                deltaDir = Directions.Right;
                             }
-                            else if (destPoint.X < srcPoint.X && srcDir != Directions.East)
+                            else if (destPoint.X < srcPoint.X && srcDir != Directions.Right)
                             {
                                 // West
-                                deltaDir = Directions.West;
+                                deltaDir = Directions.Left;
                             }
                             else if (destPoint.Y > srcPoint.Y)
                             {
                                 // South
-                                deltaDir = Directions.South;
+                                deltaDir = Directions.Down;
                             }
                             else if (destPoint.Y < srcPoint.Y)
                             {
                                 // North
-                                deltaDir = Directions.North;
+                                deltaDir = Directions.Up;
                             }
                         }
                         else
                         {
                             // Vertical
-                            if (destPoint.Y > srcPoint.Y && srcDir != Directions.North)
+                            if (destPoint.Y > srcPoint.Y && srcDir != Directions.Up)
                             {
                                 // South
-                                deltaDir = Directions.South;
+                                deltaDir = Directions.Down;
                             }
-                            else if (destPoint.Y < srcPoint.Y && srcDir != Directions.South)
+                            else if (destPoint.Y < srcPoint.Y && srcDir != Directions.Down)
                             {
                                 // North
-                                deltaDir = Directions.North;
+                                deltaDir = Directions.Up;
                             }
                             else if (destPoint.X > srcPoint.X)
                             {
                                 // East
-                                deltaDir = Directions.East;
+                                deltaDir = Directions.Right;
                             }
                             else if (destPoint.X < srcPoint.X)
                             {
                                 // West
-                                deltaDir = Directions.West;
+                                deltaDir = Directions.Left;
                             }
                         }
                         App.FV_MouseTrace.TraceEvent(TraceEventType.Verbose, 235, $"Move: Delta Direction {deltaDir}");
 
                         // Ok, figure out how many segments and which ones we should use
                         lastSegBlock = BlockAddress.None;
-                        lastSegAnchor = Anchor.Center;
+                        lastSegAnchor = Utilities.Anchor.NullAnchor;
                         // The straight line ends level with the source on the axis it does not
                         // travel. Vertical travel keeps the source column and takes the mouse row;
                         // any other direction, including Center, keeps the source row and takes
                         // the mouse column.
-                        if (deltaDir == Directions.North || deltaDir == Directions.South)
+                        if (deltaDir == Directions.Up || deltaDir == Directions.Down)
                         {
                             // Vertical
                             lastSegBlock.Col = srcBlock.Col;
@@ -619,62 +619,62 @@ namespace LANTALOR.Net.FlowView
                         // comes from the mouse anchor's row. Example: source Left and mouse at
                         // Bottom gives BottomLeft. A mouse anchor not listed, such as an arrow,
                         // leaves Center.
-                        if (deltaDir == Directions.North || deltaDir == Directions.South)
+                        if (deltaDir == Directions.Up || deltaDir == Directions.Down)
                         {
                             // Vertical
                             switch (srcAncr)
                             {
-                                case Anchor.TopLeft:
-                                case Anchor.Left:
-                                case Anchor.BottomLeft:
-                                    if (this._mouse.Anchor == Anchor.TopLeft || this._mouse.Anchor == Anchor.Top || this._mouse.Anchor == Anchor.TopRight) lastSegAnchor = Anchor.TopLeft;
-                                    if (this._mouse.Anchor == Anchor.Left || this._mouse.Anchor == Anchor.Diamond || this._mouse.Anchor == Anchor.Right) lastSegAnchor = Anchor.Left;
-                                    if (this._mouse.Anchor == Anchor.BottomLeft || this._mouse.Anchor == Anchor.Bottom || this._mouse.Anchor == Anchor.BottomRight) lastSegAnchor = Anchor.BottomLeft;
+                                case Utilities.Anchor.TopLeft:
+                                case Utilities.Anchor.MidLeft:
+                                case Utilities.Anchor.BottomLeft:
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopLeft || this._mouse.Anchor == Utilities.Anchor.TopCenter || this._mouse.Anchor == Utilities.Anchor.TopRight) lastSegAnchor = Utilities.Anchor.TopLeft;
+                                    if (this._mouse.Anchor == Utilities.Anchor.MidLeft || this._mouse.Anchor == Utilities.Anchor.MidCenter || this._mouse.Anchor == Utilities.Anchor.MidRight) lastSegAnchor = Utilities.Anchor.MidLeft;
+                                    if (this._mouse.Anchor == Utilities.Anchor.BottomLeft || this._mouse.Anchor == Utilities.Anchor.BottomCenter || this._mouse.Anchor == Utilities.Anchor.BottomRight) lastSegAnchor = Utilities.Anchor.BottomLeft;
                                     break;
-                                case Anchor.Top:
-                                case Anchor.Diamond:
-                                case Anchor.Bottom:
-                                    if (this._mouse.Anchor == Anchor.TopLeft || this._mouse.Anchor == Anchor.Top || this._mouse.Anchor == Anchor.TopRight) lastSegAnchor = Anchor.Top;
-                                    if (this._mouse.Anchor == Anchor.Left || this._mouse.Anchor == Anchor.Diamond || this._mouse.Anchor == Anchor.Right) lastSegAnchor = Anchor.Diamond;
-                                    if (this._mouse.Anchor == Anchor.BottomLeft || this._mouse.Anchor == Anchor.Bottom || this._mouse.Anchor == Anchor.BottomRight) lastSegAnchor = Anchor.Bottom;
+                                case Utilities.Anchor.TopCenter:
+                                case Utilities.Anchor.MidCenter:
+                                case Utilities.Anchor.BottomCenter:
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopLeft || this._mouse.Anchor == Utilities.Anchor.TopCenter || this._mouse.Anchor == Utilities.Anchor.TopRight) lastSegAnchor = Utilities.Anchor.TopCenter;
+                                    if (this._mouse.Anchor == Utilities.Anchor.MidLeft || this._mouse.Anchor == Utilities.Anchor.MidCenter || this._mouse.Anchor == Utilities.Anchor.MidRight) lastSegAnchor = Utilities.Anchor.MidCenter;
+                                    if (this._mouse.Anchor == Utilities.Anchor.BottomLeft || this._mouse.Anchor == Utilities.Anchor.BottomCenter || this._mouse.Anchor == Utilities.Anchor.BottomRight) lastSegAnchor = Utilities.Anchor.BottomCenter;
                                     break;
-                                case Anchor.TopRight:
-                                case Anchor.Right:
-                                case Anchor.BottomRight:
-                                    if (this._mouse.Anchor == Anchor.TopLeft || this._mouse.Anchor == Anchor.Top || this._mouse.Anchor == Anchor.TopRight) lastSegAnchor = Anchor.TopRight;
-                                    if (this._mouse.Anchor == Anchor.Left || this._mouse.Anchor == Anchor.Diamond || this._mouse.Anchor == Anchor.Right) lastSegAnchor = Anchor.Right;
-                                    if (this._mouse.Anchor == Anchor.BottomLeft || this._mouse.Anchor == Anchor.Bottom || this._mouse.Anchor == Anchor.BottomRight) lastSegAnchor = Anchor.BottomRight;
+                                case Utilities.Anchor.TopRight:
+                                case Utilities.Anchor.MidRight:
+                                case Utilities.Anchor.BottomRight:
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopLeft || this._mouse.Anchor == Utilities.Anchor.TopCenter || this._mouse.Anchor == Utilities.Anchor.TopRight) lastSegAnchor = Utilities.Anchor.TopRight;
+                                    if (this._mouse.Anchor == Utilities.Anchor.MidLeft || this._mouse.Anchor == Utilities.Anchor.MidCenter || this._mouse.Anchor == Utilities.Anchor.MidRight) lastSegAnchor = Utilities.Anchor.MidRight;
+                                    if (this._mouse.Anchor == Utilities.Anchor.BottomLeft || this._mouse.Anchor == Utilities.Anchor.BottomCenter || this._mouse.Anchor == Utilities.Anchor.BottomRight) lastSegAnchor = Utilities.Anchor.BottomRight;
                                     break;
                             }
                         }
                         // For horizontal travel the lane is the source anchor's row, meaning top,
                         // middle or bottom. The column position comes from the mouse anchor.
                         // Example: source Bottom and mouse at TopRight gives BottomRight.
-                        if (deltaDir == Directions.East || deltaDir == Directions.West)
+                        if (deltaDir == Directions.Right || deltaDir == Directions.Left)
                         {
                             // Horizontal
                             switch (srcAncr)
                             {
-                                case Anchor.BottomLeft:
-                                case Anchor.Bottom:
-                                case Anchor.BottomRight:
-                                    if (this._mouse.Anchor == Anchor.TopLeft || this._mouse.Anchor == Anchor.Left || this._mouse.Anchor == Anchor.BottomLeft) lastSegAnchor = Anchor.BottomLeft;
-                                    if (this._mouse.Anchor == Anchor.Top || this._mouse.Anchor == Anchor.Diamond || this._mouse.Anchor == Anchor.Bottom) lastSegAnchor = Anchor.Bottom;
-                                    if (this._mouse.Anchor == Anchor.TopRight || this._mouse.Anchor == Anchor.Right || this._mouse.Anchor == Anchor.BottomRight) lastSegAnchor = Anchor.BottomRight;
+                                case Utilities.Anchor.BottomLeft:
+                                case Utilities.Anchor.BottomCenter:
+                                case Utilities.Anchor.BottomRight:
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopLeft || this._mouse.Anchor == Utilities.Anchor.MidLeft || this._mouse.Anchor == Utilities.Anchor.BottomLeft) lastSegAnchor = Utilities.Anchor.BottomLeft;
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopCenter || this._mouse.Anchor == Utilities.Anchor.MidCenter || this._mouse.Anchor == Utilities.Anchor.BottomCenter) lastSegAnchor = Utilities.Anchor.BottomCenter;
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopRight || this._mouse.Anchor == Utilities.Anchor.MidRight || this._mouse.Anchor == Utilities.Anchor.BottomRight) lastSegAnchor = Utilities.Anchor.BottomRight;
                                     break;
-                                case Anchor.Left:
-                                case Anchor.Diamond:
-                                case Anchor.Right:
-                                    if (this._mouse.Anchor == Anchor.TopLeft || this._mouse.Anchor == Anchor.Left || this._mouse.Anchor == Anchor.BottomLeft) lastSegAnchor = Anchor.Left;
-                                    if (this._mouse.Anchor == Anchor.Top || this._mouse.Anchor == Anchor.Diamond || this._mouse.Anchor == Anchor.Bottom) lastSegAnchor = Anchor.Diamond;
-                                    if (this._mouse.Anchor == Anchor.TopRight || this._mouse.Anchor == Anchor.Right || this._mouse.Anchor == Anchor.BottomRight) lastSegAnchor = Anchor.Right;
+                                case Utilities.Anchor.MidLeft:
+                                case Utilities.Anchor.MidCenter:
+                                case Utilities.Anchor.MidRight:
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopLeft || this._mouse.Anchor == Utilities.Anchor.MidLeft || this._mouse.Anchor == Utilities.Anchor.BottomLeft) lastSegAnchor = Utilities.Anchor.MidLeft;
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopCenter || this._mouse.Anchor == Utilities.Anchor.MidCenter || this._mouse.Anchor == Utilities.Anchor.BottomCenter) lastSegAnchor = Utilities.Anchor.MidCenter;
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopRight || this._mouse.Anchor == Utilities.Anchor.MidRight || this._mouse.Anchor == Utilities.Anchor.BottomRight) lastSegAnchor = Utilities.Anchor.MidRight;
                                     break;
-                                case Anchor.TopLeft:
-                                case Anchor.Top:
-                                case Anchor.TopRight:
-                                    if (this._mouse.Anchor == Anchor.TopLeft || this._mouse.Anchor == Anchor.Left || this._mouse.Anchor == Anchor.BottomLeft) lastSegAnchor = Anchor.TopLeft;
-                                    if (this._mouse.Anchor == Anchor.Top || this._mouse.Anchor == Anchor.Diamond || this._mouse.Anchor == Anchor.Bottom) lastSegAnchor = Anchor.Top;
-                                    if (this._mouse.Anchor == Anchor.TopRight || this._mouse.Anchor == Anchor.Right || this._mouse.Anchor == Anchor.BottomRight) lastSegAnchor = Anchor.TopRight;
+                                case Utilities.Anchor.TopLeft:
+                                case Utilities.Anchor.TopCenter:
+                                case Utilities.Anchor.TopRight:
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopLeft || this._mouse.Anchor == Utilities.Anchor.MidLeft || this._mouse.Anchor == Utilities.Anchor.BottomLeft) lastSegAnchor = Utilities.Anchor.TopLeft;
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopCenter || this._mouse.Anchor == Utilities.Anchor.MidCenter || this._mouse.Anchor == Utilities.Anchor.BottomCenter) lastSegAnchor = Utilities.Anchor.TopCenter;
+                                    if (this._mouse.Anchor == Utilities.Anchor.TopRight || this._mouse.Anchor == Utilities.Anchor.MidRight || this._mouse.Anchor == Utilities.Anchor.BottomRight) lastSegAnchor = Utilities.Anchor.TopRight;
                                     break;
                             }
                         }
@@ -700,7 +700,7 @@ namespace LANTALOR.Net.FlowView
                             this._inProcessMouseLine = new List<Segment>();
                             App.FV_MouseTrace.TraceEvent(TraceEventType.Verbose, 250,  $"Move: Resulting in a Straight Line from [{srcBlock.Row},{srcBlock.Col}] {srcAncr} " +
                                 $" to [{lastSegBlock.Row},{lastSegBlock.Col}] {lastSegAnchor} bearing {deltaDir}");
-                            FCEUtil.StraightLine(-1, this._cells, this._inProcessMouseLine, deltaDir, LineType.Straight, srcBlock, srcAncr, lastSegBlock, lastSegAnchor);
+                            FCEUtil.StraightLine(-1, this._cells, this._inProcessMouseLine, deltaDir, LineType.Normal, srcBlock, srcAncr, lastSegBlock, lastSegAnchor);
 
                             // Now see if our line bumps into a block or itself
                             // Start at Source anchor and go out
@@ -722,35 +722,35 @@ namespace LANTALOR.Net.FlowView
                                             this._inProcessMouseLine[i].Start.Address == this._inProcessMouseLine[i].End.Address &&
                                             this._cells[this._inProcessMouseLine[i].Start.Address].Block != null)
                                     {
-                                        if (this._inProcessMouseLine[i].Start.Anchor == Anchor.Bottom && this._inProcessMouseLine[i].End.Anchor == Anchor.Diamond)
+                                        if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.BottomCenter && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.MidCenter)
                                         {
                                             hit = i;
                                             break;
                                         }
                                         else
                                         {
-                                            if (this._inProcessMouseLine[i].Start.Anchor == Anchor.Top && this._inProcessMouseLine[i].End.Anchor == Anchor.TopArrow)
+                                            if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.TopCenter && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.BlockTop)
                                             {
                                                 hit = i;
                                                 break;
                                             }
                                             else
                                             {
-                                                if (this._inProcessMouseLine[i].Start.Anchor == Anchor.Right && this._inProcessMouseLine[i].End.Anchor == Anchor.RTopArrow)
+                                                if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.MidRight && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.BlockRight)
                                                 {
                                                     hit = i;
                                                     break;
                                                 }
                                                 else
                                                 {
-                                                    if (this._inProcessMouseLine[i].Start.Anchor == Anchor.Left && this._inProcessMouseLine[i].End.Anchor == Anchor.Diamond)
+                                                    if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.MidLeft && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.MidCenter)
                                                     {
                                                         hit = i;
                                                         break;
                                                     }
                                                     else
                                                     {
-                                                        if (this._inProcessMouseLine[i].Start.Anchor == Anchor.BottomLeft && this._inProcessMouseLine[i].End.Anchor == Anchor.Bottom)
+                                                        if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.BottomLeft && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.BottomCenter)
                                                         {
                                                             // A BottomLeft-to-Bottom or BottomRight-to-Bottom
                                                             // step only counts as a hit on the root cell of a
@@ -764,7 +764,7 @@ namespace LANTALOR.Net.FlowView
                                                         }
                                                         else
                                                         {
-                                                            if (this._inProcessMouseLine[i].Start.Anchor == Anchor.BottomRight && this._inProcessMouseLine[i].End.Anchor == Anchor.Bottom)
+                                                            if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.BottomRight && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.BottomCenter)
                                                             {
                                                                 if (this._cells[this._inProcessMouseLine[i].Start.Address].Block.Height > 1 && this._cells[this._inProcessMouseLine[i].Start.Address].IsRootCell)
                                                                 {
@@ -787,22 +787,22 @@ namespace LANTALOR.Net.FlowView
                                             // spans rows 10 to 12, so row 11 qualifies here.
                                             if (rootAddr.Row + this._cells[rootAddr].Block.Height - 1 != this._cells[this._inProcessMouseLine[i].Start.Address].Address.Row)
                                             {
-                                                if (this._inProcessMouseLine[i].Start.Anchor == Anchor.TopLeft && this._inProcessMouseLine[i].End.Anchor == Anchor.Top)
+                                                if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.TopLeft && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.TopCenter)
                                                 {
                                                     hit = i;
                                                     break;
                                                 }
-                                                else if (this._inProcessMouseLine[i].Start.Anchor == Anchor.TopRight && this._inProcessMouseLine[i].End.Anchor == Anchor.Top)
+                                                else if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.TopRight && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.TopCenter)
                                                 {
                                                     hit = i;
                                                     break;
                                                 }
-                                                else if (this._inProcessMouseLine[i].Start.Anchor == Anchor.BottomLeft && this._inProcessMouseLine[i].End.Anchor == Anchor.Bottom)
+                                                else if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.BottomLeft && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.BottomCenter)
                                                 {
                                                     hit = i;
                                                     break;
                                                 }
-                                                else if (this._inProcessMouseLine[i].Start.Anchor == Anchor.BottomRight && this._inProcessMouseLine[i].End.Anchor == Anchor.Bottom)
+                                                else if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.BottomRight && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.BottomCenter)
                                                 {
                                                     hit = i;
                                                     break;
@@ -817,14 +817,14 @@ namespace LANTALOR.Net.FlowView
                                             // so a line can leave the block downward.
                                             if (rootAddr.Row + this._cells[rootAddr].Block.Height - 1 == this._cells[this._inProcessMouseLine[i].Start.Address].Address.Row)
                                             {
-                                                if (this._inProcessMouseLine[i].Start.Anchor == Anchor.TopLeft && this._inProcessMouseLine[i].End.Anchor == Anchor.Top)
+                                                if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.TopLeft && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.TopCenter)
                                                 {
                                                     hit = i;
                                                     break;
                                                 }
                                                 else
                                                 {
-                                                    if (this._inProcessMouseLine[i].Start.Anchor == Anchor.TopRight && this._inProcessMouseLine[i].End.Anchor == Anchor.Top)
+                                                    if (this._inProcessMouseLine[i].Start.Anchor == Utilities.Anchor.TopRight && this._inProcessMouseLine[i].End.Anchor == Utilities.Anchor.TopCenter)
                                                     {
                                                         hit = i;
                                                         break;

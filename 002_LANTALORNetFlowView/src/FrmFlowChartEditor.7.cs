@@ -8,8 +8,6 @@ using System.Collections.Generic;
 
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Windows;
-using LANTALOR.Net.Windows.MDI_Children;
 using CellAnchor = LANTALOR.Net.Utilities.Anchor;
 
 namespace LANTALOR.Net.FlowView
@@ -205,7 +203,7 @@ namespace LANTALOR.Net.FlowView
 				// A linking-anchor end inside the cell means a line passes through it. That
 				// connector is returned for a DO loop, or when its shape does not qualify for
 				// auto-connect.
-				if (s.Start.Anchor == CellAnchor.LinkingAnchor || s.End.Anchor == CellAnchor.LinkingAnchor)
+				if (s.Start.Anchor == CellAnchor.MidCenter || s.End.Anchor == CellAnchor.MidCenter)
 				{
 					if (_blockDrawingMode == BlockType.DoLoop || !CreateBlock_IsAutoConnectAvailable(dropCell.Address))
 					{
@@ -270,7 +268,7 @@ namespace LANTALOR.Net.FlowView
             {    // some lines in dropCell
                 foreach (Segment s in dropCell.Segments)
                 {
-                    if (s.Start.Anchor == CellAnchor.LinkingAnchor || s.End.Anchor == CellAnchor.LinkingAnchor)
+                    if (s.Start.Anchor == CellAnchor.MidCenter || s.End.Anchor == CellAnchor.MidCenter)
                     {
                         if (_blockDrawingMode != BlockType.DoLoop && CreateBlock_IsAutoConnectAvailable(dropAddress))
                         {
@@ -292,7 +290,7 @@ namespace LANTALOR.Net.FlowView
 		private void CreateBlock_DoLoopTerminator(CDoLoopBlock doLoopBlock)
 		{ 
 			// The IF and DO blocks reference each other both by object and by OID.
-			CCompareBlock terminatingIFBlock = _flowchart.CreateNewBlock(BlockType.If) as CCompareBlock;
+			CCompareBlock terminatingIFBlock = _flowchart.CreateNewBlock(BlockType.Compare) as CCompareBlock;
 			_flowchart.AddBlock(terminatingIFBlock, false);
 
 			// Establish linking of complementary blocks
@@ -327,33 +325,33 @@ namespace LANTALOR.Net.FlowView
 			// DO block's top centre, then down into its top intake.
 			segmentList.Add(new Segment(
 			    new SegmentPoint(true, false, CellAnchor.BottomCenter, loopEndCell.Address),
-                new SegmentPoint(false, false, CellAnchor.BottomLeftIntake, loopEndCell.Address),
-                LineType.Normal, Directions.RightToLeft, _fceConnectors.NextConnectorID));
+                new SegmentPoint(false, false, CellAnchor.BottomLeft, loopEndCell.Address),
+                LineType.Normal, Directions.Left, _fceConnectors.NextConnectorID));
 
 			// StraightLine appends the vertical run from the IF cell up to the DO cell.
-			FCEUtil.StraightLine(_fceConnectors.NextConnectorID,_cells, segmentList, Directions.DownToUp, LineType.Normal, loopEndCell.Address, CellAnchor.BottomLeftIntake, doLoopCell.Address, CellAnchor.TopLeftIntake);
+			FCEUtil.StraightLine(_fceConnectors.NextConnectorID,_cells, segmentList, Directions.Up, LineType.Normal, loopEndCell.Address, CellAnchor.BottomLeft, doLoopCell.Address, CellAnchor.TopLeft);
 
 			// Now assign the correct corner seq  ... bend up from terminating IF block
 			segmentList[segmentList.Count - 1].Start.Corner = false;
 			segmentList[segmentList.Count - 1].End.Corner = true;
 
 			segmentList.Add( new Segment(
-			    new SegmentPoint(false, false, CellAnchor.TopLeftIntake, doLoopCell.Address),
+			    new SegmentPoint(false, false, CellAnchor.TopLeft, doLoopCell.Address),
                 new SegmentPoint(false, false, CellAnchor.TopCenter, doLoopCell.Address),
-                LineType.Normal, Directions.LeftToRight, _fceConnectors.NextConnectorID));
+                LineType.Normal, Directions.Right, _fceConnectors.NextConnectorID));
 
 			segmentList[segmentList.Count - 1].Start.Corner = true;
 			segmentList[segmentList.Count - 1].End.Corner = true;
 
 			segmentList.Add(new Segment(new SegmentPoint(false, false, CellAnchor.TopCenter, doLoopCell.Address),
-                new SegmentPoint(false, true, CellAnchor.TopIntake, doLoopCell.Address),
-                LineType.Normal, Directions.UpToDown, _fceConnectors.NextConnectorID));
+                new SegmentPoint(false, true, CellAnchor.BlockTop, doLoopCell.Address),
+                LineType.Normal, Directions.Down, _fceConnectors.NextConnectorID));
 
 			segmentList[segmentList.Count - 1].Start.Corner = true;
 			segmentList[segmentList.Count - 1].End.Corner = false;
 
 			//Connect block
-			loopEndCell.Block.UpdateConnection(ConnectionType.DoLoop, doLoopCell.Block, CellAnchor.BottomCenter, CellAnchor.TopIntake);
+			loopEndCell.Block.UpdateConnection(ConnectionType.Yes, doLoopCell.Block, CellAnchor.BottomCenter, CellAnchor.BlockTop);
 
 		    _recorder.RecordConnectionStep(RecorderStepActions.Create, terminatingIFBlock, terminatingIFBlock.Connections.FindConnection(doLoopBlock.Address));
 
@@ -361,7 +359,7 @@ namespace LANTALOR.Net.FlowView
 			_fceConnectors.AddConnector(_cells, new FCEConnector(segmentList));
             // LastConnectorID is read only after AddConnector, so it names the connector just
             // added.
-            _recorder.RecordConnectorStep(RecorderStepActions.Create, _fceConnectors.LastConnectorID);
+            _recorder.RecordConnectorStep(RecorderStepActions.Create, _fceConnectors.LastConnectorID, false);
 		}
 
 		private bool CreateBlock_IsAutoConnectAvailable(BlockAddress dropAddress)
@@ -371,7 +369,7 @@ namespace LANTALOR.Net.FlowView
 			var connectorLines = new List<Segment>();
 			foreach (Segment s in _cells[dropAddress].Segments)
 			{
-				if (s.Start.Anchor == CellAnchor.LinkingAnchor || s.End.Anchor == CellAnchor.LinkingAnchor)
+				if (s.Start.Anchor == CellAnchor.MidCenter || s.End.Anchor == CellAnchor.MidCenter)
 					connectorLines.Add(s);
 			}
 
@@ -396,11 +394,11 @@ namespace LANTALOR.Net.FlowView
 			// bottom.
 			switch (incomingConnectorLine.Direction)
 			{
-				case Directions.LeftToRight:
-					return outgoingConnectorLine.Direction == Directions.UpToDown;
+				case Directions.Right:
+					return outgoingConnectorLine.Direction == Directions.Down;
 
-				case Directions.UpToDown:
-                    return (outgoingConnectorLine.Direction == Directions.UpToDown);
+				case Directions.Down:
+                    return (outgoingConnectorLine.Direction == Directions.Down);
 
 				default:
 					return false;
@@ -412,7 +410,7 @@ namespace LANTALOR.Net.FlowView
 			// get direction list for pathToDropAddress
 			var directionListFirstPath = new List<Directions>();
 			var index = 0;
-			var searchPoint = new SegmentPoint(false, false, CellAnchor.LinkingAnchor, dropAddress);
+			var searchPoint = new SegmentPoint(false, false, CellAnchor.MidCenter, dropAddress);
 
 			// This needs a segment ending at the drop cell's linking anchor, or the index runs
 			// past the connector.
@@ -422,12 +420,12 @@ namespace LANTALOR.Net.FlowView
 				index++;
 			}
 
-			App.DebugAssert(originalConnector[index].Start.Anchor == CellAnchor.LeftIntake ||
+			App.DebugAssert(originalConnector[index].Start.Anchor == CellAnchor.MidLeft ||
 				originalConnector[index].Start.Anchor == CellAnchor.TopCenter, 
 				@"Original Connector enters dropCell at Left or TopCenter Anchor");
 
 			//Add last direction
-			directionListFirstPath.Add(originalConnector[index].Start.Anchor == CellAnchor.TopCenter ? Directions.UpToDown : Directions.LeftToRight);
+			directionListFirstPath.Add(originalConnector[index].Start.Anchor == CellAnchor.TopCenter ? Directions.Down : Directions.Right);
 
 			// Route pathToDropAddress
 			IPL_RouteConnector(new FlowChartPoint(originalConnector.FirstSegmentPoint.Address, originalConnector.FirstSegmentPoint.Anchor), directionListFirstPath, false, false, true, true);
@@ -628,23 +626,23 @@ namespace LANTALOR.Net.FlowView
 						if ((_inProcessSegmentStart.Anchor != CellAnchor.None) && _anchorsVisible)
 						{
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen, 
-								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.TopLeftIntake]));
+								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.TopLeft]));
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen, 
 								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.TopCenter]));
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen, 
-								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.TopRightIntake]));
+								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.TopRight]));
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen,
-								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.RightExit]));
+								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.MidRight]));
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen,
-								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.BottomRightIntake]));
+								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.BottomRight]));
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen,
 								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.BottomCenter]));
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen,
-								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.BottomLeftIntake]));
+								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.BottomLeft]));
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen,
-								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.LeftIntake]));
+								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.MidLeft]));
 							g.DrawRectangle(_drawingCache.SegmentAnchorPen, 
-								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.LinkingAnchor]));
+								Rectangle.Ceiling(DrawingMetrics.AnchorSquares[(int)CellAnchor.MidCenter]));
 						}
 						FCE_PaintBlock(g, PaintDestination.Screen, blockLocation, displayCellNumbers);
 						FCE_PaintSegments(g, row, col);

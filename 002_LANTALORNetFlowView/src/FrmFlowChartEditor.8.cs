@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using GraphicsMgr;
 using LANTALOR.Net.FlowWorks;
 using LANTALOR.Net.Utilities;
 
@@ -55,11 +54,11 @@ namespace LANTALOR.Net.FlowView {
                 List<Segment> segments = _cells[ row, col ].Segments;
                 // The buffer is a shared field, so it is cleared for each cell before reuse.
                 for( int i = 0; i < _easyTracCellSegments.Length; i++ ) {
-                    _easyTracCellSegments[ i ] = EasyTracStates.None;
+                    _easyTracCellSegments[ i ] = EasyTracStates.Off;
                 }
                 for( int i = 0; i < segments.Count; i++ ) {
                     Segment workingSegment = segments[ i ];
-                    EasyTracStates easyTracStateOfSegment = EasyTracStates.None;
+                    EasyTracStates easyTracStateOfSegment = EasyTracStates.Off;
                     Directions direction = default( Directions );
                     // Finds the segment that starts where this one ends on the same connector, and
                     // passes its direction so the joint can be drawn. If none is found,
@@ -81,7 +80,7 @@ namespace LANTALOR.Net.FlowView {
         }
 
         private EasyTracStates FCE_Paint_GetSegmentEasyTracState( Segment workingSegment ) {
-            EasyTracStates easyTracState = EasyTracStates.None;
+            EasyTracStates easyTracState = EasyTracStates.Off;
             return easyTracState;
         }
 
@@ -90,7 +89,7 @@ namespace LANTALOR.Net.FlowView {
         /// type and height.
         /// </summary>
         private void FCE_DrawHotSpots( Graphics g, Cell targetCell ) {
-            if( targetCell.HotZone == Anchor.None ) return; // mouse is not hovering over block 
+            if( targetCell.HotZone == Utilities.Anchor.None ) return; // mouse is not hovering over block 
 
 
             // Number of rows below the first one. Bottom hot spots are shifted down by this many
@@ -104,9 +103,9 @@ namespace LANTALOR.Net.FlowView {
             // Inside and LeftSide use the "In" pen and brush. RightSide, TopSide and BottomSide
             // use the "Out" pair.
             switch( targetCell.HotZone ) {
-                case Anchor.Inside: // Inside HotZone
+                case Utilities.Anchor.BlockTop: // Inside HotZone
                     if( targetCell.Block is CNoDestinationBlock || targetCell.Block is COneDestinationBlock ) {
-                        if( targetCell.Block.Type == BlockType.Select || targetCell.Block.Type == BlockType.Assign ) {
+                        if( targetCell.Block.Type == BlockType.DoLoop || targetCell.Block.Type == BlockType.Begin ) {
                             path.AddLine( DrawingMetrics.DiamondTopHotSpotLeftSideStart, DrawingMetrics.DiamondTopHotSpotLeftSideEnd );
                             path.AddLine( DrawingMetrics.DiamondTopHotSpotLeftSideEnd, DrawingMetrics.DiamondTopHotSpotRightSideEnd );
                             path.AddArc( DrawingMetrics.DiamondTopHotSpotArc, DrawingMetrics.DiamondTopHotSpotStartAngle, DrawingMetrics.DiamondTopHotSpotSweepAngle );
@@ -124,7 +123,7 @@ namespace LANTALOR.Net.FlowView {
                     g.DrawPath( _drawingCache.HotSpotInPen, path );
                     g.FillPath( _drawingCache.HotSpotInBrush, path );
                     break;
-                case Anchor.RightSide: // Right HotSpot
+                case Utilities.Anchor.BlockRightBottom: // Right HotSpot
                     path.AddArc( DrawingMetrics.DiamondBlockBottomRightSideArc
                         , DrawingMetrics.DiamondBlockBottomRightSideStartAngle
                         , DrawingMetrics.DiamondBlockBottomRightSideSweepAngle );
@@ -132,7 +131,7 @@ namespace LANTALOR.Net.FlowView {
                     g.DrawPath( _drawingCache.HotSpotOutPen, path );
                     g.FillPath( _drawingCache.HotSpotOutBrush, path );
                     break;
-                case Anchor.TopSide: // Top Size
+                case Utilities.Anchor.BlockRight: // Top Size
                     // A one-high block closes the shape with a third arc. A taller block uses
                     // other angles and leaves the last side to CloseFigure's straight line.
                     if( targetCell.Block.Height == 1 ) {
@@ -172,10 +171,10 @@ namespace LANTALOR.Net.FlowView {
                     g.DrawPath( _drawingCache.HotSpotOutPen, path );
                     g.FillPath( _drawingCache.HotSpotOutBrush, path );
                     break;
-                case Anchor.LeftSide: // Left
+                case Utilities.Anchor.BlockLeft: // Left
                     if( targetCell.Block is COneDestinationBlock ) {
                         switch( targetCell.Block.Type ) {
-                            case BlockType.Select:
+                            case BlockType.DoLoop:
                                 path.AddArc( DrawingMetrics.DiamondLeftHotSpotLeftArc
                                     , DrawingMetrics.DiamondLeftHotSpotLeftArcStartAngle
                                     , DrawingMetrics.DiamondLeftHotSpotLeftArcSweepAngle );
@@ -240,7 +239,7 @@ namespace LANTALOR.Net.FlowView {
                     g.DrawPath( _drawingCache.HotSpotInPen, path );
                     g.FillPath( _drawingCache.HotSpotInBrush, path );
                     break;
-                case Anchor.BottomSide: // Bottom
+                case Utilities.Anchor.BlockBottom: // Bottom
                     if( targetCell.Block is CNoDestinationBlock ) {
                         // The bottom edge of a multi-row block lies rowSpan cells below the
                         // metric's one-cell position.
@@ -248,7 +247,7 @@ namespace LANTALOR.Net.FlowView {
                             DrawingMetrics.SquareBlockBottomHotSpotArc.Width, DrawingMetrics.SquareBlockBottomHotSpotArc.Height,
                             DrawingMetrics.SquareBlockBottomHotSpotStartAngle, DrawingMetrics.SquareBlockBottomHotSpotSweepAngle );
                     } else if( targetCell.Block is COneDestinationBlock ) {
-                        if( targetCell.Block.Type == BlockType.Select || targetCell.Block.Type == BlockType.Assign ) {
+                        if( targetCell.Block.Type == BlockType.DoLoop || targetCell.Block.Type == BlockType.Begin ) {
                             path.AddLine( DrawingMetrics.DiamondBottomHotSpotLeftSideStart.X, DrawingMetrics.DiamondBottomHotSpotLeftSideStart.Y + rowSpan * DrawingMetrics.CellSize.Height
                                 , DrawingMetrics.DiamondBottomHotSpotLeftSideEnd.X, DrawingMetrics.DiamondBottomHotSpotLeftSideEnd.Y + rowSpan * DrawingMetrics.CellSize.Height );
                             path.AddLine( DrawingMetrics.DiamondBottomHotSpotLeftSideEnd.X, DrawingMetrics.DiamondBottomHotSpotLeftSideEnd.Y + rowSpan * DrawingMetrics.CellSize.Height
@@ -372,13 +371,13 @@ namespace LANTALOR.Net.FlowView {
                 }
             } else if( App.MonitorMode ) {
                 switch( targetCell.Block.EasyTracBlockState ) {
-                    case EasyTracStates.None:       // If can not determine show as never active
+                    case EasyTracStates.Off:       // If can not determine show as never active
                         Product_BlockFillColor( targetCell );
                         break;
                     case EasyTracStates.Always:     //Active/pass
                         _drawingCache.BlockFillBrush.Color = _drawingCache.EasyTracAlwaysBlockFill;
                         break;
-                    case EasyTracStates.Partial:    //Toggle green/red
+                    case EasyTracStates.Sometimes:    //Toggle green/red
                         _drawingCache.BlockFillBrush.Color = _drawingCache.EasyTracSometimesBlockFill;
                         break;
                     case EasyTracStates.Never:      //Inactive/fall
@@ -398,7 +397,7 @@ namespace LANTALOR.Net.FlowView {
             SegmentPoint markedSegmentPoint;
             // With no line being drawn, an empty point is used. With segments in progress, the
             // start of the first segment is used. Otherwise the pending start point is used.
-            if( _inProcessSegmentStart.Anchor == Anchor.None ) {
+            if( _inProcessSegmentStart.Anchor == Utilities.Anchor.None ) {
                 markedSegmentPoint = new SegmentPoint();
             } else if( _inProcessLine.Count > 0 ) {
                 markedSegmentPoint = _inProcessLine[ 0 ].Start;
@@ -432,11 +431,11 @@ namespace LANTALOR.Net.FlowView {
                                     , DrawingMetrics.CallBlockRightEnd.X, DrawingMetrics.CallBlockRightEnd.Y + ( targetCell.Block.Height - 1 ) * DrawingMetrics.CellSize.Height );
                             FCE_DrawHotSpots( g, targetCell );
                             break;
-                        case BlockType.Select:
+                        case BlockType.DoLoop:
                             _draw.DiamondBlock_OneDestination( g, _cells, targetCell, _selection, markedSegmentPoint, colorBlocks );
                             FCE_DrawHotSpots( g, targetCell );
                             break;
-                        case BlockType.Assign:
+                        case BlockType.Begin:
                             _draw.SquareBlock( g, _cells, targetCell, _selection, markedSegmentPoint, colorBlocks );
                             FCE_DrawHotSpots( g, targetCell );
                             break;
@@ -558,7 +557,7 @@ namespace LANTALOR.Net.FlowView {
                 // A right connection whose source anchor is RightSide is labelled at the
                 // bottom-right connector position. Other source anchors use the right connector
                 // position.
-                if( rightC.SourceAnchor == Anchor.RightSide ) {
+                if( rightC.SourceAnchor == Utilities.Anchor.BlockRightBottom ) {
                     rightSideBlockNumberLocation = DrawingMetrics.BottomRightConnectorStart;
                     rightSideWaitOneScanLocation = DrawingMetrics.BottomRightConnectorWaitOneScan;
                 } else {

@@ -285,7 +285,7 @@ namespace LANTALOR.Net.FlowView
             // Row deletion cannot be undone, so earlier undo steps would refer to the wrong rows.
             _recorder.EraseAll();
 
-            TraceEditEvent(TraceEventType.Verbose, EditEventID.deleteRow,
+            TraceEditEvent(TraceEventType.Verbose, EditEventID.RowDeleteEvent,
                            $"RowDelete(row={_mouse.Row})in flowchart '{_flowchart.Name}'!");
             IndentEditEventsTrace();
 
@@ -296,11 +296,11 @@ namespace LANTALOR.Net.FlowView
                 if (!_cells.ContainsBlock(deleteRow, col1))
                     continue;
 
-                // This is true for Start, Pause, Cycle and LogoOff blocks. A row holding any of
+                // This is true for Enable, Freeze, Begin and Return blocks. A row holding any of
                 // them cannot be deleted.
-                if (!(_cells[deleteRow, col1].Block.Type != BlockType.Start && _cells[deleteRow, col1].Block.Type != BlockType.Pause
-                    && _cells[deleteRow, col1].Block.Type != BlockType.Cycle)
-                    || _cells[deleteRow, col1].Block.Type == BlockType.LogoOff)
+                if (!(_cells[deleteRow, col1].Block.Type != BlockType.Enable && _cells[deleteRow, col1].Block.Type != BlockType.Freeze
+                    && _cells[deleteRow, col1].Block.Type != BlockType.Begin)
+                    || _cells[deleteRow, col1].Block.Type == BlockType.Return)
                 {
                     Selection_Clear();
                     MessageBox.Show(string.Format(FlowChart_Resources.Error_Delete_RowHasPermanentBlock,
@@ -337,10 +337,10 @@ namespace LANTALOR.Net.FlowView
                 {
                     foreach (Segment segment in _cells[deleteRow, col].Segments)
                     {
-                        // Connectors with a North or West segment in the deleted row are deleted
+                        // Connectors with a Right or Left segment in the deleted row are deleted
                         // outright. They are kept in this list so they can be auto-routed again
                         // once rows have shifted.
-                        if (segment.Direction == Directions.North || segment.Direction == Directions.West)
+                        if (segment.Direction == Directions.Right || segment.Direction == Directions.Left)
                         {
                             if (!deleteConnectors.ContainsKey(segment.ConnectorID))
                                 deleteConnectors.Add(segment.ConnectorID, _fceConnectors[segment.ConnectorID]);
@@ -397,7 +397,7 @@ namespace LANTALOR.Net.FlowView
                 for (int i = fceConnector.Count - 1; i >= 0; i--)
                 {
                     // Segments that start in the deleted row are dropped. Ends below it move up
-                    // one row. A South segment that ended in the deleted row now ends one row
+                    // one row. An Up segment that ended in the deleted row now ends one row
                     // higher, where its line stops.
                     if (fceConnector[i].Start.Address.Row == deleteRow)
                         fceConnector.RemoveAt(i);
@@ -407,7 +407,7 @@ namespace LANTALOR.Net.FlowView
                             fceConnector[i].Start.Address.Row--;
                         if (fceConnector[i].End.Address.Row > deleteRow)
                             fceConnector[i].End.Address.Row--;
-                        else if (fceConnector[i].End.Address.Row == deleteRow && fceConnector[i].Direction == Directions.South)
+                        else if (fceConnector[i].End.Address.Row == deleteRow && fceConnector[i].Direction == Directions.Up)
                             fceConnector[i].End.Address.Row--;
                     }
                 }
@@ -497,7 +497,7 @@ namespace LANTALOR.Net.FlowView
                 if (fceConnector[fceConnector.Count - 1].End.Address.Row > deleteRow) fceConnector[fceConnector.Count - 1].End.Address.Row--;
 
                 IPL_AutoRoute(new FlowChartPoint(fceConnector[0].Start.Address, fceConnector[0].Start.Anchor),
-                              new FlowChartPoint(fceConnector[fceConnector.Count - 1].End.Address, Anchor.None),
+                              new FlowChartPoint(fceConnector[fceConnector.Count - 1].End.Address, Utilities.Anchor.None),
                               false, false, true, false);
             }
 
@@ -555,7 +555,7 @@ namespace LANTALOR.Net.FlowView
 
             _recorder.EraseAll();
 
-            TraceEditEvent(TraceEventType.Verbose, EditEventID.insertRow,
+            TraceEditEvent(TraceEventType.Verbose, EditEventID.RowInsertEvent,
                            $"RowInsert at row={insertRow} in flowchart '{_flowchart.Name}'!");
             IndentEditEventsTrace();
 
@@ -686,8 +686,8 @@ namespace LANTALOR.Net.FlowView
                             {
                                 foreach (Segment curSegment in upperCell.Segments)
                                 {
-                                    if ((curSegment.Start.OnTheBottom(upperCell) && curSegment.Direction == Directions.East) ||
-                                        (curSegment.End.OnTheBottom(upperCell) && curSegment.Direction == Directions.South))
+                                    if ((FCEUtil.OnTheBottom(curSegment.Start, upperCell) && curSegment.Direction == Directions.Down) ||
+                                        (FCEUtil.OnTheBottom(curSegment.End, upperCell) && curSegment.Direction == Directions.Up))
                                     {
                                         fceSegments.Add(curSegment);
                                     }
@@ -704,8 +704,8 @@ namespace LANTALOR.Net.FlowView
                             {
                                 foreach (Segment curSegment in lowerCell.Segments)
                                 {
-                                    if ((curSegment.Start.OnTheTop(lowerCell) && curSegment.Direction == Directions.South) ||
-                                        (curSegment.End.OnTheTop(lowerCell) && curSegment.Direction == Directions.East))
+                                    if ((FCEUtil.OnTheTop(curSegment.Start, lowerCell) && curSegment.Direction == Directions.Up) ||
+                                        (FCEUtil.OnTheTop(curSegment.End, lowerCell) && curSegment.Direction == Directions.Down))
                                     {
                                         fceSegments.Add(curSegment);
                                     }

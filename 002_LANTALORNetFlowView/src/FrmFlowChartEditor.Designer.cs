@@ -6,13 +6,9 @@ namespace LANTALOR.Net.FlowView
     using System.Windows.Forms;
     using System;    
     using LANTALOR.Net.DataWorks;
-    using LANTALOR.Net.DataWorks.AppFramework;
     using LANTALOR.Net.FlowWorks;
-    using LANTALOR.Net.ProjectWorks;
     using LANTALOR.Net.Utilities;
     using static LANTALOR.Net.Utilities.App;
-    using LANTALOR.Net.FlowView.Classes;    
-    using LANTALOR.Net.WinFormSyntaxHighlighter;
     using LANTALOR.Net.FlowView;
 
     internal sealed partial class FrmFlowChartEditor : FrmLogicEditorBase
@@ -136,13 +132,13 @@ namespace LANTALOR.Net.FlowView
             FlowWorks.BlockAddress[] bestDistance;
             BestPath choice;
             FlowWorks.BlockAddress minDistance;
-            if (startPoint.Anchor == Utilities.Anchor.LPL4)
+            if (startPoint.Anchor == Utilities.Anchor.BlockRight)
             {
-                return new BestPath { End = new FlowChartPoint(startPoint.Address, Utilities.Anchor.R), Route = new RouteList(new Directions[] { Directions.Right }) };
+                return new BestPath { End = new FlowChartPoint(startPoint.Address, Utilities.Anchor.MidRight), Route = new RouteList(new Directions[] { Directions.Right }) };
             }
-            if (startPoint.Anchor == Utilities.Anchor.RPL1)
+            if (startPoint.Anchor == Utilities.Anchor.BlockRightBottom)
             {
-                return new BestPath { End = new FlowChartPoint(startPoint.Address, Utilities.Anchor.L), Route = new RouteList(new Directions[] { Directions.Right }) };
+                return new BestPath { End = new FlowChartPoint(startPoint.Address, Utilities.Anchor.BottomRight), Route = new RouteList(new Directions[] { Directions.Right }) };
             }
             switch (direction)
             {
@@ -195,7 +191,7 @@ namespace LANTALOR.Net.FlowView
                     break;
             }
             patience_diff_count = Math.Max(Math.Max(startPoint.Address.Row, finalPoint.Address.Row) - Math.Min(startPoint.Address.Row, finalPoint.Address.Row) * 3, Math.Max(startPoint.Address.Col, finalPoint.Address.Col) - Math.Min(startPoint.Address.Col, finalPoint.Address.Col)) * 3;
-            if (startPoint.Anchor == Utilities.Anchor.RPL3)
+            if (startPoint.Anchor == Utilities.Anchor.BottomCenter)
             {
                 patience_diff_count++;
             }
@@ -220,7 +216,7 @@ namespace LANTALOR.Net.FlowView
                         }
                         Segment nextSegment = IPL_NextSegment(new SegmentPoint(false, false, bpoEndAnchor, tempCell.Address), currentRoutes[LINE_START], false, false);
                         if (((nextSegment.End.Address == FlowWorks.BlockAddress.None)
-                                    || (nextSegment.End.Anchor == Utilities.Anchor.Error)))
+                                    || (nextSegment.End.Anchor == Utilities.Anchor.None)))
                         {
                             bpo[LINE_START].End.Address = new FlowWorks.BlockAddress(workingAddress);
                             bpo[LINE_START].End.Anchor = bpoEndAnchor;
@@ -239,10 +235,10 @@ namespace LANTALOR.Net.FlowView
                                         && (_cells[(nextSegment.End.Address.Row + 1), nextSegment.End.Address.Col].Block == null))))
                             {
                                 Directions LastSegmentDirection = Directions.None;
-                                Anchor LastSegmentEndPoint = Utilities.Anchor.W;
-                                if (((bpoEndAnchor == Utilities.Anchor.BPL2)
-                                            || (bpoEndAnchor == Utilities.Anchor.BPL3)
-                                            || (bpoEndAnchor == Utilities.Anchor.BPL4))
+                                Anchor LastSegmentEndPoint = Utilities.Anchor.None;
+                                if (((bpoEndAnchor == Utilities.Anchor.TopLeft)
+                                            || (bpoEndAnchor == Utilities.Anchor.MidLeft)
+                                            || (bpoEndAnchor == Utilities.Anchor.BottomLeft))
                                             && (direction == Directions.Right) && (nextSegment.End.Address.Col == finalPoint.Address.Col))
                                 {
                                     if ((!(_cells.ContainsBlock(nextSegment.End.Address)) && (nextSegment.End.Address.Col > finalPoint.Address.Col)))
@@ -250,34 +246,34 @@ namespace LANTALOR.Net.FlowView
                                         LastSegmentDirection = Directions.Right;
                                         switch (bpoEndAnchor)
                                         {
-                                            case Utilities.Anchor.BPL2:
-                                                LastSegmentEndPoint = Utilities.Anchor.LPL1;
+                                            case Utilities.Anchor.TopLeft:
+                                                LastSegmentEndPoint = Utilities.Anchor.TopCenter;
                                                 break;
-                                            case Utilities.Anchor.BPL3:
-                                                LastSegmentEndPoint = Utilities.Anchor.RPL2;
+                                            case Utilities.Anchor.MidLeft:
+                                                LastSegmentEndPoint = Utilities.Anchor.MidCenter;
                                                 break;
-                                            case Utilities.Anchor.BPL4:
-                                                LastSegmentEndPoint = Utilities.Anchor.RPL3;
+                                            case Utilities.Anchor.BottomLeft:
+                                                LastSegmentEndPoint = Utilities.Anchor.BottomCenter;
                                                 break;
                                         }
                                     }
                                 }
-                                if (((bpoEndAnchor == Utilities.Anchor.RPL4)
-                                            || (bpoEndAnchor == Utilities.Anchor.R)
-                                            || (bpoEndAnchor == Utilities.Anchor.L))
+                                if (((bpoEndAnchor == Utilities.Anchor.TopRight)
+                                            || (bpoEndAnchor == Utilities.Anchor.MidRight)
+                                            || (bpoEndAnchor == Utilities.Anchor.BottomRight))
                                             && (direction == Directions.Left) && (nextSegment.End.Address.Col == finalPoint.Address.Col))
                                 {
                                     LastSegmentDirection = Directions.Left;
                                     switch (bpoEndAnchor)
                                     {
-                                        case Utilities.Anchor.RPL4:
-                                            LastSegmentEndPoint = Utilities.Anchor.LPL1;
+                                        case Utilities.Anchor.TopRight:
+                                            LastSegmentEndPoint = Utilities.Anchor.TopCenter;
                                             break;
-                                        case Utilities.Anchor.R:
-                                            LastSegmentEndPoint = Utilities.Anchor.RPL2;
+                                        case Utilities.Anchor.MidRight:
+                                            LastSegmentEndPoint = Utilities.Anchor.MidCenter;
                                             break;
-                                        case Utilities.Anchor.L:
-                                            LastSegmentEndPoint = Utilities.Anchor.RPL3;
+                                        case Utilities.Anchor.BottomRight:
+                                            LastSegmentEndPoint = Utilities.Anchor.BottomCenter;
                                             break;
                                     }
                                 }
@@ -483,7 +479,7 @@ namespace LANTALOR.Net.FlowView
         
         private bool IPL_AutoRoute_IsPathClear(FlowWorks.BlockAddress startAddress, Anchor startAnchor, Directions direction)
         {
-            if ((startAnchor == Utilities.Anchor.W))
+            if ((startAnchor == Utilities.Anchor.None))
             {
                 return false;
             }
@@ -499,7 +495,7 @@ namespace LANTALOR.Net.FlowView
                         || ((FCEUtil.OnTheBottom(startAnchor)
                             && ((direction == Directions.Down)
                             && (startAddress.Row == (FlowChartContainer.NumberOfRows - 1)))))
-                        || ((startAnchor == Utilities.Anchor.LPL4)
+                        || ((startAnchor == Utilities.Anchor.BlockRight)
                             && (direction != Directions.Right)))
             {
                 return false;
@@ -628,7 +624,7 @@ namespace LANTALOR.Net.FlowView
             returnRoute.Status = IPL_AutoRoute_CheckRoute(returnRoute.Segments, ignoreSelectionFlag);
             _inProcessLine = new List<Segment>();
             _inProcessSegmentStart = new SegmentPoint();
-            _inProcessSegmentStart.Anchor = Utilities.Anchor.W;
+            _inProcessSegmentStart.Anchor = Utilities.Anchor.None;
             return returnRoute;
         }
         

@@ -86,7 +86,7 @@ namespace LANTALOR.Net.FlowView {
 		/// Every check runs before the recorder starts, so a rejected paste leaves no undo step.
 		/// </summary>
 		bool CCP_Paste() {
-			LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.Clipboard, LANTALOR.Net.Utilities.App.BuildString("CCP_Paste in flowchart '", _flowchart.Name, "'!"));
+			LANTALOR.Net.Utilities.App.TraceEditEvent(TraceEventType.Verbose, EditEventID.PasteEvent, LANTALOR.Net.Utilities.App.BuildString("CCP_Paste in flowchart '", _flowchart.Name, "'!"));
 			LANTALOR.Net.Utilities.App.IndentEditEventsTrace();
 			int pasteBlockCount = 0;
 			int pasteConnectorCount = 0;
@@ -190,7 +190,7 @@ namespace LANTALOR.Net.FlowView {
 								BlockAddress pasteAt = bPItem.BlockPasteAddress;
 								CBlockBase destBlock = _flowchart.CreateNewBlock(bPItem.BlockType);
 								switch (destBlock.Type) {
-									case BlockType.Connector:
+									case BlockType.Message:
 										destBlock.ExpressionString = bPItem.ExpressionString;
 
 										string tmpS = destBlock.ExpressionString;
@@ -203,13 +203,13 @@ namespace LANTALOR.Net.FlowView {
 										// so the pasted connector gets a reference of its own.
 										string oldReference = tmpS.Substring(i + 2, j - i - 2); // "2" to skip opening quote...each ref ends with comma
 
-										COID pasteOID = new COID(oldReference, COID.OIDType.CnRef);
+										COID pasteOID = new COID(oldReference, COID.OIDType.DALSALIA);
 										pasteOID = pasteOID.SetChartID((int)destBlock.Flowchart.OID.ChartID);
 										pasteOID = pasteOID.SetIndex((int)destBlock.OID.ID);
 
 										destBlock.ExpressionString = tmpS.Replace(oldReference, pasteOID.HexValue); ;
 										break;
-									case BlockType.DefFile:
+									case BlockType.PID:
 										// The new block's expression already carries its own tag
 										// between the parentheses. That tag replaces the pasted
 										// expression's text between '(' and the second comma, and
@@ -276,15 +276,15 @@ namespace LANTALOR.Net.FlowView {
 								if (bPItem.BlockType == BlockType.DoLoop) {
 									((CDoLoopBlock)_cells[bPItem.BlockPasteAddress].Block).LoopEndBlock = (CTwoDestinationBlock) _cells[bPItem.CompanionBlockPasteAddress].Block;
 								}
-								if (bPItem.BlockType == BlockType.DecisionContinuous || bPItem.BlockType == BlockType.DecisionOneShot) {
+								if (bPItem.BlockType == BlockType.Compare || bPItem.BlockType == BlockType.Decision) {
 									// A decision block without a companion is not part of a loop
 									// and gets no loop link.
 									if (bPItem.CompanionBlockPasteAddress != BlockAddress.None) {
 										switch (bPItem.BlockType) {
-											case BlockType.DecisionContinuous:
+											case BlockType.Compare:
 												((CCompareBlock)_cells[bPItem.BlockPasteAddress].Block).DoLoopBlock = (CDoLoopBlock) _cells[bPItem.CompanionBlockPasteAddress].Block;
 												break;
-											case BlockType.DecisionOneShot:
+											case BlockType.Decision:
 												((CDecisionBlock)_cells[bPItem.BlockPasteAddress].Block).DoLoopBlock = (CDoLoopBlock) _cells[bPItem.CompanionBlockPasteAddress].Block;
 												break;
 										}
@@ -320,7 +320,7 @@ namespace LANTALOR.Net.FlowView {
 								}
 								else {
 									destBlock = null;
-									AnchorType = Anchor.None;
+									AnchorType = Utilities.Anchor.None;
 									if (_project.PasteBuffer.SourceFlowchart == this.Flowchart) {
 										destBlock = _cells[cPItem.DestAddress].Block;
 									}
@@ -334,7 +334,7 @@ namespace LANTALOR.Net.FlowView {
 									// block, and any other anchor starts from the middle row. For
 									// example, a height of 3 gives 2 or 1, and a height of 4 gives
 									// 3 or 1.
-									int sourceOffset = cPItem.SourceAnchor == Anchor.Side1 ? sourceBlock.Height - 1 : (sourceBlock.Height - 1) / 2;
+									int sourceOffset = cPItem.SourceAnchor == Utilities.Anchor.BottomCenter ? sourceBlock.Height - 1 : (sourceBlock.Height - 1) / 2;
 									_inProcessSegmentStart.Address = new BlockAddress(sourceBPI.BlockPasteAddress.Row + sourceOffset, sourceBPI.BlockPasteAddress.Col);
 									_inProcessSegmentStart.Anchor = cPItem.SourceAnchor;
 									_inProcessSegmentStart.Origin = true;
@@ -346,12 +346,12 @@ namespace LANTALOR.Net.FlowView {
 										IPL_ExtendByOne(false, false, false, false, false);
 										App.DebugAssert(!_iplError, "!_IPLError");
 									}
-									if (cPItem.LineType == LineType.DashLine) {
+									if (cPItem.LineType == LineType.DoLoop) {
 										// The dashed style is applied to the connector with the
 										// last ID, which is taken to be the one the replay just
 										// created.
 										foreach (Segment seg in _fceConnectors[_fceConnectors.LastConnectorID]) {
-											seg.Type = LineType.DashLine;
+											seg.Type = LineType.DoLoop;
 										}
 									}
 									_recorder.RecordConnectorStep(RecorderStepActions.Create, _fceConnectors.LastConnectorID, false);
@@ -421,7 +421,7 @@ namespace LANTALOR.Net.FlowView {
 			MessageBox.Show(FlowChart_Resources.CCP_CantPasteHeader + Environment.NewLine + pasteFailReasonSB.ToString(), FlowChart_Resources.MsgBox_ActionIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			// The in-progress line drawing state is reset after a rejected paste.
 			_inProcessSegmentStart = new SegmentPoint();
-			_inProcessSegmentStart.Anchor = Anchor.Top;
+			_inProcessSegmentStart.Anchor = Utilities.Anchor.None;
 			_inProcessLine = new List<Segment>();
 			_gridMode = GridModes.Drawing;
 			_cursorType = CursorTypes.Default;

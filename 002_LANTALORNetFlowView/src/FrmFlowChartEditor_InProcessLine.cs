@@ -16,7 +16,7 @@ namespace LANTALOR.Net.FlowView
 
             switch (_mouse.Anchor)
             {
-                case AnchorPoint.TopConnection:
+                case AnchorPoint.BlockTop:
                     // The cell under the mouse must hold a block here. Blocks that refuse incoming
                     // lines are ignored without a message.
                     if (_cells[_mouse.Row, _mouse.Col].Block.IncomingConnectionsAllowed == false) return;
@@ -30,7 +30,7 @@ namespace LANTALOR.Net.FlowView
                         // for Directions.None.
                         if (_cells.ContainsBlock(_inProcessSegmentStart.Address) &&
                             _cells[_inProcessSegmentStart.Address].Block is CTwoDestinationBlock &&
-                            _inProcessSegmentStart.Anchor == AnchorPoint.Right &&
+                            _inProcessSegmentStart.Anchor == AnchorPoint.MidRight &&
                             _inProcessSegmentStart.Address.Row == _mouse.Row &&
                             _inProcessSegmentStart.Address.Col == _mouse.Col && _inProcessSegmentStart.Address == _inProcessLine[0].Start.Address)
                         {
@@ -70,7 +70,7 @@ namespace LANTALOR.Net.FlowView
                     // last segment runs Down into the Top anchor of the clicked block cell.
                     // Anything else is auto-routed.
                     temp = _inProcessMouseLine[_inProcessMouseLine.Count - 1];
-                    if (temp.End.Anchor == AnchorPoint.Top &&
+                    if (temp.End.Anchor == AnchorPoint.TopCenter &&
                         temp.Direction == Directions.Down &&
                         _cells[temp.End.Address] != null &&
                         _cells[temp.End.Address].Block != null && (_mouse.Row == temp.End.Address.Row && _mouse.Col == temp.End.Address.Col))
@@ -92,10 +92,10 @@ namespace LANTALOR.Net.FlowView
 
                 // A click on a decision's right corner never adds a segment. Every path returns,
                 // with a warning when the block accepts incoming lines.
-                case AnchorPoint.DecisionRightCorner:
+                case AnchorPoint.BlockRight:
                     if (_cells[_mouse.Row, _mouse.Col].Block.IncomingConnectionsAllowed == false) return;
 
-                    if (_cells[_mouse.Row, _mouse.Col].Block.Type == BlockType.Process)
+                    if (_cells[_mouse.Row, _mouse.Col].Block.Type == BlockType.Decision)
                     {
                         startError = FlowChart_Resources.Error_InProcessLine_ToBlockGeneric;
 
@@ -103,7 +103,7 @@ namespace LANTALOR.Net.FlowView
 
                         return;
                     }
-                    if (_cells[_mouse.Row, _mouse.Col].Block.Type == BlockType.CompareYes)
+                    if (_cells[_mouse.Row, _mouse.Col].Block.Type == BlockType.Compare)
                     {
                         startError = FlowChart_Resources.Error_InProcessLine_ToCompareNo_Lantalor;
                         MessageBox.Show(startError, FlowChart_Resources.MsgBox_ActionIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -116,7 +116,7 @@ namespace LANTALOR.Net.FlowView
                         return;
                     }
 
-                case AnchorPoint.LeftConnection:
+                case AnchorPoint.BlockLeft:
                     if (_cells[_mouse.Row, _mouse.Col].Block.IncomingConnectionsAllowed == false) return;
                     if (_inProcessMouseLine.Count == 0)
                     {
@@ -144,7 +144,7 @@ namespace LANTALOR.Net.FlowView
                     temp = _inProcessMouseLine[_inProcessMouseLine.Count - 1];
                     // This mirrors the top case: the preview must end Right-moving at the Left
                     // anchor of the clicked block cell.
-                    if (temp.End.Anchor == AnchorPoint.Left && temp.Direction == Directions.Right &&
+                    if (temp.End.Anchor == AnchorPoint.MidLeft && temp.Direction == Directions.Right &&
                         _cells[temp.End.Address] != null &&
                         _cells[temp.End.Address].Block != null && (_mouse.Row == temp.End.Address.Row && _mouse.Col == temp.End.Address.Col))
                     {
@@ -162,7 +162,7 @@ namespace LANTALOR.Net.FlowView
                     break;
 
                 // A line being drawn may not end at a bottom connection; the click only warns.
-                case AnchorPoint.BottomConnection:
+                case AnchorPoint.BlockBottom:
                     if (_cells[_mouse.Row, _mouse.Col].Block.IncomingConnectionsAllowed == false) return;
                     MessageBox.Show(FlowChart_Resources.Error_InProcessLineToOutgoingConnection,
                                             FlowChart_Resources.MsgBox_ActionIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -339,7 +339,7 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving down.
                         case Directions.Down:
-                            end.Anchor = AnchorPoint.Left;
+                            end.Anchor = AnchorPoint.MidLeft;
                             end.Address = segmentStartPoint.Address;
                             break;
 
@@ -353,7 +353,7 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving right.
                         case Directions.Right:
-                            end.Anchor = AnchorPoint.Top;
+                            end.Anchor = AnchorPoint.TopCenter;
                             end.Address = segmentStartPoint.Address;
 
                             //-- If trying to connect to a block.                   
@@ -376,19 +376,19 @@ namespace LANTALOR.Net.FlowView
                     break;
 
                 //If the segment starts at the top.
-                case AnchorPoint.Top:
+                case AnchorPoint.TopCenter:
                     switch (direction)
                     {
                         //Segment is moving up.
                         case Directions.Up:
-                            end.Anchor = AnchorPoint.Bottom;
+                            end.Anchor = AnchorPoint.BottomCenter;
                             if (segmentStartPoint.Address.Row == 0) { goto Done; }
                             end.Address = _cells.GetCell(segmentStartPoint.Address.Row - 1, segmentStartPoint.Address.Col).Address;
                             break;
 
                         //Segment is moving down.
                         case Directions.Down:
-                            end.Anchor = AnchorPoint.Center;
+                            end.Anchor = AnchorPoint.MidCenter;
                             end.Address = segmentStartPoint.Address;
 
                             //-- If trying to connect to a block.            
@@ -402,7 +402,7 @@ namespace LANTALOR.Net.FlowView
                                 }
                                 else
                                 {
-                                    end.Anchor = AnchorPoint.TopConnection;
+                                    end.Anchor = AnchorPoint.BlockTop;
                                     end.End = true;
                                 }
                             }
@@ -435,13 +435,13 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving down.
                         case Directions.Down:
-                            end.Anchor = AnchorPoint.Right;
+                            end.Anchor = AnchorPoint.MidRight;
                             end.Address = segmentStartPoint.Address;
                             break;
 
                         //Segment is moving left.
                         case Directions.Left:
-                            end.Anchor = AnchorPoint.Top;
+                            end.Anchor = AnchorPoint.TopCenter;
                             end.Address = segmentStartPoint.Address;
 
                             //-- If trying to connect to a block.                   
@@ -467,7 +467,7 @@ namespace LANTALOR.Net.FlowView
                     break;
 
                 //If the segment starts on the right.
-                case AnchorPoint.Right:
+                case AnchorPoint.MidRight:
                     switch (direction)
                     {
                         //Segment is moving up.
@@ -484,7 +484,7 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving left.
                         case Directions.Left:
-                            end.Anchor = AnchorPoint.Center;
+                            end.Anchor = AnchorPoint.MidCenter;
                             end.Address = segmentStartPoint.Address;
 
                             //-- If trying to connect to a block.                   
@@ -497,7 +497,7 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving right.
                         case Directions.Right:
-                            end.Anchor = AnchorPoint.Left;
+                            end.Anchor = AnchorPoint.MidLeft;
                             if (segmentStartPoint.Address.Col == FlowChartContainer.NumberOfCols - 1) { goto Done; }
                             end.Address = _cells.GetCell(segmentStartPoint.Address.Row, segmentStartPoint.Address.Col + 1).Address;
                             break;
@@ -505,18 +505,18 @@ namespace LANTALOR.Net.FlowView
                     break;
 
                 //If the segment starts at the decision right corner.
-                case AnchorPoint.DecisionRightCorner:
+                case AnchorPoint.BlockRight:
                     // A decision corner leads only Right, to another anchor of the same cell.
                     App.DebugAssert(direction == Directions.Right, "direction == Directions.Right");
                     if (direction == Directions.Right)
                     {
-                        end.Anchor = AnchorPoint.Right;
+                        end.Anchor = AnchorPoint.MidRight;
                         end.Address = segmentStartPoint.Address;
                     }
                     break;
 
                 //If the segment starts at the decision left corner.
-                case AnchorPoint.DecisionLeftCorner:
+                case AnchorPoint.BlockRightBottom:
                     App.DebugAssert(direction == Directions.Right, "direction == Directions.Right");
                     if (direction == Directions.Right)
                     {
@@ -531,7 +531,7 @@ namespace LANTALOR.Net.FlowView
                     {
                         //Segment is moving up.
                         case Directions.Up:
-                            end.Anchor = AnchorPoint.Right;
+                            end.Anchor = AnchorPoint.MidRight;
                             end.Address = segmentStartPoint.Address;
                             break;
 
@@ -544,7 +544,7 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving left.
                         case Directions.Left:
-                            end.Anchor = AnchorPoint.Bottom;
+                            end.Anchor = AnchorPoint.BottomCenter;
                             end.Address = segmentStartPoint.Address;
 
                             //-- If trying to connect to a block.  
@@ -572,12 +572,12 @@ namespace LANTALOR.Net.FlowView
                     break;
 
                 //If the segment starts at the bottom.
-                case AnchorPoint.Bottom:
+                case AnchorPoint.BottomCenter:
                     switch (direction)
                     {
                         //Segment is moving up.
                         case Directions.Up:
-                            end.Anchor = AnchorPoint.Center;
+                            end.Anchor = AnchorPoint.MidCenter;
                             end.Address = segmentStartPoint.Address;
 
                             // Entering a block from below is refused with the outgoing-connection
@@ -591,7 +591,7 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving down.
                         case Directions.Down:
-                            end.Anchor = AnchorPoint.Top;
+                            end.Anchor = AnchorPoint.TopCenter;
 
                             if (segmentStartPoint.Address.Row == App.Product.MaxNumberRows - 1) { goto Done; }
                             end.Address = _cells.GetCell(segmentStartPoint.Address.Row + 1, segmentStartPoint.Address.Col).Address;
@@ -618,7 +618,7 @@ namespace LANTALOR.Net.FlowView
                     {
                         //Segment is moving up.
                         case Directions.Up:
-                            end.Anchor = AnchorPoint.Left;
+                            end.Anchor = AnchorPoint.MidLeft;
                             end.Address = segmentStartPoint.Address;
                             break;
 
@@ -638,7 +638,7 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving right.
                         case Directions.Right:
-                            end.Anchor = AnchorPoint.Bottom;
+                            end.Anchor = AnchorPoint.BottomCenter;
                             end.Address = segmentStartPoint.Address;
 
                             //-- If trying to connect to a block.  
@@ -658,7 +658,7 @@ namespace LANTALOR.Net.FlowView
                     break;
 
                 //If the segment starts on the left.
-                case AnchorPoint.Left:
+                case AnchorPoint.MidLeft:
                     switch (direction)
                     {
                         //Segment is moving up.
@@ -675,14 +675,14 @@ namespace LANTALOR.Net.FlowView
 
                         //Segment is moving left.
                         case Directions.Left:
-                            end.Anchor = AnchorPoint.Right;
+                            end.Anchor = AnchorPoint.MidRight;
                             if (segmentStartPoint.Address.Col == 0) { goto Done; }
                             end.Address = _cells.GetCell(segmentStartPoint.Address.Row, segmentStartPoint.Address.Col - 1).Address;
                             break;
 
                         //Segment is moving right.
                         case Directions.Right:
-                            end.Anchor = AnchorPoint.Center;
+                            end.Anchor = AnchorPoint.MidCenter;
                             end.Address = segmentStartPoint.Address;
 
                             //-- If trying to connect to a block.            
@@ -696,7 +696,7 @@ namespace LANTALOR.Net.FlowView
                                 }
                                 else
                                 {
-                                    end.Anchor = AnchorPoint.LeftConnection;
+                                    end.Anchor = AnchorPoint.BlockLeft;
                                     end.End = true;
                                 }
                             }
@@ -706,30 +706,30 @@ namespace LANTALOR.Net.FlowView
 
 
                 //If the segment starts in the center.
-                case AnchorPoint.Center:
+                case AnchorPoint.MidCenter:
                     switch (direction)
                     {
                         //Segment is moving up.
                         case Directions.Up:
-                            end.Anchor = AnchorPoint.Top;
+                            end.Anchor = AnchorPoint.TopCenter;
                             end.Address = segmentStartPoint.Address;
                             break;
 
                         //Segment is moving down.
                         case Directions.Down:
-                            end.Anchor = AnchorPoint.Bottom;
+                            end.Anchor = AnchorPoint.BottomCenter;
                             end.Address = segmentStartPoint.Address;
                             break;
 
                         //Segment is moving left.
                         case Directions.Left:
-                            end.Anchor = AnchorPoint.Left;
+                            end.Anchor = AnchorPoint.MidLeft;
                             end.Address = segmentStartPoint.Address;
                             break;
 
                         //Segment is moving right.
                         case Directions.Right:
-                            end.Anchor = AnchorPoint.Right;
+                            end.Anchor = AnchorPoint.MidRight;
                             end.Address = segmentStartPoint.Address;
                             break;
                     }
@@ -765,9 +765,9 @@ namespace LANTALOR.Net.FlowView
             if (_direction == Directions.None)
             {
                 _iplError = false;
-                nextSegment = new Segment(new SegmentPoint(true, false, AnchorPoint.DecisionRightCorner, _inProcessSegmentStart.Address),
-                    new SegmentPoint(false, true, AnchorPoint.TopConnection, _inProcessSegmentStart.Address),
-                    LineType.DecisionRightCornerConnector, Directions.None);
+                nextSegment = new Segment(new SegmentPoint(true, false, AnchorPoint.BlockRight, _inProcessSegmentStart.Address),
+                    new SegmentPoint(false, true, AnchorPoint.BlockTop, _inProcessSegmentStart.Address),
+                    LineType.LoopBack, Directions.None);
                 _iplError = false;
             }
             else

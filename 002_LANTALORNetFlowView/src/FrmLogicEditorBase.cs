@@ -8,10 +8,8 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using LANTALOR.Net.Utilities;
-using LANTALOR.Net.Utilities.Extensions;
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.Project;
-using LANTALOR.Net.FlowView.Popups;
 using LANTALOR.Net.FlowWorks;
 
 namespace LANTALOR.Net.FlowView {
@@ -405,13 +403,13 @@ namespace LANTALOR.Net.FlowView {
         }
 
         /// <summary>
-        /// True only in BlockDrop mode, when the tag is a BlockType other than Unknown that equals
+        /// True only in BlockDrop mode, when the tag is a BlockType other than None that equals
         /// the current drawing mode. A null tag or any other type returns false.
         /// </summary>
         public bool MatchesBlockMode(object tag) {
             if (_gridMode == GridModes.BlockDrop && typeof(BlockType).IsInstanceOfType(tag)) {
                 BlockType blockType = (BlockType)tag;
-                if (blockType != BlockType.Unknown && blockType == _blockDrawingMode) return true;
+                if (blockType != BlockType.None && blockType == _blockDrawingMode) return true;
             }
             return false;
         }

@@ -108,7 +108,13 @@ namespace LANTALOR.Net.FlowView {
             ReExpand();
         }
 
+        /// <summary>
+        /// The recorder dropped the operation it was recording. Nothing of it reached the trees
+        /// (an operation is shown once Stop puts it on the undo stack), so only the buttons and the
+        /// labels are brought up to date.
+        /// </summary>
         public void Rewind() {
+            ReExpand();
         }
 
         /// <summary>

@@ -150,10 +150,10 @@ namespace LANTALOR.Net.FlowView
     #region - - - - - - Constructors / Destructors - - - - - -
 
     /// <summary>
-    /// Uses FlowChartObjectTypes.NA because no flowchart object is involved.
+    /// Uses FlowChartObjectTypes.None because no flowchart object is involved.
     /// </summary>
     public NoOpStep(string comment)
-      : base(FlowChartObjectTypes.NA, RecorderStepActions.NoOp)
+      : base(FlowChartObjectTypes.None, RecorderStepActions.NoOp)
     {
       _comment = comment;
     } // end of constructor
@@ -471,6 +471,22 @@ namespace LANTALOR.Net.FlowView
       : base(FlowChartObjectTypes.Note, operation)
     {
       _noteID = noteID;
+      _recordedNote = Snapshot(note, noteID);
+    }
+
+    /// <summary>
+    /// A copy of the note as it is now (text, font with its style, position, size, flags), so later
+    /// edits of the live note do not change what this step restores.
+    /// </summary>
+    private static CNote Snapshot(CNote note, Int64 noteID)
+    {
+      if (note == null) return null;
+      if (note.Row == null || note.Row.Table == null) return note;
+      var copy = new CNote(note);
+      copy.ID = noteID;
+      if (note.Font != null) copy.Font = note.Font;
+      copy.Deleted = note.Deleted;
+      return copy;
     }
 
     #endregion - - - - - - Constructors / Destructors - - - - - -
@@ -510,7 +526,7 @@ namespace LANTALOR.Net.FlowView
     /// </returns>
     public override string ToString()
     {
-      return Action.ToString() + ": " + _recordedNote.ToString();
+      return Action.ToString() + ": " + (_recordedNote == null ? "Note ID-" + _noteID : _recordedNote.ToString());
     }
     /// <summary>
     /// Dumps the step.

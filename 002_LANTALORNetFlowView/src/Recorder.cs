@@ -21,6 +21,7 @@ namespace LANTALOR.Net.FlowView {
 
         FrmFlowView _host;														// The FlowChartEditorForm reference.
         FrmFlowChartEditor _fce;													// The FlowChartEditor reference.
+        int _nesting;															// Starts made while an operation was already open.
         #endregion
 
 
@@ -46,53 +47,349 @@ namespace LANTALOR.Net.FlowView {
         #region Public Methods
         #region Record Step Functions
 
+        /// <summary>
+        /// True while steps go onto the buffer: only between Start and Stop, and not while the
+        /// recorder is paused or replaying a stack.
+        /// </summary>
+        private bool IsRecording { get { return _recorderState == RecorderStates.Recording && _recorderBuffer != null; } }
+
+        private void AddStep(RecorderStep step) {
+            _recorderBuffer.AddOperation(step);
+        }
+
         public void RecordNoOpStep(RecorderStepActions action, string comment) {
+            if (!IsRecording) return;
+            AddStep(new NoOpStep(comment));
         }
 
+        /// <summary>
+        /// Records a block: Create after the block is placed, Delete and Change before the block is
+        /// removed or edited (the step keeps a deep copy of it as it is now).
+        /// </summary>
         public void RecordBlockStep(RecorderStepActions action, CBlockBase block) {
+            if (!IsRecording || block == null) return;
+            AddStep(new BlockStep(action, block));
         }
 
+        /// <summary>
+        /// Records one connection of a block as it is now (addresses, anchors and flags).
+        /// </summary>
         public void RecordConnectionStep(RecorderStepActions action, CBlockBase sourceBlock, Connection connection) {
+            if (!IsRecording || sourceBlock == null || connection == null) return;
+            AddStep(new ConnectionStep(action, sourceBlock, connection));
         }
 
+        /// <summary>
+        /// Records a connector of the editor by its ID: Create and Restore after the connector is in
+        /// place, Delete and Remove before it goes. With saveBlockState the connection that the
+        /// connector draws is recorded (as a Change) before it.
+        /// </summary>
         public void RecordConnectorStep(RecorderStepActions action, int connectorID, bool saveBlockState) {
+            if (!IsRecording) return;
+            FCEConnector connector;
+            if (!_fce.FCEConnectors.TryGetValue(connectorID, out connector) || connector == null) {
+                App.DebugWriteLine(string.Format("Recorder: connector #{0} not found, step {1} not recorded", connectorID, action));
+                return;
+            }
+            if (saveBlockState && connector.Count > 0) {
+                Cell startCell = _fce.Cells[connector.StartCellAddress];
+                CBlockBase sourceBlock = startCell == null ? null : startCell.Block;
+                if (sourceBlock != null) {
+                    Connection connection = sourceBlock.Connections.FindConnection(connector.FirstSegmentPoint.Anchor);
+                    if (connection != null) AddStep(new ConnectionStep(RecorderStepActions.Change, sourceBlock, connection));
+                }
+            }
+            AddStep(new ConnectorStep(action, connectorID, connector));
         }
 
+        /// <summary>
+        /// Records a connector taken from a copy of the connector list (the block editor keeps one
+        /// from before its dialog opened).
+        /// </summary>
         public void RecordConnectorStep(RecorderStepActions action, FCEConnectorList fceConnectors, int connectorID) {
+            if (!IsRecording || fceConnectors == null) return;
+            FCEConnector connector;
+            if (!fceConnectors.TryGetValue(connectorID, out connector) || connector == null) {
+                App.DebugWriteLine(string.Format("Recorder: connector #{0} not in the list, step {1} not recorded", connectorID, action));
+                return;
+            }
+            AddStep(new ConnectorStep(action, connectorID, connector));
         }
 
         public void RecordRowStep(RecorderStepActions action, int rowIndex) {
+            if (!IsRecording) return;
+            AddStep(new RowStep(action, rowIndex));
         }
 
+        /// <summary>
+        /// Records a note: Create after it is placed, Delete and Change before (the step keeps a
+        /// copy of the note as it is now).
+        /// </summary>
         public void RecordNoteStep(RecorderStepActions action, long noteID, CNote note) {
+            if (!IsRecording || note == null) return;
+            AddStep(new NoteStep(action, noteID, note));
         }
         #endregion
 
+        /// <summary>
+        /// Takes back the newest operation: its steps are undone in reverse order and the operation
+        /// moves to the redo stack.
+        /// </summary>
         public void UnDo() {
+            if (_unDoStack.Count == 0 || _recorderState == RecorderStates.Unrecording) return;
+            // An unfinished recording is closed first so the stacks stay in order.
+            if (_recorderState != RecorderStates.Stopped) Stop();
+
+            RecorderOperation operation = _unDoStack.Pop();
+            _recorderState = RecorderStates.Unrecording;
+            var restoredConnectors = new List<ConnectorStep>();
+            try {
+                for (int i = operation.Steps.Count - 1; i >= 0; i--) {
+                    RecorderStep step = operation.Steps[i];
+                    UnDoStep(step);
+                    var connectorStep = step as ConnectorStep;
+                    if (connectorStep != null && (connectorStep.Action == RecorderStepActions.Delete || connectorStep.Action == RecorderStepActions.Remove))
+                        restoredConnectors.Add(connectorStep);
+                }
+                RestoreDeletedDoLoopConnections(restoredConnectors);
+            }
+            finally {
+                _reDoStack.Push(operation);
+                _recorderState = RecorderStates.Stopped;
+            }
+            if (_fce.FrmRecorder != null) _fce.FrmRecorder.UnDo();
+            RecorderMenuEnable();
         }
 
+        /// <summary>
+        /// Does the newest undone operation again: its steps are applied in recorded order and the
+        /// operation goes back onto the undo stack.
+        /// </summary>
         public void ReDo() {
+            if (_reDoStack.Count == 0 || _recorderState == RecorderStates.Unrecording) return;
+            if (_recorderState != RecorderStates.Stopped) Stop();
+
+            RecorderOperation operation = _reDoStack.Pop();
+            _recorderState = RecorderStates.Unrecording;
+            try {
+                foreach (RecorderStep step in operation.Steps) ReDoStep(step);
+            }
+            finally {
+                _unDoStack.Push(operation);
+                _recorderState = RecorderStates.Stopped;
+            }
+            if (_fce.FrmRecorder != null) _fce.FrmRecorder.ReDo();
+            RecorderMenuEnable();
         }
 
+        /// <summary>
+        /// Opens a new operation; the steps recorded until Stop make one undo entry. A Start while
+        /// an operation is already open joins it (the matching Stop or Rewind then only closes the
+        /// inner level).
+        /// </summary>
         public void Start(RecorderOperationTypes opType, string itemStr) {
+            if (_recorderState == RecorderStates.Unrecording) return;
+            if (_recorderState == RecorderStates.Recording || _recorderState == RecorderStates.Paused) {
+                _nesting++;
+                return;
+            }
+            string name = LocalizedOperationName(opType);
+            if (!string.IsNullOrEmpty(itemStr)) name = name + " " + itemStr;
+            _recorderBuffer = new RecorderOperation(opType, name);
+            _nesting = 0;
+            _recorderState = RecorderStates.Recording;
         }
 
+        /// <summary>Steps recorded while paused (a block dialog is open) are ignored.</summary>
         public void Pause() {
+            if (_recorderState == RecorderStates.Recording) _recorderState = RecorderStates.Paused;
         }
 
         public void ReStart() {
+            if (_recorderState == RecorderStates.Paused) _recorderState = RecorderStates.Recording;
         }
 
+        /// <summary>
+        /// Closes the open operation: when it holds a step that changes the chart it goes onto the
+        /// undo stack and the redo stack is emptied (a new edit ends the redo chain).
+        /// </summary>
         public void Stop() {
+            if (_recorderState == RecorderStates.Unrecording) return;
+            if (_nesting > 0 && _recorderState != RecorderStates.Stopped) {
+                _nesting--;
+                return;
+            }
+            RecorderOperation operation = _recorderBuffer;
+            _recorderBuffer = null;
+            _recorderState = RecorderStates.Stopped;
+            if (operation == null || !operation.Steps.Exists(step => step.Action != RecorderStepActions.NoOp)) return;
+
+            _unDoStack.Push(operation);
+            _reDoStack.Clear();
+            if (_fce.FrmRecorder != null) _fce.FrmRecorder.Stop();
+            RecorderMenuEnable();
         }
 
+        /// <summary>
+        /// Drops the open operation and what it recorded, leaving the chart and the stacks as they
+        /// are (an edit that was cancelled or that changed nothing).
+        /// </summary>
         public void Rewind() {
+            if (_recorderState == RecorderStates.Unrecording) return;
+            if (_nesting > 0 && _recorderState != RecorderStates.Stopped) {
+                _nesting--;
+                return;
+            }
+            _recorderBuffer = null;
+            _recorderState = RecorderStates.Stopped;
+            if (_fce.FrmRecorder != null) _fce.FrmRecorder.Rewind();
         }
 
+        /// <summary>Empties both stacks and the open operation.</summary>
         public void EraseAll() {
+            _unDoStack.Clear();
+            _reDoStack.Clear();
+            _recorderBuffer = null;
+            _nesting = 0;
+            if (_recorderState != RecorderStates.Unrecording) _recorderState = RecorderStates.Stopped;
+            if (_fce.FrmRecorder != null) _fce.FrmRecorder.EraseAll();
+            RecorderMenuEnable();
         }
 
+        /// <summary>Forgets the newest undo entry without undoing it.</summary>
         public void EraseLastItem() {
+            if (_unDoStack.Count == 0) return;
+            _unDoStack.Pop();
+            if (_fce.FrmRecorder != null) _fce.FrmRecorder.EraseLastItem();
+            RecorderMenuEnable();
+        }
+        #endregion
+
+        #region Step playback
+
+        /// <summary>Applies the inverse of one step.</summary>
+        private void UnDoStep(RecorderStep step) {
+            switch (step.ObjectType) {
+                case FlowChartObjectTypes.Block:
+                    var blockStep = (BlockStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: DeleteBlock(blockStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: RestoreBlock(blockStep); break;
+                        case RecorderStepActions.Change: ChangeBlock(blockStep); break;
+                    }
+                    break;
+                case FlowChartObjectTypes.Connection:
+                    var connectionStep = (ConnectionStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: DeleteConnection(connectionStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: CreateConnection(connectionStep); break;
+                        case RecorderStepActions.Change: ChangeConnection(connectionStep); break;
+                    }
+                    break;
+                case FlowChartObjectTypes.Connector:
+                    var connectorStep = (ConnectorStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: RemoveConnector(connectorStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: RestoreConnector(connectorStep); break;
+                        case RecorderStepActions.Change: ChangeConnector(connectorStep); break;
+                    }
+                    break;
+                case FlowChartObjectTypes.Row:
+                    var rowStep = (RowStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: DeleteRow(rowStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: InsertRow(rowStep); break;
+                    }
+                    break;
+                case FlowChartObjectTypes.Note:
+                    var noteStep = (NoteStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: DeleteNote(noteStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: CreateNote(noteStep); break;
+                        case RecorderStepActions.Change: ChangeNote(noteStep); break;
+                    }
+                    break;
+            }
+        }
+
+        /// <summary>Applies one step again as it was first done.</summary>
+        private void ReDoStep(RecorderStep step) {
+            switch (step.ObjectType) {
+                case FlowChartObjectTypes.Block:
+                    var blockStep = (BlockStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore:
+                            // The block the step was taken from waits in the chart's delete list;
+                            // a block that is not there any more is created from the recorded copy.
+                            if (blockStep.OriginalBlock != null && blockStep.OriginalBlock.Deleted) RestoreBlock(blockStep);
+                            else CreateBlock(blockStep);
+                            break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: DeleteBlock(blockStep); break;
+                        case RecorderStepActions.Change: ChangeBlock(blockStep); break;
+                    }
+                    break;
+                case FlowChartObjectTypes.Connection:
+                    var connectionStep = (ConnectionStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: CreateConnection(connectionStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: DeleteConnection(connectionStep); break;
+                        case RecorderStepActions.Change: ChangeConnection(connectionStep); break;
+                    }
+                    break;
+                case FlowChartObjectTypes.Connector:
+                    var connectorStep = (ConnectorStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: RestoreConnector(connectorStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: RemoveConnector(connectorStep); break;
+                        case RecorderStepActions.Change: ChangeConnector(connectorStep); break;
+                    }
+                    break;
+                case FlowChartObjectTypes.Row:
+                    var rowStep = (RowStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: InsertRow(rowStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: DeleteRow(rowStep); break;
+                    }
+                    break;
+                case FlowChartObjectTypes.Note:
+                    var noteStep = (NoteStep)step;
+                    switch (step.Action) {
+                        case RecorderStepActions.Create:
+                        case RecorderStepActions.Insert:
+                        case RecorderStepActions.Restore: CreateNote(noteStep); break;
+                        case RecorderStepActions.Delete:
+                        case RecorderStepActions.Remove: DeleteNote(noteStep); break;
+                        case RecorderStepActions.Change: ChangeNote(noteStep); break;
+                    }
+                    break;
+            }
         }
         #endregion
 
@@ -163,13 +460,27 @@ namespace LANTALOR.Net.FlowView {
         /// </summary>
         /// <param name="blockStep">The BlockStep to use for the delete.</param>
         private void DeleteBlock(BlockStep blockStep) {
-            CBlockBase deletedBlock = _fce.Cells[blockStep.RecordedBlock.Address].Block;
+            Cell rootCell = _fce.Cells[blockStep.RecordedBlock.Address];
+            CBlockBase deletedBlock = rootCell == null ? null : rootCell.Block;
             App.DebugAssert(deletedBlock != null);
+            if (deletedBlock == null) return;
 
             // The block is removed from the flowchart model, from the grid cells and from the
             // host, so all three stay in step.
-            _fce.Flowchart.DeleteBlock(deletedBlock.Address);
+            _fce.Flowchart.DeleteBlock(deletedBlock);
             _fce.DeleteCellBlock(deletedBlock.Address);
+            // A block taller than one cell also holds the cells below its root, and its text is
+            // cleared with it.
+            for (int height = 0; height < Math.Max(1, deletedBlock.Height); height++) {
+                Cell cell = _fce.Cells.ContainsBlock(deletedBlock.Row + height, deletedBlock.Col) || height == 0
+                    ? _fce.Cells[deletedBlock.Row + height, deletedBlock.Col] : null;
+                if (cell == null || (cell.Block != null && cell.Block != deletedBlock)) continue;
+                cell.Block = null;
+                cell.RootCell = null;
+                cell.IsRootCell = true;
+                cell.InsideText.Clear();
+                cell.OutsideText.Clear();
+            }
             _host.DeleteBlock(deletedBlock);
         }
 
@@ -180,7 +491,13 @@ namespace LANTALOR.Net.FlowView {
         private void RestoreBlock(BlockStep blockStep) {
             CBlockBase restoredBlock = blockStep.OriginalBlock;
 
-            _fce.Flowchart.RestoreBlock(restoredBlock.OID);
+            _fce.Flowchart.RestoreBlock(restoredBlock);
+            // The live block may have been moved since the step was taken (a move deletes the
+            // block at its old address and restores the same object at the new one), so it goes
+            // back to the address the step recorded.
+            restoredBlock.Deleted = false;
+            restoredBlock.Address = new BlockAddress(blockStep.RecordedBlock.Address.Row, blockStep.RecordedBlock.Address.Col);
+            restoredBlock.UpdateBlockText();
 
             Cell cell = null;
 
@@ -329,8 +646,8 @@ namespace LANTALOR.Net.FlowView {
 
             connection.SourceAnchor = connectionStep.SourceAnchor;
             // A cleared connection goes back to having no destination block, with DestAnchor set
-            // to Left and OneScanWait off.
-            connection.DestAnchor = Anchor.Left;
+            // to None and OneScanWait off.
+            connection.DestAnchor = Anchor.None;
             connection.DestBlock = null;
             connection.OneScanWait = false;
         }
@@ -456,6 +773,10 @@ namespace LANTALOR.Net.FlowView {
         /// </summary>
         /// <param name="connectorStep">The Connector Step to use for the restore.</param>
         private void RestoreConnector(ConnectorStep connectorStep) {
+            if (_fce.FCEConnectors.ContainsKey(connectorStep.ConnectorID)) {
+                App.DebugWriteLine("Recorder: connector #" + connectorStep.ConnectorID + " is already there");
+                return;
+            }
             // A deep copy is restored, so the step's own connector is never modified and the step
             // stays replayable.
             _fce.FCEConnectors.RestoreConnector(connectorStep.Connector.DeepCopy(), connectorStep.ConnectorID);
@@ -468,6 +789,7 @@ namespace LANTALOR.Net.FlowView {
         /// </summary>
         /// <param name="connectorStep">The Connector Step to use for the remove.</param>
         private void RemoveConnector(ConnectorStep connectorStep) {
+            if (!_fce.FCEConnectors.ContainsKey(connectorStep.ConnectorID)) return;
             // Segments are unlinked from the cells while the connector can still be found by ID,
             // and only then is it removed.
             _fce.FCEConnectors.UnlinkSegmentsFromCells(_fce.Cells, connectorStep.ConnectorID);
@@ -589,25 +911,37 @@ namespace LANTALOR.Net.FlowView {
         /// </summary>
         /// <param name="noteStep">The step to use to add the note</param>
         private void CreateNote(NoteStep noteStep) {
-            // The note is looked up by ID and must still exist in Notes. Undoing a delete reuses
-            // the note's existing entry and replaces it in place, so it keeps its position in the
-            // list.
+            // A deleted note stays in the chart's Notes list with its Deleted flag set, so it is
+            // found by ID, given back the recorded state and shown in its cell again.
             CNote note = _fce.Flowchart.FindNote(noteStep.NoteID);
+            App.DebugAssert(note != null);
+            if (note == null) return;
 
-            int noteIndex = _fce.Flowchart.Notes.IndexOf(note);
-            App.DebugAssert(noteIndex != -1);
+            note.Deleted = false;
+            CopyNoteState(note, noteStep.RecordedNote);
 
-            // The recorded note is flagged as no longer deleted before it is put back.
-            noteStep.RecordedNote.Deleted = false;
-            // Replace it ok
-            _fce.Flowchart.ReplaceNote(noteStep.RecordedNote, noteStep.RecordedNote);
-
-            Cell noteCell = _fce.Cells.GetCell(noteStep.RecordedNote.Address.Row,
-                                                noteStep.RecordedNote.Address.Col);
+            Cell noteCell = _fce.Cells.GetCell(note.Address.Row, note.Address.Col);
             App.DebugAssert(noteCell != null);
+            if (noteCell == null) return;
+            noteCell.Notes.Remove(note.ID);
+            noteCell.Notes.Add(note.ID, _fce.Layout_Note(note));
+        }
 
-            noteCell.Notes.Add(
-                noteStep.RecordedNote.ID, _fce.Layout_Note(noteStep.RecordedNote));
+        /// <summary>Gives a note the recorded address, size, font, alignment, border and text.</summary>
+        private static void CopyNoteState(CNote target, CNote recorded) {
+            if (recorded == null || ReferenceEquals(target, recorded)) return;
+            target.Address = new BlockAddress(recorded.Address.Row, recorded.Address.Col);
+            target.LayoutRect = new System.Drawing.RectangleF(recorded.LayoutRect.X, recorded.LayoutRect.Y,
+                                                              recorded.LayoutRect.Width, recorded.LayoutRect.Height);
+            target.XPos = recorded.XPos;
+            target.YPos = recorded.YPos;
+            target.Width = recorded.Width;
+            target.Height = recorded.Height;
+            if (recorded.Font != null && target.Font != recorded.Font) target.Font = recorded.Font;
+            target.Alignment = recorded.Alignment;
+            target.AutoSize = recorded.AutoSize;
+            target.Border = recorded.Border;
+            target.Text = recorded.Text;
         }
 
         /// <summary>
@@ -616,42 +950,57 @@ namespace LANTALOR.Net.FlowView {
         /// <param name="noteStep">The NoteStep to use for the swap.</param>
         private void ChangeNote(NoteStep noteStep) {
             CNote targetNote = _fce.Flowchart.FindNote(noteStep.NoteID);
+            App.DebugAssert(targetNote != null);
+            if (targetNote == null) return;
 
             // The note's current state must be captured before any of its properties are copied
             // over.
             NoteStep swappedNoteStep = new NoteStep(RecorderStepActions.Change, noteStep.NoteID, targetNote);
 
-            if (targetNote.Address != noteStep.RecordedNote.Address) {
-                targetNote.Address = new BlockAddress(noteStep.RecordedNote.Address.Row, noteStep.RecordedNote.Address.Col);
+            // The layout entry is taken out of the cell the note is in now, before the recorded
+            // address may move it, and the note is laid out again in its (possibly new) cell.
+            Cell oldCell = _fce.Cells[targetNote.Address];
+            if (oldCell != null) oldCell.Notes.Remove(noteStep.NoteID);
+
+            CopyNoteState(targetNote, noteStep.RecordedNote);
+
+            Cell newCell = _fce.Cells.GetCell(targetNote.Address.Row, targetNote.Address.Col);
+            if (newCell != null && !targetNote.Deleted) {
+                newCell.Notes.Remove(noteStep.NoteID);
+                newCell.Notes.Add(noteStep.NoteID, _fce.Layout_Note(targetNote));
             }
-
-            if (targetNote.LayoutRect != noteStep.RecordedNote.LayoutRect) {
-                targetNote.LayoutRect = new System.Drawing.RectangleF(
-                    noteStep.RecordedNote.LayoutRect.X,
-                    noteStep.RecordedNote.LayoutRect.Y,
-                    noteStep.RecordedNote.LayoutRect.Width,
-                    noteStep.RecordedNote.LayoutRect.Height
-                );
-            }
-
-            if (targetNote.Font != noteStep.RecordedNote.Font) targetNote.Font = noteStep.RecordedNote.Font;
-            if (targetNote.Alignment != noteStep.RecordedNote.Alignment) targetNote.Alignment = noteStep.RecordedNote.Alignment;
-            if (targetNote.Border != noteStep.RecordedNote.Border) targetNote.Border = noteStep.RecordedNote.Border;
-            if (targetNote.Text != noteStep.RecordedNote.Text) targetNote.Text = noteStep.RecordedNote.Text;
-
-            // The old layout entry is removed before adding the new one under the same ID. This
-            // re-lays out the note after a font, size or text change. It is keyed on the note's
-            // new address, so if the note has moved, the entry at the old cell is not removed
-            // here.
-            _fce.Cells[targetNote.Address].Notes.Remove(noteStep.NoteID);
-            _fce.Cells[targetNote.Address].Notes.Add(noteStep.NoteID, _fce.Layout_Note(targetNote));
 
             // Swapping in the prior state lets the same step be replayed in the opposite
             // direction.
             noteStep.SwapOperation(swappedNoteStep);
         }
 
+        /// <summary>
+        /// After an undo put deleted connectors back, the loop-back connector of a DO loop also
+        /// needs its links: the terminating block's connection that the connector draws points at
+        /// the DO block again, and the two blocks know each other as loop start and loop end.
+        /// </summary>
         private void RestoreDeletedDoLoopConnections(List<ConnectorStep> doLoopConnectorSteps) {
+            foreach (ConnectorStep step in doLoopConnectorSteps) {
+                FCEConnector connector;
+                if (!_fce.FCEConnectors.TryGetValue(step.ConnectorID, out connector) || connector == null || connector.Count == 0)
+                    continue;
+
+                Cell startCell = _fce.Cells[connector.StartCellAddress];
+                Cell endCell = _fce.Cells[connector.EndCellAddress];
+                CTwoDestinationBlock terminator = startCell == null ? null : startCell.Block as CTwoDestinationBlock;
+                CDoLoopBlock doLoop = endCell == null ? null : endCell.Block as CDoLoopBlock;
+                if (terminator == null || doLoop == null || terminator.Deleted || doLoop.Deleted) continue;
+                // Only the loop's own pair: a branch that merely enters the DO block is left alone.
+                if (terminator.DoLoopBlock != doLoop && doLoop.LoopEndBlock != terminator) continue;
+
+                Connection connection = terminator.Connections.FindConnection(connector.FirstSegmentPoint.Anchor);
+                if (connection == null) continue;
+                connection.DestBlock = doLoop;
+                connection.DestAnchor = connector.LastSegmentPoint.Anchor;
+                terminator.DoLoopBlock = doLoop;
+                doLoop.LoopEndBlock = terminator;
+            }
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using LANTALOR.Net.Utilities.PropEditors;
 using static LANTALOR.Net.Utilities.Resources.FlowChart_Resources;
 
 namespace LANTALOR.Net.FlowWorks

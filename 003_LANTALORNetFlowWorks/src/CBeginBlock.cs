@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.FlowWorks.Board;
 using LANTALOR.Net.Utilities;
 using static LANTALOR.Net.Utilities.DataSets.FlowchartDS;
 
@@ -14,7 +13,7 @@ namespace LANTALOR.Net.FlowWorks
 	{
 		public CBeginBlock(CFlowchart flowchart, BlockRow blockRow) : base(flowchart, blockRow)
 		{
-			Type = BlockType.BeginType;
+			Type = BlockType.Begin;
 			// A begin block starts the flowchart, so nothing may connect into it.
 			IncomingConnectionsAllowed = false;
 			_blockExpression = new CBeginExpression(this);

@@ -23,6 +23,10 @@ namespace LANTALOR.Net.FlowWorks {
     public CBeginExpression(CBlockBase block)
         : base(block) {
       Block = block;
+      // A begin block made for a new chart is never parsed, so it takes the chart's parameter and
+      // local lists here, as ParseIntoExpression does.
+      if (block?.Flowchart != null)
+        ParseIntoExpression("");
     }
 
     public CBeginExpression(CExpressionBase expression)
@@ -32,6 +36,11 @@ namespace LANTALOR.Net.FlowWorks {
     }
 
     public override void Empty() {
+    }
+
+    // The begin block shows the chart's parameters and locals; with neither it has nothing.
+    public override bool IsEmpty() {
+      return (ParamList == null || ParamList.Count == 0) && (LocalList == null || LocalList.Count == 0);
     }
 
     /// <summary>
@@ -87,7 +96,7 @@ namespace LANTALOR.Net.FlowWorks {
 
           // If the parameter array then the pass by must be 
           // PassByReference. PassByValue is not allowed.
-          if (diParam.PassBy != ParamPassBy.PassByReference) {
+          if (diParam.PassBy != ParamPassBy.Reference) {
             // Prepare the error message
             string error = string.Format(FlowWorks_Resources.ERROR_BEGIN_InvalidArrayPassBy,
                                          "Param", i + 1);
@@ -187,7 +196,7 @@ namespace LANTALOR.Net.FlowWorks {
         CDataItem di = ParamList[i];
         // Looks up k.DIType2Alias by indexer, so a RootType with no entry in it throws.
         string tagname = k.DIType2Alias[di.RootType];
-        string passby = (di.PassBy == ParamPassBy.PassByValue) ? "(v)" : "(r)";
+        string passby = (di.PassBy == ParamPassBy.Value) ? "(v)" : "(r)";
         insideStrings.Add("  " + tagname + passby + "\t" + di.Tagname);
         // Outside labels are numbered by position from 0 (P0, L0). GetExpressionString numbers
         // entries by LogicalIndex instead.
@@ -199,7 +208,7 @@ namespace LANTALOR.Net.FlowWorks {
       for (int i = 0; i < LocalList.Count; i++) {
         CDataItem di = LocalList[i];
         string tagname = k.DIType2Alias[di.RootType];
-        string passby = (di.PassBy == ParamPassBy.PassByValue) ? "(v)" : "(r)";
+        string passby = (di.PassBy == ParamPassBy.Value) ? "(v)" : "(r)";
         insideStrings.Add("  " + tagname + passby + "\t" + di.Tagname);
         outsideStrings.Add(String.Format("L{0}", i));
       }
@@ -283,14 +292,14 @@ namespace LANTALOR.Net.FlowWorks {
 
       for (int i = 0; i < paramList.Count; i++) {
         var diParam = paramList[i];
-        bool status = CDataItem.GetTypeInitialString(diParam.RootType, ref tempLocalString);
+        bool status = CDataItem.GetTypeInitialString(diParam.RootType, out tempLocalString);
 
         if (status) {
           tempString = tempLocalString;
           tempLocalString = emptyLocalString;
 
           // Get OI Tag info
-          if (diParam.PassBy == ParamPassBy.PassByReference) {
+          if (diParam.PassBy == ParamPassBy.Reference) {
             var byReference = FlowWorks_Resources.IDS_REFERENCE_TAG;
             tempString += byReference;
           } else {
@@ -314,7 +323,7 @@ namespace LANTALOR.Net.FlowWorks {
 
       for (int i = 0; i < locals.Count; i++) {
         var diLocal = locals[i];
-        bool status = CDataItem.GetTypeInitialString(diLocal.RootType, ref tempLocalString);
+        bool status = CDataItem.GetTypeInitialString(diLocal.RootType, out tempLocalString);
 
         if (status) {
           tempString = tempLocalString;
@@ -329,13 +338,13 @@ namespace LANTALOR.Net.FlowWorks {
     #region Locals/Parameter Methods
     public bool SupportedLocalsType(DataItemType t) {
       switch (t) {
-        case DataItemType.Binary:
-        case DataItemType.Integer:
+        case DataItemType.Flag:
+        case DataItemType.Number:
         case DataItemType.Float:
         case DataItemType.Timer:
         case DataItemType.String:
-        case DataItemType.Lookup:
-        case DataItemType.I2:
+        case DataItemType.Enum:
+        case DataItemType.Counter:
           return true;
         default:
           break;

@@ -6,6 +6,7 @@ using System.Diagnostics;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
 using LANTALOR.Net.DataWorks;
+using Resources = LANTALOR.Net.Utilities.Resources;
 
 namespace LANTALOR.Net.FlowWorks
 {
@@ -530,9 +531,9 @@ namespace LANTALOR.Net.FlowWorks
 
             // Convert object from string encoded (hex) strings to a more easily managed format
 
-            this._oid    = new COID(this._oidValue, COID.OIDType.HexEncoded);
-            this._fcOID  = new COID(this._fcOIDValue, COID.OIDType.HexEncoded);
-            this._auxOID = new COID(this._auxOIDValue, COID.OIDType.HexEncoded);
+            this._oid    = new COID(this._oidValue, COID.OIDType.DALSALIA);
+            this._fcOID  = new COID(this._fcOIDValue, COID.OIDType.DALSALIA);
+            this._auxOID = new COID(this._auxOIDValue, COID.OIDType.DALSALIA);
 
 			this._incomingConnectionsAllowed = true ;
 		}
@@ -873,11 +874,11 @@ namespace LANTALOR.Net.FlowWorks
 						case( BlockType.Begin		):	return UIResources.BlockTitle_Begin;
 						case( BlockType.Calc		):	return UIResources.BlockTitle_Calc;
 						case( BlockType.Call		):	return UIResources.BlockTitle_Call;
-						case( BlockType.Com			):	return UIResources.BlockTitle_Comm;
+						case( BlockType.COM			):	return UIResources.BlockTitle_Comm;
 						case( BlockType.Compare		):	return UIResources.BlockTitle_Compare;
 						case( BlockType.Control		):	return UIResources.BlockTitle_Control;
 						case( BlockType.Decision	):	return UIResources.BlockTitle_Decision;
-						case( BlockType.DoLoopBlock	):	return UIResources.BlockTitle_DoLoop;
+						case( BlockType.DoLoop	):	return UIResources.BlockTitle_DoLoop;
 						case( BlockType.Enable		):	return UIResources.BlockTitle_Enable;
 						case( BlockType.Freeze		):	return UIResources.BlockTitle_Freeze;
 						case( BlockType.Motion		):	return UIResources.BlockTitle_Motion;
@@ -889,12 +890,7 @@ namespace LANTALOR.Net.FlowWorks
 						case( BlockType.Wait		):	return UIResources.BlockTitle_Wait;
 				
 						case( BlockType.Comment		):
-						case( BlockType.DecisionF	):
-						case( BlockType.DecisionT	):
-						case( BlockType.StructEnd	):
-						case( BlockType.StructExit	): 
-						case( BlockType.WaitAll		):
-						case( BlockType.WaitAny		):
+						case( BlockType.None	):
 						break;
 					}
 					App.DebugAssert( false );
@@ -950,11 +946,11 @@ namespace LANTALOR.Net.FlowWorks
 						case( BlockType.Begin		 ): return Resources.FlowChart_Resources.Name_BeginBlock;
 						case( BlockType.Calc		 ): return Resources.FlowChart_Resources.Name_CalculateBlock;
 						case( BlockType.Call		 ): return Resources.FlowChart_Resources.Name_CallBlock;
-						case( BlockType.Com			 ): return Resources.FlowChart_Resources.Name_CommBlock;
+						case( BlockType.COM			 ): return Resources.FlowChart_Resources.Name_CommBlock;
 						case( BlockType.Control		 ): return Resources.FlowChart_Resources.Name_ControlBlock;
 						case( BlockType.Compare		 ): return Resources.FlowChart_Resources.Name_CompareBlock;
 						case( BlockType.Decision	 ): return Resources.FlowChart_Resources.Name_DecisionBlock;
-						case( BlockType.DoLoopBlock	 ): return Resources.FlowChart_Resources.Name_DoLoopBlock;
+						case( BlockType.DoLoop	 ): return Resources.FlowChart_Resources.Name_DoLoopBlock;
 						case( BlockType.Enable		 ): return Resources.FlowChart_Resources.Name_EnableBlock;
 						case( BlockType.Freeze		 ): return Resources.FlowChart_Resources.Name_FreezeBlock;
 						case( BlockType.Move	     ): return Resources.FlowChart_Resources.Name_MoveBlock;
@@ -1414,20 +1410,17 @@ namespace LANTALOR.Net.FlowWorks
 				case ( BlockType.Enable     ) :	return( new CBooleanExpression( block ) );
 				case ( BlockType.Freeze     ) :	return( new CBooleanExpression( block ) );
 				case ( BlockType.Decision   ) :	return( new CBooleanExpression( block ) );
-				case ( BlockType.Com     	) :	return( new CComExpression( block ) );
+				case ( BlockType.COM     	) :	return( new CComExpression( block ) );
 				case ( BlockType.Control    ) :	return( new CControlExpression( block ) );
 				case ( BlockType.Compare 	) :	return( new CMathExpression( block ) );
 				case ( BlockType.RunPgm	    ) :	return( new CRunExpression( block ) );
 				case ( BlockType.Calc       ) :	return( new CMathExpression( block ) );
-				case ( BlockType.DoLoopBlock) :	return( new CDoLoopExpression( block ) );
+				case ( BlockType.DoLoop) :	return( new CDoLoopExpression( block ) );
 				case ( BlockType.Motion     ) :	return( new CMotionExpression( block ) ); 
 				case ( BlockType.Move       ) :	return( new CMoveExpression( block ) );
 				case ( BlockType.PID 	    ) :	return( new CPIDExpression( block ) );
 				case ( BlockType.Return	    ) :	return( new CReturnExpression( block ) );
 				case ( BlockType.Wait       ) :	return( new CWaitExpression( block ) );
-				// WaitOne gets no expression object, so the methods that assert a non-null
-				// expression must not be called for it.
-				case ( BlockType.WaitOne    ) :	return( null );
             	case ( BlockType.SQL        ) :	return( new CSqlExpression( block ) );
 				default:
 					App.DebugAssert( false ); 

@@ -82,6 +82,17 @@ namespace LANTALOR.Net.FlowWorks
             return m_dwLargestNum;
         }
 
+        /// <summary>
+        /// The largest block number held here, 0 when empty.
+        /// </summary>
+        public uint LargestKey()
+        {
+            uint largest = 0;
+            foreach (CBlockBase block in Values)
+                largest = System.Math.Max(largest, (uint)block.Number);
+            return largest;
+        }
+
         public CFlowStructure GetOwningStructure()
         {
             return null;

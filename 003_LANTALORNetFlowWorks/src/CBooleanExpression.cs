@@ -125,20 +125,24 @@ namespace LANTALOR.Net.FlowWorks {
     #region Constructors
     public CBooleanExpression(CBlockBase block)
         : base(block) {
-      FieldEncoding = COID.FieldEncode.ImplicitMODBUS04;
+      FieldEncoding = COID.FieldEncode.EmbedAllButArrays;
     }
 
 
     public CBooleanExpression(CExpressionBase expression)
         : base(expression) {
       string csExpression = expression.Block.ExpressionString;
-      FieldEncoding = COID.FieldEncode.ImplicitMODBUS04;
+      FieldEncoding = COID.FieldEncode.EmbedAllButArrays;
       ParseIntoExpression(csExpression);
     }
     #endregion
 
     public override void Empty() {
       BooleanNodes.Clear();
+    }
+
+    public override bool IsEmpty() {
+      return BooleanNodes.Count == 0;
     }
 
     /// <summary>
@@ -202,7 +206,7 @@ namespace LANTALOR.Net.FlowWorks {
       }
 
       // Now do a validate of the ones that have been added
-      bool retVal = Validate(ValidateMode.NoPopups);
+      bool retVal = Validate(ValidateMode.Verify);
 
       if (retVal == true) {
         // Get the expression string at this point to assure that it is the same string.
@@ -266,7 +270,7 @@ namespace LANTALOR.Net.FlowWorks {
       }
 
       switch (Block.Type) {
-        case BlockType.Enabled:
+        case BlockType.Enable:
           insideStrings.Add("ENABLED WHEN");
           AddOutsideString("");
           break;
@@ -291,10 +295,10 @@ namespace LANTALOR.Net.FlowWorks {
         var sb = new StringBuilder();
         sb.Append(diRef.DataItem.Tagname);
         foreach (var expression in diRef.ArrayIndexList) {
-          sb.Append(expression.GetArrayIndexString());
+          sb.Append(expression.GetArrayIndexString(true));
         }
 
-        if (diRef.FieldType != COID.DIField.Invalid) {
+        if (diRef.FieldType != FieldType.None) {
           string s = "." + k.FieldType2Text[diRef.FieldType];
           sb.Append(s);
         }
@@ -327,7 +331,7 @@ namespace LANTALOR.Net.FlowWorks {
     }
 
     /// <summary>
-    /// Writes the condition in postfix order. For every operand after the first, Token.IEC_AND is
+    /// Writes the condition in postfix order. For every operand after the first, Token.AND is
     /// added before it, in addition to the binary operator tokens.
     /// </summary>
     public override void Tokenize(CLantalorStack tokenStack) {
@@ -350,26 +354,26 @@ namespace LANTALOR.Net.FlowWorks {
           case BoolNodeType.Operand: {
               // If we already encountered an operand then add an AND operator between them
               if (!firstOperand)
-                tokenStack.Add(Token.IEC_AND);
+                tokenStack.Add(Token.AND);
               firstOperand = false;
 
               CDataItemRef diRef = node.Operand;
               // A protocol item that is not a local or parameter and has no IO mapping raises a
               // warning but is still tokenized.
-              if (diRef.RootType == DataItemType.Protocol && !diRef.IsLocalOrParam) {
+              if (diRef.RootType == DataItemType.Comm && !diRef.IsLocalOrParam) {
                 if (diRef.DataItem.IOMapping.Length == 0) {
                   BuildInformation.AddMessageFW(CFCCompiler.Context, FlowWorks_Resources.IDS_COMM_UNMAPPED, Severity.Warning);
                 }
               }
 
-              tokenStack.Add(Token.Operand);
+              tokenStack.Add(Token.PUSH);
               diRef.TokenizeItemRef(tokenStack);
           } break;
           case BoolNodeType.Operator:
             if (node.Operator == OperatorType.OpAnd)
-              tokenStack.Add(Token.BINARY_AND);
+              tokenStack.Add(Token.AND);
             else if (node.Operator == OperatorType.OpOr)
-              tokenStack.Add(Token.BINARY_OR);
+              tokenStack.Add(Token.OR);
             else
               throw new LantalorBuildException($"Invalid boolean operator in {blkType} block {blkName}");
             break;
@@ -484,7 +488,7 @@ namespace LANTALOR.Net.FlowWorks {
       var sb = new StringBuilder();
       sb.Append(diRef.DataItem.Tagname);
       foreach (var expression in diRef.ArrayIndexList) {
-        sb.Append(expression.GetArrayIndexString());
+        sb.Append(expression.GetArrayIndexString(true));
       }
       return sb.ToString();
     }

@@ -20,46 +20,46 @@ namespace LANTALOR.Net.FlowWorks
     public static string EmptyCalcExpr ="**Result** = ";
     public static List<SpecialFunctions> StringFunction = new List<SpecialFunctions>
                                                               {
-                                                                SpecialFunctions.SPS_TRUNCATE_TO_WORD,
-                                                                SpecialFunctions.SPS_TRUNCATE_TO_INT32,
-                                                                SpecialFunctions.SPS_ABS,
-                                                                SpecialFunctions.SPS_SIGN,
-                                                                SpecialFunctions.SPS_MODULO,
-                                                                SpecialFunctions.SPS_ROUND_INT,
-                                                                SpecialFunctions.SPS_ROUND_FLOAT,
+                                                                SpecialFunctions.trunc_func,
+                                                                SpecialFunctions.trunc_func,
+                                                                SpecialFunctions.abs_func,
+                                                                SpecialFunctions.sign_func,
+                                                                SpecialFunctions.modulo_func,
+                                                                SpecialFunctions.round_func,
+                                                                SpecialFunctions.round_func,
 
-                                                                SpecialFunctions.SPS_SIN,
-                                                                SpecialFunctions.SPS_COS,
-                                                                SpecialFunctions.SPS_TAN,
-                                                                SpecialFunctions.SPS_ARCSIN,
-                                                                SpecialFunctions.SPS_ARCCOS,
-                                                                SpecialFunctions.SPS_ARCTAN,
-                                                                SpecialFunctions.SPS_ATAN2,
+                                                                SpecialFunctions.sin_func,
+                                                                SpecialFunctions.cos_func,
+                                                                SpecialFunctions.tan_func,
+                                                                SpecialFunctions.arcsin_func,
+                                                                SpecialFunctions.arccos_func,
+                                                                SpecialFunctions.arctan_func,
+                                                                SpecialFunctions.atan2_func,
                                                               };
 
     public static List<MathOperator> MathFunction = new List<MathOperator>
                                                       {
-                                                        MathOperator.SQ,
-                                                        MathOperator.SQRT,
-                                                        MathOperator.CUBE,
-                                                        MathOperator.LOG,
-                                                        MathOperator.LN,
-                                                        MathOperator.RAND,
-                                                        MathOperator.MAXOF,
-                                                        MathOperator.MINOF,
-                                                        MathOperator.EXP,
-                                                        MathOperator.DAMPED,  
-                                                        MathOperator.LIMIT
+                                                        MathOperator.square,
+                                                        MathOperator.sqrt,
+                                                        MathOperator.cube,
+                                                        MathOperator.log,
+                                                        MathOperator.log,
+                                                        MathOperator.rand,
+                                                        MathOperator.max,
+                                                        MathOperator.min,
+                                                        MathOperator.exponential,
+                                                        MathOperator.damped,  
+                                                        MathOperator.limit
                                                       };
     public static List<MathOperator> MiscFunction = new List<MathOperator>
                                                       {
-                                                        MathOperator.DATETIME,
-                                                        MathOperator.ADDDAYS,
-                                                        MathOperator.ADDHOURS,
-                                                        MathOperator.ADDMINUTES,
-                                                        MathOperator.ADDSECONDS,
-                                                        MathOperator.SECONDSDIFF,
-                                                        MathOperator.DAYDIFF
+                                                        MathOperator.dateTime,
+                                                        MathOperator.addDays,
+                                                        MathOperator.addHours,
+                                                        MathOperator.addMinutes,
+                                                        MathOperator.addSeconds,
+                                                        MathOperator.secondsDiff,
+                                                        MathOperator.dayDiff
                                                       };
 
     /// <summary>
@@ -135,40 +135,40 @@ namespace LANTALOR.Net.FlowWorks
       if (!InfixList[0].IsDataItem)
       {
         if (InfixList[0].IsAssignment)
-          AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MissingResult, Severity.broken);
+          AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MissingResult, Severity.Error);
         else
-          AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_ResultNotDataItem, Severity.broken);
+          AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_ResultNotDataItem, Severity.Error);
         return false;
       }
       if (!InfixList[1].IsAssignment)
       {
-        AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MissingAssignmentOperator, Severity.broken);
+        AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MissingAssignmentOperator, Severity.Error);
         return false;
       }
       // At least one node must follow the "=", otherwise there is nothing to calculate.
       if (InfixList.Count <= 2)
       {
-        AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MissingExpression, Severity.broken);
+        AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MissingExpression, Severity.Error);
         return false;
       }
       var nest = 0;
-      if (InfixList.Count(i=>i.Operator == MathOperator.OPEN_PAREN) != 
-          InfixList.Count(i => i.Operator == MathOperator.CLOSE_PAREN))
+      if (InfixList.Count(i=>i.Operator == MathOperator.openParenOp) != 
+          InfixList.Count(i => i.Operator == MathOperator.closeParenOp))
       {
         // The scan starts at 2 to skip the result and the "=", which can never be parentheses.
         for (int i = 2; i < InfixList.Count; i++)
         {
           switch (InfixList[i].NodeType)
           {
-            case NodeType.OPEN:
+            case NodeType.OpenParen:
               nest++;
               if (i < InfixList.Count - 1 && InfixList[i + 1].IsCloseParen)
               {
-                AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_EmptyParens, Severity.broken);
+                AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_EmptyParens, Severity.Error);
                 return false;
               }
               break;
-            case NodeType.CLOSE:
+            case NodeType.CloseParen:
               nest--;
               break;
           }
@@ -177,7 +177,7 @@ namespace LANTALOR.Net.FlowWorks
 
       if (nest != 0)
       {
-        AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MismatchedParens, Severity.broken);
+        AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MismatchedParens, Severity.Error);
         return false;
       }
 
@@ -188,7 +188,7 @@ namespace LANTALOR.Net.FlowWorks
         if (node.IsTagString)
         {
           AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MissingIdentifier + ": " + node.TagString,
-                             Severity.broken);
+                             Severity.Error);
           return false;
         }
       }
@@ -210,29 +210,29 @@ namespace LANTALOR.Net.FlowWorks
         var node = InfixList[i];
         switch (node.NodeType)
         {
-          case NodeType.OPERAND:
-            var str = node.OperandRef.GetStringForExpression(COID.FieldEncode.Normal);
+          case NodeType.Operand:
+            var str = node.OperandRef.GetStringForExpression(COID.FieldEncode.EmbedAllButArrays);
             strBldr.Append(str);
             strBldr.Append(' ');
             break;
 
-          case NodeType.BIN_OP:
+          case NodeType.Operator:
             strBldr.Append(MathOp2String[node.Operator]);
             // A string-span close that directly follows an operator or an open paren gets no
             // trailing space. Without this, an empty span would read with a gap.
-            if (!(node.Operator == MathOperator.CLOSE_STR_SPAN && leadingOper))
+            if (!(node.Operator == MathOperator.span && leadingOper))
               strBldr.Append(' ');
             break;
 
-          case NodeType.PREFIX_OP:
+          case NodeType.Function:
             strBldr.Append(MathOp2String[node.Operator]);
             // A date-time prefix operator that is not followed by an open paren gets "()"
             // appended, so the canonical text always shows it as a call.
-            if (node.IsDateTime && i < InfixList.Count - 2 && InfixList[i + 1].NodeType != NodeType.OPEN)
+            if (node.IsDateTime && i < InfixList.Count - 2 && InfixList[i + 1].NodeType != NodeType.OpenParen)
               strBldr.Append("() ");
             break;
 
-          case NodeType.COMMA:
+          case NodeType.Comma:
             // The space left after the previous operand is removed, so a comma or close paren sits
             // directly against it, as in "f(a,b)".
             if (strBldr[strBldr.Length - 1] == ' ')
@@ -241,11 +241,11 @@ namespace LANTALOR.Net.FlowWorks
             strBldr.Append(',');
             break;
 
-          case NodeType.OPEN:
+          case NodeType.OpenParen:
             strBldr.Append('(');
             break;
 
-          case NodeType.CLOSE:
+          case NodeType.CloseParen:
             if (strBldr[strBldr.Length - 1] == ' ')
               strBldr.Length -= 1;
             strBldr.Append(") ");
@@ -277,20 +277,20 @@ namespace LANTALOR.Net.FlowWorks
         var node = InfixList[i];
         switch (node.NodeType)
         {
-          case NodeType.OPERAND:
+          case NodeType.Operand:
             var str = node.OperandRef.GetDisplayText();
             strBldr.Append(str);
             // No space goes before a paren or comma, which keeps calls such as "Max(a, b)"
             // compact.
-            if (i < InfixList.Count - 1 && NodeIsNotParen(InfixList[i + 1]) && InfixList[i + 1].NodeType != NodeType.COMMA)
+            if (i < InfixList.Count - 1 && NodeIsNotParen(InfixList[i + 1]) && InfixList[i + 1].NodeType != NodeType.Comma)
               strBldr.Append(' ');
             break;
 
-          case NodeType.BIN_OP:
-          case NodeType.PREFIX_OP:
+          case NodeType.Operator:
+          case NodeType.Function:
             // EXP2 is laid out as EXP2 ( a , b ). The index jumps over the open paren, shows only
             // "a, b" and steps past the close paren, so the operator name itself is not displayed.
-            if (node.Operator == MathOperator.EXP2)
+            if (node.Operator == MathOperator.exp2)
             {
               i += 2;
               strBldr.Append(InfixList[i++].OperandRef.GetDisplayText());
@@ -310,13 +310,13 @@ namespace LANTALOR.Net.FlowWorks
               strBldr.Append(' ');
             break;
 
-          case NodeType.COMMA:
+          case NodeType.Comma:
             strBldr.Append(',');
             break;
-          case NodeType.OPEN:
+          case NodeType.OpenParen:
             strBldr.Append('(');
             break;
-          case NodeType.CLOSE:
+          case NodeType.CloseParen:
             strBldr.Append(')');
             break;
         }
@@ -329,7 +329,7 @@ namespace LANTALOR.Net.FlowWorks
     //----------------------------------------------------------------------//
     private bool NodeIsNotParen(CMathNode node)
     {
-      return node.NodeType != NodeType.OPEN && node.NodeType != NodeType.CLOSE;
+      return node.NodeType != NodeType.OpenParen && node.NodeType != NodeType.CloseParen;
     }
 
     //----------------------------------------------------------------------//

@@ -79,7 +79,7 @@ namespace LANTALOR.Net.FlowWorks
             if (strArray[cOffset] != "Call")
             {
                 // Parse the return expression			
-                ReturnDataItem = new CDataItemRef(strArray[cOffset++], this.FieldEncoding);
+                ReturnDataItem = new CDataItemRef(strArray[cOffset++], this.FieldEncoding, Block?.OID);
 
                 if (strArray[cOffset] != "=")
                     return false;
@@ -93,7 +93,7 @@ namespace LANTALOR.Net.FlowWorks
 
             // The leading character of the chart OID token is stripped before the OID is built,
             // and the same is done for parameter OIDs below.
-            COID subchartOID = new COID(strArray[cOffset].Substring(1), COID.OIDType.NotRTID);
+            COID subchartOID = new COID(strArray[cOffset].Substring(1), COID.OIDType.DALSALIA);
             this.Subchart = this.Block.Flowchart.FCContainer.FindByOID(subchartOID);
 
             // The map list is rebuilt from the chart's parameters before any arguments are filled
@@ -131,7 +131,7 @@ namespace LANTALOR.Net.FlowWorks
 
                 ++cOffset;
 
-                COID paramOID = new COID(strArray[cOffset].Substring(1), COID.OIDType.NotRTID);
+                COID paramOID = new COID(strArray[cOffset].Substring(1), COID.OIDType.DALSALIA);
 
                 ++cOffset;
 
@@ -229,7 +229,7 @@ namespace LANTALOR.Net.FlowWorks
 
             // For an external module that declares a return item, the call must assign the result
             // to something.
-            if (Subchart.Kind == FCKind.Module)
+            if (Subchart.Kind == FCKind.ExtModule)
             {
                 // Return DI must be mapped.
                 if (ReturnDataItem == null)
@@ -334,7 +334,7 @@ namespace LANTALOR.Net.FlowWorks
             if (Subchart.OID == null && ParamMapList.Count == 0 && ReturnDataItem == null)
             {
                 Connection conn = Block.Connections.OutConnection;
-                Token tok = conn.OneScanWait ? Token.OneScanWaitAfter : Token.Goto;
+                Token tok = conn.OneScanWait ? Token.RETVALWAIT : Token.RETVAL;
                 tokenStack.Add(tok);
                 CBlockRef destinationBlockRef = conn.DestBlock.BlockRef;
                 tokenStack.AddUInt16(destinationBlockRef.RelativeNumber);
@@ -349,10 +349,10 @@ namespace LANTALOR.Net.FlowWorks
 
             switch (Subchart.OID.ChartKind)
             {
-                case FCKind.Subroutine:
+                case FCKind.Subchart:
                     TokenizeSubchartCall (tokenStack, Block, (CFlowchart) subchart);
                     break;
-                case FCKind.Module:
+                case FCKind.ExtModule:
                     TokenizeExternalFunctionCall (tokenStack, Block, (CExternalModule) subchart);
                     break;
                 default:
@@ -414,7 +414,7 @@ namespace LANTALOR.Net.FlowWorks
             // jump, so no parameter setup is emitted.
             if (subchart.Unused || (subchart.Simulation && !simulation))
             {
-                Token eToken = oneScanWait ? Token.OneScanWaitAfter : Token.Goto;
+                Token eToken = oneScanWait ? Token.RETVALWAIT : Token.RETVAL;
                 tokenStack.Add(eToken);
                 tokenStack.AddUInt16(destBlockRef.RelativeNumber);
                 return tokenStack.GetCountFromStart();
@@ -429,7 +429,7 @@ namespace LANTALOR.Net.FlowWorks
                 if (paramMap == null)
                     return 0;
 
-                tokenStack.Add(Token.CallParam);
+                tokenStack.Add(Token.SUBCHARTPARAM);
                 // Each CallParam header is 1 token plus 2 ushorts, and TokenizeArrayHelper relies
                 // on that fixed size.
                 tokenStack.AddUInt16(subchart.Order);
@@ -442,71 +442,62 @@ namespace LANTALOR.Net.FlowWorks
                     case CConstItemRef constValue:
                         switch (constValue.DataType)
                         {
-                            case DataItemType.Empty:
+                            case DataItemType.Null:
                                 {
                                     App.DebugAssert(false);
                                     return 0;
                                 }
-                            case DataItemType.ConstFloat:
+                            case DataItemType.FloatConst:
                                 tokenStack.AddUInt32(0x550000u);
                                 tokenStack.AddDouble(paramMap.GetFloatValue());
                                 break;
 
-                            case DataItemType.ConstInteger:
+                            case DataItemType.IntegerConst:
                                 tokenStack.AddUInt32(0x500000u);
                                 tokenStack.AddUInt32(paramMap.GetDWordValue());
                                 break;
 
-                            case DataItemType.ConstBoolean:
+                            case DataItemType.BitConst:
                                 tokenStack.AddUInt32(0x500000u);
                                 tokenStack.AddUInt32(paramMap.GetDWordValue());
                                 break;
 
-                            case DataItemType.ConstByte:
+                            case DataItemType.ByteConst:
                                 tokenStack.AddUInt32(0x500000u);
                                 tokenStack.AddUInt32(paramMap.GetByteValue());
                                 break;
 
-                            case DataItemType.ConstEnum:
+                            case DataItemType.Enum:
                                 tokenStack.AddUInt32(0x500000u);
                                 tokenStack.AddUInt32(paramMap.GetByteValue());
                                 break;
 
-                            case DataItemType.ConstComment:
+                            case DataItemType.StringConst:
                                 string comment = paramMap.GetStringValue();
                                 tokenStack.AddUInt32(0x560000u);
                                 tokenStack.AddString(comment);
                                 break;
 
-                            case DataItemType.ConstCoil:
-                                break;
-
-                            case DataItemType.ConstDiscreteInput:
-                                break;
-
-                            case DataItemType.ConstProcessInput:
-                                break;
-
-                            case DataItemType.ConstTimeHP:
+                            case DataItemType.CurrentTime:
                                 break;
                         }
                         break;
                     case CDataItemRef dataItemRef:
                         switch (dataItemRef.BaseType)
                         {
-                            case DataItemType.RuntimeID:
-                                App.DebugAssert(chart.Kind == FCKind.Subroutine);
+                            case DataItemType.RTID:
+                                App.DebugAssert(chart.Kind == FCKind.Subchart);
                                 dataItemRef.TokenizeRuntimeID(tokenStack, LoadHint.None);
                                 break;
                             case DataItemType.Array:
-                            case DataItemType.LocalArray:
+                            case DataItemType.ArrayParam:
                                 // An array argument has its index computation spliced in ahead of
                                 // the CallParam header just emitted.
                                 TokenizeArrayHelper(dataItemRef, tokenStack, (ushort)subchart.Order, (ushort)i);
                                 break;
                             case DataItemType.Local:
                                 {
-                                    App.DebugAssert(chart.Kind == FCKind.Subroutine);
+                                    App.DebugAssert(chart.Kind == FCKind.Subchart);
                                     int local = chart.ParamList.IndexOf(dataItemRef.DataItem);
                                     App.DebugAssert(!(local == -1));
                                     if (dataItemRef.IsArray)
@@ -539,7 +530,7 @@ namespace LANTALOR.Net.FlowWorks
             }
 
             // Call Subchart(ushort wChartOrder)
-            tokenStack.Add(Token.CallSubchart);
+            tokenStack.Add(Token.CALLSUBCHART);
             // The chart order is emitted after every CallParam, followed by the destination block,
             // so the runtime returns to the next block.
             ushort wChartOrder = (ushort)subchart.Order;
@@ -560,7 +551,7 @@ namespace LANTALOR.Net.FlowWorks
             TokenizeEFBParams(tokenStack, efbModule);
 
             // Call the chart
-            tokenStack.Add(Token.CallExtChart);
+            tokenStack.Add(Token.DOEFBFUNCTION);
             tokenStack.AddString(efbModule.FileName);
             tokenStack.AddUInt32(efbModule.CommandID);
             tokenStack.AddUInt32(efbModule.Timeout);
@@ -573,7 +564,7 @@ namespace LANTALOR.Net.FlowWorks
 
             // Remember to jump to next block.
             Connection conn = Block.Connections.OutConnection;
-            Token tok = conn.OneScanWait ? Token.OneScanWaitAfter : Token.Goto;
+            Token tok = conn.OneScanWait ? Token.RETVALWAIT : Token.RETVAL;
             tokenStack.Add(tok);
             CBlockRef destinationBlockRef = conn.DestBlock.BlockRef;
             tokenStack.AddUInt16(destinationBlockRef.RelativeNumber);
@@ -603,10 +594,10 @@ namespace LANTALOR.Net.FlowWorks
 
                 // TypeIndex parameters are encoded as a runtime ID, so that the runtime picks the
                 // passing form, and they are placed by number.
-                if (di.PassBy == ParamPassBy.TypeIndex)
+                if (di.PassBy == ParamPassBy.TypeAndIndex)
                 {
                     TokenizeTypeAndIndexFormat(tokenStack, paramMap);
-                    tokenStack.Add(Token.EFBPlaceParam);
+                    tokenStack.Add(Token.STOREEFB);
                     tokenStack.AddUInt16(efbParamNo++);
                     continue;
                 }
@@ -615,52 +606,52 @@ namespace LANTALOR.Net.FlowWorks
 
                 switch (diType)
                 {
-                    case DataItemType.Empty:
+                    case DataItemType.Null:
                         App.DebugAssert(false, "LANTALOR_WARNING");
                         continue;
 
-                    case DataItemType.ConstInteger:     // Fall through
-                    case DataItemType.ConstBoolean:     // Fall through
+                    case DataItemType.IntegerConst:     // Fall through
+                    case DataItemType.BitConst:     // Fall through
                         {
                             // Tokenize parameter for push
-                            tokenStack.Add(Token.PushConstInt4);
+                            tokenStack.Add(Token.PUSH);
                             tokenStack.AddInt32(paramMap.GetLongValue());
 
                             // Put the owner of the parameter stack onto the stack
-                            tokenStack.Add(Token.EFBPlaceParam);
+                            tokenStack.Add(Token.STOREEFB);
                             tokenStack.AddUInt16(efbParamNo++);
                         }
                         continue;
 
-                    case DataItemType.ConstFloat:
+                    case DataItemType.FloatConst:
                         {
                             // Tokenize parameter for push
-                            tokenStack.Add(Token.PushConstReal);
+                            tokenStack.Add(Token.PUSHDOUBLE);
                             tokenStack.AddDouble(paramMap.GetFloatValue());
 
                             // Put the owner of the parameter stack onto the stack
-                            tokenStack.Add(Token.EFBPlaceParam);
+                            tokenStack.Add(Token.STOREEFB);
                             tokenStack.AddUInt16(efbParamNo++);
                         }
                         continue;
 
-                    case DataItemType.ConstByte:        //Fall through
-                    case DataItemType.ConstEnum:
+                    case DataItemType.ByteConst:        //Fall through
+                    case DataItemType.Enum:
                         {
                             // Tokenize parameter for push
-                            tokenStack.Add(Token.PushConstByte);
+                            tokenStack.Add(Token.PUSHWORD);
                             tokenStack.AddUInt16(paramMap.GetByteValue());
 
                             // Put the owner of the parameter stack onto the stack
-                            tokenStack.Add(Token.EFBPlaceParam);
+                            tokenStack.Add(Token.STOREEFB);
                             tokenStack.AddUInt16(efbParamNo++);
                         }
                         continue;
 
-                    case DataItemType.ConstComment:
+                    case DataItemType.StringConst:
                         {
                             // Add tokens to copy parameter onto stack
-                            tokenStack.Add(Token.PushConstString);          // load a static string to payload
+                            tokenStack.Add(Token.PushString);          // load a static string to payload
                             string str = paramMap.GetStringValue();
                             // The payload length includes a terminating character. For example
                             // "abc" takes 4.
@@ -668,12 +659,12 @@ namespace LANTALOR.Net.FlowWorks
                             tokenStack.AddString(str);
 
                             // Put the owner of the parameter stack onto the stack
-                            tokenStack.Add(Token.EFBPlaceParam);
+                            tokenStack.Add(Token.STOREEFB);
                             tokenStack.AddUInt16(efbPayloadOffset++);
                         }
                         continue;
 
-                    case DataItemType.RuntimeID:
+                    case DataItemType.RTID:
                         continue;
 
                     case DataItemType.Local:
@@ -698,12 +689,12 @@ namespace LANTALOR.Net.FlowWorks
                         // Put the owner of the parameter stack onto the stack
                         if (diType == DataItemType.Float)
                         {
-                            tokenStack.Add(Token.EFBPlaceParamReal);
+                            tokenStack.Add(Token.STORESTREFB);
                             tokenStack.AddUInt16(efbPayloadOffset++);
                         }
                         else
                         {
-                            tokenStack.Add(Token.EFBPlaceParam);
+                            tokenStack.Add(Token.STOREEFB);
                             tokenStack.AddUInt16(efbParamNo++);
                         }
                     }
@@ -729,8 +720,8 @@ namespace LANTALOR.Net.FlowWorks
 
             switch(returnType)
             {
-                case DataItemType.RuntimeID:
-                    App.DebugAssert(Block.Flowchart.Kind == FCKind.Main);
+                case DataItemType.RTID:
+                    App.DebugAssert(Block.Flowchart.Kind == FCKind.Standard);
                     break;
 
                 case DataItemType.Local:
@@ -767,9 +758,9 @@ namespace LANTALOR.Net.FlowWorks
                 switch (paramMap.ArgumentRef.RootType)
                 {
                     case DataItemType.CommParam:
-                    case DataItemType.ConstInteger:
-                    case DataItemType.ConstEnum:
-                    case DataItemType.ConstFloat:
+                    case DataItemType.IntegerConst:
+                    case DataItemType.Enum:
+                    case DataItemType.FloatConst:
                         // Constants cannot receive an output value, so a by-value constant only
                         // raises a warning, but the slot counter still advances.
                         if (di.PassBy == ParamPassBy.Value) // Ignore Type and Index params
@@ -780,7 +771,7 @@ namespace LANTALOR.Net.FlowWorks
                         i++;
                         break;
 
-                    case DataItemType.ConstComment:
+                    case DataItemType.StringConst:
                         if (di.PassBy == ParamPassBy.Value) // Ignore Type and Index params
                         {
                             string str = string.Format(Resources.FlowWorks_Resources.IDS_EXTMOD_RETTYPE_INVALID, Block.Number, k.DIType2Text[paramMap.ArgumentRef.RootType]);
@@ -791,20 +782,20 @@ namespace LANTALOR.Net.FlowWorks
 
                     // An unmapped parameter stops the unload pass after an error has been
                     // reported.
-                    case DataItemType.Empty:
+                    case DataItemType.Null:
                         {
                             string str = string.Format(Resources.FlowWorks_Resources.IDS_SOME_PARMS_NOT_SPECIFIED, Block.Number);
                             BuildInformation.AddMessageFW(CFCCompiler.Context, str, Severity.Error);
                         }
                         return;
 
-                    case DataItemType.RuntimeID:
+                    case DataItemType.RTID:
                         App.DebugAssert(false);
                         break;
 
                     case DataItemType.Local:
                         {
-                            App.DebugAssert(Block.Flowchart.Kind == FCKind.Main);
+                            App.DebugAssert(Block.Flowchart.Kind == FCKind.Standard);
                             COID localOID = this.ReturnDataItem.DataItem.OID;
                             CDataItem localDI = Block.DataWorks.FindByOID(localOID);
                             App.DebugAssert(localDI.BaseType == DataItemType.Local);
@@ -819,7 +810,7 @@ namespace LANTALOR.Net.FlowWorks
                                     i++;
                                     break;
                                 }
-                                tokenStack.Add(Token.EFBUnload2);
+                                tokenStack.Add(Token.LOADEFB);
                                 tokenStack.AddUInt16(i++);
                                 CDataItemRef indirectDataItemRef = (CDataItemRef)paramMap.ArgumentRef;
                                 if (indirectDataItemRef.GetNumberIndexes() != 0)
@@ -837,7 +828,7 @@ namespace LANTALOR.Net.FlowWorks
                                         j++;
                                         break;
                                     }
-                                    tokenStack.Add(Token.EFBUnload3);
+                                    tokenStack.Add(Token.LOADSTREFB);
                                     tokenStack.AddUInt16(j++);
                                 }
                                 else
@@ -847,7 +838,7 @@ namespace LANTALOR.Net.FlowWorks
                                         i++;
                                         break;
                                     }
-                                    tokenStack.Add(Token.EFBUnload2);
+                                    tokenStack.Add(Token.LOADEFB);
                                     tokenStack.AddUInt16(i++);
                                 }
                                 tokenStack.Add(GetSaveTokenForExternalFunction(localType));
@@ -871,7 +862,7 @@ namespace LANTALOR.Net.FlowWorks
                                     j++;
                                     break;
                                 }
-                                tokenStack.Add(Token.EFBUnload3);
+                                tokenStack.Add(Token.LOADSTREFB);
                                 tokenStack.AddUInt16(j);
                             }
                             else
@@ -881,7 +872,7 @@ namespace LANTALOR.Net.FlowWorks
                                     i++;
                                     break;
                                 }
-                                tokenStack.Add(Token.EFBUnload2);
+                                tokenStack.Add(Token.LOADEFB);
                                 tokenStack.AddUInt16(i);
                             }
                             tokenStack.Add(GetSaveTokenForExternalFunction(refDIType));
@@ -896,7 +887,7 @@ namespace LANTALOR.Net.FlowWorks
                                 j++;
                                 break;
                             }
-                            tokenStack.Add(Token.EFBUnload3);
+                            tokenStack.Add(Token.LOADSTREFB);
                             tokenStack.AddUInt16(j++);
                             tokenStack.Add(GetSaveTokenForExternalFunction(paramMap.ArgumentRef.RootType));
                             
@@ -910,7 +901,7 @@ namespace LANTALOR.Net.FlowWorks
                                 i++;
                                 break;
                             }
-                            tokenStack.Add(Token.EFBUnload2);
+                            tokenStack.Add(Token.LOADEFB);
                             tokenStack.AddUInt16(i++);
                             tokenStack.Add(GetSaveTokenForExternalFunction(paramMap.ArgumentRef.RootType));
                             
@@ -928,30 +919,30 @@ namespace LANTALOR.Net.FlowWorks
         {
             switch (diType)
             {
-                case DataItemType.Integer:
+                case DataItemType.Number:
                 case DataItemType.Byte:
                     // The save and load tables must map each type to matching tokens. Unsupported
                     // types warn and give token 0.
-                    return Token.LocalStateReal;
+                    return Token.SAVEDWORD;
 
                 case DataItemType.Enum:
                 case DataItemType.String:
-                    return Token.LocalStateString;
+                    return Token.SAVESTR;
 
-                case DataItemType.Word:
-                case DataItemType.DInt:
-                    return Token.LocalStateInt;
+                case DataItemType.Register:
+                case DataItemType.Counter:
+                    return Token.SAVEWORD;
 
-                case DataItemType.Time:
-                    return Token.LocalStateAddr;
+                case DataItemType.CurrentTime:
+                    return Token.SAVEDWORD;
 
                 case DataItemType.Float:
-                    return Token.LocalStateFloat;
+                    return Token.SAVEFLOAT;
             
-                case DataItemType.Bit:
-                case DataItemType.Boolean:
-                case DataItemType.Coil:
-                    return Token.LocalState;    
+                case DataItemType.Flag:
+                case DataItemType.Input:
+                case DataItemType.Output:
+                    return Token.SAVEBIT;    
             }
             string str = string.Format(Resources.FlowWorks_Resources.IDS_EXTMOD_RETTYPE_INVALID, Block.Number, k.DIType2Text[diType]);
             BuildInformation.AddMessageFW(CFCCompiler.Context, str, Severity.Warning);
@@ -963,28 +954,28 @@ namespace LANTALOR.Net.FlowWorks
         {
             switch (diType)
             {
-                case DataItemType.Integer:
+                case DataItemType.Number:
                 case DataItemType.Byte:
-                    return Token.LocalLoadReal;
+                    return Token.LoadDWORD;
 
                 case DataItemType.Enum:
                 case DataItemType.String:
-                    return Token.LocalLoadString;
+                    return Token.LoadString;
 
-                case DataItemType.Word:
-                case DataItemType.DInt:
-                    return Token.LocalLoadInt;
+                case DataItemType.Register:
+                case DataItemType.Counter:
+                    return Token.LoadWORD;
 
-                case DataItemType.Time:
-                    return Token.LocalLoadAddr;
+                case DataItemType.CurrentTime:
+                    return Token.LoadRef;
 
                 case DataItemType.Float:
-                    return Token.LocalLoadFloat;
+                    return Token.LoadFloat;
 
-                case DataItemType.Bit:
-                case DataItemType.Boolean:
-                case DataItemType.Coil:
-                    return Token.LocalLoad;
+                case DataItemType.Flag:
+                case DataItemType.Input:
+                case DataItemType.Output:
+                    return Token.LoadBitAsDWORD;
             }
             string str = string.Format(Resources.FlowWorks_Resources.IDS_EXTMOD_RETTYPE_INVALID, Block.Number, k.DIType2Text[diType]);
             BuildInformation.AddMessageFW(CFCCompiler.Context, str, Severity.Warning);
@@ -1001,7 +992,7 @@ namespace LANTALOR.Net.FlowWorks
             // compute the array index using an intermediary stack.
             var arrayIndexStack = new CLantalorStack();
 
-            diRef.TokenizeRuntimeID(arrayIndexStack, LoadHint.ArrayIndexOnly);
+            diRef.TokenizeRuntimeID(arrayIndexStack, LoadHint.None);
 
             // insert it into the stack before the last push param token (param tokens are fixed length)
             int dwEndOfTokens = tokenStack.Count - 5;            // last param token is fixed size
@@ -1030,13 +1021,13 @@ namespace LANTALOR.Net.FlowWorks
 
             switch (mold)
             {
-                case DataItemType.Empty:
+                case DataItemType.Null:
                 case DataItemType.Local:
-                case DataItemType.RuntimeID:
-                case DataItemType.ConstInteger:
-                case DataItemType.ConstEnum:
-                case DataItemType.ConstFloat:
-                case DataItemType.ConstComment:
+                case DataItemType.RTID:
+                case DataItemType.IntegerConst:
+                case DataItemType.Enum:
+                case DataItemType.FloatConst:
+                case DataItemType.StringConst:
                     // NOT a valid param to be passed via TYPANDINDEX()
                     string strDIType = k.DIType2Text[paramMap.GetMappedType()];
                     string str = string.Format(Resources.FlowWorks_Resources.IDS_CANT_ENCODE_IT, Block.Number.ToString(), strDIType);
@@ -1049,13 +1040,13 @@ namespace LANTALOR.Net.FlowWorks
                         CRTID mapping = ((CDataItemRef)paramMap.ArgumentRef).GetRTID();
                         switch (mapping.RootType)
                         {
-                            case DataItemType.LocalRTID:
-                            case DataItemType.ParameterRTID:
+                            case DataItemType.Local:
+                            case DataItemType.Param:
                                 // pass an higher-order element to denote a local or param
-                                tokenStack.Add(Token.PushConstInt4_LocalRTID);
+                                tokenStack.Add(Token.LoadRef);
                                 break;
                             default:
-                                tokenStack.Add(Token.PushConstInt4);
+                                tokenStack.Add(Token.PUSH);
                                 break;
                         }
                         tokenStack.AddUInt32(mapping.RawValue);
@@ -1074,8 +1065,8 @@ namespace LANTALOR.Net.FlowWorks
             DataItemType mold = paramMap.GetMappedType();
             if (mold == DataItemType.Array)
             {
-                DataItemType ott = DataItemType.Empty;        // type
-                DataItemType eIntended = DataItemType.Empty;  // type
+                DataItemType ott = DataItemType.Null;        // type
+                DataItemType eIntended = DataItemType.Null;  // type
 
                 CDataItemRef diRef = (CDataItemRef)paramMap.ArgumentRef;
                 CDataItem thisDI = diRef.DataItem;
@@ -1089,7 +1080,7 @@ namespace LANTALOR.Net.FlowWorks
 
                 // Because eIntended stays Empty, this reports an error whenever the argument is
                 // not an array or local item.
-                if ((eIntended != ott && eIntended != DataItemType.Any) || ott == DataItemType.Empty)
+                if ((eIntended != ott && eIntended != DataItemType.AnyArray) || ott == DataItemType.Null)
                 {
                     string str = string.Format(Resources.FlowWorks_Resources.ERROR_CALL_ArrayParamMappedToWrongType, paramIndex);
                     AddValidationError(mode, str, Severity.Error);
@@ -1121,7 +1112,7 @@ namespace LANTALOR.Net.FlowWorks
                     return false;
                 }
 
-                if (type == DataItemType.ConstInteger)
+                if (type == DataItemType.IntegerConst)
                 {
                     // Check for conforming values
                     int dwValue = constDataRef.GetLongConstantValue();
@@ -1133,16 +1124,16 @@ namespace LANTALOR.Net.FlowWorks
                             // the 16-bit signed range, for example 40000 fails.
                             bSuccess = dwValue >= 0 && dwValue <= 9999;
                             break;
-                        case DataItemType.Integer:
+                        case DataItemType.Number:
                             bSuccess = dwValue >= short.MinValue && dwValue <= short.MaxValue;
                             break;
-                        case DataItemType.DInt:
+                        case DataItemType.Counter:
                             // Every int passes the DInt check, so it adds no limit.
                             bSuccess = dwValue >= int.MinValue && dwValue <= int.MaxValue;
                             break;
-                        case DataItemType.Bit:
-                        case DataItemType.Boolean:
-                        case DataItemType.Coil:
+                        case DataItemType.Flag:
+                        case DataItemType.Input:
+                        case DataItemType.Output:
                             // Boolean-like parameters accept only 0 or 1.
                             bSuccess = dwValue == 0 || dwValue == 1;
                             break;
@@ -1195,34 +1186,34 @@ namespace LANTALOR.Net.FlowWorks
         {
             switch (eType)
             {
-                case DataItemType.Bit:
-                case DataItemType.Boolean:
-                case DataItemType.Coil:
-                    return DataItemType.ConstBoolean;
+                case DataItemType.Flag:
+                case DataItemType.Input:
+                case DataItemType.Output:
+                    return DataItemType.BitConst;
 
                 case DataItemType.String:
                     // String parameters take a byte constant, and Time parameters take a float
                     // constant.
-                    return DataItemType.ConstByte;
+                    return DataItemType.ByteConst;
 
                 case DataItemType.Enum:
-                    return DataItemType.ConstEnum;
+                    return DataItemType.Enum;
 
-                case DataItemType.Time:
-                    return DataItemType.ConstFloat;
+                case DataItemType.CurrentTime:
+                    return DataItemType.FloatConst;
 
-                case DataItemType.Word:
-                case DataItemType.Structure:
+                case DataItemType.Register:
+                case DataItemType.Struct:
                 case DataItemType.Array:
                 case DataItemType.Float:
-                    return DataItemType.Empty;
+                    return DataItemType.Null;
 
                 default:
                     break;
             }
 
             // Any type not listed, including Integer, Byte and DInt, takes an integer constant.
-            return DataItemType.ConstInteger;
+            return DataItemType.IntegerConst;
         }
         #endregion
 

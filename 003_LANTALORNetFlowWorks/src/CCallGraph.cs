@@ -54,13 +54,13 @@ namespace LANTALOR.Net.FlowWorks {
 
         private void FindLeaves() {
             foreach (var callDef in _callDefList) {
-                Debug.Assert(callDef.CalledChartOID.ChartKind != FCKind.Flowchart);
-                if (callDef.CalledChartOID.ChartKind == FCKind.Flowchart) continue;
+                Debug.Assert(callDef.CalledChartOID.ChartKind != FCKind.Standard);
+                if (callDef.CalledChartOID.ChartKind == FCKind.Standard) continue;
 
                 bool   isLeaf  = _callDefList.Find(o => callDef.CalledChartOID == o.CallingChartOID) == null;
                 if (!isLeaf) continue;
 
-                bool isEFB = callDef.CalledChartOID.ChartKind == FCKind.ExternFB ;
+                bool isEFB = callDef.CalledChartOID.ChartKind == FCKind.ExtModule ;
 
                 var node = NodeList.Find(o => o.ChartOID == callDef.CalledChartOID);
                 if (node != null) continue;
@@ -166,7 +166,7 @@ namespace LANTALOR.Net.FlowWorks {
         }
 
         private void AddRootNode(CallNode node) {
-            Debug.Assert(node.ChartOID.ChartKind == FCKind.Flowchart);
+            Debug.Assert(node.ChartOID.ChartKind == FCKind.Standard);
             if (RootNodes.Find(o => o.ChartOID == node.ChartOID) == null) RootNodes.Add(node);
         }
 

@@ -15,7 +15,7 @@ namespace LANTALOR.Net.FlowWorks {
         public CallChainList(CFlowchartBase chart) {
             _flowchart = chart;
             _flowWorks = chart.FlowWorks;
-            if (chart.Kind == FCKind.SubChart)
+            if (chart.Kind == FCKind.Subchart)
                 LoadContextsRecursively(_flowchart);
         }
 
@@ -38,7 +38,7 @@ namespace LANTALOR.Net.FlowWorks {
                 if (_callChain == null) _callChain = new CallChain();
 
                 _callChain.Add(callDef);
-                if (callingChart.Kind == FCKind.SubChart) {
+                if (callingChart.Kind == FCKind.Subchart) {
                     LoadContextsRecursively(callingChart);
                 } else {
                     // Built callee-first, reversed so the chain reads from the top-level chart

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.Flowchart;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.Resources;
 
@@ -56,7 +55,7 @@ namespace LANTALOR.Net.FlowWorks
 			: base(block)
 		{
 			Empty();
-			FieldEncoding = COID.FieldEncode.ID;
+			FieldEncoding = COID.FieldEncode.EmbedAllButArrays;
 		}
 
 		public CComExpression(CExpressionBase expression)
@@ -64,7 +63,7 @@ namespace LANTALOR.Net.FlowWorks
 		{
 			// The copy is rebuilt by reparsing the source block's text, not by copying fields.
 			string comStr = expression.Block.ExpressionString;
-			FieldEncoding = COID.FieldEncode.ID;
+			FieldEncoding = COID.FieldEncode.EmbedAllButArrays;
 			ParseIntoExpression(comStr);
 		}
 
@@ -137,7 +136,7 @@ namespace LANTALOR.Net.FlowWorks
 
 			// The block must validate after parsing, and writing it back must reproduce the input
 			// text exactly. New fields therefore have to be both parsed and written.
-			App.DebugAssert(Validate(ValidateMode.Full));
+			App.DebugAssert(Validate(ValidateMode.Verify));
 			// Verify that string-to-block-to-string parsing worked.
 			string csParsedExpression = GetExpressionString();
 			App.DebugAssert(csParsedExpression == csExpression);
@@ -151,7 +150,7 @@ namespace LANTALOR.Net.FlowWorks
 				string csMsg = String.Format(FlowWorks_Resources.WARNING_BLOCK_EXPRESSION_EMPTY, Block.Type);
 				return AddValidationError(mode, csMsg, Severity.Error);
 			}
-			if (DIPortRef.Validate(mode, CFCCompiler.Context, ToolType.Flowcharts, CItemRef.Validation.CheckTagValue) == false)
+			if (DIPortRef.Validate(mode, CFCCompiler.Context, ToolType.FlowView, CItemRef.Validation.Standard) == false)
 			{
 				App.DebugAssert(false);
 				return false;
@@ -161,7 +160,7 @@ namespace LANTALOR.Net.FlowWorks
 				return true;
 			if (DIDataRef == null)
 				return AddValidationError(mode, FlowWorks_Resources.ComBlock_MissingDIRef, Severity.Warning);
-			if (DIDataRef.DataItem.BaseType == DataItemType.LocalVariable)
+			if (DIDataRef.DataItem.BaseType == DataItemType.Local)
 			{
 				AddValidationError(mode, FlowWorks_Resources.ComBlock_LocalDataItemsNotAllowed, Severity.Warning);
 				return false;
@@ -169,14 +168,14 @@ namespace LANTALOR.Net.FlowWorks
 
 			if (DIDataRef.IsArrayEx)
 			{
-				if (DIDataRef.RootType == DataItemType.StringVariable) // string[]
+				if (DIDataRef.RootType == DataItemType.String) // string[]
 				{
-					if (DIDataRef.Validate(mode, CFCCompiler.Context, ToolType.Flowcharts, CItemRef.Validation.RequireArray) == false)
+					if (DIDataRef.Validate(mode, CFCCompiler.Context, ToolType.FlowView, CItemRef.Validation.ArrayMustHaveIndex) == false)
 						return AddValidationError(mode, FlowWorks_Resources.ComBlock_StringArrayMissingIndex, Severity.Warning);
 				}
 				else  // byte[] or int/flag/float[]
 				{
-					if (DIDataRef.Validate(mode, CFCCompiler.Context, ToolType.Flowcharts, CItemRef.Validation.NoArray) == false)
+					if (DIDataRef.Validate(mode, CFCCompiler.Context, ToolType.FlowView, CItemRef.Validation.ArrayCannotHaveIndex) == false)
 						return AddValidationError(mode, FlowWorks_Resources.ComBlock_ByteArrayHasIndex, Severity.Warning);;
 				}
 			}
@@ -202,9 +201,9 @@ namespace LANTALOR.Net.FlowWorks
 					return AddValidationError(mode, FlowWorks_Resources.ComBlock_CountOutOfRange, Severity.Warning);
 				// A byte array bounds the count by its array size. Any non-integer root is treated
 				// as a string and bounded by its maximum length.
-				if (DIDataRef.RootType == DataItemType.IntegerVariable)
+				if (DIDataRef.RootType == DataItemType.Byte)
 				{
-					if (DIDataRef.BaseType == DataItemType.ByteType)
+					if (DIDataRef.BaseType == DataItemType.Byte)
 					{
 						if (nLongCount > DIDataRef.DataItem.GetArraySize())
 							return AddValidationError(mode, FlowWorks_Resources.ComBlock_CountTooBig, Severity.Warning);
@@ -239,7 +238,7 @@ namespace LANTALOR.Net.FlowWorks
 					else if (CountRef is CConstItemRef)
 						comStr.Append($"{((CConstItemRef)CountRef).GetLongConstantValue()},");
 					else
-						comStr.Append(CountRef.GetStringForExpression(COID.FieldEncode.Tag) + ",");
+						comStr.Append(CountRef.GetStringForExpression(COID.FieldEncode.EmbedAllButArrays) + ",");
 					comStr.Append(ReadTermCRLFOption ? "1," : "0,");
 					comStr.Append(ReadTermCharOption ? "1," : "0,");
 					comStr.Append(ReadTermCopyOption ? "1," : "0,");
@@ -255,7 +254,7 @@ namespace LANTALOR.Net.FlowWorks
 					else if (CountRef is CConstItemRef)
 						comStr.Append($"{((CConstItemRef)CountRef).GetLongConstantValue()},");
 					else
-						comStr.Append(CountRef.GetStringForExpression(COID.FieldEncode.Tag) + ",");
+						comStr.Append(CountRef.GetStringForExpression(COID.FieldEncode.EmbedAllButArrays) + ",");
 					comStr.Append(WriteTermCRLFOption ? "1," : "0,");
 					comStr.Append(WriteTermCharOption ? "1," : "0,");
 					comStr.Append($"{WriteTerminationChar})");
@@ -383,18 +382,18 @@ namespace LANTALOR.Net.FlowWorks
 				return;
 			// A block with no count still emits a count, the constant 0, so every read and write
 			// token sequence has the same shape.
-			CItemRef countItemRef = CountRef ?? new CConstItemRef(DataItemType.CountOfType, "0");
+			CItemRef countItemRef = CountRef ?? new CConstItemRef(DataItemType.IntegerConst, "0");
 			tokenStack.SetStartCount();
 			switch (ComOperation)
 			{
 				case ComOperation.Read:
 					// The count and the array indexes are emitted before the opcode token.
 					// Changing this order changes the token stream the runtime receives.
-					countItemRef.TokenizeItemRef(tokenStack, Token.ComReadMode);
-					DIDataRef.TokenizeArrayIndexes(tokenStack, LoadHint.Second);
+					countItemRef.TokenizeItemRef(tokenStack, Token.LoadDWORD);
+					DIDataRef.TokenizeArrayIndexes(tokenStack, LoadHint.None);
 					tokenStack.Add(Token.COMRead);
 					DIPortRef.TokenizeItemRef(tokenStack);
-					DIDataRef.TokenizeItemRef(tokenStack, LoadHint.Third);
+					DIDataRef.TokenizeItemRef(tokenStack, LoadHint.None);
 					tokenStack.Add(ReadTerminationChar);
 					// Runtime bit layout: char = 0x1, CR/LF = 0x2, copy = 0x4. For example, char
 					// plus copy gives 0x05.
@@ -403,11 +402,11 @@ namespace LANTALOR.Net.FlowWorks
 					break;
 
 				case ComOperation.Write:
-					countItemRef.TokenizeItemRef(tokenStack, Token.ComReadMode);
-					DIDataRef.TokenizeArrayIndexes(tokenStack, LoadHint.Second);
+					countItemRef.TokenizeItemRef(tokenStack, Token.LoadDWORD);
+					DIDataRef.TokenizeArrayIndexes(tokenStack, LoadHint.None);
 					tokenStack.Add(Token.COMWrite);
 					DIPortRef.TokenizeItemRef(tokenStack);
-					DIDataRef.TokenizeItemRef(tokenStack, LoadHint.Third);
+					DIDataRef.TokenizeItemRef(tokenStack, LoadHint.None);
 					tokenStack.Add(WriteTerminationChar);
 					int writeFlags = 0x00;
 					// Only one write termination bit is emitted, and char takes precedence over
@@ -473,7 +472,7 @@ namespace LANTALOR.Net.FlowWorks
 			else if (fields[6].StartsWith("$"))
 				CountRef = CreateDataItemRef(fields[6], Block.OID);
 			else
-				CountRef = new CConstItemRef(DataItemType.CountOfType, fields[6]);
+				CountRef = new CConstItemRef(DataItemType.IntegerConst, fields[6]);
 
 			ReadTermCRLFOption = (fields[8] == "1");
 			ReadTermCharOption = (fields[10] == "1");
@@ -507,7 +506,7 @@ namespace LANTALOR.Net.FlowWorks
 			else if (fields[6].StartsWith("$"))
 				CountRef = CreateDataItemRef(fields[6], Block.OID);
 			else
-				CountRef = new CConstItemRef(DataItemType.CountOfType, fields[6]);
+				CountRef = new CConstItemRef(DataItemType.IntegerConst, fields[6]);
 			WriteTermCRLFOption = (fields[8] == "1");
 			WriteTermCharOption = (fields[10] == "1");
 			bool resultIsGood = Byte.TryParse(fields[12], out WriteTerminationChar);

@@ -4,5 +4,9 @@ namespace LANTALOR.Net.FlowWorks
 {
     public partial class CCommentEditorBlock : C0DEditorBlock
     {
+        public override void ReCalcContents(bool bExpandIfNecessary = false)
+        {
+            ReCalcContentsFromFlowBlock();
+        }
     }
 }

@@ -59,18 +59,18 @@ namespace LANTALOR.Net.FlowWorks
 
 				// A root type missing from this table is rejected as an invalid first operand.
 				Rules = new Dictionary<DataItemType, uint>(){
-						{DataItemType.BOOL, (uint)stringFilter},
-						{DataItemType.TIME, (uint)stringFilter},
-						{DataItemType.CHAR, (uint)stringFilter},
-						{DataItemType.SINT, (uint)stringFilter},
-						{DataItemType.UINT, (uint)stringFilter},
-						{DataItemType.FLOAT, (uint)stringFilter},
-						{DataItemType.STRCONST, (uint)constFilter},
-						{DataItemType.STRPERSIST, (uint)persistFilter},
-						{DataItemType.VARCHAR, (uint)stringFilter},
-						{DataItemType.PERSIST, (uint)stringFilter},
-						{DataItemType.FIXEDPOINT, (uint)stringFilter},
-						{DataItemType.FIXED_CHARARRAY, (uint)stringFilter}
+						{DataItemType.Flag, (uint)stringFilter},
+						{DataItemType.CurrentTime, (uint)stringFilter},
+						{DataItemType.Ascii, (uint)stringFilter},
+						{DataItemType.Byte, (uint)stringFilter},
+						{DataItemType.Number, (uint)stringFilter},
+						{DataItemType.Float, (uint)stringFilter},
+						{DataItemType.StringConst, (uint)constFilter},
+						{DataItemType.String, (uint)persistFilter},
+						{DataItemType.Register, (uint)stringFilter},
+						{DataItemType.Timer, (uint)stringFilter},
+						{DataItemType.Counter, (uint)stringFilter},
+						{DataItemType.Array, (uint)stringFilter}
 					};
 		}
   #endregion
@@ -83,8 +83,8 @@ namespace LANTALOR.Net.FlowWorks
 		{
 			Operand1 = null;
 			Operand2 = null;
-			Operator = MathOperator.Unknown;
-      FieldEncoding = COID.FieldEncode.SingleQuote;
+			Operator = MathOperator.noOp;
+      FieldEncoding = COID.FieldEncode.EmbedAllButArrays;
 		}
 
 		public CCompareExpression(CBlockBase block)
@@ -92,8 +92,8 @@ namespace LANTALOR.Net.FlowWorks
 		{
 			Operand1 = null;
 			Operand2 = null;
-			Operator = MathOperator.Unknown;
-      FieldEncoding = COID.FieldEncode.SingleQuote;
+			Operator = MathOperator.noOp;
+      FieldEncoding = COID.FieldEncode.EmbedAllButArrays;
     }
 
 		public CCompareExpression(CExpressionBase expression)
@@ -103,7 +103,7 @@ namespace LANTALOR.Net.FlowWorks
 			// depends on that text parsing to 3 or 5 postfix entries.
 			string oneline = expression.Block.ExpressionString;
       //When using expressions and not going via a block, use single quotes for strings.
-      FieldEncoding = COID.FieldEncode.SingleQuote;
+      FieldEncoding = COID.FieldEncode.EmbedAllButArrays;
       ParseIntoExpression(oneline);
 		}
 
@@ -117,7 +117,7 @@ namespace LANTALOR.Net.FlowWorks
 		{
 			Operand1 = null;
 			Operand2 = null;
-			Operator =  MathOperator.Unknown;
+			Operator =  MathOperator.noOp;
 			base.Empty();
 		}
 
@@ -152,7 +152,7 @@ namespace LANTALOR.Net.FlowWorks
 			// The parse is checked by validating the result and rebuilding the text; the rebuilt
 			// string must equal the input exactly, so any change to GetExpressionString breaks
 			// this check.
-			App.DebugAssert(Validate(ValidateMode.UserInput));  //should always validate
+			App.DebugAssert(Validate(ValidateMode.Parse));  //should always validate
 			string checkString = GetExpressionString();			
 			App.DebugAssert(checkString == csExpression);
 			return true;
@@ -170,21 +170,21 @@ namespace LANTALOR.Net.FlowWorks
 		  if (IsEmpty())
 		  {
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_Empty, 1);
-			  AddValidationError(mode, errorMessage, Severity.ERROR);
+			  AddValidationError(mode, errorMessage, Severity.Error);
 			  return false;
 		  }
 
 		  if (Operand1 == null)
 		  {
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_MissingOperand, 1);
-			  AddValidationError(mode, errorMessage, Severity.ERROR);
+			  AddValidationError(mode, errorMessage, Severity.Error);
 			  return false;
 		  }
 
 		  if (Operand2 == null)
 		  {
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_MissingOperand, 2);
-			  AddValidationError(mode, errorMessage, Severity.ERROR);
+			  AddValidationError(mode, errorMessage, Severity.Error);
 			  return false;
 		  }
 
@@ -193,41 +193,41 @@ namespace LANTALOR.Net.FlowWorks
 		  if (Operand1.IsArray && Operand1.GetNumberIndexes() == 0)
 		  { //Are missing index on array reference
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_MissingArrayIndex, 1);
-			  AddValidationError(mode, errorMessage, Severity.ERROR);
+			  AddValidationError(mode, errorMessage, Severity.Error);
 			  return false;
 		  }
 
 		  if (Operand2.IsArray && Operand2.GetNumberIndexes() == 0)
 		  { //Are missing index on array reference
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_MissingArrayIndex, 2);
-			  AddValidationError(mode, errorMessage, Severity.ERROR);
+			  AddValidationError(mode, errorMessage, Severity.Error);
 			  return false;
 		  }
 
- 		  if (Operand1.RootType==DataItemType.PERSIST  && Operand1.FieldType == FieldType.None)
+ 		  if (Operand1.RootType==DataItemType.Timer  && Operand1.FieldType == FieldType.None)
 		  {//Persist data items must have a field specified.
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_NoFieldSpecified, 1);
-			  AddValidationError(mode, errorMessage, Severity.ERROR);
+			  AddValidationError(mode, errorMessage, Severity.Error);
 			  return false;
 		  }
 
-      if (Operand2.RootType==DataItemType.PERSIST && Operand2.FieldType == FieldType.None)
+      if (Operand2.RootType==DataItemType.Timer && Operand2.FieldType == FieldType.None)
 		  {//Persist data items must have a field specified.
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_NoFieldSpecified, 2);
-			  AddValidationError(mode, errorMessage, Severity.ERROR);
+			  AddValidationError(mode, errorMessage, Severity.Error);
 			  return false;
 		  }
 
-      if (Operator != MathOperator.Equal 
-        && Operator != MathOperator.NotEqual
-        && Operator != MathOperator.Less	
-        && Operator != MathOperator.LessEqual
-        && Operator != MathOperator.Greater	
-        && Operator != MathOperator.GreaterEqual
-        && Operator != MathOperator.CaseInsenstiveFilter
-        && Operator != MathOperator.CaseSenstiveFilter)
+      if (Operator != MathOperator.equality 
+        && Operator != MathOperator.inequality
+        && Operator != MathOperator.lessThan	
+        && Operator != MathOperator.lteq
+        && Operator != MathOperator.greaterThan	
+        && Operator != MathOperator.gteq
+        && Operator != MathOperator.findi
+        && Operator != MathOperator.find)
       {
-			  AddValidationError(mode, FlowWorks_Resources.ERROR_COMPARE_InvalidOperator, Severity.ERROR);
+			  AddValidationError(mode, FlowWorks_Resources.ERROR_COMPARE_InvalidOperator, Severity.Error);
 			  return false;
       }
 
@@ -235,7 +235,7 @@ namespace LANTALOR.Net.FlowWorks
       // of a KeyNotFoundException.
       if (!Rules.ContainsKey(Operand1.RootType))
 	    {
-			  AddValidationError(mode, FlowWorks_Resources.ERROR_COMPARE_InvalidOperand1, Severity.ERROR);
+			  AddValidationError(mode, FlowWorks_Resources.ERROR_COMPARE_InvalidOperand1, Severity.Error);
 			  return false;
       }
 
@@ -248,14 +248,14 @@ namespace LANTALOR.Net.FlowWorks
 			if ((filter1 & filter2) == 0)
 			{
 				string errorMessage = String.Format(FlowWorks_Resources.ERROR_COMPARE_OperandTypeMismatch,String.Format("{0}",Operand1.RootType),String.Format("{0}",Operand2.RootType));
-				AddValidationError(mode, errorMessage, Severity.ERROR);
+				AddValidationError(mode, errorMessage, Severity.Error);
 				return false;
 			}
 
 			// must be a string constant
-			if ((Operator==MathOperator.CaseInsenstiveFilter || Operator==MathOperator.CaseSenstiveFilter) && Operand1.RootType != DataItemType.STRCONST && Operand1.RootType != DataItemType.STRPERSIST)
+			if ((Operator==MathOperator.findi || Operator==MathOperator.find) && Operand1.RootType != DataItemType.StringConst && Operand1.RootType != DataItemType.String)
 			{
-				AddValidationError(mode, FlowWorks_Resources.ERROR_COMPARE_StringConstant, Severity.ERROR);
+				AddValidationError(mode, FlowWorks_Resources.ERROR_COMPARE_StringConstant, Severity.Error);
 				return false;
 			}
 
@@ -278,7 +278,7 @@ namespace LANTALOR.Net.FlowWorks
 			if (CaseSensitive)
 			{
 				// Filter operators are written in function form, such as op(a,b), not infix.
-				if (Operator == MathOperator.CaseInsenstiveFilter || Operator == MathOperator.CaseSenstiveFilter)
+				if (Operator == MathOperator.findi || Operator == MathOperator.find)
 				{
 					exprString.Append(MathOp2String[Operator]+"(");
 					exprString.Append(Operand1.GetStringForExpression(FieldEncoding) + ",");
@@ -296,12 +296,12 @@ namespace LANTALOR.Net.FlowWorks
 				// A case-insensitive compare on string operands wraps each operand in the function
 				// named by MathOp2String[Summation], giving the 5-entry postfix form that
 				// ParseIntoExpression reads back.
-				if (Operand1.RootType == DataItemType.STRCONST || Operand1.RootType == DataItemType.STRPERSIST)
+				if (Operand1.RootType == DataItemType.StringConst || Operand1.RootType == DataItemType.String)
 				{
-					exprString.Append(MathOp2String[MathOperator.Summation] + "(");
+					exprString.Append(MathOp2String[MathOperator.lcase] + "(");
 					exprString.Append(Operand1.GetStringForExpression(FieldEncoding) + ")");
 					exprString.Append(" " + MathOp2String[Operator] + " ");
-					exprString.Append(MathOp2String[MathOperator.Summation] + "(");
+					exprString.Append(MathOp2String[MathOperator.lcase] + "(");
 					exprString.Append(Operand2.GetStringForExpression(FieldEncoding) + ")");
 				}
 				else

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using LANTALOR.Net.Extensions;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.Resources;
 using LANTALOR.Net.DataWorks;
@@ -59,25 +58,25 @@ namespace LANTALOR.Net.FlowWorks
                 // Locals and parameters are resolved first. If that fails and the data item is
                 // missing, the block has lost a local or parameter, and the message names the
                 // block.
-                bool bOK = DIRef.ValidateLocalsAndParams(mode, CFCCompiler.Context, ToolType.FLOWWORKS);
+                bool bOK = DIRef.ValidateLocalsAndParams(mode, CFCCompiler.Context, ToolType.FlowView);
                 if (bOK)
                 {
-                    CItemRef.Validation validateFlags = CItemRef.Validation.Exists | CItemRef.Validation.CheckIndex;
+                    CItemRef.Validation validateFlags = CItemRef.Validation.None | CItemRef.Validation.ArrayMustHaveIndex;
                     bool bRstStaStp = (Action == ControlAction.Start) || (Action == ControlAction.Stop) || (Action == ControlAction.Reset);
                     if (!bRstStaStp)
                     {
                         // Start, Stop and Reset are validated without the LantaLorMethod flag. All
                         // other actions also require it.
-                        validateFlags |= CItemRef.Validation.LantaLorMethod;
+                        validateFlags |= CItemRef.Validation.Writable;
                     }
-                    bOK = DIRef.Validate(mode, CFCCompiler.Context, ToolType.FLOWWORKS, validateFlags);
+                    bOK = DIRef.Validate(mode, CFCCompiler.Context, ToolType.FlowView, validateFlags);
                 }
                 else if (DIRef.DataItem == null)
                 {
                     // This will happen when we remove local or parameter data items.
                     string message = string.Format(FlowWorks_Resources.IDS_MISSING_BLOCK_DATAITEMS, block.Number);
                     if (bPopupMsg) { App.DebugAssert(false, message); }
-                    else { BuildInformation.AddMessageFW(CFCCompiler.Context, message, Severity.SEVERE_ERROR); }
+                    else { BuildInformation.AddMessageFW(CFCCompiler.Context, message, Severity.Fault); }
                     return false;
                 }
 
@@ -88,18 +87,18 @@ namespace LANTALOR.Net.FlowWorks
                 }
 
                 DataItemType Type = DIRef.DataItem.BaseType;
-                if ((Type == DataItemType.DBIT_Local_Variable) || (Type == DataItemType.DBIT_Parameter))
+                if ((Type == DataItemType.Local) || (Type == DataItemType.Param))
                 {
                     // A parameter that is an array is checked by its element type, so that a timer
                     // array is caught by the pulse check below.
-                    if (Type == DataItemType.DBIT_Parameter)
+                    if (Type == DataItemType.Param)
                     {
-                        if (DIRef.DataItem.RootType == DataItemType.DBIT_Array)
+                        if (DIRef.DataItem.RootType == DataItemType.Array)
                         {
                             Type = DIRef.DataItem.ArrayType;
                         }
                     }
-                    if ((Type == DataItemType.DBIT_Online_Timer) && (Action == ControlAction.PulseOneBit))
+                    if ((Type == DataItemType.Output) && (Action == ControlAction.PulseOneBit))
                     {
                         bOK = false;
                         string block_number = block.GetBlockNumberText();
@@ -112,7 +111,7 @@ namespace LANTALOR.Net.FlowWorks
                         }
                         else
                         {
-                            BuildInformation.AddMessageFW(CFCCompiler.Context, message, Severity.SEVERE_ERROR);
+                            BuildInformation.AddMessageFW(CFCCompiler.Context, message, Severity.Fault);
                         }
                     }
                 }
@@ -124,7 +123,7 @@ namespace LANTALOR.Net.FlowWorks
                 // affects what is returned.
                 if (DIRef.IsStructureField())
                 {
-                    if (rootType == DataItemType.DBIT_Status_Logic)
+                    if (rootType == DataItemType.Timer)
                     {
                         if ((Action == ControlAction.Start) || (Action == ControlAction.Stop) || (Action == ControlAction.Reset))
                         {
@@ -158,7 +157,7 @@ namespace LANTALOR.Net.FlowWorks
                 }
                 else
                 {
-                    BuildInformation.AddMessageFW(CFCCompiler.Context, errorStr, diTypeStr, blockNumStr, Severity.SEVERE_ERROR);
+                    BuildInformation.AddMessageFW(CFCCompiler.Context, errorStr, diTypeStr, blockNumStr, Severity.Fault);
                 }
 
                 return bOK;
@@ -173,11 +172,11 @@ namespace LANTALOR.Net.FlowWorks
                 {
                 case ControlAction.TurnOn:
                 case ControlAction.TurnOff:
-                    if ((eType != DataItemType.DBIT_Online_Timer) && (eType != DataItemType.DBIT_Flag))
+                    if ((eType != DataItemType.Output) && (eType != DataItemType.Flag))
                     {
                         // A flagout item accepts TurnOn and TurnOff only in a flowchart that is in
                         // simulation. With no block given, a flagout is accepted.
-                        if (eType != DataItemType.DBIT_Flagout)
+                        if (eType != DataItemType.Input)
                         {
                             csError = FlowWorks_Resources.IDS_INVALID_TYPE_FOR_TURN;
                             bOK = false;
@@ -194,7 +193,7 @@ namespace LANTALOR.Net.FlowWorks
                     }
                     break;
                 case ControlAction.PulseOneBit:
-                    if (eType != DataItemType.DBIT_Online_Timer)
+                    if (eType != DataItemType.Output)
                     {
                         csError = FlowWorks_Resources.IDS_INVALID_TYPE_FOR_PULSE;
                         bOK = false;
@@ -203,7 +202,7 @@ namespace LANTALOR.Net.FlowWorks
                 case ControlAction.Start:
                 case ControlAction.Stop:
                 case ControlAction.Reset:
-                    if (eType != DataItemType.DBIT_Status_Logic)
+                    if (eType != DataItemType.Timer)
                     {
                         csError = FlowWorks_Resources.IDS_INVALID_TYPE_FOR_RESET;
                         bOK = false;
@@ -215,8 +214,8 @@ namespace LANTALOR.Net.FlowWorks
                     // Clear, Incr and Decr accept Num and Long, plus any type whose OID entry has
                     // Num as its root type. The default type is excluded before the dictionary
                     // lookup is made.
-                    if (eType != DataItemType.DBIT_Num && eType != DataItemType.DBIT_Long
-                        && (eType == default(DataItemType) || k.DIType2OID[eType].RootType != DataItemType.DBIT_Num))
+                    if (eType != DataItemType.Number && eType != DataItemType.Register
+                        && (eType == default(DataItemType) || k.DIType2OID[eType].RootType != DataItemType.Number))
                     {
                         csError = FlowWorks_Resources.IDS_INVALID_TYPE_FOR_INCR;
                         bOK = false;
@@ -257,14 +256,14 @@ namespace LANTALOR.Net.FlowWorks
                 App.DebugAssert(nStartIndex < nodeList.Count && nStartIndex >= 0, "");
                 App.DebugAssert(DIRef.DataItem != null, "");
                 message  = "";
-                severity = Severity.MESSAGE;
+                severity = Severity.Information;
 
                 // An array reference whose item has no dimensions cannot take an index. This is
                 // rejected before the duplicate scan starts.
                 if (DIRef.IsArrayEx && DIRef.DataItem.ArrayDims <= 0)
                 {
                     message  = FlowWorks_Resources.ERROR_ARRAY_NEEDS_INDEX;
-                    severity = Severity.SEVERE_ERROR;
+                    severity = Severity.Fault;
                     return false;
                 }
 
@@ -287,43 +286,43 @@ namespace LANTALOR.Net.FlowWorks
                     // items, an Increment or Decrement may not be followed by a Clear.
                     switch (eMyType)
                     {
-                    case DataItemType.DBIT_Flagout:
-                    case DataItemType.DBIT_Flag:
-                    case DataItemType.DBIT_Online_Timer:
+                    case DataItemType.Input:
+                    case DataItemType.Flag:
+                    case DataItemType.Output:
                         message  = FlowWorks_Resources.IDS_FLAGOUT_USED_MORE_THAN_1;
-                        severity = Severity.SEVERE_ERROR;
+                        severity = Severity.Fault;
                         return false;
-                    case DataItemType.DBIT_Status_Logic:
+                    case DataItemType.Timer:
                         if (Action == ControlAction.Start)
                         {
                             if (pCtrlExp.Action == ControlAction.Reset)
                             {
                                 message  = FlowWorks_Resources.ERROR_CONTROL_RESET_AFTER_START;
-                                severity = Severity.SEVERE_ERROR;
+                                severity = Severity.Fault;
                                 return false;
                             }
                             if (pCtrlExp.Action == ControlAction.Stop)
                             {
                                 message  = FlowWorks_Resources.ERROR_CONTROL_STOP_AFTER_START;
-                                severity = Severity.SEVERE_ERROR;
+                                severity = Severity.Fault;
                                 return false;
                             }
                             if (pCtrlExp.Action == ControlAction.Start)
                             {
                                 message  = FlowWorks_Resources.ERROR_CONTROL_START_AFTER_START;
-                                severity = Severity.SEVERE_ERROR;
+                                severity = Severity.Fault;
                                 return false;
                             }
                         }
                         break;
-                    case DataItemType.DBIT_Long:
-                    case DataItemType.DBIT_Num:
+                    case DataItemType.Register:
+                    case DataItemType.Number:
                         if (pCtrlExp.Action == ControlAction.ClearAppend)
                         {
                             if ((Action == ControlAction.Increment) || (Action == ControlAction.Decrement))
                             {
                                 message  = FlowWorks_Resources.ERROR_CONTROL_CLEAR_AFTER_INC_DEC;
-                                severity = Severity.SEVERE_ERROR;
+                                severity = Severity.Fault;
                                 return false;
                             }
                         }
@@ -396,15 +395,15 @@ namespace LANTALOR.Net.FlowWorks
         /// </summary>
         private static readonly Dictionary<ControlAction, Token> ActionToToken = new Dictionary<ControlAction, Token>
         {
-          {ControlAction.TurnOn, Token.AssT_TURN_ON},
-          {ControlAction.TurnOff, Token.AssT_TURN_OFF} , 
-          {ControlAction.PulseOneBit, Token.AssT_PULSE} ,
-          {ControlAction.Start, Token.AssT_START} , 
-          {ControlAction.Stop, Token.AssT_STOP} ,
-          {ControlAction.ClearAppend, Token.AssT_CLEAR} ,
-          {ControlAction.Increment, Token.AssT_INCR} ,
-          {ControlAction.Decrement, Token.AssT_DECR} ,
-          {ControlAction.Reset, Token.Invalid} , 
+          {ControlAction.TurnOn, Token.SETBIT},
+          {ControlAction.TurnOff, Token.CLRBIT} , 
+          {ControlAction.PulseOneBit, Token.PULSEOUTPUTON} ,
+          {ControlAction.Start, Token.SETBIT} , 
+          {ControlAction.Stop, Token.CLRBIT} ,
+          {ControlAction.ClearAppend, Token.SetDWORD} ,
+          {ControlAction.Increment, Token.IncLONG} ,
+          {ControlAction.Decrement, Token.DecLONG} ,
+          {ControlAction.Reset, Token.NOOP} , 
         };
 
         /// <summary>
@@ -413,15 +412,15 @@ namespace LANTALOR.Net.FlowWorks
         /// </summary>
         private static readonly Dictionary<ControlAction, List<DataItemType>> ValidDIForAction = new Dictionary<ControlAction, List<DataItemType>>()
         { // These translate a control action to valid data items
-          {ControlAction.TurnOn, new List<DataItemType> { DataItemType.DBIT_Flag, DataItemType.DBIT_Online_Timer } },
-          {ControlAction.TurnOff, new List<DataItemType> { DataItemType.DBIT_Flag, DataItemType.DBIT_Online_Timer } },
-          {ControlAction.PulseOneBit, new List<DataItemType> { DataItemType.DBIT_Online_Timer } },
-          {ControlAction.Start, new List<DataItemType> { DataItemType.DBIT_Status_Logic } },
-          {ControlAction.Stop, new List<DataItemType> { DataItemType.DBIT_Status_Logic } },
-          {ControlAction.Reset, new List<DataItemType> { DataItemType.DBIT_Status_Logic } },
-          {ControlAction.ClearAppend, new List<DataItemType> { DataItemType.DBIT_Num, DataItemType.DBIT_Long, DataItemType.DBIT_String } },
-          {ControlAction.Increment, new List<DataItemType> { DataItemType.DBIT_Num, DataItemType.DBIT_Long, DataItemType.DBIT_String } },
-          {ControlAction.Decrement, new List<DataItemType> { DataItemType.DBIT_Num, DataItemType.DBIT_Long, DataItemType.DBIT_String } },
+          {ControlAction.TurnOn, new List<DataItemType> { DataItemType.Flag, DataItemType.Output } },
+          {ControlAction.TurnOff, new List<DataItemType> { DataItemType.Flag, DataItemType.Output } },
+          {ControlAction.PulseOneBit, new List<DataItemType> { DataItemType.Output } },
+          {ControlAction.Start, new List<DataItemType> { DataItemType.Timer } },
+          {ControlAction.Stop, new List<DataItemType> { DataItemType.Timer } },
+          {ControlAction.Reset, new List<DataItemType> { DataItemType.Timer } },
+          {ControlAction.ClearAppend, new List<DataItemType> { DataItemType.Number, DataItemType.Register, DataItemType.String } },
+          {ControlAction.Increment, new List<DataItemType> { DataItemType.Number, DataItemType.Register, DataItemType.String } },
+          {ControlAction.Decrement, new List<DataItemType> { DataItemType.Number, DataItemType.Register, DataItemType.String } },
         };
 
         /// <summary>
@@ -429,13 +428,13 @@ namespace LANTALOR.Net.FlowWorks
         /// not in that type's list.
         /// </summary>
         private static readonly Dictionary<DataItemType, List<ControlAction>> ValidActionForDI = new Dictionary<DataItemType, List<ControlAction>>()  
-        { {DataItemType.DBIT_Flag, new List<ControlAction>{ControlAction.TurnOn, ControlAction.TurnOff} },
-          {DataItemType.DBIT_Flagout, new List<ControlAction>{ControlAction.TurnOn, ControlAction.TurnOff} },
-          {DataItemType.DBIT_Online_Timer, new List<ControlAction>{ControlAction.TurnOn, ControlAction.TurnOff, ControlAction.PulseOneBit} },
-          {DataItemType.DBIT_Status_Logic, new List<ControlAction>{ControlAction.Start, ControlAction.Stop, ControlAction.Reset} },
-          {DataItemType.DBIT_Num, new List<ControlAction>{ControlAction.ClearAppend, ControlAction.Increment, ControlAction.Decrement} },
-          {DataItemType.DBIT_Long, new List<ControlAction>{ControlAction.ClearAppend, ControlAction.Increment, ControlAction.Decrement} },
-          {DataItemType.DBIT_String, new List<ControlAction>{ControlAction.ClearAppend, ControlAction.Increment, ControlAction.Decrement} },
+        { {DataItemType.Flag, new List<ControlAction>{ControlAction.TurnOn, ControlAction.TurnOff} },
+          {DataItemType.Input, new List<ControlAction>{ControlAction.TurnOn, ControlAction.TurnOff} },
+          {DataItemType.Output, new List<ControlAction>{ControlAction.TurnOn, ControlAction.TurnOff, ControlAction.PulseOneBit} },
+          {DataItemType.Timer, new List<ControlAction>{ControlAction.Start, ControlAction.Stop, ControlAction.Reset} },
+          {DataItemType.Number, new List<ControlAction>{ControlAction.ClearAppend, ControlAction.Increment, ControlAction.Decrement} },
+          {DataItemType.Register, new List<ControlAction>{ControlAction.ClearAppend, ControlAction.Increment, ControlAction.Decrement} },
+          {DataItemType.String, new List<ControlAction>{ControlAction.ClearAppend, ControlAction.Increment, ControlAction.Decrement} },
         };
 
         public readonly List<ControlNode> ControlNodes = new List<ControlNode>();
@@ -556,7 +555,7 @@ namespace LANTALOR.Net.FlowWorks
                 }
                 index++;
 
-                CDataItemRef node = new CDataItemRef(fieldRef, FieldEncoding, Block?.OID) { FieldType = FieldType.FIELD_TYPE_UNKNOWN };
+                CDataItemRef node = new CDataItemRef(fieldRef, FieldEncoding, Block?.OID) { FieldType = FieldType.None };
                 ControlNodes.Add(new ControlNode(action, node));
 
                 // Each Action(...) group must be followed by ',' or ')'. Anything else throws
@@ -574,11 +573,11 @@ namespace LANTALOR.Net.FlowWorks
                 {
                     case ControlAction.Start:
                     case ControlAction.Stop:
-                        controlNode.DIRef.FieldType = FieldType.FIELD_TYPE_LOCAL_INIT;
+                        controlNode.DIRef.FieldType = FieldType.TimerEnable;
                         break;
 
                     case ControlAction.Reset:
-                        controlNode.DIRef.FieldType = FieldType.FIELD_TYPE_VALUE;
+                        controlNode.DIRef.FieldType = FieldType.TimerAccum;
                         break;
                     
                     default:
@@ -589,7 +588,7 @@ namespace LANTALOR.Net.FlowWorks
             // In debug builds, a successful parse is checked in two ways: it must validate, and it
             // must rebuild to exactly the input text. Any change to the output format in
             // GetExpressionString has to keep this round trip intact.
-            App.DebugAssert(Validate(ValidateMode.PARSE), "");
+            App.DebugAssert(Validate(ValidateMode.Parse), "");
             string compare = GetExpressionString();
             App.DebugAssert(compare == csExpression, "");
             return true;
@@ -601,7 +600,7 @@ namespace LANTALOR.Net.FlowWorks
         /// other detailed information for the current project.
         /// </summary>
         /// <param name="mode">ValidateMode.NORMAL will log errors to the build window and return immediately.
-        /// ValidateMode.COLLECT will log all the errors and continue as long as possible. ValidateMode.PARSE will popup
+        /// ValidateMode.COLLECT will log all the errors and continue as long as possible. ValidateMode.Parse will popup
         /// on the first error.</param>
         public override bool Validate(ValidateMode mode)
         {
@@ -621,7 +620,7 @@ namespace LANTALOR.Net.FlowWorks
             {
                 // This is not really an error - Control node hasn't been filled in yet. Just log a warning
                 string message = string.Format(FlowWorks_Resources.WARNING_BLOCK_EXPRESSION_EMPTY, Block.Type);
-                AddValidationError(mode, message, Severity.WARNING);
+                AddValidationError(mode, message, Severity.Warning);
                 return true;
             }
 
@@ -634,34 +633,34 @@ namespace LANTALOR.Net.FlowWorks
                 }
 
                 DataItemType eType = pCtrlNode.DIRef.RootType;
-                App.DebugAssert(eType != DataItemType.DBIT_Array, "");
+                App.DebugAssert(eType != DataItemType.Array, "");
                 // Array items are checked by their element type, so the lookup in ValidActionForDI
                 // uses the element's type rather than DBIT_Array.
-                if (eType == DataItemType.DBIT_Array)
+                if (eType == DataItemType.Array)
                 {
                     eType = pCtrlNode.DIRef.ArrayType;
                 }
                 if (!ValidActionForDI.ContainsKey(eType))
                 {
-                    AddValidationError(mode, FlowWorks_Resources.ERROR_CONTROL_InvalidType, Severity.SEVERE_ERROR);
+                    AddValidationError(mode, FlowWorks_Resources.ERROR_CONTROL_InvalidType, Severity.Fault);
                     return false;
                 }
                 if (!ValidActionForDI[eType].Contains(pCtrlNode.Action))
                 {
-                    AddValidationError(mode, FlowWorks_Resources.ERROR_CONTROL_InvalidAction, Severity.SEVERE_ERROR);
+                    AddValidationError(mode, FlowWorks_Resources.ERROR_CONTROL_InvalidAction, Severity.Fault);
                     return false;
                 }
 
                 // issue read block warning when changing timer
                 if (pCtrlNode.Action == ControlAction.PulseOneBit)
                 {
-                    if (pCtrlNode.DIRef.RootType == DataItemType.DBIT_Online_Timer)
+                    if (pCtrlNode.DIRef.RootType == DataItemType.Output)
                     {
                         // A pulse on a timer whose initial value is 0 returns true straight away
                         // with only a warning. Any nodes after this one are then left unchecked.
                         if (pCtrlNode.DIRef.DataItem.InitialDataValue.lNumberTimerValue == 0)
                         {
-                            AddValidationError(mode, FlowWorks_Resources.WARNING_CONTROL_ZERO_PULSETIME, Severity.WARNING);
+                            AddValidationError(mode, FlowWorks_Resources.WARNING_CONTROL_ZERO_PULSETIME, Severity.Warning);
                             return true;
                         }
                     }
@@ -771,27 +770,27 @@ namespace LANTALOR.Net.FlowWorks
                         // Start and Stop always tokenize against the local-init field. This
                         // assignment overwrites whatever FieldType the reference held before, and
                         // the change persists on the node after tokenizing.
-                        controlNode.DIRef.FieldType = FieldType.FIELD_TYPE_LOCAL_INIT;
+                        controlNode.DIRef.FieldType = FieldType.TimerEnable;
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
                         // Reset is emitted as three steps on the same item: clear its value to 0,
                         // stop it through the local-init field, then stop it through the
                         // rest-value field. The clear comes first so the value is zero before
-                        // either stop runs. ActionToToken maps Reset to Token.Invalid, so this
+                        // either stop runs. ActionToToken maps Reset to Token.NOOP, so this
                         // case must never go through that table.
                         break;
 
                     case ControlAction.Reset:
-                        tokenStack.Add(Token.AssT_CLEAR);
+                        tokenStack.Add(Token.SetDWORD);
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
                         tokenStack.AddUInt32(0);
-                        tokenStack.Add(Token.AssT_STOP);
-                        controlNode.DIRef.FieldType = FieldType.FIELD_TYPE_LOCAL_INIT;
+                        tokenStack.Add(Token.CLRBIT);
+                        controlNode.DIRef.FieldType = FieldType.TimerEnable;
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
-                        tokenStack.Add(Token.AssT_STOP);
+                        tokenStack.Add(Token.CLRBIT);
                         // This leaves the reference's FieldType as rest-value once tokenizing
                         // ends. Reset was parsed with FIELD_TYPE_VALUE, so any code that reads
                         // FieldType after Tokenize sees the changed value.
-                        controlNode.DIRef.FieldType = FieldType.FIELD_TYPE_REST_VALUE;
+                        controlNode.DIRef.FieldType = FieldType.TimerDone;
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
                         break;
 
@@ -800,15 +799,15 @@ namespace LANTALOR.Net.FlowWorks
                         // Every other type gets the plain clear with a 32-bit zero operand. The
                         // operand width must match the token, or the runtime reads the following
                         // bytes out of step.
-                        if (controlNode.DIRef.RootType == DataItemType.DBIT_Long)
+                        if (controlNode.DIRef.RootType == DataItemType.Register)
                         {
-                            tokenStack.Add(Token.AssT_CLEAR_APPEND);
+                            tokenStack.Add(Token.SetWORD);
                             controlNode.DIRef.TokenizeItemRef(tokenStack);
                             tokenStack.AddUInt16(0);
                         }
                         else
                         {
-                            tokenStack.Add(Token.AssT_CLEAR);
+                            tokenStack.Add(Token.SetDWORD);
                             controlNode.DIRef.TokenizeItemRef(tokenStack);
                             tokenStack.AddUInt32(0);
                         }
@@ -817,13 +816,13 @@ namespace LANTALOR.Net.FlowWorks
                     case ControlAction.Increment:
                         // Long items use the append form of increment. All other types use the
                         // plain form, and neither form carries an operand.
-                        Token token1 = controlNode.DIRef.RootType == DataItemType.DBIT_Long ? Token.AssT_INCR_APPEND : Token.AssT_INCR;
+                        Token token1 = controlNode.DIRef.RootType == DataItemType.Register ? Token.IncSWORD : Token.IncLONG;
                         tokenStack.Add(token1);
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
                         break;
 
                     case ControlAction.Decrement:
-                        Token token2 = controlNode.DIRef.RootType == DataItemType.DBIT_Long ? Token.AssT_DECR_APPEND : Token.AssT_DECR;
+                        Token token2 = controlNode.DIRef.RootType == DataItemType.Register ? Token.DecSWORD : Token.DecLONG;
                         tokenStack.Add(token2);
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
                         break;
@@ -874,7 +873,7 @@ namespace LANTALOR.Net.FlowWorks
                 // expression, which matches the simulation-only rule in ValidateOperationAndType.
                 if (controlNode.Action == ControlAction.TurnOn || controlNode.Action == ControlAction.TurnOff)
                 {
-                    if (controlNode.DIRef.RootType == DataItemType.DBIT_Flagout)
+                    if (controlNode.DIRef.RootType == DataItemType.Input)
                     {
                         return true;
                     }

@@ -45,6 +45,15 @@ namespace LANTALOR.Net.FlowWorks
             return (_useCount > 0);
         }
 
+        /// <summary>
+        /// Releases the library whatever the use count.
+        /// </summary>
+        public void ForceUnload()
+        {
+            _useCount = 0;
+            _hInstance = null;
+        }
+
     }
 
 

@@ -71,6 +71,37 @@ namespace LANTALOR.Net.FlowWorks
             }
         }
 
+        /// <summary>
+        /// Replaces the block contents with the lines of the given text.
+        /// </summary>
+        public void SetBlockContents(string contents)
+        {
+            m_csaBlockContents.Clear();
+            m_csaBlockContents.AddRange((contents ?? "").Replace("\r", "").Split('\n'));
+        }
+
+        /// <summary>
+        /// Takes the contents and the logical names from the flow block's display strings.
+        /// </summary>
+        protected void ReCalcContentsFromFlowBlock()
+        {
+            m_csaBlockContents.Clear();
+            m_csaLogicals.Clear();
+            if (m_pcFlowBlock?.Expression == null)
+                return;
+            m_pcFlowBlock.UpdateBlockText();
+            m_csaBlockContents.AddRange(m_pcFlowBlock.InsideStrings);
+            m_csaLogicals.AddRange(m_pcFlowBlock.OutsideStrings);
+        }
+
+        /// <summary>
+        /// True when the flow block still has a free connection on the given side.
+        /// </summary>
+        protected bool IsConnectionFree(Connection connection)
+        {
+            return connection != null && connection.DestBlock == null;
+        }
+
         public CBlockBase GetFlowBlock()
         {
             return m_pcFlowBlock;

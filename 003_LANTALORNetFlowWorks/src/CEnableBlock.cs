@@ -45,14 +45,14 @@ namespace LANTALOR.Net.FlowWorks
             // after the expression tokens.
             if (ExpressionString.Length == 0)
             {
-                exprStack.Add(Token.Out);
+                exprStack.Add(Token.RETVAL);
                 exprStack.AddUInt16(1);
             }
             else
             {
-                exprStack.Add(Token.If);
+                exprStack.Add(Token.RETNZVAL);
                 exprStack.AddUInt16(1);
-                exprStack.Add(Token.Out);
+                exprStack.Add(Token.RETVAL);
                 exprStack.AddUInt16(0);
             }
 

@@ -106,7 +106,10 @@ namespace LANTALOR.Net.FlowWorks
          * specified by OffsetInfo; and whether it should be considered a critical change requiring editor-scripts.ini to be updated.
          * returns false if no changes were made.
          */
-        public abstract bool OffsetAllDataItems(COffsetInfo pOffsetInfo);
+        public virtual bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+        {
+            return false;
+        }
 
         /*!
          * This function will search the data item block's expression to find a specified OID. If found
@@ -114,7 +117,12 @@ namespace LANTALOR.Net.FlowWorks
          * @param   oid   OID to search for in the expression.
          * @return         Returns wether OID was found in expression or not. 
          */
-        public abstract bool FindDataItem(COID oid);
+        public virtual bool FindDataItem(COID oid)
+        {
+            var dataItems = new List<CDataItem>();
+            BuildListOfAllDI(dataItems, new List<ushort>());
+            return dataItems.Exists(di => di.OID == oid);
+        }
 
         /*!
          * When this function is called, each data item in the expression (except Constants) will be 
@@ -124,21 +132,41 @@ namespace LANTALOR.Net.FlowWorks
          * @return                Returns true if function succeeded, false otherwise.
          * @exception Throws an ApplicationException of data items cannot be found/revived.
          */
-        public abstract bool CreateDIReferredInBlockExpr(CDataWorks pDestProj, CDataWorks pSourceProj);
+        public virtual bool CreateDIReferredInBlockExpr(CDataWorks pDestProj, CDataWorks pSourceProj)
+        {
+            var dataItems = new List<CDataItem>();
+            BuildListOfAllDI(dataItems, new List<ushort>());
+            foreach (var di in dataItems)
+            {
+                if (CDataItem.IsConstant(di.BaseType) || pDestProj.FindByOID(di.OID) != null)
+                    continue;
+                var sourceDI = pSourceProj.FindByOID(di.OID);
+                if (sourceDI == null)
+                    throw new ApplicationException($"Data item {di.Tagname} cannot be found.");
+                pDestProj.AddDataItem(sourceDI);
+            }
+            return true;
+        }
         /*!
          * Based on the unparsed internal string data, rebuild the 
          * expression parse tree. Mainly used on data item conflict
          * resolution.
          * @return   True if no error.
          */
-        public abstract bool Refresh();
+        public virtual bool Refresh()
+        {
+            return ParseIntoExpression(Block.ExpressionString);
+        }
 
 
         /*!
          * Handle pasting data items to avoid conflict.
          * @return         Returns true if function succeeded, false otherwise.
          */
-        public abstract bool HandleDIConflictForPaste();
+        public virtual bool HandleDIConflictForPaste()
+        {
+            return true;
+        }
 
 
         /*!
@@ -176,7 +204,7 @@ namespace LANTALOR.Net.FlowWorks
         /*!
          * Flag indicating encoding sytle.  This is defaulted to Logical, since that's what the parser needs.
          */
-        public COID.FieldEncode FieldEncoding { get; protected set; } = COID.FieldEncode.Logical;
+        public COID.FieldEncode FieldEncoding { get; protected set; } = COID.FieldEncode.EmbedAllButArrays;
 
 
         /*!
@@ -440,6 +468,21 @@ namespace LANTALOR.Net.FlowWorks
         }
 
         /*!
+         * Adds the display line of one parameter or local: the type text and the tag name (with
+         * its value text, if any) inside the block, and its label outside (P or L and its
+         * position, or the label prefix given).
+         */
+        public void FormatTransientExpressionString(CDataItem dataItem, List<string> insideStrings, List<string> outsideStrings,
+                                                    string typeString, int index, string valueString, string labelPrefix)
+        {
+            string line = "  " + typeString + "\t" + dataItem.Tagname;
+            if (!string.IsNullOrEmpty(valueString))
+                line += " = " + valueString;
+            insideStrings.Add(line);
+            outsideStrings.Add((labelPrefix ?? (dataItem.IsParam() ? "P" : "L")) + index);
+        }
+
+        /*!
          * This function generates parse errors for the block that created the
          * error.
          * @param      Always false.
@@ -448,7 +491,7 @@ namespace LANTALOR.Net.FlowWorks
         {
             string csError = string.Format(FlowWorks_Resources.BlockExpression_ParsingError, k.BlkType2Text[Block.BlockType], Block.Address);
 
-            Block.ErrorQueue.Enqueue(new BuildMessage(ToolType.FlowWorks, Block.Context, Severity.Error, csError));
+            Block.ErrorQueue.Enqueue(new BuildMessage(ToolType.FlowView, Block.Context, Severity.Error, csError));
             // The expression text and the parsed state are both cleared, so a failed parse leaves
             // the block empty rather than half parsed.
             Block.ExpressionString = "";
@@ -475,7 +518,7 @@ namespace LANTALOR.Net.FlowWorks
             else if (mode == ValidateMode.Parsing) { ParseErrorMsg = message;  return true; }        // just catching error message, Batch parsing doesn't require them, but inC# we need them when errors happen
 
             // educate the message as to the type of block, and its occurrence
-            if (mode == ValidateMode.PostBuild)
+            if (mode == ValidateMode.Build)
             {
                 switch (Block.Type)
                 {
@@ -499,12 +542,12 @@ namespace LANTALOR.Net.FlowWorks
             }
 
             // qualify messages directly being sent to the user interface
-            BuildMessage pMsg = new BuildMessage(ToolType.FlowWorks, Block.Context, severity, message);
+            BuildMessage pMsg = new BuildMessage(ToolType.FlowView, Block.Context, severity, message);
             Block.ErrorQueue.Enqueue(pMsg);
 
             // Post-build messages are also sent to the global build information, on top of the
             // block's own queue.
-            if (mode == ValidateMode.PostBuild)
+            if (mode == ValidateMode.Build)
                 BuildInformation.AddMessage(pMsg);
 
             return (false);
@@ -523,7 +566,7 @@ namespace LANTALOR.Net.FlowWorks
             if (csOID.StartsWith("$"))
                 csOID = csOID.Substring(1);
 
-            COID oid = new COID(csOID, COID.OIDType.Logical);
+            COID oid = new COID(csOID, COID.OIDType.DALSALIA);
 
             CDataItem de = Block.DataWorks.FindByOID(oid);
 

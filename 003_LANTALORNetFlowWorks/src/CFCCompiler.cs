@@ -37,25 +37,25 @@ namespace LANTALOR.Net.FlowWorks
         private static readonly Dictionary<BlockType, ushort> TwoCharacterBlockIds =
             new Dictionary<BlockType, ushort>
             {
-                {BlockType.AddSubtract, 0x4F4E},              // NO
-                {BlockType.Call, 0x4D43},                     // CM
-                {BlockType.Select, 0x5043},                   // CP
-                {BlockType.Switch, 0x4E43},                   // CN
-                {BlockType.MultiSwitch, 0x4E44},              // DN
-                {BlockType.End, 0x4E45},                      // EN
-                {BlockType.MultiplyDivide, 0x5A46},           // FZ
-                {BlockType.Delay, 0x544D},                    // MT
-                {BlockType.JumpReturn, 0x4F4D},               // MO
-                {BlockType.Comment, 0x564D},                  // MV
-                {BlockType.Watch, 0x4157},                    // WA
-                {BlockType.If, 0x5058},                       // XP
+                {BlockType.Comment, 0x4F4E},              // NO
+                {BlockType.COM, 0x4D43},                     // CM
+                {BlockType.Compare, 0x5043},                   // CP
+                {BlockType.Control, 0x4E43},                   // CN
+                {BlockType.Decision, 0x4E44},              // DN
+                {BlockType.Enable, 0x4E45},                      // EN
+                {BlockType.Freeze, 0x5A46},           // FZ
+                {BlockType.Calc, 0x544D},                    // MT
+                {BlockType.Motion, 0x4F4D},               // MO
+                {BlockType.Move, 0x564D},                  // MV
+                {BlockType.Wait, 0x4157},                    // WA
+                {BlockType.RunPgm, 0x5058},                       // XP
                 {BlockType.PID, 0x4450},                      // PD
                 {BlockType.DoLoop, 0x4353},                   // SC
-                {BlockType.LimitRate, 0x4742},                // BG
-                {BlockType.NaturalLogarithm, 0x4E52},         // RN
-                {BlockType.MinimumMaximum, 0x4441},           // AD
-                {BlockType.LeadLag, 0x4C43},                  // CL
-                {BlockType.SampleHold, 0x4645}                // EF
+                {BlockType.Begin, 0x4742},                // BG
+                {BlockType.Return, 0x4E52},         // RN
+                {BlockType.SQL, 0x4441},           // AD
+                {BlockType.Call, 0x4C43},                  // CL
+                {BlockType.EFB, 0x4645}                // EF
             };
 
         #region Static Methods 
@@ -361,34 +361,34 @@ namespace LANTALOR.Net.FlowWorks
             // PID data is cleared once before any chart is compiled, because both subcharts and
             // flowcharts add to it.
             CPIDFile.Clear();
-            var nSubchartsBuilt = CompileCharts(subchartList, FCKind.eSub, nTotal);
-            var nFlowchartsBuilt = CompileCharts(flowchartList, FCKind.eFlow, nTotal);
+            var nSubchartsBuilt = CompileCharts(subchartList, FCKind.Subchart, nTotal);
+            var nFlowchartsBuilt = CompileCharts(flowchartList, FCKind.Standard, nTotal);
             BuildInformation.DecreaseIndent();
             var str = string.Format(Resources.Compiler_TotalBlockBuilt, TotalNumberOfBlocks);
-            BuildInformation.AddMessageFW(Context, str, Severity.Notification);
+            BuildInformation.AddMessageFW(Context, str, Severity.Information);
 
             //always update CSF if something was rebuilt
             if (nSubchartsBuilt > 0 || nFlowchartsBuilt > 0)
                 CreateCSFFile();
 
-            var buildState = BuildState.Valid;
+            var buildState = BuildStatus.BuildState.CompletedSuccessfully;
 
             if (BuildInformation.ErrorCount > 0)
-                buildState = BuildState.ErrorInBuild;
+                buildState = BuildStatus.BuildState.CompletedSuccessfullyWithErrors;
             else if (BuildInformation.WarningCount > 0)
-                buildState = BuildState.WarningInBuild;
+                buildState = BuildStatus.BuildState.CompletedSuccessfullyWithWarnings;
 
             BuildInformation.BuildState = buildState;
 
             //PID blocks may be modified even if BlockContainer_Dirty flag is not set. Rebuild table only
-            if (App.ProjInfo.Settings.HasFlag(eProjFlags.ePIDOnly))
+            if (App.ProjInfo.Settings.HasFlag(eProjFlags.PIDOnly))
                 _fcContainer.RebuildPIDMap();
 
             Debug.WriteLine("Build Complete");
 
             // The PID-only flag lasts one build, and it forces every chart to be rebuilt while it
             // is set.
-            App.ProjInfo.Settings.ClearFlag(eProjFlags.ePIDOnly);
+            App.ProjInfo.Settings.ClearFlag(eProjFlags.PIDOnly);
       
             return true;
         }
@@ -400,12 +400,12 @@ namespace LANTALOR.Net.FlowWorks
         /// <param name="subchartList"></param>
         public bool ComputeRebuild(List<CFlowchartBase> flowchartList, List<CFlowchartBase> subchartList)
         {
-            bool isSimmode = App.ProjInfo.Settings.HasFlag(eProjFlags.eSimulation);
-            bool isRebuildAll = App.ProjInfo.Settings.HasFlag(eProjFlags.eRebuildAll);
+            bool isSimmode = App.ProjInfo.Settings.HasFlag(eProjFlags.Simulation);
+            bool isRebuildAll = App.ProjInfo.Settings.HasFlag(eProjFlags.BuildAll);
 
             //must exclude simulation charts if not simulation
             //populate valid flowchart list
-            var chartList = _fcContainer.GetSortedList(FCKind.eFlow, FCSortOrder.Order, isSimmode, isRebuildAll);
+            var chartList = _fcContainer.GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, isSimmode, isRebuildAll);
             foreach (CFlowchartBase chart in chartList)
             {
                 if (ChartNeedsRebuild(chart))
@@ -414,7 +414,7 @@ namespace LANTALOR.Net.FlowWorks
 
             //must exclude simulation charts if not simulation
             //populate valid subchart list
-            chartList = _fcContainer.GetSortedList(FCKind.eSub, FCSortOrder.Order, isSimmode, isRebuildAll);
+            chartList = _fcContainer.GetSortedList(FCKind.Subchart, FCSortOrder.ByOrder, isSimmode, isRebuildAll);
             foreach (CFlowchartBase chart in chartList)
             {
                 if (ChartNeedsRebuild(chart))
@@ -430,7 +430,7 @@ namespace LANTALOR.Net.FlowWorks
             if (chart.Simulation && !App.ProjInfo.Settings.Simulation)
                 return false;
 
-            if(App.ProjInfo.Settings.HasFlag(eProjFlags.ePIDOnly))
+            if(App.ProjInfo.Settings.HasFlag(eProjFlags.PIDOnly))
                 return true;
 
             // Charts holding a PID block are always rebuilt, whatever the timestamps.
@@ -473,11 +473,11 @@ namespace LANTALOR.Net.FlowWorks
             var compileSimStatus = string.Empty;
             switch (fcKind)
             {
-                case FCKind.eFlow:
+                case FCKind.Standard:
                     compileStatus = Resources.IDS_COMPILING_FC;
                     compileSimStatus = Resources.IDS_COMPILING_FC_SIMMODE;
                     break;
-                case FCKind.eSub:
+                case FCKind.Subchart:
                     nRemaining = 0;
                     compileStatus = Resources.IDS_COMPILING_SUB;
                     compileSimStatus = Resources.IDS_COMPILING_SUB_SIMMODE;
@@ -492,10 +492,10 @@ namespace LANTALOR.Net.FlowWorks
                 : compileStatus;
 
             //output heading to the build window
-            BuildInformation.AddMessageFW(new CompilerContext(new COID(), 0), strStatus, Severity.Notification);
+            BuildInformation.AddMessageFW(new CompilerContext(new COID(), 0), strStatus, Severity.Information);
 
             // Update Progress message
-            BuildStatus.UpdateBuildState(BuildStatus.BuildTool.Runtime, BuildStatus.BuildState.Running,
+            BuildStatus.UpdateBuildState(BuildStatus.BuildTool.FlowView, BuildStatus.BuildState.Building,
                                          strStatus, " ", nRemaining, nTotal);
 
             BuildInformation.IncreaseIndent();
@@ -512,13 +512,13 @@ namespace LANTALOR.Net.FlowWorks
                 Context = new CompilerContext(chart.OID, -1);
 
                 // don't compile simulation charts on real-time builds
-                if (chart.Simulation && !App.ProjInfo.Settings.HasFlag(eProjFlags.eSimulation))
+                if (chart.Simulation && !App.ProjInfo.Settings.HasFlag(eProjFlags.Simulation))
                     continue;
 
                 chart.ClearXRef(); //Cross Reference list
 
                 // refresh Progress message
-                BuildStatus.UpdateBuildState(BuildStatus.BuildTool.Runtime, BuildStatus.BuildState.Running,
+                BuildStatus.UpdateBuildState(BuildStatus.BuildTool.FlowView, BuildStatus.BuildState.Building,
                                              strStatus, chart.Name, i + 1 + nRemaining, nTotal);
 
                 // A chart that was already loaded is reloaded from disk and kept loaded
@@ -548,7 +548,7 @@ namespace LANTALOR.Net.FlowWorks
                 // Order is set to the position within this call while compiling and then restored.
                 // Subcharts and flowcharts each start again at 0.
                 chart.Order = nOrder;
-                var fSuccess = chart.Validate(ValidateMode.eValidateExtra);
+                var fSuccess = chart.Validate(ValidateMode.Build);
 
                 if (fSuccess)                
                     fSuccess = CompileFlowchart(chart);                
@@ -584,7 +584,7 @@ namespace LANTALOR.Net.FlowWorks
             // Full progress later in project controller.
 
             // Update Progress message                            
-            BuildStatus.UpdateBuildState(BuildStatus.BuildTool.Runtime, BuildStatus.BuildState.Running,
+            BuildStatus.UpdateBuildState(BuildStatus.BuildTool.FlowView, BuildStatus.BuildState.Building,
                                          strStatus, " ", nRemaining + chartList.Count, nTotal);
 
             BuildInformation.DecreaseIndent();
@@ -598,7 +598,7 @@ namespace LANTALOR.Net.FlowWorks
         {
             //keep track of errors because when we start this function
             //current is non-negative
-            var soCnt = BuildInformation.GetCompilerErrorCount(ToolType.Flowchart);
+            var soCnt = BuildInformation.GetCompilerErrorCount(ToolType.FlowView);
             
             //no longer appending: make sure we start from scratch
             CompileBuffer.Clear();
@@ -610,10 +610,10 @@ namespace LANTALOR.Net.FlowWorks
             //change to block count (wasn't here before)
             switch (flowchart.Kind)
             {
-                case FCKind.eFlow:
+                case FCKind.Standard:
                     CompileBuffer.AddUInt16(orderedContainer.Count);
                     break;
-                case FCKind.eSub:
+                case FCKind.Subchart:
                     // A subchart counts one extra block for its secondary block. That block gets
                     // relative number Count in CreateBlockRefList and is tokenized after all the
                     // other blocks.
@@ -630,8 +630,8 @@ namespace LANTALOR.Net.FlowWorks
                         // Each parameter is two bytes: the pass mode, then the type. Complex
                         // parameters are always sent as a complex pointer type.
                         CompileBuffer.Add((byte)item.PassBy);
-                        if (item.BaseType == DataItemType.eComplex)
-                            CompileBuffer.Add((byte)DataItemType.eComplexPointer);
+                        if (item.BaseType == DataItemType.Struct)
+                            CompileBuffer.Add((byte)DataItemType.StructField);
                         else
                             CompileBuffer.Add((byte)item.RootType);
                     }
@@ -646,7 +646,7 @@ namespace LANTALOR.Net.FlowWorks
 
                         // 255 is so metadata that RDB will not interpet as a runtype.
                         //make sure added after type data
-                        int initSize = (type == DataItemType.eString) ? 256 : 0;
+                        int initSize = (type == DataItemType.String) ? 256 : 0;
                         CompileBuffer.AddUInt16(initSize);
                     }
                   
@@ -657,26 +657,26 @@ namespace LANTALOR.Net.FlowWorks
                         switch (item.DataType)
                         {
 
-                            case DataItemType.eString:
+                            case DataItemType.String:
                                 // A string init is the UInt16 256 followed by the initial text,
                                 // passed with a limit of 255.
                                 CompileBuffer.AddUInt16(256);   //Store pointer to string address in database                           
                                 var data = item.InitialStringValue;
                                 CompileBuffer.AddString(data, 255);
                                 break;
-                            case DataItemType.eDigital:
-                            case DataItemType.eByte:
+                            case DataItemType.Flag:
+                            case DataItemType.Byte:
                                 // The casts keep only the low bits: 300 becomes 44 as a byte, and
                                 // 70000 becomes 4464 as a UInt16.
                                 var iDigTypeVal = (byte)item.InitialIntegerValue;
                                 CompileBuffer.Add(iDigTypeVal);
                                 break;
 
-                            case DataItemType.eInteger:
+                            case DataItemType.Counter:
                                 var iTypeVal = (ushort)item.InitialIntegerValue;
                                 CompileBuffer.AddUInt16(iTypeVal);
                                 break;
-                            case DataItemType.eDoubleByteBCD:
+                            case DataItemType.Register:
                                 var val = (ushort)item.InitialIntegerValue;
                                 // Packs the low four decimal digits into nibbles: 1234 gives 4 +
                                 // (3 << 4) + (2 << 8) + (1 << 12) = 0x1234. Digits above the
@@ -688,7 +688,7 @@ namespace LANTALOR.Net.FlowWorks
                                 CompileBuffer.AddUInt16((ushort)sum);                               
                                 break;
 
-                            case DataItemType.eFloat:
+                            case DataItemType.Float:
                                 var fTypeVal = item.InitialFloatValue;
                                 CompileBuffer.AddDouble(fTypeVal);
                                 break;
@@ -712,7 +712,7 @@ namespace LANTALOR.Net.FlowWorks
             // Block Container contains blocks in order of the flowchart. Here we store all blocks in API number order.
 
             //NOTE in DWA code, the very first token is path length
-            if (flowchart.Kind == FCKind.eFlow)            
+            if (flowchart.Kind == FCKind.Standard)            
                 flowchart.SecondaryBlock.Tokenize(CompileBuffer);            
             
             // StartBlock is technically a pseudo block
@@ -724,7 +724,7 @@ namespace LANTALOR.Net.FlowWorks
                 CBlockBase block = itr.Block;
                 // A block that fails validation adds no tokens here. Validation is expected to
                 // have reported it, so the error count rises and the buffer is cleared below.
-                if (block.Validate(ValidateMode.eValidateAll))
+                if (block.Validate(ValidateMode.Build))
                 {
                     try
                     {
@@ -750,14 +750,14 @@ namespace LANTALOR.Net.FlowWorks
             }
             flowchart.PIDMap = fcPIDMap;
             // StartBlock is technically a pseudo block
-            if (flowchart.Kind == FCKind.eSub)
+            if (flowchart.Kind == FCKind.Subchart)
             {
                 flowchart.SecondaryBlock.Tokenize(CompileBuffer);
             }
 
             CheckForOrphanedBlocks(orderedContainer, flowchart.StartBlock);
 
-            var codErrors = BuildInformation.GetCompilerErrorCount(ToolType.Flowchart);
+            var codErrors = BuildInformation.GetCompilerErrorCount(ToolType.FlowView);
 
             //don't build CSF file if there is an error
             if (codErrors > soCnt)
@@ -834,13 +834,13 @@ namespace LANTALOR.Net.FlowWorks
                 if (App.ProjInfo.Settings.Simulation)
                     procFlags |= RTProcessFlags.Simulation;
                 if (App.ProjInfo.Settings.Retentive)
-                    procFlags |= RTProcessFlags.DataSave;
+                    procFlags |= RTProcessFlags.Retentive;
                 if (App.ProjInfo.Settings.DataLog)
                     procFlags |= RTProcessFlags.DataLog;
                 if (App.ProjInfo.Settings.SqlProcess)
-                    procFlags |= RTProcessFlags.SQL;
+                    procFlags |= RTProcessFlags.SqlProcess;
                 if (App.ProjInfo.Settings.ScreenView)
-                    procFlags |= RTProcessFlags.Screenview;
+                    procFlags |= RTProcessFlags.ScreenView;
                 if (App.ProjInfo.Settings.OPC_UA)
                     procFlags |= RTProcessFlags.OPC_UA;
                 if (App.ProjInfo.Settings.AvevaEdge20)
@@ -863,8 +863,8 @@ namespace LANTALOR.Net.FlowWorks
                 // These lists pass false for rebuild-all and so list every chart for this build
                 // mode, not only the ones compiled in this run. The CSF therefore takes in .cpl
                 // files left from earlier builds.
-                var flowchartList = _fcContainer.GetSortedList(FCKind.eFlow, FCSortOrder.Order, simulation, false);
-                var subchartList = _fcContainer.GetSortedList(FCKind.eSub, FCSortOrder.Order, simulation, false);
+                var flowchartList = _fcContainer.GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, simulation, false);
+                var subchartList = _fcContainer.GetSortedList(FCKind.Subchart, FCSortOrder.ByOrder, simulation, false);
 
                 var proj = new PROJ_DEFINITION
                 {
@@ -1077,7 +1077,7 @@ namespace LANTALOR.Net.FlowWorks
         {
             var flowchartFilePath = App.ProjInfo.LogicDir + chartFileName;
 
-            var compiledFilePath = App.ProjInfo.RuntimeDir + Path.GetFileNameWithoutExtension(flowchartFilePath) + LANTALOR.Net.Utilities.Resources.Project_Resources.File_Flowchart_FileExtension;
+            var compiledFilePath = App.ProjInfo.RuntimeDir + Path.GetFileNameWithoutExtension(chartFileName) + LANTALOR.Net.Utilities.Resources.Project_Resources.File_Flowchart_FileExtension;
                       
             //this is serious...all bets are off.
             if (!File.Exists(flowchartFilePath))

@@ -48,7 +48,7 @@ namespace LANTALOR.Net.FlowWorks
         /// </summary>
         public CFCContainer()
         {
-            // Starts at -1 so the first GetNextOrder(FCKind.Flowchart) returns 0. MaxSubchartOrder
+            // Starts at -1 so the first GetNextOrder(FCKind.Standard) returns 0. MaxSubchartOrder
             // starts at 0, so the first subchart order handed out is 1.
             this.MaxFlowchartOrder = -1;
         }
@@ -77,7 +77,7 @@ namespace LANTALOR.Net.FlowWorks
                 CFlowchart temp = new CFlowchart(fcRow);
                 switch (temp.Kind)
                 {
-                    case FCKind.Flowchart:
+                    case FCKind.Standard:
                         AddFlowchart(new CFlowchart(fcRow));
                         break;
                     case FCKind.Subchart:
@@ -123,7 +123,7 @@ namespace LANTALOR.Net.FlowWorks
                     OID = efb.OID,
                     Name = efb.Name,
                     FileName = efb.DLLPath,
-                    Kind = FCKind.Module,
+                    Kind = FCKind.ExtModule,
                     Description = efb.Desc,
                     ConfigDLLPath = efb.DLLPath,
                     MajorVersion = efb.Version
@@ -155,7 +155,7 @@ namespace LANTALOR.Net.FlowWorks
             // GetNextOrder and GetNextChartID calls do not reuse their values.
             switch (fc.Kind)
             {
-                case FCKind.Flowchart:
+                case FCKind.Standard:
                     this.MaxFlowchartOrder = Math.Max(this.MaxFlowchartOrder, fc.Order);
                     this.MaxChartID = Math.Max(this.MaxChartID, fc.OID.ChartID);
                     break;
@@ -163,7 +163,7 @@ namespace LANTALOR.Net.FlowWorks
                     this.MaxSubchartOrder = Math.Max(this.MaxSubchartOrder, fc.Order);
                     this.MaxChartID = Math.Max(this.MaxChartID, fc.OID.ChartID);
                     break;
-                case FCKind.Module:
+                case FCKind.ExtModule:
                     break;
             }
             this.FCList.Add(fc);
@@ -217,7 +217,7 @@ namespace LANTALOR.Net.FlowWorks
             list.Sort(CompareByOrder);
             // Flowcharts are renumbered from 0 and every other kind from 1000. With three used
             // subcharts the orders become 1000, 1001 and 1002, and MaxSubchartOrder becomes 1002.
-            int i = (kind == FCKind.Flowchart) ? 0 : 1000;
+            int i = (kind == FCKind.Standard) ? 0 : 1000;
 
             foreach (CFlowchartBase fc in list)
             {
@@ -255,7 +255,7 @@ namespace LANTALOR.Net.FlowWorks
         {
             switch (fcKind)
             {
-                case FCKind.Flowchart:
+                case FCKind.Standard:
                     this.MaxFlowchartOrder++;
                     return this.MaxFlowchartOrder;
                 case FCKind.Subchart:
@@ -280,7 +280,7 @@ namespace LANTALOR.Net.FlowWorks
             _pidMap = new CPIDMap();
             foreach (CFlowchartBase fc in FCList)
             {
-                if (fc.Kind == FCKind.Flowchart
+                if (fc.Kind == FCKind.Standard
                     || fc.Kind == FCKind.Subchart)
                     _pidMap.AddMap(fc.PIDMap);
             }
@@ -333,7 +333,7 @@ namespace LANTALOR.Net.FlowWorks
             List<CFlowchartBase> list = this.FCList.FindAll(o => o.GroupMembership.HasFlag(fcGroup));
 
             // Order by this.Order=all charts equal 0
-            if (fcGroup == FCGroup.Flowchart)
+            if (fcGroup == FCGroup.Standard123)
                 list.Sort(CFCContainer.CompareByOrder);
             else
                 list.Sort(CFCContainer.CompareByName);
@@ -406,7 +406,7 @@ namespace LANTALOR.Net.FlowWorks
 
         public void MoveUp(CFlowchartBase fc1)
         {
-            if (fc1.Kind != FCKind.Flowchart) return;
+            if (fc1.Kind != FCKind.Standard) return;
             // Order 0 is already the first position.
             if (fc1.Order == 0) return;
 
@@ -423,9 +423,9 @@ namespace LANTALOR.Net.FlowWorks
 
         public void MoveDown(CFlowchartBase fc1)
         {
-            if (fc1.Kind != FCKind.Flowchart) return;
+            if (fc1.Kind != FCKind.Standard) return;
             // The last position equals the number of used, non-simulation flowcharts minus one.
-            if (fc1.Order == GetSortedList(FCKind.Flowchart, FCSortOrder.ByOrder, false).Count - 1)
+            if (fc1.Order == GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, false).Count - 1)
                 return;
 
             // Unlike MoveUp, this search does not skip unused charts or other kinds of chart.
@@ -439,7 +439,7 @@ namespace LANTALOR.Net.FlowWorks
 
         public void ChangeOrder(CFlowchartBase fc, int newOrder)
         {
-            if (fc.Kind != FCKind.Flowchart)
+            if (fc.Kind != FCKind.Standard)
                 return;
 
             // The upper bound is checked against FCList.Count, which counts charts of every kind,
@@ -450,7 +450,7 @@ namespace LANTALOR.Net.FlowWorks
             // The list is indexed by position, which assumes that the Order values run without
             // gaps from 0. For example, moving the chart at 4 to 1 raises the orders at 1, 2 and 3
             // to 2, 3 and 4.
-            List<CFlowchartBase> fcList = GetSortedList(FCKind.Flowchart, FCSortOrder.ByOrder, false);
+            List<CFlowchartBase> fcList = GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, false);
 
             if (newOrder < fc.Order)
             {
@@ -517,24 +517,24 @@ namespace LANTALOR.Net.FlowWorks
 
             switch (fcKind)
             {
-                case FCKind.All:    // 0xFFF1
+                case FCKind.AllCharts:    // 0xFFF1
                     // ToList copies the list, so the RemoveAll and Sort below leave FCList
                     // unchanged.
                     list = this.FCList.ToList(); // Using copy
                     break;
-                case FCKind.Flowchart:
-                    list = this.FCList.FindAll(o => o.Kind == FCKind.Flowchart);
+                case FCKind.Standard:
+                    list = this.FCList.FindAll(o => o.Kind == FCKind.Standard);
                     break;
                 case FCKind.Subchart:
                     list = this.FCList.FindAll(o => o.Kind == FCKind.Subchart);
                     break;
-                case FCKind.Module:
-                    list = this.FCList.FindAll(o => o.Kind == FCKind.Module);
+                case FCKind.ExtModule:
+                    list = this.FCList.FindAll(o => o.Kind == FCKind.ExtModule);
                     break;
-                case FCKind.OnlySimulationList: // 0xFFF2
+                case FCKind.Simulation: // 0xFFF2
                     list = this.FCList.FindAll(o => o.Simulation);
                     break;
-                case FCKind.OnlyHiddenList: // 0xFFF3
+                case FCKind.Unused: // 0xFFF3
                     list = this.FCList.FindAll(o => o.Unused);
                     break;
                 default:
@@ -591,8 +591,8 @@ namespace LANTALOR.Net.FlowWorks
 
             // BR: 22043 The chart order for subcharts can't be modified so don't resequence
             // Now reset the subcharts's order property
-            if (App.ProjInfo.Settings.HasFlag(eProjFlags.enableSyranexPLCFileTransfer) ||
-                App.ProjInfo.Settings.HasFlag(eProjFlags.enableAlreRexAdvFxns))
+            if (App.ProjInfo.Settings.HasFlag(eProjFlags.SyranexPLCFileTransfer) ||
+                App.ProjInfo.Settings.HasFlag(eProjFlags.AlreRexAdvFxns))
             {
                 return true;
             }
@@ -633,7 +633,7 @@ namespace LANTALOR.Net.FlowWorks
         {
             // Returns the first chart with this name, skipping modules. If a flowchart and a
             // subchart share the name, the one earlier in FCList wins.
-            CFlowchartBase fc = this.FCList.Find(o => (o.Kind != FCKind.Module) && o.Name == name);
+            CFlowchartBase fc = this.FCList.Find(o => (o.Kind != FCKind.ExtModule) && o.Name == name);
             App.DebugAssert(fc != null, @"null function", 474, @"FindByName", @"D:\.DALSALIA\LANTALOR.Net\FlowWorks\FlowchartContainer.cs");
             return fc;
         }
@@ -667,7 +667,7 @@ namespace LANTALOR.Net.FlowWorks
         /// <returns></returns>
         public CFlowchart FindFlowchart(string name)
         {
-            CFlowchart flowchart = (CFlowchart)this.FCList.Find(o => o.Kind == FCKind.Flowchart && o.Name == name);
+            CFlowchart flowchart = (CFlowchart)this.FCList.Find(o => o.Kind == FCKind.Standard && o.Name == name);
             return flowchart;
         }
 
@@ -735,7 +735,7 @@ namespace LANTALOR.Net.FlowWorks
         public void ChangeUnusedState(CFlowchartBase fc, bool bUnused)
         {
             if (bUnused == fc.Unused) return;
-            if (fc.Kind == FCKind.Module) return;
+            if (fc.Kind == FCKind.ExtModule) return;
 
             fc.Unused = bUnused;
             if (fc.Unused)
@@ -752,9 +752,9 @@ namespace LANTALOR.Net.FlowWorks
 
             // Hidden membership always tracks the unused state, and the chart's normal tab group
             // always takes the opposite state.
-            SetGroupMembership(fc, FCGroup.Hidden, bUnused);
+            SetGroupMembership(fc, FCGroup.Unused, bUnused);
             if (fc.IsStandard())
-                SetGroupMembership(fc, FCGroup.Flowchart, !bUnused);
+                SetGroupMembership(fc, FCGroup.Standard123, !bUnused);
             else
                 SetGroupMembership(fc, FCGroup.Subchart, !bUnused);
         }
@@ -762,7 +762,7 @@ namespace LANTALOR.Net.FlowWorks
         public void ChangeSimulationState(CFlowchartBase fc, bool bSimulation)
         {
             if (bSimulation == fc.Simulation) return;
-            if (fc.Kind == FCKind.Module) return;
+            if (fc.Kind == FCKind.ExtModule) return;
 
             fc.Simulation = bSimulation;
 
@@ -798,7 +798,7 @@ namespace LANTALOR.Net.FlowWorks
         /// <returns></returns>
         public List<CFlowchartBase> CreateExecutionOrderArray(bool bIncludeSim, bool bSubcharts)
         {
-            FCKind fcKind = (bSubcharts ? FCKind.Subchart : FCKind.Flowchart);
+            FCKind fcKind = (bSubcharts ? FCKind.Subchart : FCKind.Standard);
 
             List<CFlowchartBase> fcList = GetSortedList(fcKind, FCSortOrder.ByOrder, bIncludeSim);
             return fcList;
@@ -811,7 +811,7 @@ namespace LANTALOR.Net.FlowWorks
             // Orders below 10000 are looked up among flowcharts and all others among subcharts.
             // Unused and simulation charts are not searched.
             if (order < 10000)
-                fcList = GetSortedList(FCKind.Flowchart, FCSortOrder.ByOrder);
+                fcList = GetSortedList(FCKind.Standard, FCSortOrder.ByOrder);
             else
                 fcList = GetSortedList(FCKind.Subchart, FCSortOrder.ByOrder);
             foreach (CFlowchartBase fc in fcList)

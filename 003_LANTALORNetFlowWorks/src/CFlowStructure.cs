@@ -57,6 +57,22 @@ namespace LANTALOR.Net.FlowWorks
             return container.GetOwningStructure();
         }
 
+        /// <summary>
+        /// Removes the block with this number from the structure's container; false when it holds
+        /// no such block.
+        /// </summary>
+        public bool RemoveBlock(uint dwKey)
+        {
+            if (m_pBlockContainer == null)
+                return false;
+            foreach (var pair in m_pBlockContainer)
+            {
+                if ((uint)pair.Value.Number == dwKey)
+                    return m_pBlockContainer.Remove(pair.Key);
+            }
+            return false;
+        }
+
         public CBlockBase GetBeginBlock() { return m_pBeginBlock; }
         public CBlockBase GetEndBlock() { return m_pEndBlock; }
 

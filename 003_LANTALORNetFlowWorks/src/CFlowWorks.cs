@@ -60,7 +60,7 @@ namespace LANTALOR.Net.FlowWorks
                     OID = func.OID,
                     Name = func.Name,
                     FileName = func.DLLPath,
-                    Kind = FCKind.EXTERNAL_MODULE_FCKIND,
+                    Kind = FCKind.ExtModule,
                     Description = func.Desc,
                     ConfigDLLPath = func.DLLPath,
                     MajorVersion = func.Version,
@@ -131,7 +131,7 @@ namespace LANTALOR.Net.FlowWorks
             {
                 // Only call blocks with a resolved subchart produce a definition, so a call block
                 // with no target adds nothing.
-                if (block.Type == BlockType.BT_CALL)
+                if (block.Type == BlockType.Call)
                 {
                     CCallExpression callExpr = (CCallExpression)block.Expression;
                     if (null != callExpr.Subchart)
@@ -165,7 +165,7 @@ namespace LANTALOR.Net.FlowWorks
 
                 foreach (CBlockBase block in chart.BlockList)
                 {
-                    if (block.Type != BlockType.BT_CALL) continue;
+                    if (block.Type != BlockType.Call) continue;
 
                     CCallExpression callExpr = (CCallExpression)block.Expression;
                     if (null == callExpr.Subchart) continue;

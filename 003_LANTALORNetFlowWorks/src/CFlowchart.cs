@@ -64,15 +64,15 @@ namespace LANTALOR.Net.FlowWorks
 
       switch (Kind)
       {
-        case FCKind.Flowchart:
-          GroupMembership = FCGroup.Flowchart;
+        case FCKind.Standard:
+          GroupMembership = FCGroup.Standard123;
           break;
         case FCKind.Subchart:
           GroupMembership = FCGroup.Subchart;
           break;
       }
 
-      OID = new COID(ObjectType.Chart, (byte)fcKind, 0, 0,
+      OID = new COID(ObjectType.Flowchart, (byte)fcKind, 0, 0,
        FCContainer.GetNextChartID(), 0);
 
       _changesMade = false;
@@ -118,9 +118,9 @@ namespace LANTALOR.Net.FlowWorks
     /// <returns>The name of the flowchart file created.</returns>
     public string InitializeNewFlowchartFile(string logicDir)
     {
-      App.DebugAssert(Kind == FCKind.Flowchart || Kind == FCKind.Subchart, "");
+      App.DebugAssert(Kind == FCKind.Standard || Kind == FCKind.Subchart, "");
 
-      var srcFolder = Kind == FCKind.Flowchart
+      var srcFolder = Kind == FCKind.Standard
        ? App.SupportDir + Project_Resources.File_NewFlowchart
        : App.SupportDir + Project_Resources.File_NewSubchart;
 
@@ -147,7 +147,7 @@ namespace LANTALOR.Net.FlowWorks
       {
         blk.FlowchartOID = OID.HexValue;
         // Set the block's chart ID.
-        var blockOID = new COID(blk.OID, COID.OIDType.Block);
+        var blockOID = new COID(blk.OID, COID.OIDType.DALSALIA);
         blockOID = blockOID.SetChartID(OID.ChartID);
         blk.OID = blockOID.HexValue;
       }
@@ -157,7 +157,7 @@ namespace LANTALOR.Net.FlowWorks
 
       FlowchartDS.WriteXml(dstFile);
 
-      return Path.GetFileName(dstFile);
+      return Name + ".fch";
     }
 
     private FlowchartDS.FlowchartRow _row;
@@ -516,7 +516,7 @@ namespace LANTALOR.Net.FlowWorks
       FlowchartDS = new FlowchartDS();
       FlowchartDS.ReadXml(App.ProjInfo.LogicDir + FileName);
       _row = FlowchartDS.Flowchart[0];
-      _fchOID = new COID(_fchOIDValue, COID.OIDType.Chart);
+      _fchOID = new COID(_fchOIDValue, COID.OIDType.DALSALIA);
 
       IsNumberRowsColsChanged = false;
       _originalSize.Row = 0;
@@ -643,7 +643,7 @@ namespace LANTALOR.Net.FlowWorks
             SecondaryBlock = block;
             addToContainer = false;
             break;
-          case BlockType.Calculation:
+          case BlockType.Calc:
             block = new CCalcBlock(this, row);
             break;
           case BlockType.Call:
@@ -652,7 +652,7 @@ namespace LANTALOR.Net.FlowWorks
           case BlockType.Control:
             block = new CControlBlock(this, row);
             break;
-          case BlockType.Com:
+          case BlockType.COM:
             block = new CComBlock(this, row);
             break;
           case BlockType.Compare:
@@ -673,7 +673,7 @@ namespace LANTALOR.Net.FlowWorks
           case BlockType.PID:
             block = new CPIDBlock(this, row);
             break;
-          case BlockType.Run:
+          case BlockType.RunPgm:
             block = new CRunBlock(this, row);
             break;
           case BlockType.SQL:
@@ -1249,7 +1249,7 @@ namespace LANTALOR.Net.FlowWorks
       }
       else
       {
-        var message = Kind == FCKind.Flowchart
+        var message = Kind == FCKind.Standard
          ? FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW 
          : FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW_SUB;
 
@@ -1324,9 +1324,12 @@ namespace LANTALOR.Net.FlowWorks
       switch (blockType)
       {
         case BlockType.Begin:
+          // A new chart gets its start and secondary blocks here, so they are known before the
+          // chart is first saved, as LoadBlocks makes them known on loading.
           block = new CBeginBlock(this, row);
+          StartBlock = block;
           break;
-        case BlockType.Calculation:
+        case BlockType.Calc:
           block = new CCalcBlock(this, row);
           break;
         case BlockType.Call:
@@ -1335,7 +1338,7 @@ namespace LANTALOR.Net.FlowWorks
         case BlockType.Control:
           block = new CControlBlock(this, row);
           break;
-        case BlockType.Com:
+        case BlockType.COM:
           block = new CComBlock(this, row);
           break;
         case BlockType.Compare:
@@ -1349,9 +1352,11 @@ namespace LANTALOR.Net.FlowWorks
           break;
         case BlockType.Enable:
           block = new CEnableBlock(this, row);
+          StartBlock = block;
           break;
         case BlockType.Freeze:
           block = new CFreezeBlock(this, row);
+          SecondaryBlock = block;
           break;
         case BlockType.Motion:
           block = new CMotionBlock(this, row);
@@ -1375,8 +1380,9 @@ namespace LANTALOR.Net.FlowWorks
           break;
         case BlockType.Return:
           block = new CReturnBlock(this, row);
+          SecondaryBlock = block;
           break;
-        case BlockType.Run:
+        case BlockType.RunPgm:
           block = new CRunBlock(this, row);
           break;
         case BlockType.Wait:
@@ -1386,14 +1392,9 @@ namespace LANTALOR.Net.FlowWorks
           block = new CSQLBlock(this, row);
           break;
 
-        case BlockType.Connection:
-        case BlockType.Goto:
-        case BlockType.Label:
-        case BlockType.PlugIn:
-        case BlockType.SrefCS:
-        case BlockType.Status:
-        case BlockType.UserDisplay:
-        case BlockType.PageOver:
+        case BlockType.None:
+        case BlockType.EFB:
+        case BlockType.Message:
           break;
       }
 

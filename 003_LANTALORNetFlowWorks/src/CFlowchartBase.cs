@@ -181,7 +181,7 @@ namespace LANTALOR.Net.FlowWorks
 		{
 			Row = fcRow;
 
-			OID = new COID(_oidValue, COID.OIDType.FlowchartOID);
+			OID = new COID(_oidValue, COID.OIDType.DALSALIA);
 			PIDMap = new CPIDMap(_pidMapValue);
 			_isViewed = false;
 			// This writes false into the row, so a stored build-required flag is reset whenever a
@@ -218,7 +218,7 @@ namespace LANTALOR.Net.FlowWorks
 			Order = -1;
 			Simulation = false;
 			Unused = false;
-			Kind = FCKind.FC_TYPE_IS_STANDARD;
+			Kind = FCKind.Standard;
 			PIDMap = new CPIDMap();
 			Description = "";
 			_isPLDirty = false;
@@ -242,7 +242,7 @@ namespace LANTALOR.Net.FlowWorks
 		public CFlowchartBase(CFlowchartBase flowchart)
 		{
 			Row = LantalorDS.Flowchart.NewFlowchartRow();
-			OID = new COID(flowchart.OID, FieldType.OID);
+			OID = new COID(flowchart.OID, FieldType.None);
 			Name = flowchart.Name;
 			FileName = flowchart.FileName;
 			Order = flowchart.Order;
@@ -559,7 +559,7 @@ namespace LANTALOR.Net.FlowWorks
 		/// </summary>
 		public override string ToString()
 		{
-			string chartType = Kind == FCKind.FC_TYPE_IS_SUBROUTINE ? "Sub:" : "Std: ";
+			string chartType = Kind == FCKind.Subchart ? "Sub:" : "Std: ";
 			string isSim = Simulation ? "Sim " : "";
 			string isUnused = Unused ? "Unused" : "";
 
@@ -743,9 +743,9 @@ namespace LANTALOR.Net.FlowWorks
 			string csName = Name;
 			bool   bSim = _simulation;
 			bool   bUnused = _unused;
-			bool   bExt = FCKind.FC_TYPE_IS_EXTERNAL == Kind;
+			bool   bExt = FCKind.ExtModule == Kind;
 
-			if (Kind == FCKind.FC_TYPE_IS_STANDARD)
+			if (Kind == FCKind.Standard)
 			{
 				//it's a standard chart
 				if (bSim && bUnused)
@@ -757,8 +757,8 @@ namespace LANTALOR.Net.FlowWorks
 			}
 			else
 			{
-				App.DebugAssert(Kind == FCKind.FC_TYPE_IS_SUBROUTINE ||
-					Kind == FCKind.FC_TYPE_IS_EXTERNAL);
+				App.DebugAssert(Kind == FCKind.Subchart ||
+					Kind == FCKind.ExtModule);
 				//modify name: (Label/Unused/Sub/Simul/Ext)
 				if (bSim && bUnused)
 					csName += " (U/S/Sub)";
@@ -802,12 +802,12 @@ namespace LANTALOR.Net.FlowWorks
 
 		public bool IsSubchart()
 		{
-			return (FCKind.FC_TYPE_IS_SUBROUTINE == Kind);
+			return (FCKind.Subchart == Kind);
 		}
 
 		public bool IsExternalModule()
 		{
-			return (FCKind.FC_TYPE_IS_EXTERNAL == Kind);
+			return (FCKind.ExtModule == Kind);
 		}
 		/// <summary>
 		/// Return  TRUE  iff  External Function Block
@@ -816,13 +816,13 @@ namespace LANTALOR.Net.FlowWorks
 		/// </summary>
 		public bool IsSubchartOrEFB()
 		{
-			return (FCKind.FC_TYPE_IS_SUBROUTINE == Kind ||
-					FCKind.FC_TYPE_IS_EXTERNAL == Kind);
+			return (FCKind.Subchart == Kind ||
+					FCKind.ExtModule == Kind);
 		}
 
 		public bool IsStandard()
 		{
-			return (FCKind.FC_TYPE_IS_STANDARD == Kind);
+			return (FCKind.Standard == Kind);
 		}
 
 		/// <summary>
@@ -840,23 +840,23 @@ namespace LANTALOR.Net.FlowWorks
 			{
 				switch (dataItem.DataType)
 				{
-					case DataItemType.Data_Type_Int16:
-					case DataItemType.Data_Type_Int16BE:
+					case DataItemType.Counter:
+					case DataItemType.Register:
 						nSize += 2;
 						break;
-					case DataItemType.Data_Type_Int32:
-					case DataItemType.Data_Type_Float:
+					case DataItemType.Number:
+					case DataItemType.Float:
 						nSize += 4;
 						break;
-					case DataItemType.Data_Type_Real:
+					case DataItemType.FloatConst:
 						nSize += 8;
 						break;
-					case DataItemType.Data_Type_String:
+					case DataItemType.String:
 						nSize += 2; // for length
 						nSize += 512; // for string storage
 						break;
-					case DataItemType.Data_Type_Bit:
-					case DataItemType.Data_Type_PheripheralBit:
+					case DataItemType.Flag:
+					case DataItemType.Input:
 						nSize++;
 						break;
 					default:
@@ -950,7 +950,7 @@ namespace LANTALOR.Net.FlowWorks
 
 		public virtual bool CanEditInFlowView()
 		{
-			return (FCKind.FC_TYPE_IS_EXTERNAL != Kind);
+			return (FCKind.ExtModule != Kind);
 		}
 
 		public uint GetBuildMajorNumber()
@@ -1017,7 +1017,7 @@ namespace LANTALOR.Net.FlowWorks
 		{
 			GetAdornedName(pName, nLen);
 			string sToType = "";
-			if (Kind == FCKind.FC_TYPE_IS_STANDARD)
+			if (Kind == FCKind.Standard)
 			{
 				int nOrder = _order + 1;
 				if (nOrder < 10)

@@ -3,7 +3,6 @@ using System.IO;
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using LANTALOR.Net.Utilities.Extensions;
 using LANTALOR.Net.Utilities.Resources;
 
 namespace LANTALOR.Net.FlowWorks
@@ -40,7 +39,7 @@ namespace LANTALOR.Net.FlowWorks
 
 			// An empty name is always reported, even when bDisplayError is false.
 			if (csInName.Length == 0) {
-				LantalorError.CError32(LantalorError.Severity.Info, Utilities.Resources.IDECom_Resources.IDS_FC_INVALID_NAME_CHARS, false);
+				LantalorError.CError32(LantalorError.Severity.Information, Utilities.Resources.IDECom_Resources.IDS_FC_INVALID_NAME_CHARS, false);
 				return false;
 			}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
 
 namespace LANTALOR.Net.FlowWorks
@@ -16,74 +17,74 @@ namespace LANTALOR.Net.FlowWorks
         /// </summary>
         readonly Dictionary<FCGroup, int> _group2Index = new Dictionary<FCGroup, int>
         {
-            {FCGroup.Purple, 0},
-            {FCGroup.Orange, 1},
-            {FCGroup.Yellow, 2},
-            {FCGroup.Green, 3},
-            {FCGroup.Blue, 4},
-            {FCGroup.Violet, 5},
-            {FCGroup.RedOrange, 6},
-            {FCGroup.Gold, 7},
-            {FCGroup.Grey, 8},
-            {FCGroup.BGreen, 9},
-            {FCGroup.GrBlue, 10},
-            {FCGroup.PinkViolet, 11},
-            {FCGroup.pink, 12},
-            {FCGroup.Khaki, 13},
-            {FCGroup.DrBrown, 14},
-            {FCGroup.BrBrown, 15},
-            {FCGroup.DrGreen, 16},
-            {FCGroup.LBrown, 17},
-            {FCGroup.LLBrown, 18},
-            {FCGroup.DrRed, 19},
-            {FCGroup.PastBlue, 20},
-            {FCGroup.DrOrange, 21},
-            {FCGroup.DrPink, 22},
-            {FCGroup.GGreen, 23},
-            {FCGroup.PGreen, 24},
-            {FCGroup.PVioletDr, 25},
-            {FCGroup.YGreen, 26},
-            {FCGroup.Tan, 27},
-            {FCGroup.GrHGlow, 28},
-            {FCGroup.GBY, 29},
-            {FCGroup.GRGG, 30},
-            {FCGroup.SuleenGr, 31}
+            {FCGroup.Standard123, 0},
+            {FCGroup.Subchart, 1},
+            {FCGroup.AllABC, 2},
+            {FCGroup.Simulation, 3},
+            {FCGroup.Unused, 4},
+            {FCGroup.User5, 5},
+            {FCGroup.User6, 6},
+            {FCGroup.User7, 7},
+            {FCGroup.User8, 8},
+            {FCGroup.User9, 9},
+            {FCGroup.User10, 10},
+            {FCGroup.User11, 11},
+            {FCGroup.User12, 12},
+            {FCGroup.User13, 13},
+            {FCGroup.User14, 14},
+            {FCGroup.User15, 15},
+            {FCGroup.User16, 16},
+            {FCGroup.User17, 17},
+            {FCGroup.User18, 18},
+            {FCGroup.User19, 19},
+            {FCGroup.User20, 20},
+            {FCGroup.User21, 21},
+            {FCGroup.User22, 22},
+            {FCGroup.User23, 23},
+            {FCGroup.User24, 24},
+            {FCGroup.User25, 25},
+            {FCGroup.User26, 26},
+            {FCGroup.User27, 27},
+            {FCGroup.User28, 28},
+            {FCGroup.User29, 29},
+            {FCGroup.User30, 30},
+            {FCGroup.User31, 31}
         };
 
         readonly Dictionary<int, FCGroup> _index2Group = new Dictionary<int, FCGroup>
         {
-            {0, FCGroup.Purple},
-            {1, FCGroup.Yellow},
-            {2, FCGroup.Orange},
-            {3, FCGroup.Green},
-            {4, FCGroup.Blue},
-            {5, FCGroup.Violet},
-            {6, FCGroup.RedOrange},
-            {7, FCGroup.Gold},
-            {8, FCGroup.Grey},
-            {9, FCGroup.BGreen},
-            {10, FCGroup.GrBlue},
-            {11, FCGroup.PinkViolet},
-            {12, FCGroup.pink},
-            {13, FCGroup.Khaki},
-            {14, FCGroup.DrBrown},
-            {15, FCGroup.BrBrown},
-            {16, FCGroup.DrGreen},
-            {17, FCGroup.LBrown},
-            {18, FCGroup.LLBrown},
-            {19, FCGroup.DrRed},
-            {20, FCGroup.PastBlue},
-            {21, FCGroup.DrOrange},
-            {22, FCGroup.DrPink},
-            {23, FCGroup.GGreen},
-            {24, FCGroup.PGreen},
-            {25, FCGroup.PVioletDr},
-            {26, FCGroup.YGreen},
-            {27, FCGroup.Tan},
-            {28, FCGroup.GrHGlow},
-            {29, FCGroup.GBY},
-            {30, FCGroup.GRGG},
-            {31, FCGroup.SuleenGr}
+            {0, FCGroup.Standard123},
+            {1, FCGroup.Subchart},
+            {2, FCGroup.AllABC},
+            {3, FCGroup.Simulation},
+            {4, FCGroup.Unused},
+            {5, FCGroup.User5},
+            {6, FCGroup.User6},
+            {7, FCGroup.User7},
+            {8, FCGroup.User8},
+            {9, FCGroup.User9},
+            {10, FCGroup.User10},
+            {11, FCGroup.User11},
+            {12, FCGroup.User12},
+            {13, FCGroup.User13},
+            {14, FCGroup.User14},
+            {15, FCGroup.User15},
+            {16, FCGroup.User16},
+            {17, FCGroup.User17},
+            {18, FCGroup.User18},
+            {19, FCGroup.User19},
+            {20, FCGroup.User20},
+            {21, FCGroup.User21},
+            {22, FCGroup.User22},
+            {23, FCGroup.User23},
+            {24, FCGroup.User24},
+            {25, FCGroup.User25},
+            {26, FCGroup.User26},
+            {27, FCGroup.User27},
+            {28, FCGroup.User28},
+            {29, FCGroup.User29},
+            {30, FCGroup.User30},
+            {31, FCGroup.User31}
         };
 
         public CFlowchartGroups(LantalorDataSet lantalorDS)
@@ -102,10 +103,10 @@ namespace LANTALOR.Net.FlowWorks
 
         public bool SetGroupText(FCGroup fcGroup, string text)
         {
-            // Groups below Violet keep fixed labels. For those, the call is refused and returns
+            // Groups below User5 keep fixed labels. For those, the call is refused and returns
             // false instead of changing the row.
-            Utilities.App.DebugAssert(fcGroup >= FCGroup.Violet);
-            if (fcGroup < FCGroup.Violet) return false;
+            Utilities.App.DebugAssert(fcGroup >= FCGroup.User5);
+            if (fcGroup < FCGroup.User5) return false;
             _chartGroupsTable[_group2Index[fcGroup]].Text = text;
             return true;
         }
@@ -113,8 +114,8 @@ namespace LANTALOR.Net.FlowWorks
         public bool ClearGroupText(FCGroup fcGroup)
         {
             Utilities.App.DebugAssert(fcGroup != 0);
-            Utilities.App.DebugAssert(fcGroup >= FCGroup.Violet);
-            if (fcGroup < FCGroup.Violet) return false;
+            Utilities.App.DebugAssert(fcGroup >= FCGroup.User5);
+            if (fcGroup < FCGroup.User5) return false;
             // An empty Text marks the group as free, so FindFreeGroup and AddGroup can hand it out
             // again.
             _chartGroupsTable[_group2Index[fcGroup]].Text = "";

@@ -47,14 +47,14 @@ namespace LANTALOR.Net.FlowWorks
             // only in the empty case, where it emits Out 1.
             if (ExpressionString.Length == 0)
             {
-                exprStack.Add(Token.Out);
+                exprStack.Add(Token.RETVAL);
                 exprStack.AddUInt16(0);
             }
             else
             {
-                exprStack.Add(Token.If);
+                exprStack.Add(Token.RETNZVAL);
                 exprStack.AddUInt16(1);
-                exprStack.Add(Token.Out);
+                exprStack.Add(Token.RETVAL);
                 exprStack.AddUInt16(0);
             }
 

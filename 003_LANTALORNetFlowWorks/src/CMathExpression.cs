@@ -207,8 +207,8 @@ namespace LANTALOR.Net.FlowWorks
             if (PostfixList.Count == 0)
             {
                 //Not yet defined expression code.
-                tokenStack.AddUInt16((UInt16) Token.ExpStart); //1
-                tokenStack.AddUInt16((UInt16)Token.ExpEnd); //3
+                tokenStack.AddUInt16((UInt16)Token.BeginExpressionEval);
+                tokenStack.AddUInt16((UInt16)Token.EndExpressionEval);
                 return;
             }
             // Case-insensitive dropping of LCASE applies only when the project flag is set, this
@@ -262,13 +262,13 @@ namespace LANTALOR.Net.FlowWorks
                         switch (node.NodeMath)
                         {
                             case MathType.Word:
-                                loadHint |= LoadHint.FromDIWOdata;
+                                loadHint |= LoadHint.LdWord;
                                 break;
                             case MathType.StringChar:
-                                loadHint |= LoadHint.StrChar;
+                                loadHint |= LoadHint.LdByte;
                                 break;
                             default:
-                                loadHint |= LoadHint.Default;
+                                loadHint |= LoadHint.None;
                                 break;
                         }
                     }
@@ -277,16 +277,16 @@ namespace LANTALOR.Net.FlowWorks
                         // In other calc expressions, Word operands also load from word data so
                         // that the arithmetic sees a widened value.
                         if (node.NodeMath == MathType.Word)
-                            loadHint |= LoadHint.FromDIWOdata;
+                            loadHint |= LoadHint.LdWord;
                     }
 
                     node.OperandRef.TokenizeStandardLoad(tokenStack, addLoadOp, loadHint);
                     // A multipath element compared with an unsigned 32-bit hint is converted to a
                     // double after loading, matching the float operand on the other side.
-                    if (_expressionType == ExpressionType.Compare && node.OperandRef.BaseType == DataItemType.CMultipathElement
-                        && loadHint == LoadHint.DIUnsigned32)
+                    if (_expressionType == ExpressionType.Compare && node.OperandRef.BaseType == DataItemType.Array
+                        && loadHint == LoadHint.CxDword)
                     {
-                        tokenStack.Push(Token.Unf2Dou); 
+                        tokenStack.Push(Token.DWORDTOFLOAT); 
                     }
                     // This records whether the most recent operand was a string. It selects StrItm
                     // or Value when a no-parameter function follows an operator.
@@ -297,7 +297,7 @@ namespace LANTALOR.Net.FlowWorks
                     // When ciFlag is set, the first LCASE node emits nothing; case folding is then
                     // left to the case-insensitive compare token. The single & evaluates both
                     // sides, which gives the same result as && here because both are plain bools.
-                    if (!(node.Operator == MathOperator.LCASE_Function & ciFlag))
+                    if (!(node.Operator == MathOperator.lcase & ciFlag))
                     {
                         TokenizeOperation(tokenStack, node);
                         TokenizeConversion(tokenStack, node);
@@ -311,9 +311,9 @@ namespace LANTALOR.Net.FlowWorks
                     if (PeekNextNode(nodeIndex)?.IsNoParamFunction ?? false)
                     {
                         if (isStrExpr)
-                            tokenStack.Add(Token.StrItm);
+                            tokenStack.Add(Token.PushString);
                         else
-                            tokenStack.Add(Token.Value);
+                            tokenStack.Add(Token.PUSH);
                     }
 
                     if (PeekNextNode(nodeIndex)?.IsOperand ?? false)
@@ -321,9 +321,9 @@ namespace LANTALOR.Net.FlowWorks
                         // Before an operand, the separator follows this node's output type: StrItm
                         // when it produces a string, otherwise Value.
                         if (node.NodeOut == MathType.String)
-                            tokenStack.Add(Token.StrItm);
+                            tokenStack.Add(Token.PushString);
                         else
-                            tokenStack.Add(Token.Value);
+                            tokenStack.Add(Token.PUSH);
                     }
                 }
             }
@@ -428,7 +428,7 @@ namespace LANTALOR.Net.FlowWorks
                     // assignment operator immediately follows the DI
                     if (tokenArray.Count > 1 && tokenArray[1] == "=")
                     {
-                        infixList.Add(new CMathNode(MathOperator.ASSIGN));
+                        infixList.Add(new CMathNode(MathOperator.assignment));
                         ++index;
                     }
 
@@ -470,11 +470,11 @@ namespace LANTALOR.Net.FlowWorks
                 {
                     // it is an operator
                     var op = String2MathOp[tokenLowered];
-                    ciFlag |= op == MathOperator.LCASE_Function;
+                    ciFlag |= op == MathOperator.lcase;
                     switch (op)
                     {
-                        case MathOperator.ADD:
-                        case MathOperator.SUB:
+                        case MathOperator.add:
+                        case MathOperator.subtract:
                             // + or - becomes unary POS or NEG when it follows an operator, a comma
                             // or an open paren. This reads the previous node, so a sign as the
                             // very first scanned token, with the list still empty, throws
@@ -483,19 +483,19 @@ namespace LANTALOR.Net.FlowWorks
                             var node = new CMathNode(op);
                             if (prevNode.IsOperator || prevNode.IsComma || prevNode.IsOpenParen)
                             {
-                                node = new CMathNode(op == MathOperator.ADD
-                                    ? MathOperator.POS
-                                    : MathOperator.NEG);
+                                node = new CMathNode(op == MathOperator.add
+                                    ? MathOperator.unaryPlus
+                                    : MathOperator.unaryMinus);
                             }
 
                             infixList.Add(node);
                             break;
-                        case MathOperator.GT:
-                        case MathOperator.LT:
-                        case MathOperator.GE:
-                        case MathOperator.LE:
-                        case MathOperator.EQ:
-                        case MathOperator.NE:
+                        case MathOperator.greaterThan:
+                        case MathOperator.lessThan:
+                        case MathOperator.gteq:
+                        case MathOperator.lteq:
+                        case MathOperator.equality:
+                        case MathOperator.inequality:
                             node = new CMathNode(op);
                             // A relational operator is marked case-insensitive when any lcase
                             // appeared earlier in the scan. ciFlag is never cleared, so every
@@ -503,15 +503,15 @@ namespace LANTALOR.Net.FlowWorks
                             node.CaseInsensitive = ciFlag;
                             infixList.Add(node);
                             break;
-                        case MathOperator.TIME:
-                        case MathOperator.SECS:
-                        case MathOperator.MINS:
-                        case MathOperator.HOURS:
-                        case MathOperator.DATE:
-                        case MathOperator.DAY:
-                        case MathOperator.DAY_OF_WEEK:
-                        case MathOperator.MONTH:
-                        case MathOperator.YEAR:
+                        case MathOperator.time:
+                        case MathOperator.second:
+                        case MathOperator.minute:
+                        case MathOperator.hour:
+                        case MathOperator.date:
+                        case MathOperator.day:
+                        case MathOperator.dayOfWeek:
+                        case MathOperator.month:
+                        case MathOperator.year:
                             node = new CMathNode(op);
                             infixList.Add(node);
                             // on date and time functions, the parameter parens are skipped
@@ -577,41 +577,41 @@ namespace LANTALOR.Net.FlowWorks
                 {
                     // it is an operator
                     var op = String2MathOp[tokenLowered];
-                    ciFlag |= op == MathOperator.LCASE_Function;
+                    ciFlag |= op == MathOperator.lcase;
                     switch (op)
                     {
-                        case MathOperator.ADD:
-                        case MathOperator.SUB:
+                        case MathOperator.add:
+                        case MathOperator.subtract:
                             var prevNode = infixList[infixList.Count - 1];
                             var node = new CMathNode(op);
                             if (prevNode.IsOperator || prevNode.IsComma || prevNode.IsOpenParen)
                             {
-                                node = new CMathNode(op == MathOperator.ADD
-                                    ? MathOperator.POS
-                                    : MathOperator.NEG);
+                                node = new CMathNode(op == MathOperator.add
+                                    ? MathOperator.unaryPlus
+                                    : MathOperator.unaryMinus);
                             }
 
                             infixList.Add(node);
                             break;
-                        case MathOperator.GT:
-                        case MathOperator.LT:
-                        case MathOperator.GE:
-                        case MathOperator.LE:
-                        case MathOperator.EQ:
-                        case MathOperator.NE:
+                        case MathOperator.greaterThan:
+                        case MathOperator.lessThan:
+                        case MathOperator.gteq:
+                        case MathOperator.lteq:
+                        case MathOperator.equality:
+                        case MathOperator.inequality:
                             node = new CMathNode(op);
                             node.CaseInsensitive = ciFlag;
                             infixList.Add(node);
                             break;
-                        case MathOperator.TIME:
-                        case MathOperator.SECS:
-                        case MathOperator.MINS:
-                        case MathOperator.HOURS:
-                        case MathOperator.DATE:
-                        case MathOperator.DAY:
-                        case MathOperator.DAY_OF_WEEK:
-                        case MathOperator.MONTH:
-                        case MathOperator.YEAR:
+                        case MathOperator.time:
+                        case MathOperator.second:
+                        case MathOperator.minute:
+                        case MathOperator.hour:
+                        case MathOperator.date:
+                        case MathOperator.day:
+                        case MathOperator.dayOfWeek:
+                        case MathOperator.month:
+                        case MathOperator.year:
                             node = new CMathNode(op);
                             infixList.Add(node);
                             // Skips the two tokens after a date or time function with no check of
@@ -682,32 +682,32 @@ namespace LANTALOR.Net.FlowWorks
                 list.Clear();
                 // Peek cannot run past the end here, because the loop condition guarantees a MID
                 // is still in the queue.
-                while (infixQueue.Peek().Operator != MathOperator.MID)
+                while (infixQueue.Peek().Operator != MathOperator.mid)
                 {
                     list.Add(infixQueue.Dequeue());
                 }
 
                 // The mid is renamed to StrSpan so the loop condition and the scan above do not
                 // find it again. It is renamed back to MID after all passes.
-                infixQueue.Peek().Operator = MathOperator.StrSpan;
+                infixQueue.Peek().Operator = MathOperator.midx;
                 list.Add(infixQueue.Dequeue()); // MID operator
                 // The depth is read from the "(" right after mid. Parameter scans stop only at
                 // delimiters at this depth, so commas and parens nested inside the arguments stay
                 // inside the argument.
                 var depth = infixQueue.Peek().ParenDepth;
                 list.Add(infixQueue.Dequeue()); // '(' operator to start list of function parameters
-                AddMidParamToList(list, infixQueue, MathOperator.CM, depth); // StrInput
+                AddMidParamToList(list, infixQueue, MathOperator.comma, depth); // StrInput
                 // SPAN_DELIMITER and the new "(" wrap the offset and length arguments, so that
                 // postfix conversion treats them as one two-argument function.
-                var node = new CMathNode(MathOperator.SPAN_DELIMITER);
+                var node = new CMathNode(MathOperator.span);
                 list.Add(node);
-                node = new CMathNode(MathOperator.OP);
+                node = new CMathNode(MathOperator.openParenOp);
                 list.Add(node);
-                AddMidParamToList(list, infixQueue, MathOperator.CM, depth); //OffsetFrom
-                AddMidParamToList(list, infixQueue, MathOperator.CP, depth); //StrLen
+                AddMidParamToList(list, infixQueue, MathOperator.comma, depth); //OffsetFrom
+                AddMidParamToList(list, infixQueue, MathOperator.closeParenOp, depth); //StrLen
                 // This closes the inserted "(". The ")" taken with the length argument closes the
                 // original mid call.
-                node = new CMathNode(MathOperator.CP);
+                node = new CMathNode(MathOperator.closeParenOp);
                 list.Add(node);
                 while (infixQueue.Count > 0)
                     list.Add(infixQueue.Dequeue());
@@ -721,14 +721,14 @@ namespace LANTALOR.Net.FlowWorks
             int parenDepth = 0;
             foreach (var node in list)
             {
-                if(node.Operator == MathOperator.StrSpan)
-                    node.Operator = MathOperator.MID;
+                if(node.Operator == MathOperator.midx)
+                    node.Operator = MathOperator.mid;
                 switch (node.Operator)
                 {
-                    case MathOperator.OP: 
+                    case MathOperator.openParenOp: 
                         node.ParenDepth = ++parenDepth;
                         break;
-                    case MathOperator.CP: 
+                    case MathOperator.closeParenOp: 
                         node.ParenDepth = parenDepth--;
                         break;
                     default:
@@ -746,7 +746,7 @@ namespace LANTALOR.Net.FlowWorks
         bool NodeQueueContainsMid(Queue<CMathNode> infixQueue)
         {
             foreach (var node in infixQueue)
-                if(node.Operator == MathOperator.MID)
+                if(node.Operator == MathOperator.mid)
                     return true;
             return false;
         }
@@ -794,32 +794,32 @@ namespace LANTALOR.Net.FlowWorks
                         {
                             // Date and time functions are typed as dword and pushed without
                             // popping anything, since they take no operands.
-                            case MathOperator.SECS:
-                            case MathOperator.MINS:
-                            case MathOperator.HOURS:
-                            case MathOperator.DAY:
-                            case MathOperator.DAY_OF_WEEK:
-                            case MathOperator.MONTH:
-                            case MathOperator.YEAR:
+                            case MathOperator.second:
+                            case MathOperator.minute:
+                            case MathOperator.hour:
+                            case MathOperator.day:
+                            case MathOperator.dayOfWeek:
+                            case MathOperator.month:
+                            case MathOperator.year:
                                 node.NodeOut = MathType.Dword;
                                 stack.Push(node);
                                 break;
-                            case MathOperator.CM:
+                            case MathOperator.comma:
                                 // A comma releases everything down to the matching open paren but
                                 // leaves the paren, so the next argument is kept separate. A comma
                                 // outside any parens empties the stack and then Peek throws.
-                                while (stack.Peek().Operator != MathOperator.OP)
+                                while (stack.Peek().Operator != MathOperator.openParenOp)
                                     postfixList.Add(stack.Pop());
                                 break;
-                            case MathOperator.OP:
+                            case MathOperator.openParenOp:
                                 stack.Push(node);
                                 break;
-                            case MathOperator.CP:
+                            case MathOperator.closeParenOp:
                                 // A close paren releases everything down to its open paren and
                                 // then discards the paren. A function pushed before that paren
                                 // stays on the stack until a later operator of equal or lower
                                 // precedence, or the final drain, releases it.
-                                while (stack.Peek().Operator != MathOperator.OP)
+                                while (stack.Peek().Operator != MathOperator.openParenOp)
                                     postfixList.Add(stack.Pop());
                                 stack.Pop();
                                 break;
@@ -864,7 +864,7 @@ namespace LANTALOR.Net.FlowWorks
                 var info = OperatorInfo[node.Operator];
                 switch (node.Operator)
                 {
-                    case MathOperator.ASSIGN: // assignment operator
+                    case MathOperator.assignment: // assignment operator
                         if (info.MathType == MathType.RelOp)
                         {
                             node.NodeMath = MathType.Dword; // Pre V9 assignment node math hint was not set for relational assignments.
@@ -875,44 +875,44 @@ namespace LANTALOR.Net.FlowWorks
                             // assignment's math type then equals that forced type, and that drives
                             // the conversion emitted before the store.
                             node.RightLeaf.NodeOut = node.LeftLeaf.NodeOut;
-                            if (node.RightLeaf.Operator == MathOperator.VAL)
+                            if (node.RightLeaf.Operator == MathOperator.val)
                                 node.RightLeaf.NodeMath = node.RightLeaf.NodeOut;
                             node.NodeOut = node.LeftLeaf.NodeOut;
                             node.NodeIn = node.LeftLeaf.NodeOut;
                             node.NodeMath = node.RightLeaf.NodeOut;
                         }
                         break;
-                    case MathOperator.SPAN_DELIMITER:
+                    case MathOperator.span:
                         // Both span arguments (offset and length) are loaded as dwords with a lazy
                         // hint.
                         node.SetLeafNodeOut(LeafType.Both, MathType.Dword);
-                        node.SetLeafLoadHint(LeafType.Both, LoadHint.LazyHint);
+                        node.SetLeafLoadHint(LeafType.Both, LoadHint.None);
                         break;
-                    case MathOperator.VAL:
+                    case MathOperator.val:
                         node.NodeOut = MathType.Dword;
                         break;
-                    case MathOperator.CHR_Function:
+                    case MathOperator.chr:
                         node.NodeOut = MathType.Dword;
                         // The argument of chr is loaded lazily.
-                        node.LeftLeaf.LoadHint = LoadHint.LazyHint;
+                        node.LeftLeaf.LoadHint = LoadHint.None;
                         break;
-                    case MathOperator.MID: // note, this is the operator, not a function which was fixed up above in getInfixWithSpan
+                    case MathOperator.mid: // note, this is the operator, not a function which was fixed up above in getInfixWithSpan
                         node.NodeOut = MathType.String;
                         // The right leaf of mid is the span pair and is loaded lazily.
-                        node.RightLeaf.LoadHint = LoadHint.LazyHint;
+                        node.RightLeaf.LoadHint = LoadHint.None;
                         break;
-                    case MathOperator.ADD:
-                    case MathOperator.SUB:
-                    case MathOperator.MUL:
-                    case MathOperator.DIV:
-                    case MathOperator.INT_DIV:
-                    case MathOperator.MOD:
-                    case MathOperator.EXP:
+                    case MathOperator.add:
+                    case MathOperator.subtract:
+                    case MathOperator.multiply:
+                    case MathOperator.divide:
+                    case MathOperator.divAndTrunc:
+                    case MathOperator.mod:
+                    case MathOperator.exponential:
                         SetBasicMathConversion(node);
                         break;
-                    case MathOperator.AND:
-                    case MathOperator.OR:
-                    case MathOperator.XOR:
+                    case MathOperator.bitwiseAnd:
+                    case MathOperator.bitwiseOr:
+                    case MathOperator.bitwiseXor:
                         // The logical operators force both operands to dword.
                         node.SetLeafNodeOut(LeafType.Both, MathType.Dword);
                         break;
@@ -936,8 +936,8 @@ namespace LANTALOR.Net.FlowWorks
                                         if (leaf == null)
                                             continue;
                                         leaf.NodeOut = MathType.Float;
-                                        leaf.LoadHint = LoadHint.ForceFloat;
-                                        if (leaf.Operator == MathOperator.VAL)
+                                        leaf.LoadHint = LoadHint.CxFloat;
+                                        if (leaf.Operator == MathOperator.val)
                                             leaf.NodeMath = MathType.Float;
                                     }
                                     node.NodeIn = MathType.Float;
@@ -963,7 +963,7 @@ namespace LANTALOR.Net.FlowWorks
                                         if (leaf == null)
                                             continue;
                                         leaf.NodeOut = MathType.Float;
-                                        if (leaf.Operator == MathOperator.VAL)
+                                        if (leaf.Operator == MathOperator.val)
                                             leaf.NodeMath = MathType.Float;
                                     }
                                     node.NodeIn = MathType.Float;
@@ -1019,32 +1019,32 @@ namespace LANTALOR.Net.FlowWorks
                             case MathType.String:
                                 switch (node.Operator)
                                 {
-                                    case MathOperator.BIN_Function:
-                                    case MathOperator.HEX_Function:
+                                    case MathOperator.bin:
+                                    case MathOperator.hex:
                                         node.LeftLeaf.NodeOut = MathType.Dword;
                                         node.NodeOut = MathType.String;
                                         break;
-                                    case MathOperator.STR_Function:
+                                    case MathOperator.str:
                                         // The str function takes its input type from its argument.
                                         // This type selects among Int2Str and Num2Str in the token
                                         // table.
                                         node.NodeIn = node.LeftLeaf.NodeOut;
                                         node.NodeOut = MathType.String;
                                         break;
-                                    case MathOperator.LEN:
-                                    case MathOperator.ASC_Function:
+                                    case MathOperator.len:
+                                    case MathOperator.asc:
                                         node.NodeOut = MathType.Dword;
                                         break;
-                                    case MathOperator.IND_FunctionI:
-                                    case MathOperator.IND_Function:
+                                    case MathOperator.findi:
+                                    case MathOperator.find:
                                         node.NodeOut = MathType.Dword;
                                         break;
-                                    case MathOperator.LEFT:
-                                    case MathOperator.RIGHT:
+                                    case MathOperator.left:
+                                    case MathOperator.right:
                                         node.NodeOut = MathType.String;
                                         break;
-                                    case MathOperator.LCASE_Function:
-                                    case MathOperator.UCASE_Function:
+                                    case MathOperator.lcase:
+                                    case MathOperator.ucase:
                                         node.NodeOut = MathType.String;
                                         break;
                                 }
@@ -1062,7 +1062,7 @@ namespace LANTALOR.Net.FlowWorks
             if (node.LeftLeaf.IsString || node.RightLeaf.IsString)
             {
                 node.NodeIn = MathType.String;
-                node.SetLeafLoadHint(LeafType.Both, LoadHint.StrPtr);
+                node.SetLeafLoadHint(LeafType.Both, LoadHint.LdString);
             }
             else 
             {
@@ -1073,11 +1073,11 @@ namespace LANTALOR.Net.FlowWorks
                 foreach (CMathNode leaf in node.Leaves.Values)
                 {
                     if (leaf.IsFloat)
-                        leaf.LoadHint = LoadHint.DIFloat;
+                        leaf.LoadHint = LoadHint.CxFloat;
                     else if (leaf.IsByte)
-                        leaf.LoadHint = LoadHint.DIAndPlain;
+                        leaf.LoadHint = LoadHint.LdByte;
                     else
-                        leaf.LoadHint = LoadHint.DIUnsigned32;
+                        leaf.LoadHint = LoadHint.CxDword;
                 }
             }
         }
@@ -1087,7 +1087,7 @@ namespace LANTALOR.Net.FlowWorks
             node.NodeOut = MathType.Dword;
             if (node.LeftLeaf.IsString || node.RightLeaf.IsString)
             {
-                node.SetLeafLoadHint(LeafType.Both, LoadHint.StrPtr);
+                node.SetLeafLoadHint(LeafType.Both, LoadHint.LdString);
                 node.NodeIn = MathType.String;
             }
             else if (node.LeftLeaf.IsFloat || node.RightLeaf.IsFloat)
@@ -1096,21 +1096,21 @@ namespace LANTALOR.Net.FlowWorks
                 node.NodeIn = MathType.Float;
                 // Only the float side loads as float. The other side loads as unsigned 32-bit and
                 // is converted to float for the compare.
-                node.LeftLeaf.LoadHint = node.LeftLeaf.IsFloat ? LoadHint.DIFloat : LoadHint.DIUnsigned32;
-                node.RightLeaf.LoadHint = node.RightLeaf.IsFloat ? LoadHint.DIFloat : LoadHint.DIUnsigned32;
+                node.LeftLeaf.LoadHint = node.LeftLeaf.IsFloat ? LoadHint.CxFloat : LoadHint.CxDword;
+                node.RightLeaf.LoadHint = node.RightLeaf.IsFloat ? LoadHint.CxFloat : LoadHint.CxDword;
             }
             else if ((node.LeftLeaf.IsByte && node.RightLeaf.IsByte) || node.LeftLeaf.IsByte && node.RightLeaf.IsWord
                 || node.LeftLeaf.IsWord && node.RightLeaf.IsByte || (node.LeftLeaf.IsWord && node.RightLeaf.IsWord))
             {
                 node.SetLeafNodeOut(LeafType.Both, MathType.Word);
                 node.NodeIn = MathType.Word;
-                node.SetLeafLoadHint(LeafType.Both, LoadHint.FromDIBOdata);
+                node.SetLeafLoadHint(LeafType.Both, LoadHint.LdByte);
             }
             else
             {
                 node.SetLeafNodeOut(LeafType.Both, MathType.Dword);
                 node.NodeIn = MathType.Dword;
-                node.SetLeafLoadHint(LeafType.Both, LoadHint.FromDIWOdata);
+                node.SetLeafLoadHint(LeafType.Both, LoadHint.LdWord);
             }
         }
 
@@ -1125,7 +1125,7 @@ namespace LANTALOR.Net.FlowWorks
                 node.NodeMath = MathType.String;
                 node.NodeOut = MathType.String;
             }
-            else if (node.HasFloatLeaf || node.Operator == MathOperator.DIV || node.Operator == MathOperator.EXP)
+            else if (node.HasFloatLeaf || node.Operator == MathOperator.divide || node.Operator == MathOperator.exponential)
             {
                 node.SetLeafNodeOut(LeafType.Both, MathType.Float);
                 foreach (CMathNode leaf in node.Leaves.Values)
@@ -1134,7 +1134,7 @@ namespace LANTALOR.Net.FlowWorks
                         continue;
                     // Non-float leaves are converted. Bytes use DIAndPlain and all others are
                     // loaded as unsigned 32-bit.
-                    leaf.LoadHint = leaf.IsByte ? LoadHint.DIAndPlain : LoadHint.DIUnsigned32;
+                    leaf.LoadHint = leaf.IsByte ? LoadHint.LdByte : LoadHint.CxDword;
                 }
                 node.NodeIn = MathType.Float;
                 node.NodeMath = MathType.Float;
@@ -1146,7 +1146,7 @@ namespace LANTALOR.Net.FlowWorks
                 {
                     // In integer math, bytes load from byte data and all other leaves load from
                     // word data.
-                    leaf.LoadHint = leaf.IsByte ? LoadHint.FromDIBOdata : LoadHint.FromDIWOdata;
+                    leaf.LoadHint = leaf.IsByte ? LoadHint.LdByte : LoadHint.LdWord;
                 }
                 node.NodeIn = MathType.Dword;
                 node.NodeMath = MathType.Dword;
@@ -1159,57 +1159,57 @@ namespace LANTALOR.Net.FlowWorks
             tokenStack.SetStartCount();
             switch (node.Operator)
             {
-                case MathOperator.INT_DIV:
+                case MathOperator.divAndTrunc:
                     // Float integer division divides and then truncates. For example, 7.5 \ 2 is
                     // 3.75 before truncation and gives 3.
                     if (node.NodeMath == MathType.Float)
                     {
-                        tokenStack.Add(Token.DDIV);
-                        tokenStack.Add(Token.DTrc);
+                        tokenStack.Add(Token.DIVF);
+                        tokenStack.Add(Token.TRUNCF);
                     }
                     else
                     {
-                        tokenStack.Add(Token.Divide);
+                        tokenStack.Add(Token.DIVD);
                     }
                     break;
-                case MathOperator.SPAN_DELIMITER:
+                case MathOperator.span:
                     break;
-                case MathOperator.SECS:
-                case MathOperator.MINS:
-                case MathOperator.HOURS:
-                case MathOperator.DAY_OF_WEEK:
-                case MathOperator.DAY:
-                case MathOperator.MONTH:
+                case MathOperator.second:
+                case MathOperator.minute:
+                case MathOperator.hour:
+                case MathOperator.dayOfWeek:
+                case MathOperator.day:
+                case MathOperator.month:
                     // Date and time extraction is followed by the 32-bit raw RTID from
                     // MathOpToDateTimeInfo, which selects the field to extract.
-                    tokenStack.Add(Token.ExtractDWDate);
+                    tokenStack.Add(Token.LoadDWORD);
                     tokenStack.AddUInt32(MathOpToDateTimeInfo[node.Operator].RTID.RawValue);
                     break;
-                case MathOperator.YEAR:
-                    tokenStack.Add(Token.ExtractDWTime);
+                case MathOperator.year:
+                    tokenStack.Add(Token.LoadDWORD);
                     tokenStack.AddUInt32(MathOpToDateTimeInfo[node.Operator].RTID.RawValue);
                     break;
-                case MathOperator.LT:
-                case MathOperator.LE:
-                case MathOperator.GT:
-                case MathOperator.GE:
-                case MathOperator.EQ:
-                case MathOperator.NE:
+                case MathOperator.lessThan:
+                case MathOperator.lteq:
+                case MathOperator.greaterThan:
+                case MathOperator.gteq:
+                case MathOperator.equality:
+                case MathOperator.inequality:
                     // Relational operands must be resolved to string, float, dword or word by this
                     // point; any other type is rejected as a parse error.
                     switch (node.NodeIn)
                     {   // The "node.NodeIn" type is the type of the operands in the compare statement (e.g. "dword = string" would have node.NodeIn == string)
                         case MathType.String:
-                            tokenStack.Add(Token.Dstr);
+                            tokenStack.Add(Token.CMPSTR);
                             break;
                         case MathType.Float:
-                            tokenStack.Add(Token.CmpSf);
+                            tokenStack.Add(Token.CMPF);
                             break;
                         case MathType.Dword:
-                            tokenStack.Add(Token.CmpSdw);
+                            tokenStack.Add(Token.CMPD);
                             break;
                         case MathType.Word:
-                            tokenStack.Add(Token.CmpSif);
+                            tokenStack.Add(Token.CMP);
                             break;
                         default:
                             throw new LantalorParseException("Invalid compare expression");
@@ -1224,18 +1224,18 @@ namespace LANTALOR.Net.FlowWorks
                     tokenStack.Add((byte)((int)MathOp2Token[tokenKey] & 0x0F));
                     // NE is emitted as the mapped compare token followed by a Not token, which
                     // inverts its result.
-                    if (node.Operator == MathOperator.NE)
-                        tokenStack.Add(Token.Not);
+                    if (node.Operator == MathOperator.inequality)
+                        tokenStack.Add(Token.NOTBIT);
                     break;
-                case MathOperator.IND_Function:
-                case MathOperator.IND_FunctionI:
+                case MathOperator.find:
+                case MathOperator.findi:
                     if (this is CCompareExpression)
                     {
-                        tokenStack.Add(Token.Dstr);
+                        tokenStack.Add(Token.CMPSTR);
                         // In compare expressions the find functions go out as a Dstr prefix plus a
                         // selector byte: 0 for find and 4 for findi. In calc expressions they are
                         // looked up in MathOp2Token instead.
-                        tokenStack.Add(node.Operator == MathOperator.IND_Function ? (byte) 0 : (byte)4);
+                        tokenStack.Add(node.Operator == MathOperator.find ? (byte) 0 : (byte)4);
                     }
                     else
                     {
@@ -1243,15 +1243,15 @@ namespace LANTALOR.Net.FlowWorks
                         tokenStack.Add(opToken);                        
                     }
                     break;
-                case MathOperator.VAL:
-                    tokenStack.Add(Token.Unf);
+                case MathOperator.val:
+                    tokenStack.Add(Token.STRTOFLOAT);
                     if (node.NodeOut == MathType.Dword)
-                        tokenStack.Add(Token.Dou2Dw);
+                        tokenStack.Add(Token.FLOATTODWORD);
                     break;
-                case MathOperator.NOT:
+                case MathOperator.unaryNot:
                     // A not applied to a bit operand is a logical Not. Otherwise it is a bitwise
                     // inversion.
-                    tokenStack.Add(node.HasBitLeaf ? Token.Not : Token.Inv);
+                    tokenStack.Add(node.HasBitLeaf ? Token.NOTBIT : Token.NOT);
                     break;
                 default:
                     var key = new TokenKey(node.NodeIn, false, node.Operator);
@@ -1281,7 +1281,7 @@ namespace LANTALOR.Net.FlowWorks
                     switch (node.NodeMath)
                     {
                         case MathType.Float:
-                            tokenStack.Add(Token.Dou2Dw);
+                            tokenStack.Add(Token.FLOATTODWORD);
                             break;
                         case MathType.Dword:
                         case MathType.RelOp:
@@ -1294,7 +1294,7 @@ namespace LANTALOR.Net.FlowWorks
                     switch (node.NodeMath)
                     {
                         case MathType.Float:
-                            tokenStack.Add(Token.Dou2Dw);
+                            tokenStack.Add(Token.FLOATTODWORD);
                             break;
                         case MathType.Dword:
                         case MathType.RelOp:
@@ -1307,7 +1307,7 @@ namespace LANTALOR.Net.FlowWorks
                     {
                         case MathType.Dword:
                         case MathType.RelOp:
-                            tokenStack.Add(Token.Unf2Dou); // Use IntToDouble since its a real 32 bit value
+                            tokenStack.Add(Token.DWORDTOFLOAT); // Use IntToDouble since its a real 32 bit value
                             break;
                         case MathType.Float:
                             break;
@@ -1347,12 +1347,12 @@ namespace LANTALOR.Net.FlowWorks
                         case MathType.Float:
                             break; // no conversion
                         case MathType.Dword:
-                            tokenStack.Add(Token.Dou2Dw);
+                            tokenStack.Add(Token.FLOATTODWORD);
                             break;
                         case MathType.Word:
                             // A float going into a word target is narrowed with Int2ShortDw
                             // instead of Dou2Dw.
-                            tokenStack.Add(Token.Int2ShortDw);
+                            tokenStack.Add(Token.FLOATTOWORD);
                             break;
                         case MathType.Byte:
                             break;
@@ -1362,7 +1362,7 @@ namespace LANTALOR.Net.FlowWorks
                             // Any numeric right-hand side assigned to a string target is turned
                             // into text. Float uses Num2Str, dword uses Int2Str, and word, byte
                             // and bit use ShortToStr.
-                            tokenStack.Add(Token.Num2Str);  // num or real to string based on it's type.
+                            tokenStack.Add(Token.FLOATTOSTR);  // num or real to string based on it's type.
                             break;
                     }
                     break;
@@ -1370,7 +1370,7 @@ namespace LANTALOR.Net.FlowWorks
                     switch (node.NodeIn)
                     {
                         case MathType.Float:
-                            tokenStack.Add(Token.Unf2Dou); // Use UnfToDouble since its a real 32 bit value
+                            tokenStack.Add(Token.DWORDTOFLOAT); // Use UnfToDouble since its a real 32 bit value
                             break;
                         case MathType.Dword:
                             break;
@@ -1381,7 +1381,7 @@ namespace LANTALOR.Net.FlowWorks
                         case MathType.Bit:
                             break;
                         case MathType.String:
-                            tokenStack.Add(Token.Int2Str);
+                            tokenStack.Add(Token.DWORDTOSTR);
                             break;
                     }
                     break;
@@ -1399,7 +1399,7 @@ namespace LANTALOR.Net.FlowWorks
                         case MathType.Bit:
                             break;
                         case MathType.String:
-                            tokenStack.Add(Token.ShortToStr);
+                            tokenStack.Add(Token.WORDTOSTR);
                             break;
                     }
                     break;
@@ -1414,7 +1414,7 @@ namespace LANTALOR.Net.FlowWorks
                         case MathType.StringChar:
                             break;
                         case MathType.String:
-                            tokenStack.Add(Token.ShortToStr);
+                            tokenStack.Add(Token.WORDTOSTR);
                             break;
                     }               
                     break;
@@ -1432,7 +1432,7 @@ namespace LANTALOR.Net.FlowWorks
                         case MathType.Bit:
                             break;
                         case MathType.String:
-                            tokenStack.Add(Token.ShortToStr);
+                            tokenStack.Add(Token.WORDTOSTR);
                             break;
                     }
                     break;
@@ -1466,19 +1466,19 @@ namespace LANTALOR.Net.FlowWorks
             switch (nodeMath)
             {
                 case MathType.Word:
-                    if (nodeOut == MathType.Float) return LoadHint.DIFloat;
-                    if (nodeOut == MathType.Dword) return LoadHint.FromDIWOdata;
-                    if (nodeOut == MathType.Word) return LoadHint.FromDIWOdata;
+                    if (nodeOut == MathType.Float) return LoadHint.CxFloat;
+                    if (nodeOut == MathType.Dword) return LoadHint.LdWord;
+                    if (nodeOut == MathType.Word) return LoadHint.LdWord;
                     break;
                 case MathType.Dword:
-                    if (nodeOut == MathType.Float) return LoadHint.DIFloat;
-                    if (nodeOut == MathType.Word) return LoadHint.FromDIWOdata;
+                    if (nodeOut == MathType.Float) return LoadHint.CxFloat;
+                    if (nodeOut == MathType.Word) return LoadHint.LdWord;
                     break;
                 case MathType.Float:
-                    if (nodeOut == MathType.Dword) return LoadHint.FromDIWOdata;
+                    if (nodeOut == MathType.Dword) return LoadHint.LdWord;
                     break;
                 case MathType.RelOp:
-                    if (nodeOut == MathType.Float) return LoadHint.DIFloat;
+                    if (nodeOut == MathType.Float) return LoadHint.CxFloat;
                     break;
                 case MathType.String:
                     break;
@@ -1501,162 +1501,162 @@ namespace LANTALOR.Net.FlowWorks
         static void InitializeString2MathOpMap()
         {
             //General Math operations.
-            String2MathOp.Add("^", MathOperator.EXP);
-            String2MathOp.Add("*", MathOperator.MUL);
-            String2MathOp.Add("/", MathOperator.DIV);
-            String2MathOp.Add("mod", MathOperator.MOD);
-            String2MathOp.Add("\\", MathOperator.INT_DIV);
-            String2MathOp.Add("+", MathOperator.ADD);
-            String2MathOp.Add("-", MathOperator.SUB);
+            String2MathOp.Add("^", MathOperator.exponential);
+            String2MathOp.Add("*", MathOperator.multiply);
+            String2MathOp.Add("/", MathOperator.divide);
+            String2MathOp.Add("mod", MathOperator.mod);
+            String2MathOp.Add("\\", MathOperator.divAndTrunc);
+            String2MathOp.Add("+", MathOperator.add);
+            String2MathOp.Add("-", MathOperator.subtract);
             
             //Bitwise operations.
-            String2MathOp.Add(">>", MathOperator.SHR);
-            String2MathOp.Add("<<", MathOperator.SHL);
-            String2MathOp.Add("r>>", MathOperator.ROR);
-            String2MathOp.Add("r<<", MathOperator.ROL);
-            String2MathOp.Add("and", MathOperator.AND);
-            String2MathOp.Add("nand", MathOperator.NAND);
-            String2MathOp.Add("or", MathOperator.OR);
-            String2MathOp.Add("xor", MathOperator.XOR);
+            String2MathOp.Add(">>", MathOperator.shiftRt);
+            String2MathOp.Add("<<", MathOperator.shiftLf);
+            String2MathOp.Add("r>>", MathOperator.rotateRt);
+            String2MathOp.Add("r<<", MathOperator.rotateLf);
+            String2MathOp.Add("and", MathOperator.bitwiseAnd);
+            String2MathOp.Add("nand", MathOperator.nand);
+            String2MathOp.Add("or", MathOperator.bitwiseOr);
+            String2MathOp.Add("xor", MathOperator.bitwiseXor);
 
             //Boolean operations.
-            String2MathOp.Add(">", MathOperator.GT);
-            String2MathOp.Add("<", MathOperator.LT);
-            String2MathOp.Add(">=", MathOperator.GE);
-            String2MathOp.Add("<=", MathOperator.LE);
-            String2MathOp.Add("=", MathOperator.EQ);
-            String2MathOp.Add("<>", MathOperator.NE);
-            String2MathOp.Add("not", MathOperator.NOT);
+            String2MathOp.Add(">", MathOperator.greaterThan);
+            String2MathOp.Add("<", MathOperator.lessThan);
+            String2MathOp.Add(">=", MathOperator.gteq);
+            String2MathOp.Add("<=", MathOperator.lteq);
+            String2MathOp.Add("=", MathOperator.equality);
+            String2MathOp.Add("<>", MathOperator.inequality);
+            String2MathOp.Add("not", MathOperator.unaryNot);
 
             //Frameworks
-            String2MathOp.Add(")", MathOperator.CP); // close paren: )
-            String2MathOp.Add("(", MathOperator.OP); //Open paren: "("
-            String2MathOp.Add(",", MathOperator.CM); // comma 
+            String2MathOp.Add(")", MathOperator.closeParenOp); // close paren: )
+            String2MathOp.Add("(", MathOperator.openParenOp); //Open paren: "("
+            String2MathOp.Add(",", MathOperator.comma); // comma 
 
             //Operand functions
-            String2MathOp.Add("sqr", MathOperator.SQRT);
-            String2MathOp.Add("sin", MathOperator.SIN);
-            String2MathOp.Add("cos", MathOperator.COS);
-            String2MathOp.Add("tan", MathOperator.TAN);
-            String2MathOp.Add("abs", MathOperator.ABS_Function);
-            String2MathOp.Add("round", MathOperator.ROUND_Function);
-            String2MathOp.Add("trunc", MathOperator.TRUNCATE_Function);
-            String2MathOp.Add("log", MathOperator.LOG);
-            String2MathOp.Add("log10", MathOperator.LOG10);
-            String2MathOp.Add("exp", MathOperator.FEXP);
-            String2MathOp.Add("pi", MathOperator.PI);
-            String2MathOp.Add("radians", MathOperator.RADIANS);
-            String2MathOp.Add("degrees", MathOperator.DEGREES);
+            String2MathOp.Add("sqr", MathOperator.sqrt);
+            String2MathOp.Add("sin", MathOperator.sin);
+            String2MathOp.Add("cos", MathOperator.cos);
+            String2MathOp.Add("tan", MathOperator.tan);
+            String2MathOp.Add("abs", MathOperator.abs);
+            String2MathOp.Add("round", MathOperator.round);
+            String2MathOp.Add("trunc", MathOperator.trunc);
+            String2MathOp.Add("log", MathOperator.log);
+            String2MathOp.Add("log10", MathOperator.log10);
+            String2MathOp.Add("exp", MathOperator.exp);
+            String2MathOp.Add("pi", MathOperator.pi);
+            String2MathOp.Add("radians", MathOperator.radians);
+            String2MathOp.Add("degrees", MathOperator.degrees);
 
             //Time & date functions
-            String2MathOp.Add("hours", MathOperator.HOURS);
-            String2MathOp.Add("mins", MathOperator.MINS);
-            String2MathOp.Add("secs", MathOperator.SECS);
-            String2MathOp.Add("year", MathOperator.YEAR);
-            String2MathOp.Add("month", MathOperator.MONTH);
-            String2MathOp.Add("day", MathOperator.DAY);
+            String2MathOp.Add("hours", MathOperator.hour);
+            String2MathOp.Add("mins", MathOperator.minute);
+            String2MathOp.Add("secs", MathOperator.second);
+            String2MathOp.Add("year", MathOperator.year);
+            String2MathOp.Add("month", MathOperator.month);
+            String2MathOp.Add("day", MathOperator.day);
             // "day" and "dayofmonth" both map to DAY, so the reverse map keeps only the single
             // spelling "dayOfMonth".
-            String2MathOp.Add("dayofmonth", MathOperator.DAY);
-            String2MathOp.Add("dayofweek", MathOperator.DAY_OF_WEEK);
+            String2MathOp.Add("dayofmonth", MathOperator.day);
+            String2MathOp.Add("dayofweek", MathOperator.dayOfWeek);
 
-            String2MathOp.Add("keyPress", MathOperator.KEY_PRESS);
+            String2MathOp.Add("keyPress", MathOperator.keyPress);
             
             //string functions
-            String2MathOp.Add("find", MathOperator.IND_Function);
-            String2MathOp.Add("findi", MathOperator.IND_FunctionI);
-            String2MathOp.Add("len", MathOperator.LEN);
-            String2MathOp.Add("right", MathOperator.RIGHT);
-            String2MathOp.Add("left", MathOperator.LEFT);
-            String2MathOp.Add("mid", MathOperator.MID);
-            String2MathOp.Add("asc", MathOperator.ASC_Function);
-            String2MathOp.Add("chr", MathOperator.CHR_Function);
-            String2MathOp.Add("val", MathOperator.VAL);
-            String2MathOp.Add("str", MathOperator.STR_Function);
-            String2MathOp.Add("bin", MathOperator.BIN_Function);
-            String2MathOp.Add("hex", MathOperator.HEX_Function);
-            String2MathOp.Add("lcase", MathOperator.LCASE_Function);
-            String2MathOp.Add("ucase", MathOperator.UCASE_Function);
+            String2MathOp.Add("find", MathOperator.find);
+            String2MathOp.Add("findi", MathOperator.findi);
+            String2MathOp.Add("len", MathOperator.len);
+            String2MathOp.Add("right", MathOperator.right);
+            String2MathOp.Add("left", MathOperator.left);
+            String2MathOp.Add("mid", MathOperator.mid);
+            String2MathOp.Add("asc", MathOperator.asc);
+            String2MathOp.Add("chr", MathOperator.chr);
+            String2MathOp.Add("val", MathOperator.val);
+            String2MathOp.Add("str", MathOperator.str);
+            String2MathOp.Add("bin", MathOperator.bin);
+            String2MathOp.Add("hex", MathOperator.hex);
+            String2MathOp.Add("lcase", MathOperator.lcase);
+            String2MathOp.Add("ucase", MathOperator.ucase);
         }
 
         static void InitializeMathOp2StringMap()
         {
             // NEG and SUB share "-", and ASSIGN and EQ share "=". The reverse map therefore cannot
             // tell which was meant from the text alone.
-            MathOp2String.Add(MathOperator.NEG, "-");
-            MathOp2String.Add(MathOperator.ASSIGN, "=");
-            MathOp2String.Add(MathOperator.EXP, "^");
-            MathOp2String.Add(MathOperator.MUL, "*");
-            MathOp2String.Add(MathOperator.DIV, "/");
-            MathOp2String.Add(MathOperator.MOD, "mod");
-            MathOp2String.Add(MathOperator.INT_DIV, "\\");
-            MathOp2String.Add(MathOperator.ADD, "+");
-            MathOp2String.Add(MathOperator.SUB, "-");
+            MathOp2String.Add(MathOperator.unaryMinus, "-");
+            MathOp2String.Add(MathOperator.assignment, "=");
+            MathOp2String.Add(MathOperator.exponential, "^");
+            MathOp2String.Add(MathOperator.multiply, "*");
+            MathOp2String.Add(MathOperator.divide, "/");
+            MathOp2String.Add(MathOperator.mod, "mod");
+            MathOp2String.Add(MathOperator.divAndTrunc, "\\");
+            MathOp2String.Add(MathOperator.add, "+");
+            MathOp2String.Add(MathOperator.subtract, "-");
 
             //Bitwise operations.
-            MathOp2String.Add(MathOperator.SHR, ">>");
-            MathOp2String.Add(MathOperator.SHL, "<<");
-            MathOp2String.Add(MathOperator.ROR, "r>>");
-            MathOp2String.Add(MathOperator.ROL, "r<<");
-            MathOp2String.Add(MathOperator.AND, "and");
-            MathOp2String.Add(MathOperator.NAND, "nand");
-            MathOp2String.Add(MathOperator.OR, "or");
-            MathOp2String.Add(MathOperator.XOR, "xor");
+            MathOp2String.Add(MathOperator.shiftRt, ">>");
+            MathOp2String.Add(MathOperator.shiftLf, "<<");
+            MathOp2String.Add(MathOperator.rotateRt, "r>>");
+            MathOp2String.Add(MathOperator.rotateLf, "r<<");
+            MathOp2String.Add(MathOperator.bitwiseAnd, "and");
+            MathOp2String.Add(MathOperator.nand, "nand");
+            MathOp2String.Add(MathOperator.bitwiseOr, "or");
+            MathOp2String.Add(MathOperator.bitwiseXor, "xor");
 
             //Boolean operations.
-            MathOp2String.Add(MathOperator.GT, ">");
-            MathOp2String.Add(MathOperator.LT, "<");
-            MathOp2String.Add(MathOperator.GE, ">=");
-            MathOp2String.Add(MathOperator.LE, "<=");
-            MathOp2String.Add(MathOperator.EQ, "=");
-            MathOp2String.Add(MathOperator.NE, "<>");
-            MathOp2String.Add(MathOperator.NOT, "not");
+            MathOp2String.Add(MathOperator.greaterThan, ">");
+            MathOp2String.Add(MathOperator.lessThan, "<");
+            MathOp2String.Add(MathOperator.gteq, ">=");
+            MathOp2String.Add(MathOperator.lteq, "<=");
+            MathOp2String.Add(MathOperator.equality, "=");
+            MathOp2String.Add(MathOperator.inequality, "<>");
+            MathOp2String.Add(MathOperator.unaryNot, "not");
 
             //Frameworks
-            MathOp2String.Add(MathOperator.CP, ")");
-            MathOp2String.Add(MathOperator.OP, "(");
-            MathOp2String.Add(MathOperator.CM, ",");
+            MathOp2String.Add(MathOperator.closeParenOp, ")");
+            MathOp2String.Add(MathOperator.openParenOp, "(");
+            MathOp2String.Add(MathOperator.comma, ",");
 
             //Operand functions
-            MathOp2String.Add(MathOperator.SQRT, "sqr");
-            MathOp2String.Add(MathOperator.SIN, "sin");
-            MathOp2String.Add(MathOperator.COS, "cos");
-            MathOp2String.Add(MathOperator.TAN, "tan");
-            MathOp2String.Add(MathOperator.ABS_Function, "abs");
-            MathOp2String.Add(MathOperator.ROUND_Function, "round");
-            MathOp2String.Add(MathOperator.TRUNCATE_Function, "trunc");
-            MathOp2String.Add(MathOperator.LOG, "log");
-            MathOp2String.Add(MathOperator.LOG10, "log10");
-            MathOp2String.Add(MathOperator.FEXP, "exp");
-            MathOp2String.Add(MathOperator.PI, "pi");
-            MathOp2String.Add(MathOperator.RADIANS, "radians");
-            MathOp2String.Add(MathOperator.DEGREES, "degrees");
+            MathOp2String.Add(MathOperator.sqrt, "sqr");
+            MathOp2String.Add(MathOperator.sin, "sin");
+            MathOp2String.Add(MathOperator.cos, "cos");
+            MathOp2String.Add(MathOperator.tan, "tan");
+            MathOp2String.Add(MathOperator.abs, "abs");
+            MathOp2String.Add(MathOperator.round, "round");
+            MathOp2String.Add(MathOperator.trunc, "trunc");
+            MathOp2String.Add(MathOperator.log, "log");
+            MathOp2String.Add(MathOperator.log10, "log10");
+            MathOp2String.Add(MathOperator.exp, "exp");
+            MathOp2String.Add(MathOperator.pi, "pi");
+            MathOp2String.Add(MathOperator.radians, "radians");
+            MathOp2String.Add(MathOperator.degrees, "degrees");
 
             //Time & date functions
-            MathOp2String.Add(MathOperator.HOURS, "hours");
-            MathOp2String.Add(MathOperator.MINS, "mins");
-            MathOp2String.Add(MathOperator.SECS, "secs");
-            MathOp2String.Add(MathOperator.YEAR, "year");
-            MathOp2String.Add(MathOperator.MONTH, "month");
-            MathOp2String.Add(MathOperator.DAY, "dayOfMonth");
-            MathOp2String.Add(MathOperator.DAY_OF_WEEK, "dayOfWeek");
-            MathOp2String.Add(MathOperator.KEY_PRESS, "keyPress");
+            MathOp2String.Add(MathOperator.hour, "hours");
+            MathOp2String.Add(MathOperator.minute, "mins");
+            MathOp2String.Add(MathOperator.second, "secs");
+            MathOp2String.Add(MathOperator.year, "year");
+            MathOp2String.Add(MathOperator.month, "month");
+            MathOp2String.Add(MathOperator.day, "dayOfMonth");
+            MathOp2String.Add(MathOperator.dayOfWeek, "dayOfWeek");
+            MathOp2String.Add(MathOperator.keyPress, "keyPress");
 
             //string functions
-            MathOp2String.Add(MathOperator.IND_Function, "find");
-            MathOp2String.Add(MathOperator.IND_FunctionI, "findi");
-            MathOp2String.Add(MathOperator.LEN, "len");
-            MathOp2String.Add(MathOperator.RIGHT, "right");
-            MathOp2String.Add(MathOperator.LEFT, "left");
-            MathOp2String.Add(MathOperator.MID, "mid");
-            MathOp2String.Add(MathOperator.ASC_Function, "asc");
-            MathOp2String.Add(MathOperator.CHR_Function, "chr");
-            MathOp2String.Add(MathOperator.VAL, "val");
-            MathOp2String.Add(MathOperator.STR_Function, "str");
-            MathOp2String.Add(MathOperator.BIN_Function, "bin");
-            MathOp2String.Add(MathOperator.HEX_Function, "hex");
-            MathOp2String.Add(MathOperator.LCASE_Function, "lcase");
-            MathOp2String.Add(MathOperator.UCASE_Function, "ucase");
+            MathOp2String.Add(MathOperator.find, "find");
+            MathOp2String.Add(MathOperator.findi, "findi");
+            MathOp2String.Add(MathOperator.len, "len");
+            MathOp2String.Add(MathOperator.right, "right");
+            MathOp2String.Add(MathOperator.left, "left");
+            MathOp2String.Add(MathOperator.mid, "mid");
+            MathOp2String.Add(MathOperator.asc, "asc");
+            MathOp2String.Add(MathOperator.chr, "chr");
+            MathOp2String.Add(MathOperator.val, "val");
+            MathOp2String.Add(MathOperator.str, "str");
+            MathOp2String.Add(MathOperator.bin, "bin");
+            MathOp2String.Add(MathOperator.hex, "hex");
+            MathOp2String.Add(MathOperator.lcase, "lcase");
+            MathOp2String.Add(MathOperator.ucase, "ucase");
         }
 
         /// <summary>
@@ -1667,190 +1667,190 @@ namespace LANTALOR.Net.FlowWorks
         static void InitializeMathOp2TokenMap()
         {
             //Calc functions
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.ADD), Token.Add);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.ADD), Token.DADD);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.SUB), Token.Subtract);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.SUB), Token.DSUB);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.MUL), Token.Multiply);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.MUL), Token.DMUL);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.DIV), Token.Divide);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.DIV), Token.DDIV);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.INT_DIV), Token.Divide);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.INT_DIV), Token.DDIV);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.MOD), Token.Modulo);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.MOD), Token.DouMod);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.ABS_Function), Token.Abs);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.ABS_Function), Token.Dabs);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.SIN), Token.Sin);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.COS), Token.Cos);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.TAN), Token.Tan);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.FEXP), Token.Exp);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.EXP), Token.DblIntPwr);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.SQRT), Token.Sqrt);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.ROUND_Function), Token.DRnd);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.TRUNCATE_Function), Token.DTrc);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.LOG), Token.Ln);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.LOG10), Token.Log10);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.DEGREES), Token.DEGREES);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.RADIANS), Token.RADIANS);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.add), Token.ADDD);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.add), Token.ADDF);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.subtract), Token.SUBD);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.subtract), Token.SUBF);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.multiply), Token.MULD);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.multiply), Token.MULF);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.divide), Token.DIVD);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.divide), Token.DIVF);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.divAndTrunc), Token.DIVD);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.divAndTrunc), Token.DIVF);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.mod), Token.MODD);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.mod), Token.MODF);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.abs), Token.ABS);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.abs), Token.ABSF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.sin), Token.SINF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.cos), Token.COSF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.tan), Token.TANF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.exp), Token.EXPF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.exponential), Token.POWF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.sqrt), Token.SQRTF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.round), Token.RNDF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.trunc), Token.TRUNCF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.log), Token.LOGF);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.log10), Token.LOG10F);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.degrees), Token.TODEGREES);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.radians), Token.TORADIANS);
 
             //Boolean functions
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.AND), Token.And);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.OR), Token.Or);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.INV), Token.Inv);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.NOT), Token.Inv);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.XOR), Token.Xor);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.SHL), Token.LmPll);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.SHR), Token.LmRsh);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.bitwiseAnd), Token.AND);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.bitwiseOr), Token.OR);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.inverse), Token.NOT);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.unaryNot), Token.NOT);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.bitwiseXor), Token.XOR);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.shiftLf), Token.BITSHIFTLEFT);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.shiftRt), Token.BITSHIFTRIGHT);
 
             //String functions
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.BIN_Function), Token.BinDstr);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.HEX_Function), Token.HexDstr);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.CHR_Function), Token.ShortToStr);
-            MathOp2Token.Add(new TokenKey(MathType.Bit, false, MathOperator.STR_Function), Token.Int2Str);
-            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.STR_Function), Token.Int2Str);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.STR_Function), Token.Int2Str);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.STR_Function), Token.Num2Str);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.ASC_Function), Token.Asv);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.VAL), Token.Unf);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LEN), Token.Len);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.IND_Function), Token.Ind);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.IND_FunctionI), Token.InD2);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LEFT), Token.Left);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.RIGHT), Token.Right);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.MID), Token.Mid);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LCASE_Function), Token.LowerD);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.UCASE_Function), Token.UpprD);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.ADD), Token.StaD);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.bin), Token.DWORDTOBINSTR);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.hex), Token.DWORDTOHEXSTR);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.chr), Token.WORDTOSTR);
+            MathOp2Token.Add(new TokenKey(MathType.Bit, false, MathOperator.str), Token.DWORDTOSTR);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.str), Token.DWORDTOSTR);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.str), Token.DWORDTOSTR);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.str), Token.FLOATTOSTR);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.asc), Token.ASC);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.val), Token.STRTOFLOAT);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.len), Token.LENSTR);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.find), Token.FINDSTR);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.findi), Token.FINDSTRI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.left), Token.LEFTSTR);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.right), Token.RIGHTSTR);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.mid), Token.MIDSTR);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.lcase), Token.TOLOWER);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.ucase), Token.TOUPPER);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.add), Token.ADDSTR);
 
             // numeric rel op numeric
-            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.GT), Token.Gt);
-            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.GE), Token.Ge);
-            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.LT), Token.Lt);
-            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.LE), Token.Le);
-            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.NE), Token.Ne);
-            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.EQ), Token.Ne);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.GT), Token.Gt);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.GE), Token.Ge);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.LT), Token.Lt);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.LE), Token.Le);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.NE), Token.Ne);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.EQ), Token.Ne);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.GT), Token.Gt);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.GE), Token.Ge);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.LT), Token.Lt);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.LE), Token.Le);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.NE), Token.Ne);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.EQ), Token.Ne);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.greaterThan), Token.GT);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.gteq), Token.GTEQ);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.lessThan), Token.LT);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.lteq), Token.LTEQ);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.inequality), Token.EQ);
+            MathOp2Token.Add(new TokenKey(MathType.Word, false, MathOperator.equality), Token.EQ);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.greaterThan), Token.GT);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.gteq), Token.GTEQ);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.lessThan), Token.LT);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.lteq), Token.LTEQ);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.inequality), Token.EQ);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.equality), Token.EQ);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.greaterThan), Token.GT);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.gteq), Token.GTEQ);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.lessThan), Token.LT);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.lteq), Token.LTEQ);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.inequality), Token.EQ);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.equality), Token.EQ);
             
             // string rel op string
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.GT), Token.Ne);
-            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.GT), Token.GtI);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.GE), Token.StrGe);
-            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.GE), Token.GeI);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LT), Token.Ge);
-            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.LT), Token.LtI);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.LE), Token.StrLe);
-            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.LE), Token.LeI);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.NE), Token.Lt);
-            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.NE), Token.EqI);
-            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.EQ), Token.Lt);
-            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.EQ), Token.EqI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.greaterThan), Token.EQ);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.greaterThan), Token.GTSTRI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.gteq), Token.GTEQSTR);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.gteq), Token.GTEQSTRI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.lessThan), Token.GTEQ);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.lessThan), Token.LTSTRI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.lteq), Token.LTEQSTR);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.lteq), Token.LTEQSTRI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.inequality), Token.LT);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.inequality), Token.EQSTRI);
+            MathOp2Token.Add(new TokenKey(MathType.String, false, MathOperator.equality), Token.LT);
+            MathOp2Token.Add(new TokenKey(MathType.String, true, MathOperator.equality), Token.EQSTRI);
 
             //Operand Codes
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.NEG), Token.Neg);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.NEG), Token.DNeg);
-            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.POS), Token.None);
-            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.POS), Token.None);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.unaryMinus), Token.NEGATE);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.unaryMinus), Token.NEGATEF);
+            MathOp2Token.Add(new TokenKey(MathType.Dword, false, MathOperator.unaryPlus), Token.NOOP);
+            MathOp2Token.Add(new TokenKey(MathType.Float, false, MathOperator.unaryPlus), Token.NOOP);
 
             //Date & Time functions
-            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.MONTH), Token.ExtractDWDate);
-            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.DAY), Token.ExtractDWDate);
-            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.YEAR), Token.ExtractDWTime);
-            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.HOURS), Token.ExtractDWDate);
-            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.MINS), Token.ExtractDWDate);
-            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.SECS), Token.ExtractDWDate);
-            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.DAY_OF_WEEK), Token.ExtractDWDate);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.month), Token.LoadDWORD);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.day), Token.LoadDWORD);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.year), Token.LoadDWORD);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.hour), Token.LoadDWORD);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.minute), Token.LoadDWORD);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.second), Token.LoadDWORD);
+            MathOp2Token.Add(new TokenKey(MathType.None, false, MathOperator.dayOfWeek), Token.LoadDWORD);
         }
 
         static void InitializeOperatorInfoMap()
         {
             //Calc functions
-            OperatorInfo.Add(MathOperator.EXP, new MathOpInfo(10, NodeType.Operator, 2, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.MUL, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.DIV, new MathOpInfo(9, NodeType.Operator, 2, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.MOD, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.INT_DIV, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.ADD, new MathOpInfo(8, NodeType.Operator, 2, MathType.Any, MathType.Any, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.SUB, new MathOpInfo(8, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.SHR, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.SHL, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.ROR, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.ROL, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.exponential, new MathOpInfo(10, NodeType.Operator, 2, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.multiply, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.divide, new MathOpInfo(9, NodeType.Operator, 2, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.mod, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.divAndTrunc, new MathOpInfo(9, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.add, new MathOpInfo(8, NodeType.Operator, 2, MathType.Any, MathType.Any, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.subtract, new MathOpInfo(8, NodeType.Operator, 2, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.shiftRt, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.shiftLf, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.rotateRt, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.rotateLf, new MathOpInfo(7, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
 
-            OperatorInfo.Add(MathOperator.GT, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.GT));
-            OperatorInfo.Add(MathOperator.LT, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.LT));
-            OperatorInfo.Add(MathOperator.GE, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.GE));
-            OperatorInfo.Add(MathOperator.LE, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.LE));
-            OperatorInfo.Add(MathOperator.EQ, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.EQ));
-            OperatorInfo.Add(MathOperator.NE, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.EQ));
+            OperatorInfo.Add(MathOperator.greaterThan, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.GT));
+            OperatorInfo.Add(MathOperator.lessThan, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.LT));
+            OperatorInfo.Add(MathOperator.gteq, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.GE));
+            OperatorInfo.Add(MathOperator.lteq, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.LE));
+            OperatorInfo.Add(MathOperator.equality, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.EQ));
+            OperatorInfo.Add(MathOperator.inequality, new MathOpInfo(6, NodeType.Operator, 2, MathType.Float, MathType.RelOp, CompareToken.EQ));
             
-            OperatorInfo.Add(MathOperator.POS, new MathOpInfo(11, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.NEG, new MathOpInfo(11, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.NOT, new MathOpInfo(5, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.INV, new MathOpInfo(10, NodeType.Operator, 1, MathType.None, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.unaryPlus, new MathOpInfo(11, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.unaryMinus, new MathOpInfo(11, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.unaryNot, new MathOpInfo(5, NodeType.Operator, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.inverse, new MathOpInfo(10, NodeType.Operator, 1, MathType.None, MathType.Numeric, CompareToken.Always));
 
-            OperatorInfo.Add(MathOperator.AND, new MathOpInfo(4, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.NAND, new MathOpInfo(4, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.OR, new MathOpInfo(3, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.XOR, new MathOpInfo(2, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.bitwiseAnd, new MathOpInfo(4, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.nand, new MathOpInfo(4, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.bitwiseOr, new MathOpInfo(3, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.bitwiseXor, new MathOpInfo(2, NodeType.Operator, 2, MathType.Dword, MathType.Dword, CompareToken.Always));
 
-            OperatorInfo.Add(MathOperator.ASSIGN, new MathOpInfo(1, NodeType.Operator, 2, MathType.Any, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.assignment, new MathOpInfo(1, NodeType.Operator, 2, MathType.Any, MathType.Numeric, CompareToken.Always));
 
-            OperatorInfo.Add(MathOperator.NULL_OP, new MathOpInfo(0, NodeType.Operator, 0, MathType.None, MathType.None, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.OP, new MathOpInfo(0, NodeType.OpenParen, 0, MathType.None, MathType.None, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.CP, new MathOpInfo(0, NodeType.CloseParen, 0, MathType.None, MathType.None, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.CM, new MathOpInfo(0, NodeType.Comma, 0, MathType.None, MathType.None, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.noOp, new MathOpInfo(0, NodeType.Operator, 0, MathType.None, MathType.None, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.openParenOp, new MathOpInfo(0, NodeType.OpenParen, 0, MathType.None, MathType.None, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.closeParenOp, new MathOpInfo(0, NodeType.CloseParen, 0, MathType.None, MathType.None, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.comma, new MathOpInfo(0, NodeType.Comma, 0, MathType.None, MathType.None, CompareToken.Always));
 
-            OperatorInfo.Add(MathOperator.ABS_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.COS, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.DEGREES, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.FEXP, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.LOG, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.LOG10, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.PI, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.RADIANS, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.ROUND_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.SIN, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.SQRT, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.TAN, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.TRUNCATE_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.BIN_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.HEX_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.CHR_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));         
-            OperatorInfo.Add(MathOperator.STR_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.Numeric, MathType.String, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.ASC_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.VAL, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.abs, new MathOpInfo(99, NodeType.Function, 1, MathType.Numeric, MathType.Numeric, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.cos, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.degrees, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.exp, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.log, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.log10, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.pi, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.radians, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.round, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.sin, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.sqrt, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.tan, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.trunc, new MathOpInfo(99, NodeType.Function, 1, MathType.Float, MathType.Float, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.bin, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.hex, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.chr, new MathOpInfo(99, NodeType.Function, 1, MathType.Dword, MathType.String, CompareToken.Always));         
+            OperatorInfo.Add(MathOperator.str, new MathOpInfo(99, NodeType.Function, 1, MathType.Numeric, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.asc, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.val, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
 
-            OperatorInfo.Add(MathOperator.IND_Function, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.IND_FunctionI, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.LEN, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.LEFT, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.RIGHT, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.MID, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.LCASE_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.String, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.UCASE_Function, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.find, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.findi, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.len, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.left, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.right, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.mid, new MathOpInfo(99, NodeType.Function, 2, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.lcase, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.String, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.ucase, new MathOpInfo(99, NodeType.Function, 1, MathType.String, MathType.String, CompareToken.Always));
 
             // Date and time functions take no arguments and compute in dword.
-            OperatorInfo.Add(MathOperator.HOURS, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.MINS, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.SECS, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.YEAR, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.MONTH, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.DAY, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.DAY_OF_WEEK, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.KEY_PRESS, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
-            OperatorInfo.Add(MathOperator.SPAN_DELIMITER, new MathOpInfo(99, NodeType.Function, 2, MathType.Dword, MathType.StrSpan, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.hour, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.minute, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.second, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.year, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.month, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.day, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.dayOfWeek, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.keyPress, new MathOpInfo(99, NodeType.Function, 0, MathType.None, MathType.Dword, CompareToken.Always));
+            OperatorInfo.Add(MathOperator.span, new MathOpInfo(99, NodeType.Function, 2, MathType.Dword, MathType.StrSpan, CompareToken.Always));
         }
 
 
@@ -1860,15 +1860,15 @@ namespace LANTALOR.Net.FlowWorks
         /// </summary>
         static void InitializeMathOpToDateTimeInfoMap()
         {
-            MathOpToDateTimeInfo.Add(MathOperator.TIME, new DateTimeInfo(new CRTID(0x250000U), DataItemType.CWord));
-            MathOpToDateTimeInfo.Add(MathOperator.HOURS, new DateTimeInfo(new CRTID(0x250000U), DataItemType.CHours));
-            MathOpToDateTimeInfo.Add(MathOperator.MINS, new DateTimeInfo(new CRTID(0x250001U), DataItemType.CMinutes));
-            MathOpToDateTimeInfo.Add(MathOperator.SECS, new DateTimeInfo(new CRTID(0x250002U), DataItemType.CSeconds));
-            MathOpToDateTimeInfo.Add(MathOperator.DATE, new DateTimeInfo(new CRTID(0x240000U), DataItemType.CDword));
-            MathOpToDateTimeInfo.Add(MathOperator.YEAR, new DateTimeInfo(new CRTID(0x240000U), DataItemType.CYear));
-            MathOpToDateTimeInfo.Add(MathOperator.MONTH, new DateTimeInfo(new CRTID(0x240001U), DataItemType.CMonth));
-            MathOpToDateTimeInfo.Add(MathOperator.DAY, new DateTimeInfo(new CRTID(0x240002U), DataItemType.CDayOfMonth));
-            MathOpToDateTimeInfo.Add(MathOperator.DAY_OF_WEEK, new DateTimeInfo(new CRTID(0x250003U), DataItemType.CDayOfWeek));
+            MathOpToDateTimeInfo.Add(MathOperator.time, new DateTimeInfo(new CRTID(0x250000U), DataItemType.CurrentTime));
+            MathOpToDateTimeInfo.Add(MathOperator.hour, new DateTimeInfo(new CRTID(0x250000U), DataItemType.CurrentHour));
+            MathOpToDateTimeInfo.Add(MathOperator.minute, new DateTimeInfo(new CRTID(0x250001U), DataItemType.CurrentMinute));
+            MathOpToDateTimeInfo.Add(MathOperator.second, new DateTimeInfo(new CRTID(0x250002U), DataItemType.CurrentSecond));
+            MathOpToDateTimeInfo.Add(MathOperator.date, new DateTimeInfo(new CRTID(0x240000U), DataItemType.CurrentDate));
+            MathOpToDateTimeInfo.Add(MathOperator.year, new DateTimeInfo(new CRTID(0x240000U), DataItemType.CurrentYear));
+            MathOpToDateTimeInfo.Add(MathOperator.month, new DateTimeInfo(new CRTID(0x240001U), DataItemType.CurrentMonth));
+            MathOpToDateTimeInfo.Add(MathOperator.day, new DateTimeInfo(new CRTID(0x240002U), DataItemType.CurrentDOM));
+            MathOpToDateTimeInfo.Add(MathOperator.dayOfWeek, new DateTimeInfo(new CRTID(0x250003U), DataItemType.CurrentDOW));
         }
 
         #endregion

@@ -139,22 +139,22 @@ namespace LANTALOR.Net.FlowWorks
         /*!
          * Flag to indicate that the node is a unary operator.
          */
-        public bool IsUnary { get => (NodeType == NodeType.Operator && (Operator == MathOperator.NOT || Operator == MathOperator.NEG)); }
+        public bool IsUnary { get => (NodeType == NodeType.Operator && (Operator == MathOperator.unaryNot || Operator == MathOperator.unaryMinus)); }
 
         /*!
          * Flag to indicate that the node is an assignment operator, "=".
          */
-        public bool IsAssignment { get => (NodeType == NodeType.Operator && (Operator == MathOperator.ASSIGN)); }
+        public bool IsAssignment { get => (NodeType == NodeType.Operator && (Operator == MathOperator.assignment)); }
 
         /*!
          * Flag to indicate that the node is a date time object.
          */
-        public bool IsDateTime { get => (NodeType == NodeType.Function && (Operator == MathOperator.SEC || Operator == MathOperator.MIN || Operator == MathOperator.HOUR || Operator == MathOperator.DOW || Operator == MathOperator.DOM || Operator == MathOperator.MONTH || Operator == MathOperator.YEAR || Operator == MathOperator.DTC || Operator == MathOperator.DATE)); }
+        public bool IsDateTime { get => (NodeType == NodeType.Function && (Operator == MathOperator.second || Operator == MathOperator.minute || Operator == MathOperator.hour || Operator == MathOperator.dayOfWeek || Operator == MathOperator.day || Operator == MathOperator.month || Operator == MathOperator.year || Operator == MathOperator.time || Operator == MathOperator.date)); }
 
         /*!
          * Flag to indicate that the node is an relational operator.
          */
-        public bool IsRelOp { get => (NodeType == NodeType.Operator && (Operator == MathOperator.LESS || Operator == MathOperator.GREATER || Operator == MathOperator.EQUAL || Operator == MathOperator.NEQ || Operator == MathOperator.STREQUAL || Operator == MathOperator.STRNEQUAL));  }
+        public bool IsRelOp { get => (NodeType == NodeType.Operator && (Operator == MathOperator.lessThan || Operator == MathOperator.greaterThan || Operator == MathOperator.equality || Operator == MathOperator.inequality || Operator == MathOperator.equality || Operator == MathOperator.inequality));  }
 
         /*!
          * A count of the number of operands bound to this node.
@@ -227,7 +227,7 @@ namespace LANTALOR.Net.FlowWorks
             OperandRef = null;
             NodeMath = MathType.Numeric;
             NodeIn = NodeOut = MathType.None;
-            Operator = MathOperator.NoOp;
+            Operator = MathOperator.noOp;
             OperandCount = 0;
             Precedence = 0;
             // This writes null to both dictionary entries, so Leaves always holds the Left and
@@ -271,7 +271,6 @@ namespace LANTALOR.Net.FlowWorks
             switch (OperandRef.RootType)
             {
                 case DataItemType.String:
-                case DataItemType.DataMapString:
                     if (OperandRef.IsStringChar)
                     {
                         NodeIn = MathType.StringChar;
@@ -285,50 +284,39 @@ namespace LANTALOR.Net.FlowWorks
                     break;
 
                 case DataItemType.Float:
-                case DataItemType.DataMapFloat:
                     NodeIn = MathType.Float;
                     NodeMath = MathType.Float;
                     break;
 
-                // Jump items set only the evaluation type. NodeIn stays None.
-                case DataItemType.Jump:
+                // Function-key items set only the evaluation type. NodeIn stays None.
+                case DataItemType.FKey:
                     NodeMath = MathType.Word;
                     break;
 
                 //dword
-                case DataItemType.Idstring:
-                case DataItemType.Integer:
+                case DataItemType.Number:
                 case DataItemType.Timer:
                 case DataItemType.Counter:
-                case DataItemType.DataMapDword:
                     NodeIn = MathType.Dword;
                     NodeMath = MathType.Dword;     // all int (4 byte) results are L because the outcome of an operation like '-' could potentially allready exceed 32kb
                     break;
 
-                case DataItemType.L_array:
-                case DataItemType.M_array:
+                case DataItemType.Byte:
                     NodeIn = MathType.Byte;
                     NodeMath = MathType.Byte;
                     break;
 
-                case DataItemType.Discrete:   
-                case DataItemType.DataMapDiscrete:
+                case DataItemType.Register:   
                     NodeIn = MathType.Word;
                     NodeMath = MathType.Word;
                     break;
 
-                case DataItemType.DataMapBlob:   
+                case DataItemType.System:   
                     NodeIn = MathType.Word;
                     NodeMath = MathType.Word;
                     break;
 
-                case DataItemType.P_array:
-                case DataItemType.R_array:
-                case DataItemType.S_array:
-                case DataItemType.D_array:
-                case DataItemType.V_array:
-                case DataItemType.A_array:
-                case DataItemType.DataMapArray: 
+                case DataItemType.Array:
                     NodeIn = MathType.Byte;
                     // Arrays are loaded byte by byte but evaluated as words.
                     NodeMath = MathType.Word;     // Bitwise comparison of arrays will be done at the Word level
@@ -336,9 +324,7 @@ namespace LANTALOR.Net.FlowWorks
 
                 case DataItemType.Input:
                 case DataItemType.Output:
-                case DataItemType.Coil:
-                case DataItemType.Contact:
-                case DataItemType.DataMapBit:
+                case DataItemType.Flag:
                     NodeIn = MathType.Bit;
                     NodeMath = MathType.Bit;
                     break;
@@ -380,14 +366,14 @@ namespace LANTALOR.Net.FlowWorks
             NodeOut = MathType.None;
             switch (mathOperator)
             {
-                case MathOperator.LPAREN:
+                case MathOperator.openParenOp:
                     // An open paren is pre-incremented, so it records the depth of the level it
                     // opens. The parenDepth counter is static and shared by every node, so
                     // ResetParenDepth must be called before each expression is built, or the
                     // depths carry over from the last one.
                     ParenDepth = ++parenDepth;
                     break;
-                case MathOperator.RPAREN:
+                case MathOperator.closeParenOp:
                     // A close paren records the depth before the decrement, so it shares a depth
                     // with its matching open paren. For example, in (a) the open paren, a and the
                     // close paren all record 1, and the counter then falls back to 0.

@@ -13,7 +13,7 @@ namespace LANTALOR.Net.FlowWorks
 
         public CMotionBlock(CFlowchart flowchart, FlowchartDS.BlockRow blockRow) : base(flowchart, blockRow)
         {
-            Type = BlockType.MotionMove;
+            Type = BlockType.Motion;
             // flowchart.FCContainer must be set before this block is built.
             MotionManager = flowchart.FCContainer.MotionManager;
             _blockExpression = new CMotionExpression(this);

@@ -57,7 +57,7 @@ namespace LANTALOR.Net.FlowWorks
 			if (string.IsNullOrEmpty(csExpression))
 				return true;
 
-			var infixL = CMathExpression.GetInfixList(csExpression, COID.FieldEncode.eExternalString, Block.OID);
+			var infixL = CMathExpression.GetInfixList(csExpression, COID.FieldEncode.EmbedAllButArrays, Block.OID);
 			int itemNo = 0;
 
 			CMathNode itemEx = infixL[itemNo++];
@@ -65,7 +65,7 @@ namespace LANTALOR.Net.FlowWorks
 
 			// (
 			itemEx = infixL[itemNo++];
-			System.Diagnostics.Debug.Assert(itemEx.Operator == MathOperator.LeftParen);
+			System.Diagnostics.Debug.Assert(itemEx.Operator == MathOperator.openParenOp);
 
 			// Axis DIRef
 			AxisItemRef = infixL[itemNo++].GetOperandRef();
@@ -102,7 +102,7 @@ namespace LANTALOR.Net.FlowWorks
 			MotionCommand = _motionManager.GetCommandByCode(CommandCode);
 			App.DebugAssert(MotionCommand != null);
 
-			App.DebugAssert(Validate(ValidateMode.GenerateErrors));
+			App.DebugAssert(Validate(ValidateMode.Verify));
 
 			// Rebuilding the string must give back the parsed text exactly; any change to the
 			// layout has to be made in both methods.
@@ -161,7 +161,7 @@ namespace LANTALOR.Net.FlowWorks
 					return false;
 				}
 
-				if (!Params[index].Validate(mode, Block.Context, ToolType.FlowWorks, CItemRef.Validation.InputRequired))
+				if (!Params[index].Validate(mode, Block.Context, ToolType.FlowView, CItemRef.Validation.Standard))
 				{
 					string error = string.Format(FlowWorks_Resources.ERROR_MOTION_InvalidParamType, index + 1);
 					error += "\n";
@@ -273,7 +273,7 @@ namespace LANTALOR.Net.FlowWorks
 			// A command with an empty axis produces only an end token.
 			if (CommandCode != 0 && AxisItemRef.IsEmpty)
 			{
-				tokenStack.Add(Token.End);
+				tokenStack.Add(Token.NOOP);
 				return;
 			}
 
@@ -310,7 +310,7 @@ namespace LANTALOR.Net.FlowWorks
 				var oRTID = AxisItemRef.GetRTID();
 				tokenStack.AddUInt16(oRTID.Index);
 			}
-			tokenStack.Add(Token.MOTION);
+			tokenStack.Add(Token.DOMOTION);
 			tokenStack.AddUInt16(CommandCode);
 			// The count covers only the parameters actually encoded, leaving out null slots and
 			// the return slot.
@@ -371,7 +371,7 @@ namespace LANTALOR.Net.FlowWorks
 				tokenStack.AddUInt16(oRTID.Index);
 			}
 
-			tokenStack.Add(Token.MOTION);
+			tokenStack.Add(Token.DOMOTION);
 			tokenStack.AddUInt16(CommandCode);
 			tokenStack.Add(numParams);
 
@@ -384,7 +384,7 @@ namespace LANTALOR.Net.FlowWorks
 
 		public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> unnamedParameter)
 		{
-			if (!Validate(ValidateMode.GenerateErrors))
+			if (!Validate(ValidateMode.Verify))
 				return;
 
 			if (!AxisItemRef.IsEmpty)
@@ -425,9 +425,9 @@ namespace LANTALOR.Net.FlowWorks
 				return (paramType == paramRef.RootType);
 			// Allowed conversions: an array where a number is expected, and a 16-bit integer or an
 			// array element where an integer is expected.
-			if ((paramType == DataItemType.GD_Number && paramRef.RootType == DataItemType.GD_Array) ||
-				(paramType == DataItemType.GD_Integer && paramRef.RootType == DataItemType.GD_Integer16) ||
-				(paramType == DataItemType.GD_Integer && paramRef.RootType == DataItemType.GD_Array_Element)
+			if ((paramType == DataItemType.Float && paramRef.RootType == DataItemType.Array) ||
+				(paramType == DataItemType.Number && paramRef.RootType == DataItemType.Counter) ||
+				(paramType == DataItemType.Number && paramRef.RootType == DataItemType.Number)
 				)
 				return true;
 
@@ -449,14 +449,14 @@ namespace LANTALOR.Net.FlowWorks
 			if (param.IsDIRef)
 			{
 				if (bReturnValue)
-					param.TokenizeStandardStore(tokenStack, bStoreCopy: false);
+					param.TokenizeStandardStore(tokenStack, false);
 				else
 					param.TokenizeStandardLoad(tokenStack, true);
 			}
 			else if (param.IsConstRef)
 			{
 				param.TokenizeStandardLoad(tokenStack, false);
-				tokenStack.Add(Token.End); // This is what PolyTools does.
+				tokenStack.Add(Token.NOOP); // This is what PolyTools does.
 			}
 			return tokenStack.GetCountFromStart(); // We didn't pop any parameters. 
 		}

@@ -10,7 +10,7 @@ namespace LANTALOR.Net.FlowWorks
     {
         public CMoveBlock(CFlowchart flowchart, FlowchartDS.BlockRow blockRow) : base(flowchart, blockRow)
         {
-            Type = BlockType.MoveParameter;
+            Type = BlockType.Move;
             _blockExpression = new CMoveExpression(this);
         }
 

@@ -43,13 +43,13 @@ namespace LANTALOR.Net.FlowWorks
         public CMoveExpression(CBlockBase block) : base(block)
             {
             MoveType        = MoveType.OneToOne;
-            FieldEncoding   = FieldEncode.Name;
+            FieldEncoding   = FieldEncode.EmbedAllButArrays;
             }
         //
         public CMoveExpression(CExpressionBase expression) : base(expression)
             {
             var pExpression = expression.Block.ExpressionString;
-            FieldEncoding   = FieldEncode.Name;
+            FieldEncoding   = FieldEncode.EmbedAllButArrays;
             //
             ParseIntoExpression(pExpression);
             }
@@ -188,9 +188,9 @@ namespace LANTALOR.Net.FlowWorks
                     // The words Date and Time select the clock date or time rather than a named
                     // item.
                     if (rlOperands[2] == "Date")
-                        FromStartOperand = new CConstItemRef(DataItemType.Date);
+                        FromStartOperand = new CConstItemRef(DataItemType.CurrentDate);
                     else if (rlOperands[2] == "Time")
-                        FromStartOperand = new CConstItemRef(DataItemType.Time);
+                        FromStartOperand = new CConstItemRef(DataItemType.CurrentTime);
                     else if (rlOperands[2][0] == '$')
                         FromStartOperand = new CDataItemRef(rlOperands[2], FieldEncoding, Block.OID);
                     else
@@ -215,7 +215,7 @@ namespace LANTALOR.Net.FlowWorks
                     break;
                 }
             //
-            if (Validate(ValidateMode.Silent) == false)
+            if (Validate(ValidateMode.Parsing) == false)
                 {
                 MessageBox.Show(ParseErrorMsg, "Parse Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -381,7 +381,7 @@ namespace LANTALOR.Net.FlowWorks
             // An empty expression compiles to a single no-op token.
             if (FromStartOperand == null && ToStartOperand == null)
                 {
-                tokenStack.Add(Token.T_NOP);
+                tokenStack.Add(Token.NOOP);
                 return;
                 }
             //
@@ -416,7 +416,28 @@ namespace LANTALOR.Net.FlowWorks
                 }
             catch (LantalorBuildException builderr)
                 {
-                BuildInformation.AddMessageFW(CFCCompiler.Context, builderr.Message, Severity.Fatal);
+                BuildInformation.AddMessageFW(CFCCompiler.Context, builderr.Message, Severity.Fault);
+                }
+            }
+        //
+        /// <summary>
+        /// Adds the locals or parameters that lie between the start and the end of a "thru" range
+        /// (the from side or the to side); the two ends are added by their own references.
+        /// </summary>
+        private void CheckAndAddRangeToLocals(List<CDataItem> pDIArray, bool from)
+            {
+            var startRef = (from ? FromStartOperand : ToStartOperand) as CDataItemRef;
+            var endRef   = from ? FromEndOperand : ToEndOperand;
+            if (startRef?.DataItem == null || endRef?.DataItem == null || !startRef.IsLocalOrParam)
+                return;
+            //
+            var list = startRef.DataItem.IsParam() ? Block.Flowchart.ParamList : Block.Flowchart.LocalList;
+            int low  = Math.Min(startRef.DataItem.LogicalIndex, endRef.DataItem.LogicalIndex);
+            int high = Math.Max(startRef.DataItem.LogicalIndex, endRef.DataItem.LogicalIndex);
+            foreach (var di in list)
+                {
+                if (di.LogicalIndex > low && di.LogicalIndex < high && !pDIArray.Contains(di))
+                    pDIArray.Add(di);
                 }
             }
         //
@@ -517,7 +538,7 @@ namespace LANTALOR.Net.FlowWorks
             var convTok = tokens.Item2;
             var saveTok = tokens.Item3;
             //
-            if (loadTok == Token.T_NOP)      // Indicates no Rule found to import data
+            if (loadTok == Token.NOOP)      // Indicates no Rule found to import data
                 {
                 var lFromName = string.Format("{0}", FromStartOperand.RootType);
                 if (FromStartOperand.IsArrayEx)
@@ -570,8 +591,8 @@ namespace LANTALOR.Net.FlowWorks
                 }
 
             // Validate From
-            if (FromStartOperand.Validate(mode, Block.Context, ToolType.DataReference,
-                                          CItemRef.Validation.AllowAll)
+            if (FromStartOperand.Validate(mode, Block.Context, ToolType.DataView,
+                                          CItemRef.Validation.None)
                                           == false)
                 {
                 var lErrMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InvalidSource;
@@ -582,8 +603,8 @@ namespace LANTALOR.Net.FlowWorks
                 }
 
             // Validate To
-            if (ToStartOperand.Validate(mode, Block.Context, ToolType.DataReference,
-                                        CItemRef.Validation.AllowAll) == false)
+            if (ToStartOperand.Validate(mode, Block.Context, ToolType.DataView,
+                                        CItemRef.Validation.None) == false)
                 {
                 var lErrMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDestination;
                 lErrMsg += "\n";
@@ -610,7 +631,7 @@ namespace LANTALOR.Net.FlowWorks
 
             // More Sanity check
             if (ToStartOperand.BaseType == DataItemType.Input &&
-                Block.Flowchart.Kind != FlowchartKind.Main)
+                Block.Flowchart.Kind != FCKind.Standard)
                 {
                 var lErrMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InputAsDestination;
                 AddValidationError(mode, lErrMsg, Severity.Error);
@@ -651,8 +672,8 @@ namespace LANTALOR.Net.FlowWorks
                 }
 
             // Validate From
-            if (FromStartOperand.Validate(mode, Block.Context, ToolType.DataReference,
-                                          CItemRef.Validation.AllowAll) == false)
+            if (FromStartOperand.Validate(mode, Block.Context, ToolType.DataView,
+                                          CItemRef.Validation.None) == false)
                 {
                 var lErrMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InvalidSource;
                 lErrMsg += "\n";
@@ -662,8 +683,8 @@ namespace LANTALOR.Net.FlowWorks
                 }
 
             // Validate To
-            if (ToStartOperand.Validate(mode, Block.Context, ToolType.DataReference,
-                                        CItemRef.Validation.AllowAll) == false)
+            if (ToStartOperand.Validate(mode, Block.Context, ToolType.DataView,
+                                        CItemRef.Validation.None) == false)
                 {
                 var lErrMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDestination;
                 lErrMsg += "\n";
@@ -679,7 +700,7 @@ namespace LANTALOR.Net.FlowWorks
             // Check Validity of Range As the next step is to check
             // each individual UDI. Only needs to be checked once.
             if (ValidateRangeOfItems(mode, ToStartOperand, rangeCnt,
-                                     CItemRef.Validation.Destination) == false)
+                                     CItemRef.Validation.Writable) == false)
                 return false;
 
             // Handle Array Logic for destinations
@@ -688,8 +709,8 @@ namespace LANTALOR.Net.FlowWorks
 
             // Validate To end, should never fail as we just
             // checked Start above. See Sanity Check above.
-            if (ToEndOperand.Validate(mode, Block.Context, ToolType.DataReference,
-                                      CItemRef.Validation.AllowAll) == false)
+            if (ToEndOperand.Validate(mode, Block.Context, ToolType.DataView,
+                                      CItemRef.Validation.None) == false)
                 {
                 var lErrMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InvalidEndDestination;
                 AddValidationError(mode, lErrMsg, Severity.Error);
@@ -704,15 +725,15 @@ namespace LANTALOR.Net.FlowWorks
                 return false;
                 }
 
-            if (FromStartOperand.BaseType == DataItemType.Time ||
-                FromStartOperand.BaseType == DataItemType.Date)
+            if (FromStartOperand.BaseType == DataItemType.CurrentTime ||
+                FromStartOperand.BaseType == DataItemType.CurrentDate)
                 {
                 switch (ToStartOperand.RootType)
                     {
                     //
-                    case DataItemType.Integer:
+                    case DataItemType.Number:
                     case DataItemType.Float:
-                    case DataItemType.DateEx:
+                    case DataItemType.CurrentDateTime:
                     case DataItemType.Byte:
                         // Allowed
                         break;
@@ -732,7 +753,7 @@ namespace LANTALOR.Net.FlowWorks
                 case DataItemType.Byte:
                     maxArraySize = 8;
                     break;
-                case DataItemType.Integer:
+                case DataItemType.Number:
                     maxArraySize = 16;
                     break;
                 case DataItemType.Float:
@@ -778,8 +799,8 @@ namespace LANTALOR.Net.FlowWorks
 
             // Validate From
             if (FromStartOperand.Validate(mode, Block.Context,
-                                          ToolType.DataReference,
-                                          CItemRef.Validation.AllowAll)
+                                          ToolType.DataView,
+                                          CItemRef.Validation.None)
                                           == false)
                 {
                 var lErrMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InvalidSource;
@@ -797,8 +818,8 @@ namespace LANTALOR.Net.FlowWorks
 
             // Make sure the destination exists
             if (ToStartOperand.Validate(mode, Block.Context,
-                                        ToolType.DataReference,
-                                        CItemRef.Validation.AllowAll)
+                                        ToolType.DataView,
+                                        CItemRef.Validation.None)
                                         == false)
                 {
                 var lErrMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDestination;
@@ -823,7 +844,7 @@ namespace LANTALOR.Net.FlowWorks
                 case DataItemType.Byte:
                     lnMaxArraySize = 8;
                     break;
-                case DataItemType.Integer:
+                case DataItemType.Number:
                     lnMaxArraySize = 16;
                     break;
                 case DataItemType.Float:
@@ -879,8 +900,8 @@ namespace LANTALOR.Net.FlowWorks
 
             // Validate From
             if (FromStartOperand.Validate(mode, Block.Context,
-                                          ToolType.DataReference,
-                                          CItemRef.Validation.AllowAll) == false)
+                                          ToolType.DataView,
+                                          CItemRef.Validation.None) == false)
                 {
                 var errMsg = Resources.FlowWorks_Resources.ERROR_MOVE_InvalidSource;
                 AddValidationError(mode, errMsg, Severity.Error);
@@ -900,8 +921,8 @@ namespace LANTALOR.Net.FlowWorks
                 }
             
             if (ToStartOperand.Validate(mode, Block.Context,
-                                        ToolType.DataReference,
-                                        CItemRef.Validation.AllowAll) == false)
+                                        ToolType.DataView,
+                                        CItemRef.Validation.None) == false)
                 {
                 var lErrMsg = string.Format(Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDataItem,
                                             ToStartOperand.GetLogicalID());
@@ -914,7 +935,7 @@ namespace LANTALOR.Net.FlowWorks
                 return false;
 
             if (ValidateRangeOfItems(mode, ToStartOperand, rangeCnt,
-                                     CItemRef.Validation.Destination) == false)
+                                     CItemRef.Validation.Writable) == false)
                 {
                 return false;
                 }
@@ -958,10 +979,10 @@ namespace LANTALOR.Net.FlowWorks
                     }
                 }
             // 
-            else if (diRef.BaseType != DataItemType.ArrayPtr  &&
+            else if (diRef.BaseType != DataItemType.ArrayRef  &&
                      diRef.BaseType != DataItemType.Constant  &&
                      diRef.BaseType != DataItemType.ArrayRef  &&
-                     diRef.BaseType != DataItemType.ParamArrayRef)
+                     diRef.BaseType != DataItemType.ArrayParamRef)
                 {
                 // A positive range runs from the item's logical index forward, a negative one ends
                 // at it; range -3 at index 10 covers 8 through 10.
@@ -994,8 +1015,8 @@ namespace LANTALOR.Net.FlowWorks
                     CDataItemRef diLoadItemRef = new CDataItemRef(lDataItem);
                     diLoadItemRef.FieldType = diRef.FieldType;
                     //
-                    if (diLoadItemRef.Validate(mode, Block.Context, ToolType.DataReference,
-                                               CItemRef.Validation.AllowAll)
+                    if (diLoadItemRef.Validate(mode, Block.Context, ToolType.DataView,
+                                               CItemRef.Validation.None)
                                                == false)
                         {
                         return false;
@@ -1062,7 +1083,7 @@ namespace LANTALOR.Net.FlowWorks
                     {
                     // An indexed string character is keyed as StringChar so the rule table treats
                     // it as a single character rather than the whole string.
-                    iRoot = DataItemType.StringChar;
+                    iRoot = DataItemType.Ascii;
                     //
                     if (lDIRef.ArrayIndexList.Count == 0)
                         iBase = iRoot;
@@ -1073,10 +1094,10 @@ namespace LANTALOR.Net.FlowWorks
                     switch (lDIRef.FieldType)
                         {
                         default:
-                        case FieldType.Current:                                       break;
-                        case FieldType.Preset: iRoot = DataItemType.IntTimerPreset;   break;
-                        case FieldType.Min:    iRoot = DataItemType.IntTimerMin;      break;
-                        case FieldType.Max:    iRoot = DataItemType.IntTimerMax;      break;
+                        case FieldType.TimerAccum:                                       break;
+                        case FieldType.TimerPreset: iRoot = DataItemType.TimerPreset;   break;
+                        case FieldType.TimerDone:    iRoot = DataItemType.TimerDone;      break;
+                        case FieldType.TimerEnable:    iRoot = DataItemType.TimerEnable;      break;
                         }
                     //
                     if (itemRef.IsLocalOrParam == false &&
@@ -1103,9 +1124,9 @@ namespace LANTALOR.Net.FlowWorks
         public void TokenizeShiftRotate(CLantalorStack tokenStack)
             {
             if (MoveType == MoveType.Shift)
-                tokenStack.Add(Token.T_SHIFT);
+                tokenStack.Add(Token.ARRAYSHIFT);
             else
-                tokenStack.Add(Token.T_ROTATE);
+                tokenStack.Add(Token.ARRAYROTATE);
             //
             FromStartOperand.TokenizeItemRef(tokenStack, LoadHint.None);
             //
@@ -1127,11 +1148,11 @@ namespace LANTALOR.Net.FlowWorks
             //
             switch (FromStartOperand.BaseType)
                 {
-                case DataItemType.Date:
+                case DataItemType.CurrentDate:
                     TokenizeDateMove(tokenStack, loadTok, saveTok);
                     break;
                 //
-                case DataItemType.Time:
+                case DataItemType.CurrentTime:
                     TokenizeTimeMove(tokenStack, loadTok, saveTok);
                     break;
                 //
@@ -1141,7 +1162,7 @@ namespace LANTALOR.Net.FlowWorks
                     //
                     AddPostLoadInfo(tokenStack, loadTok);
                     //
-                    if (convTok != Token.T_NOP)
+                    if (convTok != Token.NOOP)
                         tokenStack.Add(convTok);
                     //
                     tokenStack.Add(saveTok);
@@ -1163,11 +1184,11 @@ namespace LANTALOR.Net.FlowWorks
             //
             switch (FromStartOperand.RootType)
                 {
-                case DataItemType.Time:
+                case DataItemType.CurrentTime:
                     TokenizeDateTimeMove(tokenStack, loadTok, saveTok);
                     break;
                 //
-                case DataItemType.Date:
+                case DataItemType.CurrentDate:
                     TokenizeDateTimeMove(tokenStack, loadTok, saveTok);
                     break;
                 //
@@ -1176,7 +1197,7 @@ namespace LANTALOR.Net.FlowWorks
                         {
                         TokenizeStringToBytesMove(tokenStack, loadTok, convTok, saveTok);
                         }
-                    else if (ToStartOperand.BaseType == DataItemType.ParamArrayRef)
+                    else if (ToStartOperand.BaseType == DataItemType.ArrayParamRef)
                         {
                         TokenizeOneToArrayParam(tokenStack, loadTok, saveTok);
                         }
@@ -1187,7 +1208,7 @@ namespace LANTALOR.Net.FlowWorks
 
                         // The conversion token is only added when the destination range runs one
                         // item downward (range -1).
-                        if (convTok != Token.T_NOP && GetRangeOfDestinationItems() == -1)
+                        if (convTok != Token.NOOP && GetRangeOfDestinationItems() == -1)
                             tokenStack.Add(convTok);
 
                         tokenStack.Add(saveTok);
@@ -1221,18 +1242,18 @@ namespace LANTALOR.Net.FlowWorks
                                 switch (ToStartOperand.FieldType)
                                     {
                                     case FieldType.None:
-                                    case FieldType.Current: break;
+                                    case FieldType.TimerAccum: break;
                                     //
-                                    case FieldType.Preset:
-                                        toRTID.RootType = DataItemType.IntTimerPreset;
+                                    case FieldType.TimerPreset:
+                                        toRTID.RootType = DataItemType.TimerPreset;
                                         break;
                                     //
-                                    case FieldType.Min:
-                                        toRTID.RootType = DataItemType.IntTimerMin;
+                                    case FieldType.TimerDone:
+                                        toRTID.RootType = DataItemType.TimerDone;
                                         break;
                                     //
-                                    case FieldType.Max:
-                                        toRTID.RootType = DataItemType.IntTimerMax;
+                                    case FieldType.TimerEnable:
+                                        toRTID.RootType = DataItemType.TimerEnable;
                                         break;
                                     //
                                     default:
@@ -1284,7 +1305,7 @@ namespace LANTALOR.Net.FlowWorks
                                 {
                                 if (toIndexedByBool)
                                     {
-                                    tokenStack.Add(Token.T_DUPLICATE);
+                                    tokenStack.Add(Token.DUPLICATE);
                                     tokenStack.Add(saveTok);
                                     //
                                     UInt32 lTmp = (UInt32)((Int64)toRTID.Index + (i * incAmount));
@@ -1294,7 +1315,7 @@ namespace LANTALOR.Net.FlowWorks
                                     }
                                 else
                                     {
-                                    tokenStack.Add(Token.T_DUPLICATE);
+                                    tokenStack.Add(Token.DUPLICATE);
                                     tokenStack.Add(saveTok);
                                     //
                                     UInt32 lTmp = (UInt32)((Int64)toRTID.RawValue + (i * incAmount));
@@ -1342,19 +1363,19 @@ namespace LANTALOR.Net.FlowWorks
                         UInt32 tmp = fromRTID.Index;
                         switch (fromStart.FieldType)
                             { 
-                            case FieldType.Preset:
-                                fromRTID.RootType = DataItemType.IntTimerPreset;
+                            case FieldType.TimerPreset:
+                                fromRTID.RootType = DataItemType.TimerPreset;
                                 break;
 
-                            case FieldType.Min:
-                                fromRTID.RootType = DataItemType.IntTimerMin;
+                            case FieldType.TimerDone:
+                                fromRTID.RootType = DataItemType.TimerDone;
                                 break;
                             //
-                            case FieldType.Max:
-                                fromRTID.RootType = DataItemType.IntTimerMax;
+                            case FieldType.TimerEnable:
+                                fromRTID.RootType = DataItemType.TimerEnable;
                                 break;
                             case FieldType.None:
-                            case FieldType.Current: break;
+                            case FieldType.TimerAccum: break;
                             default:
                                 throw new LantalorBuildException(
                                             string.Format("Invalid Timer field in Move block {0}.", Block.Number));
@@ -1385,7 +1406,7 @@ namespace LANTALOR.Net.FlowWorks
                     {
                     if (fromIndexedByBool)
                         {
-                        tokenStack.Add(Token.T_OR);
+                        tokenStack.Add(Token.OR);
                         // Each further bit is ORed into the loaded value; with start index 4 and a
                         // downward range the third bit (i = 2) is index 2.
                         UInt32 lTmp = (UInt32)(fromStartIndex + (iInc * i));
@@ -1396,7 +1417,7 @@ namespace LANTALOR.Net.FlowWorks
                         }
                     else
                         {
-                        tokenStack.Add(Token.T_OR);
+                        tokenStack.Add(Token.OR);
                         // For global items the next bit is addressed by adding i steps to the raw
                         // RTID value, so the element index must sit in the low part of the raw
                         // value.
@@ -1408,7 +1429,7 @@ namespace LANTALOR.Net.FlowWorks
                 }
             else
                 {
-                if (convTok != Token.T_NOP)
+                if (convTok != Token.NOOP)
                     tokenStack.Add(convTok);
                 }
 
@@ -1455,7 +1476,7 @@ namespace LANTALOR.Net.FlowWorks
             // Block move count is the signed source range cast to UInt16, so a downward range
             // would wrap to a large value.
             UInt16 nbrOfItems = (UInt16)GetRangeOfSourceItems();
-            tokenStack.Add(Token.T_BLOCK_MOVE);
+            tokenStack.Add(Token.BLOCKMOVE);
             tokenStack.Add(GetBlockDataSize());
             //
             CRTID toRTID = toStart.GetFieldAdjustedRTID();
@@ -1584,17 +1605,17 @@ namespace LANTALOR.Net.FlowWorks
                         UInt32 timerValue = fromRTID.Index;
                         switch (fromStart.FieldType)
                             {
-                            case FieldType.Preset:
-                                fromRTID.RootType = DataItemType.IntTimerPreset;
+                            case FieldType.TimerPreset:
+                                fromRTID.RootType = DataItemType.TimerPreset;
                                 break;
-                            case FieldType.Min:
-                                fromRTID.RootType = DataItemType.IntTimerMin;
+                            case FieldType.TimerDone:
+                                fromRTID.RootType = DataItemType.TimerDone;
                                 break;
-                            case FieldType.Max:
-                                fromRTID.RootType = DataItemType.IntTimerMax;
+                            case FieldType.TimerEnable:
+                                fromRTID.RootType = DataItemType.TimerEnable;
                                 break;
                             case FieldType.None:
-                            case FieldType.Current: break;
+                            case FieldType.TimerAccum: break;
                             default:
                                 throw new LantalorBuildException(
                                             string.Format("Invalid Timer field in Move block {0}.", Block.Number));
@@ -1631,17 +1652,17 @@ namespace LANTALOR.Net.FlowWorks
                         UInt32 tmp = toRTID.Index;
                         switch (toStart.FieldType)
                             {
-                            case FieldType.Preset:
-                                toRTID.RootType = DataItemType.IntTimerPreset;
+                            case FieldType.TimerPreset:
+                                toRTID.RootType = DataItemType.TimerPreset;
                                 break;
-                            case FieldType.Min:
-                                toRTID.RootType = DataItemType.IntTimerMin;
+                            case FieldType.TimerDone:
+                                toRTID.RootType = DataItemType.TimerDone;
                                 break;
-                            case FieldType.Max:
-                                toRTID.RootType = DataItemType.IntTimerMax;
+                            case FieldType.TimerEnable:
+                                toRTID.RootType = DataItemType.TimerEnable;
                                 break;
                             case FieldType.None:
-                            case FieldType.Current: break;
+                            case FieldType.TimerAccum: break;
                             default:
                                 throw new LantalorBuildException(
                                             string.Format("Invalid Timer field in Move block {0}.", Block.Number));
@@ -1654,22 +1675,22 @@ namespace LANTALOR.Net.FlowWorks
             
             for (Int32 i = 0; i < nNumberOfMoves; i++)
                 {
-                if (fromStart.BaseType == DataItemType.ParamArrayRef)
+                if (fromStart.BaseType == DataItemType.ArrayParamRef)
                     {
-                    tokenStack.Push(Token.T_INT_PUSH_CONST);
-                    tokenStack.Push(Token.T_INT32);
+                    tokenStack.Push(Token.PUSH);
+                    tokenStack.Push(Token.INT32);
                     tokenStack.Push(_fromArrayParamIndex);
                     // The param array index is a field rather than a local so it carries on across
                     // fragments; it is reset only when fragment 0 is tokenized, so fragments must
                     // be emitted in order starting at 0.
                     _fromArrayParamIndex += rangeOfSourceItems;
                     //
-                    tokenStack.Push(Token.T_ARY_INDEX_PARAM_INT);
-                    tokenStack.Push(Token.T_ARYIDX_I);
+                    tokenStack.Push(Token.ARRAYINDEXPARAM);
+                    tokenStack.Push(Token.SETARRAYINDEX);
                     tokenStack.Push(loadToken);
                     tokenStack.AddRTID(fromRTID);
                     //
-                    if (loadToken == Token.T_TIM_LOAD_EX)
+                    if (loadToken == Token.TIMERLOADEX)
                         tokenStack.AddUInt16(1);
                     }
                 else
@@ -1696,27 +1717,27 @@ namespace LANTALOR.Net.FlowWorks
                         UInt32 tmpUInt = (UInt32)(rangeOfSourceItems * (fragNumber * NumberOfOpsPerFragment + i));
                         tokenStack.AddRTID(fromRTID.GetOffsetRTID(tmpUInt));
                         //
-                        if (loadToken == Token.T_TIM_LOAD_EX)
+                        if (loadToken == Token.TIMERLOADEX)
                             tokenStack.AddUInt16(1);
                         }
                     }
                 //
-                if (convToken != Token.T_NOP)
+                if (convToken != Token.NOOP)
                     tokenStack.Add(convToken);
                 //
-                if (ToStartOperand.BaseType == DataItemType.ParamArrayRef)
+                if (ToStartOperand.BaseType == DataItemType.ArrayParamRef)
                     {
-                    tokenStack.Push(Token.T_INT_PUSH_CONST);
-                    tokenStack.Push(Token.T_INT32);
+                    tokenStack.Push(Token.PUSH);
+                    tokenStack.Push(Token.INT32);
                     tokenStack.Push(_toArrayParamIndex);
                     _toArrayParamIndex += rangeOfDestinationItems;
                     //
-                    tokenStack.Push(Token.T_ARY_INDEX_PARAM_INT);
-                    tokenStack.Push(Token.T_ARYIDX_I);
+                    tokenStack.Push(Token.ARRAYINDEXPARAM);
+                    tokenStack.Push(Token.SETARRAYINDEX);
                     tokenStack.Add(saveToken);
                     tokenStack.AddRTID(toRTID);
                     //
-                    if (saveToken == Token.T_TUPD)
+                    if (saveToken == Token.TIMERUPDATE)
                         tokenStack.AddUInt16(1);
                     }
                 else
@@ -1738,7 +1759,7 @@ namespace LANTALOR.Net.FlowWorks
 
                         tokenStack.AddRTID(toRTID.GetOffsetRTID(tmp));
                         //
-                        if (saveToken == Token.T_TUPD)
+                        if (saveToken == Token.TIMERUPDATE)
                             tokenStack.AddUInt16(1);
                         }
                     }
@@ -1749,9 +1770,9 @@ namespace LANTALOR.Net.FlowWorks
             {
             App.DebugAssert(ToStartOperand != null);
             
-            bool thisMoveIsFromDate = (FromStartOperand.BaseType == DataItemType.Date);
+            bool thisMoveIsFromDate = (FromStartOperand.BaseType == DataItemType.CurrentDate);
 
-            if (ToStartOperand.BaseType == DataItemType.ParamArrayRef)
+            if (ToStartOperand.BaseType == DataItemType.ArrayParamRef)
                 {
                 TokenizeDateTimeMoveToParamArray(tokenStack, loadToken, saveToken);
                 return;
@@ -1759,10 +1780,10 @@ namespace LANTALOR.Net.FlowWorks
             else if (ToStartOperand.IsString == true)
                 {
                 if (thisMoveIsFromDate)
-                    tokenStack.Add(Token.T_DATE_PUT);
+                    tokenStack.Add(Token.CURDATETOSTR);
                 else
-                    tokenStack.Add(Token.T_TIME_PUT);
-                tokenStack.Add(Token.T_STR_WRITE);
+                    tokenStack.Add(Token.CURTIMETOSTR);
+                tokenStack.Add(Token.SAVESTR);
                 ToStartOperand.TokenizeItemRef(tokenStack, LoadHint.None);
                 return;
                 }
@@ -1770,7 +1791,7 @@ namespace LANTALOR.Net.FlowWorks
             CRTID loadRTID     = FromStartOperand.GetRTID();
             CRTID saveRTID = ToStartOperand.GetRTID();
 
-            if (ToStartOperand.BaseType == DataItemType.ArrayPtr)
+            if (ToStartOperand.BaseType == DataItemType.ArrayRef)
                 {
                 saveRTID = ToStartOperand.GetArrayStartingRTID();
                 UInt32 index = (UInt32)ToStartOperand.GetIndexConstant(0);
@@ -1787,16 +1808,16 @@ namespace LANTALOR.Net.FlowWorks
                     {
                     // For a date source only the first item uses the date conversion; the
                     // following items read the time fields.
-                    tokenStack.Add((i == 0) ? Token.T_DATE_TO_INT: Token.T_TIME_TO_INT);
+                    tokenStack.Add((i == 0) ? Token.LoadWORD: Token.LoadByteAsDWORD);
                     // Each item i reads the source data item at index + i; the destination steps
                     // by incAmount instead.
-                    CRTID lRequestTimeRTID = new CRTID(DataItemType.Date, (UInt32)(loadRTID.Index + i));
+                    CRTID lRequestTimeRTID = new CRTID(DataItemType.CurrentDate, (UInt32)(loadRTID.Index + i));
                     tokenStack.AddRTID(lRequestTimeRTID);
                     }
                 else
                     {
-                    tokenStack.Add(Token.T_TIME_TO_INT);
-                    CRTID lRequestTimeRTID = new CRTID(DataItemType.Time, (UInt32)(loadRTID.Index + i));
+                    tokenStack.Add(Token.LoadByteAsDWORD);
+                    CRTID lRequestTimeRTID = new CRTID(DataItemType.CurrentTime, (UInt32)(loadRTID.Index + i));
                     tokenStack.AddRTID(lRequestTimeRTID);
                     }
 
@@ -1807,9 +1828,9 @@ namespace LANTALOR.Net.FlowWorks
                 // Add Destination opcode and data item ID
                 switch (ToStartOperand.RootType)
                     {
-                    case DataItemType.Byte:      tokenStack.Add(Token.T_INT_TO_BYTE); break;
-                    case DataItemType.Integer:   tokenStack.Add(Token.T_INT_TO_INT); break;
-                    default:                     tokenStack.Add(Token.T_INT_TO_FLOAT); break;
+                    case DataItemType.Byte:      tokenStack.Add(Token.SAVEBYTE); break;
+                    case DataItemType.Number:   tokenStack.Add(Token.SAVEDWORD); break;
+                    default:                     tokenStack.Add(Token.SAVEFLOAT); break;
                     }
                 tokenStack.AddRTID(tmpRTID);
                 }
@@ -1819,7 +1840,7 @@ namespace LANTALOR.Net.FlowWorks
             {
             App.DebugAssert(ToStartOperand != null);
 
-            if (ToStartOperand.BaseType == DataItemType.ParamArrayRef)
+            if (ToStartOperand.BaseType == DataItemType.ArrayParamRef)
                 {
                 TokenizeDateTimeMoveToParamArray(tokenStack, loadToken, saveToken);
                 return;
@@ -1827,8 +1848,8 @@ namespace LANTALOR.Net.FlowWorks
             
             if (ToStartOperand.IsString == true)
                 {
-                tokenStack.Add(Token.T_TIME_PUT);
-                tokenStack.Add(Token.T_STR_WRITE);
+                tokenStack.Add(Token.CURTIMETOSTR);
+                tokenStack.Add(Token.SAVESTR);
                 ToStartOperand.TokenizeItemRef(tokenStack, LoadHint.None);
                 return;
                 }
@@ -1836,7 +1857,7 @@ namespace LANTALOR.Net.FlowWorks
             CRTID fromTimeRTID = FromStartOperand.GetRTID();
             CRTID toRTID = ToStartOperand.GetRTID();
 
-            if (ToStartOperand.BaseType == DataItemType.ArrayPtr)
+            if (ToStartOperand.BaseType == DataItemType.ArrayRef)
                 {
                 toRTID = ToStartOperand.GetArrayStartingRTID();
                 UInt32 index = (UInt32)ToStartOperand.GetIndexConstant(0);
@@ -1849,8 +1870,8 @@ namespace LANTALOR.Net.FlowWorks
             //
             for (UInt32 i = 0; i < numberOfItems; i++)
                 {
-                tokenStack.Add(Token.T_TIME_TO_INT);
-                CRTID lRequestTimeRTID = new CRTID(DataItemType.Time, (UInt32)(fromTimeRTID.Index + i));
+                tokenStack.Add(Token.LoadByteAsDWORD);
+                CRTID lRequestTimeRTID = new CRTID(DataItemType.CurrentTime, (UInt32)(fromTimeRTID.Index + i));
                 tokenStack.AddRTID(lRequestTimeRTID);
                 tokenStack.Add(saveToken);
                 // Add Destination opcode and data item ID
@@ -1862,7 +1883,7 @@ namespace LANTALOR.Net.FlowWorks
 
         public void TokenizeDateMove(CLantalorStack tokenStack, Token loadToken, Token saveToken)
             {
-            if (ToStartOperand.BaseType == DataItemType.ParamArrayRef)
+            if (ToStartOperand.BaseType == DataItemType.ArrayParamRef)
                 {
                 TokenizeDateTimeMoveToParamArray(tokenStack, loadToken, saveToken);
                 return;
@@ -1870,8 +1891,8 @@ namespace LANTALOR.Net.FlowWorks
             
             if (ToStartOperand.IsString == true)
                 {
-                tokenStack.Add(Token.T_DATE_PUT);
-                tokenStack.Add(Token.T_STR_WRITE);
+                tokenStack.Add(Token.CURDATETOSTR);
+                tokenStack.Add(Token.SAVESTR);
                 ToStartOperand.TokenizeItemRef(tokenStack, LoadHint.None);
                 return;
                 }
@@ -1895,7 +1916,7 @@ namespace LANTALOR.Net.FlowWorks
                 // After the first item the load token becomes the time conversion, matching the
                 // date and time handling above.
                 if (i != 0)
-                    loadToken = Token.T_TIME_TO_INT;
+                    loadToken = Token.LoadByteAsDWORD;
                 tokenStack.Add(loadToken);
                 //
                 tokenStack.AddRTID(loadRTID.GetOffsetRTID(i));
@@ -1926,18 +1947,18 @@ namespace LANTALOR.Net.FlowWorks
             for (Int32 i = 0; i < destCount; i++)
                 {
                 // Since Date to Time generates extra opcode for each linked int
-                if (FromStartOperand.BaseType == DataItemType.Date && i>0)
-                    tokenStack.Add(Token.T_TIME_TO_INT);
+                if (FromStartOperand.BaseType == DataItemType.CurrentDate && i>0)
+                    tokenStack.Add(Token.LoadByteAsDWORD);
                 else
                     tokenStack.Add(loadToken);
                 tokenStack.AddUInt32(fromRTID.GetOffsetRTID((UInt32)i).RawValue);
                 
-                tokenStack.Add(Token.T_INT_PUSH_CONST);
-                tokenStack.Add(Token.T_INT32);
+                tokenStack.Add(Token.PUSH);
+                tokenStack.Add(Token.INT32);
                 tokenStack.AddInt32(toStartRangeIndex);
                 toStartRangeIndex += incDecAmount;
-                tokenStack.Add(Token.T_ARY_INDEX_PARAM_INT);
-                tokenStack.Add(Token.T_ARYIDX_I);
+                tokenStack.Add(Token.ARRAYINDEXPARAM);
+                tokenStack.Add(Token.SETARRAYINDEX);
                 
                 tokenStack.Add(saveToken);
                 tokenStack.AddUInt32(toRTID.RawValue);
@@ -1980,7 +2001,7 @@ namespace LANTALOR.Net.FlowWorks
             // Destination count includes both ends; indexes 2 and 5 give 4 stores.
             Int32 destCount          = Math.Abs(toEndRangeIndex - toStartRangeIndex) + 1;
             //
-            if (ToStartOperand.BaseType == DataItemType.ParamArrayRef &&
+            if (ToStartOperand.BaseType == DataItemType.ArrayParamRef &&
                 ToStartOperand.RootType == DataItemType.Byte)
                 {
                 // A byte param array destination takes just one store.
@@ -1992,12 +2013,12 @@ namespace LANTALOR.Net.FlowWorks
                 // Each store after the first duplicates the loaded value so it is still on the
                 // stack for the next one.
                 if (i != 0)
-                    tokenStack.Add(Token.T_DUPLICATE);
-                tokenStack.Add(Token.T_INT_PUSH_CONST);
-                tokenStack.Add(Token.T_INT32);
+                    tokenStack.Add(Token.DUPLICATE);
+                tokenStack.Add(Token.PUSH);
+                tokenStack.Add(Token.INT32);
                 tokenStack.AddInt32(toEndRangeIndex);
-                tokenStack.Add(Token.T_ARY_INDEX_PARAM_INT);
-                tokenStack.Add(Token.T_ARYIDX_I);
+                tokenStack.Add(Token.ARRAYINDEXPARAM);
+                tokenStack.Add(Token.SETARRAYINDEX);
                 //
                 tokenStack.Add(saveToken);
                 tokenStack.AddUInt32(toRTID.RawValue);
@@ -2039,11 +2060,11 @@ namespace LANTALOR.Net.FlowWorks
                 {
                 case DataItemType.Byte:
                     return 1;
-                case DataItemType.InputEx:
+                case DataItemType.Input:
                     return 8;
-                case DataItemType.Integer:
+                case DataItemType.Number:
                     return 2;
-                case DataItemType.Out:
+                case DataItemType.Output:
                     return 2;
                 default:
                     break;
@@ -2061,12 +2082,12 @@ namespace LANTALOR.Net.FlowWorks
                 return false;
                 }
             //
-            if (FromStartOperand.IsParam && FromStartOperand.BaseType != DataItemType.ParamArrayRef)
+            if (FromStartOperand.IsParam && FromStartOperand.BaseType != DataItemType.ArrayParamRef)
                 {
                 return false;
                 }
             //
-            if (ToStartOperand.IsParam && ToStartOperand.BaseType != DataItemType.ParamArrayRef)
+            if (ToStartOperand.IsParam && ToStartOperand.BaseType != DataItemType.ArrayParamRef)
                 {
                 return false; 
                 }
@@ -2086,12 +2107,12 @@ namespace LANTALOR.Net.FlowWorks
             if (FromStartOperand.IsTimer || ToStartOperand.IsTimer)
                 {
                 if (fromStart.RootType == DataItemType.Float &&
-                    toStart.FieldType == FieldType.Preset    &&
+                    toStart.FieldType == FieldType.TimerPreset    &&
                     toStart.IsArrayEx == false)
                     return true;
                 //
                 else if (toStart.RootType == DataItemType.Float &&
-                        fromStart.FieldType == FieldType.Preset &&
+                        fromStart.FieldType == FieldType.TimerPreset &&
                         !fromStart.IsArrayEx)
                     return true;
                 //
@@ -2101,8 +2122,8 @@ namespace LANTALOR.Net.FlowWorks
                 else if (ToStartOperand.IsTimer == true && ToStartOperand.IsArrayEx == true)
                     return false; 
                 //
-                else if (FromStartOperand.FieldType == FieldType.Preset && 
-                    ToStartOperand.FieldType == FieldType.Preset)
+                else if (FromStartOperand.FieldType == FieldType.TimerPreset && 
+                    ToStartOperand.FieldType == FieldType.TimerPreset)
                     return true; 
                 //
                 else
@@ -2117,13 +2138,13 @@ namespace LANTALOR.Net.FlowWorks
         //
         private void AddPostLoadInfo(CLantalorStack tokenStack, Token loadToken)
             {
-            if (loadToken == Token.T_TIM_LOAD_EX)
+            if (loadToken == Token.TIMERLOADEX)
                 tokenStack.AddInt16(GetRangeOfSourceItems());
             }
         //
         private void AddPostStoreInfo(CLantalorStack tokenStack, Token saveToken)
             {
-            if (saveToken == Token.T_TUPD)
+            if (saveToken == Token.TIMERUPDATE)
                 tokenStack.AddUInt16(GetRangeOfDestinationItems());
             }
         //

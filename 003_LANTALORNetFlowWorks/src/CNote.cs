@@ -168,7 +168,7 @@ namespace LANTALOR.Net.FlowWorks
 
 			Font = CreateFont(FontInfo);
 
-			_fcOID = new COID(_fcOIDValue, COID.OIDType.FlowchartOID);
+			_fcOID = new COID(_fcOIDValue, COID.OIDType.DALSALIA);
 			LayoutRect.X      = XPos;   
 			LayoutRect.Y	  = YPos;  
 			LayoutRect.Width  = Width; 

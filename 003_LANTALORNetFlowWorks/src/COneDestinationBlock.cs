@@ -17,7 +17,7 @@ namespace LANTALOR.Net.FlowWorks
         {
             _connections.Add(new Connection());
             _connections[0].Type = ConnectionType.Out;
-            _connections[0].SourceAnchor = Anchor.CenterBottom;
+            _connections[0].SourceAnchor = Anchor.BottomCenter;
         }
 
         /// <summary>
@@ -129,14 +129,14 @@ namespace LANTALOR.Net.FlowWorks
             {
                 case BlockType.Enable:
                 case BlockType.Freeze:
-                case BlockType.Start:
+                case BlockType.None:
                 case BlockType.Return:
                     // These types must not reach this path, because they have their own Tokenize
                     // or no destination.
                     App.DebugAssert(false);
                     break;
 
-                case BlockType.AnalogOutput:
+                case BlockType.Note:
                     break;
 
                 case BlockType.PID:
@@ -148,17 +148,17 @@ namespace LANTALOR.Net.FlowWorks
 
                 case BlockType.Wait:
                     // Wait wraps the destination number in Run/EndRun instead of emitting Out.
-                    exprList.Add(Token.Run);
+                    exprList.Add(Token.SETWAIT);
 
                     var runRef = outConn.DestBlock.BlockRef;
                     exprList.AddUInt16(runRef.RelativeNumber);
 
-                    exprList.Add(Token.EndRun);
+                    exprList.Add(Token.READWAIT);
                     break;
 
                 default:
                     // With OneScanWait set, the transition is delayed by one scan.
-                    var destToken = outConn.OneScanWait ? Token.Out1Scan : Token.Out;
+                    var destToken = outConn.OneScanWait ? Token.RETVALWAIT : Token.RETVAL;
                     exprList.Add(destToken);
 
                     var destRef = outConn.DestBlock.BlockRef;

@@ -82,23 +82,23 @@ namespace LANTALOR.Net.FlowWorks
 
             // These are the constant tuning defaults used until a full expression is parsed. They
             // are written back out as raw text in the expression.
-            this.ProportionalGainInitValue = new CConstItemRef("1.0", COID.FieldEncode.Raw);
-            this.ErrorDeadbandInitValue = new CConstItemRef("0.0", COID.FieldEncode.Raw);
-            this.ErrorDeadbandGainRatio = new CConstItemRef("0.1", COID.FieldEncode.Raw);
-            this.IntegralTimeInitValue = new CConstItemRef("999.0", COID.FieldEncode.Raw);
-            this.DerivativeTimeInitValue = new CConstItemRef("0.0", COID.FieldEncode.Raw);
-            this.SmoothingFactor = new CConstItemRef("0.1", COID.FieldEncode.Raw);
-            this.SetPointRampInitValue = new CConstItemRef("99999.0", COID.FieldEncode.Raw);
-            this.OutputSpanUpper = new CConstItemRef("100.0", COID.FieldEncode.Raw);
-            this.OutputSpanLower = new CConstItemRef("0.0", COID.FieldEncode.Raw);
-            this.OutputLimitUpper = new CConstItemRef("100.0", COID.FieldEncode.Raw);
-            this.OutputLimitLower = new CConstItemRef("0.0", COID.FieldEncode.Raw);
+            this.ProportionalGainInitValue = new CConstItemRef("1.0", COID.FieldEncode.None);
+            this.ErrorDeadbandInitValue = new CConstItemRef("0.0", COID.FieldEncode.None);
+            this.ErrorDeadbandGainRatio = new CConstItemRef("0.1", COID.FieldEncode.None);
+            this.IntegralTimeInitValue = new CConstItemRef("999.0", COID.FieldEncode.None);
+            this.DerivativeTimeInitValue = new CConstItemRef("0.0", COID.FieldEncode.None);
+            this.SmoothingFactor = new CConstItemRef("0.1", COID.FieldEncode.None);
+            this.SetPointRampInitValue = new CConstItemRef("99999.0", COID.FieldEncode.None);
+            this.OutputSpanUpper = new CConstItemRef("100.0", COID.FieldEncode.None);
+            this.OutputSpanLower = new CConstItemRef("0.0", COID.FieldEncode.None);
+            this.OutputLimitUpper = new CConstItemRef("100.0", COID.FieldEncode.None);
+            this.OutputLimitLower = new CConstItemRef("0.0", COID.FieldEncode.None);
 
             // Both setpoint span ends default to the same value, and Validate reports equal ends
             // as "SetPoint Span not configured". A new block therefore stays invalid until the
             // user sets a real span.
-            this.SetPointSpanUpper = new CConstItemRef("0.0", COID.FieldEncode.Raw);
-            this.SetPointSpanLower = new CConstItemRef("0.0", COID.FieldEncode.Raw);
+            this.SetPointSpanUpper = new CConstItemRef("0.0", COID.FieldEncode.None);
+            this.SetPointSpanLower = new CConstItemRef("0.0", COID.FieldEncode.None);
 
             // These mode defaults are stored in the expression as their enum integer values, so
             // reordering any of these enums changes the meaning of saved expressions.
@@ -221,19 +221,19 @@ namespace LANTALOR.Net.FlowWorks
 
             // Constants are read as floats in raw encoding, the same encoding GetExpressionString
             // uses to write them back.
-            this.ProportionalGainInitValue = new CConstItemRef(DataItemType.kFloat, evalList[56], COID.FieldEncode.Raw);
-            this.ErrorDeadbandInitValue = new CConstItemRef(DataItemType.kFloat, evalList[58], COID.FieldEncode.Raw);
-            this.ErrorDeadbandGainRatio = new CConstItemRef(DataItemType.kFloat, evalList[60], COID.FieldEncode.Raw);
-            this.IntegralTimeInitValue = new CConstItemRef(DataItemType.kFloat, evalList[62], COID.FieldEncode.Raw);
-            this.DerivativeTimeInitValue = new CConstItemRef(DataItemType.kFloat, evalList[64], COID.FieldEncode.Raw);
-            this.SmoothingFactor = new CConstItemRef(DataItemType.kFloat, evalList[66], COID.FieldEncode.Raw);
-            this.SetPointRampInitValue = new CConstItemRef(DataItemType.kFloat, evalList[68], COID.FieldEncode.Raw);
-            this.OutputSpanUpper = new CConstItemRef(DataItemType.kFloat, evalList[70], COID.FieldEncode.Raw);
-            this.OutputSpanLower = new CConstItemRef(DataItemType.kFloat, evalList[72], COID.FieldEncode.Raw);
-            this.OutputLimitUpper = new CConstItemRef(DataItemType.kFloat, evalList[74], COID.FieldEncode.Raw);
-            this.OutputLimitLower = new CConstItemRef(DataItemType.kFloat, evalList[76], COID.FieldEncode.Raw);
-            this.SetPointSpanUpper = new CConstItemRef(DataItemType.kFloat, evalList[78], COID.FieldEncode.Raw);
-            this.SetPointSpanLower = new CConstItemRef(DataItemType.kFloat, evalList[80], COID.FieldEncode.Raw);
+            this.ProportionalGainInitValue = new CConstItemRef(DataItemType.FloatConst, evalList[56], COID.FieldEncode.None);
+            this.ErrorDeadbandInitValue = new CConstItemRef(DataItemType.FloatConst, evalList[58], COID.FieldEncode.None);
+            this.ErrorDeadbandGainRatio = new CConstItemRef(DataItemType.FloatConst, evalList[60], COID.FieldEncode.None);
+            this.IntegralTimeInitValue = new CConstItemRef(DataItemType.FloatConst, evalList[62], COID.FieldEncode.None);
+            this.DerivativeTimeInitValue = new CConstItemRef(DataItemType.FloatConst, evalList[64], COID.FieldEncode.None);
+            this.SmoothingFactor = new CConstItemRef(DataItemType.FloatConst, evalList[66], COID.FieldEncode.None);
+            this.SetPointRampInitValue = new CConstItemRef(DataItemType.FloatConst, evalList[68], COID.FieldEncode.None);
+            this.OutputSpanUpper = new CConstItemRef(DataItemType.FloatConst, evalList[70], COID.FieldEncode.None);
+            this.OutputSpanLower = new CConstItemRef(DataItemType.FloatConst, evalList[72], COID.FieldEncode.None);
+            this.OutputLimitUpper = new CConstItemRef(DataItemType.FloatConst, evalList[74], COID.FieldEncode.None);
+            this.OutputLimitLower = new CConstItemRef(DataItemType.FloatConst, evalList[76], COID.FieldEncode.None);
+            this.SetPointSpanUpper = new CConstItemRef(DataItemType.FloatConst, evalList[78], COID.FieldEncode.None);
+            this.SetPointSpanLower = new CConstItemRef(DataItemType.FloatConst, evalList[80], COID.FieldEncode.None);
 
             // Only the exact token "1" counts as true. GetExpressionString writes these flags as 1
             // or 0.
@@ -481,19 +481,19 @@ namespace LANTALOR.Net.FlowWorks
             csExpression.Append(this.ImposeUpperLimitFlag.GetStringForExpression(this.FieldEncoding) + ",");
             // Constants are always written in raw encoding, whatever the block's field encoding
             // is.
-            csExpression.Append(this.ProportionalGainInitValue.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.ErrorDeadbandInitValue.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.ErrorDeadbandGainRatio.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.IntegralTimeInitValue.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.DerivativeTimeInitValue.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.SmoothingFactor.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.SetPointRampInitValue.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.OutputSpanUpper.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.OutputSpanLower.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.OutputLimitUpper.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.OutputLimitLower.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.SetPointSpanUpper.GetStringForExpression(COID.FieldEncode.Raw) + ",");
-            csExpression.Append(this.SetPointSpanLower.GetStringForExpression(COID.FieldEncode.Raw) + ",");
+            csExpression.Append(this.ProportionalGainInitValue.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.ErrorDeadbandInitValue.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.ErrorDeadbandGainRatio.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.IntegralTimeInitValue.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.DerivativeTimeInitValue.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.SmoothingFactor.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.SetPointRampInitValue.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.OutputSpanUpper.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.OutputSpanLower.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.OutputLimitUpper.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.OutputLimitLower.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.SetPointSpanUpper.GetStringForExpression(COID.FieldEncode.None) + ",");
+            csExpression.Append(this.SetPointSpanLower.GetStringForExpression(COID.FieldEncode.None) + ",");
             // Booleans are written as 1 or 0 to match the parser's == "1" test.
             csExpression.Append($"{(this.InhibitOutputIncreases ? 1 : 0)},");
             csExpression.Append($"{(this.InhibitInputIncreases ? 1 : 0)},");
@@ -545,7 +545,7 @@ namespace LANTALOR.Net.FlowWorks
         public override void Tokenize(CLantalorStack tokenStack)
         {
             tokenStack.SetStartCount();
-            tokenStack.Add(Token.kPID_Start);
+            tokenStack.Add(Token.DOPID);
 
             ((List<byte>) tokenStack).Add((byte) this.LoopID);
             // Tokenizing also writes the loop definition into the shared PID file. This is where

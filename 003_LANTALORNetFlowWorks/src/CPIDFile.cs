@@ -332,10 +332,9 @@ namespace LANTALOR.Net.FlowWorks
         }
 
         /// <summary>
-        /// Computed once when the class is first used, so the project name and runtime directory
-        /// must already be set by then.
+        /// Taken from the open project's runtime directory and name each time it is used.
         /// </summary>
-        static readonly string _pidFilePath = App.ProjInfo.RuntimeDir + App.ProjInfo.Name + Project_Resources.PID_ProjectFileExtension;
+        static string _pidFilePath => App.ProjInfo.RuntimeDir + App.ProjInfo.Name + Project_Resources.PID_ProjectFileExtension;
 
         public static SortedDictionary<int,LOOP_DEFINITION> LoopDefs { get; set; }
         public static PID_HEADER Header { get; set; }

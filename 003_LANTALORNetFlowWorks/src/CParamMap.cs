@@ -41,7 +41,7 @@ namespace LANTALOR.Net.FlowWorks
             Order = paramDI.LogicalIndex;
             PassBy = paramDI.PassBy;
             InitialVal = paramDI.InitValueString;
-            if (PassBy == ParamPassBy.PB_ByValue)
+            if (PassBy == ParamPassBy.Value)
             {
                 // Only by-value parameters with no initial value get a default; by-reference
                 // parameters keep whatever string the data item gave.
@@ -49,15 +49,15 @@ namespace LANTALOR.Net.FlowWorks
                 {
                     switch (ParamOID.RootType)
                     {
-                        case DataItemType.BLOCK_TYPE_BIT:
-                        case DataItemType.BLOCK_TYPE_BYTE:
-                        case DataItemType.BLOCK_TYPE_INTEGER:
-                        case DataItemType.BLOCK_TYPE_DWORD:
+                        case DataItemType.Flag:
+                        case DataItemType.Byte:
+                        case DataItemType.Counter:
+                        case DataItemType.Number:
                             InitialVal = "0";
                             break;
                         // LONG is the one type given a decimal default of "0.0"; every other type,
                         // listed or not, gets "0".
-                        case DataItemType.BLOCK_TYPE_LONG:
+                        case DataItemType.Float:
                             InitialVal = "0.0";
                             break;
                         default:
@@ -81,7 +81,7 @@ namespace LANTALOR.Net.FlowWorks
         {
             // Any map that is not a by-value constant is formatted as a data item reference, so a
             // null argument or a by-value data item goes down this path too.
-            if (PassBy == ParamPassBy.PB_ByValue && ArgumentRef is CConstItemRef)
+            if (PassBy == ParamPassBy.Value && ArgumentRef is CConstItemRef)
                 return $"{ParamOID.HexValue} {Order} ByVal {(CConstItemRef)ArgumentRef}";
             return $"{ParamOID.HexValue} {Order} ByRef {((CDataItemRef)ArgumentRef).DataItem.OID.HexValue} {ArgumentRef.GetDisplayText()}";
         }
@@ -132,7 +132,7 @@ namespace LANTALOR.Net.FlowWorks
         public DataItemType GetMappedType()
         {
             // An unmapped parameter reports UNDEFINED_ITEM_TYPE instead of throwing.
-            return ArgumentRef?.DataType ?? DataItemType.UNDEFINED_ITEM_TYPE;
+            return ArgumentRef?.DataType ?? DataItemType.Null;
         }
 
         public bool HasValue()

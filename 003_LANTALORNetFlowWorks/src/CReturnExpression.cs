@@ -30,6 +30,12 @@ namespace LANTALOR.Net.FlowWorks
     {
     }
 
+    // A return block has no expression of its own.
+    public override bool IsEmpty()
+    {
+      return true;
+    }
+
     public override bool ParseIntoExpression(string csExpression)
     {
       return true;
@@ -61,7 +67,7 @@ namespace LANTALOR.Net.FlowWorks
       tokenStack.AddUInt16(CFCCompiler.GetBlockIdToken(BlockType.Return));	// token + 2 bytes
       tokenStack.AddUInt16(Block.BlockRef.RelativeNumber);
       tokenStack.AddUInt16(1);  // number of expression tokens
-      tokenStack.Add(Token.EXIT);
+      tokenStack.Add(Token.RETFROMSUB);
     }
 
     public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<UInt16> pModifierArray)

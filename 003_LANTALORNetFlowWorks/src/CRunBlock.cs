@@ -10,7 +10,7 @@ namespace LANTALOR.Net.FlowWorks
     {
         public CRunBlock(CFlowchart flowchart, FlowchartDS.BlockRow blockRow) : base(flowchart, blockRow)
         {
-            Type = BlockType.Run;
+            Type = BlockType.RunPgm;
             _blockExpression = new CRunExpression(this);
         }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.Utilities;
+using Resources = LANTALOR.Net.Utilities.Resources;
 
 namespace LANTALOR.Net.FlowWorks
 {
@@ -124,13 +125,13 @@ namespace LANTALOR.Net.FlowWorks
       if (itemRef[0]=='$')
         PathItemRef = new CDataItemRef(itemRef,FieldEncoding,Block.Flowchart.OID);
       else
-        PathItemRef = new CConstItemRef(itemRef,COID.FieldEncode.Invalid);
+        PathItemRef = new CConstItemRef(itemRef,COID.FieldEncode.None);
      
       itemRef = list[4];
       if (itemRef.StartsWith("$"))
         ArgsItemRef = new CDataItemRef(itemRef,FieldEncoding,Block.Flowchart.OID);
       else
-        ArgsItemRef = new CConstItemRef(itemRef,COID.FieldEncode.Invalid);
+        ArgsItemRef = new CConstItemRef(itemRef,COID.FieldEncode.None);
      
       string tempStr = list[6];
       // Throws on text that is not an unsigned decimal number; the flags are written back as a
@@ -141,7 +142,7 @@ namespace LANTALOR.Net.FlowWorks
       // The error entry is always treated as a data item reference, never as a constant.
       ErrorItemRef = new CDataItemRef(itemRef,FieldEncoding,Block.Flowchart.OID);
 
-      App.DebugAssert(Validate(ValidateMode.Test));
+      App.DebugAssert(Validate(ValidateMode.Verify));
       
       // Round trip check: rebuilding the string must give back exactly the parsed text.
       string exp = this.GetExpressionString();
@@ -250,22 +251,22 @@ namespace LANTALOR.Net.FlowWorks
 
       // Add the run token
       if (PathItemRef.IsConstRef)
-        tokenStack.Add(Token.CONST_ID);
+        tokenStack.Add(Token.PushString);
       else
-        tokenStack.Add(Token.DATA_ID);
-      PathItemRef.TokenizeItemRef(tokenStack,LoadHint.GetToDataSpace);
-      tokenStack.Add(Token.COMMA);
+        tokenStack.Add(Token.LoadString);
+      PathItemRef.TokenizeItemRef(tokenStack,LoadHint.None);
+      tokenStack.Add(Token.NOOP);
 
       // Add the args token
       if (ArgsItemRef.IsConstRef)
-        tokenStack.Add(Token.CONST_ID);
+        tokenStack.Add(Token.PushString);
       else
-        tokenStack.Add(Token.DATA_ID);
-      ArgsItemRef.TokenizeItemRef(tokenStack,LoadHint.GetToDataSpace);
+        tokenStack.Add(Token.LoadString);
+      ArgsItemRef.TokenizeItemRef(tokenStack,LoadHint.None);
 
       // params and error code
-      tokenStack.Add(Token.BINARY_OR);
-      ErrorItemRef.TokenizeItemRef(tokenStack, LoadHint.GetToDataSpace);
+      tokenStack.Add(Token.OR);
+      ErrorItemRef.TokenizeItemRef(tokenStack, LoadHint.None);
 
       // then add the process flags
       tokenStack.AddUInt32((UInt32)ProcessParams);
@@ -303,17 +304,17 @@ namespace LANTALOR.Net.FlowWorks
     private bool ValidateLocalsAndParams(ValidateMode mode)
     {
       CompilerContext context = CFCCompiler.Context;
-      if( !this.PathItemRef.ValidateLocalsAndParams(mode, context, ToolType.ChartParams, CItemRef.Validation.All) )
+      if( !this.PathItemRef.ValidateLocalsAndParams(mode, context, ToolType.DataView, CItemRef.Validation.Standard) )
         return false;
       
 			// Arguments are optional, so an absent or empty args reference skips validation.
 			if( this.ArgsItemRef!=null && !this.ArgsItemRef.IsEmpty )
 			{
-				if( !this.ArgsItemRef.ValidateLocalsAndParams(mode, context, ToolType.ChartParams, CItemRef.Validation.All) )
+				if( !this.ArgsItemRef.ValidateLocalsAndParams(mode, context, ToolType.DataView, CItemRef.Validation.Standard) )
 					return false;
 			}
 
-			if( !this.ErrorItemRef.ValidateLocalsAndParams(mode, context, ToolType.ChartParams, CItemRef.Validation.All) )
+			if( !this.ErrorItemRef.ValidateLocalsAndParams(mode, context, ToolType.DataView, CItemRef.Validation.Standard) )
 				return false;
 
       return true;

@@ -1,6 +1,5 @@
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using LANTALOR.Net.Utilities.DataSource;
 
 namespace LANTALOR.Net.FlowWorks
 {

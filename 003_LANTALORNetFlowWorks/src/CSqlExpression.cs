@@ -4,6 +4,7 @@ using System.Diagnostics;
 
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.Utilities;
+using Resources = LANTALOR.Net.Utilities.Resources;
 
 namespace LANTALOR.Net.FlowWorks
 {
@@ -113,14 +114,14 @@ namespace LANTALOR.Net.FlowWorks
 
       // Substring(1) drops the leading '$'; each reference must be at least one character long or
       // this throws.
-      COID oid = new COID(list[2].Substring(1),COID.OIDType.HexString);	
+      COID oid = new COID(list[2].Substring(1),COID.OIDType.DALSALIA);	
       Debug.Assert(queryOID==oid);
 
-      RetFlagOID = new COID(list[4].Substring(1),COID.OIDType.HexString);
-      RetNumberOID = new COID(list[6].Substring(1),COID.OIDType.HexString);
-      RetStringOID = new COID(list[8].Substring(1),COID.OIDType.HexString);
-      SelectIndexOID = new COID(list[10].Substring(1),COID.OIDType.HexString);
-      WhereIndexOID = new COID(list[12].Substring(1),COID.OIDType.HexString);
+      RetFlagOID = new COID(list[4].Substring(1),COID.OIDType.DALSALIA);
+      RetNumberOID = new COID(list[6].Substring(1),COID.OIDType.DALSALIA);
+      RetStringOID = new COID(list[8].Substring(1),COID.OIDType.DALSALIA);
+      SelectIndexOID = new COID(list[10].Substring(1),COID.OIDType.DALSALIA);
+      WhereIndexOID = new COID(list[12].Substring(1),COID.OIDType.DALSALIA);
 
       // get the CDataItem for each oid 
       _diRetFlag = Block.DataWorks.FindByOID(RetFlagOID);
@@ -141,7 +142,7 @@ namespace LANTALOR.Net.FlowWorks
         Block.Flowchart.SetDirty();
       }
 
-      App.DebugAssert(Validate(ValidateMode.OnAdd));
+      App.DebugAssert(Validate(ValidateMode.Parse));
 
       return true;
     }
@@ -152,14 +153,14 @@ namespace LANTALOR.Net.FlowWorks
       {
         // An empty block is silently accepted while adding or testing, and otherwise accepted with
         // a warning.
-        if (mode == ValidateMode.OnAdd || mode == ValidateMode.Test)
+        if (mode == ValidateMode.Parse || mode == ValidateMode.Verify)
           return true;
         string error = "SQL block expression is empty.";
         AddValidationError(mode, error, Severity.Warning);
         return true; // DIs can be selected later, even on a running chart.
       }
       
-      if( mode == ValidateMode.OnAdd )
+      if( mode == ValidateMode.Parse )
         return true;
 
       // A default COID counts as unset; all three status tags are required.
@@ -250,10 +251,10 @@ namespace LANTALOR.Net.FlowWorks
       UpdateRunTimeSqlDS();
 
       tokenStack.SetStartCount();
-      tokenStack.Add(Token.COM_SQL);
+      tokenStack.Add(Token.DoSQL);
       // The query runtime id is written after both the start and the end token.
       tokenStack.AddUInt32((UInt32)_queryDI.RTID.RawValue);     // Query RTI index
-      tokenStack.Add(Token.END_COM_SQL);
+      tokenStack.Add(Token.TestSQL);
       tokenStack.AddUInt32((UInt32)_queryDI.RTID.RawValue);     // Query RTI index
     }
 
@@ -307,13 +308,13 @@ namespace LANTALOR.Net.FlowWorks
     /// </summary>
     public static COID CreateSqlQueryOID(UInt16 chartID, UInt16 blockID) 
     {
-      COID oid = new COID(ObjectType.SqlQuery, 87, 87, 0, chartID, blockID);
+      COID oid = new COID(ObjectType.DataItem, 87, 87, 0, chartID, blockID);
       return oid;
     }
     
     public static COID CreateSqlQueryOID(CBlockBase block)
     {
-      COID oid = new COID(ObjectType.SqlQuery, 87, 87, 0, block.Flowchart.OID.ChartID, block.OID.ID);
+      COID oid = new COID(ObjectType.DataItem, 87, 87, 0, block.Flowchart.OID.ChartID, block.OID.ID);
       return oid;
     }
 

@@ -231,5 +231,16 @@ namespace LANTALOR.Net.FlowWorks
         {
             SetDebugContext(pFC);
         }
+
+        /// <summary>
+        /// Starts the path again at the given chart: empty for a flowchart, and the subchart
+        /// itself (no calling block) for a subchart.
+        /// </summary>
+        public void SetDebugContext(CFlowchart pFC)
+        {
+            m_aptrContext.Clear();
+            if (pFC != null && pFC.IsSubchart())
+                m_aptrContext.Add(new SUBCHART_PATH_ITEM(pFC.OID, (ushort)pFC.Order, 0));
+        }
     }
 }

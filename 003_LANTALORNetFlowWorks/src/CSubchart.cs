@@ -1,7 +1,6 @@
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using LANTALOR.Net.FlowWorks.BinaryView;
 
 namespace LANTALOR.Net.FlowWorks
 {

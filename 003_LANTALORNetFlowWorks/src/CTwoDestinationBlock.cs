@@ -22,10 +22,10 @@ namespace LANTALOR.Net.FlowWorks
             _connections.Add(new Connection());
             // By default Yes leaves from the bottom center and No leaves from the right side.
             _connections[0].Type = ConnectionType.Yes;
-            _connections[0].SourceAnchor = Anchor.CenterBottom;
+            _connections[0].SourceAnchor = Anchor.BottomCenter;
             _connections.Add(new Connection());
             _connections[1].Type = ConnectionType.No;
-            _connections[1].SourceAnchor = Anchor.SecondRightCorner;
+            _connections[1].SourceAnchor = Anchor.BlockRight;
         }
 
         protected CTwoDestinationBlock(CBlockBase originalBlock) : base(originalBlock)
@@ -53,8 +53,8 @@ namespace LANTALOR.Net.FlowWorks
             set
             {
                 // The right-side anchor depends on whether the height is even: even heights use
-                // RightBottomCorner and odd ones use SecondRightCorner. For example, height 4
-                // gives RightBottomCorner and height 5 gives SecondRightCorner.
+                // BlockRightBottom and odd ones use BlockRight. For example, height 4
+                // gives BlockRightBottom and height 5 gives BlockRight.
                 base.Height = value;
                 // This can be null while the base constructor is still running.
                 if (Connections != null)
@@ -62,7 +62,7 @@ namespace LANTALOR.Net.FlowWorks
                     var c = Connections.Find(Connections.IsRightSideAnchorSource);
                     if (c != null)
                     {
-                        c.SourceAnchor = base.Height % 2 == 0 ? Anchor.RightBottomCorner : Anchor.SecondRightCorner;
+                        c.SourceAnchor = base.Height % 2 == 0 ? Anchor.BlockRightBottom : Anchor.BlockRight;
                     }
                 }
             }
@@ -169,9 +169,9 @@ namespace LANTALOR.Net.FlowWorks
 
         public override void NormalizeConnections()
         {
-            // After this, index 0 is the connection that leaves from CenterBottom. The types stay
+            // After this, index 0 is the connection that leaves from BottomCenter. The types stay
             // with their own connections, so the Yes connection may now be at index 1.
-            if (_connections[0].SourceAnchor == Anchor.CenterBottom) return;
+            if (_connections[0].SourceAnchor == Anchor.BottomCenter) return;
 
             // swap the yes and no connections
             var tempConnection = _connections[0];
@@ -194,10 +194,10 @@ namespace LANTALOR.Net.FlowWorks
             if (AuxOID.IsEmpty)
             {
                 // Stand alone If-Then-Else
-                i.Add(yesConn.OneScanWait ? Token.If1Scan : Token.If);
+                i.Add(yesConn.OneScanWait ? Token.RETNZVALWAIT : Token.RETNZVAL);
                 i.AddUInt16(yesConn.DestBlock.BlockRef.RelativeNumber);
 
-                i.Add(noConn.OneScanWait ? Token.Out1Scan : Token.Out);
+                i.Add(noConn.OneScanWait ? Token.RETVALWAIT : Token.RETVAL);
                 i.AddUInt16(noConn.DestBlock.BlockRef.RelativeNumber);
             }
             else
@@ -207,7 +207,7 @@ namespace LANTALOR.Net.FlowWorks
                 if (yesConn.DestBlock.OID == AuxOID)
                 {
                     // Do Loop
-                    i.Add(Token.DoLoop);
+                    i.Add(Token.RETVALCLOOP);
                     i.AddUInt16(yesConn.DestBlock.BlockRef.RelativeNumber);
                     var doLoopBlockCount = DoLoopBlockCount;
                     i.AddUInt16(doLoopBlockCount);
@@ -215,15 +215,15 @@ namespace LANTALOR.Net.FlowWorks
                     // the next line throws.
                     var expr = yesConn.DestBlock.Expression as CDoLoopExpression;
                     i.AddUInt16(expr.LoopCount);
-                    i.Add(Token.Out);
+                    i.Add(Token.RETVAL);
                     i.AddUInt16(noConn.DestBlock.BlockRef.RelativeNumber);
                 }
                 else if (noConn.DestBlock.OID == AuxOID)
                 {
                     // Do Loop
-                    i.Add(Token.If);
+                    i.Add(Token.RETNZVAL);
                     i.AddUInt16(yesConn.DestBlock.BlockRef.RelativeNumber);
-                    i.Add(Token.While);
+                    i.Add(Token.RETNZVALCLOOP);
                     i.AddUInt16(noConn.DestBlock.BlockRef.RelativeNumber);
                     var doLoopBlockCount = DoLoopBlockCount;
                     i.AddUInt16(doLoopBlockCount);

@@ -114,7 +114,7 @@ namespace LANTALOR.Net.FlowWorks
 				eUnits = WaitUnits.Scan;
 			}
 
-			App.DebugAssert(Validate(ValidateMode.ValidateFull), "");
+			App.DebugAssert(Validate(ValidateMode.Verify), "");
 
 			string newExpression = GetExpressionString();
 
@@ -177,7 +177,7 @@ namespace LANTALOR.Net.FlowWorks
 				case WaitUnits.Seconds:
 				case WaitUnits.Hours:
 				default:
-					LantalorError.CError32(LantalorError.Severity.InternalError, Project_Resources.IDS_INTERNAL_ERROR);
+					LantalorError.CError32(LantalorError.Severity.Severe, Project_Resources.IDS_INTERNAL_ERROR);
 					return false;
 			}
 

@@ -102,8 +102,8 @@ namespace LANTALOR.Net.FlowWorks {
 
         public CallDefinition(LantalorDataSet.FlowchartCallsRow row) {
             Row              = row;
-            _callingChartOID = new COID(_callerOIDValue, COID.OIDType.ExportedValue);
-            _calledChartOID  = new COID(_calledOIDValue, COID.OIDType.ExportedValue);
+            _callingChartOID = new COID(_callerOIDValue, COID.OIDType.DALSALIA);
+            _calledChartOID  = new COID(_calledOIDValue, COID.OIDType.DALSALIA);
         }
 
         public CallDefinition(COID oidCaller, COID oidCalled, int blkNumber) {

@@ -16,8 +16,8 @@ namespace LANTALOR.Net.FlowWorks {
         public string   ChartName;
         public ushort   ChartOrder;
         public bool     IsLeaf { get; set; }      // No calls to others, it's a tip
-        public bool     IsRoot => ChartOID.ChartKind == FCKind.Flowchart;
-        public bool     IsEFB => ChartOID.ChartKind == FCKind.ExternFB;
+        public bool     IsRoot => ChartOID.ChartKind == FCKind.Standard;
+        public bool     IsEFB => ChartOID.ChartKind == FCKind.ExtModule;
         public ushort    ChartID => ChartOID.ChartID;
         /// <summary>
         /// Shared scratch stack used while walking paths, so TokenizePath is not reentrant and
@@ -28,7 +28,7 @@ namespace LANTALOR.Net.FlowWorks {
 
         public CallNode(CFlowchartBase chart) {
             if (chart == null) {
-                ChartOID  = new COID(ObjectType.Flowchart, (byte) FCKind.ExternFB, 0);
+                ChartOID  = new COID(ObjectType.Flowchart, (byte) FCKind.ExtModule, 0);
                 ChartName = "EFB";
                 ChartOrder = 0xFFFF;
                 IsLeaf    = false;
@@ -92,7 +92,7 @@ namespace LANTALOR.Net.FlowWorks {
         }
 
         public override string ToString() {
-            string stringMode = ChartOID.ChartKind == FCKind.Flowchart ? "FC" : "SC";
+            string stringMode = ChartOID.ChartKind == FCKind.Standard ? "FC" : "SC";
             return $"{stringMode}:{ChartOID.ChartID:x4} MaxDepth:{MaxDepth} #Callers:{CalledByList.Count} #Calls:{CallsList.Count}";
         }
     }

@@ -118,19 +118,19 @@ namespace LANTALOR.Net.FlowWorks
                     if (block is COneDestinationBlock)
                     {
                         // One-destination blocks always leave from the bottom.
-                        SourceAnchor = Anchor.Down;
+                        SourceAnchor = Anchor.BottomCenter;
                     }
                     else if (block is CTwoDestinationBlock)
                     {
                         if (block.Connections.Find(Connections.IsRightSideAnchorSource) == null)
                         {
                             // With no right-side source anchor in use, the left side is chosen;
-                            // blocks of even height use the 2X variant, e.g. Height 4 gives
-                            // LeftDown2X and Height 3 gives LeftDown.
-                            if (block.Height % 2 == 0) SourceAnchor = Anchor.LeftDown2X;
-                            else SourceAnchor = Anchor.LeftDown;
+                            // blocks of even height leave from the bottom corner, e.g. Height 4 gives
+                            // BottomLeft and Height 3 gives MidLeft.
+                            if (block.Height % 2 == 0) SourceAnchor = Anchor.BottomLeft;
+                            else SourceAnchor = Anchor.MidLeft;
                         }
-                        else SourceAnchor = Anchor.Down;
+                        else SourceAnchor = Anchor.BottomCenter;
                     }
                     errors.Add(string.Format("  Source Anchor was reset to {0}.", SourceAnchor));
                     block.ChangesMade = true;
@@ -142,7 +142,7 @@ namespace LANTALOR.Net.FlowWorks
                     // other anchors use the middle row, e.g. Height 5 gives offset 4 for Down and
                     // 2 otherwise.
                     int offset = 0;
-                    if (SourceAnchor == Anchor.Down)
+                    if (SourceAnchor == Anchor.BottomCenter)
                     {
                         offset = block.Height - 1;
                     }
@@ -163,9 +163,9 @@ namespace LANTALOR.Net.FlowWorks
                             break;
                         }
                     }
-                    // MoveToReturnStop is treated like None here: such a connection must not own a
+                    // NullAnchor is treated like None here: such a connection must not own a
                     // drawn connector.
-                    if (DestAnchor == Anchor.None || DestAnchor == Anchor.MoveToReturnStop)
+                    if (DestAnchor == Anchor.None || DestAnchor == Anchor.NullAnchor)
                     {
                         if (cnr != -1)
                         {

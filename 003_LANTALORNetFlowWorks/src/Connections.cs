@@ -114,12 +114,12 @@ namespace LANTALOR.Net.FlowWorks
 
         public static bool IsTopAnchorDestination(Connection test)
         {
-            return test.DestAnchor == Anchor.Above;
+            return test.DestAnchor == Anchor.BlockTop;
         }
 
         public static bool IsLeftSideAnchorDestination(Connection test)
         {
-            return test.DestAnchor == Anchor.MidLeft;
+            return test.DestAnchor == Anchor.BlockLeft;
         }
 
         /// <summary>
@@ -134,12 +134,12 @@ namespace LANTALOR.Net.FlowWorks
 
         public static bool IsBottomAnchorSource(Connection test)
         {
-            return test.SourceAnchor == Anchor.Below;
+            return test.SourceAnchor == Anchor.BottomCenter;
         }
 
         public static bool IsRightSideAnchorSource(Connection test)
         {
-            return test.SourceAnchor == Anchor.MidRight || test.SourceAnchor == Anchor.QuadRight;
+            return test.SourceAnchor == Anchor.BlockRight || test.SourceAnchor == Anchor.BlockRightBottom;
         }
 
 
@@ -181,8 +181,8 @@ namespace LANTALOR.Net.FlowWorks
         /// <returns></returns>
         public Connection GetCCWSourceAnchor(Connection test)
         {
-            // The lookup order is: a single connection, then a right-side source (MidRight or
-            // QuadRight), then a bottom source.
+            // The lookup order is: a single connection, then a right-side source (BlockRight or
+            // BlockRightBottom), then a bottom source.
             if (this.Count == 0)
             {
                 // No routings, no soup for nobody.

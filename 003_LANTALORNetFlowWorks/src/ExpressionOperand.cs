@@ -9,11 +9,8 @@ using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.FlowWorks;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using LANTALOR.Net.Utilities.Expressions;
 using static LANTALOR.Net.Utilities.Resources.FlowChart_Resources;
 
-using CDVM = LANTALOR.Net.Utilities.DataExchangeServices.VariableManagerDataSet;
-using KP = LANTALOR.Net.Utilities.DataExchangeServices.VariableManagerDataSet.KeyPortList;
 
 namespace LANTALOR.Net.FlowWorks
   {
@@ -51,19 +48,19 @@ namespace LANTALOR.Net.FlowWorks
         _diType = value;
         switch (_diType)
           {
-          case DataItemType.diCurrentDate:
+          case DataItemType.CurrentDate:
             _diSubType = DISubType.Date;
             break;
-          case DataItemType.diCurrentTime:
+          case DataItemType.CurrentTime:
             _diSubType = DISubType.Time;
             break;
-          case DataItemType.diCurrentDOW:
+          case DataItemType.CurrentDOW:
             _diSubType = DISubType.DOW;
             break;
-          case DataItemType.diCurrentDOM:
+          case DataItemType.CurrentDOM:
             _diSubType = DISubType.Integer;
             break;
-          case DataItemType.diCurrentDOY:
+          case DataItemType.CurrentDOY:
             _diSubType = DISubType.Integer;
             break;
           default:
@@ -97,25 +94,25 @@ namespace LANTALOR.Net.FlowWorks
         // a prefix give an empty string.
         switch (_diType)
           {
-          case DataItemType.diHighSpeedCounter:
+          case DataItemType.HSC:
             return string.Format("{0}-{1:D1}", UIResources.DIPrefix_HighSpeedCounter, _logicalIndex);
-          case DataItemType.diInput:
+          case DataItemType.Input:
             return string.Format("{0}-{1:D2}", UIResources.DIPrefix_Input, _logicalIndex);
-          case DataItemType.diOutput:
+          case DataItemType.Output:
             return string.Format("{0}-{1:D2}", UIResources.DIPrefix_Output, _logicalIndex);
-          case DataItemType.diRegister:
+          case DataItemType.Register:
             return string.Format("{0}-{1:D2}", UIResources.DIPrefix_Register, _logicalIndex);
-          case DataItemType.diTimerCounter:
+          case DataItemType.TmrCntr:
             return string.Format("{0}-{1:D2}", UIResources.DIPrefix_TimerCounter, _logicalIndex);
-          case DataItemType.diAnalogInput:
+          case DataItemType.Ain:
             return string.Format("{0}-{1:D2}", UIResources.DIPrefix_AnalogInput, _logicalIndex);
-          case DataItemType.diAnalogOutput:
+          case DataItemType.Aout:
             return string.Format("{0}-{1:D2}", UIResources.DIPrefix_AnalogOutput, _logicalIndex);
-          case DataItemType.diNanoPanelIOPnt:
+          case DataItemType.SysFlag:
             return string.Format("{0}-{1:D2}", UIResources.DIPrefix_FKEY_Nano, _logicalIndex);
-          case DataItemType.diMessages:
+          case DataItemType.Message:
             return string.Format("{0}-{1:D2}", UIResources.DIPrefix_Messages, _logicalIndex);
-          case DataItemType.diFlag:
+          case DataItemType.Flag:
             return string.Format("{0}-{1:D3}", UIResources.DIPrefix_Flag, _logicalIndex);
           default:
             return string.Empty;
@@ -145,8 +142,8 @@ namespace LANTALOR.Net.FlowWorks
       _errors = errors;
 
       //  Data Members...
-      _diType = DataItemType.diNone;
-      _tcField = TCFields.EL;
+      _diType = DataItemType.Null;
+      _tcField = TCFields.Enable;
       _logicalIndex = -1;
       _value = string.Empty;
       _ignores = IgnoreFields.None;
@@ -157,7 +154,7 @@ namespace LANTALOR.Net.FlowWorks
     /// </summary>
     public void Clear()
       {
-      _diType = DataItemType.diNone;
+      _diType = DataItemType.Null;
       _logicalIndex = -1;
       _value = string.Empty;
       _ignores = IgnoreFields.None;
@@ -165,42 +162,42 @@ namespace LANTALOR.Net.FlowWorks
 
     public bool IsRealDI()
       {
-      return (_diType == DataItemType.diRegister || _diType == DataItemType.diTimerCounter ||
-             _diType == DataItemType.diInput || _diType == DataItemType.diOutput ||
-             _diType == DataItemType.diFlag || _diType == DataItemType.diNanoPanelIOPnt ||
-             _diType == DataItemType.diAnalogInput || _diType == DataItemType.diAnalogOutput ||
-             _diType == DataItemType.diMessages || _diType == DataItemType.diHighSpeedCounter);
+      return (_diType == DataItemType.Register || _diType == DataItemType.TmrCntr ||
+             _diType == DataItemType.Input || _diType == DataItemType.Output ||
+             _diType == DataItemType.Flag || _diType == DataItemType.SysFlag ||
+             _diType == DataItemType.Ain || _diType == DataItemType.Aout ||
+             _diType == DataItemType.Message || _diType == DataItemType.HSC);
       }
 
     public bool IsCurrentDateTimeDI()
       {
-      return (_diType == DataItemType.diCurrentDate ||
-              _diType == DataItemType.diCurrentTime ||
-              _diType == DataItemType.diCurrentDOW ||
-              _diType == DataItemType.diCurrentDOM ||
-              _diType == DataItemType.diCurrentDOY);
+      return (_diType == DataItemType.CurrentDate ||
+              _diType == DataItemType.CurrentTime ||
+              _diType == DataItemType.CurrentDOW ||
+              _diType == DataItemType.CurrentDOM ||
+              _diType == DataItemType.CurrentDOY);
       }
 
     public bool IsValueDI()
       {
-      return (_diType == DataItemType.diRegister || _diType == DataItemType.diTimerCounter ||
-             _diType == DataItemType.diAnalogInput || _diType == DataItemType.diAnalogOutput ||
-             _diType == DataItemType.diMessages || _diType == DataItemType.diHighSpeedCounter ||
-             _diType == DataItemType.diCurrentDate || _diType == DataItemType.diCurrentTime ||
-             _diType == DataItemType.diCurrentDOW ||
-             _diType == DataItemType.diCurrentDOM || _diType == DataItemType.diCurrentDOY);
+      return (_diType == DataItemType.Register || _diType == DataItemType.TmrCntr ||
+             _diType == DataItemType.Ain || _diType == DataItemType.Aout ||
+             _diType == DataItemType.Message || _diType == DataItemType.HSC ||
+             _diType == DataItemType.CurrentDate || _diType == DataItemType.CurrentTime ||
+             _diType == DataItemType.CurrentDOW ||
+             _diType == DataItemType.CurrentDOM || _diType == DataItemType.CurrentDOY);
       }
 
     public bool IsBooleanDI()
       {
-      return (_diType == DataItemType.diInput || _diType == DataItemType.diOutput ||
-             _diType == DataItemType.diFlag || _diType == DataItemType.diNanoPanelIOPnt);
+      return (_diType == DataItemType.Input || _diType == DataItemType.Output ||
+             _diType == DataItemType.Flag || _diType == DataItemType.SysFlag);
       }
 
     public bool HasSubType()
       {
-      return (_diType == DataItemType.diRegister || _diType == DataItemType.diConstant ||
-             _diType == DataItemType.diTimerCounter || _diType == DataItemType.diMessages);
+      return (_diType == DataItemType.Register || _diType == DataItemType.Constant ||
+             _diType == DataItemType.TmrCntr || _diType == DataItemType.Message);
       }
 
     /// <summary>
@@ -212,34 +209,34 @@ namespace LANTALOR.Net.FlowWorks
       {
       switch (_diType)
         {
-        case DataItemType.diNone:
+        case DataItemType.Null:
           return false;  // Incomplete Operand - Fail!
 
         //  The following cases are all those that start with an index (D_Ctr==0)...
-        case DataItemType.diRegister:
-        case DataItemType.diInput:
-        case DataItemType.diOutput:
-        case DataItemType.diFlag:
-        case DataItemType.diNanoPanelIOPnt:
-        case DataItemType.diTimerCounter:
-        case DataItemType.diAnalogInput:  // analog input
-        case DataItemType.diAnalogOutput:  // analog output
-        case DataItemType.diMessages:
-        case DataItemType.diHighSpeedCounter: // high speed counter
+        case DataItemType.Register:
+        case DataItemType.Input:
+        case DataItemType.Output:
+        case DataItemType.Flag:
+        case DataItemType.SysFlag:
+        case DataItemType.TmrCntr:
+        case DataItemType.Ain:  // analog input
+        case DataItemType.Aout:  // analog output
+        case DataItemType.Message:
+        case DataItemType.HSC: // high speed counter
           if (_logicalIndex < 0)
             return false;  // Incomplete D_Ctr field - Fail!
 
           break;
 
         //  The following cases are all those that start with a constant (D_Ctr==-1)...
-        case DataItemType.diCurrentDate:
-        case DataItemType.diCurrentTime:
-        case DataItemType.diCurrentDOW:
-        case DataItemType.diCurrentDOM:
-        case DataItemType.diCurrentDOY:
+        case DataItemType.CurrentDate:
+        case DataItemType.CurrentTime:
+        case DataItemType.CurrentDOW:
+        case DataItemType.CurrentDOM:
+        case DataItemType.CurrentDOY:
           break;
 
-        case DataItemType.diConstant:
+        case DataItemType.Constant:
           switch (_diSubType)
             {
             case DISubType.Integer:
@@ -346,11 +343,11 @@ namespace LANTALOR.Net.FlowWorks
         {
         // Reads convert the stored invariant text into display text for the current culture; only
         // constants have a value to show.
-        App.DebugAssert(_diType == DataItemType.diConstant, "_DiType != DataItemType.diConstant");
+        App.DebugAssert(_diType == DataItemType.Constant, "_DiType != DataItemType.Constant");
         
         string val;
         DateTime dtval;
-        if (_diType != DataItemType.diConstant)
+        if (_diType != DataItemType.Constant)
           {
           val = "-- not a constant --";
           }
@@ -425,8 +422,8 @@ namespace LANTALOR.Net.FlowWorks
         {
         // Parse failures do not throw: they add a message to the shared ErrorList and leave _value
         // unchanged, so callers must check the list after setting.
-        App.DebugAssert(_diType == DataItemType.diConstant, "_DiType != DataItemType.diConstant");
-        if (_diType != DataItemType.diConstant)
+        App.DebugAssert(_diType == DataItemType.Constant, "_DiType != DataItemType.Constant");
+        if (_diType != DataItemType.Constant)
           throw new Exception("ExpressionOperand.FormattedValue - Attempt to set a value to a non-value Operand!");
 
         int upDown;

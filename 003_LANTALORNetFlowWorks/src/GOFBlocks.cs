@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using LANTALOR.Net.Utilities.PropEditors;
 using static LANTALOR.Net.Utilities.Resources.FlowChart_Resources;
 
 namespace LANTALOR.Net.FlowWorks
@@ -96,7 +95,7 @@ namespace LANTALOR.Net.FlowWorks
     //  Public interface...
     public CComBlock(CFlowchart flowchart, FlowchartDS.BlockRow blockRow) : base(flowchart, blockRow)
       {
-      Type = BlockType.Com;
+      Type = BlockType.COM;
 
       _blockExpression = new CComExpression(this);
       }

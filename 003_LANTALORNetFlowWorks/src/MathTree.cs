@@ -32,7 +32,7 @@ namespace LANTALOR.Net.FlowWorks
 		{
 			switch (parentNodeEx.NodeType)
 			{
-				case NodeType.Operation:
+				case NodeType.Operator:
 				case NodeType.Function:
 					// A two-operand node is detected by ParamCount while a one-operand node is
 					// detected by OperandCount; a node matching neither gets no leaves.
@@ -65,12 +65,11 @@ namespace LANTALOR.Net.FlowWorks
 			node.SetLeafType(leafType);
 			switch (node.NodeType)
 			{
-				case NodeType.Constant:
-				case NodeType.Variable:
+				case NodeType.Operand:
 					parentNodeEx.Leaves[leafType] = node;
 					node.Parent = parentNodeEx;
 					break;
-				case NodeType.Operation:
+				case NodeType.Operator:
 				case NodeType.Function:
 					parentNodeEx.Leaves[leafType] = node;
 					node.Parent = parentNodeEx;
@@ -188,10 +187,9 @@ namespace LANTALOR.Net.FlowWorks
 			_pad = (_nodeDepth == 0) ? 4 : 4 + 3 * (_nodeDepth - 1);
 			switch (node.NodeType)
 			{
-				case NodeType.Constant:
-				case NodeType.Variable:
+				case NodeType.Operand:
 					break;
-				case NodeType.Operation:
+				case NodeType.Operator:
 				case NodeType.Function:
 					DumpNode(sw, node.LeftLeaf, LeafType.Left);
 					DumpNode(sw, node.RightLeaf, LeafType.Right);

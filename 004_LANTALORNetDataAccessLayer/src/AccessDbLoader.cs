@@ -23,6 +23,11 @@ namespace LANTALOR.Net.DataAccessLayer
             // provider does not resolve it against another directory.
             string connectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileName + ";User Id=Admin;Password=";
 
+            // Mono has no OLE DB: its OleDbConnection constructor throws and the finalizer of the
+            // half-built object then ends the process, so none is constructed there.
+            if (Type.GetType("Mono.Runtime") != null)
+                throw new PlatformNotSupportedException("The Access (ACE OLE DB) provider is not available on this platform.");
+
             using (var connection = new OleDbConnection(connectionString))
             {
                 try

@@ -41,8 +41,8 @@ namespace LANTALOR.Net.DataAccessLayer
 			{ "<>", SqlModifier.NE },
 			{ "<", SqlModifier.LT },
 			{ ">", SqlModifier.GT },
-			{ "<=", SqlModifier.LE },
-			{ ">=", SqlModifier.GE },
+			{ "<=", SqlModifier.LTEQ },
+			{ ">=", SqlModifier.GTEQ },
 			{ "LIKE", SqlModifier.LIKE },
 
 			{ "AND", SqlModifier.AND },
@@ -115,25 +115,25 @@ namespace LANTALOR.Net.DataAccessLayer
 
 			switch (Type)
 			{
-				case SqlItemType.SELECT:
+				case SqlItemType.Select:
 					ParseSelectType( csItem );
 					break;
-				case SqlItemType.WHERE:
+				case SqlItemType.Where:
 					ParseWhereType( csItem );
 					break;
-				case SqlItemType.VALUE:
+				case SqlItemType.Value:
 					ParseValueType( csItem );
 					break;
-				case SqlItemType.SET:
+				case SqlItemType.Set:
 					ParseSetType( csItem );
 					break;
-				case SqlItemType.TABLE:
+				case SqlItemType.From:
 					ParseTableType( csItem );
 					break;
-				case SqlItemType.ORDER:
+				case SqlItemType.Order:
 					ParseOrderType( csItem );
 					break;
-				case SqlItemType.INTO:
+				case SqlItemType.Into:
 					ParseIntoType( csItem );
 					break;
 			}
@@ -159,7 +159,7 @@ namespace LANTALOR.Net.DataAccessLayer
 			if (csTokens.Length > 3)
 				Modifier |= GetModifierFromString( csTokens[ 3 ] );
 			else
-				Modifier |= SqlModifier.NONE;
+				Modifier |= SqlModifier.None;
 		}
 
 		private void ParseValueType( string csItem )
@@ -233,25 +233,25 @@ namespace LANTALOR.Net.DataAccessLayer
 			string csQID = ItemOID == null ? "" : ItemOID.HexValue ?? "";
 			switch (Type)
 			{
-				case SqlItemType.SELECT:
+				case SqlItemType.Select:
 					return $"{TableName ?? ""}.{Column} = {csQID}";
-				case SqlItemType.TABLE:
+				case SqlItemType.From:
 					return TableName ?? "";
-				case SqlItemType.WHERE:
+				case SqlItemType.Where:
 					string cmp = GetCompareModifier(Modifier);
 					string andOr = GetAndOrModifier(Modifier);
 					if (andOr != "")
 						andOr = " " + andOr;
 					return $"{TableName ?? ""}.{Column} {cmp} {csQID} {andOr}";
-				case SqlItemType.ORDER:
-					if (Modifier == SqlModifier.NONE)
+				case SqlItemType.Order:
+					if (Modifier == SqlModifier.None)
 						return $"{TableName ?? ""}.{Column}";
 					return $"{TableName}.{Column} {Modifier}";
-				case SqlItemType.INTO:
+				case SqlItemType.Into:
 					return $"{TableName ?? ""}.{Column}";
-				case SqlItemType.VALUE:
+				case SqlItemType.Value:
 					return csQID ?? "";
-				case SqlItemType.SET:
+				case SqlItemType.Set:
 					return $"{TableName ?? ""}.{Column} = {csQID}";
 			}
 			return "";
@@ -261,25 +261,25 @@ namespace LANTALOR.Net.DataAccessLayer
 		{
 			switch (Type)
 			{
-				case SqlItemType.SELECT:
+				case SqlItemType.Select:
 					return $"{Sequence} {Type} {TableName ?? ""}.{Column ?? ""}";
-				case SqlItemType.TABLE:
+				case SqlItemType.From:
 					return $"{Sequence} {Type} {TableName ?? ""}";
-				case SqlItemType.WHERE:
+				case SqlItemType.Where:
 					string cmp = GetCompareModifier(Modifier);
 					string andOr = GetAndOrModifier(Modifier);
 					if (andOr != "")
 						andOr = " " + andOr;
 					return $"{Sequence} {Type} {TableName ?? ""}.{Column ?? ""} {cmp} ::={ItemName}{andOr}";
-				case SqlItemType.ORDER:
-					if (Modifier == SqlModifier.NONE)
+				case SqlItemType.Order:
+					if (Modifier == SqlModifier.None)
 						return $"{Sequence} {Type} {TableName ?? ""}.{Column ?? ""}";
 					return $"{Sequence} {Type} {TableName ?? ""}.{Column ?? ""} {Modifier}";
-				case SqlItemType.INTO:
+				case SqlItemType.Into:
 					return $"{Sequence} {Type} {TableName ?? ""}.{Column ?? ""}";
-				case SqlItemType.VALUE:
+				case SqlItemType.Value:
 					return $"{Sequence} {Type} ::={ItemName}";
-				case SqlItemType.SET:
+				case SqlItemType.Set:
 					return $"{Sequence} {Type} {TableName ?? ""}.{Column ?? ""} = ::={ItemName}";
 			}
 			return "";
@@ -303,9 +303,9 @@ namespace LANTALOR.Net.DataAccessLayer
 					return "<";
 				case SqlModifier.GT:
 					return ">";
-				case SqlModifier.LE:
+				case SqlModifier.LTEQ:
 					return "<=";
-				case SqlModifier.GE:
+				case SqlModifier.GTEQ:
 					return ">=";
 				case SqlModifier.LIKE:
 					return "LIKE";
@@ -342,9 +342,9 @@ namespace LANTALOR.Net.DataAccessLayer
 				case ">":
 					return SqlModifier.GT;
 				case "<=":
-					return SqlModifier.LE;
+					return SqlModifier.LTEQ;
 				case ">=":
-					return SqlModifier.GE;
+					return SqlModifier.GTEQ;
 				case "LIKE":
 					return SqlModifier.LIKE;
 				case "AND":
@@ -352,7 +352,7 @@ namespace LANTALOR.Net.DataAccessLayer
 				case "OR":
 					return SqlModifier.OR;
 			}
-			return SqlModifier.NONE;
+			return SqlModifier.None;
 		}
 	}
 }

@@ -88,16 +88,16 @@ namespace LANTALOR.Net.DataAccessLayer
             switch (csType.Trim().ToUpper())
             {
                 case "SELECT":
-                    QueryType = SqlQueryType.SELECT;
+                    QueryType = SqlQueryType.Select;
                     break;
                 case "INSERT":
-                    QueryType = SqlQueryType.INSERT;
+                    QueryType = SqlQueryType.Insert;
                     break;
                 case "UPDATE":
-                    QueryType = SqlQueryType.UPDATE;
+                    QueryType = SqlQueryType.Update;
                     break;
                 case "DELETE":
-                    QueryType = SqlQueryType.DELETE;
+                    QueryType = SqlQueryType.Delete;
                     break;
             }
         }
@@ -202,13 +202,13 @@ namespace LANTALOR.Net.DataAccessLayer
             // before WHERE, or the WHERE text would still hold the ORDER BY part.
             switch (QueryType)
             {
-                case SqlQueryType.SELECT:
+                case SqlQueryType.Select:
                     OrderList = ParseOrderList(ref csExpr);
                     WhereList = ParseWhereList(ref csExpr);
                     TableList = ParseTableList(ref csExpr, "FROM");
                     SelectList = ParseSelectList(ref csExpr);
                     break;
-                case SqlQueryType.INSERT:
+                case SqlQueryType.Insert:
                     ValueList = ParseValueList(ref csExpr);
                     IntoList = ParseIntoList(ref csExpr);
                     // VALUES and INTO entries are paired by position, so the INTO list needs at
@@ -219,16 +219,16 @@ namespace LANTALOR.Net.DataAccessLayer
                         ValueList[i].Column = IntoList[i].Column;
                     }
                     break;
-                case SqlQueryType.UPDATE:
+                case SqlQueryType.Update:
                     WhereList = ParseWhereList(ref csExpr);
                     SetList = ParseSetList(ref csExpr);
                     TableList = ParseTableList(ref csExpr, "UPDATE");
                     break;
-                case SqlQueryType.DELETE:
+                case SqlQueryType.Delete:
                     WhereList = ParseWhereList(ref csExpr);
                     TableList = ParseTableList(ref csExpr, "FROM");
                     break;
-                case SqlQueryType.CUSTOM:
+                case SqlQueryType.FreeForm:
                     break;
             }
 
@@ -296,7 +296,7 @@ namespace LANTALOR.Net.DataAccessLayer
         private COID GetOIDFromTagname(string tagname)
         {
             DataRow[] dRows = _dataItemTable.Select("Tagname = '" + (tagname ?? "").Replace("'", "''") + "'");
-            return dRows.Length == 0 ? new COID() : new COID((string)dRows[0]["OID"], COID.OIDType.HexString);
+            return dRows.Length == 0 ? new COID() : new COID((string)dRows[0]["OID"], COID.OIDType.DALSALIA);
         } // end GetOIDFromTagname
 
         /// <summary>
@@ -313,7 +313,7 @@ namespace LANTALOR.Net.DataAccessLayer
             string[] csArray = csSel.Split(',');
             for (int i=0;i<csArray.Length;i++)
             {
-                CSqlParam sp = new CSqlParam(SqlItemType.SELECT, csArray[i],i);
+                CSqlParam sp = new CSqlParam(SqlItemType.Select, csArray[i],i);
                 SelList.Add(sp);                             
             }
 
@@ -349,7 +349,7 @@ namespace LANTALOR.Net.DataAccessLayer
             {
                 string csParam = csArray[i * 4] + " " + csArray[i * 4 + 1] + " " + csArray[i * 4 + 2];
                 if (i < numParams - 1) csParam += " " + csArray[i * 4 + 3];  // Add OR/AND modifier (except for the last one)
-                CSqlParam sp = new CSqlParam(SqlItemType.WHERE, csParam, i);
+                CSqlParam sp = new CSqlParam(SqlItemType.Where, csParam, i);
                 WhereList.Add(sp);
             }
 
@@ -380,7 +380,7 @@ namespace LANTALOR.Net.DataAccessLayer
 
             for (int i = 0; i < csArray.Length; i++)
             {
-                CSqlParam sp = new CSqlParam(SqlItemType.VALUE, csArray[i], i);
+                CSqlParam sp = new CSqlParam(SqlItemType.Value, csArray[i], i);
                 ValList.Add(sp);
             }
 
@@ -402,7 +402,7 @@ namespace LANTALOR.Net.DataAccessLayer
             string[] csArray = csSet.Split(',');
             for (int i = 0; i < csArray.Length; i++)
             {
-                CSqlParam sp = new CSqlParam(SqlItemType.SET, csArray[i],i);
+                CSqlParam sp = new CSqlParam(SqlItemType.Set, csArray[i],i);
                 SetList.Add(sp);
             }
 
@@ -419,7 +419,7 @@ namespace LANTALOR.Net.DataAccessLayer
             string[] csArray = csTable.Split(',');
             for (int i = 0; i < csArray.Length; i++)
             {
-                CSqlParam sp = new CSqlParam(SqlItemType.TABLE, csArray[i],i);
+                CSqlParam sp = new CSqlParam(SqlItemType.From, csArray[i],i);
                 TabList.Add(sp);
             }
             return TabList;
@@ -435,7 +435,7 @@ namespace LANTALOR.Net.DataAccessLayer
             string[] csArray = csOrder.Split(',');
             for (int i = 0; i < csArray.Length; i++)
             {
-                CSqlParam sp = new CSqlParam(SqlItemType.ORDER, csArray[i],i);
+                CSqlParam sp = new CSqlParam(SqlItemType.Order, csArray[i],i);
                 OrdList.Add(sp);
             }
             return OrdList;
@@ -459,7 +459,7 @@ namespace LANTALOR.Net.DataAccessLayer
             string[] csArray = csInto.Split(',');
             for (int i = 0; i < csArray.Length; i++)
             {
-                CSqlParam sp = new CSqlParam(SqlItemType.INTO, csArray[i].Trim(),i);
+                CSqlParam sp = new CSqlParam(SqlItemType.Into, csArray[i].Trim(),i);
                 // Every column must name the same table as the INTO target. Case is ignored.
                 Debug.Assert(sp.TableName.ToLower() == tableName.ToLower());
                 IntList.Add(sp);
@@ -497,19 +497,19 @@ namespace LANTALOR.Net.DataAccessLayer
 
             switch (QueryType)
             {
-                case SqlQueryType.SELECT:
+                case SqlQueryType.Select:
                     GetSelectQuery(sb);
                     break;
-                case SqlQueryType.INSERT:
+                case SqlQueryType.Insert:
                     GetInsertQuery(sb);
                     break;
-                case SqlQueryType.UPDATE:
+                case SqlQueryType.Update:
                     GetUpdateQuery(sb);
                     break;
-                case SqlQueryType.DELETE:
+                case SqlQueryType.Delete:
                     GetDeleteQuery(sb);
                     break;
-                case SqlQueryType.CUSTOM:
+                case SqlQueryType.FreeForm:
                     break;
             }
             // Trim removes the trailing space of the last clause when no ';' replaced it.
@@ -578,11 +578,11 @@ namespace LANTALOR.Net.DataAccessLayer
                 // The modifier holds several flag groups. Masking with TypeOps1 keeps the
                 // comparison operator, and masking with WhereCmp keeps the AND/OR connector. Each
                 // masked value must be a key of Modifier2String.
-                sb.Append(CSqlQuery.Modifier2String[sp.Modifier & SqlModifier.TypeOps1] + " ");
+                sb.Append(CSqlQuery.Modifier2String[sp.Modifier & SqlModifier.OperatorMask] + " ");
                 sb.Append(TagID+sp.ItemName + " ");
                 // No connector is written after the last condition, which matches how
                 // ParseWhereList reads them.
-                if (i < WhereList.Count - 1) sb.Append(CSqlQuery.Modifier2String[sp.Modifier & SqlModifier.WhereCmp] + " ");
+                if (i < WhereList.Count - 1) sb.Append(CSqlQuery.Modifier2String[sp.Modifier & SqlModifier.AndOrMask] + " ");
             }
         } // end GetWhereClause
 
@@ -597,7 +597,7 @@ namespace LANTALOR.Net.DataAccessLayer
                 sb.Append(sp.TableName + "." + sp.Column + " ");
                 // The sort direction comes from the OrderType bits. NO_SORT maps to an empty
                 // string, which leaves an extra space before the comma.
-                sb.Append(CSqlQuery.Modifier2String[sp.Modifier & SqlModifier.OrderType] + ", ");
+                sb.Append(CSqlQuery.Modifier2String[sp.Modifier & SqlModifier.OrderMask] + ", ");
             }
             sb.Length -= 2;
             sb.Append(" ");
@@ -663,18 +663,18 @@ namespace LANTALOR.Net.DataAccessLayer
         /// </summary>
         public static Dictionary<SqlModifier, string> Modifier2String = new Dictionary<SqlModifier, string>
         {
-            {SqlModifier.NO_SORT,""},
-            {SqlModifier.ASCEND,"ASC"},
-            {SqlModifier.DESCEND,"DESC"},
-            {SqlModifier.CMP_EQUAL,"="},
-            {SqlModifier.CMP_NOTEQUAL,"<>"},
-            {SqlModifier.CMP_LESSTHAN,"<"},
-            {SqlModifier.CMP_GREATERTHAN,">"},
-            {SqlModifier.CMP_LESSEQUAL,"<="},
-            {SqlModifier.CMP_GREATEREQUAL,">="},
-            {SqlModifier.CMP_LIKE,"LIKE"},
-            {SqlModifier.CND_AND,"AND"},
-            {SqlModifier.CND_OR,"OR"}
+            {SqlModifier.None,""},
+            {SqlModifier.ASC,"ASC"},
+            {SqlModifier.DESC,"DESC"},
+            {SqlModifier.EQ,"="},
+            {SqlModifier.NE,"<>"},
+            {SqlModifier.LT,"<"},
+            {SqlModifier.GT,">"},
+            {SqlModifier.LTEQ,"<="},
+            {SqlModifier.GTEQ,">="},
+            {SqlModifier.LIKE,"LIKE"},
+            {SqlModifier.AND,"AND"},
+            {SqlModifier.OR,"OR"}
         };
 
         #endregion

@@ -133,12 +133,8 @@ namespace LANTALOR.Net.DataAccessLayer
 
 		private void UpdateSystemItems()
 		{
-			string appPath = Application.ExecutablePath;
-			// The support folder is found by cutting the executable path at the first "bin" in any
-			// case, so a "bin" earlier in the path picks the wrong folder and no "bin" at all
-			// throws.
-			appPath = appPath.Substring( 0, appPath.ToLower().IndexOf( "bin" ) );
-			string di = appPath + @"Support\System Dataitems.csv";
+			// The support folder beside the executable's folder, as App finds it.
+			string di = Path.Combine( App.SupportDir, "System Dataitems.csv" );
 			string[] ar = File.ReadAllLines( di );
 			// Keyed by OID; a duplicate OID in the CSV throws on Add.
 			Dictionary<string, diInfo> empty = new Dictionary<string, diInfo>();
@@ -296,17 +292,17 @@ namespace LANTALOR.Net.DataAccessLayer
 									{
 										if (dfOption && tfOption)
 										{
-											COID oid = new COID( DataItemType.DateTimeDiOid, DataItemType.DateTimeDiOid, 0u );
+											COID oid = new COID( DataItemType.CurrentDateTime, DataItemType.CurrentDateTime, 0u );
 											line = $"{indent}<ItemOID>{oid.RawValue:x16}</ItemOID>";
 										}
 										else if (dfOption)
 										{
-											COID oid = new COID( DataItemType.DateDiOid, DataItemType.DateDiOid, 0u );
+											COID oid = new COID( DataItemType.CurrentDate, DataItemType.CurrentDate, 0u );
 											line = $"{indent}<ItemOID>{oid.RawValue:x16}</ItemOID>";
 										}
 										else if (tfOption)
 										{
-											COID oid = new COID( DataItemType.TimeDiOid, DataItemType.TimeDiOid, 0u );
+											COID oid = new COID( DataItemType.CurrentTime, DataItemType.CurrentTime, 0u );
 											line = $"{indent}<ItemOID>{oid.RawValue:x16}</ItemOID>";
 										}
 									}

@@ -69,7 +69,7 @@ namespace LANTALOR.Net.DataAccessLayer
       Stats         = new UpgradeStats();
 
       // new project settings
-      _projSettings = new CProjectSettings(0);
+      _projSettings = new CProjectSettings(0UL);
 
       _projectPath  = newProjPath;
       _projectDir   = Path.GetDirectoryName(_projectPath) + "\\";
@@ -301,7 +301,7 @@ namespace LANTALOR.Net.DataAccessLayer
         case "DV_DataItem":
           // Old SQL query data items are not copied. They are recreated from the flowchart SQL
           // blocks in CreateSqlQueryDataItems.
-          if (COID.GetDITypeFromOldOID((int)row[0]) != DataItemType.__SQL_Query)
+          if (COID.GetDITypeFromOldOID((int)row[0]) != DataItemType.SqlQuery)
             break;
           return true;
 
@@ -387,7 +387,7 @@ namespace LANTALOR.Net.DataAccessLayer
         }
         else
         {
-          oid               = new COID(0);
+          oid               = new COID(0UL);
           newRow.FilenameOID = oid.HexValue??"";
           newRow.Filename   = (string)oldRow[5]??"";
         }
@@ -404,13 +404,13 @@ namespace LANTALOR.Net.DataAccessLayer
         // Change, Error and Time are checked in that priority. If none is set, the row keeps its
         // default Type.
         if ((bool) oldRow[9])
-          newRow.Type = (UInt32)eLogType.Change;
+          newRow.Type = (UInt32)DataLogType.NewFileOnTrigger;
         else 
           if ((bool) oldRow[10])
-            newRow.Type = (UInt32)eLogType.Error;
+            newRow.Type = (UInt32)DataLogType.IntervalReset;
           else 
             if ((bool) oldRow[11])
-              newRow.Type = (UInt32)eLogType.Time;
+              newRow.Type = (UInt32)DataLogType.Interval;
 
         oid               = new COID((UInt32)(int)oldRow[12]);
         newRow.TriggerOID  = oid.HexValue;
@@ -449,18 +449,18 @@ namespace LANTALOR.Net.DataAccessLayer
         // Timestamp and sequence flags take precedence over user text and item references, and
         // each maps to a fixed pseudo item OID.
         if (timeStamp && seqNbr)
-          oid1 = new COID(DataItemType.LogSetSequenceTimestamp, 0);
+          oid1 = new COID(DataItemType.LogSequenceTimestamp, 0);
         else if (timeStamp)
-          oid1 = new COID(DataItemType.LogSetTimestamp, 0);
+          oid1 = new COID(DataItemType.CurrentDateTime, 0);
         else if (seqNbr)
-          oid1 = new COID(DataItemType.LogSetSequenced, 0);
+          oid1 = new COID(DataItemType.LogSequence, 0);
         else if (userText != "")
-          oid1 = new COID(DataItemType.Unused_LogText , 0);
+          oid1 = new COID(DataItemType.Message , 0);
         else
         {
           oid1      = new COID( (uint)(int)oldRow[1] );
           // A structure timer is collapsed to a plain Timer reference that keeps the same ID.
-          if(oid1.BaseType == DataItemType.Structure && oid1.RootType == DataItemType.Timer)
+          if(oid1.BaseType == DataItemType.Struct && oid1.RootType == DataItemType.Timer)
             oid1 = new COID(DataItemType.Timer, (uint)oid1.ID);
         }
 
@@ -558,7 +558,7 @@ namespace LANTALOR.Net.DataAccessLayer
         //   8x projects used a .vsd extension
         fc.FileName                 = fc.FileName.Replace(".vsd", ".fch");
 
-        var oldFcOID                = new COID(fc.OID, COID.OIDType.DataItem);
+        var oldFcOID                = new COID(fc.OID, COID.OIDType.DALSALIA);
         var newFcOID                = new COID(oldFcOID, FieldType.None);
         // This index-based OID is stored only in _flowchartOIDMap. The OID used from here on is
         // reassigned on the next line and comes from the chart kind alone.
@@ -572,7 +572,7 @@ namespace LANTALOR.Net.DataAccessLayer
         // Create maps from new flowchart OIDs to various old values. These maps will be used
         // to update DataItems and any other things related to the flowcharts
         _chartNameMap.Add((int) newFcOID.ChartID, _flowchartName);
-        _subchartMap.Add( new COID( fc.OID, COID.OIDType.DataItem), newFcOID);
+        _subchartMap.Add( new COID( fc.OID, COID.OIDType.DALSALIA), newFcOID);
 
         // Update flowchart table with new OID
         fc.OID                      = newFcOID.HexValue;
@@ -594,11 +594,11 @@ namespace LANTALOR.Net.DataAccessLayer
 
         // Clear the old group bits and map the other columns.
         var fcGroupMembership       = (FCGroup) ( fc.GroupMembership & ~(UInt32) 0x1F );
-        fcGroupMembership          |= FCGroup.LantalorStandard;
+        fcGroupMembership          |= FCGroup.AllABC;
         if (fc.Kind == 0) // standard 123
-          fcGroupMembership        |= FCGroup.Std123;
+          fcGroupMembership        |= FCGroup.Standard123;
         else
-          fcGroupMembership        |= FCGroup.Subcharts;
+          fcGroupMembership        |= FCGroup.Subchart;
   
         if (fc.Simulation)
           fcGroupMembership        |= FCGroup.Simulation;
@@ -607,7 +607,7 @@ namespace LANTALOR.Net.DataAccessLayer
         if (fc.Unused)
         {
           fcGroupMembership        |= FCGroup.Unused;
-          fcGroupMembership        &= ~FCGroup.Std123;
+          fcGroupMembership        &= ~FCGroup.Standard123;
         }
 
         fc.GroupMembership          = (UInt32)fcGroupMembership;
@@ -647,16 +647,16 @@ namespace LANTALOR.Net.DataAccessLayer
       foreach (var row in LantalorDS.FlowchartCalls)
       {
         // Fix subchart call spot in table
-        var oldOID                  = new COID(row.CallerOID, COID.OIDType.DataItem);
+        var oldOID                  = new COID(row.CallerOID, COID.OIDType.DALSALIA);
         // Callers that are not in the subchart map keep their old OID.
         if (_subchartMap.ContainsKey(oldOID))
           row.CallerOID             = _subchartMap[oldOID].HexValue;
 
         // Add flags
-        COID newCalledOID            = new COID(row.CalledOID, COID.OIDType.DataItem);
+        COID newCalledOID            = new COID(row.CalledOID, COID.OIDType.DALSALIA);
         if( _flowchartOIDMap.ContainsKey( newCalledOID.RawValue )) // flowchart
         {
-          newCalledOID               = newCalledOID.SetChartKind(FCKind.CallChart);
+          newCalledOID               = newCalledOID.SetChartKind(FCKind.Subchart);
         }
         else          // Peerwise communications
         {
@@ -702,7 +702,7 @@ namespace LANTALOR.Net.DataAccessLayer
 
 
         var rtid                      = new CRTID(dataItem.RTID);
-        var oid1                      = new COID( dataItem.OID, COID.OIDType.DataItem); // OID of DataItem
+        var oid1                      = new COID( dataItem.OID, COID.OIDType.DALSALIA); // OID of DataItem
 
         // Set OID flag values
         if(dataItem.Retentive)
@@ -736,20 +736,20 @@ namespace LANTALOR.Net.DataAccessLayer
           // project.
           dataItem.InitialValue    = "";
           break;
-        case DataItemType.Structure:
-        case DataItemType.StructureDef:
+        case DataItemType.Struct:
+        case DataItemType.StructDef:
           // Structure instances take their root type as their base type.
           oid1                = oid1.SetBaseType( oid1.RootType ); // Fix type problem
           dataItem.OID           = oid1.HexValue;
           break;
         case DataItemType.Counter:
-          var oid2            = new COID(dataItem.TypeOID, COID.OIDType.DataItem);
+          var oid2            = new COID(dataItem.TypeOID, COID.OIDType.DALSALIA);
           oid2                = oid2.SetBaseType(oid1.RootType);
           dataItem.TypeOID       = oid2.HexValue;
           hasCounterTypes     = true;
           break;
         case DataItemType.Register:
-          var oid3            = new COID(dataItem.TypeOID, COID.OIDType.DataItem);
+          var oid3            = new COID(dataItem.TypeOID, COID.OIDType.DALSALIA);
           oid3                = oid3.SetBaseType(oid1.RootType);
           dataItem.TypeOID       = oid3.HexValue;
           hasRegisterTypes    = true;
@@ -776,9 +776,9 @@ namespace LANTALOR.Net.DataAccessLayer
       CopyLocals(oldDB);
       CopyParams(oldDB);
 
-      _projSettings.WriteFlag(eProjFlags.UnusedbFlag8, hasRetentive);
-      _projSettings.WriteFlag(eProjFlags.Unusedb001, hasCounterTypes);
-      _projSettings.WriteFlag(eProjFlags.Unusedb010, hasRegisterTypes);
+      _projSettings.WriteFlag(eProjFlags.Retentive, hasRetentive);
+      _projSettings.WriteFlag(eProjFlags.EnableCounters, hasCounterTypes);
+      _projSettings.WriteFlag(eProjFlags.EnableRegisters, hasRegisterTypes);
 
       // Validation runs last, after locals and parameters are added. It skips those types.
       ValidateLogicalIDAndRTID();
@@ -790,12 +790,12 @@ namespace LANTALOR.Net.DataAccessLayer
     {
       foreach ( var logItemRow in LantalorDS.DataLogItems )
       {
-        var typ                     = new COID(logItemRow.ItemOID, COID.OIDType.DataItem);
+        var typ                     = new COID(logItemRow.ItemOID, COID.OIDType.DALSALIA);
         if (typ.BaseType != DataItemType.Array) continue;
 
         foreach ( var dvItemRow in LantalorDS.DV_DataItem )
         {
-          var dvOID             = new COID(dvItemRow.OID, COID.OIDType.DataItem);
+          var dvOID             = new COID(dvItemRow.OID, COID.OIDType.DALSALIA);
           if (dvOID.BaseType != DataItemType.Array ) continue;
 
           if ( dvOID.Index != typ.Index) continue;
@@ -855,10 +855,10 @@ namespace LANTALOR.Net.DataAccessLayer
         var tempOIDs          = sqlStore.ArrayIndexOID.Split(new char[] {','});
         // Index OIDs are comma-separated and carry a two-character prefix that is stripped. The
         // second one is optional.
-        queryInfo.SelectIndexOID = tempOIDs[0].Trim() == ""? new COID() : new COID(tempOIDs[0].Substring(2), COID.OIDType.Gde); 
+        queryInfo.SelectIndexOID = tempOIDs[0].Trim() == ""? new COID() : new COID(tempOIDs[0].Substring(2), COID.OIDType.LantaLor8x); 
         queryInfo.WhereIndexOID = new COID();
         if (tempOIDs.Length > 1)  
-          queryInfo.WhereIndexOID = tempOIDs[1].Trim() == "" ? new COID() : new COID(tempOIDs[1].Substring(2), COID.OIDType.Gde);
+          queryInfo.WhereIndexOID = tempOIDs[1].Trim() == "" ? new COID() : new COID(tempOIDs[1].Substring(2), COID.OIDType.LantaLor8x);
         _sqlQueryMap.Add(q.QueryOID, queryInfo );
       }
 
@@ -1111,10 +1111,10 @@ namespace LANTALOR.Net.DataAccessLayer
 
       foreach (var row in LantalorDS.DV_DataItem)
       {
-        var oid            = new COID(row.OID, COID.OIDType.DataItem);
+        var oid            = new COID(row.OID, COID.OIDType.DALSALIA);
         if (oid.BaseType == DataItemType.Local
-         || oid.BaseType == DataItemType.LocalArray
-         || oid.BaseType == DataItemType.Parameter)
+         || oid.BaseType == DataItemType.ArrayParam
+         || oid.BaseType == DataItemType.Param)
           continue;
 
         var rtid           = new CRTID(row.RTID);
@@ -1199,12 +1199,12 @@ namespace LANTALOR.Net.DataAccessLayer
 
         // there is no value for structure def oid or runtime id in the dbs, preset value seems to be in wrong struct
         // instance oid
-        var newOID                = new COID(ObjectType.Array, baseIndex, baseIndex, offset, structIndex);
+        var newOID                = new COID(ObjectType.DataItem, baseIndex, baseIndex, offset, structIndex);
         _fieldOIDMap.Add(oldOID, newOID);
 
         switch (rtid.RootType )
         {
-        case DataItemType.TimerField:
+        case DataItemType.TimerPreset:
           var timerFieldOID = new COID(newOID, FieldType.None);
           timerFieldOID.Field = FieldType.None;
           // A timer field preset is stored once per field. A second preset for the same OID throws
@@ -1255,7 +1255,7 @@ namespace LANTALOR.Net.DataAccessLayer
         dataItemRow.ArraySize     = string.Format( "{0}", size );
         dataItemRow.ArrayRTID     = string.Format( "{0:x8}", row["BeginsAt"] );
 
-        var newOID                = new COID( dataItemRow.OID, COID.OIDType.DataItem );
+        var newOID                = new COID( dataItemRow.OID, COID.OIDType.DALSALIA );
         var arrayType             = new COID((UInt32)(int)row["ArrayType"]);
         dataItemRow.ArrayType     = (int)arrayType.RootType;
         // The array type code goes into Info2 of the item OID. The old-to-new pair is recorded so
@@ -1271,7 +1271,7 @@ namespace LANTALOR.Net.DataAccessLayer
     {
       foreach( var arrayValueRow in LantalorDS.DV_ArrayInitialValue )
       {
-        var oid                   = new COID( arrayValueRow.OID, COID.OIDType.DataItem );
+        var oid                   = new COID( arrayValueRow.OID, COID.OIDType.DALSALIA );
         App.DebugAssert( _arrayOIDMap.ContainsKey( oid ), "Invalid OID in Array Initial Value." );
         if( !_arrayOIDMap.ContainsKey( oid ))
           continue;
@@ -1311,12 +1311,12 @@ namespace LANTALOR.Net.DataAccessLayer
         if ( newOID.RootType == DataItemType.Array)
         {
           // Array type is different place for locals and parameters
-          COID arrayType            = new COID(ObjectType.Base, (byte)DataItemType.Array, (byte)((int)row["ParameterArrayType"]), 0);
+          COID arrayType            = new COID(ObjectType.DataTypeDef, (byte)DataItemType.Array, (byte)((int)row["ParameterArrayType"]), 0);
 
           dataItemRow.TypeOID       = arrayType.HexValue;
           dataItemRow.ArrayType     = (int)arrayType.RootType;
 
-          newOID                    = newOID.SetBaseType( DataItemType.LocalArray );
+          newOID                    = newOID.SetBaseType( DataItemType.ArrayParam );
           newOID                    = newOID.SetRootType( arrayType.RootType );
           newOID                    = newOID.SetInfo3( 0 );
 
@@ -1331,7 +1331,7 @@ namespace LANTALOR.Net.DataAccessLayer
       var oldFcOID = new COID((UInt32)(int)oldRow["FlowchartOID"]);
       // Locals and parameters are tied to their chart's ChartID in CallChart form, the same form
       // used by call expressions.
-      oldFcOID = oldFcOID.SetChartKind(FCKind.CallChart);
+      oldFcOID = oldFcOID.SetChartKind(FCKind.Subchart);
 
       var oid = new COID((UInt32)(int)oldRow[type + "OID"]);
       oid = oid.SetChartID(oldFcOID.ChartID );
@@ -1372,7 +1372,7 @@ namespace LANTALOR.Net.DataAccessLayer
       newRow.DisplayOrder     = (Int32)oldRow[type + "Index"];
       newRow.Tagname          = (string)oldRow[type + "Tagname"];
 
-      var typeOID             = new COID( ObjectType.Base, (byte)(int)oldRow[type + "Type"], (byte)0, 0 );
+      var typeOID             = new COID( ObjectType.DataTypeDef, (byte)(int)oldRow[type + "Type"], (byte)0, 0 );
       newRow.TypeOID          = typeOID.HexValue;
 
       newRow.InitialValue     = value;
@@ -1459,7 +1459,7 @@ namespace LANTALOR.Net.DataAccessLayer
         // template at the original path.
         File.Move(fcFilePath, fcFilePath + "bak");
 
-        var chartOID              = new COID(fc.OID, COID.OIDType.DataItem);
+        var chartOID              = new COID(fc.OID, COID.OIDType.DALSALIA);
         var newFcDS               = new FlowchartDS();
         File.Copy(App.SupportDir + Project_Resources.File_EmptyFlowchart, fcFilePath);
         newFcDS.ReadXml(fcFilePath, XmlReadMode.IgnoreSchema);
@@ -1589,7 +1589,7 @@ namespace LANTALOR.Net.DataAccessLayer
         }
 
         _blockNumber                    = (Int32)newBlockRow["Number"];
-        COID blockOID                   = new COID((string)newBlockRow["OID"] , COID.OIDType.DataItem);
+        COID blockOID                   = new COID((string)newBlockRow["OID"] , COID.OIDType.DALSALIA);
 
         // The 8x projects' oid's for block is incomplete. It did not need a peer reference.
         var blockType                   = (BlockType) (Int32)newBlockRow["BlockTypeID"];
@@ -1603,12 +1603,12 @@ namespace LANTALOR.Net.DataAccessLayer
         // Set block flowchart
         newBlockRow["FlowchartOID"]     = lantalorFlowchartRow.OID;
         // Extract sql data from misc_store column
-        if(blockType == BlockType.StaticSql)
+        if(blockType == BlockType.SQL)
         {
           var sqlStore                  = new SqlMiscStore((string)oldBlockRow["Misc_Store"]);
-          var flagOID                   = new COID(sqlStore.RetFlagOID, COID.OIDType.Gde);
-          var numOID                    = new COID(sqlStore.RetNumberOID, COID.OIDType.Gde);
-          var stringOID                 = new COID(sqlStore.RetStringOID, COID.OIDType.Gde);
+          var flagOID                   = new COID(sqlStore.RetFlagOID, COID.OIDType.LantaLor8x);
+          var numOID                    = new COID(sqlStore.RetNumberOID, COID.OIDType.LantaLor8x);
+          var stringOID                 = new COID(sqlStore.RetStringOID, COID.OIDType.LantaLor8x);
 
           var queryInfo                 = new QueryInfo(chartOID, blockOID,
                                                         flagOID,   numOID,   stringOID,
@@ -1671,8 +1671,8 @@ namespace LANTALOR.Net.DataAccessLayer
         // replacement below, and all other blocks return "".
         switch(blockOID.BlockType)
         {
-          case BlockType.StaticSql: break;
-          case BlockType.TimerBlock: return "Wait(0)";
+          case BlockType.SQL: break;
+          case BlockType.Wait: return "Wait(0)";
         default: return "";
         }
       }
@@ -1680,32 +1680,32 @@ namespace LANTALOR.Net.DataAccessLayer
       var retExpression               = UpgradeEmbeddedStrings(oldExpression, blockOID.BlockType);
       switch(blockOID.BlockType) 
       {
-      case BlockType.ExternalFunction:
+      case BlockType.Call:
         retExpression = UpgradeCallExpression(retExpression, fcOID, blockOID);
         break;
-      case BlockType.BlockCom:
+      case BlockType.COM:
         retExpression = UpgradeComExpression(retExpression, fcOID);
         break;
-      case BlockType.ControlBlock:
+      case BlockType.Control:
         retExpression = UpgradeControlExpression(retExpression , fcOID);
         break;
-      case BlockType.DoUntilBlock:
+      case BlockType.DoLoop:
         retExpression  = UpgradeDoLoopExpression(retExpression, fcOID);
         break;
-      case BlockType.ExtendedMoveBlock:
+      case BlockType.Move:
         retExpression = UpgradeMoveExpression(retExpression , fcOID);
         break;
-      case BlockType.MotionBlock:
+      case BlockType.Motion:
         retExpression = UpgradeMotionExpression(retExpression , fcOID);
         break;
-      case BlockType.PIDBlock:
+      case BlockType.PID:
         retExpression = UpgradePIDExpression(retExpression , fcOID);
         break;
-      case BlockType.StaticSql:
+      case BlockType.SQL:
         // ",$0," is a null string argument and is rewritten as the empty string literal |~~|.
         retExpression = retExpression.Replace(",$0,", ",|~~|,");
         break;
-      case BlockType.TextOut:
+      case BlockType.Message:
         retExpression = UpgradeExpression(retExpression , fcOID);
         retExpression = retExpression.Replace(",$0,", ",|~~|,");
         break;
@@ -1743,10 +1743,10 @@ namespace LANTALOR.Net.DataAccessLayer
       switch (blkType)
       {
       // Embedded String quotes are delimited with ""  e.g.  Copy("" Main Hydraulics "",$Copy"abcdefghij",Ssize($Copy"abcdefghij"))
-      case BlockType.PrintBlock:
-      case BlockType.Conversion:
-      case BlockType.PIDBlock:
-      case BlockType.StaticSql:
+      case BlockType.Print:
+      case BlockType.Calc:
+      case BlockType.PID:
+      case BlockType.SQL:
         var sb                          = new StringBuilder();
         int i                           = 0;
         // The sequence \"" is collapsed to a single quote before pairing, so that it is not taken
@@ -1779,8 +1779,8 @@ namespace LANTALOR.Net.DataAccessLayer
         return sb.ToString();
 
       // $S"" with no space is a null string
-      case BlockType.ExtendedMoveBlock:
-      case BlockType.TextOut:
+      case BlockType.Move:
+      case BlockType.Message:
         // For move and text blocks, $S"" opens a string and ""$S closes it. Any remaining "" pair
         // is a literal quote and is reduced to a single ".
         csExpression                    = csExpression.Replace("$S\"\"", "|~");  // for MoveTo/From
@@ -1790,7 +1790,7 @@ namespace LANTALOR.Net.DataAccessLayer
 
         // "" elsewhere is an empty string
         // "X""Y" Hmi trigger has an embedded pair of "" characters
-      case BlockType.MotionBlock:
+      case BlockType.Motion:
         // For motion blocks, "" pairs are taken alternately as the opener and the closer. An odd
         // number of pairs makes IndexOf return -1 on the second replace, and Remove then throws.
         while (csExpression.Contains("\"\""))
@@ -1930,8 +1930,8 @@ namespace LANTALOR.Net.DataAccessLayer
       }
       // Subchart references become CallChart kind. Comm chart IDs get 0x8000 added, matching the
       // call table remap in UpgradeFlowchartCallsTable.
-      if(newCalledChartOID.ChartKind == FCKind.SubChart)
-        newCalledChartOID            = newCalledChartOID.SetChartKind(FCKind.CallChart);
+      if(newCalledChartOID.ChartKind == FCKind.Subchart)
+        newCalledChartOID            = newCalledChartOID.SetChartKind(FCKind.Subchart);
       else if (newCalledChartOID.ChartKind == FCKind.CommChart )
         newCalledChartOID            = newCalledChartOID.SetChartID(newCalledChartOID.ChartID + 0x8000);
 
@@ -1939,7 +1939,7 @@ namespace LANTALOR.Net.DataAccessLayer
       if (sNbrIdx >= 0)
       {
         var sNbrOID                 = UpgradeLocalParamOID(csExpression, ref sNbrIdx, callingChartOID);
-        if(sNbrOID.BaseType == DataItemType.Local || sNbrOID.BaseType == DataItemType.Parameter)
+        if(sNbrOID.BaseType == DataItemType.Local || sNbrOID.BaseType == DataItemType.Param)
           sNbrOID                    = sNbrOID.SetChartID((int)callingChartOID.ChartID);
         // The return target is inserted in front of the text already built, so it ends up ahead of
         // "Call ".
@@ -2042,7 +2042,7 @@ namespace LANTALOR.Net.DataAccessLayer
               var oldOID              = UpgradeExpressionOID(csExpression, ref i, fcOID);
               // Only array-kind references are remapped further. Scalars are emitted as
               // UpgradeExpressionOID returned them.
-              if (oldOID.ObjType != ObjectType.Array)
+              if (oldOID.ObjType != ObjectType.DataItem)
               {
                 sb.Append("$" + oldOID.HexValue);
                 continue;
@@ -2053,7 +2053,7 @@ namespace LANTALOR.Net.DataAccessLayer
                 COID dataOID        = null;
                 foreach (LantalorDataSet.DV_DataItemRow row in LantalorDS.DV_DataItem)
                 {
-                  dataOID           = new COID(row.OID, COID.OIDType.DataItem);
+                  dataOID           = new COID(row.OID, COID.OIDType.DALSALIA);
                   if (dataOID.BaseType == oldOID.BaseType && dataOID.ChartID == fcOID.ChartID && dataOID.Index == oldOID.Index)
                   {
                     break;
@@ -2072,11 +2072,11 @@ namespace LANTALOR.Net.DataAccessLayer
                 }
                 oldOID            = dataOID;
                 break;
-              case DataItemType.Parameter:
+              case DataItemType.Param:
                 COID dataOID1     = null;
                 foreach (LantalorDataSet.DV_DataItemRow row in LantalorDS.DV_DataItem)
                 {
-                  dataOID1          = new COID(row.OID, COID.OIDType.DataItem);
+                  dataOID1          = new COID(row.OID, COID.OIDType.DALSALIA);
                   if (dataOID1.BaseType == oldOID.BaseType && dataOID1.ChartID == fcOID.ChartID && dataOID1.Index == oldOID.Index)
                   {
                     break;
@@ -2153,7 +2153,7 @@ namespace LANTALOR.Net.DataAccessLayer
         if( csFields[i].Length < 17 )
           continue;   // It's just an empty string
 
-        COID csOID                = new COID( csFields[i].Substring( 1, 16 ), COID.OIDType.DataItem );
+        COID csOID                = new COID( csFields[i].Substring( 1, 16 ), COID.OIDType.DALSALIA );
         var trailer               = csFields[i].Substring(17);
 
         // Counter and Float references have their Info3 cleared, and any suffix such as an index
@@ -2331,7 +2331,7 @@ namespace LANTALOR.Net.DataAccessLayer
         // root type. Info3 is then cleared.
         if ( csProcVariationOID.RootType == DataItemType.Array )
         {
-          csProcVariationOID      = csProcVariationOID.SetBaseType( DataItemType.LocalArray );
+          csProcVariationOID      = csProcVariationOID.SetBaseType( DataItemType.ArrayParam );
           csProcVariationOID      = csProcVariationOID.SetRootType( (DataItemType)(int)csProcVariationOID.Info3 );
           csProcVariationOID      = csProcVariationOID.SetInfo3( 0 );
         }
@@ -2419,11 +2419,11 @@ namespace LANTALOR.Net.DataAccessLayer
 
       var oid                       = new COID(oldOID);
 
-      if (oid.ObjType == ObjectType.Array)
+      if (oid.ObjType == ObjectType.DataItem)
       {
         // Structure instances are retyped to their root type, matching the rewrite applied to
         // DV_DataItem rows in UpgradeDataItemTable.
-        if ((oid.BaseType == DataItemType.Structure || oid.BaseType == DataItemType.StructureDef) )
+        if ((oid.BaseType == DataItemType.Struct || oid.BaseType == DataItemType.StructDef) )
           oid                       = oid.SetBaseType(oid.RootType);
       }
 
@@ -2465,18 +2465,18 @@ namespace LANTALOR.Net.DataAccessLayer
       // Local and parameter references are found by linear search of DV_DataItem for the same
       // index in the calling chart. A Local also matches LocalArray rows. If nothing matches, the
       // result is null.
-      if (oid.ObjType == ObjectType.Array && (oid.BaseType == DataItemType.Local || oid.BaseType == DataItemType.Parameter) )
+      if (oid.ObjType == ObjectType.DataItem && (oid.BaseType == DataItemType.Local || oid.BaseType == DataItemType.Param) )
       {
         // COID==null means expression has a syntax error
         COID newOID                   = null;
 
         foreach (LantalorDataSet.DV_DataItemRow row in LantalorDS.DV_DataItem)
         {
-          newOID                    = new COID(row.OID, COID.OIDType.DataItem);
+          newOID                    = new COID(row.OID, COID.OIDType.DALSALIA);
           bool typeOk               = false;
 
           if( oid.BaseType == DataItemType.Local)
-            typeOk                  = newOID.BaseType == DataItemType.Local || newOID.BaseType == DataItemType.LocalArray;
+            typeOk                  = newOID.BaseType == DataItemType.Local || newOID.BaseType == DataItemType.ArrayParam;
           else typeOk               = newOID.BaseType == oid.BaseType;
 
           if( typeOk && newOID.Index == oid.Index && newOID.ChartID == callingChartOID.ChartID)
@@ -2518,7 +2518,7 @@ namespace LANTALOR.Net.DataAccessLayer
       var oid                       = UpgradeObjectID(csExpression, ref index);
       // Items other than locals and parameters are returned unchanged. Locals and parameters are
       // keyed by their OID with the ChartID of the given chart.
-      if (oid.BaseType != DataItemType.Local && oid.BaseType != DataItemType.Parameter)
+      if (oid.BaseType != DataItemType.Local && oid.BaseType != DataItemType.Param)
         return oid;
 
       oid                           = oid.SetChartID((int)fcOID.ChartID);
@@ -2543,9 +2543,9 @@ namespace LANTALOR.Net.DataAccessLayer
       }
       else if (oid.BaseType == DataItemType.Local && oid.RootType == DataItemType.Array)
       {
-        oid                         = oid.SetBaseType(DataItemType.LocalArray);
+        oid                         = oid.SetBaseType(DataItemType.ArrayParam);
         oid                         = oid.SetRootType((DataItemType)(int)oid.Info3);
-        oid                         = oid.SetArrayType(DataItemType.None);
+        oid                         = oid.SetArrayType(DataItemType.Null);
       }
       sb.Append("$" + oid.HexValue);
 
@@ -2918,7 +2918,7 @@ namespace LANTALOR.Net.DataAccessLayer
         {{ DataItemType.Array                 , 0 },
          { DataItemType.Axis                  , 0 },
          { DataItemType.Byte                  , 0 },
-         { DataItemType.Com                   , 0 },
+         { DataItemType.Comm                   , 0 },
          { DataItemType.Counter               , 0 },
          { DataItemType.Flag                  , 0 },
          { DataItemType.Float                 , 0 },
@@ -2927,11 +2927,11 @@ namespace LANTALOR.Net.DataAccessLayer
          { DataItemType.Number                , 0 },
          { DataItemType.Register              , 0 },
          { DataItemType.String                , 0 },
-         { DataItemType.__SQL_Query           , 0 },
+         { DataItemType.SqlQuery           , 0 },
          { DataItemType.Timer                 , 0 },
          { DataItemType.Local                 , 0 },
-         { DataItemType.Parameter             , 0 },
-         { DataItemType.LocalArray            , 0 }
+         { DataItemType.Param             , 0 },
+         { DataItemType.ArrayParam            , 0 }
         };
       }
 
@@ -2946,7 +2946,7 @@ namespace LANTALOR.Net.DataAccessLayer
         sb.Append(string.Format("  {0,5} Arrays\n",      DICounts[DataItemType.Array] ));
         sb.Append(string.Format("  {0,5} Axis\n",        DICounts[DataItemType.Axis] ));
         sb.Append(string.Format("  {0,5} Bytes\n" ,      DICounts[DataItemType.Byte] ));
-        sb.Append(string.Format("  {0,5} COMs\n",        DICounts[DataItemType.Com] ));
+        sb.Append(string.Format("  {0,5} COMs\n",        DICounts[DataItemType.Comm] ));
         sb.Append(string.Format("  {0,5} Counters\n",    DICounts[DataItemType.Counter] ));
         sb.Append(string.Format("  {0,5} Flags\n",       DICounts[DataItemType.Flag] ));
         sb.Append(string.Format("  {0,5} Floats\n",      DICounts[DataItemType.Float] ));

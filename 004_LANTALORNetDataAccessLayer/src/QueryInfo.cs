@@ -61,7 +61,7 @@ namespace LANTALOR.Net.DataAccessLayer
             StringOID = retStrOID;
             MiscStore = miscstore;
             // Create a query oid from the block id and the position it was added to it
-            QueryOID = new COID(ObjectType.StringBlock, 87, 87, 0, blockOID.ChartID, blockOID.Index);
+            QueryOID = new COID(ObjectType.DataItem, 87, 87, 0, blockOID.ChartID, blockOID.Index);
         }
 
         public override string ToString()

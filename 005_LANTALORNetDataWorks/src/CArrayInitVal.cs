@@ -11,7 +11,7 @@ namespace LANTALOR.Net.DataWorks
             Row = diRow;
 
             _diArray = diBase;
-            _oid = new COID(_oidValue, COID.OIDType.StructuredOid);
+            _oid = new COID(_oidValue, COID.OIDType.DALSALIA);
 
             _initialValue = new InitialValue(RootType, InitValString);
 
@@ -113,8 +113,8 @@ namespace LANTALOR.Net.DataWorks
             DataItemType type = ArrayType;
             // Array data items are mapped to the template array type before the runtime ID is
             // built.
-            if (type == DataItemType.DataItemArrayType)
-                type = DataItemType.DsTemplateArrayDiType;
+            if (type == DataItemType.Array)
+                type = DataItemType.AnyArray;
             // Runtime index is the array's own runtime index plus this entry's offset, e.g. 100 +
             // 6 gives 106.
             uint index = _diArray.ArrayRTID.Index + _rtidOffset;

@@ -2,6 +2,7 @@
   using System.Collections.Generic;
   using System.Linq;
   using LANTALOR.Net.Utilities;
+  using LANTALOR.Net.Utilities.Resources;
   
   namespace LANTALOR.Net.DataWorks
   {
@@ -29,7 +30,7 @@
   
         public override DataItemType			BaseType		{ get {return ConstType;} }
         public override DataItemType			RootType		{ get {return ConstType;} }
-        public override DataItemType			ArrayType		{ get {return DataItemType.Invalid;} }
+        public override DataItemType			ArrayType		{ get {return DataItemType.Null;} }
         public override DataItemType			DataType		{ get {return ConstType;} }
         public override DataItemType			DataType2		{ get { return ConstType; } }
   
@@ -38,13 +39,13 @@
         public override bool			IsEmpty			{ get {return false;} }
         public override bool			IsReadOnly		{ get {return true;} }
   
-        public override bool			IsDateTime		{ get { return (ConstType == DataItemType.DateConst) || (ConstType == DataItemType.TimeConst); } }
+        public override bool			IsDateTime		{ get { return (ConstType == DataItemType.CurrentDate) || (ConstType == DataItemType.CurrentTime); } }
         public override bool			IsArray			{ get {return false;} }
         public override bool			IsArrayEx		{ get {return false;} }
         public override bool			IsBaseString	{ get {return (ConstType == DataItemType.StringConst);} }
         public override bool			IsBit			{ get {return false;} }
         public override bool			IsByte			{ get {return (ConstType == DataItemType.ByteConst);} }
-        public override bool			IsDword			{ get { return (ConstType == DataItemType.LongConst) || (ConstType == DataItemType.Enum); } }
+        public override bool			IsDword			{ get { return (ConstType == DataItemType.IntegerConst) || (ConstType == DataItemType.Enum); } }
         public override bool			IsFloat			{ get {return (ConstType == DataItemType.FloatConst);} }
         public override bool			IsRTID			{ get { return _rtid != null; } }
   		public override bool			IsString		{ get {return (ConstType == DataItemType.StringConst);} }
@@ -53,7 +54,7 @@
   		public override bool			IsStruct		{ get {return false;} }
   		public override bool			IsTimer			{ get {return false;} }
   		public override bool			IsStructField	{ get {return false;} }
-        public override bool			IsWord			{ get {return (ConstType == DataItemType.CharConst);} }
+        public override bool			IsWord			{ get {return (ConstType == DataItemType.AsciiConst);} }
   		public override bool			IsLocal			{ get {return false;} }
   		public override bool			IsParam			{ get {return false;} }
         public override bool			IsLocalOrParam	{ get {return false;} }
@@ -65,7 +66,7 @@
         /// BitConst. Any type without a case, such as Invalid or a type that is already a constant,
         /// is kept unchanged.
         /// </summary>
-        protected void CommonConstruct(DataItemType diType = DataItemType.Invalid)
+        protected void CommonConstruct(DataItemType diType = DataItemType.Null)
         {
             {
                 switch (diType)
@@ -73,19 +74,19 @@
                     default:
                         ConstType = diType;
                         break;
-                    case DataItemType.Char:
-                        ConstType = DataItemType.CharConst;
+                    case DataItemType.Ascii:
+                        ConstType = DataItemType.AsciiConst;
                         break;
     
                     case DataItemType.Byte:
                         ConstType = DataItemType.ByteConst;
                         break;
     
-                    case DataItemType.AnalogInput:
-                        ConstType = DataItemType.LongConst;
+                    case DataItemType.Ain:
+                        ConstType = DataItemType.IntegerConst;
                         break;
     
-                    case DataItemType.DiscreteInput:
+                    case DataItemType.Input:
                         ConstType = DataItemType.BitConst;
                         break;
     
@@ -93,15 +94,15 @@
                         ConstType = DataItemType.FloatConst;
                         break;
     
-                    case DataItemType.Bit:
+                    case DataItemType.Flag:
                         ConstType = DataItemType.BitConst;
                         break;
     
-                    case DataItemType.Integer:
-                        ConstType = DataItemType.LongConst;
+                    case DataItemType.Number:
+                        ConstType = DataItemType.IntegerConst;
                         break;
     
-                    case DataItemType.DiscreteOutput:
+                    case DataItemType.Output:
                         ConstType = DataItemType.BitConst;
                         break;
     
@@ -110,7 +111,7 @@
                         break;
     
                     case DataItemType.Timer:
-                        ConstType = DataItemType.LongConst;
+                        ConstType = DataItemType.IntegerConst;
                         break;
                 }
                 _constFormat = "{0}";
@@ -124,8 +125,8 @@
                 switch (ConstType)
                 {
                     case DataItemType.ByteConst:
-                    case DataItemType.LongConst:
-                    case DataItemType.CharConst:
+                    case DataItemType.IntegerConst:
+                    case DataItemType.AsciiConst:
                         _originalText = "0";
                         break;
                     case DataItemType.FloatConst:
@@ -147,14 +148,14 @@
         /// Parses csValue as a literal of the given type. If parsing fails, it reports a severe
         /// error and keeps the zero value that CommonConstruct set.
         /// </summary>
-        public CConstItemRef(DataItemType diType, String csValue, COID.FieldEncode fieldEncoding = COID.FieldEncode.none)
+        public CConstItemRef(DataItemType diType, String csValue, COID.FieldEncode fieldEncoding = COID.FieldEncode.None)
         {
             CommonConstruct(diType);
             _originalText = csValue;
   
             switch(ConstType)
             {
-                case DataItemType.CharConst:
+                case DataItemType.AsciiConst:
                     // The caller must pass a quoted character such as 'A'. Index 1 is the
                     // character between the quotes. A string shorter than two characters throws.
                     _byteValue = (byte)csValue[1];
@@ -183,7 +184,7 @@
                 case DataItemType.StringConst:
                     _stringValue = _originalText;
                     break;
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                 case DataItemType.BitConst:
                     if (!int.TryParse(csValue, out _longValue))
                         LantalorError.CError32(LantalorError.Severity.Severe, "Error parsing " + csValue + " as an integer.", false);
@@ -230,9 +231,9 @@
         /// Infers the type from the literal text itself. csValue must not be empty, because
         /// csValue[0] throws on an empty string.
         /// </summary>
-        public CConstItemRef(String csValue, COID.FieldEncode fieldEncoding = COID.FieldEncode.none)
+        public CConstItemRef(String csValue, COID.FieldEncode fieldEncoding = COID.FieldEncode.None)
         {
-            CommonConstruct(DataItemType.Invalid);
+            CommonConstruct(DataItemType.Null);
             _originalText = csValue;
             // The first character selects the form. A quote means a byte character literal, a '|'
             // means a string in expression form, and anything else is a keyword or a number.
@@ -282,7 +283,7 @@
                     {
                         if (!int.TryParse(csValue.Substring(2), System.Globalization.NumberStyles.HexNumber, null, out _longValue))
                             LantalorError.CError32(LantalorError.Severity.Severe, "Error parsing " + csValue + " as hex number.", false);
-                        ConstType = DataItemType.LongConst;
+                        ConstType = DataItemType.IntegerConst;
                         // The hex digit count sets a fixed width, so leading zeros survive. For
                         // example, "0x00FF" has length 6, which gives "0x{0:x4}" and renders as
                         // "0x00ff".
@@ -292,7 +293,7 @@
                     {
                         if (!int.TryParse(csValue, out _longValue))
                             LantalorError.CError32(LantalorError.Severity.Severe, "Error parsing " + csValue + " as an integer.", false);
-                        ConstType = DataItemType.LongConst;
+                        ConstType = DataItemType.IntegerConst;
                     }
                     break;
             }
@@ -304,7 +305,7 @@
         /// </summary>
         public CConstItemRef(CConstItemRef constRef)
         {
-            CommonConstruct(DataItemType.Invalid);
+            CommonConstruct(DataItemType.Null);
             if(null != constRef)
             {
                 _longValue   = constRef._longValue;
@@ -317,14 +318,14 @@
   
         public CConstItemRef(int lValue)
         {
-            CommonConstruct(DataItemType.Invalid);
-            ConstType = DataItemType.LongConst;
+            CommonConstruct(DataItemType.Null);
+            ConstType = DataItemType.IntegerConst;
             _longValue = lValue;
         }
         
         public CConstItemRef(double dValue)
         {
-            CommonConstruct(DataItemType.Invalid);
+            CommonConstruct(DataItemType.Null);
             ConstType = DataItemType.FloatConst;
             _floatValue = dValue;
             // Only the double constructor records the original text. The int and byte constructors
@@ -334,7 +335,7 @@
   
         public CConstItemRef(Byte btValue)
         {
-            CommonConstruct(DataItemType.Invalid);
+            CommonConstruct(DataItemType.Null);
             ConstType = DataItemType.ByteConst;
             _byteValue = btValue;
         }
@@ -360,7 +361,7 @@
             EmptyValues();
             // After Clear, Validate reports this constant as empty, because Invalid is not one of
             // its accepted types.
-            ConstType = DataItemType.Invalid;
+            ConstType = DataItemType.Null;
         }
   
         /// <summary>
@@ -371,7 +372,7 @@
             String csRetVal = "????";
             switch(ConstType)
             {
-                case DataItemType.CharConst:
+                case DataItemType.AsciiConst:
                     csRetVal = String.Format("char:{0}",_byteValue);
                     break;
                 case DataItemType.BitConst:
@@ -383,16 +384,16 @@
                 case DataItemType.FloatConst:
                     csRetVal = String.Format("dbl:{0}",_floatValue);
                     break;
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                     csRetVal = String.Format("int:{0}",_longValue);
                     break;
                  case DataItemType.StringConst:
                     csRetVal = "str:" + _stringValue;
                     break;
-                 case DataItemType.DateConst:
+                 case DataItemType.CurrentDate:
                     csRetVal = "CurrentDate";
                     break;
-                case DataItemType.TimeConst:
+                case DataItemType.CurrentTime:
                                                 csRetVal = "CurrentTime";
                     break;
             }
@@ -408,7 +409,7 @@
             switch(ConstType)
             {
                 case DataItemType.Enum:
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                     return String.Format(_constFormat, _longValue);
                 case DataItemType.BitConst:
                     return String.Format("{0,1}", _longValue);
@@ -420,28 +421,28 @@
                     return String.Format(_constFormat, _floatValue);
                 case DataItemType.StringConst:
                     return _stringValue == null ? "" : _stringValue;
-                case DataItemType.DateConst:
+                case DataItemType.CurrentDate:
                     return "Current Date";
-                case DataItemType.YearFieldConst:
+                case DataItemType.CurrentYear:
                     return "Year";
-                case DataItemType.MonthFieldConst:
+                case DataItemType.CurrentMonth:
                     return "Month";
-                case DataItemType.DayOfMonthFieldConst:
+                case DataItemType.CurrentDOM:
                     return "DayOfMonth";
-                case DataItemType.TimeConst:
+                case DataItemType.CurrentTime:
                     return "Current Time";
-                case DataItemType.HourFieldConst:
+                case DataItemType.CurrentHour:
                     return "Hour";
-                case DataItemType.MinuteFieldConst:
+                case DataItemType.CurrentMinute:
                      return "Minute";
-                case DataItemType.SecondFieldConst:
+                case DataItemType.CurrentSecond:
                     return "Second";
-                case DataItemType.DayOfWeekFieldConst:
+                case DataItemType.CurrentDOW:
                     return "DayOfWeek";
-                case DataItemType.DateTimeConst:
+                case DataItemType.CurrentDateTime:
                     return "Current DateTime";
-                case DataItemType.UByte:
-                case DataItemType.CharConst:
+                case DataItemType.Byte:
+                case DataItemType.AsciiConst:
                     return String.Format("0x{0:x2}", _byteValue);
             }
             return "????????????????";
@@ -452,7 +453,7 @@
         /// string-only constructor parses back: quoted bytes, "|~...~|" strings and hex or decimal
         /// numbers.
         /// </summary>
-        public override String GetStringForExpression(COID.FieldEncode fieldEncode = COID.FieldEncode.none)
+        public override String GetStringForExpression(COID.FieldEncode fieldEncode = COID.FieldEncode.None)
         {
             // SetConstantValue can leave the format empty. An empty format would render every
             // value as "", so it falls back to plain "{0}".
@@ -460,9 +461,9 @@
                 _constFormat = "{0}";
             switch (ConstType)
             {
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                 case DataItemType.Enum:
-                case DataItemType.UByte:
+                case DataItemType.Byte:
                     return string.Format(_constFormat, _longValue);
                 case DataItemType.BitConst:
                     // Only the lowest bit is written, so a stored value of 3 appears as 1.
@@ -473,16 +474,16 @@
                     return String.Format(_constFormat, _floatValue);
                 case DataItemType.StringConst:
                     return "|~" + _stringValue + "~|";
-                case DataItemType.DateConst:
+                case DataItemType.CurrentDate:
                     return "Date";
-                case DataItemType.TimeConst:
+                case DataItemType.CurrentTime:
                     return "Time";
-                case DataItemType.CharConst:
+                case DataItemType.AsciiConst:
                     return String.Format("'{0}'", (char)_byteValue);
             }
             // Any type without a case is reported as an internal error before the placeholder is
             // returned.
-            LantalorError.CError32(LantalorError.Severity.Severe, Resources.Project_Resources.IDS_INTERNAL_ERROR, false);
+            LantalorError.CError32(LantalorError.Severity.Severe, Project_Resources.IDS_INTERNAL_ERROR, false);
             return "????????????????";
         }
   
@@ -492,7 +493,7 @@
             switch(ConstType)
             {
                 case DataItemType.Enum:
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                     csRetVal = String.Format(_constFormat, _longValue);
                     break;
                 case DataItemType.BitConst:
@@ -507,38 +508,38 @@
                 case DataItemType.StringConst:
                     csRetVal = "\"" + _stringValue + "\"";
                     break;
-                case DataItemType.DateConst:
+                case DataItemType.CurrentDate:
                     csRetVal = "Current Date";
                     break;
-                case DataItemType.YearFieldConst:
+                case DataItemType.CurrentYear:
                     csRetVal = "Year";
                     break;
-                case DataItemType.MonthFieldConst:
+                case DataItemType.CurrentMonth:
                     csRetVal = "Month";
                     break;
-                case DataItemType.DayOfMonthFieldConst:
+                case DataItemType.CurrentDOM:
                     csRetVal = "DayOfMonth";
                     break;
-                case DataItemType.TimeConst:
+                case DataItemType.CurrentTime:
                     csRetVal = "Current Time";
                     break;
-                case DataItemType.HourFieldConst:
+                case DataItemType.CurrentHour:
                     csRetVal = "Hour";
                     break;
-                case DataItemType.MinuteFieldConst:
+                case DataItemType.CurrentMinute:
                     csRetVal = "Minute";
                     break;
-                case DataItemType.SecondFieldConst:
+                case DataItemType.CurrentSecond:
                     csRetVal = "Second";
                     break;
-                case DataItemType.DayOfWeekFieldConst:
+                case DataItemType.CurrentDOW:
                     csRetVal = "DayOfWeek";
                     break;
-                case DataItemType.DateTimeConst:
+                case DataItemType.CurrentDateTime:
                                                 csRetVal = "Current DateTime";
                     break;
-                case DataItemType.UByte:
-                case DataItemType.CharConst:
+                case DataItemType.Byte:
+                case DataItemType.AsciiConst:
                     csRetVal = String.Format("0x{0:x2}",_byteValue);
                     break;
             }
@@ -552,12 +553,12 @@
   
         public override FieldType GetFieldIndicator()
         {
-            return FieldType.invalid;		// No field.
+            return FieldType.None;		// No field.
         }
   
         public override DataItemType GetTypeOfArray()
         {
-            return DataItemType.Invalid;
+            return DataItemType.Null;
         }
   
         public override bool OffsetDataItems(COffsetInfo pOffsetInfo)
@@ -584,7 +585,7 @@
         /// bytes, then any address conversion, then an optional push. Strings use PUSHSTRING and
         /// every other type uses PUSHSTACK. Returns the number of entries added by this call.
         /// </summary>
-        public override uint TokenizeStandardLoad(CLantalorStack tokenStack, bool bPush = true, LoadHint nHint = LoadHint.none)
+        public override uint TokenizeStandardLoad(CLantalorStack tokenStack, bool bPush = true, LoadHint nHint = LoadHint.None)
         {
             tokenStack.SetStartCount();
             var loadToken = GetLoadToken(nHint);
@@ -592,14 +593,14 @@
             TokenizeItemRef(tokenStack);
             TokenizeConversion(tokenStack, nHint);
             if(bPush)
-                tokenStack.Add(IsString ? Token.PUSHSTRING : Token.PUSHSTACK);
+                tokenStack.Add(IsString ? Token.PushString : Token.PUSH);
             return tokenStack.GetCountFromStart();
         }
         /// <summary>
         /// A constant cannot be a store target, so this only raises a debug assertion and adds
         /// nothing.
         /// </summary>
-        public override uint TokenizeStandardStore(CLantalorStack buf, bool bPush = true, LoadHint nHint = LoadHint.none)
+        public override uint TokenizeStandardStore(CLantalorStack buf, bool bPush = true, LoadHint nHint = LoadHint.None)
         {
             App.DebugAssert(false, "CError::Severe, IDS_INTERNAL_ERROR");
             return 0;
@@ -613,10 +614,10 @@
         {
             switch (ConstType)
             {
-                case DataItemType.DateConst:
-                    return new CRTID(DataItemType.DateConst, 0);
-                case DataItemType.TimeConst:
-                    return new CRTID(DataItemType.TimeConst, 0);
+                case DataItemType.CurrentDate:
+                    return new CRTID(DataItemType.CurrentDate, 0);
+                case DataItemType.CurrentTime:
+                    return new CRTID(DataItemType.CurrentTime, 0);
                 default:
                     return new CRTID(ConstType, 0);
             }
@@ -686,16 +687,16 @@
         /// write the raw RTID, so _rtid must have been set by the keyword lookup, otherwise this
         /// throws. Any other type reports an internal error and returns 0.
         /// </summary>
-        public override uint TokenizeItemRef(CLantalorStack tokenStack, LoadHint loadHint = LoadHint.none)
+        public override uint TokenizeItemRef(CLantalorStack tokenStack, LoadHint loadHint = LoadHint.None)
         {
             tokenStack.SetStartCount();
             switch (ConstType)
             {
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                     tokenStack.AddInt32(_longValue);
                     break;
                 case DataItemType.ByteConst:
-                case DataItemType.CharConst:
+                case DataItemType.AsciiConst:
                     tokenStack.AddUInt16(_byteValue); ;
                     break;
                 case DataItemType.FloatConst:
@@ -704,19 +705,19 @@
                 case DataItemType.StringConst:
                     tokenStack.AddString(_stringValue);
                     break;
-                case DataItemType.DateConst:
-                case DataItemType.TimeConst:
-                case DataItemType.YearFieldConst:
-                case DataItemType.MonthFieldConst:
-                case DataItemType.DayOfMonthFieldConst:
-                case DataItemType.HourFieldConst:
-                case DataItemType.MinuteFieldConst:
-                case DataItemType.SecondFieldConst:
-                case DataItemType.DayOfWeekFieldConst:
+                case DataItemType.CurrentDate:
+                case DataItemType.CurrentTime:
+                case DataItemType.CurrentYear:
+                case DataItemType.CurrentMonth:
+                case DataItemType.CurrentDOM:
+                case DataItemType.CurrentHour:
+                case DataItemType.CurrentMinute:
+                case DataItemType.CurrentSecond:
+                case DataItemType.CurrentDOW:
                     tokenStack.AddUInt32(_rtid.RawValue);
                     break;
                 default:
-                    LantalorError.CError32(LantalorError.Severity.Severe, Resources.Project_Resources.IDS_INTERNAL_ERROR, false);
+                    LantalorError.CError32(LantalorError.Severity.Severe, Project_Resources.IDS_INTERNAL_ERROR, false);
                     return 0;
             }
             return tokenStack.GetCountFromStart();
@@ -725,22 +726,22 @@
         /// The current date and time are read through PUSHPEEKVALUE with a fixed operand. Every
         /// other type is loaded as PUSHT2VALUE followed by its normal operand.
         /// </summary>
-        public override uint TokenizeItemRef(CLantalorStack tokenStack, Token loadToken, LoadHint loadHint = LoadHint.none)
+        public override uint TokenizeItemRef(CLantalorStack tokenStack, Token loadToken, LoadHint loadHint = LoadHint.None)
         {
             tokenStack.SetStartCount();
-            if (ConstType == DataItemType.DateConst)
+            if (ConstType == DataItemType.CurrentDate)
             {
-                tokenStack.Add(Token.PUSHPEEKVALUE);
+                tokenStack.Add(Token.LoadDWORD);
                 tokenStack.AddUInt32(0x240000);
             }
-            else if (ConstType == DataItemType.TimeConst)
+            else if (ConstType == DataItemType.CurrentTime)
             {
-                tokenStack.Add(Token.PUSHPEEKVALUE);
+                tokenStack.Add(Token.LoadDWORD);
                 tokenStack.AddUInt32(0x250000);
             }
             else
             {
-                tokenStack.Add(Token.PUSHT2VALUE);
+                tokenStack.Add(Token.LoadDValue);
                 TokenizeItemRef(tokenStack, loadHint);
             }
             return tokenStack.GetCountFromStart();
@@ -749,70 +750,67 @@
         /// <summary>
         /// A type without a case reports an internal error and returns token 0.
         /// </summary>
-        public override Token GetLoadToken(LoadHint nHint = LoadHint.none)
+        public override Token GetLoadToken(LoadHint nHint = LoadHint.None)
         {
             switch (ConstType)
             {
-                case DataItemType.LongConst:
-                    return Token.PUSHT2VALUE;
+                case DataItemType.IntegerConst:
+                    return Token.LoadDValue;
                 case DataItemType.ByteConst:
-                case DataItemType.CharConst:
-                    return Token.PUSHT1VALUE;
-                case DataItemType.DateConst:
-                case DataItemType.TimeConst:
-                    return Token.PUSHDATETIMEVALUE;
+                case DataItemType.AsciiConst:
+                    return Token.LoadValue;
+                case DataItemType.CurrentDate:
+                case DataItemType.CurrentTime:
+                    return Token.LoadDWORD;
                 case DataItemType.FloatConst:
-                    return Token.PUSHFLOATVALUE;
+                    return Token.LoadFValue;
                 case DataItemType.StringConst:
-                    return Token.PUSHSTRINGVALUE;
-                case DataItemType.YearFieldConst:
-                    return Token.PUSHPEEKVALUE;
-                case DataItemType.MonthFieldConst:
-                case DataItemType.DayOfMonthFieldConst:
-                case DataItemType.HourFieldConst:
-                case DataItemType.MinuteFieldConst:
-                case DataItemType.SecondFieldConst:
-                case DataItemType.DayOfWeekFieldConst:
-                    return Token.PEEKVALUE;
+                    return Token.LoadSValue;
+                case DataItemType.CurrentYear:
+                    return Token.LoadDWORD;
+                case DataItemType.CurrentMonth:
+                case DataItemType.CurrentDOM:
+                case DataItemType.CurrentHour:
+                case DataItemType.CurrentMinute:
+                case DataItemType.CurrentSecond:
+                case DataItemType.CurrentDOW:
+                    return Token.LoadDWORD;
             }
-            LantalorError.CError32(LantalorError.Severity.Severe, Resources.Project_Resources.IDS_INTERNAL_ERROR, false);
+            LantalorError.CError32(LantalorError.Severity.Severe, Project_Resources.IDS_INTERNAL_ERROR, false);
             return 0;
         }
         /// <summary>
         /// Cases are keyed on variable types, which CommonConstruct never leaves in ConstType. For
         /// every constant type this therefore falls through to DEBUG_BREAK.
         /// </summary>
-        public override Token GetSaveToken(LoadHint nHint = LoadHint.none)
+        public override Token GetSaveToken(LoadHint nHint = LoadHint.None)
         {
             switch (ConstType)
             {	
-                case DataItemType.Bit:
-                    return Token.POPT1VALUE;			
-                case DataItemType.DiscreteInput:
-                case DataItemType.DiscreteOutput:
-                    return Token.POPT2VALUE;
+                case DataItemType.Flag:
+                    return Token.SAVEBIT;			
+                case DataItemType.Input:
+                case DataItemType.Output:
+                    return Token.SAVEBIT;
                 case DataItemType.Timer:
                     return Token.DEBUG_BREAK;
-                case DataItemType.AnalogInput:
+                case DataItemType.Ain:
                     if (nHint.HasFlag(LoadHint.AO8))
-                        return Token.POPR2VALUEAO8;
-                    return Token.POPR2VALUEAREF;
-                case DataItemType.AnalogOutput:
+                        return Token.SAVEWORD;
+                    return Token.SAVEWORD;
+                case DataItemType.Aout:
                     if (nHint.HasFlag(LoadHint.AO8))
-                        return Token.POPR2VALUEAO8;
-                    return Token.POPR2VALUEREF;
-                case DataItemType.Integer:
-                    return Token.POPR2VALUEAID;
+                        return Token.SAVEWORD;
+                    return Token.SAVEWORD;
+                case DataItemType.Number:
+                    return Token.SAVEDWORD;
 
                 case DataItemType.Byte:
-                    return Token.POPR2VALUEAIP;
+                    return Token.SAVEWORD;
                 case DataItemType.Float:
-                    return Token.POPFLOATVALUE;
+                    return Token.SAVEFLOAT;
                 case DataItemType.String:
-                    return Token.POPSTRING;
-                case DataItemType.Controller:	//Can't really save out		
-                case DataItemType.Program:	//Can't really save out	
-                    return Token.DEBUG_BREAK;			
+                    return Token.SAVESTR;
                 default:
                     return Token.DEBUG_BREAK;
             }
@@ -827,28 +825,26 @@
         {
             switch (ConstType)
             {
-                case DataItemType.Bit:
-                case DataItemType.DiscreteInput:
-                case DataItemType.DiscreteOutput:
-                case DataItemType.Program:
-                case DataItemType.Packed:
+                case DataItemType.Flag:
+                case DataItemType.Input:
+                case DataItemType.Output:
                     break;
                 case DataItemType.Timer:
-                case DataItemType.AnalogInput:
-                case DataItemType.AnalogOutput:
-                case DataItemType.Integer:
+                case DataItemType.Ain:
+                case DataItemType.Aout:
+                case DataItemType.Number:
                 case DataItemType.Byte:
                 case DataItemType.Counter:
-                case DataItemType.LongConst:
-                case DataItemType.DateConst:
-                case DataItemType.TimeConst:
-                case DataItemType.YearFieldConst:
-                case DataItemType.MonthFieldConst:
-                case DataItemType.DayOfMonthFieldConst:
-                case DataItemType.HourFieldConst:
-                case DataItemType.MinuteFieldConst:
-                case DataItemType.SecondFieldConst:
-                case DataItemType.DayOfWeekFieldConst:
+                case DataItemType.IntegerConst:
+                case DataItemType.CurrentDate:
+                case DataItemType.CurrentTime:
+                case DataItemType.CurrentYear:
+                case DataItemType.CurrentMonth:
+                case DataItemType.CurrentDOM:
+                case DataItemType.CurrentHour:
+                case DataItemType.CurrentMinute:
+                case DataItemType.CurrentSecond:
+                case DataItemType.CurrentDOW:
                     if (nHint.HasFlag(LoadHint.LookUpAddress) ||
                         nHint.HasFlag(LoadHint.myDi))
                         tokenStack.Add(Token.PUSHMYADDR2);
@@ -860,8 +856,6 @@
                     break;
                 case DataItemType.String:
                 case DataItemType.StringConst:
-                    break;
-                case DataItemType.Controller:
                     break;
             }
         }
@@ -880,10 +874,10 @@
             switch(ConstType)
             {
                 case DataItemType.ByteConst:
-                case DataItemType.LongConst:
-                case DataItemType.CharConst:
-                case DataItemType.DateConst:
-                case DataItemType.TimeConst:
+                case DataItemType.IntegerConst:
+                case DataItemType.AsciiConst:
+                case DataItemType.CurrentDate:
+                case DataItemType.CurrentTime:
                 case DataItemType.FloatConst:
                 case DataItemType.StringConst:
                     break;
@@ -891,7 +885,7 @@
                 default:
                     ValidateError( mode
                                  , context
-                                 , Resources.FlowWorks_Resources.WARNING_DATA_ITEM_IS_EMPTY
+                                 , FlowWorks_Resources.WARNING_DATA_ITEM_IS_EMPTY
                                  , Severity.Warning);
                     bRet = false;
                     break;
@@ -899,7 +893,7 @@
             return bRet;
         }
   
-        public override bool ValidateLocalsAndParams(ValidateMode mode, CompilerContext context, ToolType eTool = ToolType.FLOWWORKS, Validation validateFlags = Validation.Standard)
+        public override bool ValidateLocalsAndParams(ValidateMode mode, CompilerContext context, ToolType eTool = ToolType.FlowView, Validation validateFlags = Validation.Standard)
         {
             return true;
         }
@@ -907,7 +901,7 @@
         public override bool ValidateArrayIndex(ValidateMode mode, CompilerContext context, ToolType eTool, Validation validateFlags = Validation.Standard)
         {
             // Only an integer constant is valid as an array index.
-            return DataItemType.LongConst == ConstType;
+            return DataItemType.IntegerConst == ConstType;
         }
         /// <summary>
         /// Negates a numeric value in place. _originalText gets one more leading '-' on each call,
@@ -919,29 +913,27 @@
         {
             switch(ConstType)
             {
-                case DataItemType.Integer:
+                case DataItemType.Number:
                 case DataItemType.Enum:
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                     _longValue = -_longValue;
                     _originalText = "-" + _originalText;
                     break;
                 case DataItemType.Float:
                 case DataItemType.FloatConst:
-                case DataItemType.DoubleConst:
                     _floatValue = -_floatValue;
                     _originalText = "-" + _originalText;
                     break;
-                case DataItemType.Char:
+                case DataItemType.Ascii:
                 case DataItemType.Byte:
                 case DataItemType.ByteConst:
-                case DataItemType.CharConst:
-                case DataItemType.UByte:
+                case DataItemType.AsciiConst:
                     break;
                 case DataItemType.String:
                     break;
                 case DataItemType.StringConst:
                     break;
-                case DataItemType.TimerConst:
+                case DataItemType.Timer:
                     break;
             }
         }
@@ -958,8 +950,8 @@
                 case DataItemType.ByteConst:
                     _byteValue = (byte)~_byteValue;
                     break;
-                case DataItemType.Integer:
-                case DataItemType.LongConst:
+                case DataItemType.Number:
+                case DataItemType.IntegerConst:
                 case DataItemType.Enum:
                     _longValue = ~_longValue;
                     break;
@@ -1033,7 +1025,7 @@
                 case DataItemType.StringConst:
                     _stringValue = csValue;
                     break;
-                case DataItemType.CharConst:
+                case DataItemType.AsciiConst:
                     _byteValue = (byte)csValue[0];
                     _constFormat = "{0}";
                     break;
@@ -1048,7 +1040,7 @@
                     }
                     App.DebugAssert(bRet);
                     break;
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                     if (csValue.ToLower().StartsWith("0x")){
                         bRet = int.TryParse(csValue.Substring(2), System.Globalization.NumberStyles.HexNumber, null, out _longValue);
                         if (bRet) _constFormat = String.Format("{{0:{0}}}", csValue.Length - 1);
@@ -1088,7 +1080,7 @@
         public void SetLongConstantValue(int lVal)
         {
             EmptyValues();
-            SetType(DataItemType.LongConst);
+            SetType(DataItemType.IntegerConst);
             _longValue = lVal;
         }
   
@@ -1117,7 +1109,7 @@
             bool fRet = false;
             switch (ConstType)
             {
-                case DataItemType.LongConst:
+                case DataItemType.IntegerConst:
                     if (DataItemType.FloatConst == eToType)
                     {
                         double t = _longValue;
@@ -1127,12 +1119,12 @@
                     }
                     break;
                 case DataItemType.FloatConst:
-                    if (DataItemType.LongConst == eToType)
+                    if (DataItemType.IntegerConst == eToType)
                     {
                         // The cast truncates toward zero, so 2.9 becomes 2 and -2.9 becomes -2.
                         int b = (int)_floatValue;
                         _longValue = b;
-                        ConstType = DataItemType.LongConst;
+                        ConstType = DataItemType.IntegerConst;
                         fRet = true;
                     }
                     break;

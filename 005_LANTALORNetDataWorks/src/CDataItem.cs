@@ -114,7 +114,7 @@ namespace LANTALOR.Net.DataWorks
 		{
 			get
 			{
-				if (RootType == DataItemType.LOCAL_DI || RootType == DataItemType.PARAM_DI)
+				if (RootType == DataItemType.Local || RootType == DataItemType.Param)
 					return (DataItemType)OID.Info3;
 				return RootType;
 			}
@@ -127,7 +127,7 @@ namespace LANTALOR.Net.DataWorks
 		{
 			get
 			{
-				if (RootType == DataItemType.PARAM_DI || RootType == DataItemType.LOCAL_DI)
+				if (RootType == DataItemType.Param || RootType == DataItemType.Local)
 					return OID.RootType;
 				return BaseType;
 			}
@@ -145,28 +145,28 @@ namespace LANTALOR.Net.DataWorks
 		/// </summary>
 		public static Dictionary<DataItemType, DataItemFilter> DIFilter = new Dictionary<DataItemType, DataItemFilter>
 		{
-			{ DataItemType.ARRAY_DI, DataItemFilter.NDI_FILTER_ARRAY },
-			{ DataItemType.BYTE_DI, DataItemFilter.NDI_FILTER_BYTE },
-			{ DataItemType.FLAG_DI, DataItemFilter.NDI_FILTER_IO },
-			{ DataItemType.COUNTER_DI, DataItemFilter.NDI_FILTER_COUNTER },
-			{ DataItemType.FLOAT_DI, DataItemFilter.NDI_FILTER_FLOAT },
-			{ DataItemType.INPUT_DI, DataItemFilter.NDI_FILTER_INPUT },
-			{ DataItemType.LOCAL_DI, DataItemFilter.NDI_FILTER_LOCAL },
-			{ DataItemType.NUMBER_DI, DataItemFilter.NDI_FILTER_NUMBER },
-			{ DataItemType.OUTPUT_DI, DataItemFilter.NDI_FILTER_OUTPUT },
-			{ DataItemType.PARAM_DI, DataItemFilter.NDI_FILTER_PARAM },
-			{ DataItemType.REGISTER_DI, DataItemFilter.NDI_FILTER_REGISTER },
-			{ DataItemType.STRING_DI, DataItemFilter.NDI_FILTER_STRING },
-			{ DataItemType.SYSTEM_DI, DataItemFilter.NDI_FILTER_SYSTEM },
-			{ DataItemType.TIMER_DI, DataItemFilter.NDI_TIMER },
-			{ DataItemType.TIMER_T_DI, DataItemFilter.NDI_TIMER },
-			{ DataItemType.TIMER_TMR_DI, DataItemFilter.NDI_TIMER },
-			{ DataItemType.TIMER_TMRA_DI, DataItemFilter.NDI_TIMER },
-			{ DataItemType.CONSTANT_I_DI, DataItemFilter.NDI_FILTER_CONSTANT },
-			{ DataItemType.CONSTANT_A_DI, DataItemFilter.NDI_FILTER_CONSTANT },
-			{ DataItemType.CONSTANT_T_DI, DataItemFilter.NDI_FILTER_CONSTANT },
-			{ DataItemType.CONSTANT_F_DI, DataItemFilter.NDI_FILTER_CONSTANT },
-			{ DataItemType.STR_CONST_DI, DataItemFilter.NDI_CONST_STRING },
+			{ DataItemType.Array, DataItemFilter.Array },
+			{ DataItemType.Byte, DataItemFilter.Byte },
+			{ DataItemType.Flag, DataItemFilter.Flag },
+			{ DataItemType.Counter, DataItemFilter.Counter },
+			{ DataItemType.Float, DataItemFilter.Float },
+			{ DataItemType.Input, DataItemFilter.Input },
+			{ DataItemType.Local, DataItemFilter.Local },
+			{ DataItemType.Number, DataItemFilter.Number },
+			{ DataItemType.Output, DataItemFilter.Output },
+			{ DataItemType.Param, DataItemFilter.Param },
+			{ DataItemType.Register, DataItemFilter.Register },
+			{ DataItemType.String, DataItemFilter.String },
+			{ DataItemType.System, DataItemFilter.System },
+			{ DataItemType.Timer, DataItemFilter.Timer },
+			{ DataItemType.OffDelayTimer, DataItemFilter.Timer },
+			{ DataItemType.OnDelayTimer, DataItemFilter.Timer },
+			{ DataItemType.RetentiveTimer, DataItemFilter.Timer },
+			{ DataItemType.IntegerConst, DataItemFilter.Constant },
+			{ DataItemType.AsciiConst, DataItemFilter.Constant },
+			{ DataItemType.ByteConst, DataItemFilter.Constant },
+			{ DataItemType.FloatConst, DataItemFilter.Constant },
+			{ DataItemType.StringConst, DataItemFilter.StringConst },
 		};
 		public CDataItem Parent { get; set; }
 
@@ -187,7 +187,7 @@ namespace LANTALOR.Net.DataWorks
 		{
 			get
 			{
-				if (DataType == DataItemType.FLOAT_DI && double.TryParse(InitValueString, out double d))
+				if (DataType == DataItemType.Float && double.TryParse(InitValueString, out double d))
 				{
 					return d;
 				}
@@ -206,7 +206,7 @@ namespace LANTALOR.Net.DataWorks
 		{
 			get
 			{
-				if (DataType != DataItemType.FLOAT_DI && DataType != DataItemType.STRING_DI && int.TryParse(InitValueString, out int i))
+				if (DataType != DataItemType.Float && DataType != DataItemType.String && int.TryParse(InitValueString, out int i))
 				{
 					return i;
 				}
@@ -221,7 +221,7 @@ namespace LANTALOR.Net.DataWorks
 		{
 			get
 			{
-				if (DataType == DataItemType.STRING_DI)
+				if (DataType == DataItemType.String)
 					return InitValueString;
 				return "";
 			}
@@ -243,11 +243,11 @@ namespace LANTALOR.Net.DataWorks
 		{
 			switch (BaseType)
 			{
-				case DataItemType.STRING_DI:
+				case DataItemType.String:
 					return _initialStringValue;
-				case DataItemType.DIGITAL_DI:
+				case DataItemType.Input:
 					return "";
-				case DataItemType.FLOAT_DI:
+				case DataItemType.Float:
 					return _initialDataValue.IsZero() ? "0" : InitValueString;
 				default:
 					return InitValueString;
@@ -327,12 +327,12 @@ namespace LANTALOR.Net.DataWorks
 			RTID = new CRTID();
 			IOMapping = "";
 			MaxStringLen = 0;
-			ArrayType = DataItemType.UNDEFINED_DI;
+			ArrayType = DataItemType.Null;
 			ArrayRTID = new CRTID();
 			ArrayDims = 0;
 			_arraySize = "";
 			ArraySize = 0;
-			PassBy = ParamPassBy.UNDEFINED;
+			PassBy = ParamPassBy.Undefined;
 		}
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace LANTALOR.Net.DataWorks
         public CDataItem(LantalorDataSet lantalorDS, DataItemType baseType, DataItemType rootType, int index, int arraySize = 0)
 		{
 			Row = lantalorDS.DV_DataItem.NewDV_DataItemRow();
-			OID = new COID(ObjectType.OT_DATAITEM, (byte)baseType, (byte)rootType, (uint)index);
+			OID = new COID(ObjectType.DataItem, (byte)baseType, (byte)rootType, (uint)index);
 			FCOID = new COID();
 			LogicalIndex = 0;
 			Tagname = "";
@@ -355,12 +355,12 @@ namespace LANTALOR.Net.DataWorks
 			RTID = new CRTID();
 			IOMapping = "";
 			MaxStringLen = 0;
-			ArrayType = baseType == DataItemType.ARRAY_DI ? rootType : DataItemType.UNDEFINED_DI;
+			ArrayType = baseType == DataItemType.Array ? rootType : DataItemType.Null;
 			ArrayRTID = new CRTID();
 			ArrayDims = arraySize == 0 ? 0 : 1;
 			_arraySize = arraySize == 0 ? "" : $"{arraySize}";
 			ArraySize = GetArraySize();
-			PassBy = ParamPassBy.UNDEFINED;
+			PassBy = ParamPassBy.Undefined;
 		}
         /// <summary>
         /// The typed setters below write the parsed hex back into the row. AcceptChanges afterwards
@@ -380,7 +380,7 @@ namespace LANTALOR.Net.DataWorks
 
 			// The base type picks which single member of _initialDataValue is filled. Text that
 			// does not parse leaves that member as it was.
-			if (BaseType == DataItemType.FLOAT_DI)
+			if (BaseType == DataItemType.Float)
 			{
                 if (double.TryParse(_initialStringValue, out double d))
                     _initialDataValue.fFloatValue = d;
@@ -478,8 +478,8 @@ namespace LANTALOR.Net.DataWorks
 		static public COID GenerateTypeOID(DataItemType diType)
 		{
 			if (IsStruct(diType))
-				return new COID(ObjectType.OT_TYPE, (byte)DataItemType.STRUCT_DI, (byte)diType, 0);
-			return new COID(ObjectType.OT_TYPE, (byte)diType, (byte)diType, 0);
+				return new COID(ObjectType.DataTypeDef, (byte)DataItemType.Struct, (byte)diType, 0);
+			return new COID(ObjectType.DataTypeDef, (byte)diType, (byte)diType, 0);
 		}
 		public string ToStringHeader()
 		{
@@ -490,7 +490,7 @@ namespace LANTALOR.Net.DataWorks
 			if (this.IsArrayEx())
 				return string.Format("OID:{0:x16} {1,5} RTID:{2:x8} Start:{3:X8} {4}",
 					OID.RawValue, DisplayOrder, RTID.RawValue, ArrayRTID.RawValue, Tagname);
-			if (RootType == DataItemType.STRING_DI)
+			if (RootType == DataItemType.String)
 				return string.Format("OID:{0:x16} {1,5} RTID:{2:x8}, {3}, {4}",
 					OID.RawValue, DisplayOrder, RTID.RawValue, MaxStringLen, Tagname);
 			return string.Format("OID:{0:x16} {1,5} RTID:{2:x8}, {3}",
@@ -542,9 +542,9 @@ namespace LANTALOR.Net.DataWorks
 			string csType;
 			switch (oid.BaseType)
 			{
-				case DataItemType.ARRAY_DI:
-				case DataItemType.PARAM_DI:
-				case DataItemType.LOCAL_DI:
+				case DataItemType.Array:
+				case DataItemType.Param:
+				case DataItemType.Local:
 					csType = k.DIType2Alias[oid.BaseType];
 					break;
 				default:
@@ -567,7 +567,7 @@ namespace LANTALOR.Net.DataWorks
 		/// </summary>
 		public int GetArraySize()
 		{
-			if (OID.BaseType != DataItemType.ARRAY_DI || _arraySize == "")
+			if (OID.BaseType != DataItemType.Array || _arraySize == "")
 				return 0;
 			bool bRes = int.TryParse(_arraySize, out int dw);
 			Debug.Assert(bRes);
@@ -578,7 +578,7 @@ namespace LANTALOR.Net.DataWorks
 		/// </summary>
 		public void SetArraySize(int size)
 		{
-			if (OID.BaseType != DataItemType.ARRAY_DI)
+			if (OID.BaseType != DataItemType.Array)
 				return;
 			ArraySize = size;
 			_arraySize = $"{size}";
@@ -623,23 +623,23 @@ namespace LANTALOR.Net.DataWorks
 		#region Static accessors
 		static public bool IsArrayEx(DataItemType type)
 		{
-			return type == DataItemType.ARRAY_DI || type == DataItemType.OLD_ARRAY_DI;
+			return type == DataItemType.Array || type == DataItemType.ArrayParam;
 		}
 
 		public bool IsArray()
 		{
-			return BaseType == DataItemType.ARRAY_DI;
+			return BaseType == DataItemType.Array;
 		}
 		public bool IsArrayEx()
 		{
-			return BaseType == DataItemType.ARRAY_DI || BaseType == DataItemType.OLD_ARRAY_DI;
+			return BaseType == DataItemType.Array || BaseType == DataItemType.ArrayParam;
 		}
 		public bool IsStruct()
 		{
-			if (BaseType == DataItemType.PARAM_DI || BaseType == DataItemType.LOCAL_DI || BaseType == DataItemType.ARRAY_DI ||
-				BaseType == DataItemType.OLD_ARRAY_DI)
-				return RootType == DataItemType.STRUCT_DI || RootType == DataItemType.COM_DI;
-			return BaseType == DataItemType.STRUCT_DI || BaseType == DataItemType.COM_DI;
+			if (BaseType == DataItemType.Param || BaseType == DataItemType.Local || BaseType == DataItemType.Array ||
+				BaseType == DataItemType.ArrayParam)
+				return RootType == DataItemType.Struct || RootType == DataItemType.Comm;
+			return BaseType == DataItemType.Struct || BaseType == DataItemType.Comm;
 		}
 		public bool IsStructField()
 		{
@@ -647,13 +647,13 @@ namespace LANTALOR.Net.DataWorks
 		}
 		public bool IsArrayOfStructs()
 		{
-			return IsArray() && (RootType == DataItemType.STRUCT_DI || RootType == DataItemType.COM_DI);
+			return IsArray() && (RootType == DataItemType.Struct || RootType == DataItemType.Comm);
 		}
 		public bool IsString()
 		{
-			if (BaseType == DataItemType.STRING_DI)
+			if (BaseType == DataItemType.String)
 				return true;
-			if (IsLocalOrParam() && RootType == DataItemType.STRING_DI)
+			if (IsLocalOrParam() && RootType == DataItemType.String)
 				return true;
 			return false;
 		}
@@ -661,29 +661,29 @@ namespace LANTALOR.Net.DataWorks
 		/// Timers are stored under STRUCT_DI: GetTypeString names STRUCT_DI as a timer, and the
 		/// timer prefix parses back to STRUCT_DI.
 		/// </summary>
-		public bool IsTimer => OID.BaseType == DataItemType.STRUCT_DI;
+		public bool IsTimer => OID.BaseType == DataItemType.Struct;
 
 		public bool IsField()
 		{
-			Debug.Assert(BaseType != DataItemType.FIELD_DI);
-			return BaseType == DataItemType.FIELD_DI;
+			Debug.Assert(BaseType != DataItemType.StructField);
+			return BaseType == DataItemType.StructField;
 		}
 		public bool IsTimerField()
 		{
-			if (OID.BaseType != DataItemType.FIELD_DI)
+			if (OID.BaseType != DataItemType.StructField)
 				return false;
-			return OID.RootType == DataItemType.STRUCT_DI ||
-				   OID.RootType == DataItemType.TIMER_T_DI ||
-				   OID.RootType == DataItemType.TIMER_TMRA_DI ||
-				   OID.RootType == DataItemType.TIMER_TMR_DI;
+			return OID.RootType == DataItemType.Struct ||
+				   OID.RootType == DataItemType.OffDelayTimer ||
+				   OID.RootType == DataItemType.RetentiveTimer ||
+				   OID.RootType == DataItemType.OnDelayTimer;
 		}
 		public bool IsLocal()
 		{
-			return BaseType == DataItemType.LOCAL_DI;
+			return BaseType == DataItemType.Local;
 		}
 		public bool IsParam()
 		{
-			return BaseType == DataItemType.PARAM_DI || BaseType == DataItemType.OLD_ARRAY_DI;
+			return BaseType == DataItemType.Param || BaseType == DataItemType.ArrayParam;
 		}
 		public bool IsLocalOrParam()
 		{
@@ -696,7 +696,7 @@ namespace LANTALOR.Net.DataWorks
 			{
 				switch (eType)
 				{
-					case DataItemType.AXIS_DI:
+					case DataItemType.Axis:
 						ok = false;
 						break;
 				}
@@ -706,14 +706,14 @@ namespace LANTALOR.Net.DataWorks
 
 		public bool CanBeInitialized()
 		{
-			return BaseType == DataItemType.RELAY_DI ||
-				   BaseType == DataItemType.NUMBER_DI ||
-				   BaseType == DataItemType.REGISTER_DI ||
-				   BaseType == DataItemType.BYTE_DI ||
-				   BaseType == DataItemType.FLOAT_DI ||
-				   BaseType == DataItemType.COUNTER_DI ||
-				   BaseType == DataItemType.TIMER_DI ||
-				   BaseType == DataItemType.STRING_DI;
+			return BaseType == DataItemType.Flag ||
+				   BaseType == DataItemType.Number ||
+				   BaseType == DataItemType.Register ||
+				   BaseType == DataItemType.Byte ||
+				   BaseType == DataItemType.Float ||
+				   BaseType == DataItemType.Counter ||
+				   BaseType == DataItemType.Timer ||
+				   BaseType == DataItemType.String;
 		}
 		public void SetTagName(string tagName)
 		{
@@ -746,7 +746,7 @@ namespace LANTALOR.Net.DataWorks
 				nFirstDigit++;
 			if (nFirstDigit == 0)
 			{ // string starts with a digit?!
-				LantalorError.CError32(LantalorError.Severity.ERROR_ERROR, "IDS_INTERNAL_ERROR");
+				LantalorError.CError32(LantalorError.Severity.Severe, "IDS_INTERNAL_ERROR");
 				return false;
 			}
 			csPrefix = csLID.Substring(0, nFirstDigit);
@@ -765,7 +765,7 @@ namespace LANTALOR.Net.DataWorks
 		public bool ExtractLogicalID(string csLID, DataItemType eType, uint dwIndex)
 		{
 			bool bRes = true;
-			eType = DataItemType.UNDEFINED_DI;
+			eType = DataItemType.Null;
 			dwIndex = 0;
 			var lidTrimmed = csLID.Trim();
 			var del = lidTrimmed.Length;
@@ -778,14 +778,14 @@ namespace LANTALOR.Net.DataWorks
 				return false;
 			var csType = lidTrimmed.Substring(0, i);
 			eType = GetTypeGivenInitialString(csType);
-			if (eType == DataItemType.UNDEFINED_DI)
+			if (eType == DataItemType.Null)
 				return false;
 			// Now chop down the number portion of csLID
 			var temp = lidTrimmed.Substring(i);
 			if (!uint.TryParse(temp, out dwIndex))
 			{
 				dwIndex = 0;
-				eType = DataItemType.UNDEFINED_DI;
+				eType = DataItemType.Null;
 				return false;
 			}
 			return bRes;
@@ -808,19 +808,19 @@ namespace LANTALOR.Net.DataWorks
 			bool bRes = true;
 			switch (eType)
 			{
-				case DataItemType.OIF_DI:
-				case DataItemType.DIGITAL_DI:
-				case DataItemType.STRUCT_DI:
-				case DataItemType.RELAY_DI:
-				case DataItemType.COUNTER_DI:
-				case DataItemType.REGISTER_DI:
-				case DataItemType.NUMBER_DI:
-				case DataItemType.FLOAT_DI:
-				case DataItemType.SYSTEM_DI:
-				case DataItemType.STRING_DI:
-				case DataItemType.PARAM_DI:
-				case DataItemType.LOCAL_DI:
-				case DataItemType.BYTE_DI:
+				case DataItemType.Output:
+				case DataItemType.Input:
+				case DataItemType.Struct:
+				case DataItemType.Flag:
+				case DataItemType.Counter:
+				case DataItemType.Register:
+				case DataItemType.Number:
+				case DataItemType.Float:
+				case DataItemType.System:
+				case DataItemType.String:
+				case DataItemType.Param:
+				case DataItemType.Local:
+				case DataItemType.Byte:
 					bRes = true;
 					break;
 				default:
@@ -834,21 +834,21 @@ namespace LANTALOR.Net.DataWorks
 			bool bRes = true;
 			switch (eType)
 			{
-				case DataItemType.OIF_DI:
-				case DataItemType.DIGITAL_DI:
-				case DataItemType.STRUCT_DI:
-				case DataItemType.RELAY_DI:
-				case DataItemType.COUNTER_DI:
-				case DataItemType.REGISTER_DI:
-				case DataItemType.NUMBER_DI:
-				case DataItemType.COM_DI:
-				case DataItemType.AXIS_DI:
-				case DataItemType.FLOAT_DI:
-				case DataItemType.STRING_DI:
-				case DataItemType.BYTE_DI:
-				case DataItemType.TIMER_T_DI:
-				case DataItemType.TIMER_TMR_DI:
-				case DataItemType.TIMER_TMRA_DI:
+				case DataItemType.Output:
+				case DataItemType.Input:
+				case DataItemType.Struct:
+				case DataItemType.Flag:
+				case DataItemType.Counter:
+				case DataItemType.Register:
+				case DataItemType.Number:
+				case DataItemType.Comm:
+				case DataItemType.Axis:
+				case DataItemType.Float:
+				case DataItemType.String:
+				case DataItemType.Byte:
+				case DataItemType.OffDelayTimer:
+				case DataItemType.OnDelayTimer:
+				case DataItemType.RetentiveTimer:
 					bRes = true;
 					break;
 				default:
@@ -863,35 +863,35 @@ namespace LANTALOR.Net.DataWorks
 		public static bool IsBitType(COID oidType)
 		{
 			var rootType = oidType.RootType;
-			return (rootType == DataItemType.DIGITAL_DI || rootType == DataItemType.RELAY_DI ||
-					rootType == DataItemType.OIF_DI || rootType == DataItemType.TIMER_TMR_DI ||
-					rootType == DataItemType.TIMER_TMRA_DI);
+			return (rootType == DataItemType.Input || rootType == DataItemType.Flag ||
+					rootType == DataItemType.Output || rootType == DataItemType.OnDelayTimer ||
+					rootType == DataItemType.RetentiveTimer);
 		}
 		public static bool IsBitField(FieldType fieldType)
 		{
-			return (fieldType == FieldType.COUNTER_VALUE_FIELD_CV ||
-					fieldType == FieldType.COUNTER_MAX_FIELD_CM ||
-					fieldType == FieldType.TIMER_T_VALUE_FIELD_TV ||
-					fieldType == FieldType.TIMER_T_PRESET_FIELD_TP ||
-					fieldType == FieldType.TIMER_TMR_VALUE_FIELD_TV);
+			return (fieldType == FieldType.TimerDone ||
+					fieldType == FieldType.TimerEnable ||
+					fieldType == FieldType.ComReadDone ||
+					fieldType == FieldType.ComWriteDone ||
+					fieldType == FieldType.ComError);
 		}
 		public static bool IsVirtualDataType(DataItemType eType)
 		{
 			var bIsVirt = false;
 			switch (eType)
 			{
-				case DataItemType.PARAM_DI:
-				case DataItemType.LOCAL_DI:
-				case DataItemType.CONSTANT_I_DI:
-				case DataItemType.CONSTANT_T_DI:
-				case DataItemType.CONSTANT_A_DI:
-				case DataItemType.CONSTANT_F_DI:
-				case DataItemType.CURRENT_DATE_DI:
-				case DataItemType.CURRENT_TIME_DI:
-				case DataItemType.STR_CONST_DI:
-				case DataItemType.OLD_ARRAY_DI:
-				case DataItemType.OLD_S_ARRAY_DI:
-				case DataItemType.OLD_H_ARRAY_DI:
+				case DataItemType.Param:
+				case DataItemType.Local:
+				case DataItemType.IntegerConst:
+				case DataItemType.ByteConst:
+				case DataItemType.AsciiConst:
+				case DataItemType.FloatConst:
+				case DataItemType.CurrentDate:
+				case DataItemType.CurrentTime:
+				case DataItemType.StringConst:
+				case DataItemType.ArrayParam:
+				case DataItemType.ArrayRef:
+				case DataItemType.ArrayParamRef:
 					bIsVirt = true;
 					break;
 			}
@@ -902,13 +902,13 @@ namespace LANTALOR.Net.DataWorks
 			var bIsVirt = false;
 			switch (eType)
 			{
-				case DataItemType.CONSTANT_I_DI:
-				case DataItemType.CONSTANT_T_DI:
-				case DataItemType.CONSTANT_A_DI:
-				case DataItemType.CONSTANT_F_DI:
-				case DataItemType.CURRENT_DATE_DI:
-				case DataItemType.CURRENT_TIME_DI:
-				case DataItemType.STR_CONST_DI:
+				case DataItemType.IntegerConst:
+				case DataItemType.ByteConst:
+				case DataItemType.AsciiConst:
+				case DataItemType.FloatConst:
+				case DataItemType.CurrentDate:
+				case DataItemType.CurrentTime:
+				case DataItemType.StringConst:
 					bIsVirt = true;
 					break;
 				default:
@@ -923,7 +923,7 @@ namespace LANTALOR.Net.DataWorks
 		/// </summary>
 		public static bool IsVirtualDataTypeButNotLocalParam(DataItemType diType)
 		{
-			if (diType == DataItemType.LOCAL_DI || diType == DataItemType.PARAM_DI)
+			if (diType == DataItemType.Local || diType == DataItemType.Param)
 				return false;
 			return IsVirtualDataType(diType);
 		}
@@ -936,16 +936,16 @@ namespace LANTALOR.Net.DataWorks
 			bool bRes = true;
 			switch (eType)
 			{
-				case DataItemType.UNDEFINED_DI:
-				case DataItemType.DIGITAL_DI:
-				case DataItemType.COM_DI:
-				case DataItemType.AXIS_DI:
-				case DataItemType.SYSTEM_DI:
-				case DataItemType.ARRAY_DI:
+				case DataItemType.Null:
+				case DataItemType.Input:
+				case DataItemType.Comm:
+				case DataItemType.Axis:
+				case DataItemType.System:
+				case DataItemType.Array:
 					bRes = false;
 					break;
 				default:
-					if (eType < DataItemType.DIGITAL_DI || eType > DataItemType.BYTE_DI)
+					if (eType < DataItemType.Input || eType > DataItemType.Byte)
 					{
 						bRes = false;
 						break;
@@ -957,7 +957,7 @@ namespace LANTALOR.Net.DataWorks
 		}
 		public static bool IsStruct(DataItemType diType)
 		{
-			if (diType == DataItemType.STRUCT_DI || diType == DataItemType.COM_DI)
+			if (diType == DataItemType.Struct || diType == DataItemType.Comm)
 				return true;
 			return false;
 		}
@@ -967,13 +967,13 @@ namespace LANTALOR.Net.DataWorks
 			dVal = 0;
 			switch (eType)
 			{
-				case DataItemType.UNDEFINED_DI:
+				case DataItemType.Null:
 					bRes = false;
 					break;
-				case DataItemType.STRUCT_DI:
+				case DataItemType.Struct:
 					dVal = 4096;
 					break;
-				case DataItemType.COM_DI:
+				case DataItemType.Comm:
 					dVal = 255;
 					break;
 				default:
@@ -988,10 +988,10 @@ namespace LANTALOR.Net.DataWorks
 			dVal = 0;
 			switch (eType)
 			{
-				case DataItemType.UNDEFINED_DI:
+				case DataItemType.Null:
 					bRes = false;
 					break;
-				case DataItemType.COM_DI:
+				case DataItemType.Comm:
 					dVal = 1;
 					break;
 			}
@@ -1008,67 +1008,65 @@ namespace LANTALOR.Net.DataWorks
 		}
 		/// <summary>
 		/// Several types share one name, so this mapping cannot be reversed. STRUCT_DI and the
-		/// three timer kinds all give the timer name, UI_BYTE_DI and BYTE_DI give Byte, and
+		/// three timer kinds all give the timer name, and
 		/// CONSTANT_I_DI and CONSTANT_T_DI give ConstantInteger.
 		/// </summary>
 		static public string GetTypeString(DataItemType diType)
 		{
 			switch (diType)
 			{
-				case DataItemType.DIGITAL_DI:
+				case DataItemType.Input:
 					return UIResources_Invariant.DIName_Input;
-				case DataItemType.COUNTER_DI:
+				case DataItemType.Counter:
 					return UIResources_Invariant.DIName_Counter;
-				case DataItemType.REGISTER_DI:
+				case DataItemType.Register:
 					return UIResources_Invariant.DIName_Register;
-				case DataItemType.RELAY_DI:
+				case DataItemType.Flag:
 					return UIResources_Invariant.DIName_Flag;
-				case DataItemType.STRUCT_DI:						// LANTALOR structure
-				case DataItemType.TIMER_T_DI:
-				case DataItemType.TIMER_TMR_DI:
-				case DataItemType.TIMER_TMRA_DI:
+				case DataItemType.Struct:						// LANTALOR structure
+				case DataItemType.OffDelayTimer:
+				case DataItemType.OnDelayTimer:
+				case DataItemType.RetentiveTimer:
 					return UIResources_Invariant.DIName_Timer_LantaLor;
-				case DataItemType.OIF_DI:
+				case DataItemType.Output:
 					return UIResources_Invariant.DIName_Output;
-				case DataItemType.NUMBER_DI:
+				case DataItemType.Number:
 					return UIResources_Invariant.DIName_Number;
-				case DataItemType.COM_DI:
+				case DataItemType.Comm:
 					return UIResources_Invariant.DIName_ComPort;
-				case DataItemType.AXIS_DI:
+				case DataItemType.Axis:
 					return UIResources_Invariant.DIName_Axis;
 
-				case DataItemType.FLOAT_DI:
+				case DataItemType.Float:
 					return UIResources_Invariant.DIName_Float;
-				case DataItemType.CONSTANT_I_DI:
+				case DataItemType.IntegerConst:
 					return UIResources_Invariant.DIName_ConstantInteger;       // 32-bit signed integer
-				case DataItemType.CONSTANT_A_DI:
+				case DataItemType.AsciiConst:
 					return UIResources_Invariant.DIName_ConstantASCII;         // 32-bit signed integer
-				case DataItemType.CONSTANT_T_DI:
+				case DataItemType.ByteConst:
 					return UIResources_Invariant.DIName_ConstantInteger;
-				case DataItemType.CURRENT_DATE_DI:
+				case DataItemType.CurrentDate:
 					return UIResources_Invariant.DIName_CurrentDate;
-				case DataItemType.CURRENT_TIME_DI:
+				case DataItemType.CurrentTime:
 					return UIResources_Invariant.DIName_CurrentTime;
-				case DataItemType.CONSTANT_F_DI:
+				case DataItemType.FloatConst:
 					return UIResources_Invariant.DIName_ConstantFloat;         // 32-bit IEEE float
 
-				case DataItemType.SYSTEM_DI:
+				case DataItemType.System:
 					return UIResources_Invariant.DIName_System;
-				case DataItemType.UI_BYTE_DI:
+				case DataItemType.Byte:                                     // DW2 Byte Type ;
 					return UIResources_Invariant.DIName_Byte;
-				case DataItemType.BYTE_DI:                                     // DW2 Byte Type ;
-					return UIResources_Invariant.DIName_Byte;
-				case DataItemType.ARRAY_DI:
+				case DataItemType.Array:
 					return UIResources_Invariant.DIName_Array;
-				case DataItemType.STRING_DI:                                   // DW2 no-native stuff...
+				case DataItemType.String:                                   // DW2 no-native stuff...
 					return UIResources_Invariant.DIName_String;
-				case DataItemType.STR_CONST_DI:
+				case DataItemType.StringConst:
 					return UIResources_Invariant.DIName_StringConstant;
-				case DataItemType.LOCAL_DI:
+				case DataItemType.Local:
 					return UIResources_Invariant.DIName_Local;
-				case DataItemType.PARAM_DI:
+				case DataItemType.Param:
 					return UIResources_Invariant.DIName_Parameter;
-				case DataItemType.UNDEFINED_DI:
+				case DataItemType.Null:
 					return UIResources_Invariant.DIName_Null;
 				default:
 					App.DebugAssert(false, $"Invalid diType");
@@ -1085,38 +1083,38 @@ namespace LANTALOR.Net.DataWorks
 		static public DataItemType GetTypeGivenInitialString(string csType)
 		{
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Axis, true) == 0)
-				return DataItemType.AXIS_DI;
+				return DataItemType.Axis;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Array, true) == 0)
-				return DataItemType.ARRAY_DI;
+				return DataItemType.Array;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_ComPort, true) == 0)
-				return DataItemType.COM_DI;
+				return DataItemType.Comm;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Counter, true) == 0)
-				return DataItemType.COUNTER_DI;
+				return DataItemType.Counter;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Flag, true) == 0)
-				return DataItemType.RELAY_DI;
+				return DataItemType.Flag;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Float, true) == 0)
-				return DataItemType.FLOAT_DI;
+				return DataItemType.Float;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Input, true) == 0)
-				return DataItemType.DIGITAL_DI;
+				return DataItemType.Input;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Local, true) == 0)
-				return DataItemType.LOCAL_DI;
+				return DataItemType.Local;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Number, true) == 0)
-				return DataItemType.NUMBER_DI;
+				return DataItemType.Number;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Output, true) == 0)
-				return DataItemType.OIF_DI;
+				return DataItemType.Output;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Parameter, true) == 0)
-				return DataItemType.PARAM_DI;
+				return DataItemType.Param;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Register, true) == 0)
-				return DataItemType.REGISTER_DI;
+				return DataItemType.Register;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_String, true) == 0)
-				return DataItemType.STRING_DI;
+				return DataItemType.String;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_System, true) == 0)
-				return DataItemType.SYSTEM_DI;
+				return DataItemType.System;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Byte, true) == 0)
-				return DataItemType.BYTE_DI;
+				return DataItemType.Byte;
 			if (String.Compare(csType, UIResources_Invariant.DIPrefix_Timer_LantaLor, true) == 0)
-				return DataItemType.STRUCT_DI;
-			return DataItemType.UNDEFINED_DI;
+				return DataItemType.Struct;
+			return DataItemType.Null;
 		}
 		static public DataItemType GetStructureTypeFromTypeOID(COID typeOID)
 		{
@@ -1133,38 +1131,38 @@ namespace LANTALOR.Net.DataWorks
 		public DataItemType GetTypeGivenString(string csType)
 		{
 			if (String.Compare(csType, UIResources_Invariant.DIName_Axis, true) == 0)
-				return DataItemType.AXIS_DI;
+				return DataItemType.Axis;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Array, true) == 0)
-				return DataItemType.ARRAY_DI;
+				return DataItemType.Array;
 			if (String.Compare(csType, UIResources_Invariant.DIName_ComPort, true) == 0)
-				return DataItemType.COM_DI;
+				return DataItemType.Comm;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Counter, true) == 0)
-				return DataItemType.COUNTER_DI;
+				return DataItemType.Counter;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Flag, true) == 0)
-				return DataItemType.RELAY_DI;
+				return DataItemType.Flag;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Float, true) == 0)
-				return DataItemType.FLOAT_DI;
+				return DataItemType.Float;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Input, true) == 0)
-				return DataItemType.DIGITAL_DI;
+				return DataItemType.Input;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Local, true) == 0)
-				return DataItemType.LOCAL_DI;
+				return DataItemType.Local;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Number, true) == 0)
-				return DataItemType.NUMBER_DI;
+				return DataItemType.Number;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Output, true) == 0)
-				return DataItemType.OIF_DI;
+				return DataItemType.Output;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Parameter, true) == 0)
-				return DataItemType.PARAM_DI;
+				return DataItemType.Param;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Register, true) == 0)
-				return DataItemType.REGISTER_DI;
+				return DataItemType.Register;
 			if (String.Compare(csType, UIResources_Invariant.DIName_String, true) == 0)
-				return DataItemType.STRING_DI;
+				return DataItemType.String;
 			if (String.Compare(csType, UIResources_Invariant.DIName_System, true) == 0)
-				return DataItemType.SYSTEM_DI;
+				return DataItemType.System;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Byte, true) == 0)
-				return DataItemType.BYTE_DI;
+				return DataItemType.Byte;
 			if (String.Compare(csType, UIResources_Invariant.DIName_Timer_LantaLor, true) == 0)
-				return DataItemType.STRUCT_DI;
-			return DataItemType.UNDEFINED_DI;
+				return DataItemType.Struct;
+			return DataItemType.Null;
 		}
 
 		public bool GetLogicalID(DataItemType diType, int wIndex, out string csLogID)
@@ -1192,11 +1190,11 @@ namespace LANTALOR.Net.DataWorks
 			DataItemType eNewType = eType;
 			switch (eType)
 			{
-				case DataItemType.UNDEFINED_DI:
+				case DataItemType.Null:
 					App.DebugAssert(false);
 					break;
-				case DataItemType.TIMER_TMRA_DI:
-					eNewType = DataItemType.STRUCT_DI;
+				case DataItemType.RetentiveTimer:
+					eNewType = DataItemType.Struct;
 					break;
 			}
 			return eNewType;
@@ -1204,10 +1202,10 @@ namespace LANTALOR.Net.DataWorks
 
 		public bool SupportsIndirectAddressing(DataItemType t)
 		{
-			return t == DataItemType.ARRAY_DI ||
-				   t == DataItemType.STRING_DI ||
-				   t == DataItemType.LOCAL_DI ||
-				   t == DataItemType.PARAM_DI;
+			return t == DataItemType.Array ||
+				   t == DataItemType.String ||
+				   t == DataItemType.Local ||
+				   t == DataItemType.Param;
 		}
 
 		public bool IsMappableType(DataItemType eType)
@@ -1215,14 +1213,14 @@ namespace LANTALOR.Net.DataWorks
 			bool bRes = true;
 			switch (eType)
 			{
-				case DataItemType.DIGITAL_DI:
-				case DataItemType.RELAY_DI:
-				case DataItemType.OIF_DI:
-				case DataItemType.NUMBER_DI:
-				case DataItemType.COM_DI:
-				case DataItemType.AXIS_DI:
-				case DataItemType.FLOAT_DI:
-				case DataItemType.STRING_DI:
+				case DataItemType.Input:
+				case DataItemType.Flag:
+				case DataItemType.Output:
+				case DataItemType.Number:
+				case DataItemType.Comm:
+				case DataItemType.Axis:
+				case DataItemType.Float:
+				case DataItemType.String:
 					break;
 				default:
 					bRes = false;

@@ -51,7 +51,7 @@ public partial class CDataItemRef : CItemRef
         ArrayIndexList = new List<CArrayIndexExpression>();
         // A structure OID does not set DataItem here. The instance lookup result is discarded, so
         // the reference stays empty.
-        if (diOID.BaseType == DataItemType.TYPE_STRUCTURE)
+        if (diOID.BaseType == DataItemType.Struct)
         {
             App.DebugAssert(false);
             DataWorks.FindStructInstance(diOID);
@@ -84,7 +84,7 @@ public partial class CDataItemRef : CItemRef
         int iDefaultPosition = csWorkDiem.IndexOf('.');
         // The field suffix is split off before '[' is handled, so an index cannot contain '.'
         // here.
-        if ((fieldEncoding == COID.FieldEncode.PACKED || fieldEncoding == COID.FieldEncode.BOTH) && iDefaultPosition > 0)
+        if ((fieldEncoding == COID.FieldEncode.Append || fieldEncoding == COID.FieldEncode.EmbedAllButArrays) && iDefaultPosition > 0)
         {
             csFieldValue = csWorkDiem.Substring(iDefaultPosition + 1);
             csWorkDiem = csWorkDiem.Substring(0, iDefaultPosition);
@@ -94,7 +94,7 @@ public partial class CDataItemRef : CItemRef
         var baseOid = strArray[0];
 
         // Create the COID for the DI
-        var oid = new COID(baseOid, COID.OIDType.String);
+        var oid = new COID(baseOid, COID.OIDType.DALSALIA);
 
         // With two segments, an array or param-array OID takes the part in brackets as its element
         // index, and any other type takes it as a string character index. With three segments, the
@@ -107,7 +107,7 @@ public partial class CDataItemRef : CItemRef
                 indexStringAsString = "";
                 break;
             case 2:
-                if (oid.BaseType == DataItemType.TYPE_ARRAY || oid.BaseType == DataItemType.TYPE_PARAM_ARRAY)
+                if (oid.BaseType == DataItemType.Array || oid.BaseType == DataItemType.ArrayParam)
                 {
                     // IndexOf(']') returns -1 when the bracket is missing, and Substring then
                     // throws. A '[' must always be closed.
@@ -168,7 +168,7 @@ public partial class CDataItemRef : CItemRef
             CItemRef itemRef;
             if (indexString[0] == '$')
             {
-                itemRef = new CDataItemRef(new COID(indexString.Substring(1), COID.OIDType.String), contextOID);
+                itemRef = new CDataItemRef(new COID(indexString.Substring(1), COID.OIDType.DALSALIA), contextOID);
             }
             else
             {
@@ -183,7 +183,7 @@ public partial class CDataItemRef : CItemRef
 
         if (indexStringAsString[0] == '$')
         {
-            StringIndexRef = new CDataItemRef(new COID(indexStringAsString.Substring(1), COID.OIDType.String), contextOID);
+            StringIndexRef = new CDataItemRef(new COID(indexStringAsString.Substring(1), COID.OIDType.DALSALIA), contextOID);
         }
         else
         {
@@ -235,7 +235,7 @@ public partial class CDataItemRef : CItemRef
         // Only input registers whose item is read-only count as read-only.
         get
         {
-            return (RootType == DataItemType.TYPE_INPUT_REGISTER) && DataItem.IsReadOnly();
+            return (RootType == DataItemType.System) && DataItem.IsReadOnly();
         }
     }
 
@@ -244,26 +244,26 @@ public partial class CDataItemRef : CItemRef
 
     public override bool IsArrayEx => DataItem.IsArrayEx();
 
-    public override bool IsBaseString => DataItem.BaseType == DataItemType.TYPE_STRING;
+    public override bool IsBaseString => DataItem.BaseType == DataItemType.String;
 
-    public override bool IsBit => DataItem.DataType == DataItemType.TYPE_BIT || DataItem.DataType == DataItemType.TYPE_DISCRETE_COIL || DataItem.DataType == DataItemType.TYPE_DISCRETE_INPUT; // TYPE_BIT
+    public override bool IsBit => DataItem.DataType == DataItemType.Flag || DataItem.DataType == DataItemType.Output || DataItem.DataType == DataItemType.Input; // TYPE_BIT
 
-    public override bool IsByte => DataItem.DataType == DataItemType.TYPE_BYTE; // TYPE_BYTE
+    public override bool IsByte => DataItem.DataType == DataItemType.Byte; // TYPE_BYTE
     public override bool IsDword => IsDwordType();
-    public override bool IsFloat => DataItem.RootType == DataItemType.TYPE_FLOAT; // TYPE_FLOAT
+    public override bool IsFloat => DataItem.RootType == DataItemType.Float; // TYPE_FLOAT
     public override bool IsRTID => true;
-    public override bool IsString => DataItem.RootType == DataItemType.TYPE_STRING;
-    public override bool IsTimer => DataItem.RootType == DataItemType.TYPE_TIMER;
-    public override bool IsStringArray => DataItem.BaseType == DataItemType.TYPE_ARRAY && DataItem.RootType == DataItemType.TYPE_STRING;
-    public override bool IsStringChar => DataItem.RootType == DataItemType.TYPE_STRING && this.StringIndexRef != null;
+    public override bool IsString => DataItem.RootType == DataItemType.String;
+    public override bool IsTimer => DataItem.RootType == DataItemType.Timer;
+    public override bool IsStringArray => DataItem.BaseType == DataItemType.Array && DataItem.RootType == DataItemType.String;
+    public override bool IsStringChar => DataItem.RootType == DataItemType.String && this.StringIndexRef != null;
     public override bool IsStruct => DataItem.IsStruct();
     public override bool IsStructField => this.IsStructureField();
-    public override bool IsWord => (DataItem.DataType == DataItemType.TYPE_WORD) || (DataItem.DataType == DataItemType.TYPE_HOLD_REGISTER_16_BIT) || (DataItem.DataType == DataItemType.TYPE_BYTE);
+    public override bool IsWord => (DataItem.DataType == DataItemType.Register) || (DataItem.DataType == DataItemType.Counter) || (DataItem.DataType == DataItemType.Byte);
 
-    public override bool IsLocal => BaseType == DataItemType.TYPE_LOCAL;
-    public override bool IsParam => (BaseType == DataItemType.TYPE_PARAMETER) || (BaseType == DataItemType.TYPE_PARAM_ARRAY);
-    public override bool IsLocalOrParam => (BaseType == DataItemType.TYPE_LOCAL) || (BaseType == DataItemType.TYPE_PARAMETER) || (BaseType == DataItemType.TYPE_PARAM_ARRAY);
-    public override bool IsTimerBit => ((RootType == DataItemType.TYPE_TIMER) && ((FieldType == FieldType.DONE) || (FieldType == FieldType.ENABLED)));
+    public override bool IsLocal => BaseType == DataItemType.Local;
+    public override bool IsParam => (BaseType == DataItemType.Param) || (BaseType == DataItemType.ArrayParam);
+    public override bool IsLocalOrParam => (BaseType == DataItemType.Local) || (BaseType == DataItemType.Param) || (BaseType == DataItemType.ArrayParam);
+    public override bool IsTimerBit => ((RootType == DataItemType.Timer) && ((FieldType == FieldType.TimerDone) || (FieldType == FieldType.TimerEnable)));
     #endregion
 
     #region Copy
@@ -306,13 +306,13 @@ public partial class CDataItemRef : CItemRef
     {
         // Local or parameter arrays keep their element type in Info3 of the OID.
         if (DataItem == null)
-            return DataItemType.TYPE_NULL;
+            return DataItemType.Null;
         if (DataItem.IsArray())
             return DataItem.RootType;
 
-        if (DataItem.IsLocalOrParam() && DataItem.OID.RootType == DataItemType.TYPE_ARRAY)
+        if (DataItem.IsLocalOrParam() && DataItem.OID.RootType == DataItemType.Array)
             return (DataItemType)DataItem.OID.Info3;
-        return DataItemType.TYPE_NULL;
+        return DataItemType.Null;
     }
 
     public override void Clear()
@@ -362,8 +362,8 @@ public partial class CDataItemRef : CItemRef
         var oid = DataItem.OID;
 
         // include type/field if option selected or if DWord or ArrayEx - old ALL option
-        if ((fieldEncode == COID.FieldEncode.UNPACKED)
-            || ((fieldEncode == COID.FieldEncode.BOTH) && !DataItem.IsArrayEx()))
+        if ((fieldEncode == COID.FieldEncode.EmbedAll)
+            || ((fieldEncode == COID.FieldEncode.EmbedAllButArrays) && !DataItem.IsArrayEx()))
         {
             oid = oid.SetField(FieldType);
         }
@@ -381,10 +381,10 @@ public partial class CDataItemRef : CItemRef
 
         if (IsString && StringIndexRef != null)
         {
-            result.Append($"[{StringIndexRef.GetStringForExpression(COID.FieldEncode.NONE)}]");
+            result.Append($"[{StringIndexRef.GetStringForExpression(COID.FieldEncode.None)}]");
         }
 
-        if ((fieldEncode == COID.FieldEncode.PACKED) || ((fieldEncode == COID.FieldEncode.BOTH) && DataItem.IsArrayEx()))
+        if ((fieldEncode == COID.FieldEncode.Append) || ((fieldEncode == COID.FieldEncode.EmbedAllButArrays) && DataItem.IsArrayEx()))
         {
             if (FieldType != 0)
                 result.Append($".{Field2IndexMap[FieldType]}");
@@ -431,17 +431,17 @@ public partial class CDataItemRef : CItemRef
                 // A param array with no index is passed by address. Once it has an index, it is
                 // accessed as an element.
                 rtid = ArrayIndexList.Count == 0
-                    ? new CRTID(DataItemType.TYPE_PARAM_ARRAY_ADDRESS, displayOrder)
-                    : new CRTID(DataItemType.TYPE_PARAM_ARRAY, displayOrder);
+                    ? new CRTID(DataItemType.ArrayParamRef, displayOrder)
+                    : new CRTID(DataItemType.ArrayParam, displayOrder);
             }
-            else if (DataItem.RootType == DataItemType.TYPE_PLC_IO_MODULE)
-                rtid = new CRTID(DataItemType.TYPE_LOCAL_TIMER, displayOrder);
+            else if (DataItem.RootType == DataItemType.Comm)
+                rtid = new CRTID(DataItemType.CommParam, displayOrder);
             else
                 rtid = new CRTID(BaseType, displayOrder);
         }
         else if (IsArray && ArrayIndexList.Count == 0)
         {
-            rtid = new CRTID(DataItemType.TYPE_ARRAY_ADDRESS, DataItem.RTID.Index);
+            rtid = new CRTID(DataItemType.ArrayRef, DataItem.RTID.Index);
         }
         else
         {
@@ -462,38 +462,38 @@ public partial class CDataItemRef : CItemRef
         {
             switch (FieldType)
             {
-                case FieldType.ACCUMULATOR:
+                case FieldType.TimerAccum:
                     // For param arrays the field travels as the third RTID part. Accumulator=1,
                     // Preset=2, Done=3, Enabled=4 follows the same numbering that GetFieldType
                     // reads from packed text.
-                    rtid = new CRTID(DataItemType.TYPE_PARAM_ARRAY, rtid.Index, 1);
+                    rtid = new CRTID(DataItemType.ArrayParam, rtid.Index, 1);
                     break;
-                case FieldType.PRESET:
-                    rtid = new CRTID(DataItemType.TYPE_PARAM_ARRAY, rtid.Index, 2);
+                case FieldType.TimerPreset:
+                    rtid = new CRTID(DataItemType.ArrayParam, rtid.Index, 2);
                     break;
-                case FieldType.DONE:
-                    rtid = new CRTID(DataItemType.TYPE_PARAM_ARRAY, rtid.Index, 3);
+                case FieldType.TimerDone:
+                    rtid = new CRTID(DataItemType.ArrayParam, rtid.Index, 3);
                     break;
-                case FieldType.ENABLED:
-                    rtid = new CRTID(DataItemType.TYPE_PARAM_ARRAY, rtid.Index, 4);
+                case FieldType.TimerEnable:
+                    rtid = new CRTID(DataItemType.ArrayParam, rtid.Index, 4);
                     break;
             }
 
             return rtid;
         }
 
-        if (rtid.RootType == DataItemType.TYPE_TIMER)
+        if (rtid.RootType == DataItemType.Timer)
         {
             switch (FieldType)
             {
-                case FieldType.PRESET:
-                    rtid = new CRTID(DataItemType.TYPE_TIMER_PRESET_ADDR, rtid.Index);
+                case FieldType.TimerPreset:
+                    rtid = new CRTID(DataItemType.TimerPreset, rtid.Index);
                     break;
-                case FieldType.DONE:
-                    rtid = new CRTID(DataItemType.TYPE_TIMER_DONE_BIT, rtid.Index);
+                case FieldType.TimerDone:
+                    rtid = new CRTID(DataItemType.TimerDone, rtid.Index);
                     break;
-                case FieldType.ENABLED:
-                    rtid = new CRTID(DataItemType.TYPE_TIMER_ENABLED_BIT, rtid.Index);
+                case FieldType.TimerEnable:
+                    rtid = new CRTID(DataItemType.TimerEnable, rtid.Index);
                     break;
             }
         }
@@ -502,16 +502,16 @@ public partial class CDataItemRef : CItemRef
     }
     public override DataItemType GetFieldAdjustedRootType()
     {
-        if (RootType == DataItemType.TYPE_TIMER)
+        if (RootType == DataItemType.Timer)
         {
             switch (FieldType)
             {
-                case FieldType.PRESET:
-                    return DataItemType.TYPE_TIMER_PRESET_ADDR;
-                case FieldType.DONE:
-                    return DataItemType.TYPE_TIMER_DONE_BIT;
-                case FieldType.ENABLED:
-                    return DataItemType.TYPE_TIMER_ENABLED_BIT;
+                case FieldType.TimerPreset:
+                    return DataItemType.TimerPreset;
+                case FieldType.TimerDone:
+                    return DataItemType.TimerDone;
+                case FieldType.TimerEnable:
+                    return DataItemType.TimerEnable;
             }
         }
 
@@ -527,7 +527,7 @@ public partial class CDataItemRef : CItemRef
         return this.FieldType;
     }
 
-    public override uint TokenizeItemRef(CLantalorStack tokenStack, LoadHint loadHint = LoadHint.LOADHINT_0)
+    public override uint TokenizeItemRef(CLantalorStack tokenStack, LoadHint loadHint = LoadHint.None)
     {
         tokenStack.SetStartCount();
         var rtid = new CRTID(0u);
@@ -545,7 +545,7 @@ public partial class CDataItemRef : CItemRef
 
             if (IsArrayEx && !IsString)
             {
-                if (!loadHint.HasFlag(LoadHint.LOADHINT_DO_NOT_TOKENIZE_INDEX))
+                if (!loadHint.HasFlag(LoadHint.NoIndex))
                     TokenizeArrayOffset(tokenStack, loadHint);
 
                 // For an array element the field travels in the RTID, because the element address
@@ -554,7 +554,7 @@ public partial class CDataItemRef : CItemRef
             }
             else if (IsString)
             {
-                if (!loadHint.HasFlag(LoadHint.LOADHINT_DO_NOT_TOKENIZE_INDEX))
+                if (!loadHint.HasFlag(LoadHint.NoIndex))
                     TokenizeStringArrayOffset(tokenStack, loadHint);
             }
 
@@ -565,17 +565,17 @@ public partial class CDataItemRef : CItemRef
             {
                 switch (FieldType)
                 {
-                    case FieldType.ACCUMULATOR:
+                    case FieldType.TimerAccum:
                         // Default is TYPE_TIMER
                         break;
-                    case FieldType.PRESET:
-                        rtid.RootType = DataItemType.TYPE_TIMER_PRESET_ADDR;
+                    case FieldType.TimerPreset:
+                        rtid.RootType = DataItemType.TimerPreset;
                         break;
-                    case FieldType.DONE:
-                        rtid.RootType = DataItemType.TYPE_TIMER_DONE_BIT;
+                    case FieldType.TimerDone:
+                        rtid.RootType = DataItemType.TimerDone;
                         break;
-                    case FieldType.ENABLED:
-                        rtid.RootType = DataItemType.TYPE_TIMER_ENABLED_BIT;
+                    case FieldType.TimerEnable:
+                        rtid.RootType = DataItemType.TimerEnable;
                         break;
                 }
             }
@@ -589,7 +589,7 @@ public partial class CDataItemRef : CItemRef
         return tokenStack.GetCountFromStart();
     }
 
-    public override uint TokenizeItemRef(CLantalorStack tokenStack, Token loadToken, LoadHint loadHint = LoadHint.LOADHINT_0)
+    public override uint TokenizeItemRef(CLantalorStack tokenStack, Token loadToken, LoadHint loadHint = LoadHint.None)
     {
         tokenStack.Add(loadToken);
         return TokenizeItemRef(tokenStack, loadHint);
@@ -599,7 +599,7 @@ public partial class CDataItemRef : CItemRef
     /// The order is load token, then the item reference tokens, then the conversion, then an
     /// optional push. Strings use a different push token from numeric values.
     /// </summary>
-    public override uint TokenizeStandardLoad(CLantalorStack tokenStack, bool bPush = true, LoadHint nHint = LoadHint.LOADHINT_0)
+    public override uint TokenizeStandardLoad(CLantalorStack tokenStack, bool bPush = true, LoadHint nHint = LoadHint.None)
     {
         var buf_count = tokenStack.Count;
         var load_tok = GetLoadToken(nHint);
@@ -607,7 +607,7 @@ public partial class CDataItemRef : CItemRef
         // stack stays unchanged.
         if (load_tok == 0)
         {
-            LantalorError.CError32(LantalorError.Severity.WARNING, Project_Resources.IDS_INTERNAL_ERROR);
+            LantalorError.CError32(LantalorError.Severity.Warning, Project_Resources.IDS_INTERNAL_ERROR);
             return 0;
         }
 
@@ -625,7 +625,7 @@ public partial class CDataItemRef : CItemRef
 
         return (uint)(tokenStack.Count - buf_count);
     }
-    public override uint TokenizeStandardStore(CLantalorStack tokenStack, bool bPush = true, LoadHint nHint = LoadHint.LOADHINT_0)
+    public override uint TokenizeStandardStore(CLantalorStack tokenStack, bool bPush = true, LoadHint nHint = LoadHint.None)
     {
         tokenStack.SetStartCount();
 
@@ -633,7 +633,7 @@ public partial class CDataItemRef : CItemRef
         var save_tok = GetSaveToken(nHint);
         if (save_tok == 0)
         {
-            LantalorError.CError32(LantalorError.Severity.WARNING, Project_Resources.IDS_INTERNAL_ERROR);
+            LantalorError.CError32(LantalorError.Severity.Warning, Project_Resources.IDS_INTERNAL_ERROR);
             return 0;
         }
         tokenStack.Add(save_tok);
@@ -645,7 +645,7 @@ public partial class CDataItemRef : CItemRef
         // return an build error.
         if (!bSuccess)
         {
-            LantalorError.CError32(LantalorError.Severity.WARNING, Project_Resources.IDS_INTERNAL_ERROR);
+            LantalorError.CError32(LantalorError.Severity.Warning, Project_Resources.IDS_INTERNAL_ERROR);
             return 0;
         }
 
@@ -662,39 +662,39 @@ public partial class CDataItemRef : CItemRef
     {
         // Casts are applied within the interpreter evaluation,
         // it is not built with additional cast tokens
-        if (nHint.HasFlag(LoadHint.LOADHINT_DO_NOT_CAST))
+        if (nHint.HasFlag(LoadHint.CxNone))
             return;
 
         // Generate an Token_TO_FLOAT for all floating point types
         switch (RootType)
         {
-            case DataItemType.TYPE_PLC_IO_MODULE:
-            case DataItemType.TYPE_STRUCT_FIELD:
+            case DataItemType.Comm:
+            case DataItemType.StructField:
                 break;
-            case DataItemType.TYPE_DISCRETE_COIL:
-            case DataItemType.TYPE_BIT:
-            case DataItemType.TYPE_TIMER:
-            case DataItemType.TYPE_DISCRETE_INPUT:
-                if (nHint.HasFlag(LoadHint.LOADHINT_AS_FLOAT))
+            case DataItemType.Output:
+            case DataItemType.Flag:
+            case DataItemType.Timer:
+            case DataItemType.Input:
+                if (nHint.HasFlag(LoadHint.CxFloat))
                     tokenStack.Add(0x78);
                 break;
-            case DataItemType.TYPE_HOLD_REGISTER_16_BIT:
-            case DataItemType.TYPE_DWORD:
-            case DataItemType.TYPE_INPUT_REGISTER:
-                if (nHint.HasFlag(LoadHint.LOADHINT_AS_FLOAT))
+            case DataItemType.Counter:
+            case DataItemType.Number:
+            case DataItemType.System:
+                if (nHint.HasFlag(LoadHint.CxFloat))
                     tokenStack.Add(0x78);
 
                 break;
-            case DataItemType.TYPE_WORD:
-            case DataItemType.TYPE_BYTE:
-                if (nHint.HasFlag(LoadHint.LOADHINT_AS_FLOAT))
+            case DataItemType.Register:
+            case DataItemType.Byte:
+                if (nHint.HasFlag(LoadHint.CxFloat))
                     tokenStack.Add(0x78);
                 break;
-            case DataItemType.TYPE_FLOAT:
-                if (nHint.HasFlag(LoadHint.LOADHINT_AS_INT))
+            case DataItemType.Float:
+                if (nHint.HasFlag(LoadHint.CxDword))
                     tokenStack.Add(0x7A);
                 break;
-            case DataItemType.TYPE_ARRAY:
+            case DataItemType.Array:
                 break;
             default:
                 break;
@@ -706,12 +706,12 @@ public partial class CDataItemRef : CItemRef
     /// type. The hint flags then choose signed or unsigned, and the width. A PLC I/O module only
     /// loads as a bit through its status fields.
     /// </summary>
-    public override Token GetLoadToken(LoadHint nHint = LoadHint.LOADHINT_0)
+    public override Token GetLoadToken(LoadHint nHint = LoadHint.None)
     {
         var baseType = RootType;
 
         // User wants to load a type as that of the local
-        if (baseType == DataItemType.TYPE_LOCAL || baseType == DataItemType.TYPE_PARAMETER)
+        if (baseType == DataItemType.Local || baseType == DataItemType.Param)
         {
             var local = (CParam)this.DataItem;
             if (local != null)
@@ -721,127 +721,127 @@ public partial class CDataItemRef : CItemRef
             }
         }
 
-        if (baseType == DataItemType.TYPE_ARRAY)
+        if (baseType == DataItemType.Array)
             baseType = GetTypeOfArray();
         switch (baseType)
         {
             // Bit (1 bit)
-            case DataItemType.TYPE_DISCRETE_COIL:
-            case DataItemType.TYPE_DISCRETE_INPUT:
-            case DataItemType.TYPE_BIT:
-                if (nHint.HasFlag(LoadHint.LOADHINT_IS_SIGNED))
+            case DataItemType.Output:
+            case DataItemType.Input:
+            case DataItemType.Flag:
+                if (nHint.HasFlag(LoadHint.Signed))
                 {
-                    return Token.Load_Signed_Modbus_Bit;
+                    return Token.LoadBitAsDWORD;
                 }
 
-                return Token.Load_Unsigned_Modbus_Bit;
-            case DataItemType.TYPE_TIMER:
+                return Token.LoadBitAsDWORD;
+            case DataItemType.Timer:
                 switch (FieldType)
                 {
-                    case FieldType.ENABLED:
-                    case FieldType.DONE:
-                        if (nHint.HasFlag(LoadHint.LOADHINT_IS_SIGNED))
+                    case FieldType.TimerEnable:
+                    case FieldType.TimerDone:
+                        if (nHint.HasFlag(LoadHint.Signed))
                         {
-                            return Token.Load_Signed_Modbus_Bit;
+                            return Token.LoadBitAsDWORD;
                         }
 
-                        return Token.Load_Unsigned_Modbus_Bit;
+                        return Token.LoadBitAsDWORD;
                 }
 
-                if (nHint.HasFlag(LoadHint.LOADHINT_IS_SIGNED))
+                if (nHint.HasFlag(LoadHint.Signed))
                 {
-                    return Token.Load_Signed_Dword;
+                    return Token.LoadDWORD;
                 }
 
-                return Token.Load_Unsigned_Dword;
-            case DataItemType.TYPE_PLC_IO_MODULE:
+                return Token.LoadDWORD;
+            case DataItemType.Comm:
                 switch (FieldType)
                 {
-                    case FieldType.READ_DONE:
-                    case FieldType.WRITE_DONE:
-                    case FieldType.ERR:
-                        if (nHint.HasFlag(LoadHint.LOADHINT_IS_SIGNED))
+                    case FieldType.ComReadDone:
+                    case FieldType.ComWriteDone:
+                    case FieldType.ComError:
+                        if (nHint.HasFlag(LoadHint.Signed))
                         {
-                            return Token.Load_Signed_Modbus_Bit;
+                            return Token.LoadBitAsDWORD;
                         }
 
-                        return Token.Load_Unsigned_Modbus_Bit;
+                        return Token.LoadBitAsDWORD;
                 }
 
                 break;
             // Word (16 bits)
-            case DataItemType.TYPE_WORD:
-                if (nHint.HasFlag(LoadHint.LOADHINT_SIGNED_BYTE) || nHint.HasFlag(LoadHint.LOADHINT_SIGNED_WORD))
+            case DataItemType.Register:
+                if (nHint.HasFlag(LoadHint.LdByte) || nHint.HasFlag(LoadHint.LdWord))
                 {
-                    return Token.Load_Signed_Word;
+                    return Token.LoadWORDAsDWORD;
                 }
 
-                return Token.Load_Unsigned_Word;
-            case DataItemType.TYPE_HOLD_REGISTER_16_BIT:
-                if (nHint.HasFlag(LoadHint.LOADHINT_SIGNED_WORD))
+                return Token.LoadWORD;
+            case DataItemType.Counter:
+                if (nHint.HasFlag(LoadHint.LdWord))
                 {
-                    return Token.Load_Signed_Modbus_Word;
+                    return Token.LoadWORDAsDWORD;
                 }
 
-                return Token.Load_Unsigned_Modbus_Word;
+                return Token.LoadWORD;
                 
             // DWord (32 bits)
-            case DataItemType.TYPE_DWORD:
-            case DataItemType.TYPE_INPUT_REGISTER:
-                if (nHint.HasFlag(LoadHint.LOADHINT_IS_SIGNED))
+            case DataItemType.Number:
+            case DataItemType.System:
+                if (nHint.HasFlag(LoadHint.Signed))
                 {
-                    return Token.Load_Signed_Dword;
+                    return Token.LoadDWORD;
                 }
-                return Token.Load_Unsigned_Dword;
+                return Token.LoadDWORD;
             // Byte (8 bits)
-            case DataItemType.TYPE_BYTE:
+            case DataItemType.Byte:
                 // For bytes, SIGNED_WORD or SIGNED_BYTE gives a signed load, and these are checked
                 // before IS_SIGNED. IS_SIGNED alone gives an unsigned byte load. The order of the
                 // checks decides which token wins.
-                if (nHint.HasFlag(LoadHint.LOADHINT_SIGNED_WORD))
+                if (nHint.HasFlag(LoadHint.LdWord))
                 {
-                    return Token.Load_Signed_Byte;
+                    return Token.LoadByteAsDWORD;
                 }
-                if (nHint.HasFlag(LoadHint.LOADHINT_SIGNED_BYTE))
+                if (nHint.HasFlag(LoadHint.LdByte))
                 {
-                    return Token.Load_Signed_Byte;
+                    return Token.LoadByteAsDWORD;
                 }
-                if (nHint.HasFlag(LoadHint.LOADHINT_IS_SIGNED))
+                if (nHint.HasFlag(LoadHint.Signed))
                 {
-                    return Token.Load_Unsigned_Byte;
+                    return Token.LoadByteAsWORD;
                 }
-                if (nHint.HasFlag(LoadHint.LOADHINT_AS_EMBEDDED_STRING))
+                if (nHint.HasFlag(LoadHint.LdString))
                 {
-                    return Token.Load_Embedded_String;
+                    return Token.LoadSValue;
                 }
-                if (nHint.HasFlag(LoadHint.LOADHINT_SELECT_BIT))
+                if (nHint.HasFlag(LoadHint.SelectBit))
                 {
-                    return Token.Selected_Bit;
+                    return Token.ONEBASEDBITTEST;
                 }
 
-                return Token.Load_Unsigned_Byte;
+                return Token.LoadByteAsWORD;
             // Float
-            case DataItemType.TYPE_FLOAT:
-                return Token.Load_Float;
-            case DataItemType.TYPE_STRING:
+            case DataItemType.Float:
+                return Token.LoadFloat;
+            case DataItemType.String:
                 // A string loaded with AS_BIT or AS_EMBEDDED_STRING is read as an embedded string.
-                if (nHint.HasFlag(LoadHint.LOADHINT_AS_BIT) || nHint.HasFlag(LoadHint.LOADHINT_AS_EMBEDDED_STRING))
+                if (nHint.HasFlag(LoadHint.ToBits) || nHint.HasFlag(LoadHint.LdString))
                 {
-                    return Token.Load_Embedded_String;
+                    return Token.LoadSValue;
                 }
 
-                return Token.Load_String;
-            case DataItemType.TYPE_ARRAY:
-                return Token.INVALID;
-            case DataItemType.TYPE_STRUCT_FIELD:
+                return Token.LoadString;
+            case DataItemType.Array:
+                return Token.NOOP;
+            case DataItemType.StructField:
                 if (IsLocalOrParam)
-                    return Token.Load_Local_Struct;
-                return Token.Load_Struct_Field;
+                    return Token.LoadRef;
+                return Token.LoadDIAsDWORD;
             default:
-                return Token.INVALID;
+                return Token.NOOP;
         }
 
-        return Token.INVALID;
+        return Token.NOOP;
     }
 
     /// <summary>
@@ -849,12 +849,12 @@ public partial class CDataItemRef : CItemRef
     /// bits and discrete inputs use the Modbus bit token. The 32-bit-pointer hint widens word saves
     /// to a dword save.
     /// </summary>
-    public override Token GetSaveToken(LoadHint nHint = LoadHint.LOADHINT_0)
+    public override Token GetSaveToken(LoadHint nHint = LoadHint.None)
     {
         var baseType = RootType;
 
         // User wants to load a type as that of the local
-        if ((DataItemType.TYPE_PARAMETER == baseType) || (DataItemType.TYPE_LOCAL == baseType))
+        if ((DataItemType.Param == baseType) || (DataItemType.Local == baseType))
         {
             var local = (CParam)DataItem;
             if (local != null)
@@ -864,71 +864,71 @@ public partial class CDataItemRef : CItemRef
             }
         }
 
-        if ((DataItemType.TYPE_ARRAY == baseType))
+        if ((DataItemType.Array == baseType))
             baseType = GetTypeOfArray();
         switch (baseType)
         {
             // Discrete
-            case DataItemType.TYPE_DISCRETE_COIL:
-                return Token.Save_Bit;
+            case DataItemType.Output:
+                return Token.SAVEBIT;
 
-            case DataItemType.TYPE_BIT:
-            case DataItemType.TYPE_DISCRETE_INPUT:
-                return Token.Save_Modbus_Bit;
+            case DataItemType.Flag:
+            case DataItemType.Input:
+                return Token.SAVEBIT;
 
             // Timer
-            case DataItemType.TYPE_TIMER:
+            case DataItemType.Timer:
                 switch (FieldType)
                 {
-                    case FieldType.ENABLED:
-                    case FieldType.DONE:
-                        return Token.Save_Bit;
+                    case FieldType.TimerEnable:
+                    case FieldType.TimerDone:
+                        return Token.SAVEBIT;
                 }
-                return Token.Save_Unsigned_Dword;
+                return Token.SAVEDWORD;
 
-            case DataItemType.TYPE_PLC_IO_MODULE:
-                return Token.INVALID;
+            case DataItemType.Comm:
+                return Token.NOOP;
 
             // Registers
-            case DataItemType.TYPE_WORD:
-                if (nHint.HasFlag(LoadHint.LOADHINT_32_BIT_POINTER))
+            case DataItemType.Register:
+                if (nHint.HasFlag(LoadHint.LdDword))
                 {
-                    return Token.Save_Dword;
+                    return Token.SAVEDWORD;
                 }
-                return Token.Save_Unsigned_Word;
+                return Token.SAVEWORD;
 
-            case DataItemType.TYPE_HOLD_REGISTER_16_BIT:
-                if (nHint.HasFlag(LoadHint.LOADHINT_32_BIT_POINTER))
+            case DataItemType.Counter:
+                if (nHint.HasFlag(LoadHint.LdDword))
                 {
-                    return Token.Save_Dword;
+                    return Token.SAVEDWORD;
                 }
 
-                return Token.Save_Unsigned_Modbus_Word;
+                return Token.SAVEWORD;
 
-            case DataItemType.TYPE_DWORD:
-            case DataItemType.TYPE_INPUT_REGISTER:
-                return Token.Save_Unsigned_Dword;
+            case DataItemType.Number:
+            case DataItemType.System:
+                return Token.SAVEDWORD;
 
-            case DataItemType.TYPE_BYTE:
-                return Token.Save_Unsigned_Byte;
-            case DataItemType.TYPE_FLOAT:
-                return Token.Save_Float;
+            case DataItemType.Byte:
+                return Token.SAVEBYTE;
+            case DataItemType.Float:
+                return Token.SAVEFLOAT;
 
             // FILE: RUNTIME.C -> RevertiveStore()
-            case DataItemType.TYPE_STRING:
+            case DataItemType.String:
                 // A single character of a string is stored by modifying one byte, while a whole
                 // string uses the string store.
-                return IsStringChar ? Token.Save_Unsigned_Byte_Modify : Token.Save_String;
+                return IsStringChar ? Token.SAVEWORDINTOSTR : Token.SAVESTR;
 
             // Array
-            case DataItemType.TYPE_ARRAY:
-                return Token.INVALID;
+            case DataItemType.Array:
+                return Token.NOOP;
             // Structures
-            case DataItemType.TYPE_STRUCT_FIELD:
-                return Token.INVALID;
+            case DataItemType.StructField:
+                return Token.NOOP;
 
             default:
-                return Token.INVALID;
+                return Token.NOOP;
         }
     }
 
@@ -991,7 +991,7 @@ public partial class CDataItemRef : CItemRef
         // The DI needs to exist
         if (DataItem == null)
         {
-            ValidateError(mode, context, FlowWorks_Resources.WARNING_DATA_ITEM_IS_EMPTY, Severity.WARNING);
+            ValidateError(mode, context, FlowWorks_Resources.WARNING_DATA_ITEM_IS_EMPTY, Severity.Warning);
             return false;
         }
 
@@ -999,14 +999,14 @@ public partial class CDataItemRef : CItemRef
         if (DataItem.IsDeleted())
         {
             bSuccess = false;
-            ValidateError(mode, context, FlowWorks_Resources.WARNING_DELETED_DATA_ITEM, Severity.ERROR);
+            ValidateError(mode, context, FlowWorks_Resources.WARNING_DELETED_DATA_ITEM, Severity.Error);
         }
 
         // Read-Only Check
         if (validateFlags.HasFlag(CItemRef.Validation.Writable) && IsReadOnly)
         {
             var msg = string.Format(FlowWorks_Resources.ERROR_DATA_ITEM_NEEDS_WRITABLE, GetTagname());
-            ValidateError(mode, context, msg, Severity.ERROR);
+            ValidateError(mode, context, msg, Severity.Error);
             return false;
         }
 
@@ -1016,29 +1016,29 @@ public partial class CDataItemRef : CItemRef
             if ((validateFlags.HasFlag(Validation.StructRequiresField)) && (FieldType == 0))
             {
                 var msg = string.Format(FlowWorks_Resources.ERROR_DATA_ITEM_STRUCT_NEEDS_FIELD, BaseType.ToString());
-                ValidateError(mode, context, msg, Severity.ERROR);
+                ValidateError(mode, context, msg, Severity.Error);
                 return false;
             }
 
             if ((validateFlags.HasFlag(Validation.MustBeBit)) && (!CDataItem.IsBitField(FieldType)))
             {
-                ValidateError(mode, context, FlowWorks_Resources.ERROR_DATA_ITEM_STRUCT_NEEDS_BITFIELD, Severity.ERROR);
+                ValidateError(mode, context, FlowWorks_Resources.ERROR_DATA_ITEM_STRUCT_NEEDS_BITFIELD, Severity.Error);
                 return false;
             }
         }
-        else if (BaseType == DataItemType.TYPE_STRUCTURE)
+        else if (BaseType == DataItemType.Struct)
         {
             if (validateFlags.HasFlag(Validation.StructCannotHaveField))
             {
                 var msg = string.Format(FlowWorks_Resources.ERROR_DATA_ITEM_STRUCT_NO_FIELDS_ALLOWED, BaseType.ToString());
-                ValidateError(mode, context, msg, Severity.ERROR);
+                ValidateError(mode, context, msg, Severity.Error);
                 return false;
             }
 
             if ((validateFlags.HasFlag(Validation.MustBeBit)) && (!CDataItem.IsBitType(DataItem.TypeOID)))
             {
                 var msg = string.Format(FlowWorks_Resources.ERROR_DATA_ITEM_STRUCT_NEEDS_BITFIELD, BaseType.ToString());
-                ValidateError(mode, context, msg, Severity.ERROR);
+                ValidateError(mode, context, msg, Severity.Error);
                 return false;
             }
         }
@@ -1048,18 +1048,18 @@ public partial class CDataItemRef : CItemRef
         var rootType = RootType;
 
         // A root type of TYPE_NULL is reported as an array type error.
-        if (rootType == DataItemType.TYPE_NULL)
+        if (rootType == DataItemType.Null)
         {
             var msg = string.Format(FlowWorks_Resources.ERROR_ARRAY_TYPE_NULL, GetTagname());
-            ValidateError(mode, context, msg, Severity.ERROR);
+            ValidateError(mode, context, msg, Severity.Error);
             return false;
         }
 
         // Bit Required Validation
-        if (validateFlags.HasFlag(Validation.MustBeBit) && (rootType != DataItemType.TYPE_BIT && rootType != DataItemType.TYPE_TIMER))
+        if (validateFlags.HasFlag(Validation.MustBeBit) && (rootType != DataItemType.Flag && rootType != DataItemType.Timer))
         {
             var msg = string.Format(FlowWorks_Resources.ERROR_PARSE_TYPE, GetTagname());
-            ValidateError(mode, context, msg, Severity.ERROR);
+            ValidateError(mode, context, msg, Severity.Error);
             return false;
         }
 
@@ -1092,7 +1092,7 @@ public partial class CDataItemRef : CItemRef
 
                 if (bFoundError)
                 {
-                    ValidateError(mode, context, error_msg, Severity.WARNING);
+                    ValidateError(mode, context, error_msg, Severity.Warning);
                     return false;
                 }
             }
@@ -1105,7 +1105,7 @@ public partial class CDataItemRef : CItemRef
         {
             bSuccess = ValidateArrayIndex(mode, context, eTool, validateFlags);
         }
-        else if ((BaseType == DataItemType.TYPE_LOCAL || BaseType == DataItemType.TYPE_PARAMETER))
+        else if ((BaseType == DataItemType.Local || BaseType == DataItemType.Param))
         {
             bSuccess = ValidateLocalsAndParams(mode, context, eTool, validateFlags);
         }
@@ -1123,13 +1123,13 @@ public partial class CDataItemRef : CItemRef
         {
             // An index item must be a DWORD local or parameter. These early returns report no
             // message of their own.
-            if (validateFlags.HasFlag(Validation.ItemAsIndex) && (DataItem.OID.RootType != DataItemType.TYPE_DWORD))
+            if (validateFlags.HasFlag(Validation.ItemAsIndex) && (DataItem.OID.RootType != DataItemType.Number))
             {
                 return false;
             }
 
             if (validateFlags.HasFlag(Validation.ArrayCannotHaveIndex)
-                && (DataItem.OID.RootType == DataItemType.TYPE_ARRAY)
+                && (DataItem.OID.RootType == DataItemType.Array)
                 && (ArrayIndexList.Count != 0))
             {
                 return false;
@@ -1138,7 +1138,7 @@ public partial class CDataItemRef : CItemRef
         // Check to see if we have an array with no index
         if (validateFlags.HasFlag(Validation.ArrayMustHaveIndex) && IsArray && ArrayIndexList.Count == 0)
         {
-            ValidateError(mode, context, FlowWorks_Resources.ERROR_ARRAY_NEEDS_INDEX, Severity.WARNING);
+            ValidateError(mode, context, FlowWorks_Resources.ERROR_ARRAY_NEEDS_INDEX, Severity.Warning);
             return false;
         }
 
@@ -1162,7 +1162,7 @@ public partial class CDataItemRef : CItemRef
     public override bool ValidateArrayIndex(ValidateMode mode, CompilerContext context, ToolType eTool, Validation validateFlags = Validation.Standard)
     {
         // No Array Index validation needed for Local or Params
-        if (DataItem.BaseType == DataItemType.TYPE_PARAM_ARRAY)
+        if (DataItem.BaseType == DataItemType.ArrayParam)
         {
             return true;
         }
@@ -1174,7 +1174,7 @@ public partial class CDataItemRef : CItemRef
         // Stop the loop because if we have no entries accessing [0] through [1] will blow something up!
         if (ArrayIndexList.Count == 0 && validateFlags.HasFlag(Validation.ArrayMustHaveIndex))
         {
-            ValidateError(mode, context, FlowWorks_Resources.ERROR_ARRAY_NEEDS_INDEX, Severity.WARNING);
+            ValidateError(mode, context, FlowWorks_Resources.ERROR_ARRAY_NEEDS_INDEX, Severity.Warning);
             return false;
         }
 
@@ -1182,7 +1182,7 @@ public partial class CDataItemRef : CItemRef
         // not declared an index
         if (ArrayIndexList.Count != 0 && validateFlags.HasFlag(Validation.ArrayCannotHaveIndex))
         {
-            ValidateError(mode, context, FlowWorks_Resources.IDS_DATA_ITEM_ARRAY_CANNOT_HAVE_INDEX, Severity.WARNING);
+            ValidateError(mode, context, FlowWorks_Resources.IDS_DATA_ITEM_ARRAY_CANNOT_HAVE_INDEX, Severity.Warning);
             return false;
         }
 
@@ -1195,7 +1195,7 @@ public partial class CDataItemRef : CItemRef
         if (index == null)
         {
             msg = FlowWorks_Resources.ERROR_ARRAY_INDEX_NOT_NUMBER;
-            ValidateError(mode, context, msg, Severity.WARNING);
+            ValidateError(mode, context, msg, Severity.Warning);
             return false;
         }
 
@@ -1205,12 +1205,12 @@ public partial class CDataItemRef : CItemRef
             if (indexRef.IsConstRef)
             {
                 var indexRefAssigned = (CConstItemRef)indexRef;
-                if (indexRefAssigned.GetDIType() != DataItemType.TYPE_INTEGER)
+                if (indexRefAssigned.GetDIType() != DataItemType.IntegerConst)
                 {
                     msg = FlowWorks_Resources.IDS_NON_NUMBER_INDEX;
                     // A non-integer constant is reported, but the check still goes on to the range
                     // test.
-                    ValidateError(mode, context, msg, Severity.WARNING);
+                    ValidateError(mode, context, msg, Severity.Warning);
                 }
 
                 if (!IsParamArray)
@@ -1219,7 +1219,7 @@ public partial class CDataItemRef : CItemRef
                     if (data >= pDI.ArraySize)
                     {
                         msg = FlowWorks_Resources.ERROR_MOVE_ArrayIndexOutOfRange;
-                        ValidateError(mode, context, msg, Severity.WARNING);
+                        ValidateError(mode, context, msg, Severity.Warning);
                         return false;
                     }
                 }
@@ -1230,18 +1230,18 @@ public partial class CDataItemRef : CItemRef
                 // might just need to test OID in addition to Root.
                 var indexDataItem = (CDataItemRef)indexRef;
                 var isNumberType = indexDataItem.IsEmpty == false &&
-                    (indexDataItem.IsKindOfType(DataItemType.TYPE_DWORD) || indexDataItem.IsKindOfType(DataItemType.TYPE_WORD));
+                    (indexDataItem.IsKindOfType(DataItemType.Number) || indexDataItem.IsKindOfType(DataItemType.Register));
 
                 if (!isNumberType)
                 {
                     msg = string.Format(FlowWorks_Resources.ERROR_ARRAY_INDEX_NOT_NUMBER, 0);
-                    ValidateError(mode, context, msg, Severity.WARNING);
+                    ValidateError(mode, context, msg, Severity.Warning);
                     return false;
                 }
             }
 
             // Valid the second array index as if we have one and the array is a string
-            if (RootType == DataItemType.TYPE_STRING && ArrayIndexList.Count > 1)
+            if (RootType == DataItemType.String && ArrayIndexList.Count > 1)
             {
                 var string_index = ArrayIndexList[1].ItemRef;
                 if (string_index.IsConstRef)
@@ -1250,7 +1250,7 @@ public partial class CDataItemRef : CItemRef
                     if (pDI.a_MaxStringSize <= lIndex)
                     {
                         msg = FlowWorks_Resources.ERROR_MOVE_StringIndexOutOfRange;
-                        ValidateError(mode, context, msg, Severity.WARNING);
+                        ValidateError(mode, context, msg, Severity.Warning);
                         return false;
                     }
                 }
@@ -1258,11 +1258,11 @@ public partial class CDataItemRef : CItemRef
                 {
                     var resultIndex = (CDataItemRef)string_index;
 
-                    if (resultIndex.IsEmpty || (resultIndex.BaseType != DataItemType.TYPE_DWORD
-                        && resultIndex.BaseType != DataItemType.TYPE_WORD))
+                    if (resultIndex.IsEmpty || (resultIndex.BaseType != DataItemType.Number
+                        && resultIndex.BaseType != DataItemType.Register))
                     {
                         msg = string.Format(FlowWorks_Resources.ERROR_ARRAY_INDEX_NOT_NUMBER, 0);
-                        ValidateError(mode, context, msg, Severity.WARNING);
+                        ValidateError(mode, context, msg, Severity.Warning);
                         return false;
                     }
                 }
@@ -1377,9 +1377,9 @@ public partial class CDataItemRef : CItemRef
     {
         switch (BaseType)
         {
-            case DataItemType.TYPE_DATE:
+            case DataItemType.CurrentDate:
                 return "CurrentDate";
-            case DataItemType.TYPE_TIME:
+            case DataItemType.CurrentTime:
                 return "CurrentTime";
         }
 
@@ -1399,16 +1399,16 @@ public partial class CDataItemRef : CItemRef
     public bool IsDwordType()
     {
         if (DataItem.IsArray())
-            return GetTypeOfArray() == DataItemType.TYPE_DWORD;
-        return DataType == DataItemType.TYPE_DWORD || DataType == DataItemType.TYPE_INPUT_REGISTER || DataType == DataItemType.TYPE_TIMER || DataType == DataItemType.TYPE_TIMER_PRESET_ADDR;
+            return GetTypeOfArray() == DataItemType.Number;
+        return DataType == DataItemType.Number || DataType == DataItemType.System || DataType == DataItemType.Timer || DataType == DataItemType.TimerPreset;
     }
 
     public bool IsTimerField()
     {
-        return (DataItem.OID.RootType == DataItemType.TYPE_TIMER);
+        return (DataItem.OID.RootType == DataItemType.Timer);
     }
 
-    public bool IsParamArray => (BaseType == DataItemType.TYPE_PARAM_ARRAY);
+    public bool IsParamArray => (BaseType == DataItemType.ArrayParam);
 
     /// <summary>
     /// Local or parameter structs and array elements have a different root type, so any field
@@ -1416,7 +1416,7 @@ public partial class CDataItemRef : CItemRef
     /// </summary>
     public bool IsStructureField()
     {
-        var bStructField = DataItem.RootType == DataItemType.TYPE_STRUCTURE;
+        var bStructField = DataItem.RootType == DataItemType.Struct;
 
         // PVCS Project 493 - local struct will return false because
         // the rootype of the DI is TYPE_LOCAL with a info in .info1
@@ -1462,7 +1462,7 @@ public partial class CDataItemRef : CItemRef
 
         if (IsString && StringIndexRef != null)
         {
-            var indexStr = StringIndexRef.GetStringForExpression(COID.FieldEncode.NONE);
+            var indexStr = StringIndexRef.GetStringForExpression(COID.FieldEncode.None);
             result.Append("[" + indexStr + "]");
         }
 
@@ -1475,7 +1475,7 @@ public partial class CDataItemRef : CItemRef
     /// </summary>
     public DataItemType GetMostSpecificType()
     {
-        var eDIType = DataItemType.TYPE_NULL;
+        var eDIType = DataItemType.Null;
         var pDI = DataItem;
         if (pDI != null)
         {
@@ -1484,13 +1484,13 @@ public partial class CDataItemRef : CItemRef
 
             switch (eDIType)
             {
-                case DataItemType.TYPE_ARRAY:
+                case DataItemType.Array:
                     eDIType = GetTypeOfArray();
                     break;
-                case DataItemType.TYPE_LOCAL:
-                case DataItemType.TYPE_PARAMETER:
+                case DataItemType.Local:
+                case DataItemType.Param:
                     eDIType = GetLocalParamTypeBase();
-                    if (DataItemType.TYPE_ARRAY == eDIType)
+                    if (DataItemType.Array == eDIType)
                         GetTypeOfParamArray(out eDIType);
                     break;
                 default:
@@ -1636,19 +1636,19 @@ public partial class CDataItemRef : CItemRef
     {
         switch (FieldType)
         {
-            case FieldType.ACCUMULATOR:
+            case FieldType.TimerAccum:
                 return "Accumulator";
-            case FieldType.PRESET:
+            case FieldType.TimerPreset:
                 return "Preset";
-            case FieldType.DONE:
+            case FieldType.TimerDone:
                 return "Done";
-            case FieldType.ENABLED:
+            case FieldType.TimerEnable:
                 return "Enabled";
-            case FieldType.READ_DONE:
+            case FieldType.ComReadDone:
                 return "ReadDone";
-            case FieldType.WRITE_DONE:
+            case FieldType.ComWriteDone:
                 return "WriteDone";
-            case FieldType.ERR:
+            case FieldType.ComError:
                 return "Error";
         }
 
@@ -1681,7 +1681,7 @@ public partial class CDataItemRef : CItemRef
         return true;
     }
 
-    public uint TokenizeRuntimeID(CLantalorStack buf, LoadHint nHint = LoadHint.LOADHINT_0)
+    public uint TokenizeRuntimeID(CLantalorStack buf, LoadHint nHint = LoadHint.None)
     {
         var buf_count = buf.Count;
 
@@ -1690,10 +1690,10 @@ public partial class CDataItemRef : CItemRef
         var baseType = BaseType;
 
         // Handle getting to the Struct Instance Pointer directly
-        if (baseType == DataItemType.TYPE_STRUCTURE && field == 0)
+        if (baseType == DataItemType.Struct && field == 0)
         {
             var pstruct_di = GetStructureFieldParent();
-            if (pstruct_di.BaseType != DataItemType.TYPE_TIMER)
+            if (pstruct_di.BaseType != DataItemType.Timer)
             {
                 var pstruct = new CDataItemRef(pstruct_di, ContextOID);
                 rtid = pstruct.GetRTID();
@@ -1715,12 +1715,12 @@ public partial class CDataItemRef : CItemRef
 
             if (IsString)
             {
-                if (!nHint.HasFlag(LoadHint.LOADHINT_DO_NOT_TOKENIZE_INDEX))
+                if (!nHint.HasFlag(LoadHint.NoIndex))
                     TokenizeStringArrayOffset(buf, nHint);
             }
             else if (IsArrayEx && !IsString)
             {
-                if (!nHint.HasFlag(LoadHint.LOADHINT_DO_NOT_TOKENIZE_INDEX))
+                if (!nHint.HasFlag(LoadHint.NoIndex))
                     TokenizeArrayOffset(buf, nHint);
             }
 
@@ -1744,10 +1744,10 @@ public partial class CDataItemRef : CItemRef
     /// <param name="tokenStack"></param>
     /// <param name="nHint"></param>
     /// <returns></returns>
-    public uint TokenizeArrayIndexes(CLantalorStack tokenStack, LoadHint nHint = LoadHint.LOADHINT_0)
+    public uint TokenizeArrayIndexes(CLantalorStack tokenStack, LoadHint nHint = LoadHint.None)
     {
         // When the hint suppresses index tokens, nothing is emitted and 0 is returned.
-        if (nHint.HasFlag(LoadHint.LOADHINT_DO_NOT_TOKENIZE_INDEX))
+        if (nHint.HasFlag(LoadHint.NoIndex))
             return 0;
 
         // From Register Offset
@@ -1777,28 +1777,28 @@ public partial class CDataItemRef : CItemRef
         App.DebugAssert(dataItem != null);
         switch (dataItem.RootType)
         {
-            case DataItemType.TYPE_TIMER:
+            case DataItemType.Timer:
                 switch (fieldID)
                 {
                     case 1:
-                        return Utilities.FieldType.ACCUMULATOR;
+                        return Utilities.FieldType.TimerAccum;
                     case 2:
-                        return Utilities.FieldType.PRESET;
+                        return Utilities.FieldType.TimerPreset;
                     case 3:
-                        return Utilities.FieldType.DONE;
+                        return Utilities.FieldType.TimerDone;
                     case 4:
-                        return Utilities.FieldType.ENABLED;
+                        return Utilities.FieldType.TimerEnable;
                 }
                 break;
-            case DataItemType.TYPE_PLC_IO_MODULE:
+            case DataItemType.Comm:
                 switch (fieldID)
                 {
                     case 1:
-                        return Utilities.FieldType.WRITE_DONE;
+                        return Utilities.FieldType.ComWriteDone;
                     case 2:
-                        return Utilities.FieldType.READ_DONE;
+                        return Utilities.FieldType.ComReadDone;
                     case 3:
-                        return Utilities.FieldType.ERR;
+                        return Utilities.FieldType.ComError;
                 }
 
                 break;
@@ -1819,12 +1819,12 @@ public partial class CDataItemRef : CItemRef
         CDataItem pstruct = null;
 
         var base_type = DataItem.OID.RootType;
-        if (base_type == DataItemType.TYPE_STRUCTURE)
+        if (base_type == DataItemType.Struct)
         {
             DataWorks.GetStructureFieldInstanceParentOID(DataItem.OID, out var instance_oid);
             pstruct = DataWorks.FindByOID(instance_oid);
         }
-        else if (base_type == DataItemType.TYPE_LOCAL || base_type == DataItemType.TYPE_PARAMETER)
+        else if (base_type == DataItemType.Local || base_type == DataItemType.Param)
         {
             pstruct = DataItem;
         }
@@ -1859,8 +1859,8 @@ public partial class CDataItemRef : CItemRef
         CDataItem pStruct;
         switch (root)
         {
-            case DataItemType.TYPE_LOCAL:
-            case DataItemType.TYPE_PARAMETER:
+            case DataItemType.Local:
+            case DataItemType.Param:
                 {
                     var oid = pDI.TypeOID;
                     root = oid.RootType;
@@ -1886,7 +1886,7 @@ public partial class CDataItemRef : CItemRef
                 }
                 break;
 
-            case DataItemType.TYPE_TIMER:
+            case DataItemType.Timer:
                 var csLogID = pDI.GetLogicalID();
                 csAlias = csLogID;
                 csTagname = DataWorks.IsFVDisplayingTags() ? pDI.Tagname : csAlias;
@@ -1900,7 +1900,7 @@ public partial class CDataItemRef : CItemRef
                     csTagname += "." + this.GetFieldString();
 
                 break;
-            case DataItemType.TYPE_STRUCTURE:
+            case DataItemType.Struct:
                 pStruct = GetStructureFieldParent();
                 if (pStruct != null)
                 {
@@ -1921,7 +1921,7 @@ public partial class CDataItemRef : CItemRef
         if (bSuccess)
         {
             if (IsArrayEx &&
-                DataItem.OID.RootType != DataItemType.TYPE_TIMER)
+                DataItem.OID.RootType != DataItemType.Timer)
             {
                 sbIndex.Append("[");
                 var cnt = ArrayIndexList.Count;
@@ -1963,7 +1963,7 @@ public partial class CDataItemRef : CItemRef
 
                 // If this is an array of structs, the dataitem might be referenceing something in the struct.
                 // in this case, we try to use that string.
-                if (FieldType != 0 && DataItemType.TYPE_ARRAY == root)
+                if (FieldType != 0 && DataItemType.Array == root)
                 {
                     COID oid;
                     if (IsLocalOrParam)
@@ -2006,7 +2006,7 @@ public partial class CDataItemRef : CItemRef
     /// <param name="tokenStack"></param>
     /// <param name="nHint">Can be used to prevent tokenization of array index tokens, specifically required when a push-style load has been required</param>
     /// <returns></returns>
-    public uint TokenizeArrayOffset(CLantalorStack tokenStack, LoadHint nHint = LoadHint.LOADHINT_0)
+    public uint TokenizeArrayOffset(CLantalorStack tokenStack, LoadHint nHint = LoadHint.None)
     {
         App.DebugAssert((IsArray || IsParamArray) && !IsBaseString);
 
@@ -2020,7 +2020,7 @@ public partial class CDataItemRef : CItemRef
         // The save modifier is the last token on the stack at this point. It is taken off so that
         // the index tokens sit between the load or store token and the runtime ID. It is put back
         // after POP_ADDR. If this is skipped, the modifier ends up in front of the index code.
-        if (!nHint.HasFlag(LoadHint.LOADHINT_NO_SAVE_MODIFIERS))
+        if (!nHint.HasFlag(LoadHint.NoSaveModifiers))
             saveModifier = tokenStack.Pop();
         tokenStack.Add(Token.PUSH_ADDR);
 
@@ -2043,13 +2043,13 @@ public partial class CDataItemRef : CItemRef
         tokenStack.Add(Token.POP_ADDR);
 
         // Only re-add the Save modifier when this index was to be used with an indirect load/store
-        if (!nHint.HasFlag(LoadHint.LOADHINT_NO_SAVE_MODIFIERS))
+        if (!nHint.HasFlag(LoadHint.NoSaveModifiers))
             tokenStack.Add(saveModifier);
 
         return tokenStack.GetCountFromStart();
     }
 
-    public uint TokenizeStringIndex(CLantalorStack tokenStack, LoadHint nHint = LoadHint.LOADHINT_0)
+    public uint TokenizeStringIndex(CLantalorStack tokenStack, LoadHint nHint = LoadHint.None)
     {
         App.DebugAssert(IsStringChar);
         tokenStack.SetStartCount();
@@ -2058,11 +2058,11 @@ public partial class CDataItemRef : CItemRef
         // then nHint.HasFlag(LOADHINT_NO_SAVE_MODIFIERS) will be set - this prevents the Save Modifier
         // used for register-based addressing from being removed.
         byte saveModifier = 0;
-        if (!nHint.HasFlag(LoadHint.LOADHINT_NO_SAVE_MODIFIERS))
+        if (!nHint.HasFlag(LoadHint.NoSaveModifiers))
             saveModifier = tokenStack.Pop();
 
         // Save START addr
-        if (!nHint.HasFlag(LoadHint.LOADHINT_NO_SAVE_MODIFIERS))
+        if (!nHint.HasFlag(LoadHint.NoSaveModifiers))
             tokenStack.Add(Token.PUSH_ADDR);
 
         this.GetRTID();
@@ -2071,7 +2071,7 @@ public partial class CDataItemRef : CItemRef
         StringIndexRef.TokenizeStandardLoad(tokenStack, false);
         tokenStack.Add(Token.CALCULATE_BYTE_ADDRESS);
 
-        if (!nHint.HasFlag(LoadHint.LOADHINT_NO_SAVE_MODIFIERS))
+        if (!nHint.HasFlag(LoadHint.NoSaveModifiers))
         {
             tokenStack.Add(Token.POP_ADDR);
             tokenStack.Add(saveModifier);
@@ -2087,7 +2087,7 @@ public partial class CDataItemRef : CItemRef
     /// <param name="tokenStack"></param>
     /// <param name="nHint">Can be used to prevent tokenization of array index tokens, specifically required when a push-style load has been required</param>
     /// <returns></returns>
-    public uint TokenizeStringArrayOffset(CLantalorStack tokenStack, LoadHint nHint = LoadHint.LOADHINT_0)
+    public uint TokenizeStringArrayOffset(CLantalorStack tokenStack, LoadHint nHint = LoadHint.None)
     {
         var iIndexLength = ArrayIndexList.Count;
         App.DebugAssert((iIndexLength >= 0) && (iIndexLength <=
@@ -2102,7 +2102,7 @@ public partial class CDataItemRef : CItemRef
         {
             // This pop is paired with the re-add after POP_ADDR. Both steps check the same flag,
             // so the stack keeps its balance in either mode.
-            if (!nHint.HasFlag(LoadHint.LOADHINT_NO_SAVE_MODIFIERS))
+            if (!nHint.HasFlag(LoadHint.NoSaveModifiers))
                 saveModifier = tokenStack.Pop();
             tokenStack.SetStartCount();
 
@@ -2137,11 +2137,11 @@ public partial class CDataItemRef : CItemRef
                 // The NO_SAVE_MODIFIERS flag is passed here because this method already took off
                 // the modifier and pushed the start address. If TokenizeStringIndex were called
                 // with the caller's hint, it would pop a second token and push a second address.
-                TokenizeStringIndex(tokenStack, LoadHint.LOADHINT_NO_SAVE_MODIFIERS);
+                TokenizeStringIndex(tokenStack, LoadHint.NoSaveModifiers);
             }
 
             tokenStack.Add(Token.POP_ADDR);
-            if (!nHint.HasFlag(LoadHint.LOADHINT_NO_SAVE_MODIFIERS))
+            if (!nHint.HasFlag(LoadHint.NoSaveModifiers))
                 tokenStack.Add(saveModifier);
 
             return tokenStack.GetCountFromStart();
@@ -2157,15 +2157,15 @@ public partial class CDataItemRef : CItemRef
     private DataItemType GetLocalParamTypeBase()
     {
         var type = DataItem.OID.RootType;
-        if (CDataItem.IsStruct(type) || type == DataItemType.TYPE_STRUCTURE)
+        if (CDataItem.IsStruct(type) || type == DataItemType.Struct)
         {
             type = this.TypeOID.RootType;
         }
 
-        if ((DataItemType.TYPE_LOCAL == type) || (DataItemType.TYPE_PARAMETER == type))
+        if ((DataItemType.Local == type) || (DataItemType.Param == type))
         {
             var pLocal = DataItem;
-            if (DataItemType.TYPE_LOCAL == type)
+            if (DataItemType.Local == type)
                 type = ((CLocal)pLocal).GetTypeOfLocal();
             else
                 type = ((CParam)pLocal).GetTypeOfParam();
@@ -2173,12 +2173,12 @@ public partial class CDataItemRef : CItemRef
 
         switch (type)
         {
-            case DataItemType.TYPE_TIMER_PRESET_ADDR:
-                type = DataItemType.TYPE_DWORD;
+            case DataItemType.TimerPreset:
+                type = DataItemType.Number;
                 break;
-            case DataItemType.TYPE_TIMER_DONE_BIT:
-            case DataItemType.TYPE_TIMER_ENABLED_BIT:
-                type = DataItemType.TYPE_BIT;
+            case DataItemType.TimerDone:
+            case DataItemType.TimerEnable:
+                type = DataItemType.Flag;
                 break;
         }
 
@@ -2193,7 +2193,7 @@ public partial class CDataItemRef : CItemRef
     {
         if (eType == RootType)
             return true;
-        return IsLocalOrParam && RootType == DataItemType.TYPE_ARRAY && (int)eType == DataItem.OID.Info3;
+        return IsLocalOrParam && RootType == DataItemType.Array && (int)eType == DataItem.OID.Info3;
     }
 
     /// <summary>
@@ -2224,7 +2224,7 @@ public partial class CDataItemRef : CItemRef
         // COID for DI could have been from locals, in which case we know who we should get the actual
         // decryption of the DI to search the right pool for the raw / full item.
         CDataItem pDIbase;
-        var eDIType = DataItemType.TYPE_NULL;
+        var eDIType = DataItemType.Null;
         if (!TypeOID.IsEmpty)
         {
             eDIType = TypeOID.RootType;
@@ -2234,7 +2234,7 @@ public partial class CDataItemRef : CItemRef
             eDIType = DataItem.OID.RootType;
         }
 
-        if (eDIType == DataItemType.TYPE_LOCAL || eDIType == DataItemType.TYPE_PARAMETER)
+        if (eDIType == DataItemType.Local || eDIType == DataItemType.Param)
         {
             // Only a context equal to an empty COID reaches the lookup. Any other context returns
             // null.

@@ -51,7 +51,7 @@ namespace LANTALOR.Net.DataWorks
         public abstract string GetTagname();
         public abstract string GetLogicalID();
         public abstract string GetIndexTagname();
-        public abstract string GetStringForExpression(COID.FieldEncode fieldEncode = COID.FieldEncode.Plain);
+        public abstract string GetStringForExpression(COID.FieldEncode fieldEncode = COID.FieldEncode.None);
         public abstract string GetDisplayText();
 
         public abstract CRTID GetRTID();
@@ -123,29 +123,23 @@ namespace LANTALOR.Net.DataWorks
 
         /// <summary>
         /// Works out which editor to blame from the type of the document being checked. Other types
-        /// keep ToolType.Undefined. The message is always stored in ErrorMessage but goes into the
+        /// keep ToolType.Unknown. The message is always stored in ErrorMessage but goes into the
         /// build output only in Build mode.
         /// </summary>
         public void ValidateError(ValidateMode mode, CompilerContext context, string message, Severity severity)
         {
-            ToolType eTool = ToolType.Undefined;
+            ToolType eTool = ToolType.Unknown;
 
             switch (context.DocOID.ObjType)
             {
-                case ObjectType.StructuredText:
-                    eTool = ToolType.STEditor;
-                    break;
-                case ObjectType.Chart:
-                    eTool = ToolType.ChartEditor;
-                    break;
-                case ObjectType.DIShape:
-                    eTool = ToolType.FuncShapeEditor;
+                case ObjectType.Flowchart:
+                    eTool = ToolType.FlowView;
                     break;
                 case ObjectType.Screen:
-                    eTool = ToolType.ScreenEditor;
+                    eTool = ToolType.ScreenView;
                     break;
-                case ObjectType.DataSet:
-                    eTool = ToolType.DataSetsEditor;
+                case ObjectType.DataLogSet:
+                    eTool = ToolType.DataLog;
                     break;
             }
             BuildMessage m = new BuildMessage(eTool, context, severity, message);
@@ -157,19 +151,19 @@ namespace LANTALOR.Net.DataWorks
 
         /// <summary>
         /// Word and bit fields share index values, so an index means nothing without knowing which
-        /// kind of field it came from. For example, WordSigned and BitOn both map to 1.
+        /// kind of field it came from. For example, TimerAccum and ComWriteDone both map to 1.
         /// </summary>
         public static Dictionary<FieldType, uint> Field2IndexMap =
         new Dictionary<FieldType, uint>
         {
             {FieldType.None, 0},
-            {FieldType.WordSigned, 1},
-            {FieldType.WordUnsigned, 2},
-            {FieldType.WordHex, 3},
-            {FieldType.WordBCD, 4 },
-            {FieldType.BitOn, 1},
-            {FieldType.BitOff, 2},
-            {FieldType.BitHardOff, 3},
+            {FieldType.TimerAccum, 1},
+            {FieldType.TimerPreset, 2},
+            {FieldType.TimerDone, 3},
+            {FieldType.TimerEnable, 4 },
+            {FieldType.ComWriteDone, 1},
+            {FieldType.ComReadDone, 2},
+            {FieldType.ComError, 3},
         };
 
         /// <summary>
@@ -210,23 +204,20 @@ namespace LANTALOR.Net.DataWorks
 
             switch (diType)
             {
-                case DataItemType.IntegerString:
-                    retHint |= LoadHint.Integer;
+                case DataItemType.String:
+                    retHint |= LoadHint.FromString;
                     break;
-                case DataItemType.Long:
-                    retHint |= LoadHint.Long;
+                case DataItemType.Number:
+                    retHint |= LoadHint.LdDword;
                     break;
                 case DataItemType.Byte:
-                case DataItemType.Integer:
-                case DataItemType.SISOIndicator:
-                case DataItemType.NamedConstInteger:
-                    retHint |= LoadHint.Word;
+                case DataItemType.IntegerConst:
+                case DataItemType.Enum:
+                    retHint |= LoadHint.LdWord;
                     break;
-                case DataItemType.Real:
-                case DataItemType.DataSource:
-                case DataItemType.DataType:
-                case DataItemType.LedSignalState:
-                    retHint |= LoadHint.Word;
+                case DataItemType.Float:
+                case DataItemType.Datasource:
+                    retHint |= LoadHint.LdWord;
                     break;
                 default:
                     break;

@@ -29,6 +29,8 @@ namespace LANTALOR.Net.DataWorks
 			SqlParam.DataWorks = dataWorks;
 		}
 
+        public bool IsOpen => _rtSqlDS != null;
+
         public void Open()
         {
             _rtSqlDS = new LantalorSqlDataSet();

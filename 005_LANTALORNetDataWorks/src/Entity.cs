@@ -30,7 +30,7 @@ namespace LANTALOR.Net.DataWorks
         /// </summary>
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_BASE;
+            return DataItemType.Null;
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace LANTALOR.Net.DataWorks
         /// </summary>
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_BASE;
+            return DataItemType.Null;
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace LANTALOR.Net.DataWorks
         /// </summary>
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_BASE;
+            return DataItemType.Null;
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_INPUT;
+            return DataItemType.Input;
         }
     }
 
@@ -178,7 +178,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_OUTPUT;
+            return DataItemType.Output;
         }
 
         public bool IsValueValid()
@@ -248,7 +248,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_FLAG;
+            return DataItemType.Flag;
         }
     }
 
@@ -273,7 +273,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_COUNTER;
+            return DataItemType.Counter;
         }
     }
 
@@ -298,7 +298,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_REGISTER;
+            return DataItemType.Register;
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_NUMBER;
+            return DataItemType.Number;
         }
     }
 
@@ -375,7 +375,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_FLOAT;
+            return DataItemType.Float;
         }
 
         /// <summary>
@@ -429,7 +429,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_ASCII;
+            return DataItemType.Ascii;
         }
 
         /// <summary>
@@ -464,7 +464,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_BYTE;
+            return DataItemType.Byte;
         }
 
         /// <summary>
@@ -523,7 +523,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_AXIS;
+            return DataItemType.Axis;
         }
     }
 
@@ -538,7 +538,7 @@ namespace LANTALOR.Net.DataWorks
         {
             // This always reports an internal error and returns an empty string, whatever the
             // index.
-            LantalorError.CError32(LantalorError.Severity.ERR_ERROR, "IDS_INTERNAL_ERROR", false, "D:\\.DALSALIA\\LANTALOR.Net\\DataWorks\\DataItemDerived.cs", 462, "GetSystemDataItemDescription");
+            LantalorError.CError32(LantalorError.Severity.Severe, "IDS_INTERNAL_ERROR", false, "D:\\.DALSALIA\\LANTALOR.Net\\DataWorks\\DataItemDerived.cs", 462, "GetSystemDataItemDescription");
             return "";
         }
 
@@ -551,7 +551,7 @@ namespace LANTALOR.Net.DataWorks
         {
             // This always reports an internal error and returns an empty string, whatever the
             // index.
-            LantalorError.CError32(LantalorError.Severity.ERR_ERROR, "IDS_INTERNAL_ERROR", false, "D:\\.DALSALIA\\LANTALOR.Net\\DataWorks\\DataItemDerived.cs", 468, "GetSystemDataItemTag");
+            LantalorError.CError32(LantalorError.Severity.Severe, "IDS_INTERNAL_ERROR", false, "D:\\.DALSALIA\\LANTALOR.Net\\DataWorks\\DataItemDerived.cs", 468, "GetSystemDataItemTag");
             return ("");
         }
 
@@ -573,7 +573,7 @@ namespace LANTALOR.Net.DataWorks
 
         public override DataItemType GetDIType()
         {
-            return DataItemType.DI_SYSTEM;
+            return DataItemType.System;
         }
     }
 
@@ -610,13 +610,13 @@ namespace LANTALOR.Net.DataWorks
         /// a long, so it throws if the text is not integer text. The setter writes decimal text
         /// whatever the type.
         /// </summary>
-        public long LocalDefaultValue { get => DataType == DataItemType.DI_LOCAL_STRING ? 0 : long.Parse(InitValueString); set => InitValueString = value.ToString(); }
+        public long LocalDefaultValue { get => DataType == DataItemType.String ? 0 : long.Parse(InitValueString); set => InitValueString = value.ToString(); }
         /// <summary>
         /// The getter gives "" for any type other than a string local, but the setter writes
         /// InitValueString for every type. A numeric local set here must still hold integer text,
         /// or LocalDefaultValue will throw.
         /// </summary>
-        public string LocalDefaultStringValue { get => DataType == DataItemType.DI_LOCAL_STRING ? InitValueString : ""; set => InitValueString = value; }
+        public string LocalDefaultStringValue { get => DataType == DataItemType.String ? InitValueString : ""; set => InitValueString = value; }
         public DataItemType ParamArrayType { get => ArrayType; set => ArrayType = value; }
         public int ParamArrayNumberDims => ArrayDims;
         #endregion
@@ -628,7 +628,7 @@ namespace LANTALOR.Net.DataWorks
         /// </summary>
         public CParam(LantalorDataSet.DV_DataItemRow row) : base(row) { }
 
-        public override DataItemType GetDIType() { return DataItemType.DI_PARM; }
+        public override DataItemType GetDIType() { return DataItemType.Param; }
 
         /// <summary>
         /// GetDIType always reports DI_PARM, while this gives the parameter's actual type, taken
@@ -662,12 +662,12 @@ namespace LANTALOR.Net.DataWorks
         /// Same rule as for parameters: the default is parsed as a long for every type except a
         /// string local, which reads 0.
         /// </summary>
-        public long LocalDefaultValue { get => DataType == DataItemType.DI_LOCAL_STRING ? 0 : long.Parse(InitValueString); set => InitValueString = value.ToString(); }
+        public long LocalDefaultValue { get => DataType == DataItemType.String ? 0 : long.Parse(InitValueString); set => InitValueString = value.ToString(); }
         /// <summary>
         /// The setter writes InitValueString for every type. A numeric local given non-integer text
         /// makes LocalDefaultValue throw.
         /// </summary>
-        public string LocalDefaultStringValue { get => DataType == DataItemType.DI_LOCAL_STRING ? InitValueString : ""; set => InitValueString = value; }
+        public string LocalDefaultStringValue { get => DataType == DataItemType.String ? InitValueString : ""; set => InitValueString = value; }
         #endregion
 
         #region Public Methods
@@ -676,7 +676,7 @@ namespace LANTALOR.Net.DataWorks
         /// </summary>
         public CLocal(LantalorDataSet.DV_DataItemRow row) : base(row) { }
 
-        public override DataItemType GetDIType() { return DataItemType.DI_LOCAL; }
+        public override DataItemType GetDIType() { return DataItemType.Local; }
 
         /// <summary>
         /// GetDIType always reports DI_LOCAL, while this gives the local's actual type, taken from
@@ -732,7 +732,7 @@ namespace LANTALOR.Net.DataWorks
             // The OID is built once from the row's OID text as a user type OID. Later edits made
             // directly to the row column are not seen until a new instance is built. Setting OID
             // keeps the column in step.
-            _oid = new COID(_oidValue, COID.OIDType.OID_UDT);
+            _oid = new COID(_oidValue, COID.OIDType.DALSALIA);
         }
 
         /// <summary>

@@ -10,8 +10,8 @@ namespace LANTALOR.Net.DataWorks
         public COffset(DataItemType eType)
         {
             // RTID-type offsets start their ID range at 1; every other type starts at 0.
-            m_nStartID = ((eType == DataItemType.DataItemRTID) ? 1 : 0);
-            m_nEndID = ((eType == DataItemType.DataItemRTID) ? 1 : 0);
+            m_nStartID = ((eType == DataItemType.RTID) ? 1 : 0);
+            m_nEndID = ((eType == DataItemType.RTID) ? 1 : 0);
             m_nOffset = 0;
             m_eType = eType;
         }

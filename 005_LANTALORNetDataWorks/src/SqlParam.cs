@@ -52,7 +52,7 @@ namespace LANTALOR.Net.DataWorks
         public SqlParam(SqlParam valueItem, SqlParam intoItem)
         {
             QueryOID = intoItem.QueryOID;
-            Type = SqlItemType.SqlUnknown;
+            Type = SqlItemType.Select;
 
             Sequence = intoItem.Sequence;
             Modifier = intoItem.Modifier;
@@ -76,22 +76,22 @@ namespace LANTALOR.Net.DataWorks
 
             switch (type)
             {
-                case SqlItemType.SqlMapping:
+                case SqlItemType.Select:
                     ParseMappingType(csItem);
                     break;
-                case SqlItemType.SqlWhere:
+                case SqlItemType.Where:
                     ParseWhereType(csItem);
                     break;
-                case SqlItemType.SqlOrder:
+                case SqlItemType.Order:
                     ParseOrderType(csItem);
                     break;
-                case SqlItemType.SqlFrom:
+                case SqlItemType.From:
                     ParseFromType(csItem);
                     break;
-                case SqlItemType.SqlInto:
+                case SqlItemType.Into:
                     ParseIntoType(csItem);
                     break;
-                case SqlItemType.SqlValue:
+                case SqlItemType.Value:
                     ParseValueType(csItem);
                     break;
 
@@ -174,7 +174,7 @@ namespace LANTALOR.Net.DataWorks
             // NullReferenceException.
             if (csField.StartsWith("$"))
             {
-                ItemOID = new COID(csField.Substring(1), COID.OIDType.DataItemOID);
+                ItemOID = new COID(csField.Substring(1), COID.OIDType.DALSALIA);
                 CDataItem dataItem = DataWorks.FindByOID(ItemOID);
                 System.Diagnostics.Debug.Assert(dataItem != null);
                 ItemRTID = dataItem.RTID;
@@ -194,30 +194,30 @@ namespace LANTALOR.Net.DataWorks
         {
             // Clears only the operator bits so any AND/OR or ASC/DESC bits are kept. An
             // unrecognised operator leaves no operator set.
-            Modifier &= ~(SqlModifier.ModifyWhereOp);
+            Modifier &= ~(SqlModifier.OperatorMask);
 
             switch (csOperator)
             {
                 case "=":
-                    Modifier |= SqlModifier.ModifyEQ;
+                    Modifier |= SqlModifier.EQ;
                     break;
                 case "<>":
-                    Modifier |= SqlModifier.ModifyNE;
+                    Modifier |= SqlModifier.NE;
                     break;
                 case "<":
-                    Modifier |= SqlModifier.ModifyLT;
+                    Modifier |= SqlModifier.LT;
                     break;
                 case ">":
-                    Modifier |= SqlModifier.ModifyGT;
+                    Modifier |= SqlModifier.GT;
                     break;
                 case "<=":
-                    Modifier |= SqlModifier.ModifyLE;
+                    Modifier |= SqlModifier.LTEQ;
                     break;
                 case ">=":
-                    Modifier |= SqlModifier.ModifyGE;
+                    Modifier |= SqlModifier.GTEQ;
                     break;
                 case "LIKE":
-                    Modifier |= SqlModifier.ModifyLIKE;
+                    Modifier |= SqlModifier.LIKE;
                     break;
 
                 default:
@@ -227,35 +227,35 @@ namespace LANTALOR.Net.DataWorks
 
         public void SetAndOr(string csAndOr)
         {
-            Modifier &= ~(SqlModifier.ModifyAND | SqlModifier.ModifyOR);
+            Modifier &= ~(SqlModifier.AND | SqlModifier.OR);
             // Any text other than exactly "AND" is taken as OR.
-            Modifier |= (csAndOr == "AND") ? SqlModifier.ModifyAND : SqlModifier.ModifyOR;
+            Modifier |= (csAndOr == "AND") ? SqlModifier.AND : SqlModifier.OR;
         }
 
         public void SetOrder(string csOrder)
         {
-            Modifier &= ~(SqlModifier.ModifyASC | SqlModifier.ModifyDESC);
+            Modifier &= ~(SqlModifier.ASC | SqlModifier.DESC);
             // Any text other than exactly "ASC" is taken as DESC.
-            Modifier |= (csOrder == "ASC") ? SqlModifier.ModifyASC : SqlModifier.ModifyDESC;
+            Modifier |= (csOrder == "ASC") ? SqlModifier.ASC : SqlModifier.DESC;
         }
 
         public string GetOperator()
         {
-            switch (Modifier & SqlModifier.ModifyWhereOp)
+            switch (Modifier & SqlModifier.OperatorMask)
             {
-                case SqlModifier.ModifyEQ:
+                case SqlModifier.EQ:
                     return "=";
-                case SqlModifier.ModifyNE:
+                case SqlModifier.NE:
                     return "<>";
-                case SqlModifier.ModifyLT:
+                case SqlModifier.LT:
                     return "<";
-                case SqlModifier.ModifyGT:
+                case SqlModifier.GT:
                     return ">";
-                case SqlModifier.ModifyLE:
+                case SqlModifier.LTEQ:
                     return "<=";
-                case SqlModifier.ModifyGE:
+                case SqlModifier.GTEQ:
                     return ">=";
-                case SqlModifier.ModifyLIKE:
+                case SqlModifier.LIKE:
                     return "LIKE";
                 default:
                     return "";
@@ -264,11 +264,11 @@ namespace LANTALOR.Net.DataWorks
 
         public string GetAndOr()
         {
-            switch (Modifier & (SqlModifier.ModifyAND | SqlModifier.ModifyOR))
+            switch (Modifier & (SqlModifier.AND | SqlModifier.OR))
             {
-                case SqlModifier.ModifyAND:
+                case SqlModifier.AND:
                     return "AND";
-                case SqlModifier.ModifyOR:
+                case SqlModifier.OR:
                     return "OR";
                 default:
                     return "";
@@ -277,11 +277,11 @@ namespace LANTALOR.Net.DataWorks
 
         public string GetOrder()
         {
-            switch (Modifier & (SqlModifier.ModifyASC | SqlModifier.ModifyDESC))
+            switch (Modifier & (SqlModifier.ASC | SqlModifier.DESC))
             {
-                case SqlModifier.ModifyASC:
+                case SqlModifier.ASC:
                     return "ASC";
-                case SqlModifier.ModifyDESC:
+                case SqlModifier.DESC:
                     return "DESC";
                 default:
                     return "";
@@ -294,21 +294,21 @@ namespace LANTALOR.Net.DataWorks
 		{
 			switch (Type)
 			{
-				case SqlItemType.SqlMapping :
+				case SqlItemType.Select :
 					return string.Format("{0} {1} {2}.{3} {4}", 
                         Sequence.ToString(), Type.ToString(),
                         Table,Column,ItemName);
-				case SqlItemType.SqlWhere :
+				case SqlItemType.Where :
                     return string.Format("{0} {1} {2}.{3} {4} {5}",
                         Sequence.ToString(), Type.ToString(),
 								Table, Column,
 								Modifier.ToString(), ItemName);
-				case SqlItemType.SqlOrder :
+				case SqlItemType.Order :
                     return string.Format("{0} {1} {2}.{3} {4}",
                         Sequence.ToString(), Type.ToString(),
 								Table, Column,
 								Modifier.ToString());
-				case SqlItemType.SqlFrom :
+				case SqlItemType.From :
                     return string.Format("{0} {1} {2}",
                                 Sequence.ToString(), Type.ToString(), Table);
 				default :
@@ -353,11 +353,11 @@ namespace LANTALOR.Net.DataWorks
 			// compare only type and field.
 			switch (Type)
 			{
-				case SqlItemType.SqlMapping :
-				case SqlItemType.SqlWhere :
-				case SqlItemType.SqlInto :
-				case SqlItemType.SqlValue :
-				case SqlItemType.SqlIndex :
+				case SqlItemType.Select :
+				case SqlItemType.Where :
+				case SqlItemType.Into :
+				case SqlItemType.Value :
+				case SqlItemType.Index :
 					return ItemOID == other.ItemOID;
 			}
 

@@ -72,11 +72,11 @@ namespace LANTALOR.Net.DataWorks
             { SqlModifier.ASC,   "ASC" },
             { SqlModifier.DESC,  "DESC" },
             { SqlModifier.EQ,    "=" },
-            { SqlModifier.NEQ,   "<>" },
+            { SqlModifier.NE,   "<>" },
             { SqlModifier.LT,    "<" },
             { SqlModifier.GT,    ">" },
-            { SqlModifier.LEQ,   "<=" },
-            { SqlModifier.GEQ,   ">=" },
+            { SqlModifier.LTEQ,   "<=" },
+            { SqlModifier.GTEQ,   ">=" },
             { SqlModifier.LIKE,  "LIKE" },
             { SqlModifier.AND,   "AND" },
             { SqlModifier.OR,    "OR" },
@@ -125,7 +125,7 @@ namespace LANTALOR.Net.DataWorks
                 _queryName = "";
                 _connectString = "";
                 _dsn = "";
-                _selectType = SqlSelectType.Scalar;
+                _selectType = SqlSelectType.Single;
                 string statement = "";
 
                 ParseSqlStatement(statement);
@@ -221,7 +221,7 @@ namespace LANTALOR.Net.DataWorks
                     fromList = ParseFromClause(ref csExpr);
                     break;
 
-                case SqlQueryType.Exec:
+                case SqlQueryType.FreeForm:
                     break;
             }
 
@@ -312,7 +312,7 @@ namespace LANTALOR.Net.DataWorks
             {
                 string column = columns[i];
 
-                SqlParam param = new SqlParam(SqlItemType.Column, i+1, column);
+                SqlParam param = new SqlParam(SqlItemType.Select, i+1, column);
                 columnList.Add(param);
             }
             return columnList;
@@ -360,7 +360,7 @@ namespace LANTALOR.Net.DataWorks
             for (int i = 0; i < fields.Length; i++)
             {
                 string field = table + "." + fields[i].Trim();
-                SqlParam param = new SqlParam(SqlItemType.Column, i + 1, field);
+                SqlParam param = new SqlParam(SqlItemType.Select, i + 1, field);
                 setList.Add(param);
             }
             return setList;
@@ -428,7 +428,7 @@ namespace LANTALOR.Net.DataWorks
             string[] fromStrs = fromStr.Split(',');
             for (int i = 0; i < fromStrs.Length; i++)                                   // take care of multiple tables
             {
-                SqlParam param = new SqlParam(SqlItemType.Table, i + 1, fromStrs[i]);
+                SqlParam param = new SqlParam(SqlItemType.From, i + 1, fromStrs[i]);
                 tableList.Add(param);
             }
             return tableList;
@@ -489,21 +489,21 @@ namespace LANTALOR.Net.DataWorks
             {
                 case SqlQueryType.None:
                     ValidateMessage = "No query type selected.";
-                    ValidateSeverity = (mode == ValidateMode.File) ? Severity.Error : Severity.Warning;
+                    ValidateSeverity = (mode == ValidateMode.Build) ? Severity.Error : Severity.Warning;
                     break;
                 case SqlQueryType.Select:
                 case SqlQueryType.Insert:
                 case SqlQueryType.Update:
-                    if (GetParams(SqlItemType.Column).Count == 0)
+                    if (GetParams(SqlItemType.Select).Count == 0)
                     {
-                        ValidateSeverity = (mode == ValidateMode.File) ? Severity.Error : Severity.Warning;
+                        ValidateSeverity = (mode == ValidateMode.Build) ? Severity.Error : Severity.Warning;
                         ValidateMessage = "No fields are selected in the " + QueryType.ToString().ToUpper() + " query.";
                     }
                     break;
                 case SqlQueryType.Delete:
-                    if (GetParams(SqlItemType.Table).Count == 0)
+                    if (GetParams(SqlItemType.From).Count == 0)
                     {
-                        ValidateSeverity = (mode == ValidateMode.File) ? Severity.Error : Severity.Warning;
+                        ValidateSeverity = (mode == ValidateMode.Build) ? Severity.Error : Severity.Warning;
                         ValidateMessage = "No table is selected in the DELETE query.";
                     }
                     break;
@@ -565,7 +565,7 @@ namespace LANTALOR.Net.DataWorks
             ParamList.Clear();
 
             _queryType = SqlQueryType.Select;
-            _selectType = SqlSelectType.Scalar;
+            _selectType = SqlSelectType.Single;
         }
 
         public void GenerateXRef(CXref xref)
@@ -606,7 +606,7 @@ namespace LANTALOR.Net.DataWorks
                 case SqlQueryType.Delete:
                     GetDeleteQuery(sb, options);
                     break;
-                case SqlQueryType.Exec:
+                case SqlQueryType.FreeForm:
                     break;
             }
 
@@ -624,7 +624,7 @@ namespace LANTALOR.Net.DataWorks
 
         private void GetSelectQuery(StringBuilder sb, StringOptions options)
         {
-            List<SqlParam> columnList = ParamList.FindAll(o => { return o.Type == SqlItemType.Column; });
+            List<SqlParam> columnList = ParamList.FindAll(o => { return o.Type == SqlItemType.Select; });
             if (columnList.Count == 0)
                 return;
 
@@ -676,7 +676,7 @@ namespace LANTALOR.Net.DataWorks
         {
             sb.Append("DELETE ");
 
-            List<SqlParam> tableList = ParamList.FindAll(o => { return o.Type == SqlItemType.Table; });
+            List<SqlParam> tableList = ParamList.FindAll(o => { return o.Type == SqlItemType.From; });
             if (tableList.Count == 0)
                 return;
 
@@ -703,7 +703,7 @@ namespace LANTALOR.Net.DataWorks
                 // Modifier holds both an operator and a connector as flags; masking keeps only the
                 // operator bits so the key can be found in Modifier2String. A value combining two
                 // operator flags would not be a key and would throw.
-                sb.Append(Modifier2String[param.Modifier & (SqlModifier.EQ | SqlModifier.NEQ | SqlModifier.LT | SqlModifier.GT | SqlModifier.LEQ | SqlModifier.GEQ | SqlModifier.LIKE)] + " ");
+                sb.Append(Modifier2String[param.Modifier & (SqlModifier.EQ | SqlModifier.NE | SqlModifier.LT | SqlModifier.GT | SqlModifier.LTEQ | SqlModifier.GTEQ | SqlModifier.LIKE)] + " ");
 
                 if (options == StringOptions.ForExpression)
                     sb.Append(GetItemString(param) + " ");
@@ -735,7 +735,7 @@ namespace LANTALOR.Net.DataWorks
 
         private void GetIntoClause(StringBuilder sb)
         {
-            List<SqlParam> columnList = ParamList.FindAll(o => { return o.Type == SqlItemType.Column; });
+            List<SqlParam> columnList = ParamList.FindAll(o => { return o.Type == SqlItemType.Select; });
             if (columnList.Count == 0)
                 return;
 
@@ -751,7 +751,7 @@ namespace LANTALOR.Net.DataWorks
 
         private void GetValueClause(StringBuilder sb, StringOptions options)
         {
-            List<SqlParam> columnList = ParamList.FindAll(o => { return o.Type == SqlItemType.Column; });
+            List<SqlParam> columnList = ParamList.FindAll(o => { return o.Type == SqlItemType.Select; });
             if (columnList.Count == 0)
                 return;
 
@@ -770,7 +770,7 @@ namespace LANTALOR.Net.DataWorks
 
         private void GetSetClause(StringBuilder sb, StringOptions options)
         {
-            List<SqlParam> columnList = ParamList.FindAll(o => { return o.Type == SqlItemType.Column; });
+            List<SqlParam> columnList = ParamList.FindAll(o => { return o.Type == SqlItemType.Select; });
             if (columnList.Count == 0)
                 return;
 

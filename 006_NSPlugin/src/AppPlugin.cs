@@ -6,6 +6,9 @@ using System.Threading;
 using System.Xml;
 using System.Data;
 using Microsoft.Win32;
+using LANTALOR.Net.Utilities;
+using LANTALOR.Net.Utilities.DataSets;
+using LantalorDataTable;
 
 namespace NSPlugin
 {
@@ -112,13 +115,13 @@ namespace NSPlugin
                 WriteToLog("  DALSALIA OPC-UA License not found.");
 
             // Initialize server
-            int numItems, refreshRate, reserved;
-            char refreshRateUnits;
-            GetServerParameters(out refreshRate, out numItems, out reserved, out refreshRateUnits);
+            int browseMode, refreshRate, reserved;
+            char branchDelimiter;
+            GetServerParameters(out refreshRate, out browseMode, out reserved, out branchDelimiter);
 
-            // Only when the host has no cached items is every item added and placed on the refresh
-            // list. Otherwise the refresh list stays empty.
-            if (numItems == 0)
+            // Only when the server browses its real item list (the cache) is every item added and
+            // placed on the refresh list. Otherwise the refresh list stays empty.
+            if (browseMode == (int)BROWSEMODE.REAL)
             {
                 // There is no data item cache. 
                 // Buid cache with all LANTALOR items.

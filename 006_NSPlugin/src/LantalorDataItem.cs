@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using LANTALOR.Net.Utilities;
+using LANTALOR.Net.Utilities.DataSets;
+using LantalorDataTable;
 
 namespace NSPlugin
 {
@@ -375,9 +378,9 @@ namespace NSPlugin
                 case DataItemType.System:
                 case DataItemType.Byte:
                 case DataItemType.TimerPreset:
-                    // Unboxing requires value to be boxed exactly as int. A boxed byte or short
-                    // from a client throws InvalidCastException here.
-                    var ival = (int)value;
+                    // Byte, Ascii and Register items carry a byte or a short (their initial value's
+                    // type), the others an int.
+                    var ival = Convert.ToInt32(value);
                     lantalorDataTable.WriteDataItem2(RTID.RawValue, ival);
                     break;
                 case DataItemType.Counter:
@@ -523,6 +526,8 @@ namespace NSPlugin
             {DataItemType.TimerEnable,  false},
             {DataItemType.Byte,  (byte) 0},
             {DataItemType.Counter,  (short) 0},
+            {DataItemType.Register,  (short) 0},
+            {DataItemType.Ascii,  (byte) 0},
             {DataItemType.Float,  0.0},
             {DataItemType.Number,  0},
             {DataItemType.System,  0},

@@ -136,6 +136,14 @@ namespace melriVik
 		{ 
 			m_connectionString = connectionString;
 
+			// Under Mono the OleDbConnection constructor throws and the half-made object's
+			// finalizer then ends the process, so none is made there: as when Open fails below.
+			if (Type.GetType("Mono.Runtime") != null)
+			{
+				melriVik._eventLog.AddEvent("OLE DB is not available under Mono; no connection for " + connectionString);
+				return;
+			}
+
 			m_connection = new OleDbConnection();
 			m_connection.ConnectionString = m_connectionString;
 			// On failure the connection is disposed and nulled, so later queries return 0 or an

@@ -1,6 +1,7 @@
 using System;
 using LantalorDataTable;
 using LANTALOR.Net.Utilities;
+using LANTALOR.Net.Utilities.DataTables;
 using System.Data.Odbc;
 
 namespace melriVik
@@ -44,7 +45,7 @@ namespace melriVik
 				int val = 0;
 				// Probes the SQL trigger items from index 0 upward until a read fails, so the
 				// query count is the length of the first unbroken run of readable items.
-				var rtn = LantalorDataTable.lantalorDataTable.ReadDataItem(DataItemType.SQL, numSqls, out val);
+				var rtn = LantalorDataTable.lantalorDataTable.ReadDataItem(DataItemType.SqlQuery, numSqls, out val);
 				if (rtn != 0)
 					break;
 				numSqls++;
@@ -92,7 +93,7 @@ namespace melriVik
 			while (_isValid)
 			{
 
-				switch ((SqlTriggerType)lantalorDataTableReadDataItem(DataItemType.SQL, sqlParam.SqlNumber))
+				switch ((SqlTriggerType)lantalorDataTableReadDataItem(DataItemType.SqlQuery, sqlParam.SqlNumber))
 				{
 					case SqlTriggerType.InactiveQuery:
 						break;
@@ -103,7 +104,7 @@ namespace melriVik
 						_eventLog.AddEvent(threadName + " QueryInProcess");
 						// The query does not run in this pass; it runs on the next scan, when this
 						// thread reads QueryInProcess back from the trigger item.
-						lantalorDataTableWriteDataItem(DataItemType.SQL, sqlParam.SqlNumber, (int)SqlTriggerType.QueryInProcess);
+						lantalorDataTableWriteDataItem(DataItemType.SqlQuery, sqlParam.SqlNumber, (int)SqlTriggerType.QueryInProcess);
 						break;
 					case SqlTriggerType.QueryInProcess:
 						// The indexer throws if no block exists for this number, while
@@ -115,7 +116,7 @@ namespace melriVik
 						// controller that waits for QueryIsComplete never sees the flag still set.
 						ClearReturnFlag(sqlParam.SqlNumber);
 						_eventLog.AddEvent(threadName + " QueryIsComplete");
-						lantalorDataTableWriteDataItem(DataItemType.SQL, sqlParam.SqlNumber, (int)SqlTriggerType.QueryIsComplete);
+						lantalorDataTableWriteDataItem(DataItemType.SqlQuery, sqlParam.SqlNumber, (int)SqlTriggerType.QueryIsComplete);
 						break;
 					// The worker never resets QueryIsComplete; the controller must write
 					// InactiveQuery or RequestToExecuteQuery itself before the query can run
@@ -684,7 +685,7 @@ namespace melriVik
 			{
 				if (_sqlData.SqlDataBlocks[sqlNumber].RetFlagRTID != 0)
 				{
-					lantalorDataTableWriteDataItem(DataItemType.DINT, _sqlData.SqlDataBlocks[sqlNumber].RetFlagRTIDIndex, 1);
+					lantalorDataTableWriteDataItem(DataItemType.Flag, _sqlData.SqlDataBlocks[sqlNumber].RetFlagRTIDIndex, 1);
 				}
 			}
 			else
@@ -703,7 +704,7 @@ namespace melriVik
 			{
 				if (_sqlData.SqlDataBlocks[sqlNumber].RetFlagRTID != 0)
 				{
-					lantalorDataTableWriteDataItem(DataItemType.DINT, _sqlData.SqlDataBlocks[sqlNumber].RetFlagRTIDIndex, 0);
+					lantalorDataTableWriteDataItem(DataItemType.Flag, _sqlData.SqlDataBlocks[sqlNumber].RetFlagRTIDIndex, 0);
 				}
 			}
 			else
@@ -735,28 +736,28 @@ namespace melriVik
 					int index = sqlParamBlock.ItemType == SqlItemType.Where ? whereIndex : selectIndex;
 					switch ((DataItemType)sqlParamBlock.ItemRTIDType)
 					{
-						case DataItemType.DINT:
+						case DataItemType.Flag:
 							// Numbers go in with ToString() under the current culture. A double
 							// such as 1.5 can come out as "1,5" where the decimal separator is a
 							// comma.
-							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadDataItem(DataItemType.DINT, sqlParamBlock.ItemRTIDIndex).ToString());
+							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadDataItem(DataItemType.Flag, sqlParamBlock.ItemRTIDIndex).ToString());
 							break;
-						case DataItemType.REAL:
-							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadDataItem(DataItemType.REAL, sqlParamBlock.ItemRTIDIndex).ToString());
+						case DataItemType.Real:
+							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadDataItem(DataItemType.Real, sqlParamBlock.ItemRTIDIndex).ToString());
 							break;
-						case DataItemType.TIMER:
-							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadDataItem(DataItemType.TIMER, sqlParamBlock.ItemRTIDIndex).ToString());
+						case DataItemType.Number:
+							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadDataItem(DataItemType.Number, sqlParamBlock.ItemRTIDIndex).ToString());
 							break;
-						case DataItemType.EFLOAT:
+						case DataItemType.Float:
 							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadFloatDataItem(sqlParamBlock.ItemRTIDIndex) + "");
 							break;
-						case DataItemType.STRING:
+						case DataItemType.String:
 							// Only string values are quoted and have their quotes doubled. Numeric
 							// values go in bare, so the query text must not quote the placeholder
 							// again.
 							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, "'" + EscapeSqlString(lantalorDataTableReadStringDataItem(sqlParamBlock.ItemRTIDIndex)) + "'");
 							break;
-						case DataItemType.ARRAY:
+						case DataItemType.Array:
 							if (lantalorDataTableIsArrayStringArray(sqlParamBlock.ItemRTIDIndex))
 							{
 								parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, "'" + EscapeSqlString(lantalorDataTableReadStringArrayDataItem(sqlParamBlock.ItemRTIDIndex, index)) + "'");
@@ -770,8 +771,8 @@ namespace melriVik
 								parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadArrayDataItem(sqlParamBlock.ItemRTIDIndex, index).ToString());
 							}
 							break;
-						case DataItemType.TOD:
-							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadDataItem(DataItemType.TOD, sqlParamBlock.ItemRTIDIndex).ToString());
+						case DataItemType.CurrentTime:
+							parameterizeQuery = parameterizeQuery.Replace(sqlParamBlock.ItemName, lantalorDataTableReadDataItem(DataItemType.CurrentTime, sqlParamBlock.ItemRTIDIndex).ToString());
 							break;
 						default:
 							break;
@@ -801,11 +802,11 @@ namespace melriVik
 		/// <returns></returns>
 		static int ParameterValue(int rtidType, int rtidIndex)
 		{
-			// Only TIMER items can supply an index; any other type, including 0, yields index 0.
+			// Only Number items can supply an index; any other type, including 0, yields index 0.
 			switch ((DataItemType)rtidType)
 			{
-				case DataItemType.TIMER:
-					return lantalorDataTableReadDataItem(DataItemType.TIMER, rtidIndex);
+				case DataItemType.Number:
+					return lantalorDataTableReadDataItem(DataItemType.Number, rtidIndex);
 				default:
 					break;
 			}
@@ -820,9 +821,9 @@ namespace melriVik
 		/// <param name="value"></param>
 		static void SaveResultValue(int rtidIndex, int value)
 		{
-			// Numeric status values always go to a TIMER item, whatever type the configured return
+			// Numeric status values always go to a Number item, whatever type the configured return
 			// item has.
-			lantalorDataTableWriteDataItem(DataItemType.TIMER, rtidIndex, value);
+			lantalorDataTableWriteDataItem(DataItemType.Number, rtidIndex, value);
 		}
 
 		/// <summary>
@@ -856,7 +857,7 @@ namespace melriVik
 					double fltSave = 0;
 
 					// Values are typed per driver type, so only the matching variable is set. For
-					// example, a string column written to a DINT item stores 0, and a DBNull value
+					// example, a string column written to a Flag item stores 0, and a DBNull value
 					// falls to the unsupported branch and writes zeros.
 					if (value is int)
 						intSave = (int)value;
@@ -891,24 +892,24 @@ namespace melriVik
 
 					switch ((DataItemType)sqlParamBlock.ItemRTIDType)
 					{
-						case DataItemType.DINT:
-							lantalorDataTableWriteDataItem(DataItemType.DINT, sqlParamBlock.ItemRTIDIndex, intSave);
+						case DataItemType.Flag:
+							lantalorDataTableWriteDataItem(DataItemType.Flag, sqlParamBlock.ItemRTIDIndex, intSave);
 							break;
-						case DataItemType.REAL:
-							// A REAL target gets the int value, so a double column such as 2.5 is
+						case DataItemType.Real:
+							// A Real target gets the int value, so a double column such as 2.5 is
 							// written as 0 here because only fltSave was set.
-							lantalorDataTableWriteDataItem(DataItemType.REAL, sqlParamBlock.ItemRTIDIndex, intSave);
+							lantalorDataTableWriteDataItem(DataItemType.Real, sqlParamBlock.ItemRTIDIndex, intSave);
 							break;
-						case DataItemType.TIMER:
-							lantalorDataTableWriteDataItem(DataItemType.TIMER, sqlParamBlock.ItemRTIDIndex, intSave);
+						case DataItemType.Number:
+							lantalorDataTableWriteDataItem(DataItemType.Number, sqlParamBlock.ItemRTIDIndex, intSave);
 							break;
-						case DataItemType.EFLOAT:
+						case DataItemType.Float:
 							lantalorDataTableWriteFloatDataItem(sqlParamBlock.ItemRTIDIndex, fltSave);
 							break;
-						case DataItemType.STRING:
+						case DataItemType.String:
 							lantalorDataTableWriteStringDataItem(sqlParamBlock.ItemRTIDIndex, strSave);
 							break;
-						case DataItemType.ARRAY:
+						case DataItemType.Array:
 							// This check runs before any array write. An index at or above wDim1
 							// sets indexError and skips the write, but later parameters are still
 							// handled.
@@ -929,8 +930,8 @@ namespace melriVik
 								lantalorDataTableWritedArrayDataItem(sqlParamBlock.ItemRTIDIndex, selectIndex, intSave);
 							}
 							break;
-						case DataItemType.TOD:
-							lantalorDataTableWriteDataItem(DataItemType.TOD, sqlParamBlock.ItemRTIDIndex, intSave);
+						case DataItemType.CurrentTime:
+							lantalorDataTableWriteDataItem(DataItemType.CurrentTime, sqlParamBlock.ItemRTIDIndex, intSave);
 							break;
 						default:
 							break;
@@ -954,22 +955,22 @@ namespace melriVik
 				{
 					switch ((DataItemType)sqlParamBlock.ItemRTIDType)
 					{
-						case DataItemType.DINT:
-							lantalorDataTableWriteDataItem(DataItemType.DINT, sqlParamBlock.ItemRTIDIndex, 0);
+						case DataItemType.Flag:
+							lantalorDataTableWriteDataItem(DataItemType.Flag, sqlParamBlock.ItemRTIDIndex, 0);
 							break;
-						case DataItemType.REAL:
-							lantalorDataTableWriteDataItem(DataItemType.REAL, sqlParamBlock.ItemRTIDIndex, 0);
+						case DataItemType.Real:
+							lantalorDataTableWriteDataItem(DataItemType.Real, sqlParamBlock.ItemRTIDIndex, 0);
 							break;
-						case DataItemType.TIMER:
-							lantalorDataTableWriteDataItem(DataItemType.TIMER, sqlParamBlock.ItemRTIDIndex, 0);
+						case DataItemType.Number:
+							lantalorDataTableWriteDataItem(DataItemType.Number, sqlParamBlock.ItemRTIDIndex, 0);
 							break;
-						case DataItemType.EFLOAT:
+						case DataItemType.Float:
 							lantalorDataTableWriteFloatDataItem(sqlParamBlock.ItemRTIDIndex, 0);
 							break;
-						case DataItemType.STRING:
+						case DataItemType.String:
 							lantalorDataTableWriteStringDataItem(sqlParamBlock.ItemRTIDIndex, "");
 							break;
-						case DataItemType.ARRAY:
+						case DataItemType.Array:
 							if (lantalorDataTableIsArrayStringArray(sqlParamBlock.ItemRTIDIndex))
 							{
 								lantalorDataTableWritedStringArrayDataItem(sqlParamBlock.ItemRTIDIndex, selectIndex, "");
@@ -983,8 +984,8 @@ namespace melriVik
 								lantalorDataTableWritedArrayDataItem(sqlParamBlock.ItemRTIDIndex, selectIndex, 0);
 							}
 							break;
-						case DataItemType.TOD:
-							lantalorDataTableWriteDataItem(DataItemType.TOD, sqlParamBlock.ItemRTIDIndex, 0);
+						case DataItemType.CurrentTime:
+							lantalorDataTableWriteDataItem(DataItemType.CurrentTime, sqlParamBlock.ItemRTIDIndex, 0);
 							break;
 						default:
 							break;
@@ -1056,13 +1057,13 @@ namespace melriVik
 		static bool lantalorDataTableIsArrayStringArray(int array)
 		{
 			LantalorDataTable.lantalorDataTable.ArrayInfo arrayInfo = LantalorDataTable.lantalorDataTable.GetArrayInfo((ushort)array);
-			return arrayInfo.btType == (byte)LANTALOR.Net.Utilities.DataItemType.STRING;
+			return arrayInfo.btType == (byte)LANTALOR.Net.Utilities.DataItemType.String;
 		}
 
 		static bool lantalorDataTableIsArrayFloatArray(int array)
 		{
 			LantalorDataTable.lantalorDataTable.ArrayInfo arrayInfo = LantalorDataTable.lantalorDataTable.GetArrayInfo((ushort)array);
-			return arrayInfo.btType == (byte)LANTALOR.Net.Utilities.DataItemType.EFLOAT;
+			return arrayInfo.btType == (byte)LANTALOR.Net.Utilities.DataItemType.Float;
 		}
 
 		static long lantalorDataTableReadArrayDataItem(int array, int index)

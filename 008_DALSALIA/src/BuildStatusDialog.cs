@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using LANTALOR.Net.Utilities;
 
 namespace DALSALIA {
   public partial class BuildStatusDialog: Form {
@@ -8,6 +9,21 @@ namespace DALSALIA {
     /// </summary>
     public BuildStatusDialog() {
       InitializeComponent();
+      FillStatus();
+    }
+
+    /// <summary>
+    /// Shown after the build has ended, so both bars are full and the boxes give its totals.
+    /// </summary>
+    private void FillStatus() {
+      Text = "Build Status";
+      progressComponent.Value = progressComponent.Maximum;
+      progressOverall.Value = progressOverall.Maximum;
+      string result = BuildInformation.BuildResultText();
+      richTextBox3.Text = string.Format("Errors: {0}\nWarnings: {1}", BuildInformation.ErrorCount, BuildInformation.WarningCount)
+        + (result == "" ? "" : "\n" + result);
+      richTextBox2.Text = string.Format("Flowcharts: {0}\nSubcharts: {1}\nData log sets: {2}",
+        BuildInformation.FlowchartCount, BuildInformation.SubchartCount, BuildInformation.DataSetCount);
     }
 
     private void btnCancel_Click(object sender, EventArgs e) {
@@ -19,7 +35,7 @@ namespace DALSALIA {
     }
 
     private void btnOK_Click(object sender, EventArgs e) {
-
+      DialogResult = DialogResult.OK;
     }
   }
 }

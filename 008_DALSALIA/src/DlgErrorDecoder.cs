@@ -6,10 +6,6 @@ using System.Globalization;
 using DALSALIA;
 using LANTALOR.Net.FlowWorks;
 
-using ProjectWorks;
-using DataWorks;
-using Utilities;
-
 namespace DALSALIA {
     public partial class DlgErrorDecoder : Form {
     private ProjectCenter _host  = null;
@@ -44,6 +40,7 @@ namespace DALSALIA {
       if (!okay) {
         ClearDialog();
         lblInvalidErrorCode.Visible = true;
+        return;
       } 
       lblInvalidErrorCode.Visible = false;
  

@@ -470,6 +470,7 @@ namespace DALSALIA {
             chkTabsAtTop.TabIndex = 0;
             chkTabsAtTop.Text = "Display Message tabs at top";
             chkTabsAtTop.UseVisualStyleBackColor = true;
+            chkTabsAtTop.CheckedChanged += CkbEnable_CheckedChanged;
             // 
             // DlgOptions
             // 

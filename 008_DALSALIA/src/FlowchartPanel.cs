@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using LANTALOR.Net.FlowWorks;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.Resources;
-using ProjectExplorer = LANTALOR.Net.ProjectWorks.ProjectExplorer;
 
 
 namespace DALSALIA
@@ -120,7 +119,7 @@ namespace DALSALIA
             txtType.Text = flowchart.Kind.ToString();
             // Execution order is shown 1-based. For example, Order 0 shows as "1". Only Timed
             // flowcharts have an order.
-            if (flowchart.Kind == FCKind.Timed)
+            if (flowchart.Kind == FCKind.Standard)
                 tbOrder.Text = string.Format("{0}", flowchart.Order+1);
             else
                 tbOrder.Text = "N/A";
@@ -146,8 +145,8 @@ namespace DALSALIA
         // ---------------------------------------------------------------------------------------------
         public void UpdateEnablements(ProjectExplorer.FlowchartEnablements enablements)
         {
-            // Execution order is only for FC of kind Timed
-            if (_flowchart == null || _flowchart.Kind != FCKind.Timed)
+            // Execution order is only for FC of kind Standard
+            if (_flowchart == null || _flowchart.Kind != FCKind.Standard)
             {
                 btnMoveDown.Enabled = false;
                 btnMoveUp.Enabled = false;
@@ -213,7 +212,7 @@ namespace DALSALIA
                     return;
                 }
 
-                if (!_flowchart.Rename(tbFlowchartName.Text, ref err))
+                if (!_flowchart.Rename(tbFlowchartName.Text, out err))
                 {
                     MessageBox.Show(err, "FlowchartRename", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }

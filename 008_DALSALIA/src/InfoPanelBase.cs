@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.Log;
 using LANTALOR.Net.Project;
 
 namespace DALSALIA

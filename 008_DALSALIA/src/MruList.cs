@@ -213,9 +213,8 @@ namespace DALSALIA
                 return "";
             else
             {
-                String s = _fileInfoList[0].DirectoryName;
                 // Parent of the newest file's folder: C:\Work\Proj\a.prj gives C:\Work.
-                return s.Substring(0, s.LastIndexOf("\\"));
+                return Path.GetDirectoryName(_fileInfoList[0].DirectoryName);
             }
         }
 

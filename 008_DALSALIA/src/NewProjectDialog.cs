@@ -49,7 +49,7 @@ namespace DALSALIA
 			InitializeComponent();
 			_mode = mode;
 			_registryTools = registryTools;
-			HmiFlag = eProjFlags.NONE;
+			HmiFlag = eProjFlags.None;
 
 			switch (_mode)
 			{
@@ -109,8 +109,8 @@ namespace DALSALIA
 			// example, "C:\Work" and "Demo" give "C:\Work\Demo\Demo.lantalor".
 			RootDir = tbLocation.Text;
 			ProjectName = tbProjectName.Text;
-			ProjectDir = RootDir + @"\" + ProjectName;
-			ProjectPath = ProjectDir + @"\" + ProjectName + ".lantalor";
+			ProjectDir = Path.Combine(RootDir, ProjectName);
+			ProjectPath = Path.Combine(ProjectDir, ProjectName + ".lantalor");
 
 			if (Directory.Exists(ProjectDir))
 			{
@@ -375,9 +375,9 @@ namespace DALSALIA
         {
             // Only the edge bit is set or cleared, so any other bits in HmiFlag are kept.
             if(checkEdge.Checked)
-				HmiFlag |= eProjFlags.HMI_CONFIGURATION_EDGE;
+				HmiFlag |= eProjFlags.AvevaEdge23;
 			else
-				HmiFlag &= ~eProjFlags.HMI_CONFIGURATION_EDGE;
+				HmiFlag &= ~eProjFlags.AvevaEdge23;
 		}
 	}
 }

@@ -71,6 +71,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
 
     private bool          _swStickyRTIDs;
     private bool          _swStickySubchartOrder;
+    private bool          _swBuildUnusedCharts;
     private string        _cmdLineProjectPath;
     private bool          _swRegenIOMapText;
     private ProjectCenterOptions _options;
@@ -243,7 +244,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
 
                     case "/stickyrtids":            _swStickyRTIDs = true;                  break;
                     case "/stickysubchartorder":    _swStickySubchartOrder = true;          break;
-                    case "/buildunusedcharts":      _swStickySubchartOrder = true;          break;
+                    case "/buildunusedcharts":      _swBuildUnusedCharts = true;            break;
                     case "/regeniomaptext":         _swRegenIOMapText = true;               break;
 
                     default:
@@ -726,7 +727,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
 
         // Project is assigned before the upgrade check. Each early return below resets it to null
         // so the form never holds a half-opened project.
-        Project = new LANTALOR.Net.Project.CProject(projFilePath);
+        Project = new LANTALOR.Net.Project.CProject(projFilePath, Modes.Existing);
         if (Project.Is8XProject(projFilePath))
         {
             Dialogs.DlgUpgrade dlgUpgrade = new Dialogs.DlgUpgrade();
@@ -807,10 +808,10 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
         // Relies on OpenFlowView having just created _flowView.
         _flowView.Hide();
 
-        if (Project.Settings.HasFlag(eProjFlags.Converted8XProject))
+        if (Project.Settings.HasFlag(eProjFlags.JustUpgraded))
         {
             // Check for conversion log file
-            string updateFile = Project.ProjInfo.ProjectDir + "LANTALOR10Upgrade.Log";
+            string updateFile = Project.ProjInfo.ProjectDir + "LANTALOR10Upgrade.log";
             if (File.Exists(updateFile))
                 _projectMessagesControl.FillAndDisplayUpdateLog(updateFile);
         }
@@ -915,9 +916,10 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
         {
             dlg.StartPosition = FormStartPosition.CenterParent;
             if (dlg.ShowDialog() != DialogResult.OK) return;
-            // The project is created on disk first; OpenProject then loads it like any other file.
+            // The project is created on disk first; OpenProject then loads it like any other file,
+            // and it joins the recent list as an opened one does.
             CProject.CreateNewProject(dlg.ProjectPath, dlg.HmiFlag);
-            OpenProject(dlg.ProjectPath);
+            if (OpenProject(dlg.ProjectPath)) _mruList.AddFile(dlg.ProjectPath);
         }
     }   //  NewProject
 
@@ -955,8 +957,8 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
         // stored.
         projSettings.WriteFlag( eProjFlags.RegenIOMapText,                          _swRegenIOMapText );
         projSettings.WriteFlag( eProjFlags.StickyRTIDs,                             _swStickyRTIDs );
-        projSettings.WriteFlag( eProjFlags.StickySubchartOrder,                     _swStickySubchartOrder );
-        projSettings.WriteFlag( eProjFlags.StickySubchartOrder,                     _swStickySubchartOrder );
+        projSettings.WriteFlag( eProjFlags.StickySubChartOrder,                     _swStickySubchartOrder );
+        projSettings.WriteFlag( eProjFlags.BuildUnusedCharts,                       _swBuildUnusedCharts );
 
         Project.Build();
 
@@ -1087,11 +1089,11 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
         // chart.
         if (action == ProjectExplorer.TreeAction.NewFlowchart)
         {
-            NewChartHandler(FCKind.ftStandard);
+            NewChartHandler(FCKind.Standard);
         }
         else if (action == ProjectExplorer.TreeAction.NewSubchart)
         {
-            NewChartHandler(FCKind.ftExternal);
+            NewChartHandler(FCKind.Subchart);
         }
         else
         {
@@ -1397,7 +1399,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
             case XRefGridControl.XRefAction.XREF_GOTO:
                 switch (docOID.ObjType)
                 {
-                    case ObjectType.OID_FLOW:
+                    case ObjectType.Flowchart:
                         // The location must be a whole block number; anything else makes the go-to
                         // do nothing.
                         if (!int.TryParse(location, out int blockId)) break;
@@ -1408,9 +1410,9 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
                         break;
 
                     // Screen, data log and info references take no action here.
-                    case ObjectType.OID_SCREEN: break;  //  GoToScreenPanel
-                    case ObjectType.OID_DATALOG: break;  //  GoToDataLogPanel
-                    case ObjectType.OID_INFO: break;  //  GoToDataItemPanel
+                    case ObjectType.Screen: break;  //  GoToScreenPanel
+                    case ObjectType.DataLogSet: break;  //  GoToDataLogPanel
+                    case ObjectType.DataItem: break;  //  GoToDataItemPanel
                 }
                 break;
         }
@@ -1502,7 +1504,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
     private void NewChartHandler(FCKind fcKind)
     {
         // Requires an open project, because FlowWorks is set only by OpenProject.
-        var chart = FlowWorks.NewChart(fcKind);
+        var chart = FlowWorks.NewChart(fcKind, "");
         _projectExplorer.FlowchartTree_Fill();
         OpenFlowView();     //  Makes sure FlowView is opened
         _iFlowView.OpenChart(chart.OID, ChartOptions.New, ChartVisibility.Visible);   //  Posts a message to FlowView to open the new chart
@@ -1549,12 +1551,12 @@ private void FileNewProject_Click(object sender, EventArgs e)
 
 private void FileNewFlowchart_Click(object sender, EventArgs e)
 {
-    NewChartHandler(FCKind.ftStandard);
+    NewChartHandler(FCKind.Standard);
 }   //  FileNewFlowchart_Click
 
 private void FileNewSubchart_Click(object sender, EventArgs e)
 {
-    NewChartHandler(FCKind.ftExternal);
+    NewChartHandler(FCKind.Subchart);
 }   //  FileNewSubchart_Click
 
 private void FileNewScreen_Click(object sender, EventArgs e)
@@ -1563,6 +1565,8 @@ private void FileNewScreen_Click(object sender, EventArgs e)
 
 private void FileNewDataLog_Click(object sender, EventArgs e)
 {
+    ExplorerPanel_SelectEvent(ProjectExplorer.PanelType.DataLog);
+    ucDataLogPanel.AddLogSet();
 }   //  FileNewDataLog_Click
 
 //---------------------------------------------------------------------------
@@ -1595,7 +1599,7 @@ private void FileMenu_Open(object sender, EventArgs e)
     }
     else
     {
-        LANTALOR.Net.Utilities.LantalorError.CError32(LantalorError.Severity.kERROR, "IDS_INVALID_PRJ_EXT", ext, false, "D:\\.DALSALIA\\LANTALOR.Net\\ProjectCenter\\ProjectCenter_MenuEvents.cs", 75, "FileMenu_Open");
+        LANTALOR.Net.Utilities.LantalorError.CError32(LantalorError.Severity.Severe, "IDS_INVALID_PRJ_EXT", ext, false, "D:\\.DALSALIA\\LANTALOR.Net\\ProjectCenter\\ProjectCenter_MenuEvents.cs", 75, "FileMenu_Open");
         return;
     }
 
@@ -1669,16 +1673,16 @@ private void FileMenu_SaveAs(object sender, EventArgs e)
         dlg.ProjectName = oldProjectTitle;
         dlg.StartPosition = FormStartPosition.CenterParent;
         if (dlg.ShowDialog() != DialogResult.OK) return;
-        // No separator is added here, so dlg.ProjectDir must already end with one. The copied
-        // files still carry the old title until they are renamed below.
-        string pre = dlg.ProjectDir + oldProjectTitle;                  //  NewProject\OldName (old name not changed)
-        string post = dlg.ProjectDir + "\\" + dlg.ProjectName;          //  NewProject\NewProject (new dir name and name changed)
+        // The copied files still carry the old title until they are renamed below.
+        string pre = Path.Combine(dlg.ProjectDir, oldProjectTitle);     //  NewProject\OldName (old name not changed)
+        string post = Path.Combine(dlg.ProjectDir, dlg.ProjectName);    //  NewProject\NewProject (new dir name and name changed)
         // The whole old directory, subdirectories included, is copied into the new one. Files
         // already present there make the copy throw.
         DirectoryCopy(oldProjectPath, dlg.ProjectDir, true);            //  copy companion files in old into new directory
         // File.Move throws if a companion file is missing or the renamed file already exists,
         // leaving the copy half renamed.
         File.Move(pre + ".lantalor", post + ".lantalor");                         //  Renames companion files with new name (directory has changed, 
+        File.Move(pre + ".xref", post + ".xref");
         File.Move(pre + ".ini", post + ".ini");                         //    but project name hasn't changed, so file names haven't changed.
         File.Move(pre + ".tio", post + ".tio");                         //   We only need to get them to match the new name, 
         File.Move(pre + "_FlowViewPreferences.xml", post + "_FlowViewPreferences.xml");                  
@@ -1798,7 +1802,7 @@ private void	ProjectMenu_Build(object sender, EventArgs e)
 private void	ProjectMenu_BuildAll(object sender, EventArgs e)
 {
     // The flag is set in the project's settings and the normal build path then runs.
-    App.ProjInfo.Settings.SetFlag(eProjFlags.RebuildAll);
+    App.ProjInfo.Settings.SetFlag(eProjFlags.BuildAll);
     BuildProject();
 }   //  ProjectMenu_BuildAll
 
@@ -1822,10 +1826,10 @@ private void ProjectMenu_XRef(object sender, EventArgs e)
 
 private void	ProjectMenu_Settings(object sender, EventArgs e)
 {
-    COID        counterTypeOID  = DataItemTypeTable.DIType2OID[DataItemType.Counter];
+    COID        counterTypeOID  = k.DIType2OID[DataItemType.Counter];
     // Only whether any counter or register items exist is passed on, not how many.
     bool        hasCounters     = DataWorks.DataItemList.FindAll(o => o.TypeOID == counterTypeOID).Count > 0;
-    COID        registerTypeOID = DataItemTypeTable.DIType2OID[DataItemType.Register];
+    COID        registerTypeOID = k.DIType2OID[DataItemType.Register];
     bool        hasRegisters    = DataWorks.DataItemList.FindAll(o => o.TypeOID == registerTypeOID).Count > 0;
     using (DALSALIA.Dialogs.ProjectSettingsDialog dlg = new DALSALIA.Dialogs.ProjectSettingsDialog(Project.Settings, hasCounters, hasRegisters))
     {
@@ -2005,12 +2009,12 @@ private void    tbNewProject_Click(object sender, System.EventArgs e)
 
 private void    tbNewFlowchart_Click(object sender, System.EventArgs e)
 {
-    NewChartHandler(FCKind.ftStandard);
+    NewChartHandler(FCKind.Standard);
 }   //  tbNewFlowchart_Click
 
 private void    tbNewSubchart_Click(object sender, System.EventArgs e)
 {
-    NewChartHandler(FCKind.ftExternal);
+    NewChartHandler(FCKind.Subchart);
 }   //  tbNewSubchart_Click
 
 private void    tbNewScreen_Click(object sender, System.EventArgs e)
@@ -2019,6 +2023,7 @@ private void    tbNewScreen_Click(object sender, System.EventArgs e)
 
 private void    tbNewDataLogSet_Click(object sender, System.EventArgs e)
 {
+    FileNewDataLog_Click(sender, e);
 }   //  tbNewDataLogSet_Click
 
 private void    tbOpen_Click(object sender, System.EventArgs e)

@@ -117,13 +117,15 @@ namespace DALSALIA
         _buildGrid.Columns[i].DisplayIndex = buildGridInfo.DisplayIndex;
         _buildGrid.Columns[i].HeaderText = buildGridInfo.HeaderText;
         _buildGrid.Columns[i].Visible = buildGridInfo.Visible;
-        _buildGrid.Columns[i].Width = buildGridInfo.Width;
+        // A width below the column's minimum is taken as the minimum (as .NET does; Mono throws).
+        _buildGrid.Columns[i].Width = Math.Max(buildGridInfo.Width, _buildGrid.Columns[i].MinimumWidth);
         _buildGrid.Columns[i].ReadOnly = true;
       }
       // The 175 is the sum of the visible fixed widths (25 + 100 + 50). For example, at 548 wide
       // with 51 for row headers, Message gets 322. This runs once, so later resizes keep that
       // width.
-      _buildGrid.Columns[Message].Width = Width - 175 - _buildGrid.RowHeadersWidth;
+      _buildGrid.Columns[Message].Width = Math.Max(Width - 175 - _buildGrid.RowHeadersWidth, _buildGrid.Columns[Message].MinimumWidth);
+      FilterBuildGrid();
     }
 
     private void SetupXRefGrid(LantalorDataSet lantalorDS)
@@ -151,11 +153,8 @@ namespace DALSALIA
       {
         switch ((LANTALOR.Net.Utilities.Severity) e.Value)
         {
-          case LANTALOR.Net.Utilities.Severity.None:
-          case LANTALOR.Net.Utilities.Severity.Fail:
-          case LANTALOR.Net.Utilities.Severity.Pass:
-          case LANTALOR.Net.Utilities.Severity.Skip:
-          case LANTALOR.Net.Utilities.Severity.All:
+          case LANTALOR.Net.Utilities.Severity.NoType:
+          default:
             // Only Error, Warning and Fault get text and colour; every other severity shows blank.
             e.Value = "";
             break;
@@ -195,7 +194,7 @@ namespace DALSALIA
           case "FlowView":
             // The selection is stored before the event fires so handlers can read it through the
             // properties.
-            SelectedDocOID = new COID((string) tmp[DocOID].Value, COID.OIDType.DISPLAYCOID);
+            SelectedDocOID = new COID((string) tmp[DocOID].Value, COID.OIDType.DALSALIA);
             SelectedElementID = (int) tmp[ElementID].Value;
             action = Action.GoToFlowchart;
             break;
@@ -218,28 +217,48 @@ namespace DALSALIA
       _showErrors = !_showErrors;
       // LimeGreen marks the filter as on.
       btnShowErrors.BackColor = _showErrors ? Color.LimeGreen : Color.Transparent;
+      FilterBuildGrid();
     }
 
     private void ShowWarningsButton_Click(object sender, EventArgs e)
     {
       _showWarnings = !_showWarnings;
       btnShowWarnings.BackColor = _showWarnings ? Color.LimeGreen : Color.Transparent;
+      FilterBuildGrid();
     }
 
     private void ShowMessagesButton_Click(object sender, EventArgs e)
     {
       _showMessages = !_showMessages;
       btnShowMessages.BackColor = _showMessages ? Color.LimeGreen : Color.Transparent;
+      FilterBuildGrid();
+    }
+
+    /// <summary>
+    /// Shows the severities whose buttons are on: errors (Error, Fault), warnings, and messages
+    /// (every other severity). With no button on, every row shows.
+    /// </summary>
+    private void FilterBuildGrid()
+    {
+      if (_buildView == null) return;
+      List<string> shown = new List<string>();
+      if (_showErrors) shown.Add(string.Format("Severity IN ({0}, {1})", (int) LANTALOR.Net.Utilities.Severity.Error, (int) LANTALOR.Net.Utilities.Severity.Fault));
+      if (_showWarnings) shown.Add(string.Format("Severity = {0}", (int) LANTALOR.Net.Utilities.Severity.Warning));
+      if (_showMessages) shown.Add(string.Format("Severity NOT IN ({0}, {1}, {2})", (int) LANTALOR.Net.Utilities.Severity.Error,
+        (int) LANTALOR.Net.Utilities.Severity.Warning, (int) LANTALOR.Net.Utilities.Severity.Fault));
+      _buildView.RowFilter = string.Join(" OR ", shown);
     }
 
     public void XRefDataItem(COID diOID)
     {
       XrefGridControl.XRefDataItem(diOID);
+      _messagesTabControl.SelectedTab = tabXRef;
     }
 
     public void XRefDataType(DataItemType diType)
     {
       XrefGridControl.XRefDataType(diType);
+      _messagesTabControl.SelectedTab = tabXRef;
     }
 
     private void XRefUnusedButton_CheckedChanged(object sender, EventArgs e)
@@ -291,6 +310,7 @@ namespace DALSALIA
       btnShowErrors.BackColor = Color.LimeGreen;
       btnShowWarnings.BackColor = Color.LimeGreen;
       btnShowMessages.BackColor = Color.LimeGreen;
+      FilterBuildGrid();
     }
   }
 }

@@ -47,7 +47,7 @@ namespace DALSALIA
             // cbTarget_SelectedIndexChanged maps the selected index back through
             // CRuntimeTarget.SupportedTargets, so that list must keep the same order as the items
             // added here.
-            foreach (TargetType t in App.SupportedTargets)
+            foreach (TargetType t in CRuntimeTarget.SupportedTargets)
             { cbTarget.Items.Add(CRuntimeTarget.TargetStringMap[t]); }
         }
         #endregion

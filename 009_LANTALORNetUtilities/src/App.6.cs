@@ -215,32 +215,32 @@ namespace LANTALOR.Net.Utilities
 
                 NoDateDate = new DateTime(1900, 1, 1);
                 MonitorMode = false;
+                // Same order as CRuntimeTarget.SupportedTargets; ProjectPanel fills its combo from it.
+                SupportedTargets = new List<TargetType>(CRuntimeTarget.SupportedTargets);
                 #endregion ctor-instantiation
 
                 #region define-application-and-preference-paths
 
                 // Initialize String Constants
-                AppPath = Application.ExecutablePath;
-                // Cuts the file name off the executable path, leaving the folder with no trailing
-                // backslash.
-                AppPath = AppPath.Substring(0, AppPath.LastIndexOf("\\"));
+                // AppPath is the executable's folder with no trailing separator.
+                AppPath = Path.GetDirectoryName(Application.ExecutablePath);
                 // InstallDir drops the last folder of AppPath, so it is the parent of the
-                // executable's folder, with a trailing backslash. For example, C:\Prog\LANTALOR\Bin
+                // executable's folder, with a trailing separator. For example, C:\Prog\LANTALOR\Bin
                 // gives C:\Prog\LANTALOR\.
-                InstallDir = AppPath.Substring(0, AppPath.LastIndexOf("\\")) + "\\";
+                InstallDir = Path.GetDirectoryName(AppPath) + Path.DirectorySeparatorChar;
 
                 // Leave these two separate because both might change
-                HelpDir = InstallDir + "Help\\";
-                SupportDir = InstallDir + @"Support\";
-                EFBDir = InstallDir + @"EFB\";
+                HelpDir = Path.Combine(InstallDir, "Help") + Path.DirectorySeparatorChar;
+                SupportDir = Path.Combine(InstallDir, "Support") + Path.DirectorySeparatorChar;
+                EFBDir = Path.Combine(InstallDir, "EFB") + Path.DirectorySeparatorChar;
                 // HelpFile is built from AppPath, the executable's folder, while HelpDir is built
                 // from InstallDir, one level higher, so the two can point at different Help
                 // folders.
-                HelpFile = AppPath + @"\Help\thinkndo.chm";
+                HelpFile = Path.Combine(AppPath, "Help", "thinkndo.chm");
 
                 // Create the user preferences path
-                UserPreferencesPath = Win32API.GetApplicationDataFolder() + "\\VelteZa Software\\DALSALIA\\" +
-                                      Assembly.GetExecutingAssembly().GetName().Version.Major.ToString() + "." + Assembly.GetExecutingAssembly().GetName().Version.Minor.ToString();
+                UserPreferencesPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "VelteZa Software", "DALSALIA",
+                                      Assembly.GetExecutingAssembly().GetName().Version.Major.ToString() + "." + Assembly.GetExecutingAssembly().GetName().Version.Minor.ToString());
 
                 DebugWriteLine("  App.ctor: PreferencesPath: " + UserPreferencesPath);
 
@@ -255,9 +255,7 @@ namespace LANTALOR.Net.Utilities
                 #region read-preferences-files
                 // Copy the default preferences file if there are no files in the user profile
                 string defaultPath = Path.GetDirectoryName(Application.ExecutablePath);
-                // InstallDir already ends in a backslash, so this path has a doubled separator,
-                // for example C:\Prog\LANTALOR\\Support. Path.Combine below keeps it as it is.
-                string supportPath = InstallDir + "\\Support";
+                string supportPath = SupportDir;
 
                 // Copy the default preferences file if there are no files in the user profile
                 string userPrefsAddr = Path.Combine(UserPreferencesPath, UserPreferencesFile);
@@ -295,10 +293,9 @@ namespace LANTALOR.Net.Utilities
                 AppDomain.CurrentDomain.SetPrincipalPolicy(PrincipalPolicy.WindowsPrincipal);
                 string strUserName = ((WindowsIdentity)((WindowsPrincipal)Thread.CurrentPrincipal).Identity).Name;
 
-                // This branch is taken only when the backslash is the first character. A name with
-                // no backslash at all gives -1 and goes to the else branch, where Substring(0, -1)
-                // throws.
-                if (strUserName.LastIndexOf("\\") == 0)
+                // A name with no DOMAIN\ part (as on Linux) or with the backslash first has no
+                // machine part.
+                if (strUserName.LastIndexOf("\\") <= 0)
                 {
                     Machine = String.Empty;
                     UserName = strUserName;
@@ -515,6 +512,9 @@ namespace LANTALOR.Net.Utilities
         // Versions:        LANTALOR 3.0
         // Description:     Used by edit event routines for WriteLine diagnostics
         // -----------------------------------------------------------------------
+        /// <summary>Joins the parts' text into one string (a null part adds nothing).</summary>
+        public static string BuildString(params object[] parts) => string.Concat(parts);
+
         public static void TraceEditEvent(TraceEventType type, EditEventID id, string message)
         {
             EditEventsTraceCount++;
@@ -730,9 +730,9 @@ namespace LANTALOR.Net.Utilities
         {
             if (currentText == null) currentText = "";
             string newText = currentText + ch.ToString();
-            // Hex mode is chosen from the text already typed, not from the new character. For
-            // example, "0x" followed by 'F' is parsed as hex.
-            bool isHex = currentText.ToLower().StartsWith("0x");
+            // Hex mode is chosen from the text with the new character, so "0x" itself is accepted
+            // and "0x1F" is parsed as the hex digits after the prefix.
+            bool isHex = newText.ToLower().StartsWith("0x");
             byte byteValue;
 
             switch (csType)
@@ -752,12 +752,12 @@ namespace LANTALOR.Net.Utilities
                             // so a character constant can begin with '.
                             return ch >= ' ' && ch <= '~';
                         case 2:
-                            // A two-character value is accepted when the earlier text starts with
-                            // 0x, or when it parses as a decimal byte.
+                            // A two-character value is accepted when it is "0x", or when it parses
+                            // as a decimal byte.
                             return isHex || byte.TryParse(newText, out byteValue);
                         default:
                             return isHex
-                                ? byte.TryParse(newText, NumberStyles.HexNumber, null, out byteValue)
+                                ? byte.TryParse(newText.Substring(2), NumberStyles.HexNumber, null, out byteValue)
                                 : byte.TryParse(newText, out byteValue);
                     }
 

@@ -27,7 +27,15 @@ namespace LANTALOR.Net.Utilities
         // The following are just convenience names:
         LdByte2Float  = (LdByte  | CxFloat), 
         LdWord2Float  = (LdWord  | CxFloat), 
-        LdDword2Float = (LdDword | CxFloat)
+        LdDword2Float = (LdDword | CxFloat),
+        // Modifiers the data item and constant operands test while tokenizing:
+        Signed          = 0x00800000, // load with sign extension
+        SelectBit       = 0x01000000, // load one selected bit of a byte
+        NoSaveModifiers = 0x02000000, // the caller put no save modifier before the index tokens
+        AO8             = 0x04000000, // 8-bit analog output
+        LookUpAddress   = 0x08000000, // push the operand's address, not its value
+        LookUpAddressF  = 0x10000000, // the same for a float operand
+        myDi            = 0x20000000, // the operand is the block's own data item
     }
     //
     // Define the group/permission bits
@@ -70,7 +78,9 @@ namespace LANTALOR.Net.Utilities
         //
         // These are just convenience names:
         FirstUser = User5,
-        Last      = User31
+        Last      = User31,
+        // The subchart group and every user group together (the groups a chart move refills).
+        UserAndSubchart = 0xFFFFFFE2u
     }
     /// <summary>
     /// Several names here match eProjFlags names but use different bit positions, so values must be
@@ -100,6 +110,15 @@ namespace LANTALOR.Net.Utilities
         EnableCounters    = 0x00000004,
         LantaLor81Compatible   = 0x00000008,
         AlwaysBuildAll    = 0x00000010,
+        ImageLoc_SD_Card  = 0x00000020,
+        // Set on every project the 8.x upgrader writes:
+        PlcgenAddStartupTransition = 0x00000040,
+        GenerateLANTALORRuntime    = 0x00000080,
+        ClearMembersBeforeCall     = 0x00000100,
+        PIDOnly           = 0x00000200, // rebuild the PID tables only (one build)
+        CaseInsensitiveDI = 0x00000400, // string compares against a constant ignore case
+        AlreRexAdvFxns    = 0x00000800, // target's advanced functions (fixed subchart order)
+        SyranexPLCFileTransfer = 0x00001000, // target's PLC file transfer (fixed subchart order)
         // Byte 3:
         DataLogging       = 0x00010000,
         Retentive         = 0x00020000,
@@ -119,6 +138,11 @@ namespace LANTALOR.Net.Utilities
         BuildIO              = 0x0000002000000000,
         BuildUnusedCharts    = 0x0000004000000000,
         BuildCallDefs        = 0x0000008000000000,
+        // Byte 6:
+        SimTest                 = 0x0000010000000000,
+        ClearModeChanged        = 0x0000020000000000,
+        ClearExpressionsChanged = 0x0000040000000000,
+        ProjectChanged          = 0x0000080000000000,
         // Byte 8:
         RegenIOMapText       = 0x0200000000000000,
         InhibitXrefLoad      = 0x0400000000000000,
@@ -133,7 +157,7 @@ namespace LANTALOR.Net.Utilities
         /// UnusedFlags marks the bit positions no named flag uses, so ANDing a value with it gives
         /// zero when only known flags are set.
         /// </summary>
-        UnusedFlags          = 0x03FFFF00FE00FFE0,
+        UnusedFlags          = 0x03FFF000FE00E000,
     }
 
     public enum FCSortOrder
@@ -147,6 +171,7 @@ namespace LANTALOR.Net.Utilities
         None    = 0,
         Bit     = 1,
         Integer = 2,
+        NonArray = 3,   // Compare block operands
     }
 
     /// <summary>
@@ -167,12 +192,20 @@ namespace LANTALOR.Net.Utilities
         ComWriteDone = 2 | 0x0A00,
         ComError     = 3 | 0x0A00,
 
+        AxisReset       = 1 | 0x0C00,
+        AxisEnableFlags = 2 | 0x0C00,
+
         /// <summary>
         /// BitValue and BitForce carry no family byte, so they are 1 and 2, the same as the masked
         /// field numbers of TimerAccum and TimerPreset.
         /// </summary>
         BitValue    = 1,
-        BitForce    = 2
+        BitForce    = 2,
+
+        /// <summary>
+        /// A whole struct compared as its integer fields (Compare block).
+        /// </summary>
+        AllInt      = 0x0F00
     }
     public enum FlowChartObjectTypes
     {	
@@ -204,6 +237,7 @@ namespace LANTALOR.Net.Utilities
         None     = 0,
         New      = 1,
         Modified = 2,
+        Delete   = 3,
     }
 
     public enum LineType : int
@@ -298,6 +332,20 @@ namespace LANTALOR.Net.Utilities
         ucase     = 0x4A, // 74
         span      = 0x4B, // 75
         midx      = 0x4C, // 76
+        // Calc block functions with no operator above:
+        square      = 0x4D,
+        cube        = 0x4E,
+        rand        = 0x4F,
+        damped      = 0x50,
+        limit       = 0x51,
+        dateTime    = 0x52,
+        addDays     = 0x53,
+        addHours    = 0x54,
+        addMinutes  = 0x55,
+        addSeconds  = 0x56,
+        secondsDiff = 0x57,
+        dayDiff     = 0x58,
+        exp2        = 0x59, // two-argument power, exp2(a, b)
   }
     /// <summary>
     /// Stored as a byte; the order sets the numbers 0 to 4, so members must not be reordered.
@@ -315,6 +363,8 @@ namespace LANTALOR.Net.Utilities
     {
         New      = 0,
         Existing = 1,
+        View     = 2,
+        Edit     = 3,
     }
 
     /// <summary>
@@ -376,6 +426,7 @@ namespace LANTALOR.Net.Utilities
         Reference = 0,			//Parameter is passed by reference.
         Value,				    //Parameter is passed by value.
         TypeAndIndex,           //Parameter is passed as a type and index.
+        Undefined = 0xFF,       //Not a parameter (new data items).
     }
     public enum PrefType
     {
@@ -413,6 +464,8 @@ namespace LANTALOR.Net.Utilities
         Standard     = 0,
         Subchart     = 1,
         ExtModule    = 2,
+        Trend        = 3,
+        CommChart    = 4,       // peer-communication chart called by an 8.x project
         AllCharts    = 0xFFF1,
         Simulation   = 0xFFF2,
         Unused       = 0xFFF3,
@@ -459,6 +512,12 @@ namespace LANTALOR.Net.Utilities
         pi_func,
         lcase_func,
         ucase_func,
+        sign_func,
+        modulo_func,
+        arcsin_func,
+        arccos_func,
+        arctan_func,
+        atan2_func,
     }
 
     public enum SpecialOperators
@@ -489,7 +548,8 @@ namespace LANTALOR.Net.Utilities
         Order,
         Into,
         Value,
-        Set
+        Set,
+        Index
     }
     [Flags]
     public enum SqlModifier
@@ -761,6 +821,27 @@ namespace LANTALOR.Net.Utilities
         DWORDTOBINSTR=192,
         TOUPPER=193,
         TOLOWER=194,
+        // Array and string index addressing, constant address pushes, and the debugger break:
+        DEBUG_BREAK=195,
+        BeginExpressionEval=196,
+        EndExpressionEval=197,
+        EndAddress=198,
+        MakeArray2Address=199,
+        IndexArray=200,
+        SWAP=201,
+        PUSH_ADDR=202,
+        POP_ADDR=203,
+        CALCULATE_BYTE_ADDRESS=204,
+        PUSHMYADDR2=205,
+        PUSHMYADDRFLOAT=206,
+        // Operand and move codes (FlowWorks):
+        PUSHWORD=232,        // push the 16-bit constant that follows
+        PUSHDOUBLE=233,      // push the 8-byte double that follows
+        ARRAYINDEXPARAM=234, // the pushed index addresses an array parameter
+        DUPLICATE=235,       // duplicate the value on top of the stack
+        INT32=236,           // the pushed constant is a 32-bit integer
+        TIMERLOADEX=237,     // load a range of timers; a UInt16 count follows the RTID
+        TIMERUPDATE=238,     // store a range of timers; a UInt16 count follows the RTID
 	    
         //RPN Compare Operations
         GT			= 0xf0,
@@ -841,7 +922,9 @@ namespace LANTALOR.Net.Utilities
         /// <summary>
         /// None is 3 and not 0, so a default ValidateMode is Parse, not None.
         /// </summary>
-        None   = 3 // Imply that in the context.
+        None   = 3, // Imply that in the context.
+        Parsing = 4,       // batch parsing: a message is only kept in ParseErrorMsg
+        FunctionPoint = 5  // messages are dropped
     }
 
     public enum XRefDocType
@@ -873,6 +956,7 @@ namespace LANTALOR.Net.Utilities
         Hex          = 0x4,
         FloatConst   = 0x8,
         StringConst  = 0x10,
+        Browse       = 0x20,    // the entry offers the data item lookup (browse) button
     }
 
     /// <summary>
@@ -890,5 +974,15 @@ namespace LANTALOR.Net.Utilities
         Sec10,
         Message,
         Deleted
+    }
+
+    /// <summary>
+    /// How a data log set starts its log files; stored in the DataLogSets row and as a byte in the .dld file.
+    /// </summary>
+    public enum DataLogType
+    {
+        NewFileOnTrigger = 0,
+        Interval         = 1,
+        IntervalReset    = 2,
     }
 }

@@ -28,8 +28,7 @@ namespace LANTALOR.Net.Utilities
         private static readonly int[]    ToolWarningCount = new int[10];
 
         /// <summary>
-        /// Only five tools are seeded as keys in the static constructor. Incrementing the entry for
-        /// any other tool throws KeyNotFoundException.
+        /// Every tool is seeded as a key in the static constructor.
         /// </summary>
         private static readonly Dictionary<ToolType, int> ErrorsByTool   = new Dictionary<ToolType, int>();
         private static readonly Dictionary<ToolType, int> WarningsByTool = new Dictionary<ToolType, int>();
@@ -96,16 +95,11 @@ namespace LANTALOR.Net.Utilities
         {
             // Seeds the per-tool dictionaries so later ++ operations find a key. Clear never
             // removes these keys.
-            ErrorsByTool.Add(   ToolType.ProjectCenter, 0);
-            ErrorsByTool.Add(   ToolType.DataView,      0);
-            ErrorsByTool.Add(   ToolType.FlowView,      0);
-            ErrorsByTool.Add(   ToolType.ScreenWorksG,  0);
-            ErrorsByTool.Add(   ToolType.DataLog,       0);
-            WarningsByTool.Add( ToolType.ProjectCenter, 0);
-            WarningsByTool.Add( ToolType.DataView,      0);
-            WarningsByTool.Add( ToolType.FlowView,      0);
-            WarningsByTool.Add( ToolType.ScreenWorksG,  0);
-            WarningsByTool.Add( ToolType.DataLog,       0);
+            foreach( ToolType tool in Enum.GetValues( typeof( ToolType)))
+            {
+                ErrorsByTool[   tool] = 0;
+                WarningsByTool[ tool] = 0;
+            }
         }
         //-----------------------------------------------------------------------------
         public static void ClearOutput()

@@ -14,8 +14,7 @@ namespace LANTALOR.Net.Utilities
             {
                 case ConstantType.String    : return StringValue;
                 case ConstantType.ASCII     : return string.Format("{0}", (char)NumberValue.btAsciiValue);
-                // A true bit prints "Off" and a false bit prints "On".
-                case ConstantType.Bit       : return NumberValue.bBitValue ? "Off" : "On";
+                case ConstantType.Bit       : return NumberValue.bBitValue ? "On" : "Off";
                 case ConstantType.Number    : return string.Format("{0}", NumberValue.intVal);
                 // The "f" format gives two decimals under the current culture, e.g. 3.14159 ->
                 // "3.14".

@@ -78,7 +78,31 @@ namespace LANTALOR.Net.Utilities
         OnDelayTimer = 114,
         OffDelayTimer = 115,
         RetentiveTimer = 116,
-        Enum = 117
+        Enum = 117,
+
+        // Kinds that CProject lists in the IOView exchange file (.iov) beside Timer.
+        Datasource = 118,
+        SerialIn = 119,
+        Step = 120,
+        MotionDwellTime = 121,
+        MotionPlanner = 122,
+        SubCriteria = 123,
+        Criteria = 124,
+        MotionSimProfile = 125,
+
+        // Kinds that 8.x projects carry and the upgrader meets: a structure definition, a
+        // recovery item, and the data-log sequence-number columns (alone or with a time stamp).
+        StructDef = 126,
+        Recovery = 127,
+        LogSequence = 128,
+        LogSequenceTimestamp = 129,
+
+        // The empty string as the source of a Move block (FlowView's Move dialog).
+        NullString = 130,
+
+        // A real number the runtime keeps in an integer cell (melriVik's REAL); the IDE makes no
+        // such items.
+        Real = 131
     }
 
     public enum BlockType
@@ -103,6 +127,7 @@ namespace LANTALOR.Net.Utilities
         Call = 34,
         EFB = 35,
         SQL = 36,
+        Print = 37,     // 8.x print block (the upgrader converts its expression)
         Note = 128,
         Message = 129
     }

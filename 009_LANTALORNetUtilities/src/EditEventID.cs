@@ -39,6 +39,7 @@ namespace LANTALOR.Net.Utilities
         CellHasMissingBlock= 300,
         CellBlockIsDeleted = 301,
         CellHasNullBlock2  = 302,
+        CellBlockAndCenterSegment = 303,
 
         // These are for FlowConnectors:
         FCECon_NullSourceBlock     = 400,

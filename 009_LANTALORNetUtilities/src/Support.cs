@@ -70,6 +70,9 @@ public static class LantalorLogFile
 
     public static void WriteLine( string message )
     {
+        // Nothing is logged before a project sets the path.
+        if( _filePath == null )
+            return;
         // Append mode creates the file if it is missing. The writer is disposed after each line,
         // so the file is not held open between writes.
         using( var writer = new StreamWriter( _filePath, true ) )

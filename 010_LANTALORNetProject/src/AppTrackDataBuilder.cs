@@ -160,14 +160,12 @@ namespace LANTALOR.Net.Project
 			 // A null text throws here; callers must pass at least an empty string.
 			 int len = text.Length;
             
-			 // The length byte holds the full length modulo 256, not the truncated one: a 300-char
-			 // text writes 44 but then 255 chars.
-			 bw.Write((byte)len);
+			 // The length byte gives the length written: a 300-char text writes 255 and 255 chars.
+			 bw.Write((byte)Math.Min(len, maxLen));
 
 			 for (int i = 0; i < len; i++)
 			 {
-				 // Stops after maxLen characters, so a 40-char name with maxLen 30 writes the
-				 // length 40 followed by only 30 bytes.
+				 // Stops after maxLen characters, so a 40-char name with maxLen 30 writes 30 bytes.
 				 if (i >= maxLen)
 					 return;
 

@@ -85,10 +85,10 @@ namespace LANTALOR.Net.Project
             }
             else
             {
-               // For non-Message refs the assigned value is not stored in _itemRef, and only the
-               // row column is cleared, leaving _itemOID as it was.
+               // A data item ref logs that item; a date/time ref is kept by its type in the OID.
                ItemText = "";
-               _itemOIDValue = COID.EmptyOID.HexValue;
+               _itemRef = value;
+               ItemOID = value is CDataItemRef dataItemRef ? dataItemRef.DataItem.OID : new COID(value.BaseType, 0);
             }
          }
       }
@@ -112,9 +112,9 @@ namespace LANTALOR.Net.Project
          // constant refs, everything else refers to a data item.
          switch (ItemOID.BaseType)
          {
-            case DataItemType.DateAndTime:
-            case DataItemType.Date:
-            case DataItemType.Time:
+            case DataItemType.CurrentDateTime:
+            case DataItemType.CurrentDate:
+            case DataItemType.CurrentTime:
                _itemRef = new CConstItemRef(ItemOID.BaseType);
                break;
 
@@ -143,9 +143,9 @@ namespace LANTALOR.Net.Project
 
          switch (ItemOID.BaseType)
          {
-            case DataItemType.DateAndTime:
-            case DataItemType.Date:
-            case DataItemType.Time:
+            case DataItemType.CurrentDateTime:
+            case DataItemType.CurrentDate:
+            case DataItemType.CurrentTime:
                _itemRef = new CConstItemRef(ItemOID.BaseType);
                break;
 
@@ -184,9 +184,9 @@ namespace LANTALOR.Net.Project
       {
          switch (ItemOID.BaseType)
          {
-            case DataItemType.DateAndTime: return string.Format("{0}: Date & Time", Index);
-            case DataItemType.Date: return string.Format("{0}: Date", Index);
-            case DataItemType.Time: return string.Format("{0}: Time", Index);
+            case DataItemType.CurrentDateTime: return string.Format("{0}: Date & Time", Index);
+            case DataItemType.CurrentDate: return string.Format("{0}: Date", Index);
+            case DataItemType.CurrentTime: return string.Format("{0}: Time", Index);
             case DataItemType.Message: return string.Format("{0}: {1}", Index, GetText());
             default: return string.Format("{0}: {1}", Index, GetTagname());
          }
@@ -196,12 +196,12 @@ namespace LANTALOR.Net.Project
       {
          // DateAndTime counts as both a date and a time, so both IsDate and IsTime return true for
          // it.
-         return (_itemOID.BaseType == DataItemType.DateAndTime || _itemOID.BaseType == DataItemType.Date);
+         return (_itemOID.BaseType == DataItemType.CurrentDateTime || _itemOID.BaseType == DataItemType.CurrentDate);
       }
       //---------------------------------------------------------------------
       public bool IsTime()
       {
-         return (_itemOID.BaseType == DataItemType.DateAndTime || _itemOID.BaseType == DataItemType.Time);
+         return (_itemOID.BaseType == DataItemType.CurrentDateTime || _itemOID.BaseType == DataItemType.CurrentTime);
       }
    }
 }

@@ -85,8 +85,7 @@ namespace LANTALOR.Net.Project
             bw.Write((byte) Type);
             bw.Write(Delimiter);
 
-            // Strings longer than maxLen are cut, but the length byte still holds the untruncated
-            // length modulo 256.
+            // Strings longer than maxLen are cut; the length byte gives the length written.
             WriteString(bw, Description, MaxDescriptionLength);
             WriteString(bw, FilePath, MaxFilePathLength);
          }
@@ -94,7 +93,7 @@ namespace LANTALOR.Net.Project
          {
             int length = text.Length;
             
-            bw.Write((byte)length);
+            bw.Write((byte)System.Math.Min(length, maxLen));
 
             for (int i = 0; i < length; i++ )
             {
@@ -153,7 +152,7 @@ namespace LANTALOR.Net.Project
          {
             int length = text.Length;
             
-            bw.Write((byte)length);
+            bw.Write((byte)System.Math.Min(length, maxLen));
 
             for (int i = 0; i < length; i++ )
             {
@@ -246,6 +245,7 @@ namespace LANTALOR.Net.Project
 
          // Create wrapper for new row and add to list
          CDataLogSet logSet = new CDataLogSet(row, oid);
+         _logSets.Add(oid, logSet);
          LogSetList.Add(logSet);
 
          // Must add row to table afterwards in case field validation fails because some are reqired
@@ -257,7 +257,7 @@ namespace LANTALOR.Net.Project
       public void DeleteLogSet(CDataLogSet logSet)
       {
          logSet.Delete();        // Remove all items in the set
-         // The set stays in _logSets and is still written by Build.
+         _logSets.Remove(logSet.OID);
          LogSetList.Remove(logSet);
       }
       //---------------------------------------------------------------------
@@ -270,7 +270,7 @@ namespace LANTALOR.Net.Project
       public void Build()
       {
          // The first set with an error stops the build before any file is written.
-         if (!Validate(ValidateMode.OnBuild))
+         if (!Validate(ValidateMode.Build))
             return;
 
          string path = App.ProjInfo.RuntimeDir + App.ProjInfo.Name + ".dld";
@@ -278,7 +278,7 @@ namespace LANTALOR.Net.Project
          using (BinaryWriter bw = new BinaryWriter(new FileStream(path, FileMode.Create)))
          {
             // Indicate if there are any Data Logs Sets defined in the Project
-            App.ProjInfo.Settings.WriteFlag(eProjFlags.DataLogBuilt, _logSets.Count > 0 );
+            App.ProjInfo.Settings.WriteFlag(eProjFlags.BuildDataLog, _logSets.Count > 0 );
 
             // Write header
             DataLogHeader header = new DataLogHeader { SetCount = (ushort)_logSets.Count };
@@ -399,7 +399,7 @@ namespace LANTALOR.Net.Project
             {
                BuildMessage buildMessage = logSet.ErrorQueue.Dequeue();
 
-               if (mode == ValidateMode.OnBuild)
+               if (mode == ValidateMode.Build)
                   BuildInformation.AddMessage(buildMessage);
 
                return false;

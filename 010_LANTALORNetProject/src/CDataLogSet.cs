@@ -90,7 +90,7 @@ namespace LANTALOR.Net.Project
         public DataLogType Type
         {
             get => (DataLogType)_row.Type;
-            set => _row.Type = (int)value;
+            set => _row.Type = (uint)value;
         }
 
         /// <summary>
@@ -293,13 +293,12 @@ namespace LANTALOR.Net.Project
             // OID is set before the description because the default name is built from OID.Index.
             OID = dataSetOID;
 
-            // These assignments run through the setters so the row's OID columns are filled in.
-            // ResetRef, ErrorRef and TriggerRef are assigned null, and each setter runs only when
-            // the value differs from the field, which starts out null.
-            FilenameRef = null;
-            ResetRef = null;
-            ErrorRef = null;
-            TriggerRef = null;
+            // The row's OID columns hold the empty OID and the refs start empty, as a loaded set's
+            // do (Validate reads IsEmpty on them).
+            _filenameOIDValue = _resetOIDValue = _errorOIDValue = _triggerOIDValue = COID.EmptyOID.HexValue;
+            _resetRef = new CDataItemRef(COID.EmptyOID, null);
+            _errorRef = new CDataItemRef(COID.EmptyOID, null);
+            _triggerRef = new CDataItemRef(COID.EmptyOID, null);
             _enabled = true;
             _writeHeader = true;
             // Default names follow the set's index, so set 3 gets the name "DataLogSet3".
@@ -313,18 +312,18 @@ namespace LANTALOR.Net.Project
         public CDataLogSet(DataLogSetsRow row)
         {
             _row = row;
-            _oid = new COID(_oidValue, COID.OIDType.DataLogSet);
-            var filenameOID = new COID(_filenameOIDValue, COID.OIDType.DataItem);
+            _oid = new COID(_oidValue, COID.OIDType.DALSALIA);
+            var filenameOID = new COID(_filenameOIDValue, COID.OIDType.DALSALIA);
             // The filename ref stays null when its OID is empty, so a set that logs to a fixed
             // filename keeps FilenameRef null.
             if (!filenameOID.IsEmpty)
-                _filenameRef = new CDataItemRef(new COID(_filenameOIDValue, COID.OIDType.DataItem), null);
+                _filenameRef = new CDataItemRef(new COID(_filenameOIDValue, COID.OIDType.DALSALIA), null);
 
             // Reset, error and trigger refs are always created, even for an empty OID, because
             // Validate reads IsEmpty on them without a null check.
-            _resetRef = new CDataItemRef(new COID(_resetOIDValue, COID.OIDType.DataItem), null);
-            _errorRef = new CDataItemRef(new COID(_errorOIDValue, COID.OIDType.DataItem), null);
-            _triggerRef = new CDataItemRef(new COID(_triggerOIDValue, COID.OIDType.DataItem), null);
+            _resetRef = new CDataItemRef(new COID(_resetOIDValue, COID.OIDType.DALSALIA), null);
+            _errorRef = new CDataItemRef(new COID(_errorOIDValue, COID.OIDType.DALSALIA), null);
+            _triggerRef = new CDataItemRef(new COID(_triggerOIDValue, COID.OIDType.DALSALIA), null);
             
             // Marks the freshly read row unchanged, so loading a set from the table never shows up
             // as a pending edit.
@@ -362,7 +361,16 @@ namespace LANTALOR.Net.Project
                 }
             }
 
+            CountItems();
+        }
+
+        /// <summary>
+        /// Recounts the logged values of the set's items.
+        /// </summary>
+        private void CountItems()
+        {
             // reset item count
+            ItemCount = 0;
             foreach (CDataLogItem _item in ItemList)
             {
                 // An array item counts as one logged value per element, so a 10-element array adds
@@ -511,6 +519,7 @@ namespace LANTALOR.Net.Project
             // Uses the static ItemsTable, which must be assigned before AddItem runs. The new item
             // is appended with no change to its Index.
             ItemsTable.AddDataLogItemsRow(logItem.Row);
+            CountItems();
         }
 
         public void DeleteItem(CDataLogItem logItem)
@@ -524,6 +533,7 @@ namespace LANTALOR.Net.Project
             // keep Index equal to list position.
             for (int i = oldIndex; i < ItemList.Count; i++)
                 ItemList[i].Index = i;
+            CountItems();
         }
 
         public void MoveItemUp(CDataLogItem logItem)

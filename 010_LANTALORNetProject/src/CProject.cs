@@ -16,6 +16,7 @@ using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.Resources;
 using LANTALOR.Net.Utilities.DataSets;
+using Resources = LANTALOR.Net.Utilities.Resources;
 
 namespace LANTALOR.Net.Project
 {
@@ -409,8 +410,20 @@ namespace LANTALOR.Net.Project
         /// <summary>Property to indicate whether the project has errors - Outputs saved in ErrorList.</summary>
         public bool Errors => _errors.HasErrors;
 
-        /// <summary>Property to return the block count.</summary>
-        public int BlockCount { get; private set; }
+        /// <summary>Property to return the block count: the blocks of all the project's charts.</summary>
+        public int BlockCount => FlowWorks.FCContainer.FCList.OfType<CFlowchart>().Sum(ChartBlockCount);
+
+        /// <summary>The blocks of one chart; a chart that is not loaded is loaded only to count them.</summary>
+        private static int ChartBlockCount(CFlowchart fc)
+        {
+            if (fc.IsLoaded)
+                return fc.BlockCount;
+
+            fc.Load();
+            int count = fc.BlockCount;
+            fc.Unload();
+            return count;
+        }
 
         /// <summary>
         /// A row whose state is anything other than Unchanged (Added, Modified, Deleted, Detached)
@@ -446,7 +459,7 @@ namespace LANTALOR.Net.Project
         #region Create and Open project methods
 
         /// <summary>Constructor to create a project object.</summary>
-        public CProject(string projPath, Modes mode)
+        public CProject(string projPath, Modes mode = Modes.Existing)
         {
             // Save the project path
             _projPath = projPath;
@@ -559,7 +572,7 @@ namespace LANTALOR.Net.Project
             File.Copy(App.SupportDir + "EmptyProject.ini", simDir + projName + ".ini");
 
             // Open the new project
-            CProject proj = new CProject(projPath, Modes.Configure);
+            CProject proj = new CProject(projPath, Modes.Existing);
             // Open reads the copied empty files, so every copy above must be finished before this
             // call.
             proj.Open();
@@ -571,19 +584,18 @@ namespace LANTALOR.Net.Project
             proj.CreateDate = DateTime.Now;
             proj.ModifyDate = DateTime.Now;
             proj.BuildDate = DateTime.MinValue;
-            // Sets the field directly, bypassing the GUID setter, so the row's GUID text keeps the
-            // value loaded from the empty template.
-            proj._guid = Guid.NewGuid();
+            // Set through the property, so the row's GUID text gets the new value too.
+            proj.GUID = Guid.NewGuid();
 
             // Create the runtime config object for the new project.
             proj._rtConfig = new RTConfigFile(projPath, 50);
 
             // Copy empty HMI project files to HMI path and set the edge flag - only if we are dealing with AVEVA Edge
-            if ((hmiFlags & eProjFlags.Hmi_AVEVA_Edge) != 0)
+            if ((hmiFlags & eProjFlags.AvevaEdge23) != 0)
             {
                 CopyEmptyEdgeProject(hmiDir);
                 File.Move(hmiDir + "EmptyProject.app", hmiDir + projName + ".app");
-                proj.Settings.SetFlag(eProjFlags.Hmi_AVEVA_Edge);
+                proj.Settings.SetFlag(eProjFlags.AvevaEdge23);
             }
 
             // Set media type to secure digital card be default
@@ -653,7 +665,7 @@ namespace LANTALOR.Net.Project
             _row = LantalorDS.Project[0];
 
             // Get the Project's Object ID.
-            _oid = new COID(_oidValue, COID.OIDType.V9);
+            _oid = new COID(_oidValue, COID.OIDType.DALSALIA);
 
             // Get the Project's GUID
             try
@@ -891,23 +903,22 @@ namespace LANTALOR.Net.Project
 
 
             // Rebuild every CallDef if the tags used for building them have changed.
-            if (Settings.HasFlag(eProjFlags.CallDefsChanged))
+            if (Settings.HasFlag(eProjFlags.BuildCallDefs))
             {
                 FlowWorks.RebuildAllCallDefs();
-                Settings.ClearFlag(eProjFlags.CallDefsChanged);
+                Settings.ClearFlag(eProjFlags.BuildCallDefs);
                 Save();
             }
 
             // If clear modes or data have changed, force a rebuild.
             if ( Settings.HasFlag(eProjFlags.ClearModeChanged) || Settings.HasFlag(eProjFlags.ClearExpressionsChanged) || DataWorks.HasChanges)
             {
-                // ForceRebuild is only set here, never cleared in this method; its consumers are
-                // expected to clear it.
-                Settings.SetFlag(eProjFlags.ForceRebuild);
+                // Cleared again at the end of the build, with the other build flags.
+                Settings.SetFlag(eProjFlags.BuildAll);
             }
 
             // Prepare to the log the start of the build process.
-            BuildInformation.AddMessagePW(new CompilerContext(new COID(), 0), "Project Compile", Severity.Start);
+            BuildInformation.AddMessagePW(new CompilerContext(new COID(), 0), "Project Compile", Severity.ProjInfo);
 
             // Update any 'dirty' CMO from the an external IOView
             ProcessIOViewChanges();
@@ -949,13 +960,14 @@ namespace LANTALOR.Net.Project
 
             // This call populated the IOMap memory structure.
             iodll32.LoadIOMap(ioMapPath, out int errCount);
-            // The map is saved back only when loading reported errors.
+            // The map is saved back only when loading renumbered some RTIDs.
             if (errCount > 0)
                 iodll32.SaveIOMap(ioMapPath);
 
             // Clear out all the flags... they should have been used by now.
             Settings.ClearFlag(eProjFlags.ProjectChanged);
             Settings.ClearFlag(eProjFlags.ClearModeChanged);
+            Settings.ClearFlag(eProjFlags.BuildAll);
 
             // Write out all the build .INI files and .tio (project) file to the simulation folder.
             _rtConfig.WriteRTConfigFile();
@@ -1053,7 +1065,7 @@ namespace LANTALOR.Net.Project
                 // set, every line is forced to status 2 whatever the file says, so the parsed
                 // value is ignored.
                 var storType = (IOVItemStatus)(ushort)
-                    (!App.ProjInfo.Settings.HasFlag(eProjFlags.MotionSimBit) ? tempStorTypeB : 2);
+                    (!App.ProjInfo.Settings.HasFlag(eProjFlags.SimTest) ? tempStorTypeB : 2);
 
                 // If marked for deletion, then it doesn't belong in this project anymore
                 if (storType == IOVItemStatus.Delete)
@@ -1103,10 +1115,10 @@ namespace LANTALOR.Net.Project
                         }
                         break;
 
-                    // Update assumes the item already exists; when FindByOID returned null this
-                    // dereferences null.
-                    case IOVItemStatus.Update:
-                        iovDataItem.IOMapping = IOaddress;
+                    // An update of an item no longer in the project is dropped.
+                    case IOVItemStatus.Modified:
+                        if (iovDataItem != null)
+                            iovDataItem.IOMapping = IOaddress;
                         break;
                 }
             }
@@ -1252,20 +1264,20 @@ namespace LANTALOR.Net.Project
         private bool IsProjectNameValid(string newName)
         {
             // Ensure the name isn't too long
-            int maxLength = ProjPrefs.RuntimeTarget == TargetType.Certified_PC ? 40 : 31;
+            int maxLength = ProjPrefs.RuntimeTarget == TargetType.SelroRiaNT ? 40 : 31;
 
             // Make sure the new name isn't empty
             if (newName == "")
             {
                 //Add error
-                LantalorError.CError32(LantalorError.Severity.Verify, Resources.Project_Resources.IDS_PROJ_NAME_EMPTY);
+                LantalorError.CError32(LantalorError.Severity.Warning, Resources.Project_Resources.IDS_PROJ_NAME_EMPTY);
                 return false;
             }
 
             if (newName.Length > maxLength)
             {
                 //Add error
-                LantalorError.CError32(LantalorError.Severity.Verify, Resources.Project_Resources.IDS_PROJ_NAME_TOO_LONG, newName.Length.ToString(), ProjPrefs.RuntimeTarget.ToString());
+                LantalorError.CError32(LantalorError.Severity.Warning, Resources.Project_Resources.IDS_PROJ_NAME_TOO_LONG, newName.Length.ToString(), ProjPrefs.RuntimeTarget.ToString());
                 return false;
             }
 
@@ -1279,7 +1291,7 @@ namespace LANTALOR.Net.Project
                 // spaces, are allowed.
                 if (Resources.Project_Resources.IDS_PROJ_NAME_INVALID_CHARACTERS.IndexOf(newName[i]) < 0) continue;
                 //There was an error - add it
-                LantalorError.CError32(LantalorError.Severity.Verify, Resources.Project_Resources.IDS_PROJ_NAME_INVALID, $"{newName[i]}", Resources.Project_Resources.IDS_PROJ_NAME_INVALID_CHARACTERS);
+                LantalorError.CError32(LantalorError.Severity.Warning, Resources.Project_Resources.IDS_PROJ_NAME_INVALID, $"{newName[i]}", Resources.Project_Resources.IDS_PROJ_NAME_INVALID_CHARACTERS);
                 return false;
             }
 
@@ -1350,10 +1362,8 @@ namespace LANTALOR.Net.Project
         {
             #region Init pathing items
 
-            string efbDir = AppContext.BaseDirectory;
-            // Lower-cases the whole path and replaces every "bin", including inside directory
-            // names.
-            efbDir = efbDir.ToLower().Replace("bin", "efb");
+            // The EFB folder of the installation (beside bin), where CreateNewProject copies tndefb.ini from.
+            string efbDir = App.EFBDir;
 
             List<string> disabledEFBs = File.ReadAllLines(efbDir + "tndefb.ini").ToList();
 
@@ -1441,7 +1451,7 @@ namespace LANTALOR.Net.Project
         {
             var returnList = new List<SelectorListItem>();
             foreach (var row in LantalorDS.MotionControllers)
-                returnList.Add(new SelectorListItem(row.MotionConfigFile, row.Enabled, row.Description));
+                returnList.Add(new SelectorListItem(row.Name, row.Enabled, row.Description));
 
             returnList.Sort((o1, o2) => String.Compare(o1.Text, o2.Text));
             return returnList;
@@ -1473,6 +1483,7 @@ namespace LANTALOR.Net.Project
         /// </remarks>
         public void RemoveFlowChart( CFlowchart moose)
         {
+            FlowWorks.DeleteFlowchart(moose.OID);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace LANTALOR.Net.Project
         /// <summary>
         /// Rebuilt from the row's hex value on every read, so each get returns a new COID.
         /// </summary>
-        private COID _projectOID { get => new COID(_row.ProjectOID, COID.OIDType.ProjectPreferences); set => _row.ProjectOID = value.HexValue; }
+        private COID _projectOID { get => new COID(_row.ProjectOID, COID.OIDType.DALSALIA); set => _row.ProjectOID = value.HexValue; }
 
         // Public members
         public TargetType RuntimeTarget { get => _runtimeTarget; set => _runtimeTarget = value; }

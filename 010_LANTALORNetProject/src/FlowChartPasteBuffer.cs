@@ -16,7 +16,7 @@ namespace LANTALOR.Net.Project
         /// <summary>
         /// Returns the number of each type of object in the buffer.
         /// </summary>
-        public void PasteItemsCount(out int blockCount, out int connectionCount, out int noteCount)
+        public void PasteItemsCount(ref int blockCount, ref int connectionCount, ref int noteCount)
         {
             blockCount = 0;
             connectionCount = 0;

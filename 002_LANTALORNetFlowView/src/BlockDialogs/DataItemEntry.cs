@@ -37,28 +37,20 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         private int _selectLocation;
         private readonly Dictionary<DataItemType, int> _textBoxWidth = new Dictionary<DataItemType, int>()
         {
-            {DataItemType.CHARARRAY, 270},
-            {DataItemType.REAL, 270},
-            {DataItemType.POINT, 270},
-            {DataItemType.COMBOTIMER, 270},
-            {DataItemType.EVENT, 270},
-            {DataItemType.REALARRAY, 270},
-            {DataItemType.CONST, 270},
-            {DataItemType.ANALOG, 270},
-            {DataItemType.DISCRETE, 270},
-            {DataItemType.MESSAGE, 270},
-            {DataItemType.ASSET, 270},
-            {DataItemType.STRING, 270},
-            {DataItemType.COMBODNET, 270},
-            {DataItemType.TIMER, 270},
-            {DataItemType.VIRTUALTIMER, 270},
-            {DataItemType.VIRTUALPOINT, 270},
-            {DataItemType.LOCALVIRTUALTIMER, 270},
-            {DataItemType.BYTE, 50},
-            {DataItemType.DISCRETENET, 50},
-            {DataItemType.INTEGER, 100},
-            {DataItemType.SCAN, 100},
-            {DataItemType.CHAR, 270},
+            {DataItemType.Array, 270},
+            {DataItemType.Float, 270},
+            {DataItemType.Comm, 270},
+            {DataItemType.Constant, 270},
+            {DataItemType.Ain, 270},
+            {DataItemType.Input, 270},
+            {DataItemType.Message, 270},
+            {DataItemType.String, 270},
+            {DataItemType.Timer, 270},
+            {DataItemType.Param, 270},
+            {DataItemType.Local, 270},
+            {DataItemType.Byte, 50},
+            {DataItemType.Number, 100},
+            {DataItemType.Ascii, 270},
         };
         private int _chartID;
         private SelectFieldForm _structFieldForm = null;
@@ -164,7 +156,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         }
 
         public void Setup(CItemRef itemRef, DataEntryType entryType, int chartID,
-            DataItemFilter arrayFilter = DataItemFilter.ALLTYPES, FieldFilter fieldFilter = FieldFilter.NONE)
+            DataItemFilter arrayFilter = DataItemFilter.All, FieldFilter fieldFilter = FieldFilter.None)
         {
             if (_dataWorks == null)
                 return;
@@ -179,17 +171,17 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             var baseType = itemRef.BaseType;
             // Virtual timers are looked up and auto-completed by their root type. The inner Setup
             // also stores that root type in _diBaseType.
-            if (baseType == DataItemType.VIRTUALTIMER ||
-                baseType == DataItemType.LOCALVIRTUALTIMER)
+            if (baseType == DataItemType.Param ||
+                baseType == DataItemType.Local)
                 baseType = _diRootType;
 
             // The inner Setup calls Clear, which sets ItemRef to null, so ItemRef has to be
             // assigned after it.
             Setup(baseType, entryType, chartID, arrayFilter, fieldFilter);
 
-            if (_diBaseType == DataItemType.CHARARRAY)
+            if (_diBaseType == DataItemType.Array)
                 _indexType = IndexType.Array;
-            else if (_diBaseType == DataItemType.STRING)
+            else if (_diBaseType == DataItemType.String)
                 _indexType = IndexType.String;
 
             ItemRef = itemRef;
@@ -218,7 +210,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         }
 
         public void Setup(DataItemType baseType, DataEntryType entryType, int chartID,
-            DataItemFilter arrayFilter = DataItemFilter.ALLTYPES, FieldFilter fieldFilter = FieldFilter.NONE)
+            DataItemFilter arrayFilter = DataItemFilter.All, FieldFilter fieldFilter = FieldFilter.None)
         {
             if (_dataWorks == null)
                 return;
@@ -240,7 +232,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             _editMenuField.Visible = false;
             _structFieldStart = -1;
 
-            if (_entryType.HasFlag(DataEntryType.TAGNAME))
+            if (_entryType.HasFlag(DataEntryType.Browse))
             {
                 _browseButton.Visible = true;
                 _dataEntryTextBox.Width = _dataEntryTextBox.Parent.Width - _browseButton.Width;
@@ -282,11 +274,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         {
             switch (itemType)
             {
-                case DataItemType.LOCALVIRTUALTIMER:
+                case DataItemType.Local:
                     picIcon.Image = imageList1.Images[2];
                     break;
-                case DataItemType.VIRTUALTIMER:
-                case DataItemType.VIRTUALPOINT:
+                case DataItemType.Param:
                     picIcon.Image = imageList1.Images[1];
                     break;
                 default:
@@ -340,9 +331,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             _lastGoodText = _dataEntryTextBox.Text;
 
-            if (_diBaseType == DataItemType.CHARARRAY)
+            if (_diBaseType == DataItemType.Array)
                 _indexType = IndexType.Array;
-            else if (_diBaseType == DataItemType.STRING)
+            else if (_diBaseType == DataItemType.String)
                 _indexType = IndexType.String;
 
             _structFieldStart = -1;
@@ -384,7 +375,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 _editMenuArrayIndex.Visible = true;
             }
 
-            if (ShowStringIndex && dataItem.RootType == DataItemType.STRING)
+            if (ShowStringIndex && dataItem.RootType == DataItemType.String)
             {
                 var strIndex = "";
                 if (dataItemRef.StringIndexRef == null)
@@ -403,14 +394,14 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 // This equals the offset of the '.' appended next.
                 _structFieldStart = displayText.Length;
                 // If no field was chosen, a default is written into ItemRef itself: a timer gets
-                // Accumulator under the POINT filter and Done otherwise, and an event gets
+                // Accumulator under the Integer filter and Done otherwise, and an event gets
                 // ReadDone.
-                if (ItemRef.FieldType == FieldType.NONE)
+                if (ItemRef.FieldType == FieldType.None)
                 {
-                    if (dataItem.RootType == DataItemType.TIMER)
-                        ItemRef.FieldType = _fieldFilter == FieldFilter.POINT ? FieldType.TIM_ACCUM : FieldType.TIM_DONE;
-                    else if (dataItem.RootType == DataItemType.EVENT)
-                        ItemRef.FieldType = FieldType.EV_READDONE;
+                    if (dataItem.RootType == DataItemType.Timer)
+                        ItemRef.FieldType = _fieldFilter == FieldFilter.Integer ? FieldType.TimerAccum : FieldType.TimerDone;
+                    else if (dataItem.RootType == DataItemType.Comm)
+                        ItemRef.FieldType = FieldType.ComReadDone;
                 }
                 displayText = displayText + "." + dataItemRef.GetFieldString();
                 _editMenuField.Visible = true;
@@ -576,7 +567,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     // Rules depend only on the current text length, not on the caret. Accepted
                     // shapes include "'A'" and "0x1F", and a fourth character is allowed only
                     // after "0x", so "0xFF" is the longest hex form.
-                    case DataEntryType.BYTE:   // hex(x##) or ascii('x')
+                    case DataEntryType.IntegerConst | DataEntryType.Hex:   // hex(x##) or ascii('x')
                         switch (dataText.Length)
                         {
                             case 0:
@@ -601,29 +592,29 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         }
                         break;
 
-                    case DataEntryType.REAL:
+                    case DataEntryType.FloatConst:
                         okChar = "0123456789+-.".IndexOf(e.KeyChar) >= 0;
                         break;
 
-                    case DataEntryType.INT:
+                    case DataEntryType.IntegerConst:
                         okChar = "0123456789+-".IndexOf(e.KeyChar) >= 0;
                         break;
 
-                    case DataEntryType.CHARARRAY:
+                    case DataEntryType.StringConst:
                         okChar = (e.KeyChar >= ' ');
                         break;
 
-                    case DataEntryType.CONST_OR_DATAITEM:
+                    case DataEntryType.TagOrDI:
                         var tt = String.Format("{0}{1}",dataText, e.KeyChar);
                         // The candidate is the text with the key appended at the end, wherever the
                         // caret is. Keys are refused once the text already holds 31 characters.
                         okChar = e.KeyChar >= ' ' && dataText.Length <= 30 && CDataItem.IsValidTagname(tt);
                         break;
 
-                    case DataEntryType.NONE:
+                    case DataEntryType.None:
                     // The switch compares whole values. Combined flags other than this pair fall
                     // to default, where every key except backspace is refused.
-                    case DataEntryType.TAGNAME | DataEntryType.CONST_OR_DATAITEM:
+                    case DataEntryType.Browse | DataEntryType.TagOrDI:
                         okChar = ProcessCharInTagname(_dataEntryTextBox, e);
                         break;
 
@@ -667,12 +658,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
                 switch (DataItemRef.RootType)
                 {
-                    case DataItemType.TIMER:
-                        // Allowed letters per filter: NONE takes A, P, D and E; PIDBLOCK takes D
-                        // and E; POINT takes A and P.
-                        if ((_fieldFilter == FieldFilter.NONE && !"APDE".Contains(keyEntry)) ||
-                          (_fieldFilter == FieldFilter.PIDBLOCK && !"DE".Contains(keyEntry)) ||
-                          (_fieldFilter == FieldFilter.POINT && !"AP".Contains(keyEntry)))
+                    case DataItemType.Timer:
+                        // Allowed letters per filter: None takes A, P, D and E; Bit takes D
+                        // and E; Integer takes A and P.
+                        if ((_fieldFilter == FieldFilter.None && !"APDE".Contains(keyEntry)) ||
+                          (_fieldFilter == FieldFilter.Bit && !"DE".Contains(keyEntry)) ||
+                          (_fieldFilter == FieldFilter.Integer && !"AP".Contains(keyEntry)))
                             return false;
 
                         tb.Text = ReplaceField(theText, keyEntry);
@@ -681,7 +672,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         e.Handled = true;
                         return true;
 
-                    case DataItemType.EVENT:
+                    case DataItemType.Comm:
                         if (!"RWE".Contains(keyEntry))
                             return false;
 
@@ -710,36 +701,36 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             var textWithoutField = text.Substring(0, fieldLocation + 1);
 
-            if (DataItemRef.RootType == DataItemType.TIMER)
+            if (DataItemRef.RootType == DataItemType.Timer)
             {
                 switch (csKey[0])
                 {
                     case 'A':
-                        DataItemRef.FieldType = FieldType.TIM_ACCUM;
+                        DataItemRef.FieldType = FieldType.TimerAccum;
                         return textWithoutField + "Accumulator";
                     case 'P':
-                        DataItemRef.FieldType = FieldType.TIM_PRESET;
+                        DataItemRef.FieldType = FieldType.TimerPreset;
                         return textWithoutField + "Preset";
                     case 'E':
-                        DataItemRef.FieldType = FieldType.TIM_ENABLED;
+                        DataItemRef.FieldType = FieldType.TimerEnable;
                         return textWithoutField + "Enabled";
                     case 'D':
-                        DataItemRef.FieldType = FieldType.TIM_DONE;
+                        DataItemRef.FieldType = FieldType.TimerDone;
                         return textWithoutField + "Done";
                 }
             }
-            else if (DataItemRef.RootType == DataItemType.EVENT)
+            else if (DataItemRef.RootType == DataItemType.Comm)
             {
                 switch (csKey[0])
                 {
                     case 'R':
-                        DataItemRef.FieldType = FieldType.EV_READDONE;
+                        DataItemRef.FieldType = FieldType.ComReadDone;
                         return textWithoutField + "ReadDone";
                     case 'W':
-                        DataItemRef.FieldType = FieldType.EV_WRITEDONE;
+                        DataItemRef.FieldType = FieldType.ComWriteDone;
                         return textWithoutField + "WriteDone";
                     case 'E':
-                        DataItemRef.FieldType = FieldType.EV_ERROR;
+                        DataItemRef.FieldType = FieldType.ComError;
                         return textWithoutField + "Error";
                 }
             }
@@ -823,16 +814,17 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             if (textEntry == "")
                 return false;
 
-            // Any flag inside mask 0xF0 sends the text to the constant parser. The tagname lookup
-            // below runs only when none of those bits is set.
-            var constEntry = ((int)_entryType & 0xf0) != 0;
+            // Any constant flag sends the text to the constant parser. The tagname lookup below
+            // runs only when none of those bits is set.
+            var constEntry = (_entryType & (DataEntryType.IntegerConst | DataEntryType.Hex |
+                DataEntryType.FloatConst | DataEntryType.StringConst)) != 0;
 
             if (constEntry)
                 return ProcessConstEntry(textEntry);
 
             // For "Tank[2].Done" the parts are tagname "Tank", indexText "[2]" and fieldText
             // "Done".
-            if (_entryType.HasFlag(DataEntryType.CONST_OR_DATAITEM))
+            if (_entryType.HasFlag(DataEntryType.TagOrDI))
             {
                 var tagname = textEntry;
                 var openBracket = textEntry.IndexOf('[');
@@ -866,10 +858,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         var theFieldType = (int)fieldType & 0xFF;
 
                         sNew = sNew + string.Format(".{0}", theFieldType);
-                        ItemRef = new CDataItemRef(sNew);
+                        ItemRef = new CDataItemRef(sNew, COID.FieldEncode.Append, null);
                     }
 
-                    ItemRef = new CDataItemRef(sNew);
+                    ItemRef = new CDataItemRef(sNew, COID.FieldEncode.Append, null);
                     return true;
                 }
                 MessageBox.Show("Tagname not found.", "Entry Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -882,19 +874,19 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         {
             var retVal = false;
 
-            if (_entryType.HasFlag(DataEntryType.BYTE))
+            if (_entryType.HasFlag(DataEntryType.IntegerConst | DataEntryType.Hex))
             {
                 ItemRef = new CConstItemRef((byte)textEntry[0]);
                 return true;
             }
 
-            if (_entryType.HasFlag(DataEntryType.CHARARRAY))
+            if (_entryType.HasFlag(DataEntryType.StringConst))
             {
-                ItemRef = new CConstItemRef("|~" + textEntry + "~|", COID.FieldEncode.STRING);
+                ItemRef = new CConstItemRef("|~" + textEntry + "~|", COID.FieldEncode.None);
                 return true;
             }
 
-            if (_entryType.HasFlag(DataEntryType.INT))
+            if (_entryType.HasFlag(DataEntryType.IntegerConst))
             {
                 int temp;
                 retVal = int.TryParse(textEntry, out temp);
@@ -903,29 +895,29 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     ItemRef = new CConstItemRef(temp);
                     // After a numeric constant is accepted, tagnames are no longer allowed. This
                     // holds until Setup assigns _entryType again.
-                    _entryType = _entryType & ~(DataEntryType.CONST_OR_DATAITEM);      // don't allow tagname anymore!
+                    _entryType = _entryType & ~(DataEntryType.TagOrDI);      // don't allow tagname anymore!
                     return true;
                 }
 
-                if (!_entryType.HasFlag(DataEntryType.CONST_OR_DATAITEM))
+                if (!_entryType.HasFlag(DataEntryType.TagOrDI))
                 {
                     MessageBox.Show("Invalid Integer Value.", "Entry Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
             }
 
-            if (_entryType.HasFlag(DataEntryType.REAL))
+            if (_entryType.HasFlag(DataEntryType.FloatConst))
             {
                 double temp;
                 retVal = double.TryParse(textEntry, out temp);
                 if (retVal)
                 {
                     ItemRef = new CConstItemRef(temp);
-                    _entryType = _entryType & ~(DataEntryType.CONST_OR_DATAITEM);      // don't allow tagname anymore!
+                    _entryType = _entryType & ~(DataEntryType.TagOrDI);      // don't allow tagname anymore!
                     return true;
                 }
 
-                if (!_entryType.HasFlag(DataEntryType.CONST_OR_DATAITEM))
+                if (!_entryType.HasFlag(DataEntryType.TagOrDI))
                 {
                     MessageBox.Show("Invalid Float Value.", "Entry Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
@@ -1036,7 +1028,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             App.DebugAssert(ItemRef != null);
             App.DebugAssert(dataItemRef.IsStruct);
 
-            if (fieldType != FieldType.NONE)
+            if (fieldType != FieldType.None)
             {
                 var text = _dataEntryTextBox.Text;
 

@@ -26,23 +26,15 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		// Private variables ---------------------------------------------------------------------
 		private static Dictionary<DataItemType, int> _lastSelectedItem = new Dictionary<DataItemType, int>
 		{
-		{DataItemType.ChartParam, 0 },
+		{DataItemType.Local, 0 },
 		{DataItemType.Counter, 0 },
-		{DataItemType.Digital, 0 },
-		{DataItemType.File, 0 },
-		{DataItemType.FileField, 0 },
-		{DataItemType.Ip, 0 },
+		{DataItemType.Comm, 0 },
 		{DataItemType.Message, 0 },
-		{DataItemType.Mode, 0 },
 		{DataItemType.Number, 0 },
-		{DataItemType.Real64, 0 },
-		{DataItemType.RealTable, 0 },
-		{DataItemType.Sequence, 0 },
-		{DataItemType.Setup, 0 },
+		{DataItemType.Float, 0 },
 		{DataItemType.Struct, 0 },
-		{DataItemType.StructFieldBase, 0 },
-		{DataItemType.StructFieldExtended, 0 },
-		{DataItemType.Text, 0 }
+		{DataItemType.Param, 0 },
+		{DataItemType.String, 0 }
 		};
 
 		/// <summary>
@@ -145,8 +137,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 			}
 			else
 			{
-				// Items are grouped by BaseType, not by the requested type. Struct fields come
-				// first and chart params second, both ordered by LogicalIndex. All other items
+				// Items are grouped by BaseType, not by the requested type. Params come
+				// first and locals second, both ordered by LogicalIndex. All other items
 				// follow, ordered by Tagname.
 				List<CDataItem> localDataItems = new List<CDataItem>();
 				List<CDataItem> paramDataItems = new List<CDataItem>();
@@ -157,11 +149,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 				{
 					switch (dataItem.BaseType)
 					{
-						case DataItemType.ChartParam:
+						case DataItemType.Local:
 							chartParamDataItems.Add(dataItem);
 							break;
-						case DataItemType.StructFieldExtended:
-						case DataItemType.StructFieldBase:
+						case DataItemType.Param:
 							paramDataItems.Add(dataItem);
 							break;
 						default:
@@ -200,12 +191,11 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 					item.SubItems.Add(string.Format("{0}", dataItem.LogicalIndex));
 					item.SubItems.Add(dataItem.Tagname ?? "");
 
-					// Indexes into imageList1 as keyed in the designer: 1 for struct fields, 2 for
-					// chart params, 0 otherwise.
-					if (dataItem.BaseType == DataItemType.StructFieldBase 
-						|| dataItem.BaseType == DataItemType.StructFieldExtended)
+					// Indexes into imageList1 as keyed in the designer: 1 for params, 2 for
+					// locals, 0 otherwise.
+					if (dataItem.BaseType == DataItemType.Param)
 						item.ImageIndex = 1;
-					else if (dataItem.BaseType == DataItemType.ChartParam)
+					else if (dataItem.BaseType == DataItemType.Local)
 						item.ImageIndex = 2;
 					else
 						item.ImageIndex = 0;

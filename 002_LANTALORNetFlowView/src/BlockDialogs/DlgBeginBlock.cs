@@ -250,7 +250,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
       }
 
       private DataItemType GetGridType(DataGridView grid) {
-         return (IsParamGrid(grid) ? DataItemType.BeginParams : DataItemType.BeginLocals);
+         return (IsParamGrid(grid) ? DataItemType.Param : DataItemType.Local);
       }
 
       private void SetRowDefaults(DataGridViewRow row) {
@@ -283,7 +283,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 
          // Nothing in the chart changes until the new lists validate. On failure, only the first
          // queued error is shown and the dialog stays open.
-         if (!newExpression.Validate(ValidateMode.Full)) {
+         if (!newExpression.Validate(ValidateMode.Verify)) {
             ShowValidationMessage vMsg = new ShowValidationMessage(BlockTitle[_block.Type],
                                                                    _block.ErrorQueue.Dequeue());
             vMsg.ShowDialog();
@@ -361,7 +361,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
             CDataItem item = new CDataItem(_block.Flowchart.LantalorDS);
             // Each row's identity travels as the OID hex string in the hidden OID column, so swaps
             // and deletes carry it along with the row.
-            item.OID = new COID((string) grid[ColOID, i].Value, COID.OIDType.String);
+            item.OID = new COID((string) grid[ColOID, i].Value, COID.OIDType.DALSALIA);
             item.Tagname = (string) grid[ColTagname, i].Value;
             // Empty rows are skipped, but rows stay packed, so LogicalIndex and DisplayOrder come
             // out as 0..n-1 in screen order. FillGrid sorts by DisplayOrder on the next load and
@@ -373,8 +373,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
                                       ? ParamPassBy.Reference : ParamPassBy.Value);
             item.InitValueString = (string) grid[ColDefault, i].Value;
             string arrayTypeText = (string) grid[ColArrayType, i].Value;
-            // An empty or missing array type, as in every local row, maps to DataItemType.None.
-            item.ArrayType = (string.IsNullOrEmpty(arrayTypeText) ? DataItemType.None : Text2DIType[arrayTypeText]);
+            // An empty or missing array type, as in every local row, maps to DataItemType.Null.
+            item.ArrayType = (string.IsNullOrEmpty(arrayTypeText) ? DataItemType.Null : Text2DIType[arrayTypeText]);
 
             list.Add(item);
          }
@@ -578,7 +578,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
                // New rows take the next index after the highest one loaded or handed out in this
                // session, so indices are never reused here. For example, if the loaded params have
                // indices 1, 3 and 4, the next new param gets 5 and the one after gets 6.
-               uint newIndex = (gridType == DataItemType.BeginParams ? ++_maxParamIndex : ++_maxLocalIndex);
+               uint newIndex = (gridType == DataItemType.Param ? ++_maxParamIndex : ++_maxLocalIndex);
                COID newOid = new COID(gridType, DataItemType.Byte, newIndex);
                newOid = newOid.SetChartID((int) _block.Flowchart.OID.ChartID);
                grid[ColOID, e.RowIndex].Value = newOid.HexValue;
@@ -696,13 +696,13 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
             grid[ColArrayType, e.RowIndex].Value    = (isArray ? "Byte" : "");
             grid[ColArrayType, e.RowIndex].ReadOnly = !isArray;
 
-            tempOID = new COID((string) grid[ColOID, e.RowIndex].Value, COID.OIDType.String);
+            tempOID = new COID((string) grid[ColOID, e.RowIndex].Value, COID.OIDType.DALSALIA);
             if (newType == DataItemType.Array) {
                DataItemType arrayType = Text2DIType[(string) grid[ColArrayType, e.RowIndex].Value];
-               // An array's OID uses Arrays as its base type and the element type as its root
+               // An array's OID uses ArrayParam as its base type and the element type as its root
                // type. Any other type uses the grid's Param or Local base type and the chosen type
                // as root.
-               tempOID = tempOID.SetBaseType(DataItemType.Arrays);
+               tempOID = tempOID.SetBaseType(DataItemType.ArrayParam);
                tempOID = tempOID.SetRootType(arrayType);
             }
             else {
@@ -731,9 +731,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
             break;
 
          case ColArrayType:
-            tempOID = new COID((string) grid[ColOID, e.RowIndex].Value, COID.OIDType.String);
+            tempOID = new COID((string) grid[ColOID, e.RowIndex].Value, COID.OIDType.DALSALIA);
             DataItemType arrayByteType = Text2DIType[(string) grid[ColArrayType, e.RowIndex].Value];
-            tempOID = tempOID.SetBaseType(DataItemType.Arrays);
+            tempOID = tempOID.SetBaseType(DataItemType.ArrayParam);
             tempOID = tempOID.SetRootType(arrayByteType);
             grid[ColOID, e.RowIndex].Value = tempOID.HexValue;
             break;
@@ -920,10 +920,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
       /// </summary>
       private static bool IsReferenceOnlyType(DataItemType type) {
          return (type == DataItemType.Array
-              || type == DataItemType.Arrays
-              || type == DataItemType.CString
+              || type == DataItemType.ArrayParam
               || type == DataItemType.String
-              || type == DataItemType.COM);
+              || type == DataItemType.Comm);
       }
 
       private bool IsTagnameUnique(DataGridView grid, DataGridViewCellValidatingEventArgs e) {

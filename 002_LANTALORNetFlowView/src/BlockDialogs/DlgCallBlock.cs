@@ -214,10 +214,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 int rowIdx = ParamGrid.Rows.Add();
                 ParamGrid[ColIndex,i].Value = i+1;                                                           // index
                 // The type cell below shows the RootType enum name, wrapped for arrays, so an
-                // array of DT_DATA_FLOAT appears as Array(DT_DATA_FLOAT).
+                // array of Float appears as Array(Float).
                 ParamGrid[ColParam,i].Value = subParam.Tagname;                                               // parameter
                 // Display the type name
-                ParamGrid[ColType,i].Value = ( subParam.BaseType == DataItemType.DT_DATA_ARRAY ) ? $"Array({subParam.RootType})" : subParam.RootType.ToString();                                   // type
+                ParamGrid[ColType,i].Value = ( subParam.BaseType == DataItemType.ArrayParam ) ? $"Array({subParam.RootType})" : subParam.RootType.ToString();                                   // type
                 ParamGrid[ColArg,i].Value = "";    // argument
 
                 CParamMap paramMap = _expression.ParamMapList[i];
@@ -225,8 +225,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 // again for mapped by-value parameters.
                 switch( paramMap.PassBy )
                 {
-                    case ParamPassBy.PASS_BY_VALUE:
-                        if( subParam.RootType == DataItemType.DT_DATA_ITEM )
+                    case ParamPassBy.Value:
+                        if( subParam.RootType == DataItemType.Null )
                         {
                             ParamGrid[ColPassBy,i].Value = "Tag";
                             ParamGrid[ColPassBy,i].ReadOnly = true;
@@ -237,7 +237,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                             ParamGrid[ColPassBy,i].ReadOnly = true;
                         }
                         break;
-                    case ParamPassBy.PASS_BY_REF:
+                    case ParamPassBy.Reference:
                         ParamGrid[ColPassBy,i].Value = "Reference";
                         ParamGrid[ColPassBy,i].ReadOnly = true;
                         break;
@@ -256,19 +256,19 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // Local expression initialization
             var extModule = _expression.Subchart as CExternalModule;
             // The return value group is shown only for an external module whose ReturnType is not
-            // DT_DATA_NONE.
-            if( extModule != null && extModule.ReturnType != DataItemType.DT_DATA_NONE )
+            // Null.
+            if( extModule != null && extModule.ReturnType != DataItemType.Null )
             {
                 _returnGroup.Visible = true;
                 // With no return item yet, the entry is set up from the module's return type
                 // alone; otherwise the existing item is shown.
                 if( _expression.ReturnDataItem == null )
                 {
-                    _returnItemEntry.Setup( extModule.ReturnType, DataEntryType.DET_GENERIC, _chartID );
+                    _returnItemEntry.Setup( extModule.ReturnType, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID );
                 }
                 else
                 {
-                    _returnItemEntry.Setup( _expression.ReturnDataItem, DataEntryType.DET_GENERIC, _chartID );
+                    _returnItemEntry.Setup( _expression.ReturnDataItem, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID );
                 }
             }
 
@@ -286,11 +286,11 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // constant.
             switch( _subchartParamList[index].PassBy )
             {
-                case ParamPassBy.PASS_BY_VALUE:
+                case ParamPassBy.Value:
                     cell.ReadOnly = false;
                     cell.Value = paramMap.IsDataItemRef ? "Tag" : "Value";
                     break;
-                case ParamPassBy.PASS_BY_REF:
+                case ParamPassBy.Reference:
                     cell.ReadOnly = true;
                     cell.Value = "Reference";
                     break;
@@ -306,7 +306,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             DataItemType paramType = paramMap.ParamOID.RootType;
 
             // If we are passing by value and this isn't a data item, fill in its constant expression
-            if( paramMap.PassBy == ParamPassBy.PASS_BY_VALUE && paramType != DataItemType.DT_DATA_ITEM )
+            if( paramMap.PassBy == ParamPassBy.Value && paramType != DataItemType.Null )
             {
                 // An unmapped by-value constant parameter gets a constant built from the map's
                 // InitialVal. It is written back into ParamMapList, so it counts as mapped from
@@ -354,7 +354,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         private void BtnOK_Click( object sender, EventArgs e )
         {
             // Validate the current expression
-            bool valid = _expression.Validate( ValidateMode.VALIDATE_ON_OK );
+            bool valid = _expression.Validate( ValidateMode.Verify );
             if( !valid )
             {
                 // Validate is expected to leave at least one message in the block's ErrorQueue
@@ -472,11 +472,11 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 case "Reference":
                     break;
                 case "Tag":
-                    // A parameter whose RootType is DT_DATA_ITEM can only take a tag, so it stays
+                    // A parameter whose RootType is Null can only take a tag, so it stays
                     // on Tag. Otherwise Tag becomes Value with a constant from the parameter's
                     // InitValueString. Value becomes Tag with an empty item reference, to be
                     // filled by the lookup.
-                    if( param.RootType != DataItemType.DT_DATA_ITEM )
+                    if( param.RootType != DataItemType.Null )
                     {
                         cell.Value = "Value";
                         var constItemRef = new CConstItemRef( subParam.RootType, subParam.InitValueString );
@@ -507,8 +507,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 case ColPassBy:
                     // Gray marks cells the user cannot change. Light yellow marks a pass-by cell
                     // that can toggle and an argument holding a constant.
-                    if( _expression.ParamMapList[e.RowIndex].PassBy == ParamPassBy.PASS_BY_REF ||
-                        _expression.ParamMapList[e.RowIndex].RootType == DataItemType.DT_DATA_ITEM )
+                    if( _expression.ParamMapList[e.RowIndex].PassBy == ParamPassBy.Reference ||
+                        _expression.ParamMapList[e.RowIndex].RootType == DataItemType.Null )
                     {
                         e.CellStyle.BackColor = Color.LightGray;
                     }
@@ -583,26 +583,26 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     // Give the constant expression the default appropriate type (set by the user later)
                     switch( itemParam.RootType )
                     {
-                        case DataItemType.DT_DATA_MESSAGE:
-                            constRef = new CConstItemRef( DataItemType.DT_CONST_MESSAGE );
+                        case DataItemType.Message:
+                            constRef = new CConstItemRef( DataItemType.StringConst );
                             break;
-                        case DataItemType.DT_DATA_STR_PRESET:
-                            constRef = new CConstItemRef( DataItemType.DT_DATA_STR_PRESET );
+                        case DataItemType.String:
+                            constRef = new CConstItemRef( DataItemType.String );
                             break;
-                        case DataItemType.DT_DATA_BOOL:
-                            constRef = new CConstItemRef( DataItemType.DT_CONST_BOOL );
+                        case DataItemType.Flag:
+                            constRef = new CConstItemRef( DataItemType.BitConst );
                             break;
-                        case DataItemType.DT_DATA_DISCRETE:
-                        case DataItemType.DT_DATA_STATUS:
-                            constRef = new CConstItemRef( DataItemType.DT_CONST_DISCRETE );
+                        case DataItemType.Input:
+                        case DataItemType.Output:
+                            constRef = new CConstItemRef( DataItemType.BitConst );
                             break;
-                        case DataItemType.DT_DATA_COUNTER_STRUCT:
-                        case DataItemType.DT_DATA_NUMBER_STRUCT:
-                        case DataItemType.DT_DATA_BYTE_VALUE:
-                            constRef = new CConstItemRef( DataItemType.DT_CONST_NUMBER );
+                        case DataItemType.Counter:
+                        case DataItemType.Number:
+                        case DataItemType.Byte:
+                            constRef = new CConstItemRef( DataItemType.IntegerConst );
                             break;
-                        case DataItemType.DT_DATA_FLOAT:
-                            constRef = new CConstItemRef( DataItemType.DT_CONST_FLOAT );
+                        case DataItemType.Float:
+                            constRef = new CConstItemRef( DataItemType.FloatConst );
                             break;
                     }//switch
 
@@ -667,20 +667,20 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // unchecked.
             switch( itemParam.DataType )
             {
-                case DataItemType.DT_DATA_BOOL:
+                case DataItemType.Flag:
                     if( (constString != "0") && (constString != "1") )
                     {
                         msgString = "Invalid value for Flag. Must be '0' or '1'.";
                     }
                     else
                     {
-                        _selectedParamMap.ArgumentRef = new CConstItemRef( DataItemType.DT_CONST_BOOL, constString );
+                        _selectedParamMap.ArgumentRef = new CConstItemRef( DataItemType.BitConst, constString );
                     }
                     break;
                 // Decimal is tried before hex. 255 and ff both give 255, but 10 is read as decimal
                 // 10, never as hex 16. AllowHexSpecifier takes no 0x prefix, so 0x10 fails both
                 // parses. Negative numbers parse but fail the range check.
-                case DataItemType.DT_DATA_BYTE_VALUE:
+                case DataItemType.Byte:
                     // Try to parse the value as a normal constant and if that doesn't work, try hex
                     if( !long.TryParse( constString, out l ) &&
                         
@@ -699,7 +699,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     }
                     break;
                 // Counters must fit a short, -32768 to 32767.
-                case DataItemType.DT_DATA_COUNTER_STRUCT:
+                case DataItemType.Counter:
                     if( !long.TryParse( constString, out l ) )
                     {
                         msgString = constString + " is not a valid numeric string.";
@@ -714,7 +714,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         _selectedParamMap.ArgumentRef = new CConstItemRef( (short)l );
                     }
                     break;
-                case DataItemType.DT_DATA_NUMBER_STRUCT:
+                case DataItemType.Number:
                     if( !long.TryParse( constString, out l ) )
                     {
                         msgString = constString + " is not a valid numeric string.";
@@ -730,7 +730,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     }
                     break;
                 // Register presets range from 0 to 9999 and are stored as a short.
-                case DataItemType.DT_DATA_NUMBER_PRESET:
+                case DataItemType.Register:
                     if( !long.TryParse( constString, out l ) )
                     {
                         msgString = constString + " is not a valid numeric string.";
@@ -745,7 +745,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     }
                     break;
                 // double.TryParse reads the text with the current culture's number format.
-                case DataItemType.DT_DATA_FLOAT:
+                case DataItemType.Float:
                     double d;
                     if( !double.TryParse( constString, out d ) )
                     {
@@ -756,7 +756,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         _selectedParamMap.ArgumentRef = new CConstItemRef( d );
                     }
                     break;
-                case DataItemType.DT_DATA_MESSAGE:
+                case DataItemType.Message:
                     // Must fit into its length
                     if( constString.Length > 255 )
                     {
@@ -786,15 +786,15 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         private void LookupItem( int rowIndex, int colIndex )
         {
             // baseType holds the RootType and type holds the BaseType. An array looks up
-            // DT_DATA_ANY_ITEM tags, filtered by k.DIType2Filter for its RootType.
-            // DT_DATA_ITEM_TYPE looks up its RootType over all data items.
+            // Array tags, filtered by k.DIType2Filter for its RootType.
+            // Param looks up its RootType over all data items.
             DataItemType baseType = _subchartParamList[rowIndex].RootType;
             DataItemType type = _subchartParamList[rowIndex].BaseType;
-            if( type == DataItemType.DT_DATA_ARRAY )
+            if( type == DataItemType.ArrayParam )
             {
-                type = DataItemType.DT_DATA_ANY_ITEM;
+                type = DataItemType.Array;
             }
-            else if( type == DataItemType.DT_DATA_ITEM_TYPE )
+            else if( type == DataItemType.Param )
             {
                 type = baseType;
             }
@@ -808,13 +808,13 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             DataItemFilter filter = 0;
             // If its an item ref, just bring up all the tags where the base type matches
-            if( type == DataItemType.DT_DATA_ANY_ITEM )
+            if( type == DataItemType.Array )
             {
-                filter = k.DIType2Filter[baseType];
+                filter = (DataItemFilter)k.DIType2Filter[baseType];
             }
             else
             {
-                filter = DataItemFilter.ALL_DATA_ITEM;
+                filter = DataItemFilter.All;
             }
 
             lookup.Setup( type, filter, false, _chartID );

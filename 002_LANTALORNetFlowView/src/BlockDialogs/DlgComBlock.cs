@@ -94,22 +94,22 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             // Hook the callbacks to the controls
             PortDataEntry.ItemChanged_Event += ComChangedCallBack;
-            PortDataEntry.Setup(DataItemType.COM_PORT, DataEntryType.DI_READONLY_ALL_NO_INVALIDS, _chartID, DataItemFilter.ALL, (FieldFilter)0);
+            PortDataEntry.Setup(DataItemType.Comm, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, (FieldFilter)0);
             DI_DataEntry.ItemChanged_Event += DIDataChangedCallBack;
             CountDataEntry.ItemChanged_Event += ChangedCallBack;
-            CountDataEntry.Setup(DataItemType.INTEGER, DataEntryType.DI_CONSTANT_ONLY_NO_NAV | DataEntryType.DI_READONLY_ALL_NO_INVALIDS, _chartID, DataItemFilter.ALL, (FieldFilter)0);
+            CountDataEntry.Setup(DataItemType.Number, DataEntryType.IntegerConst | DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, (FieldFilter)0);
             // Keep this equal to the offset used for lblCountRange in InitializeUI, so the range
             // label sits right after the constant field.
             CountDataEntry.WidthOfConstant = SizeOfConstCountField;
 
             // ASCII chat for received terminators.
-            constReadTermChar.Setup(DataItemType.BYTE);
+            constReadTermChar.Setup(DataItemType.Byte);
             constReadTermChar.ItemRef.SetByteConstantValue(_expression.ReadTerminationChar);
             constReadTermChar.UpdateValue();
             constReadTermChar.ConstChanged_Event += ReadTermChar_Changed;
 
             // ASCII chat for transmitted terminators.
-            constWriteTermChar.Setup(DataItemType.BYTE);
+            constWriteTermChar.Setup(DataItemType.Byte);
             constWriteTermChar.ItemRef.SetByteConstantValue(_expression.WriteTerminationChar);
             constWriteTermChar.UpdateValue();
             constWriteTermChar.ConstChanged_Event += WriteTermChar_Changed;
@@ -171,8 +171,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 // Setup defaults
                 rbRead.Checked = true;
                 rbStringDI.Checked = true;
-                DI_DataEntry.Setup(DataItemType.STRING, DataEntryType.DI_CONSTANT_WRITE_NAV, _chartID, DataItemFilter.ALL, (FieldFilter)0);
-                _expression.ComOperation = ComOperation.READ;
+                DI_DataEntry.Setup(DataItemType.String, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, (FieldFilter)0);
+                _expression.ComOperation = ComOperation.Read;
                 _expression.ReadTermCRLFOption = true;
                 chkReadTermCRLF.Checked = true;
                 _expression.ReadTermCharOption = false;
@@ -184,24 +184,24 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 // Set the RadioButton for the com operation
                 switch (_expression.ComOperation)
                 {
-                    case ComOperation.READ:
+                    case ComOperation.Read:
                         rbRead.Checked = true;
                         break;
-                    case ComOperation.WRITE:
+                    case ComOperation.Write:
                         rbWrite.Checked = true;
                         break;
-                    case ComOperation.CONTROL:
+                    case ComOperation.Control:
                         rbControl.Checked = true;
                         break;
                 }
 
                 // Load the Ref's
-                if (_expression.ComOperation != ComOperation.CONTROL)
+                if (_expression.ComOperation != ComOperation.Control)
                 {
                     // Select the appropriate data item type
                     if (_expression.DIDataRef.IsArrayEx)
                     {
-                        if (_expression.DIDataRef.RootType == DataItemType.BYTEARRAY)
+                        if (_expression.DIDataRef.RootType == DataItemType.Array)
                             rbByteArrayDI.Checked = true;
                         else
                             rbStringArrayDI.Checked = true;
@@ -210,21 +210,21 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     {
                         rbStringDI.Checked = true;
                     }
-                    PortDataEntry.Setup(_expression.DIPortRef, DataEntryType.DI_READONLY_ALL_NO_INVALIDS, _chartID, DataItemFilter.ALL, (FieldFilter)0);
-                    DI_DataEntry.Setup(_expression.DIDataRef, DataEntryType.DI_READONLY_ALL_NO_INVALIDS, _chartID, DataItemFilter.ALL, (FieldFilter)0);
+                    PortDataEntry.Setup(_expression.DIPortRef, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, (FieldFilter)0);
+                    DI_DataEntry.Setup(_expression.DIDataRef, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, (FieldFilter)0);
                 }
             }
 
             // Setup the UI according to the COM operation
             switch (_expression.ComOperation)
             {
-                case ComOperation.READ:
+                case ComOperation.Read:
                     LayoutForRead();
                     break;
-                case ComOperation.WRITE:
+                case ComOperation.Write:
                     LayoutForWrite();
                     break;
-                case ComOperation.CONTROL:
+                case ComOperation.Control:
                     LayoutForControl();
                     break;
             }
@@ -253,7 +253,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         _expression.CountRef,
                         k.DIType2EntryMap[_expression.CountRef.BaseType],
                         _chartID,
-                        DataItemFilter.ALL,
+                        DataItemFilter.All,
                         (FieldFilter)0);
                 }
                 // Select the appropriate data item type
@@ -264,7 +264,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         _expression.CountRef,
                         k.DIType2EntryMap[_expression.CountRef.BaseType],
                         _chartID,
-                        DataItemFilter.ALL,
+                        DataItemFilter.All,
                         (FieldFilter)0);
                 }
             }
@@ -315,10 +315,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             chkCancelWrite.Checked = options.HasFlag(CComExpression.ControlFlags.CancelWrite);
             chkEmptyInput.Checked = options.HasFlag(CComExpression.ControlFlags.EmptyInput);
             chkEmptyOutput.Checked = options.HasFlag(CComExpression.ControlFlags.EmptyOutput);
-            chkSetDTROn.Checked = options.HasFlag(CComExpression.ControlFlags.SetDTR);
-            chkSetDTROff.Checked = options.HasFlag(CComExpression.ControlFlags.ClearDTR);
-            chkSetRTSOn.Checked = options.HasFlag(CComExpression.ControlFlags.SetRTS);
-            chkSetRTSOff.Checked = options.HasFlag(CComExpression.ControlFlags.ClearRTS);
+            chkSetDTROn.Checked = options.HasFlag(CComExpression.ControlFlags.DTROn);
+            chkSetDTROff.Checked = options.HasFlag(CComExpression.ControlFlags.DTROff);
+            chkSetRTSOn.Checked = options.HasFlag(CComExpression.ControlFlags.RTSOn);
+            chkSetRTSOff.Checked = options.HasFlag(CComExpression.ControlFlags.RTSOff);
 
             // Disable groups
             groupByteCount.Enabled = false;
@@ -340,17 +340,17 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             switch (_expression.ComOperation)
             {
-                case ComOperation.READ:
+                case ComOperation.Read:
                     groupTermination.Visible = true;
                     groupDataItem.Enabled = true;
                     groupByteCount.Enabled = true;
                     break;
-                case ComOperation.WRITE:
+                case ComOperation.Write:
                     groupTerminators.Visible = true;
                     groupDataItem.Enabled = true;
                     groupByteCount.Enabled = true;
                     break;
-                case ComOperation.CONTROL:
+                case ComOperation.Control:
                     groupControl.Visible = true;
                     groupDataItem.Enabled = false;
                     groupByteCount.Enabled = false;
@@ -366,7 +366,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             UpdateTerminationChars();
 
             // Now validate the expression.
-            if (!_expression.Validate(ValidateMode.RECORD))
+            if (!_expression.Validate(ValidateMode.Verify))
             {
                 // A failed Validate is expected to have queued a message on the block; only the
                 // first queued one is shown, and the dialog stays open.
@@ -448,7 +448,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // only the new selection may set the operation.
             if (!rbRead.Checked) return;
 
-            _expression.ComOperation = ComOperation.READ;
+            _expression.ComOperation = ComOperation.Read;
             SetGroupVisibility();
         }
 
@@ -457,7 +457,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             if (_initializing) return;
             if (!rbWrite.Checked) return;
 
-            _expression.ComOperation = ComOperation.WRITE;
+            _expression.ComOperation = ComOperation.Write;
             SetGroupVisibility();
         }
 
@@ -466,7 +466,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             if (_initializing) return;
             if (!rbControl.Checked) return;
 
-            _expression.ComOperation = ComOperation.CONTROL;
+            _expression.ComOperation = ComOperation.Control;
             SetGroupVisibility();
         }
 
@@ -480,7 +480,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // The old ref is dropped because it may be of the wrong type for the new choice, so a
             // data item must be chosen again.
             _expression.DIDataRef = null;
-            DI_DataEntry.Setup(DataItemType.STRING, DataEntryType.DI_READONLY_ALL_NO_INVALIDS, _chartID, DataItemFilter.ALL, (FieldFilter)0);
+            DI_DataEntry.Setup(DataItemType.String, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, (FieldFilter)0);
             SetupCountGroup();
             SetGroupVisibility();
         }
@@ -493,7 +493,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // fixed count option checked.
             if (rbByteArrayDI.Checked)
                 groupByteCount.Enabled = true;
-            else if (_expression.ComOperation == ComOperation.READ && chkReadTermCount.Checked)
+            else if (_expression.ComOperation == ComOperation.Read && chkReadTermCount.Checked)
                 groupByteCount.Enabled = true;
 
             // Set up the byte count controls
@@ -516,9 +516,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             RadioButton rb = (RadioButton)sender;
             if (!rb.Checked) return;
             _expression.DIDataRef = null;
-            // Both array choices set up BYTEARRAYEX; only the filter differs, WRITE_OK here and
+            // Both array choices set up Array; only the filter differs, WRITE_OK here and
             // BIT_SETTABLE for String Array.
-            DI_DataEntry.Setup(DataItemType.BYTEARRAYEX, DataEntryType.DI_READONLY_ALL_NO_INVALIDS, _chartID, DataItemFilter.WRITE_OK, (FieldFilter)0);
+            DI_DataEntry.Setup(DataItemType.Array, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.Byte, (FieldFilter)0);
             SetupCountGroup();
             SetGroupVisibility();
         }
@@ -532,9 +532,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             _expression.DIDataRef = null;
             DI_DataEntry.Setup(
-                DataItemType.BYTEARRAYEX, DataEntryType.DI_READONLY_ALL_NO_INVALIDS,
+                DataItemType.Array, DataEntryType.TagOrDI | DataEntryType.Browse,
                 _chartID,
-                DataItemFilter.BIT_SETTABLE,
+                DataItemFilter.String,
                 (FieldFilter)0);
             SetupCountGroup();
             SetGroupVisibility();
@@ -552,10 +552,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             _expression.CountRef = null;
             CountDataEntry.Width = SizeOfConstCountField;
             CountDataEntry.Setup(
-                DataItemType.NUM_BYTES,
-                DataEntryType.DI_CONSTANT_ONLY_NO_NAV,
+                DataItemType.IntegerConst,
+                DataEntryType.IntegerConst,
                 _chartID,
-                DataItemFilter.ALL,
+                DataItemFilter.All,
                 (FieldFilter)0);
         }
 
@@ -571,9 +571,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             _expression.CountRef = null;
             CountDataEntry.Width = 295;
             CountDataEntry.Setup(
-                DataItemType.INTEGER, DataEntryType.DI_READONLY_ALL_NO_INVALIDS,
+                DataItemType.Number, DataEntryType.TagOrDI | DataEntryType.Browse,
                 _chartID,
-                DataItemFilter.ALL,
+                DataItemFilter.All,
                 (FieldFilter)0);
 
         }
@@ -673,18 +673,18 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         {
             if (_initializing) return;
             if (chkSetDTROn.Checked)
-                _expression.ControlOptions |= CComExpression.ControlFlags.SetDTR;
+                _expression.ControlOptions |= CComExpression.ControlFlags.DTROn;
             else
-                _expression.ControlOptions &= ~CComExpression.ControlFlags.SetDTR;
+                _expression.ControlOptions &= ~CComExpression.ControlFlags.DTROn;
         }
 
         private void SetRTSOn_CheckedChanged(object sender, EventArgs e)
         {
             if (_initializing) return;
             if (chkSetRTSOn.Checked)
-                _expression.ControlOptions |= CComExpression.ControlFlags.SetRTS;
+                _expression.ControlOptions |= CComExpression.ControlFlags.RTSOn;
             else
-                _expression.ControlOptions &= ~CComExpression.ControlFlags.SetRTS;
+                _expression.ControlOptions &= ~CComExpression.ControlFlags.RTSOn;
         }
 
         private void CancelWrite_CheckedChanged(object sender, EventArgs e)
@@ -709,18 +709,18 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         {
             if (_initializing) return;
             if (chkSetDTROff.Checked)
-                _expression.ControlOptions |= CComExpression.ControlFlags.ClearDTR;
+                _expression.ControlOptions |= CComExpression.ControlFlags.DTROff;
             else
-                _expression.ControlOptions &= ~CComExpression.ControlFlags.ClearDTR;
+                _expression.ControlOptions &= ~CComExpression.ControlFlags.DTROff;
         }
 
         private void SetRTSOff_CheckedChanged(object sender, EventArgs e)
         {
             if (_initializing) return;
             if (chkSetRTSOff.Checked)
-                _expression.ControlOptions |= CComExpression.ControlFlags.ClearRTS;
+                _expression.ControlOptions |= CComExpression.ControlFlags.RTSOff;
             else
-                _expression.ControlOptions &= ~CComExpression.ControlFlags.ClearRTS;
+                _expression.ControlOptions &= ~CComExpression.ControlFlags.RTSOff;
         }
 
         #endregion

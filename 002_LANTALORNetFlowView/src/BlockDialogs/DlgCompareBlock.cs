@@ -1,6 +1,5 @@
 using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.ProjectWorks;
 using LANTALOR.Net.Utilities;
 
 using System;
@@ -18,8 +17,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
     /// </summary>
     public class DlgCompareBlock : DlgBlockEditBase
     {
-        private const DataItemFilter AllowedArrayTypes = DataItemFilter.Constant |
-            DataItemFilter.Command | DataItemFilter.State | DataItemFilter.Timer;
+        private const DataItemFilter AllowedArrayTypes = DataItemFilter.All;
 
         private readonly CCompareBlock _block;
         private readonly CCompareExpression _expression;
@@ -101,8 +99,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 // their root type.
                 _operand1Type = Operand1.BaseType;
                 if (Operand1.BaseType == DataItemType.Array ||
-                    Operand1.BaseType == DataItemType.Field ||
-                    Operand1.BaseType == DataItemType.StructIndex)
+                    Operand1.BaseType == DataItemType.StructField ||
+                    Operand1.BaseType == DataItemType.FixedIndex)
                     _operand1Type = Operand1.RootType;
 
                 // Keeping _lastType1Index in step stops a later reselection of the same entry from
@@ -111,8 +109,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 TypeCombo1.SelectedIndex = _lastType1Index;
                 ItemEntry1.Enabled = true;
                 ItemEntry1.Setup(Operand1, k.DIType2EntryMap[_operand1Type],
-                    _chartID, DataItemFilter.Variable | DataItemFilter.Command |
-                    DataItemFilter.State | DataItemFilter.Timer | DataItemFilter.Constant,
+                    _chartID, DataItemFilter.All,
                     FieldFilter.NonArray);
                 lblArrayType1.Text = Operand1.IsArrayEx ? $"{Operand1.RootType}" : "";                
 
@@ -144,10 +141,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 // Every type except Constant and DateTime goes through ItemEntry2.
                 switch (_operand2Type)
                 {
-                    case DataItemType.Variable:
+                    case DataItemType.Null:
                     case DataItemType.Array:
-                    case DataItemType.Field:
-                    case DataItemType.StructIndex:
+                    case DataItemType.StructField:
+                    case DataItemType.FixedIndex:
                     default:
                     {
                         ItemEntry2.Visible = true;
@@ -158,16 +155,16 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         // A string operand 1 limits operand 2 to the listed sources. Any other
                         // operand 1 allows non-string items only.
                         DataItemFilter filter = Operand1.IsString ? DataItemFilter.Constant |
-                            DataItemFilter.DateTime | DataItemFilter.Local |
-                            DataItemFilter.Param | DataItemFilter.EnumSet |
-                            DataItemFilter.Array | DataItemFilter.StructIndex : DataItemFilter.NonString;
+                            DataItemFilter.CurrentDate | DataItemFilter.CurrentTime | DataItemFilter.Local |
+                            DataItemFilter.Param |
+                            DataItemFilter.Array : DataItemFilter.All & ~DataItemFilter.String;
                         ItemEntry2.Setup(Operand2, k.DIType2EntryMap[_operand2Type],
                             _chartID, filter, FieldFilter.NonArray);
                             
                         break;
                     }
                     case DataItemType.Constant:
-                    case DataItemType.DateTime:
+                    case DataItemType.CurrentDateTime:
                     {
                         ItemEntry2.Visible = false;
                         ConstEntry2.Visible = true;
@@ -191,7 +188,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         private void BtnOK_Click(object sender, EventArgs e)
         {
             // On failure the dialog stays open and only the first queued error is shown.
-            if (!_expression.Validate(ValidateMode.Full))
+            if (!_expression.Validate(ValidateMode.Verify))
             {
                 var dialog = new Common_Controls.ShowValidationMessage(k.BlockTitle[_block.Type],
                     _block.ErrorQueue.Dequeue());
@@ -234,7 +231,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             foreach (DataItemType type in CCompareExpression.Rules.Keys)
             {
-                if (type == DataItemType.Array || type == DataItemType.Field)
+                if (type == DataItemType.Array || type == DataItemType.StructField)
                     continue;
 
                 list.Add(type);
@@ -322,17 +319,17 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         /// </summary>
         private readonly List<MathOperator> _index2Operator = new List<MathOperator>
         {
-            MathOperator.EqualTo, MathOperator.GreaterThan, MathOperator.LessThan,
-            MathOperator.NotEqualTo, MathOperator.GreaterThanOrEqualTo,
-            MathOperator.LessThanOrEqualTo, MathOperator.Instr
+            MathOperator.equality, MathOperator.greaterThan, MathOperator.lessThan,
+            MathOperator.inequality, MathOperator.gteq,
+            MathOperator.lteq, MathOperator.find
         };
 
         private readonly Dictionary<MathOperator, int> _operator2Index = new Dictionary<MathOperator, int>
         {
-            { MathOperator.EqualTo, 0 }, { MathOperator.GreaterThan, 1},
-            { MathOperator.LessThan, 2 }, { MathOperator.NotEqualTo, 3},
-            { MathOperator.GreaterThanOrEqualTo, 4 }, { MathOperator.LessThanOrEqualTo, 5 },
-            { MathOperator.Instr, 6 }
+            { MathOperator.equality, 0 }, { MathOperator.greaterThan, 1},
+            { MathOperator.lessThan, 2 }, { MathOperator.inequality, 3},
+            { MathOperator.gteq, 4 }, { MathOperator.lteq, 5 },
+            { MathOperator.find, 6 }
         };
 
         private void FillOperatorCombo()
@@ -384,9 +381,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             TypeCombo2.Items.Clear();
 
             var list = new List<DataItemType>();
-            // Rules holds the allowed filter bits for operand 1's type. Copy is masked out so it
-            // never becomes a list entry.
-            uint filter = CCompareExpression.Rules[_operand1Type] & ~(uint)DataItemFilter.Copy;
+            // Rules holds the allowed filter bits for operand 1's type.
+            uint filter = CCompareExpression.Rules[_operand1Type];
             uint bit = 0x01;
             // Walks set bits from the lowest. For example, 0x05 yields the types for 0x01 and 0x04
             // and stops once both are cleared. Every set bit needs a DIFilter2Type entry.
@@ -429,10 +425,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             switch (_operand2Type)
             {
-                case DataItemType.Variable:
+                case DataItemType.Null:
                 case DataItemType.Array:
-                case DataItemType.Field:
-                case DataItemType.StructIndex:
+                case DataItemType.StructField:
+                case DataItemType.FixedIndex:
                 default:
                 {
                     ItemEntry2.Visible = true;
@@ -441,16 +437,16 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
                     ItemEntry2.Visible = true;
                     DataItemFilter filter = Operand1.IsString ? DataItemFilter.Constant |
-                        DataItemFilter.DateTime | DataItemFilter.Local |
-                        DataItemFilter.Param | DataItemFilter.EnumSet |
-                        DataItemFilter.Array | DataItemFilter.StructIndex :
-                        DataItemFilter.NonString;
+                        DataItemFilter.CurrentDate | DataItemFilter.CurrentTime | DataItemFilter.Local |
+                        DataItemFilter.Param |
+                        DataItemFilter.Array :
+                        DataItemFilter.All & ~DataItemFilter.String;
                     ItemEntry2.Setup(_operand2Type, k.DIType2EntryMap[_operand2Type],
                         _chartID, filter, FieldFilter.NonArray);
                     break;
                 }
                 case DataItemType.Constant:
-                case DataItemType.DateTime:
+                case DataItemType.CurrentDateTime:
                 {
                     ItemEntry2.Visible = false;
                     ConstEntry2.Visible = true;

@@ -50,7 +50,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             UpdateExpression();
 
             // On failure the dialog stays open and shows the first error queued on the block.
-            if (!_newExpression.Validate(ValidateMode.Modify)) {     // Validate expression
+            if (!_newExpression.Validate(ValidateMode.Verify)) {     // Validate expression
                 ShowValidationMessage messageDlg = new ShowValidationMessage(k.BlockTitle[_block.Type], _block.ErrorQueue.Dequeue());
                 messageDlg.ShowDialog();
                 return;

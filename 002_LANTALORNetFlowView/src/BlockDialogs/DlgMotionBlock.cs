@@ -43,7 +43,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
         /// Limits the data items offered for a command's return param to arrays of the declared
         /// return type.
         /// </summary>
-        static readonly System.Collections.Generic.Dictionary<DataItemType, DataItemFilter> _arrayFilterMap = new System.Collections.Generic.Dictionary<DataItemType, DataItemFilter>() { {DataItemType.StringArray, DataItemFilter.StringArrays }, {DataItemType.RealArray, DataItemFilter.RealArrays }, {DataItemType.CollectionArray, DataItemFilter.CollectionArrays } };
+        static readonly System.Collections.Generic.Dictionary<DataItemType, DataItemFilter> _arrayFilterMap = new System.Collections.Generic.Dictionary<DataItemType, DataItemFilter>() { {DataItemType.String, DataItemFilter.String }, {DataItemType.Float, DataItemFilter.Float }, {DataItemType.Number, DataItemFilter.All } };
 
         public DlgMotionBlock(CBlockBase block, EditDialogTab tab) {
             DataItemEntry.SetDataWorksRef(block.DataWorks);
@@ -98,12 +98,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
         }
 
         void InitializeUI() {
-            _axisItemEntry.Setup(DataItemType.Real, DataEntryType.BY_NAME, _chartID, DataItemFilter.All, FieldFilter.None);
+            _axisItemEntry.Setup(DataItemType.Axis, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
             _axisItemEntry.ItemChanged_Event += AxisChanged_Callback;
 
             _commandCombo.Enabled = true;
             _axisItemEntry.Enabled = true;
-            _axisItemEntry.Setup(DataItemType.Real, DataEntryType.BY_NAME, _chartID, DataItemFilter.All, FieldFilter.None);
+            _axisItemEntry.Setup(DataItemType.Axis, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
             // tag panels with index
             _paramPanel1.Tag = 0;
@@ -142,10 +142,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
             for(int i = 0; i < _paramDIType.Length; i++) {
                 // A null param becomes Unknown. That makes the first type selection differ from
                 // it, so the entry gets set up.
-                if(_expression.Params[i] == null) _paramDIType[i] = DataItemType.Unknown; else _paramDIType[i] = _expression.Params[i].BaseType;
+                if(_expression.Params[i] == null) _paramDIType[i] = DataItemType.Null; else _paramDIType[i] = _expression.Params[i].BaseType;
             }
 
-            _axisItemEntry.Setup(_expression.AxisItemRef, DataEntryType.BY_NAME, _chartID, DataItemFilter.All, FieldFilter.None);
+            _axisItemEntry.Setup(_expression.AxisItemRef, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
             CMotionCommand commandToSelect = _motionManager.GetCommandByCode((int)_expression.CommandCode);
             _descriptionText.Text = _expression.MotionCommand.Description;
@@ -177,7 +177,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
                 if(i >= _expression.MotionCommand.ParamCount) break;
                 _paramTypeComboList[i].SelectedItem = _paramDIType[i];
                 // String params are entered as literal data. Every other type is picked by name.
-                DataEntryType et = _paramDIType[i] == DataItemType.String ? DataEntryType.BY_DATA : DataEntryType.BY_NAME;
+                DataEntryType et = _paramDIType[i] == DataItemType.String ? DataEntryType.StringConst : DataEntryType.TagOrDI | DataEntryType.Browse;
                 _paramItemEntryList[i].Setup(_expression.Params[i], et, _chartID, DataItemFilter.All, FieldFilter.None);
             }
             _fillingDialog = false;
@@ -233,7 +233,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 
         void BtnOK_Click(object sender, EventArgs e) {
             // On failure the dialog stays open and shows the first queued error from the block.
-            if(!_expression.Validate(ValidateMode.FULL))     // don't close it on error
+            if(!_expression.Validate(ValidateMode.Verify))     // don't close it on error
             {
                 ShowValidationMessage m = new ShowValidationMessage(k.BlockTitle[_block.Type], _block.ErrorQueue.Dequeue());
                 m.ShowDialog();
@@ -416,14 +416,14 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
             else {
                 // Items can also be an array, or anything, so map it
                 switch(_expression.MotionCommand.ParamTypes[i]) {
-                    case DataItemType.StringArray:
-                        _paramTypeComboList[i].Items.Add(DataItemType.ExpIntRef);
+                    case DataItemType.String:
+                        _paramTypeComboList[i].Items.Add(DataItemType.IntegerConst);
                         break;
-                    case DataItemType.RealArray:
+                    case DataItemType.Float:
                         _paramTypeComboList[i].Items.Add(DataItemType.String);
                         break;
-                    case DataItemType.CollectionArray:
-                        _paramTypeComboList[i].Items.Add(DataItemType.ExpStrRef);
+                    case DataItemType.Number:
+                        _paramTypeComboList[i].Items.Add(DataItemType.StringConst);
                         break;
                 }
             }
@@ -444,23 +444,23 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
             _paramDIType[i] = t;
 
             DataItemFilter filter = DataItemFilter.All;
-            // The return param's declared type must be StringArray, RealArray or CollectionArray.
+            // The return param's declared type must be String, Float or Number.
             // Any other key throws KeyNotFoundException.
             if(_expression.MotionCommand.HasReturn && i == 0) filter = _arrayFilterMap[_expression.MotionCommand.ParamTypes[0]];
-            DataEntryType entry = DataEntryType.BY_NAME;
+            DataEntryType entry = DataEntryType.TagOrDI | DataEntryType.Browse;
             // The entry mode follows the chosen type. Types not listed are picked by name.
             switch(t) {
-                case DataItemType.ExpBoolRef:
-                    entry = DataEntryType.BY_BOTH;
+                case DataItemType.BitConst:
+                    entry = DataEntryType.IntegerConst;
                     break;
                 case DataItemType.String:
-                    entry = DataEntryType.BY_DATA;
+                    entry = DataEntryType.StringConst;
                     break;
-                case DataItemType.ExpIntRef:
-                    entry = DataEntryType.BY_INDEX;
+                case DataItemType.IntegerConst:
+                    entry = DataEntryType.IntegerConst;
                     break;
-                case DataItemType.ExpStrRef:
-                    entry = DataEntryType.BY_STRING;
+                case DataItemType.StringConst:
+                    entry = DataEntryType.StringConst;
                     break;
             }
             _paramItemEntryList[i].Setup(t, entry, _chartID, filter, FieldFilter.None);
@@ -492,29 +492,29 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
             this._controllerTextBox = new System.Windows.Forms.TextBox();
             this._paramPanel1 = new System.Windows.Forms.Panel();
             this._paramTypeCombo1 = new System.Windows.Forms.ComboBox();
-            this._paramItemEntry1 = new LANTALOR.Net.FlowView.DataItemEntry();
+            this._paramItemEntry1 = new LANTALOR.Net.FlowView.BlockDialogs.DataItemEntry();
             this._paramName1 = new System.Windows.Forms.Label();
             this._paramPanel2 = new System.Windows.Forms.Panel();
             this._paramTypeCombo2 = new System.Windows.Forms.ComboBox();
-            this.dataItemEntry1 = new LANTALOR.Net.FlowView.DataItemEntry();
-            this._paramItemEntry2 = new LANTALOR.Net.FlowView.DataItemEntry();
+            this.dataItemEntry1 = new LANTALOR.Net.FlowView.BlockDialogs.DataItemEntry();
+            this._paramItemEntry2 = new LANTALOR.Net.FlowView.BlockDialogs.DataItemEntry();
             this._paramName2 = new System.Windows.Forms.Label();
             this._paramPanel3 = new System.Windows.Forms.Panel();
             this._paramTypeCombo3 = new System.Windows.Forms.ComboBox();
-            this._paramItemEntry3 = new LANTALOR.Net.FlowView.DataItemEntry();
+            this._paramItemEntry3 = new LANTALOR.Net.FlowView.BlockDialogs.DataItemEntry();
             this._paramName3 = new System.Windows.Forms.Label();
             this._paramPanel4 = new System.Windows.Forms.Panel();
             this._paramTypeCombo4 = new System.Windows.Forms.ComboBox();
-            this._paramItemEntry4 = new LANTALOR.Net.FlowView.DataItemEntry();
+            this._paramItemEntry4 = new LANTALOR.Net.FlowView.BlockDialogs.DataItemEntry();
             this._paramName4 = new System.Windows.Forms.Label();
             this.lblController = new System.Windows.Forms.Label();
             this.labelDescription = new System.Windows.Forms.Label();
             this._paramPanel5 = new System.Windows.Forms.Panel();
             this._paramTypeCombo5 = new System.Windows.Forms.ComboBox();
-            this._paramItemEntry5 = new LANTALOR.Net.FlowView.DataItemEntry();
+            this._paramItemEntry5 = new LANTALOR.Net.FlowView.BlockDialogs.DataItemEntry();
             this._paramName5 = new System.Windows.Forms.Label();
             this._descriptionText = new System.Windows.Forms.RichTextBox();
-            this._axisItemEntry = new LANTALOR.Net.FlowView.DataItemEntry();
+            this._axisItemEntry = new LANTALOR.Net.FlowView.BlockDialogs.DataItemEntry();
             this.lblAxis = new System.Windows.Forms.Label();
             this._commandCombo = new System.Windows.Forms.ComboBox();
             this.lblSelectCommand = new System.Windows.Forms.Label();

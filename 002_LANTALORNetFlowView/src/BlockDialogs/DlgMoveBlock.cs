@@ -149,32 +149,32 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
     //######################################################################################
     private static readonly Dictionary<DataItemType, string> ConstType2String = new Dictionary<DataItemType, string>()
     {
-      { DataItemType.ConstByte, "Byte Constant" },
-      { DataItemType.ConstInteger, "Integer Constant" },
-      { DataItemType.ConstFloat, "Float Constant" },
-      { DataItemType.ConstString, "String Constant" }
+      { DataItemType.ByteConst, "Byte Constant" },
+      { DataItemType.IntegerConst, "Integer Constant" },
+      { DataItemType.FloatConst, "Float Constant" },
+      { DataItemType.StringConst, "String Constant" }
     };
     //######################################################################################
     private static readonly Dictionary<DataItemType, DataItemFilter> FromDIType2ArrayFilter =
         new Dictionary<DataItemType, DataItemFilter>()
     {
-      { DataItemType.Byte, DataItemFilter.ToArray },
-      { DataItemType.Counter, DataItemFilter.ToArray},
-      { DataItemType.Flag, DataItemFilter.ToArray },
-      { DataItemType.Float, DataItemFilter.ToArray },
-      { DataItemType.Number, DataItemFilter.ToArray},
-      { DataItemType.Register, DataItemFilter.ToArray},
-      { DataItemType.String, DataItemFilter.ToArray },
-      { DataItemType.System, DataItemFilter.ToArray},
-      { DataItemType.Timer, DataItemFilter.ToArray },
-      { DataItemType.ConstByte, DataItemFilter.ToArray },
-      { DataItemType.ConstInteger, DataItemFilter.ToArray },
-      { DataItemType.ConstFloat, DataItemFilter.ToArray },
-      { DataItemType.Input, DataItemFilter.ToIOArray },
-      { DataItemType.Output, DataItemFilter.ToIOArray },
-      { DataItemType.Ascii, DataItemFilter.ToAscii },
-      { DataItemType.NullString, DataItemFilter.ToAscii },
-      { DataItemType.ConstString, DataItemFilter.ToStringConstant },
+      { DataItemType.Byte, DataItemFilter.All },
+      { DataItemType.Counter, DataItemFilter.All},
+      { DataItemType.Flag, DataItemFilter.All },
+      { DataItemType.Float, DataItemFilter.All },
+      { DataItemType.Number, DataItemFilter.All},
+      { DataItemType.Register, DataItemFilter.All},
+      { DataItemType.String, DataItemFilter.All },
+      { DataItemType.System, DataItemFilter.All},
+      { DataItemType.Timer, DataItemFilter.All },
+      { DataItemType.ByteConst, DataItemFilter.All },
+      { DataItemType.IntegerConst, DataItemFilter.All },
+      { DataItemType.FloatConst, DataItemFilter.All },
+      { DataItemType.Input, DataItemFilter.Input | DataItemFilter.Output },
+      { DataItemType.Output, DataItemFilter.Input | DataItemFilter.Output },
+      { DataItemType.Ascii, DataItemFilter.Byte },
+      { DataItemType.NullString, DataItemFilter.Byte },
+      { DataItemType.StringConst, DataItemFilter.String },
     };
     //######################################################################################
     private readonly List<DataItemType> _toComboTypeList = new List<DataItemType>();
@@ -439,7 +439,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         _fromComboType = GetComboType(_expression.FromStartOperand);
         // The combo has no ArrayElement entry, so an element reference is shown as Array. IndexOf
         // gives -1, meaning no selection, for any type not in the list.
-        if (_fromComboType == DataItemType.ArrayElement) _fromComboType = DataItemType.Array;
+        if (_fromComboType == DataItemType.ArrayRef) _fromComboType = DataItemType.Array;
         Int32 index = _fromComboTypeList.IndexOf(_fromComboType);
         _fromTypeCombo.SelectedIndex = index;
 
@@ -464,8 +464,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
     {
       // Read-only arrays and variables are listed under their root type, since the combos have no
       // read-only entries.
-      if (operandRef.BaseType == DataItemType.ReadOnlyArray ||
-          operandRef.BaseType == DataItemType.ReadOnlyVariable)
+      if (operandRef.BaseType == DataItemType.ArrayParam ||
+          operandRef.BaseType == DataItemType.Param)
         return operandRef.RootType;
       else
         return operandRef.BaseType;
@@ -492,9 +492,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       _fromStartItemEntry.ShowField = false;
 
       _fromStartItemEntry.Setup(_expression.FromStartOperand,
-                                DataEntryType.Operand,
+                                DataEntryType.TagOrDI | DataEntryType.Browse,
                                 _chartID,
-                                DataItemFilter.ToShiftAndRotate,
+                                DataItemFilter.Byte | DataItemFilter.Counter | DataItemFilter.Number | DataItemFilter.Register,
                                 FieldFilter.None);
 
       // Cached so FromTypeCombo_SelectedIndexChanged can detect an unchanged type.
@@ -515,9 +515,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       if (_expression.FromStartOperand.IsDIRef)
       {
         _fromStartItemEntry.Setup(_expression.FromStartOperand,
-                                  DataEntryType.Operand,
+                                  DataEntryType.TagOrDI | DataEntryType.Browse,
                                   _chartID,
-                                  DataItemFilter.ToArray,
+                                  DataItemFilter.All,
                                   FieldFilter.None);
         _fromStartItemEntry.Enabled = true;
       }
@@ -532,15 +532,15 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       // Without a stored end, the entry is set up from the type only, leaving the range end open.
       if (_expression.FromEndOperand == null)
         _fromEndDataItemEntry.Setup(_expression.FromStartOperand.BaseType,
-                                    DataEntryType.Operand,
+                                    DataEntryType.TagOrDI | DataEntryType.Browse,
                                     _chartID,
-                                    DataItemFilter.ToArray,
+                                    DataItemFilter.All,
                                     FieldFilter.None);
       else
         _fromEndDataItemEntry.Setup(_expression.FromEndOperand,
-                                    DataEntryType.Operand,
+                                    DataEntryType.TagOrDI | DataEntryType.Browse,
                                     _chartID,
-                                    DataItemFilter.ToArray,
+                                    DataItemFilter.All,
                                     FieldFilter.None);
 
       _toType = _expression.ToStartOperand.BaseType;
@@ -549,15 +549,15 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       // untouched for Array, None or shift/rotate.
       ToTypeComboFill(_fromRootType);
       _toComboType = GetComboType(_expression.ToStartOperand);
-      if (_toComboType == DataItemType.ArrayElement) _toComboType = DataItemType.Array;
+      if (_toComboType == DataItemType.ArrayRef) _toComboType = DataItemType.Array;
       Int32 index = _toComboTypeList.IndexOf(_toComboType);
       _toTypeCombo.SelectedIndex = index;
 
       _toStartDataItemEntry.ShowReadOnly = false;
       _toStartDataItemEntry.Setup((CItemRef)_expression.ToStartOperand,
-                                  DataEntryType.Operand,
+                                  DataEntryType.TagOrDI | DataEntryType.Browse,
                                   _chartID,
-                                  DataItemFilter.ToArray,
+                                  DataItemFilter.All,
                                   FieldFilter.None);
 
       _toStartDataItemEntry.Enabled = true;
@@ -565,15 +565,15 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       _toEndDataItemEntry.Enabled = true;
       if (_expression.ToEndOperand == null)
         _toEndDataItemEntry.Setup(_expression.ToStartOperand.BaseType,
-                                  DataEntryType.Operand,
+                                  DataEntryType.TagOrDI | DataEntryType.Browse,
                                   _chartID,
-                                  DataItemFilter.ToArray,
+                                  DataItemFilter.All,
                                   FieldFilter.None);
       else
         _toEndDataItemEntry.Setup(_expression.ToEndOperand,
-                                  DataEntryType.Operand,
+                                  DataEntryType.TagOrDI | DataEntryType.Browse,
                                   _chartID,
-                                  DataItemFilter.ToArray,
+                                  DataItemFilter.All,
                                   FieldFilter.None);
     }
     //######################################################################################
@@ -631,7 +631,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       }
 
       // On failure the dialog stays open and shows the first queued message of the block.
-      if (!_expression.Validate(ValidateMode.Error))
+      if (!_expression.Validate(ValidateMode.Verify))
       {
         ShowValidationMessage errWin = new ShowValidationMessage(
             k.BlockTitle[_block.Type], _block.ErrorQueue.Dequeue());
@@ -722,10 +722,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
           _expression.FromStartOperand = new CConstItemRef(_fromBaseType);
           _fromRootType = _fromBaseType;
           break;
-        case DataItemType.ConstByte:
-        case DataItemType.ConstInteger:
-        case DataItemType.ConstFloat:
-        case DataItemType.ConstString:
+        case DataItemType.ByteConst:
+        case DataItemType.IntegerConst:
+        case DataItemType.FloatConst:
+        case DataItemType.StringConst:
           SetMoveType(MoveType.OneToOne);
           _moveTypePanel.Visible = false;
           _fromConstantPanel.Visible = true;
@@ -748,10 +748,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
           _fromEndPanel.Visible = true;
 
 				  Debug.WriteLine("Setup FromStart");
-          _fromStartItemEntry.Setup(DataItemType.Variable,
-                                      DataEntryType.Operand,
+          _fromStartItemEntry.Setup(DataItemType.Null,
+                                      DataEntryType.TagOrDI | DataEntryType.Browse,
                                       _chartID,
-                                      DataItemFilter.ToArray,
+                                      DataItemFilter.All,
                                       FieldFilter.None);
           break;
         default:
@@ -763,10 +763,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
           _fromEndPanel.Visible = true;
 
 				  Debug.WriteLine("Setup FromStart");
-          _fromStartItemEntry.Setup(DataItemType.Variable,
-                                      DataEntryType.Operand,
+          _fromStartItemEntry.Setup(DataItemType.Null,
+                                      DataEntryType.TagOrDI | DataEntryType.Browse,
                                       _chartID,
-                                      DataItemFilter.ToArray,
+                                      DataItemFilter.All,
                                       FieldFilter.None);
           break;
       }
@@ -779,17 +779,17 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       _fromStartItemEntry.Enabled = true;
       // Replaces the Setup made in the switch above, using the Simple filter.
       _fromStartItemEntry.Setup(_fromBaseType,
-                                DataEntryType.Operand,
+                                DataEntryType.TagOrDI | DataEntryType.Browse,
                                 _chartID,
-                                DataItemFilter.Simple,
+                                DataItemFilter.All,
                                 FieldFilter.None);
 
       _expression.FromEndOperand = null;
 
       _fromEndDataItemEntry.Setup(_fromBaseType,
-                                  DataEntryType.Operand,
+                                  DataEntryType.TagOrDI | DataEntryType.Browse,
                                   _chartID,
-                                  DataItemFilter.ToArray,
+                                  DataItemFilter.All,
                                   FieldFilter.None);
       // The end entry stays disabled until a start item is picked.
       _fromEndDataItemEntry.Enabled = false;
@@ -864,7 +864,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       // Returns with the previous list in place. Shift and rotate have no destination, and an
       // Array source waits until its element type is known.
       if (_expression.IsShiftOrRotate()) return;
-      if (fromType == DataItemType.None) return;
+      if (fromType == DataItemType.Null) return;
       if (fromType == DataItemType.Array) return;
       //
       _toTypeCombo.Items.Clear();
@@ -913,7 +913,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       // being moved.
       DataItemFilter arrayFilter = FromDIType2ArrayFilter[_fromRootType];
       _toStartDataItemEntry.Setup(_toType,
-                                  DataEntryType.Operand,
+                                  DataEntryType.TagOrDI | DataEntryType.Browse,
                                   _chartID,
                                   arrayFilter,
                                   FieldFilter.None);
@@ -922,9 +922,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
       _expression.ToEndOperand = null;
       _toEndDataItemEntry.Setup(_toType,
-                                DataEntryType.Operand,
+                                DataEntryType.TagOrDI | DataEntryType.Browse,
                                 _chartID,
-                                DataItemFilter.ToArray,
+                                DataItemFilter.All,
                                 FieldFilter.None);
       _toEndDataItemEntry.Enabled = true;
     }
@@ -953,8 +953,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
           // These types have no ToType bit, so they never add a destination entry.
           case DataItemType.Register:
           case DataItemType.Array:
-          case DataItemType.ReadOnlyArray:
-          case DataItemType.ReadOnlyVariable: break;
+          case DataItemType.ArrayParam:
+          case DataItemType.Param: break;
         }
       }
 
@@ -1054,7 +1054,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       {
         case MoveType.Shift:
         case MoveType.Rotate:
-          _fromStartItemEntry.SetArrayFilter(DataItemFilter.ToShiftAndRotate);
+          _fromStartItemEntry.SetArrayFilter(DataItemFilter.Byte | DataItemFilter.Counter | DataItemFilter.Number | DataItemFilter.Register);
           
           // A Timer source is not kept when switching to shift or rotate.
           if (_expression.FromStartOperand != null &&
@@ -1077,7 +1077,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
           _fromEndDataItemEntry.Clear();
           break;
         default:
-          _fromStartItemEntry.SetArrayFilter(DataItemFilter.ToArray);
+          _fromStartItemEntry.SetArrayFilter(DataItemFilter.All);
           _fromEndDataItemEntry.Enabled = true;
           
           CDataItemRef dItemRef = _expression.FromStartOperand as CDataItemRef;
@@ -1124,8 +1124,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         DataItemType.Byte, DataItemType.Flag,
         DataItemType.Float, DataItemType.Input, DataItemType.Number,
         DataItemType.Output, DataItemType.String, DataItemType.System,
-        DataItemType.Timer, DataItemType.Ascii, DataItemType.NullString, DataItemType.ConstByte,
-        DataItemType.ConstInteger, DataItemType.ConstFloat, DataItemType.ConstString
+        DataItemType.Timer, DataItemType.Ascii, DataItemType.NullString, DataItemType.ByteConst,
+        DataItemType.IntegerConst, DataItemType.FloatConst, DataItemType.StringConst
       };
 
       if (_countersEnabled) _fromComboTypeList.Add(DataItemType.Counter);

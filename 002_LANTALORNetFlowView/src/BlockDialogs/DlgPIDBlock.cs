@@ -187,7 +187,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // Indices follow the order pages are added to tabControl in InitializeComponent
             // (General 0 through Properties 6). Adding or reordering pages changes which page
             // opens here.
-            tabControl.SelectedIndex = (tab == EditDialogTab.Expression) ? 6 : 0;			
+            tabControl.SelectedIndex = (tab == EditDialogTab.properties) ? 6 : 0;			
 		}
 
 		#region		UI & Expression Initialization
@@ -212,35 +212,35 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		private void InitializeGeneralUI()
 		{
 			_processVarItemEntry.Tag = _expression.ProcessVariable;
-			_processVarItemEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID,  DataItemFilter.AllExcDesc, FieldFilter.None);
+			_processVarItemEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID,  DataItemFilter.All, FieldFilter.None);
 
 			_outputItemEntry.Tag = _expression.OutputVariable;
-			_outputItemEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputItemEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_setPointItemEntry.Tag = _expression.LocalSetPoint;
-			_setPointItemEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_setPointItemEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_autoManItemEntry.Tag = _expression.AutoManCascade;
 			// The mode entry accepts Integer items, unlike the MultiState value entries around it.
-			_autoManItemEntry.Setup(DataItemType.Integer, DataEntryType.BlockDirectRef, _chartID,DataItemFilter.AllExcDesc, FieldFilter.None);
+			_autoManItemEntry.Setup(DataItemType.Number, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID,DataItemFilter.All, FieldFilter.None);
 
 			_outputSpanLower.Tag = _expression.OutputSpanLower;
-			_outputSpanLower.Setup(DataItemType.FloatingPoint);
+			_outputSpanLower.Setup(DataItemType.Float);
 
 			_outputSpanUpper.Tag = _expression.OutputSpanUpper;
-			_outputSpanUpper.Setup(DataItemType.FloatingPoint);
+			_outputSpanUpper.Setup(DataItemType.Float);
 
 			_outputLimitLower.Tag = _expression.OutputLimitLower;
-			_outputLimitLower.Setup(DataItemType.FloatingPoint);
+			_outputLimitLower.Setup(DataItemType.Float);
 
 			_outputLimitUpper.Tag = _expression.OutputLimitUpper;
-			_outputLimitUpper.Setup(DataItemType.FloatingPoint);
+			_outputLimitUpper.Setup(DataItemType.Float);
 
 			_setPointSpanLower.Tag = _expression.SetPointSpanLower;
-			_setPointSpanLower.Setup(DataItemType.FloatingPoint);
+			_setPointSpanLower.Setup(DataItemType.Float);
 
 			_setPointSpanUpper.Tag = _expression.SetPointSpanUpper;
-			_setPointSpanUpper.Setup(DataItemType.FloatingPoint);
+			_setPointSpanUpper.Setup(DataItemType.Float);
 
             // ItemEntryChanged copies a picked reference into the object held in the sender's Tag.
             // That object is a member of _expression, so _expression changes in place and nothing
@@ -260,22 +260,22 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		private void InitializeTuningUI()
 		{
 			_pGainItemEntry.Tag = _expression.ProportionalGain;
-		    _pGainItemEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+		    _pGainItemEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_iGainItemEntry.Tag = _expression.Integral;
-			_iGainItemEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_iGainItemEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_dGainItemEntry.Tag = _expression.Derivative;
-			_dGainItemEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_dGainItemEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_initialPGain.Tag = _expression.ProportionalGainInitValue;
-			_initialPGain.Setup(DataItemType.FloatingPoint);
+			_initialPGain.Setup(DataItemType.Float);
 
 			_initialIGain.Tag = _expression.IntegralTimeInitValue;
-			_initialIGain.Setup(DataItemType.FloatingPoint);
+			_initialIGain.Setup(DataItemType.Float);
 
 			_initialDGain.Tag = _expression.DerivativeTimeInitValue;
-			_initialDGain.Setup(DataItemType.FloatingPoint);
+			_initialDGain.Setup(DataItemType.Float);
 
 			// RadioButton_Changed casts these Tags back to CPIDExpression.Actions when the
 			// "Action" group changes.
@@ -293,19 +293,19 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		private void InitializeStatusUI()
 		{
 			_errorFlagEntry.Tag = _expression.ErrorFlag;
-			_errorFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_errorFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_autoManFlagEntry.Tag = _expression.AutoManFlag;
-			_autoManFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_autoManFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_remoteFlagEntry.Tag = _expression.RemoteFlag;
-			_remoteFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_remoteFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_outputAtLowerLimitFlagEntry.Tag = _expression.LowerRangeFlag;
-			_outputAtLowerLimitFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputAtLowerLimitFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_outputAtUpperLimitFlagItem.Tag = _expression.UpperRangeFlag;
-			_outputAtUpperLimitFlagItem.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputAtUpperLimitFlagItem.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_errorFlagEntry.ItemChanged_Event += ItemEntryChanged;
 			_autoManFlagEntry.ItemChanged_Event += ItemEntryChanged;
@@ -317,19 +317,19 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		private void InitializeAdvancedUI()
 		{
 			_majorLoopTrackFlagEntry.Tag = _expression.OutputTrackFlag;
-			_majorLoopTrackFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_majorLoopTrackFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_majorLoopTrackingValueEntry.Tag = _expression.OutputTrackValue;
-			_majorLoopTrackingValueEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_majorLoopTrackingValueEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_minorLoopSetPointEntry.Tag = _expression.RemoteSetPoint;
-			_minorLoopSetPointEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_minorLoopSetPointEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_errorBiasEntry.Tag = _expression.ErrorBias;
-			_errorBiasEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_errorBiasEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_wildFlowEntry.Tag = _expression.WildFlow;
-			_wildFlowEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_wildFlowEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_majorLoopTrackFlagEntry.ItemChanged_Event += ItemEntryChanged;
 			_majorLoopTrackingValueEntry.ItemChanged_Event += ItemEntryChanged;
@@ -345,20 +345,20 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		private void InitializeAlgorithmUI()
 		{
 			_errorDeadbandEntry.Tag = _expression.ErrorDeadband;
-			_errorDeadbandEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None); 
+			_errorDeadbandEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None); 
  
 			_errorDeadBandInitialValEntry.Tag = _expression.ErrorDeadbandInitValue;  
-			_errorDeadBandInitialValEntry.Setup(DataItemType.FloatingPoint);
+			_errorDeadBandInitialValEntry.Setup(DataItemType.Float);
 			_errorDeadBandGainRatio.Tag = _expression.ErrorDeadbandGainRatio;
-			_errorDeadBandGainRatio.Setup(DataItemType.FloatingPoint); 
+			_errorDeadBandGainRatio.Setup(DataItemType.Float); 
 
 			_setPointRampingEntry.Tag = _expression.SetPointRamp;
-			_setPointRampingEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None); 
+			_setPointRampingEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None); 
 
 			_setPointRampIntialVal.Tag = _expression.SetPointRampInitValue;
-			_setPointRampIntialVal.Setup(DataItemType.FloatingPoint);
+			_setPointRampIntialVal.Setup(DataItemType.Float);
 			_derivativeSmoothing.Tag = _expression.SmoothingFactor;
-			_derivativeSmoothing.Setup(DataItemType.FloatingPoint);
+			_derivativeSmoothing.Setup(DataItemType.Float);
 
 			_errorDeadbandEntry.ItemChanged_Event += ItemEntryChanged;
 			_setPointRampingEntry.ItemChanged_Event += ItemEntryChanged;
@@ -372,45 +372,44 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 			_positionAlgorithmButton.Tag = CPIDExpression.Algorithms.Position;
 			_velocityAlgorithmButton.Tag = CPIDExpression.Algorithms.Velocity;
 
-			_trackSPInManualButton.Tag =  CPIDExpression.SPInManuals.TrackValue;
-			_holdSPInManualButton.Tag =  CPIDExpression.SPInManuals.HoldValue;
+			_trackSPInManualButton.Tag =  CPIDExpression.SPInManuals.TrackPV;
+			_holdSPInManualButton.Tag =  CPIDExpression.SPInManuals.HoldCurrent;
 
-			_pTermBasedOnErrorButton.Tag =   CPIDExpression.ProportionalModes.Error;
-			_pTermBasedOnPVButton.Tag =   CPIDExpression.ProportionalModes.ProcessVariable ;
-			// The same rule applies here: _pTermBasedOnDeadBandButton maps to ProcessErrorSq and
-			// _pTermBasedOnErrorSq to PVErrorSQ, matching the switch in InitializeAlgorithmTab.
-			_pTermBasedOnDeadBandButton.Tag =   CPIDExpression.ProportionalModes.ProcessErrorSq ;
-			_pTermBasedOnErrorSq.Tag =   CPIDExpression.ProportionalModes.PVErrorSQ;
+			_pTermBasedOnErrorButton.Tag =   CPIDExpression.ProportionalModes.BasedOnError;
+			_pTermBasedOnPVButton.Tag =   CPIDExpression.ProportionalModes.BasedOnPV ;
+			// Each button stores the mode its label names, matching the switch in
+			// InitializeAlgorithmTab.
+			_pTermBasedOnDeadBandButton.Tag =   CPIDExpression.ProportionalModes.ErrorDeadBand ;
+			_pTermBasedOnErrorSq.Tag =   CPIDExpression.ProportionalModes.ErrorSquared;
 
-			// These Tags decide what gets stored: _dDTermBasedOnError stores DerivativeModes.PV
-			// and _dTermBasedOnPV stores DerivativeModes.SetPoint. InitializeAlgorithmTab checks
-			// the buttons by the same pairing, so change both places together.
-			_dDTermBasedOnError.Tag = CPIDExpression.DerivativeModes.PV;
-			_dTermBasedOnPV.Tag = CPIDExpression.DerivativeModes.SetPoint;
+			// These Tags decide what gets stored. InitializeAlgorithmTab checks the buttons by the
+			// same pairing, so change both places together.
+			_dDTermBasedOnError.Tag = CPIDExpression.DerivativeModes.BasedOnError;
+			_dTermBasedOnPV.Tag = CPIDExpression.DerivativeModes.BasedOnPV;
 		}
 
 		private void InitializeLimitsUI()
 		{
 			_outputImposeLowerLimitFlagEntry.Tag = _expression.ImposeLowerLimitFlag;
-			_outputImposeLowerLimitFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputImposeLowerLimitFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_outputImposeUpperLimitFlagEntry.Tag = _expression.ImposeUpperLimitFlag;
-			_outputImposeUpperLimitFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputImposeUpperLimitFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_outputLowerLimitEntry.Tag = _expression.LowerLimit;
-			_outputLowerLimitEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputLowerLimitEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_outputUpperLimitEntry.Tag = _expression.UpperLimit;
-			_outputUpperLimitEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputUpperLimitEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_externalResetEntry.Tag = _expression.ExternalReset;
-			_externalResetEntry.Setup(DataItemType.MultiState, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_externalResetEntry.Setup(DataItemType.Float, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_outputIhnibitIncreaseFlagEntry.Tag = _expression.InhibitOutputIncreaseFlag;
-			_outputIhnibitIncreaseFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputIhnibitIncreaseFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_outputInhibitDecreasesFlagEntry.Tag = _expression.InhibitOutputDecreaseFlag;
-			_outputInhibitDecreasesFlagEntry.Setup(DataItemType.Boolean, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputInhibitDecreasesFlagEntry.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			_outputImposeLowerLimitFlagEntry.ItemChanged_Event += ItemEntryChanged;
 			_outputImposeUpperLimitFlagEntry.ItemChanged_Event += ItemEntryChanged;
@@ -438,10 +437,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
 		private void InitializeGeneralTab()
 		{
-			_processVarItemEntry.Setup(_expression.ProcessVariable, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_outputItemEntry.Setup(_expression.OutputVariable, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_setPointItemEntry.Setup(_expression.LocalSetPoint, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_autoManItemEntry.Setup(_expression.AutoManCascade, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_processVarItemEntry.Setup(_expression.ProcessVariable, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_outputItemEntry.Setup(_expression.OutputVariable, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_setPointItemEntry.Setup(_expression.LocalSetPoint, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_autoManItemEntry.Setup(_expression.AutoManCascade, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 			_loopNameRef = new CConstItemRef("|~"+ _expression.LoopName +"~|", COID.FieldEncode.None);
 			
 			txtLoopName.Text = _expression.LoopName;
@@ -461,9 +460,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
 		private void InitializeTuningTab()
 		{
-			_pGainItemEntry.Setup(_expression.ProportionalGain, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_iGainItemEntry.Setup(_expression.Integral, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_dGainItemEntry.Setup(_expression.Derivative, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_pGainItemEntry.Setup(_expression.ProportionalGain, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_iGainItemEntry.Setup(_expression.Integral, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_dGainItemEntry.Setup(_expression.Derivative, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 			_initialPGain.Setup(_expression.ProportionalGainInitValue);
 			_initialIGain.Setup(_expression.IntegralTimeInitValue);
 			_initialDGain.Setup(_expression.DerivativeTimeInitValue);
@@ -483,20 +482,20 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
 		private void InitializeStatusTab()
 		{
-			_errorFlagEntry.Setup(_expression.ErrorFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_autoManFlagEntry.Setup(_expression.AutoManFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_remoteFlagEntry.Setup(_expression.RemoteFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_outputAtLowerLimitFlagEntry.Setup(_expression.LowerRangeFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_outputAtUpperLimitFlagItem.Setup(_expression.UpperRangeFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_errorFlagEntry.Setup(_expression.ErrorFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_autoManFlagEntry.Setup(_expression.AutoManFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_remoteFlagEntry.Setup(_expression.RemoteFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_outputAtLowerLimitFlagEntry.Setup(_expression.LowerRangeFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_outputAtUpperLimitFlagItem.Setup(_expression.UpperRangeFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 		}
 
 		private void InitializeAdvancedTab()
 		{
-			_majorLoopTrackFlagEntry.Setup(_expression.OutputTrackFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_majorLoopTrackingValueEntry.Setup(_expression.OutputTrackValue, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_minorLoopSetPointEntry.Setup(_expression.RemoteSetPoint, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_errorBiasEntry.Setup(_expression.ErrorBias, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_wildFlowEntry.Setup(_expression.WildFlow, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_majorLoopTrackFlagEntry.Setup(_expression.OutputTrackFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_majorLoopTrackingValueEntry.Setup(_expression.OutputTrackValue, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_minorLoopSetPointEntry.Setup(_expression.RemoteSetPoint, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_errorBiasEntry.Setup(_expression.ErrorBias, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_wildFlowEntry.Setup(_expression.WildFlow, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
 			// TrackIfTrue false selects Track on False, the same button the designer checks by
 			// default.
@@ -508,8 +507,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
 		private void InitializeAlgorithmTab()
 		{
-			_errorDeadbandEntry.Setup(_expression.ErrorDeadband, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_setPointRampingEntry.Setup(_expression.SetPointRamp, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_errorDeadbandEntry.Setup(_expression.ErrorDeadband, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_setPointRampingEntry.Setup(_expression.SetPointRamp, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 			_errorDeadBandInitialValEntry.Setup(_expression.ErrorDeadbandInitValue);
 			_errorDeadBandGainRatio.Setup(_expression.ErrorDeadbandGainRatio);
 			_derivativeSmoothing.Setup(_expression.SmoothingFactor);
@@ -534,10 +533,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 			// With no matching case, Hold Current Value, the designer default, stays checked.
 			switch (_expression.SetPointInManual)
 			{
-				case CPIDExpression.SPInManuals.TrackValue:
+				case CPIDExpression.SPInManuals.TrackPV:
 					_trackSPInManualButton.Checked = true;
 					break;
-				case CPIDExpression.SPInManuals.HoldValue:
+				case CPIDExpression.SPInManuals.HoldCurrent:
 					_holdSPInManualButton.Checked = true;
 					break;
 			}
@@ -545,26 +544,26 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 			// With no matching case, Based on Error, the designer default, stays checked.
 			switch (_expression.ProportionalMode)
 			{
-				case CPIDExpression.ProportionalModes.Error:
+				case CPIDExpression.ProportionalModes.BasedOnError:
 					_pTermBasedOnErrorButton.Checked = true;
 					break;
-				case CPIDExpression.ProportionalModes.ProcessVariable:
+				case CPIDExpression.ProportionalModes.BasedOnPV:
 					_pTermBasedOnPVButton.Checked = true;
 					break;
-				case CPIDExpression.ProportionalModes.ProcessErrorSq:
+				case CPIDExpression.ProportionalModes.ErrorDeadBand:
 					_pTermBasedOnDeadBandButton.Checked = true;
 					break;
-				case CPIDExpression.ProportionalModes.PVErrorSQ:
+				case CPIDExpression.ProportionalModes.ErrorSquared:
 					_pTermBasedOnErrorSq.Checked = true;
 					break;
 			}
 
 			switch (_expression.DerivativeMode)
 			{
-				case CPIDExpression.DerivativeModes.PV:
+				case CPIDExpression.DerivativeModes.BasedOnError:
 					_dDTermBasedOnError.Checked = true;
 					break;
-				case CPIDExpression.DerivativeModes.SetPoint:
+				case CPIDExpression.DerivativeModes.BasedOnPV:
 					_dTermBasedOnPV.Checked = true;
 					break;
 			}
@@ -572,13 +571,13 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
 		private void InitializeLimitsTab()
 		{
-			_outputImposeLowerLimitFlagEntry.Setup(_expression.ImposeLowerLimitFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_outputImposeUpperLimitFlagEntry.Setup(_expression.ImposeUpperLimitFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_outputLowerLimitEntry.Setup(_expression.LowerLimit, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_outputUpperLimitEntry.Setup(_expression.UpperLimit, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_externalResetEntry.Setup(_expression.ExternalReset, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_outputIhnibitIncreaseFlagEntry.Setup(_expression.InhibitOutputIncreaseFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
-			_outputInhibitDecreasesFlagEntry.Setup(_expression.InhibitOutputDecreaseFlag, DataEntryType.BlockDirectRef, _chartID, DataItemFilter.AllExcDesc, FieldFilter.None);
+			_outputImposeLowerLimitFlagEntry.Setup(_expression.ImposeLowerLimitFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_outputImposeUpperLimitFlagEntry.Setup(_expression.ImposeUpperLimitFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_outputLowerLimitEntry.Setup(_expression.LowerLimit, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_outputUpperLimitEntry.Setup(_expression.UpperLimit, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_externalResetEntry.Setup(_expression.ExternalReset, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_outputIhnibitIncreaseFlagEntry.Setup(_expression.InhibitOutputIncreaseFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+			_outputInhibitDecreasesFlagEntry.Setup(_expression.InhibitOutputDecreaseFlag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 		}
 
 		#region event handler
@@ -694,7 +693,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		{
 			// On failure the dialog stays open with all edits intact. The message shown is the
 			// next one dequeued from the block's ErrorQueue.
-			if (!_expression.Validate(ValidateMode.ValidateDisplayErrors))
+			if (!_expression.Validate(ValidateMode.Verify))
 			{
 				ShowValidationMessage f;
 				f = new ShowValidationMessage(k.BlockTitle[_block.Type], _block.ErrorQueue.Dequeue());

@@ -50,7 +50,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 			// PathItemRef
 			_pathItemEntry.ItemChanged_Event += PathItemChanged;
 			_pathItemEntry.Setup(DataItemType.String,
-				DataEntryType.Write, _chartID, DataItemFilter.None);
+				DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.None);
 
 			btnBrowseForPath.Enabled = false;
 			btnBrowseForPath.Visible = false;
@@ -58,15 +58,15 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 			// ArgsItemRef
 			_argsItemEntry.ItemChanged_Event += ArgsItemChanged;
 			_argsItemEntry.Setup(DataItemType.String,
-				DataEntryType.Write, _chartID, DataItemFilter.None);
+				DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.None);
 
 			btnBrowseForFile.Enabled = false;
 			btnBrowseForFile.Visible = false;
 
 			// ErrorItemRef
 			_errorItemEntry.ItemChanged_Event += ChangedHandler;
-			_errorItemEntry.Setup(DataItemType.Primitive,
-				DataEntryType.ReadOnly, _chartID, DataItemFilter.None);
+			_errorItemEntry.Setup(DataItemType.Number,
+				DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.None);
 		}
 
 		void InitializeExpression() {
@@ -86,17 +86,17 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 			if(_expression.PathItemRef.IsConstRef) {
 				radioPathConstant.Checked = true;
 				_pathItemEntry.Setup(_expression.PathItemRef,
-					DataEntryType.Read, 0, DataItemFilter.ConstantMask);
+					DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.ByteConst | DataItemFilter.AsciiConst | DataItemFilter.FloatConst | DataItemFilter.IntegerConst | DataItemFilter.StringConst);
 			}
 			else if(_expression.PathItemRef.RootType == DataItemType.String) {
 				radioPathString.Checked = true;
 				_pathItemEntry.Setup(_expression.PathItemRef,
-					DataEntryType.ReadWrite, _chartID, DataItemFilter.None);
+					DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.None);
 			}
 			else {
 				radioPathArray.Checked = true;
 				_pathItemEntry.Setup(_expression.PathItemRef,
-					DataEntryType.ReadWrite, _chartID, DataItemFilter.None);
+					DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.None);
 			}
 			#endregion
 
@@ -107,23 +107,23 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 			if(_expression.ArgsItemRef.IsConstRef) {
 				radioArgsConstant.Checked = true;
 				_argsItemEntry.Setup(_expression.ArgsItemRef,
-					DataEntryType.Read, 0, DataItemFilter.ConstantMask);
+					DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.ByteConst | DataItemFilter.AsciiConst | DataItemFilter.FloatConst | DataItemFilter.IntegerConst | DataItemFilter.StringConst);
 			}
 			else if(_expression.ArgsItemRef.RootType == DataItemType.String) {
 				radioArgsString.Checked = true;
 				_argsItemEntry.Setup(_expression.ArgsItemRef,
-					DataEntryType.ReadWrite, _chartID, DataItemFilter.None);
+					DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.None);
 			}
 			else {
 				radioArgsArray.Checked = true;
 				_argsItemEntry.Setup(_expression.ArgsItemRef,
-					DataEntryType.ReadWrite, _chartID, DataItemFilter.None);
+					DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.None);
 			}
 			#endregion
 
 			#region ErrorItemRef
 			_errorItemEntry.Setup((CItemRef)_expression.ErrorItemRef,
-				DataEntryType.Write, _chartID, DataItemFilter.None);
+				DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.None);
 			#endregion
 
 			#region ProcessParams
@@ -152,7 +152,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 			_expression.ArgsItemRef = _argsItemEntry.ItemRef;
 
 			// On failure the dialog stays open and the first queued error of the block is shown.
-			if(!_expression.Validate(ValidateMode.Error)) {
+			if(!_expression.Validate(ValidateMode.Verify)) {
 				var dlg = new Common_Controls.ShowValidationMessage(
 					k.BlockTitle[_block.Type], _block.ErrorQueue.Dequeue());
 				dlg.ShowDialog();
@@ -197,8 +197,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 			// The old selection is dropped so a ref of the previous kind does not carry over.
 			_pathItemEntry.Clear();
 			_expression.PathItemRef = new CDataItemRef();
-			_pathItemEntry.Setup(DataItemType.String, DataEntryType.Write,
-				0, DataItemFilter.Modifiable);
+			_pathItemEntry.Setup(DataItemType.String, DataEntryType.TagOrDI | DataEntryType.Browse,
+				0, DataItemFilter.All);
 
 			btnBrowseForPath.Enabled = false;
 			btnBrowseForPath.Visible = false;
@@ -214,8 +214,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 
 			_pathItemEntry.Clear();
 			_expression.PathItemRef = new CDataItemRef();
-			_pathItemEntry.Setup(DataItemType.String, DataEntryType.Write, 0,
-				DataItemFilter.Modifiable);
+			_pathItemEntry.Setup(DataItemType.String, DataEntryType.TagOrDI | DataEntryType.Browse, 0,
+				DataItemFilter.All);
 
 			btnBrowseForPath.Enabled = false;
 			btnBrowseForPath.Visible = false;
@@ -231,9 +231,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 
 			_pathItemEntry.Clear();
 			// This starts an empty constant string that the Browse button fills in.
-			_expression.PathItemRef = new CConstItemRef(DataItemType.ConstString);
+			_expression.PathItemRef = new CConstItemRef(DataItemType.StringConst);
 			_pathItemEntry.Setup(_expression.PathItemRef,
-				DataEntryType.Read, 0, DataItemFilter.ConstantMask);
+				DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.ByteConst | DataItemFilter.AsciiConst | DataItemFilter.FloatConst | DataItemFilter.IntegerConst | DataItemFilter.StringConst);
 
 			btnBrowseForPath.Enabled = true;
 			btnBrowseForPath.Visible = true;
@@ -251,8 +251,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 
 			_argsItemEntry.Clear();
 			_expression.PathItemRef = new CDataItemRef();
-			_argsItemEntry.Setup(DataItemType.String, DataEntryType.Write,
-				0, DataItemFilter.Modifiable);
+			_argsItemEntry.Setup(DataItemType.String, DataEntryType.TagOrDI | DataEntryType.Browse,
+				0, DataItemFilter.All);
 
 			btnBrowseForFile.Enabled = false;
 			btnBrowseForFile.Visible = false;
@@ -268,8 +268,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 
 			_argsItemEntry.Clear();
 			_expression.PathItemRef = new CDataItemRef();
-			_argsItemEntry.Setup(DataItemType.String, DataEntryType.Write,
-				0, DataItemFilter.Modifiable);
+			_argsItemEntry.Setup(DataItemType.String, DataEntryType.TagOrDI | DataEntryType.Browse,
+				0, DataItemFilter.All);
 
 			btnBrowseForFile.Enabled = false;
 			btnBrowseForFile.Visible = false;
@@ -284,9 +284,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 				return;
 
 			_argsItemEntry.Clear();
-			_expression.ArgsItemRef = new CConstItemRef(DataItemType.ConstString);
+			_expression.ArgsItemRef = new CConstItemRef(DataItemType.StringConst);
 			_argsItemEntry.Setup(_expression.ArgsItemRef,
-				DataEntryType.Read, 0, DataItemFilter.ConstantMask);
+				DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.ByteConst | DataItemFilter.AsciiConst | DataItemFilter.FloatConst | DataItemFilter.IntegerConst | DataItemFilter.StringConst);
 
 			btnBrowseForFile.Enabled = true;
 			btnBrowseForFile.Visible = true;
@@ -309,7 +309,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 				var str = "|~" + openFile.FileName + "~|";
 				_expression.PathItemRef = new CConstItemRef(str);
 
-				_pathItemEntry.Setup(_expression.PathItemRef, DataEntryType.Read,
+				_pathItemEntry.Setup(_expression.PathItemRef, DataEntryType.TagOrDI | DataEntryType.Browse,
 					_chartID, DataItemFilter.None);
 			}
 		}
@@ -330,7 +330,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 				var str = "|~\"" + openFile.FileName + "\"~|";
 				_expression.ArgsItemRef = new CConstItemRef(str);
 
-				_argsItemEntry.Setup(_expression.ArgsItemRef, DataEntryType.Read,
+				_argsItemEntry.Setup(_expression.ArgsItemRef, DataEntryType.TagOrDI | DataEntryType.Browse,
 					_chartID, DataItemFilter.None);
 			}
 		}
@@ -363,7 +363,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 			// The flags are rebuilt from scratch on every change, so clearing every row leaves
 			// None.
 			_expression.ProcessParams = 
-				(CRunExpression.RunFlags)(int)CRunExpression.RunFlags.None;
+				(CRunExpression.RunFlags)(int)CRunExpression.RunFlags.RT_PROC_UNDEF;
 
 			uint params1 = 0;
 			// Selected rows are ORed together; rows 1 and 5 give entries 1 and 5 of _runFlagsList
@@ -387,20 +387,20 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
 
 		// Flag values for the "Parameters" control:
 		List<uint> _runFlagsList = new List<uint> {
-			(uint)CRunExpression.RunFlags.CreateDefaultErrorMode,
-			(uint)CRunExpression.RunFlags.CreateNewConsole,
-			(uint)CRunExpression.RunFlags.CreateNewProcessGroup,
-			(uint)CRunExpression.RunFlags.CreateSeparateWow_VDM,
-			(uint)CRunExpression.RunFlags.CreateSharedWow_VDM,
-			(uint)CRunExpression.RunFlags.CreateSuspended,
-			(uint)CRunExpression.RunFlags.CreateUnicodeEnvironment,
-			(uint)CRunExpression.RunFlags.DebugOnlyThisProcess,
-			(uint)CRunExpression.RunFlags.DebugProcess,
-			(uint)CRunExpression.RunFlags.DetachedProcess,
-			(uint)CRunExpression.RunFlags.HighPriorityClass,
-			(uint)CRunExpression.RunFlags.IdlePriorityClass,
-			(uint)CRunExpression.RunFlags.NormalPriorityClass,
-			(uint)CRunExpression.RunFlags.RealtimePriorityClass
+			(uint)CRunExpression.RunFlags.CREATE_DEFAULT_ERROR_MODE,
+			(uint)CRunExpression.RunFlags.CREATE_NEW_CONSOLE,
+			(uint)CRunExpression.RunFlags.CREATE_NEW_PROCESS_GROUP,
+			(uint)CRunExpression.RunFlags.CREATE_SEPARATE_WOW_VDM,
+			(uint)CRunExpression.RunFlags.CREATE_SHARED_WOW_VDM,
+			(uint)CRunExpression.RunFlags.CREATE_SUSPENDED,
+			(uint)CRunExpression.RunFlags.CREATE_UNICODE_ENVIRONMENT,
+			(uint)CRunExpression.RunFlags.DEBUG_ONLY_THIS_PROCESS,
+			(uint)CRunExpression.RunFlags.DEBUG_PROCESS,
+			(uint)CRunExpression.RunFlags.DETACHED_PROCESS,
+			(uint)CRunExpression.RunFlags.HIGH_PRIORITY_CLASS,
+			(uint)CRunExpression.RunFlags.IDLE_PRIORITY_CLASS,
+			(uint)CRunExpression.RunFlags.NORMAL_PRIORITY_CLASS,
+			(uint)CRunExpression.RunFlags.REALTIME_PRIORITY_CLASS
 		};
 		#endregion
 	}

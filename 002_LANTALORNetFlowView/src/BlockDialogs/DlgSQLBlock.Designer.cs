@@ -89,7 +89,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             this.lblDataSource = new System.Windows.Forms.Label();
             this.lblName = new System.Windows.Forms.Label();
             this.tabProperties = new System.Windows.Forms.TabPage();
-            this.PropertiesControl = new LANTALOR.Net.FlowView.PropertiesControl();
+            this.PropertiesControl = new LANTALOR.Net.FlowView.BlockDialogs.PropertiesControl();
             this.btnValidate = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();

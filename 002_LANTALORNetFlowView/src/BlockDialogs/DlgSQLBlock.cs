@@ -147,21 +147,21 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         diEntryResultNumber.ItemChanged_Event += RetNumberItemChangedCallback;
         diEntryResultString.ItemChanged_Event += RetStringItemChangedCallback;
         diSelectIndex.ItemChanged_Event += SelectIndexItemChangedCallback;
-        diSelectIndex.Setup(DataItemType.Numeric, DataEntryType.Filtered, 0, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
+        diSelectIndex.Setup(DataItemType.Number, DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.All, FieldFilter.None);
         diWhereIndex.ItemChanged_Event += WhereIndexItemChangedCallback;
-        diWhereIndex.Setup(DataItemType.Numeric, DataEntryType.Filtered, 0, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
+        diWhereIndex.Setup(DataItemType.Number, DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.All, FieldFilter.None);
 
         //Set up Static properties
-        diEntryInProcessFlag.Setup(DataItemType.Boolean, DataEntryType.Filtered, _chartID, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
-        diEntryResultNumber.Setup(DataItemType.Numeric, DataEntryType.Filtered, _chartID, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
-        diEntryResultString.Setup(DataItemType.String, DataEntryType.Filtered, _chartID, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
+        diEntryInProcessFlag.Setup(DataItemType.Flag, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+        diEntryResultNumber.Setup(DataItemType.Number, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
+        diEntryResultString.Setup(DataItemType.String, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
         // set button tags
-        radioSelectQuery.Tag = SqlQueryType.SELECT;
-        radioInsertQuery.Tag = SqlQueryType.INSERT;
-        radioUpdateQuery.Tag = SqlQueryType.UPDATE;
-        radioDeleteQuery.Tag = SqlQueryType.DELETE;
-        radioFreeFormQuery.Tag = SqlQueryType.FREEFORM;
+        radioSelectQuery.Tag = SqlQueryType.Select;
+        radioInsertQuery.Tag = SqlQueryType.Insert;
+        radioUpdateQuery.Tag = SqlQueryType.Update;
+        radioDeleteQuery.Tag = SqlQueryType.Delete;
+        radioFreeFormQuery.Tag = SqlQueryType.FreeForm;
 
         ///set gridMapping column widths
         var width = (gridMapping.Width - 115); //subtract the width of the type column and indexcolumn
@@ -201,23 +201,23 @@ public partial class DlgSQLBlock : DlgBlockEditBase
     private void InitializeExpression()
     {
         _retFlagRef = _expression.RetFlagOID == null ? null : new CDataItemRef(_expression.RetFlagOID, null);
-        diEntryInProcessFlag.Setup(_retFlagRef, DataEntryType.Filtered, _chartID, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
+        diEntryInProcessFlag.Setup(_retFlagRef, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
         _retNumberRef = _expression.RetNumberOID == null ? null : new CDataItemRef(_expression.RetNumberOID, null);
-        diEntryResultNumber.Setup(_retNumberRef, DataEntryType.Filtered, _chartID, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
+        diEntryResultNumber.Setup(_retNumberRef, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
         _retStringRef = _expression.RetStringOID == null ? null : new CDataItemRef(_expression.RetStringOID, null);
-        diEntryResultString.Setup(_retStringRef, DataEntryType.Filtered, _chartID, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
+        diEntryResultString.Setup(_retStringRef, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
         _selectIndexRef = _expression.SelectIndexOID == null ? null : new CDataItemRef(_expression.SelectIndexOID, null);
-        diSelectIndex.Setup(_selectIndexRef, DataEntryType.Filtered, _chartID, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
+        diSelectIndex.Setup(_selectIndexRef, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
         _whereIndexRef = _expression.WhereIndexOID == null ? null : new CDataItemRef(_expression.WhereIndexOID, null);
-        diWhereIndex.Setup(_whereIndexRef, DataEntryType.Filtered, _chartID, DataItemFilter.Function_Constant_Exp, FieldFilter.None);
+        diWhereIndex.Setup(_whereIndexRef, DataEntryType.TagOrDI | DataEntryType.Browse, _chartID, DataItemFilter.All, FieldFilter.None);
 
         // NONE has no entry in _queryTypeButtonMap. Replacing it here guarantees the lookup below
         // finds a button.
-        if (_query.QueryType == SqlQueryType.NONE)
+        if (_query.QueryType == SqlQueryType.None)
         {
             //first time through
             txtQueryName.Text = _diQuery.Tagname;
@@ -226,17 +226,17 @@ public partial class DlgSQLBlock : DlgBlockEditBase
             radioSelectQuery.Checked = true;
             cbxSelectType.SelectedIndex = 0;
             cbxSelectType.Enabled = true;
-            _query.QueryType = SqlQueryType.SELECT;
+            _query.QueryType = SqlQueryType.Select;
             _query.SelectType = (SqlSelectType)cbxSelectType.SelectedIndex;
         }
 
         txtQueryName.Text = _query.Name;
         _queryTypeButtonMap[_query.QueryType].Checked = true;
-        cbxSelectType.Enabled = _query.QueryType == SqlQueryType.SELECT;
+        cbxSelectType.Enabled = _query.QueryType == SqlQueryType.Select;
         // SqlSelectType values are cast to and from combo indices, so the enum must follow the
         // eight combo items in order.
         if (cbxSelectType.Enabled) cbxSelectType.SelectedIndex = (int)_query.SelectType;
-        textSqlStatement.Text = _query.GetQueryString(SqlQuery.StringOptions.None);
+        textSqlStatement.Text = _query.GetQueryString(SqlQuery.StringOptions.ForDisplay);
         textConnectionString.Text = _query.GetConnectDisplayString();
         txtDataSource.Text = _provider.DataSource ?? "";
 
@@ -265,7 +265,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
 
     private void FillMappingGrid()
     {
-        _mappingItems = _query.GetParams(SqlItemType.SELECT);
+        _mappingItems = _query.GetParams(SqlItemType.Select);
 
         var rows = new List<DataGridViewRow>();
         foreach (var param in _mappingItems)
@@ -280,7 +280,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
     
     private void FillWhereGrid()
     {
-        _whereItems = _query.GetParams(SqlItemType.WHERE);
+        _whereItems = _query.GetParams(SqlItemType.Where);
 
         var rows = new List<DataGridViewRow>();
         for (var i = 0; i < _whereItems.Count; i ++)
@@ -305,7 +305,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
 
     private void FillOrderGrid()
     {
-        _orderItems = _query.GetParams(SqlItemType.ORDER);
+        _orderItems = _query.GetParams(SqlItemType.Order);
 
         var rows = new List<DataGridViewRow>();
 
@@ -369,6 +369,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
 
     private void btnCancel_Click(object sender, EventArgs e)
     {
+        RestoreProperties(_block);
         DialogResult = DialogResult.Cancel;
         Close();
     }
@@ -507,7 +508,11 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         _dbCon = new dbCon(_provider);
         // A connection that failed to open stays assigned but closed. The check above then retries
         // on the next call.
-        if (!_dbCon.ConnectionOpen) return false;
+        if (!_dbCon.ConnectionOpen)
+        {
+            lblConnected.Text = "Not Connected";
+            return false;
+        }
 
         //change status indicator
         lblConnected.Text = "Connected!";
@@ -560,20 +565,20 @@ public partial class DlgSQLBlock : DlgBlockEditBase
 
         switch (_query.QueryType)
         {
-            case SqlQueryType.SELECT:
-                tempParam = new SqlParam(SqlItemType.SELECT);
+            case SqlQueryType.Select:
+                tempParam = new SqlParam(SqlItemType.Select);
                 itemType = DbFieldSelector.ItemType.Select;
                 break;
-            case SqlQueryType.INSERT:
-                tempParam = new SqlParam(SqlItemType.SELECT);
+            case SqlQueryType.Insert:
+                tempParam = new SqlParam(SqlItemType.Select);
                 itemType = DbFieldSelector.ItemType.Insert;
                 break;
-            case SqlQueryType.UPDATE:
-                tempParam = new SqlParam(SqlItemType.SELECT);
+            case SqlQueryType.Update:
+                tempParam = new SqlParam(SqlItemType.Select);
                 itemType = DbFieldSelector.ItemType.Update;
                 break;
-            case SqlQueryType.DELETE:
-                tempParam = new SqlParam(SqlItemType.FROMTABLE);
+            case SqlQueryType.Delete:
+                tempParam = new SqlParam(SqlItemType.From);
                 itemType = DbFieldSelector.ItemType.From;
                 break;
             default:
@@ -653,7 +658,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         }
         
         //Initialize a datagridparam for selecting field
-        SqlParam tempParam = new SqlParam(SqlItemType.WHERE);
+        SqlParam tempParam = new SqlParam(SqlItemType.Where);
 
         bool newRow = e.RowIndex == gridWhere.Rows.Count - 1;
 
@@ -780,7 +785,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         }
 
         //Initialize a SqlParamfor selecting field
-        SqlParam tempParam = new SqlParam(SqlItemType.ORDER);
+        SqlParam tempParam = new SqlParam(SqlItemType.Order);
 
         bool newRow = e.RowIndex == gridOrder.Rows.Count - 1;
 
@@ -789,7 +794,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
             //this isn't a new row so populate int existing values
             tempParam.Table = _orderItems[e.RowIndex].Table;
             tempParam.Column = _orderItems[e.RowIndex].Column;
-            tempParam.Modifier = SqlModifier.Columns;
+            tempParam.Modifier = SqlModifier.ASC;
         }
 
         DbFieldSelector dlgSelector = new(DbFieldSelector.ItemType.Order, _availableTables, _dbCon);
@@ -907,8 +912,8 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         cbxSelectType.Enabled = true;
 
         _query.ClearQuery();
-        _query.QueryType = SqlQueryType.SELECT;
-        _query.SelectType = SqlSelectType.All;
+        _query.QueryType = SqlQueryType.Select;
+        _query.SelectType = SqlSelectType.Single;
 
         //reset lists
         _mappingItems.Clear();
@@ -919,7 +924,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
     private void EnableTabs(SqlQueryType queryType)
     {
         // DELETE has no field mapping, so the grid is replaced by a fixed statement text.
-        if( queryType == SqlQueryType.DELETE)
+        if( queryType == SqlQueryType.Delete)
         {
             tabMapping.Enabled = false;
             gridMapping.Visible = false;            
@@ -941,7 +946,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
             lblSelectIndex.Visible = true;
         }
         // INSERT has no WHERE clause; only SELECT uses ORDER BY.
-        if( queryType == SqlQueryType.INSERT)
+        if( queryType == SqlQueryType.Insert)
         {
             tabWhere.Enabled = false;
             gridWhere.Visible = false;
@@ -957,7 +962,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
             txtWhereGrid.Visible = false;
             diWhereIndex.Visible = true;
         }
-        if( queryType == SqlQueryType.SELECT)
+        if( queryType == SqlQueryType.Select)
         {
             tabOrder.Enabled = true;
             gridOrder.Visible = true;
@@ -979,11 +984,11 @@ public partial class DlgSQLBlock : DlgBlockEditBase
     {
         _queryTypeButtonMap = new Dictionary<SqlQueryType, RadioButton>
         {
-            { SqlQueryType.INSERT, radioInsertQuery },
-            { SqlQueryType.UPDATE, radioUpdateQuery },
-            { SqlQueryType.DELETE, radioDeleteQuery },
-            { SqlQueryType.SELECT, radioSelectQuery },
-            { SqlQueryType.FREEFORM, radioFreeFormQuery },
+            { SqlQueryType.Insert, radioInsertQuery },
+            { SqlQueryType.Update, radioUpdateQuery },
+            { SqlQueryType.Delete, radioDeleteQuery },
+            { SqlQueryType.Select, radioSelectQuery },
+            { SqlQueryType.FreeForm, radioFreeFormQuery },
         };
     }
     #endregion
@@ -998,7 +1003,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
     private void chkListTables_Click(object sender, ItemCheckEventArgs e)
     {
         var item = (string)chkListTables.Items[e.Index];
-        if (_query.QueryType != SqlQueryType.SELECT)
+        if (_query.QueryType != SqlQueryType.Select)
         {
             if ((e.NewValue == CheckState.Checked) && (_availableTables.Count == 1))
             {
@@ -1027,7 +1032,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         // sequence 0.
         _fromItems.Clear();
         foreach (var table in _availableTables)
-            _fromItems.Add(new SqlParam(SqlItemType.FROMTABLE, 0, table));
+            _fromItems.Add(new SqlParam(SqlItemType.From, 0, table));
         _availableTables.Sort();
     }
 

@@ -45,7 +45,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       _expression.SetTime(m);
 
       // On failure only the first queued error is shown and the dialog stays open.
-      if (!_expression.Validate(ValidateMode.ForSave))
+      if (!_expression.Validate(ValidateMode.Verify))
       {
         var f = new Common_Controls.ShowValidationMessage(k.BlockTitle[_block.Type], _block.ErrorQueue.Dequeue());
         f.ShowDialog();

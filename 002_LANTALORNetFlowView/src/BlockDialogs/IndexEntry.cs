@@ -199,7 +199,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 			_ignoreLeave = true;
 			DataItemLookup findDataitem = new DataItemLookup(_dataWorks);
 			findDataitem.LookupDoneEvent += new DataItemLookup.LookupDoneHandler(DataItemLookup_Callback);
-			findDataitem.Setup(_browseType, DataItemFilter.StringLiteral, false, _chartID);
+			findDataitem.Setup(_browseType, DataItemFilter.StringConst, false, _chartID);
 			// pt minus Location is the screen position of this form's client origin. The lookup
 			// opens 21 pixels below that point and as wide as the text box.
 			Point pt = this.PointToScreen(this.Location);

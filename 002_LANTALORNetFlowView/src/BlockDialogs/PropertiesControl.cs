@@ -173,12 +173,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     errorDlg.ShowDialog();
                 }
                 connection.DestBlock = _block.Flowchart.SecondaryBlock;
-                connection.DestAnchor = LANTALOR.Net.Utilities.Anchor.Top;
+                connection.DestAnchor = LANTALOR.Net.Utilities.Anchor.BlockTop;
                 return;
             }
 
             if (text == "") {                               // user has blanked out the block number
-                connection.DestAnchor = LANTALOR.Net.Utilities.Anchor.Top;
+                connection.DestAnchor = LANTALOR.Net.Utilities.Anchor.BlockTop;
                 connection.DestBlock = null;
                 return;
             }
@@ -202,7 +202,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 return;
             }
 
-            connection.DestAnchor = LANTALOR.Net.Utilities.Anchor.Top;
+            connection.DestAnchor = LANTALOR.Net.Utilities.Anchor.BlockTop;
             connection.DestBlock = destBlock;
         }
 

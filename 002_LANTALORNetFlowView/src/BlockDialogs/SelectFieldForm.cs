@@ -36,13 +36,13 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		/// </summary>
 		private Dictionary<string, FieldType> _fieldTypeMap = new Dictionary<string, FieldType>
 		{
-			{"Done",FieldType.Done },
-			{"Enabled",FieldType.Enabled },
-			{"Accumulator",FieldType.Accumulator },
-			{"Preset",FieldType.Preset },
-			{"WriteDone",FieldType.WriteDone },
-			{"ReadDone",FieldType.ReadDone },
-			{"Error",FieldType.Error },
+			{"Done",FieldType.TimerDone },
+			{"Enabled",FieldType.TimerEnable },
+			{"Accumulator",FieldType.TimerAccum },
+			{"Preset",FieldType.TimerPreset },
+			{"WriteDone",FieldType.ComWriteDone },
+			{"ReadDone",FieldType.ComReadDone },
+			{"Error",FieldType.ComError },
 		};
 
 		// ---------------------------------------------------------------------------------------
@@ -56,9 +56,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		// ---------------------------------------------------------------------------------------
 		public void Setup(DataItemType diType, FieldFilter fieldFilter)
 		{
-			// Only Struct and File have fields. Any other type leaves the list empty.
-			App.DebugAssert(diType == DataItemType.Struct 
-				|| diType == DataItemType.File, "");
+			// Only Timer and Comm have fields. Any other type leaves the list empty.
+			App.DebugAssert(diType == DataItemType.Timer 
+				|| diType == DataItemType.Comm, "");
 
 			_diType = diType;
 			_fieldFilter = fieldFilter;
@@ -80,7 +80,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		{
 			switch (_diType)
 			{
-				case DataItemType.Struct:
+				case DataItemType.Timer:
 					// A filter value other than these three leaves the struct list empty.
 					switch (_fieldFilter)
 					{
@@ -91,12 +91,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 							_fieldList.Add("Preset");
 							break;
 
-						case FieldFilter.Done:
+						case FieldFilter.Bit:
 							_fieldList.Add("Done");
 							_fieldList.Add("Enabled");
 							break;
 
-						case FieldFilter.Timer:
+						case FieldFilter.Integer:
 							_fieldList.Add("Accumulator");
 							_fieldList.Add("Preset");
 							break;
@@ -104,7 +104,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
 					break;
 
-				case DataItemType.File:
+				case DataItemType.Comm:
 					_fieldList.Add("ReadDone");
 					_fieldList.Add("WriteDone");
 					_fieldList.Add("Error");

@@ -60,8 +60,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
           ConnectionOpen = false;
         }
       }
-      else
+      else if (Type.GetType("Mono.Runtime") == null)
       {
+        // Under Mono the OleDbConnection constructor throws and its finalizer then ends the
+        // process, so an OLE DB provider stays "Not Connected" there.
         try
         {
           _dbCon = new System.Data.OleDb.OleDbConnection();
@@ -93,7 +95,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       }
       else
       {
-        _dbCon.Dispose();
+        _dbCon?.Dispose();
         _dbCon = null;
       }
     }

@@ -108,7 +108,7 @@ namespace LANTALOR.Net.FlowView.Dialogs
       if (ShowAll)
       {
         // Standard Flowcharts
-        foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.Standard, LANTALOR.Net.Utilities.FCSortOrder.NumericName, false, false))
+        foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.Standard, LANTALOR.Net.Utilities.FCSortOrder.ByOrder, false, false))
         {
           TreeNode node = new TreeNode(fc.Name);
           _node2FC.Add(node, fc);
@@ -120,10 +120,10 @@ namespace LANTALOR.Net.FlowView.Dialogs
       if (ShowAll)
       {
         // ABC Flowcharts
-        foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.ABC, LANTALOR.Net.Utilities.FCSortOrder.NumericName, true, false))
+        foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.AllCharts, LANTALOR.Net.Utilities.FCSortOrder.ByOrder, true, false))
         {
           // External modules are left out of the alphabetical group.
-          if (fc.Kind == LANTALOR.Net.Utilities.FCKind.External)
+          if (fc.Kind == LANTALOR.Net.Utilities.FCKind.ExtModule)
             continue;
 
           TreeNode node = new TreeNode(fc.Name);
@@ -136,7 +136,7 @@ namespace LANTALOR.Net.FlowView.Dialogs
       if (ShowAll || ShowSubcharts)
       {
         // Subcharts
-        foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.Subchart, LANTALOR.Net.Utilities.FCSortOrder.NumericName, true, true))
+        foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.Subchart, LANTALOR.Net.Utilities.FCSortOrder.ByOrder, true, true))
         {
           TreeNode node = new TreeNode(fc.Name);
           _node2FC.Add(node, fc);
@@ -148,7 +148,7 @@ namespace LANTALOR.Net.FlowView.Dialogs
       if (ShowAll)
       {
         // Unused
-        foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.Unused, LANTALOR.Net.Utilities.FCSortOrder.NameOnly, false, false))
+        foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.Unused, LANTALOR.Net.Utilities.FCSortOrder.ByName, false, false))
         {
           TreeNode node = new TreeNode(fc.Name);
           _node2FC.Add(node, fc);
@@ -180,7 +180,7 @@ namespace LANTALOR.Net.FlowView.Dialogs
     // Used by subcharts compiler to add EFBs and other sunbcharts to subchart input dialog
     public void ShowSubchartsAndEFBs(CFCContainer fcContainer, LANTALOR.Net.Utilities.COID callingChartOID)
     { 
-      foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.Subchart, LANTALOR.Net.Utilities.FCSortOrder.NumericName, true, true))
+      foreach (CFlowchartBase fc in fcContainer.GetSortedList(LANTALOR.Net.Utilities.FCKind.Subchart, LANTALOR.Net.Utilities.FCSortOrder.ByOrder, true, true))
       {
         // Leaves the calling chart out of its own list of choices.
         if (fc.OID == callingChartOID)
@@ -192,7 +192,7 @@ namespace LANTALOR.Net.FlowView.Dialogs
         _nodeSubchart.Nodes.Add(node);
       }
 
-      List<CFlowchartBase> cEFBList = fcContainer.FCList.FindAll(o => o.Kind == LANTALOR.Net.Utilities.FCKind.External);
+      List<CFlowchartBase> cEFBList = fcContainer.FCList.FindAll(o => o.Kind == LANTALOR.Net.Utilities.FCKind.ExtModule);
       List<CExternalModule> castedEFBList = cEFBList.ConvertAll(x => (CExternalModule)x);
       castedEFBList.Sort(CompareEFBName);
 

@@ -32,7 +32,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
         /// Set by the caller before the dialog loads; a non-empty Table makes Load restore that
         /// mapping.
         /// </summary>
-        public SqlParam SqlParam = new SqlParam(SqlItemType.None);
+        public SqlParam SqlParam = new SqlParam(SqlItemType.Select);
 
         public DbFieldSelector(ItemType type, List<string> availableTables, dbCon dbCon)
         {
@@ -76,7 +76,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
                 // the stored item has to be applied after this line.
                 cbxDiType.SelectedItem = di.BaseType.ToString();
                 //Don't change this. Type order concern.
-                diEntry.Setup(diRef, DataEntryType.Real, 0, DataItemFilter.Real, FieldFilter.None);                
+                diEntry.Setup(diRef, DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.Float, FieldFilter.None);                
             }
         }
 
@@ -103,10 +103,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
                     // ItemType.From, or any value outside the five above, ends up here.
                     throw new Exception(@"Invalid item type for mapping tab");
             }
-            // IsValid asks nothing of diEntry for a Variable parameter, so its type list and item
+            // IsValid asks nothing of diEntry for an Order parameter, so its type list and item
             // entry are hidden.
-            diEntry.Visible = !(SqlParam.Type == SqlItemType.Variable);
-            cbxDiType.Visible = !(SqlParam.Type == SqlItemType.Variable);
+            diEntry.Visible = !(SqlParam.Type == SqlItemType.Order);
+            cbxDiType.Visible = !(SqlParam.Type == SqlItemType.Order);
         }
 
         private void FillColumnCombo(string csTable)
@@ -190,17 +190,17 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
         {
             var valid = true;
             valid = valid && SqlParam.Table != "" && SqlParam.Column != "";
-            // A Variable parameter counts as valid even with no table or column; the four types
+            // An Order parameter counts as valid even with no table or column; the four types
             // above also need a chosen data item.
             switch (SqlParam.Type)
             {
-                case SqlItemType.ItemID:
-                case SqlItemType.ItemStr:
-                case SqlItemType.SetExResult:
-                case SqlItemType.Limit:
+                case SqlItemType.Select:
+                case SqlItemType.Where:
+                case SqlItemType.Value:
+                case SqlItemType.Index:
                     valid = valid && diEntry.DataItemRef != null;
                     break;
-                case SqlItemType.Variable:
+                case SqlItemType.Order:
                     valid = true;
                     break;
             }
@@ -238,7 +238,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
             // The combo text must be a DataItemType name or Enum.Parse throws. Setup runs on every
             // type change, which is why Load applies the stored item after setting this combo.
             var diType = (DataItemType)Enum.Parse(typeof(DataItemType), (string)cbxDiType.SelectedItem);
-            diEntry.Setup(diType, DataEntryType.Real, 0, DataItemFilter.Real, FieldFilter.None);
+            diEntry.Setup(diType, DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.Float, FieldFilter.None);
         }
         #endregion
     }

@@ -211,15 +211,10 @@ namespace LANTALOR.Net.Utilities
         public void AddDataSetRecord(COID setOID, COID diOID)
         {
             // These types of data items are not cross-referenced
-            if (((diOID.BaseType == DataItemType.Real)
-                || (diOID.BaseType == DataItemType.Integer)
+            if ((diOID.BaseType == DataItemType.FloatConst)
+                || (diOID.BaseType == DataItemType.IntegerConst)
                 || (diOID.BaseType == DataItemType.Byte)
-                || (diOID.BaseType == DataItemType.Bit)
-
-                || (diOID.BaseType == DataItemType.SISOIndicator)
-                || (diOID.BaseType == DataItemType.TimerIndicator))
-
-                || (diOID.BaseType == DataItemType.OPCCustom))
+                || (diOID.BaseType == DataItemType.BitConst))
                 return;
 
             DataSets.LantalorXref.CrossReferenceRow row = _xRefTable.NewCrossReferenceRow();

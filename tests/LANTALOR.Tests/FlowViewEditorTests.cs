@@ -1,0 +1,476 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LANTALOR.Net.FlowView;
+using LANTALOR.Net.FlowView.BlockDialogs;
+using LANTALOR.Net.DataWorks;
+using LANTALOR.Net.FlowWorks;
+using LANTALOR.Net.Project;
+using LANTALOR.Net.Utilities;
+using Xunit;
+
+namespace LANTALOR.Tests
+{
+    /// <summary>
+    /// The chart editor (FrmFlowChartEditor) in the FlowView window (FrmFlowView), driven as the
+    /// Project Center drives FlowView and with the editor's own mouse handlers, under Xvfb. Modal
+    /// windows the product opens are closed by a timer on the UI thread and their texts returned.
+    /// </summary>
+    public class FlowViewEditorTests : IDisposable
+    {
+        private readonly string _root;
+        private CProject _project;
+        private FrmFlowView _flowView;
+
+        public FlowViewEditorTests()
+        {
+            // The test's own licence context skips the product configuration check; the limits
+            // are set on App.Product (DESIGN.md).
+            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+            SetLimit("MaxNumberRows", 200);
+            SetLimit("MaxNumberCols", 40);
+            SetLimit("MaxBlocksPerProject", 10000);
+            SetLimit("MaxBlocksPerChart", 2000);
+            SetLimit("MaxNumberFlowcharts", 256);
+            SetLimit("BlockSeed", 1);
+            SetLimit("BlockIncrement", 1);
+            _root = Path.Combine(Path.GetTempPath(), "flowview-editor-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_root);
+        }
+
+        public void Dispose()
+        {
+            _project?.Close();
+            Directory.Delete(_root, true);
+        }
+
+        #region Editor (issue 9)
+
+        [Fact]
+        public void TwoDroppedBlocks_AreLaidOutIntoTheirCells_AndComeBackThereOnOpen()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 2, 1);
+                Drop(fce, BlockType.Decision, 4, 1);
+                Assert.Equal(BlockType.Calc, fce.Cells[2, 1].Block.Type);
+                Assert.Equal(BlockType.Decision, fce.Cells[4, 1].Block.Type);
+                Assert.True(fce.Cells[2, 1].IsRootCell);
+                // The cell holds the block's inside text, laid out in lines.
+                Assert.NotEmpty(fce.Cells[2, 1].InsideText);
+                Assert.Equal(Squeeze(fce.Cells[2, 1].Block.InsideStrings), Squeeze(fce.Cells[2, 1].InsideText.Select(t => t.Text)));
+
+                COID chart = fce.Flowchart.OID;
+                _flowView.SaveModifiedCharts();
+                _flowView.CloseChart(chart);
+                _flowView.OpenChart(chart, ChartOptions.Slow, ChartVisibility.Visible);
+                fce = _flowView.FCESessions.Single();
+                Assert.Equal(BlockType.Calc, fce.Cells[2, 1].Block.Type);
+                Assert.Equal(BlockType.Decision, fce.Cells[4, 1].Block.Type);
+                // The new chart's start block stays at A1.
+                Assert.Equal(BlockType.Enable, fce.Cells[0, 0].Block.Type);
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void MousePointsOnABlocksEdges_MapToItsAnchors()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Decision, 2, 1);
+                Assert.Equal(Anchor.BlockTop, MouseAnchor(fce, 2, 1, 150, 50));
+                Assert.Equal(Anchor.BlockBottom, MouseAnchor(fce, 2, 1, 150, 250));
+                Assert.Equal(Anchor.BlockRight, MouseAnchor(fce, 2, 1, 250, 150));
+                Assert.Equal(Anchor.BlockLeft, MouseAnchor(fce, 2, 1, 50, 150));
+                Assert.Equal(Anchor.BlockRightBottom, MouseAnchor(fce, 2, 1, 250, 260));
+                // Away from the block the nine cell zones apply.
+                Assert.Equal(Anchor.TopLeft, MouseAnchor(fce, 2, 1, 10, 10));
+                Assert.Equal(Anchor.BottomRight, MouseAnchor(fce, 5, 3, 360, 290));
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void ConnectionToABlockInAnotherRowAndColumn_IsAutoRouted()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                Drop(fce, BlockType.Wait, 4, 2);
+                Connect(fce, 1, 1, 4, 2);
+                CBlockBase calc = fce.Cells[1, 1].Block, wait = fce.Cells[4, 2].Block;
+                Connection outConnection = calc.Connections.OutConnection;
+                Assert.Same(wait, outConnection.DestBlock);
+                Assert.Equal(Anchor.BlockTop, outConnection.DestAnchor);
+                FCEConnector connector = fce.FCEConnectors.Values.Single(c => c.StartCellAddress == new BlockAddress(1, 1));
+                Assert.Equal(Anchor.BottomCenter, connector.FirstSegmentPoint.Anchor);
+                Assert.Equal(new BlockAddress(4, 2), connector.EndCellAddress);
+                Assert.Equal(Anchor.BlockTop, connector.LastSegmentPoint.Anchor);
+                // Every segment is one step long and joins the next.
+                Assert.True(connector.Validate());
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void Paste_RefusesABlockPastTheBlockLimit_WithItsMessage()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                Drop(fce, BlockType.Calc, 2, 1);
+                Select(fce, 1, 1);
+                Menu(fce, "mnuEditCopy_Click");
+                SetLimit("MaxBlocksPerChart", fce.Flowchart.GetHighestBlockNumber() + 1);
+                Menu(fce, "mnuEditPaste_Click");
+                Click(fce, 5, 3, 150, 150);
+                Assert.True(fce.Cells.IsEmpty(5, 3));
+            });
+            Assert.Single(messages);
+            Assert.Contains(string.Format("A flowchart can hold at most {0} blocks.", App.Product.MaxBlocksPerChart), messages[0]);
+        }
+
+        #endregion
+
+        #region Undo and redo (issue 12)
+
+        [Fact]
+        public void DropAndConnect_UndoToTheStateBefore_AndRedoToTheStateAfter()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                Drop(fce, BlockType.Wait, 3, 1);
+                Connect(fce, 1, 1, 3, 1);
+                Assert.Equal(1, fce.FCEConnectors.Count);
+
+                Menu(fce, "mnuEditUnDo_Click");
+                Assert.Empty(fce.FCEConnectors);
+                Assert.Null(fce.Cells[1, 1].Block.Connections.OutConnection.DestBlock);
+                Menu(fce, "mnuEditUnDo_Click");
+                Assert.True(fce.Cells.IsEmpty(3, 1) || fce.Cells[3, 1].Block == null);
+                Assert.Equal(3, fce.Flowchart.BlockList.Count(b => !b.Deleted));
+
+                Menu(fce, "mnuEditReDo_Click");
+                Assert.Equal(BlockType.Wait, fce.Cells[3, 1].Block.Type);
+                Menu(fce, "mnuEditReDo_Click");
+                Assert.Single(fce.FCEConnectors);
+                Assert.Same(fce.Cells[3, 1].Block, fce.Cells[1, 1].Block.Connections.OutConnection.DestBlock);
+                Assert.True(fce.FCEConnectors.Values.Single().Validate());
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void MoveAndPaste_UndoToTheStateBefore_AndRedoToTheStateAfter()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                Select(fce, 1, 1);
+                MoveSelection(fce, 1, 1, 2, 3);
+                Assert.Equal(BlockType.Calc, fce.Cells[2, 3].Block.Type);
+                Assert.True(fce.Cells.IsEmpty(1, 1));
+                Menu(fce, "mnuEditUnDo_Click");
+                Assert.Equal(BlockType.Calc, fce.Cells[1, 1].Block.Type);
+                Assert.True(fce.Cells.IsEmpty(2, 3));
+                Menu(fce, "mnuEditReDo_Click");
+                Assert.Equal(BlockType.Calc, fce.Cells[2, 3].Block.Type);
+                Assert.True(fce.Cells.IsEmpty(1, 1));
+
+                Select(fce, 2, 3);
+                Menu(fce, "mnuEditCopy_Click");
+                Menu(fce, "mnuEditPaste_Click");
+                Click(fce, 5, 0, 150, 150);
+                Assert.Equal(BlockType.Calc, fce.Cells[5, 0].Block.Type);
+                Menu(fce, "mnuEditUnDo_Click");
+                Assert.True(fce.Cells.IsEmpty(5, 0));
+                Menu(fce, "mnuEditReDo_Click");
+                Assert.Equal(BlockType.Calc, fce.Cells[5, 0].Block.Type);
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void RowContentsDeleteAndNoteEdit_UndoToTheStateBefore_AndRedoToTheStateAfter()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 3, 1);
+                Drop(fce, BlockType.Wait, 3, 2);
+                // Row selector ▸ Delete Row Contents (Delete Row itself warns that it clears the
+                // undo buffer).
+                Invoke(fce, "Selection_AddRow", 3);
+                Menu(fce, "mnuRowDeleteContents");
+                Assert.True(fce.Cells.IsEmpty(3, 1) && fce.Cells.IsEmpty(3, 2));
+                Menu(fce, "mnuEditUnDo_Click");
+                Assert.Equal(BlockType.Calc, fce.Cells[3, 1].Block.Type);
+                Assert.Equal(BlockType.Wait, fce.Cells[3, 2].Block.Type);
+                Menu(fce, "mnuEditReDo_Click");
+                Assert.True(fce.Cells.IsEmpty(3, 1) && fce.Cells.IsEmpty(3, 2));
+
+                fce.BlockToolBar_Click(BlockType.Note);
+                Click(fce, 6, 2, 50, 50);
+                CNote note = fce.Flowchart.Notes.Single(n => !n.Deleted);
+                string before = note.Text;
+                AnswerNext<DlgNote>(dialog => { AllControls(dialog).OfType<TextBox>().First().Text = "Pump starts here"; PressButton(dialog, "OK"); });
+                Invoke(fce, "Note_Edit", note.ID);
+                Assert.Equal("Pump starts here", note.Text);
+                Menu(fce, "mnuEditUnDo_Click");
+                Assert.Equal(before, fce.Flowchart.FindNote(note.ID).Text);
+                Menu(fce, "mnuEditReDo_Click");
+                Assert.Equal("Pump starts here", fce.Flowchart.FindNote(note.ID).Text);
+            });
+            Assert.Empty(messages);
+        }
+
+        #endregion
+
+        #region FlowView as the IDE drives it (issue 11)
+
+        [Fact]
+        public void NewChart_TwoBlocksConnected_CalcEditedInItsDialog_SavedClosedAndReopened()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                Drop(fce, BlockType.Decision, 3, 1);
+                Connect(fce, 1, 1, 3, 1);
+
+                CDataItem level = _project.DataWorks.CreateNewDataItem(DataItemType.Register);
+                level.Tagname = "Level";
+                _project.DataWorks.AddDataItem(level);
+                string expression = "Level = Level + 1";
+                AnswerNext<DlgExpressionBlock>(dialog => { Find(dialog, "txtExpression").Text = expression; PressButton(dialog, "OK"); });
+                Select(fce, 1, 1);
+                Invoke(fce, "Block_Edit", EditDialogTab.expression);
+                Assert.True(_flowView.DoChartsNeedSaving());
+
+                COID chart = fce.Flowchart.OID;
+                _flowView.SaveModifiedCharts();
+                Assert.False(_flowView.DoChartsNeedSaving());
+                _flowView.CloseChart(chart);
+                Assert.Empty(_flowView.FCESessions);
+
+                _flowView.OpenChart(chart, ChartOptions.Slow, ChartVisibility.Visible);
+                fce = _flowView.FCESessions.Single();
+                CBlockBase calc = fce.Cells[1, 1].Block, decision = fce.Cells[3, 1].Block;
+                Assert.Equal(BlockType.Calc, calc.Type);
+                Assert.Equal(BlockType.Decision, decision.Type);
+                Assert.Same(decision, calc.Connections.OutConnection.DestBlock);
+                Assert.Single(fce.FCEConnectors);
+                Assert.Contains("Level", calc.ExpressionString);
+                Assert.Contains(fce.Cells[1, 1].InsideText, t => t.Text.Contains("Level"));
+            });
+            Assert.Empty(messages);
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private static void SetLimit(string name, int value)
+        {
+            typeof(ProductPreferences).GetField($"<{name}>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(App.Product, value);
+        }
+
+        /// <summary>
+        /// A new project, FlowView opened on it as the Project Center opens it, and a new standard
+        /// chart opened in FlowView as the Project Center's New Chart does.
+        /// </summary>
+        private FrmFlowChartEditor NewChart()
+        {
+            string path = Path.Combine(_root, "Plant", "Plant.lantalor");
+            CProject.CreateNewProject(path, eProjFlags.None);
+            _project = new CProject(path);
+            Assert.True(_project.Open());
+            _flowView = new FrmFlowView(_project, new[] { "" }, null);
+            _flowView.Initialize();
+            _flowView.StartUp();
+            _flowView.Show();
+            CFlowchart chart = _project.FlowWorks.NewChart(FCKind.Standard);
+            _flowView.OpenChart(chart.OID, ChartOptions.New, ChartVisibility.Visible);
+            FrmFlowChartEditor fce = _flowView.FCESessions.Single();
+            Application.DoEvents();
+            return fce;
+        }
+
+        private static System.Drawing.Point Pixel(FrmFlowChartEditor fce, int row, int col, int dx, int dy)
+        {
+            var zoom = fce.FlowChartContainer.Zoom;
+            float x = (col - fce.FlowChartContainer.HorizontalScrollBar.ColumnValue) * DrawingMetrics.CellSize.Width + dx;
+            float y = (row - fce.FlowChartContainer.VerticalScrollBar.RowValue) * DrawingMetrics.CellSize.Height + dy;
+            return new System.Drawing.Point((int)Math.Ceiling(x * zoom.sx), (int)Math.Ceiling(y * zoom.sy));
+        }
+
+        private static void Move(FrmFlowChartEditor fce, int row, int col, int dx, int dy, MouseButtons button = MouseButtons.None)
+        {
+            var p = Pixel(fce, row, col, dx, dy);
+            Invoke(fce, "Mouse_Move", null, new MouseEventArgs(button, 0, p.X, p.Y, 0));
+        }
+
+        private static void Click(FrmFlowChartEditor fce, int row, int col, int dx, int dy, MouseButtons button = MouseButtons.Left)
+        {
+            Move(fce, row, col, dx, dy);
+            var p = Pixel(fce, row, col, dx, dy);
+            Invoke(fce, "Mouse_Click", null, new MouseEventArgs(button, 1, p.X, p.Y, 0));
+            Application.DoEvents();
+        }
+
+        private static Anchor MouseAnchor(FrmFlowChartEditor fce, int row, int col, int dx, int dy)
+        {
+            Move(fce, row, col, dx, dy);
+            object mouse = typeof(FrmLogicEditorBase).GetField("_mouse", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fce);
+            return (Anchor)mouse.GetType().GetField("Anchor").GetValue(mouse);
+        }
+
+        /// <summary>Picks the block kind on the block toolbar and clicks the cell.</summary>
+        private static void Drop(FrmFlowChartEditor fce, BlockType kind, int row, int col)
+        {
+            fce.BlockToolBar_Click(kind);
+            Click(fce, row, col, 150, 150);
+        }
+
+        /// <summary>Clicks the source block's bottom exit, then the destination block's top.</summary>
+        private static void Connect(FrmFlowChartEditor fce, int fromRow, int fromCol, int toRow, int toCol)
+        {
+            Click(fce, fromRow, fromCol, 150, 250);
+            Click(fce, toRow, toCol, 150, 50);
+        }
+
+        private static void Select(FrmFlowChartEditor fce, int row, int col)
+        {
+            Move(fce, row, col, 150, 150);
+            var p = Pixel(fce, row, col, 150, 150);
+            Invoke(fce, "Mouse_Down", null, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+            Invoke(fce, "Mouse_Up", null, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+        }
+
+        /// <summary>Drags the selected block from one cell to another with the left button.</summary>
+        private static void MoveSelection(FrmFlowChartEditor fce, int fromRow, int fromCol, int toRow, int toCol)
+        {
+            Move(fce, fromRow, fromCol, 150, 150);
+            var from = Pixel(fce, fromRow, fromCol, 150, 150);
+            Invoke(fce, "Mouse_Down", null, new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+            Move(fce, toRow, toCol, 150, 150, MouseButtons.Left);
+            var to = Pixel(fce, toRow, toCol, 150, 150);
+            Invoke(fce, "Mouse_Up", null, new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+            Application.DoEvents();
+        }
+
+        private static void Menu(FrmFlowChartEditor fce, string handler)
+        {
+            Invoke(fce, handler, null, EventArgs.Empty);
+            Application.DoEvents();
+        }
+
+        private static object Invoke(object owner, string method, params object[] args)
+        {
+            MethodInfo m = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(mi => mi.Name == method && mi.GetParameters().Length == args.Length &&
+                             mi.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
+            try { return m.Invoke(owner, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        private static readonly List<Action<Form>> _answers = new List<Action<Form>>();
+
+        /// <summary>The next modal window of type T is answered by the action instead of closed.</summary>
+        private static void AnswerNext<T>(Action<T> answer) where T : Form
+        {
+            _answers.Add(f => answer((T)f));
+        }
+
+        /// <summary>
+        /// Runs the body on an STA thread with a message loop. A timer answers the dialogs the test
+        /// expects (AnswerNext) and closes every other modal window, whose text ("title: texts of its
+        /// controls") is returned.
+        /// </summary>
+        private List<string> RunUI(Action body)
+        {
+            var shown = new List<string>();
+            Exception failure = null;
+            _answers.Clear();
+            var thread = new Thread(() =>
+            {
+                using (var watchdog = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    watchdog.Tick += (s, e) =>
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                        {
+                            if (_answers.Count > 0 && (f is DlgNote || f is DlgExpressionBlock))
+                            {
+                                Action<Form> answer = _answers[0];
+                                _answers.RemoveAt(0);
+                                answer(f);
+                                continue;
+                            }
+                            shown.Add(f.Text + ": " + string.Join(" ", AllControls(f).Select(c => c.Text).Concat(MessageText(f)).Where(t => !string.IsNullOrEmpty(t))));
+                            f.Close();
+                        }
+                    };
+                    watchdog.Start();
+                    try { body(); }
+                    catch (Exception exc) { failure = exc; }
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failure != null) throw new Exception("UI thread: " + failure + Environment.NewLine + "Windows: " + string.Join(" | ", shown), failure);
+            return shown;
+        }
+
+        /// <summary>Mono's message box draws its text itself; it is read from the form's fields.</summary>
+        private static IEnumerable<string> MessageText(Form f)
+        {
+            if (!f.GetType().Name.Contains("MessageBox")) return Enumerable.Empty<string>();
+            return f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Where(fi => fi.FieldType == typeof(string)).Select(fi => (string)fi.GetValue(f));
+        }
+
+        private static string Squeeze(IEnumerable<string> lines)
+        {
+            return new string(string.Concat(lines).Where(c => !char.IsWhiteSpace(c)).ToArray());
+        }
+
+        private static void PressButton(Control parent, string text)
+        {
+            AllControls(parent).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in AllControls(c)) yield return child;
+            }
+        }
+
+        private static Control Find(Control parent, string name)
+        {
+            return AllControls(parent).First(c => c.Name == name);
+        }
+
+        #endregion
+    }
+}

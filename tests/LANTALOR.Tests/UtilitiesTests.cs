@@ -1,0 +1,254 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using LANTALOR.Net.FlowWorks;
+using LANTALOR.Net.Utilities;
+using LANTALOR.Net.Utilities.DataSets;
+using Xunit;
+
+namespace LANTALOR.Tests
+{
+    /// <summary>
+    /// Part 009: App's start-up, the route tables, the packed ids, k's tables and the preference files.
+    /// </summary>
+    public class UtilitiesTests
+    {
+        /// <summary>
+        /// The test's own licence context skips the product configuration message (DESIGN.md); it
+        /// must be set before App is first touched.
+        /// </summary>
+        static void StartApp()
+        {
+            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+            RuntimeHelpers.RunClassConstructor(typeof(App).TypeHandle);
+        }
+
+        static string TempCopy(string supportFile)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "utilities-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(App.SupportDir, supportFile), Path.Combine(dir, supportFile));
+            return dir;
+        }
+
+        #region App start-up
+
+        [Fact]
+        public void AppStartUp_RunsToItsEnd()
+        {
+            StartApp();
+
+            // LastPrinter is the constructor's last assignment.
+            Assert.Equal(string.Empty, App.LastPrinter);
+            Assert.True(File.Exists(Path.Combine(App.SupportDir, App.UserPreferencesFile)));
+            Assert.True(File.Exists(Path.Combine(App.UserPreferencesPath, App.DefaultProjectPreferencesFile)));
+            Assert.DoesNotContain("\\", App.UserName);
+            Assert.Equal(CRuntimeTarget.SupportedTargets, App.SupportedTargets.ToArray());
+            Assert.Equal("CZ", App.ColumnNames[103]);
+
+            Preferences user = App.Preferences[PrefType.User];
+            user.Prefix = "LantaLor.Print";
+            Assert.Equal("Zoom", user.Item("Mode"));
+            Assert.NotNull(App.Product);
+            Assert.Equal(0, App.Product.MaxNumberRows);
+        }
+
+        [Fact]
+        public void RouteTables_Hold416Routes_WithDistinctCodes()
+        {
+            StartApp();
+
+            Assert.Equal(416, App.AdjacentRoutes.Count);
+            Assert.Equal(416, App.AdjacentRoutes.Select(route => route.Key.RouteCode).Distinct().Count());
+            Assert.All(App.AdjacentRoutes, route => Assert.NotEmpty(route.Value));
+        }
+
+        #endregion
+
+        #region Packed ids
+
+        [Fact]
+        public void COID_PacksItsFields_AndRoundTripsThroughHex()
+        {
+            var block = new COID(ObjectType.Block, (byte)BlockType.Calc, 0, 0, 3, 7);
+            Assert.Equal(((ulong)ObjectType.Block << 56) | ((ulong)BlockType.Calc << 48) | 0x00030007UL, block.RawValue);
+            Assert.Equal(BlockType.Calc, block.BlockType);
+            Assert.Equal(3, block.ChartID);
+            Assert.Equal(7, block.Index);
+            Assert.Equal(block, new COID(block.HexValue));
+            Assert.Equal(block, new COID("0x" + block.HexValue));
+
+            Assert.Equal("0313130000000005", new COID(DataItemType.Float, 5).HexValue);
+            var param = new COID(DataItemType.Param, DataItemType.Float, 5).SetChartID(2);
+            Assert.Equal(DataItemType.Param, param.BaseType);
+            Assert.Equal(DataItemType.Float, param.RootType);
+            Assert.Equal(2, param.ChartID);
+            Assert.Equal(5, param.Index);
+            Assert.Equal(param, new COID(param.HexValue));
+            Assert.Equal("0", new COID().HexValue);
+            Assert.True(new COID("").IsEmpty);
+        }
+
+        [Fact]
+        public void CRTID_PacksTypeFieldAndIndex_AndRoundTripsThroughHex()
+        {
+            var rtid = new CRTID(DataItemType.Timer, 0x102, 5);
+            Assert.Equal(0x05030102u, rtid.RawValue);
+            Assert.Equal("05030102", rtid.HexValue);
+            Assert.Equal("5 03 0102", rtid.ToString());
+            Assert.Equal(DataItemType.Timer, rtid.RootType);
+            Assert.Equal(0x102u, rtid.Index);
+            Assert.Equal(rtid, new CRTID(rtid.HexValue));
+
+            rtid.Index = 0xFFFF;
+            rtid.OffsetIndex(1);
+            Assert.Equal(0x05030000u, rtid.RawValue);
+        }
+
+        #endregion
+
+        #region k and resources
+
+        [Fact]
+        public void k_TablesInitialise_FromTheResources()
+        {
+            Assert.Equal("Float", k.DIType2Text[DataItemType.Float]);
+            Assert.Equal(DataItemType.IntegerConst, k.Text2DIType[k.DIType2Text[DataItemType.IntegerConst]]);
+            Assert.Equal("IN", k.DIType2Alias[DataItemType.Input]);
+            // The four timer kinds share one prefix; every other prefix names one type.
+            Assert.Equal(k.DIType2Alias.Count - 3, k.DIType2Alias.Values.Distinct().Count());
+            Assert.Equal(".fch", LANTALOR.Net.Utilities.Resources.Project_Resources.File_FlowchartExtension);
+        }
+
+        #endregion
+
+        #region Preferences
+
+        [Fact]
+        public void Preferences_SavedValuesAreReadBack()
+        {
+            StartApp();
+            string dir = TempCopy(App.DefaultProjectPreferencesFile);
+            try
+            {
+                var prefs = new Preferences(App.Preferences, "test");
+                prefs.Load(dir, App.DefaultProjectPreferencesFile, false);
+                prefs.Prefix = "LantaLor.FlowChart";
+                prefs.UpdateDataElement("DefaultNumberOfColumns", "12");
+                prefs.UpdateColorElement("GridLinesColor", Color.FromArgb(255, 1, 2, 3));
+                prefs.UpdateFontElement("BlockTitleFont", new Font(prefs.Font("BlockTitleFont").FontFamily, 11f, FontStyle.Italic));
+                Assert.Equal("on", prefs.ItemEx("Magnifier.State", "on"));
+                prefs.Save();
+
+                var reread = new Preferences(App.Preferences, "test");
+                reread.Load(dir, App.DefaultProjectPreferencesFile, false);
+                reread.Prefix = "LantaLor.FlowChart";
+                Assert.Equal("12", reread.Item("DefaultNumberOfColumns"));
+                Assert.Equal(Color.FromArgb(255, 1, 2, 3), reread.Color("GridLinesColor"));
+                Font font = reread.Font("BlockTitleFont");
+                Assert.Equal(11f, font.Size);
+                Assert.True(font.Italic);
+                Assert.Equal("on", reread.Item("Magnifier.State"));
+                Assert.Empty(reread.Errors);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void DefaultFlowViewPreferences_ReadWithoutErrors()
+        {
+            StartApp();
+            var prefs = new Preferences(App.Preferences, "test");
+            prefs.Load(App.SupportDir, App.DefaultProjectPreferencesFile, false);
+            prefs.Prefix = "LantaLor.FlowChart";
+            foreach (string font in new[] { "BlockTitleFont", "BlockInsideTextFont", "BlockOutsideTextFont", "BlockNumberFont", "Ruler.Font" })
+                prefs.Font(font);
+            foreach (string color in new[] { "BackColor", "BlockBorder", "Blocks.Calculate.FillColor", "Blocks.EzTrac.NeverFillColor", "Blocks.Debug.StoppedColor", "Ruler.BorderColor" })
+                prefs.Color(color);
+            Assert.Empty(prefs.Errors);
+        }
+
+        #endregion
+
+        #region Rules
+
+        [Fact]
+        public void IsValidConstChar_AcceptsHexBytesWhileTyping()
+        {
+            Assert.True(App.IsValidConstChar(DataItemType.Byte, 'x', "0"));
+            Assert.True(App.IsValidConstChar(DataItemType.Byte, 'F', "0x1"));
+            Assert.False(App.IsValidConstChar(DataItemType.Byte, 'F', "0x1F"));
+            Assert.False(App.IsValidConstChar(DataItemType.Byte, 'G', "0x1"));
+            Assert.True(App.IsValidConstChar(DataItemType.Byte, '5', "25"));
+            Assert.False(App.IsValidConstChar(DataItemType.Byte, '6', "25"));
+        }
+
+        [Fact]
+        public void BuildInformation_CountsErrorsOfEveryTool()
+        {
+            BuildInformation.Clear();
+            var context = new CompilerContext(new COID(ObjectType.Flowchart), 1);
+            BuildInformation.AddMessageIO(context, "io", Severity.Error);
+            BuildInformation.AddMessage(ToolType.Unknown, context, "unknown", Severity.Warning);
+            Assert.Equal(1, BuildInformation.ErrorCount);
+            Assert.Equal(1, BuildInformation.WarningCount);
+            BuildInformation.Clear();
+        }
+
+        [Fact]
+        public void Constant_BitPrintsOnForTrue()
+        {
+            var on = new Constant { Type = ConstantType.Bit };
+            on.NumberValue.bBitValue = true;
+            Assert.Equal("On", on.ToString());
+            Assert.Equal("Off", new Constant { Type = ConstantType.Bit }.ToString());
+        }
+
+        [Fact]
+        public void GetVersionString_ReadsTheVersionOfTheProjectStatusSection()
+        {
+            // VersionsMatch, its only caller, upper-cases the whole path, which a case-sensitive
+            // file system does not find; the reader is called directly.
+            MethodInfo getVersion = typeof(CRuntimeTarget).GetMethod("GetVersionString", BindingFlags.NonPublic | BindingFlags.Static);
+            string ini = Path.Combine(Path.GetTempPath(), "utilities-tests-" + Guid.NewGuid().ToString("N") + ".ini");
+            try
+            {
+                File.WriteAllText(ini, "[Other]\nVersion=9.9\n[project status]\nName=x\nVersion = 3.1\n");
+                object[] args = { null, ini };
+                Assert.Equal(3, (int)getVersion.Invoke(null, args));
+                Assert.Equal("3.1", args[0]);
+
+                File.WriteAllText(ini, "[Other]\nVersion=9.9\n");
+                Assert.Equal(0, (int)getVersion.Invoke(null, args));
+            }
+            finally
+            {
+                File.Delete(ini);
+            }
+        }
+
+        [Fact]
+        public void MotionManager_ReadsTheMotionDefinitionsFile()
+        {
+            StartApp();
+            var table = new LantalorDataSet().MotionControllers;
+            var manager = new CMotionManager(table);
+
+            Assert.Equal(new[] { "Generic" }, table.Rows.Cast<System.Data.DataRow>().Select(row => (string)row["Name"]));
+            CMotionCommand move = manager.GetCommandByCode(3);
+            Assert.Equal(2, move.ParamCount);
+            Assert.Equal(new[] { "Position", "Velocity" }, move.ParamNames.Take(2));
+            Assert.Equal(DataItemType.Float, manager.GetCommandByCode(6).ParamTypes[0]);
+        }
+
+        #endregion
+    }
+}
