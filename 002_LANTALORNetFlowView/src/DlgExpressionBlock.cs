@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.FlowWorks;
 using LANTALOR.Net.Utilities;
 
@@ -8,9 +10,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 {
     /// <summary>
     /// Edit dialog of the block kinds that have no dialog of their own (Calc, Control, Do Loop,
-    /// Enable, Freeze, Return): the expression as text, and the Properties tab. OK parses the new
-    /// text into the block's expression; a text that does not parse or validate keeps the dialog
-    /// open with the first error.
+    /// Enable, Freeze, Return): the expression as text, and the Properties tab. The text shows data
+    /// items by tag name (the stored expression names them "$" + OID in hex); OK turns tag names
+    /// back into references and parses the text into the block's expression. A text that does not
+    /// parse or validate keeps the dialog open with the first error.
     /// </summary>
     public class DlgExpressionBlock : DlgBlockEditBase
     {
@@ -45,7 +48,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             AcceptButton = null;
             CancelButton = btnCancel;
 
-            txtExpression.Text = block.ExpressionString ?? string.Empty;
+            txtExpression.Text = ToUserText(block, block.ExpressionString ?? string.Empty);
 
             // The Properties tab writes straight into the block, so its state is saved for Cancel
             // before the control is initialized.
@@ -59,24 +62,71 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         private void BtnOK_Click(object sender, EventArgs e)
         {
             string oldText = _block.ExpressionString ?? string.Empty;
-            string newText = txtExpression.Text.Trim();
+            string newText = ToStoredText(_block, txtExpression.Text.Trim());
             if (newText != oldText)
             {
                 _block.ExpressionString = newText;
                 _block.ErrorQueue.Clear();
-                if (!_block.ParseExpressionString() || !_block.Expression.Validate(ValidateMode.Verify))
+                bool valid;
+                string failure = null;
+                try
                 {
-                    string message = _block.ErrorQueue.Count > 0 ? _block.ErrorQueue.Peek().ToString() : FlowChart_Resources.Msgbox_ValidationError;
+                    valid = _block.ParseExpressionString() && _block.Expression.Validate(ValidateMode.Verify);
+                }
+                catch (Exception ex)
+                {
+                    // The parser throws on text it cannot read (an operator without operands, an
+                    // unknown name).
+                    valid = false;
+                    failure = ex.Message;
+                }
+                if (!valid)
+                {
+                    string message = _block.ErrorQueue.Count > 0 ? _block.ErrorQueue.Peek().ToString()
+                                   : failure ?? FlowChart_Resources.Msgbox_ValidationError;
                     MessageBox.Show(message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     // The block keeps its last good expression.
                     _block.ExpressionString = oldText;
-                    _block.ParseExpressionString();
+                    try { _block.ParseExpressionString(); }
+                    catch (Exception) { /* the old text was stored by the block and parsed before */ }
                     return;
                 }
             }
 
             DialogResult = DialogResult.OK;
             Close();
+        }
+
+        // String constants are written |~text~|; names inside them are not data items.
+        private static readonly Regex StoredToken = new Regex(@"(\|~.*?~\|)|\$([0-9A-Fa-f]+)", RegexOptions.Singleline);
+        private static readonly Regex UserToken = new Regex(@"(\|~.*?~\|)|(?<![$\w.])([A-Za-z_][A-Za-z0-9_]*)", RegexOptions.Singleline);
+
+        /// <summary>"$" + OID of a data item becomes its tag name (also the Decision dialog's text).</summary>
+        internal static string ToUserText(CBlockBase block, string stored)
+        {
+            var dataWorks = block.DataWorks;
+            if (dataWorks == null || stored.Length == 0) return stored;
+            return StoredToken.Replace(stored, m =>
+            {
+                if (m.Groups[1].Success) return m.Value;
+                CDataItem item = dataWorks.DataItemList.Find(d => string.Equals(d.OID.HexValue, m.Groups[2].Value, StringComparison.OrdinalIgnoreCase));
+                return item != null && !string.IsNullOrEmpty(item.Tagname) && item.Tagname.IndexOf(' ') < 0 ? item.Tagname : m.Value;
+            });
+        }
+
+        /// <summary>A tag name becomes "$" + the data item's OID; other words stay as typed.</summary>
+        internal static string ToStoredText(CBlockBase block, string user)
+        {
+            var dataWorks = block.DataWorks;
+            if (dataWorks == null || user.Length == 0) return user;
+            return UserToken.Replace(user, m =>
+            {
+                if (m.Groups[1].Success) return m.Value;
+                string name = m.Groups[2].Value;
+                CDataItem item = dataWorks.DataItemList.Find(d => d.Tagname == name)
+                              ?? dataWorks.DataItemList.Find(d => string.Equals(d.Tagname, name, StringComparison.OrdinalIgnoreCase));
+                return item != null ? "$" + item.OID.HexValue : name;
+            });
         }
 
         private void BtnCancel_Click(object sender, EventArgs e)

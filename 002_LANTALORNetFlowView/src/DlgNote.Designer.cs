@@ -65,7 +65,7 @@ namespace LANTALOR.Net.FlowView
 
             txtNote.Font = _orgNote.Font;
 
-            App.Preferences[PrefType.Project].Prefix = "Nano.FlowChart";
+            App.Preferences[PrefType.Project].Prefix = "LantaLor.FlowChart";
           
             txtNote.Text = _orgNote.Text;
             txtNote.Select(0, 0);
@@ -154,7 +154,7 @@ namespace LANTALOR.Net.FlowView
 
         #endregion
 
-        private void txtNote_Leave(object sender, EventArgs e)
+        private void txtNote_TextChanged(object sender, EventArgs e)
         {
             if (txtNote.Text != _note.Text) _note.Text = txtNote.Text;
         }
@@ -373,7 +373,7 @@ namespace LANTALOR.Net.FlowView
             txtNote.Name = "txtNote";
             txtNote.Size = new Size(393, 158);
             txtNote.TabIndex = 6;
-            txtNote.Leave += new EventHandler(txtNote_Leave);
+            txtNote.TextChanged += new EventHandler(txtNote_TextChanged);
             // 
             // DlgNote
             // 

@@ -839,8 +839,8 @@ namespace LANTALOR.Net.FlowView
                         // copy the original settings into the user settings directory and overwrite the default
                         // copy the default settings to the project file
                         // load the project file code from LoadProject
-                        File.Copy(App.AppPath + "\\Default_FlowViewPreferences.xml", App.UserPreferencesPath + "\\Default_FlowViewPreferences.xml",true);
-                        File.Copy(App.AppPath + "\\Default_FlowViewPreferences.xml", _ProjectPreferences.SourceFile, true);
+                        File.Copy(App.SupportDir + "Default_FlowViewPreferences.xml", App.UserPreferencesPath + "\\Default_FlowViewPreferences.xml",true);
+                        File.Copy(App.SupportDir + "Default_FlowViewPreferences.xml", _ProjectPreferences.SourceFile, true);
                         _ProjectPreferences.Load(_project.ProjInfo.ProjectDir, _projectName + "_FlowViewPreferences.xml", false);
                         break;
                 }

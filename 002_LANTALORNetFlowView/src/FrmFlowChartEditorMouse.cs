@@ -196,8 +196,9 @@ namespace LANTALOR.Net.FlowView
                 else if (DrawingMetrics.AnchorBottomRight.Contains(inCell)) _mouse.Anchor = Utilities.Anchor.BottomRight;
             }
 
-            // The segment strip under the point, when the cell holds connector segments.
-            if (cell != null && cell.Segments.Count > 0)
+            // The segment strip under the point, when the cell holds connector segments; on the
+            // block's body the block is what the mouse is over.
+            if (cell != null && cell.Segments.Count > 0 && !_mouse.InsideBlock)
             {
                 if (DrawingMetrics.Segment_BlockTop_Top.Contains(inCell)) _mouse.Segment = MouseSegments.BlockTop_Top;
                 else if (DrawingMetrics.Segment_BlockBottom_Bottom.Contains(inCell)) _mouse.Segment = MouseSegments.BlockBottom_Bottom;

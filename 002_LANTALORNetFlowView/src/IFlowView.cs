@@ -8,6 +8,8 @@ namespace LANTALOR.Net.FlowView
     public interface IFlowView
     {
         void OpenChart(COID chartOID, ChartOptions options, ChartVisibility visibility);
+        /// <summary>Opens an existing chart (or brings its window forward).</summary>
+        void OpenFlowchart(COID chartOID, ChartVisibility visibility);
         void CloseChart(COID chartOID);
         /// <summary>Closes every chart window; cancelled is true when the user kept one open.</summary>
         void CloseAllCharts(out bool cancelled);

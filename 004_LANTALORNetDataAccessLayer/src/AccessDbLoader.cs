@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Data.Odbc;
 using System.Data.OleDb;
 using System.Linq;
 using System.IO;
@@ -24,9 +26,10 @@ namespace LANTALOR.Net.DataAccessLayer
             string connectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileName + ";User Id=Admin;Password=";
 
             // Mono has no OLE DB: its OleDbConnection constructor throws and the finalizer of the
-            // half-built object then ends the process, so none is constructed there.
+            // half-built object then ends the process, so none is constructed there; the file is
+            // read through the MDB Tools ODBC driver instead.
             if (Type.GetType("Mono.Runtime") != null)
-                throw new PlatformNotSupportedException("The Access (ACE OLE DB) provider is not available on this platform.");
+                return LoadThroughOdbc(fileName, dataSet);
 
             using (var connection = new OleDbConnection(connectionString))
             {
@@ -58,6 +61,35 @@ namespace LANTALOR.Net.DataAccessLayer
                             adapter.Fill(t);
                             dataSet.Tables.Add(t);
                         }
+                    }
+                }
+            }
+
+            return dataSet;
+        }
+
+        /// <summary>
+        /// The same load through the MDB Tools ODBC driver (Debian odbc-mdbtools), which names its
+        /// user tables with LIST TABLES and quotes names with "" instead of []. Mono's
+        /// OdbcConnection.GetSchema does not work, so the table list is not taken from it.
+        /// </summary>
+        private static DataSet LoadThroughOdbc(string fileName, DataSet dataSet)
+        {
+            using (var connection = new OdbcConnection("Driver={MDBTools};DBQ=" + fileName))
+            {
+                connection.Open();
+                var tables = new List<string>();
+                using (var reader = new OdbcCommand("LIST TABLES", connection).ExecuteReader())
+                    while (reader.Read())
+                        if (!reader.GetString(0).StartsWith("MSys")) tables.Add(reader.GetString(0));
+
+                foreach (string table in tables)
+                {
+                    using (var adapter = new OdbcDataAdapter("SELECT * FROM \"" + table.Replace("\"", "\"\"") + "\"", connection))
+                    {
+                        var t = new DataTable("[" + table + "]");
+                        adapter.Fill(t);
+                        dataSet.Tables.Add(t);
                     }
                 }
             }

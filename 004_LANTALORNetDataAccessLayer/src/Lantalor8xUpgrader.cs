@@ -72,7 +72,7 @@ namespace LANTALOR.Net.DataAccessLayer
       _projSettings = new CProjectSettings(0UL);
 
       _projectPath  = newProjPath;
-      _projectDir   = Path.GetDirectoryName(_projectPath) + "\\";
+      _projectDir   = Path.GetDirectoryName(_projectPath) + Path.DirectorySeparatorChar;
       _projectName  = Path.GetFileNameWithoutExtension(oldProjPath);
 
       if (File.Exists(oldProjPath + "bak")) File.Delete(oldProjPath + "bak");
@@ -89,13 +89,13 @@ namespace LANTALOR.Net.DataAccessLayer
           Directory.Move(runtimeCertifiedDirPath,namimngRoot);
 
         Directory.CreateDirectory(runtimeCertifiedDirPath);
-        string orgRetFile = namimngRoot + "\\" + _projectName + ".ret";
+        string orgRetFile = Path.Combine(namimngRoot, _projectName + ".ret");
         if (File.Exists(orgRetFile))
-          File.Copy(orgRetFile , runtimeCertifiedDirPath + "\\" + _projectName + ".ret");        
+          File.Copy(orgRetFile , Path.Combine(runtimeCertifiedDirPath, _projectName + ".ret"));        
       }
 
       Stats.ProjectName = _projectName;
-      string logFilePath = Path.GetDirectoryName(newProjPath) + "\\LANTALOR10Upgrade.log";
+      string logFilePath = Path.Combine(Path.GetDirectoryName(newProjPath), "LANTALOR10Upgrade.log");
       Stats.LogFilePath = logFilePath;
       _log = new UpgradeLog(logFilePath, _debugOutput);
       _log.StartStopWatch();
@@ -159,7 +159,7 @@ namespace LANTALOR.Net.DataAccessLayer
       foreach (var flowchart in flowCharts)
       {
         var fcName = Path.GetFileName(flowchart);
-        File.Move(flowchart, _projectDir + @"Logic\" + fcName);
+        File.Move(flowchart, Path.Combine(_projectDir, "Logic", fcName));
       }
 
       // Flowchart files are upgraded before UpgradeSql, because that step fills _sqlBlockMap.
@@ -172,6 +172,8 @@ namespace LANTALOR.Net.DataAccessLayer
       _projSettings.SetFlag(eProjFlags.PlcgenAddStartupTransition);
       _projSettings.SetFlag(eProjFlags.GenerateLANTALORRuntime);
       _projSettings.SetFlag(eProjFlags.ClearMembersBeforeCall);
+      // Tells the Project Center to show the upgrade log when it opens the converted project.
+      _projSettings.SetFlag(eProjFlags.JustUpgraded);
 
       // The project settings are written as 16 lowercase hex digits.
       LantalorDS.Project[0].Flags = $"{_projSettings:x16}";
@@ -336,7 +338,9 @@ namespace LANTALOR.Net.DataAccessLayer
           continue;
 
         default:
-          if (!tableMap.ContainsKey(name))
+          // Mapped tables that the new data set does not have (Messages, Recipes, Screen...) are
+          // left out too.
+          if (!tableMap.ContainsKey(name) || !LantalorDS.Tables.Contains(tableMap[name]))
           {
             continue;
           }
@@ -724,9 +728,8 @@ namespace LANTALOR.Net.DataAccessLayer
         }
 
 
-        // DICounts only has entries for the types listed in UpgradeStats. A root type outside that
-        // list throws KeyNotFoundException.
-        Stats.DICounts[oid1.RootType]++;
+        // Root types that UpgradeStats does not list (e.g. System) are counted too, but not printed.
+        Stats.DICounts[oid1.RootType] = Stats.DICounts.TryGetValue(oid1.RootType, out int count) ? count + 1 : 1;
 
         switch( oid1.BaseType )
         {
@@ -917,7 +920,7 @@ namespace LANTALOR.Net.DataAccessLayer
       foreach(var query in _sqlBlockMap.Values)
       {
         var flowchartRow            = LantalorDS.Flowchart.FindByOID(query.ChartOID.HexValue);
-        var fcFilepath              = _projectDir + @"Logic\" + flowchartRow.FileName;
+        var fcFilepath              = Path.Combine(_projectDir, "Logic", flowchartRow.FileName);
         var flowchartDS             = new FlowchartDS();
         // A chart whose file is missing leaves its SQL block unchanged.
         if (!File.Exists(fcFilepath)) continue;
@@ -954,7 +957,7 @@ namespace LANTALOR.Net.DataAccessLayer
       if (connectString.ToUpper().Contains("MSDASQL") == false )
         return connectString;
 
-      // mySql is fixed to true, so only the MySqlConnector branch runs.
+      // mySql is fixed to true, so only the ODBC branch (the else below) runs.
       bool mySql = true;
 
       if (!mySql)
@@ -1403,7 +1406,7 @@ namespace LANTALOR.Net.DataAccessLayer
 
       _log.WriteLine("Update flowchart files", UpgradeLog.Indenting.In);
 
-      var logicDir                 = _projectDir + "Logic\\";
+      var logicDir                 = Path.Combine(_projectDir, "Logic") + Path.DirectorySeparatorChar;
 
       _sqlBlockMap                 = new Dictionary<string, QueryInfo>();
 
@@ -1468,6 +1471,8 @@ namespace LANTALOR.Net.DataAccessLayer
         // Constraints are turned off while tables are filled in map order. This matters because,
         // for example, Connection rows refer to blocks that must already be present.
         newFcDS.EnforceConstraints= false;
+        // A block with no Block_ID in the 8.x file gets "", which the AuxBlockOID pass skips.
+        newFcDS.Block.Columns["AuxBlockOID"].DefaultValue = "";
 
         foreach (var block in blockTableMap )
         {
@@ -1542,9 +1547,7 @@ namespace LANTALOR.Net.DataAccessLayer
         foreach (string s in fcFileNames)
         {
           _log.WriteLine(s, UpgradeLog.Indenting.None );
-          // logicDir already ends with a backslash, so the path gets a doubled separator. Windows
-          // accepts this.
-          File.Move(logicDir + "\\" + s, logicDir + "\\" + s + ".unused");
+          File.Move(logicDir + s, logicDir + s + ".unused");
         }
         _log.Outdent();
       }
@@ -2912,8 +2915,7 @@ namespace LANTALOR.Net.DataAccessLayer
       public UpgradeStats()
       {
 
-        // Every type counted during the upgrade needs an entry here, because the counter is
-        // incremented without adding the key first.
+        // The types printed by ToString start at 0; others are added when first counted.
         DICounts = new Dictionary< DataItemType, int >()
         {{ DataItemType.Array                 , 0 },
          { DataItemType.Axis                  , 0 },

@@ -56,32 +56,32 @@ namespace DALSALIA
             btnAddSet.Click += (s, e) => AddLogSet();
             _btnDeleteSet.Click += BtnDeleteSet_Click;
 
-            _gbSet = new GroupBox { Text = "Data Log Set", Location = new Point(12, 40), Size = new Size(760, 330), Enabled = false };
+            _gbSet = new GroupBox { Text = "Data Log Set", Location = new Point(12, 40), Size = new Size(564, 330), Enabled = false };
             int y = 22;
-            _tbDescription = AddRow("Name:", new TextBox { Width = 220 }, ref y);
+            _tbDescription = AddRow("Name:", new TextBox { Width = 200 }, ref y);
             _checkEnabled = new CheckBox { Text = "Enabled", Location = new Point(350, 22), AutoSize = true };
             _checkHeader = new CheckBox { Text = "Write header", Location = new Point(440, 22), AutoSize = true };
             _gbSet.Controls.Add(_checkEnabled);
             _gbSet.Controls.Add(_checkHeader);
-            _tbFilename = AddRow("File name:", new TextBox { Width = 220 }, ref y);
+            _tbFilename = AddRow("File name:", new TextBox { Width = 200 }, ref y);
             _cbFilenameItem = AddRow("or file name item:", NewItemCombo(), ref y);
             _tbDelimiter = AddRow("Delimiter:", new TextBox { Width = 30, MaxLength = 1 }, ref y);
-            _cbType = AddRow("Type:", new ComboBox { Width = 220, DropDownStyle = ComboBoxStyle.DropDownList }, ref y);
+            _cbType = AddRow("Type:", new ComboBox { Width = 200, DropDownStyle = ComboBoxStyle.DropDownList }, ref y);
             _cbType.Items.AddRange(Enum.GetNames(typeof(DataLogType)));
-            FlowLayoutPanel intervalRow = AddRow("Interval (d h m s):", new FlowLayoutPanel { Width = 240, Height = 26, Margin = Padding.Empty }, ref y);
-            _interval = new[] { 365, 23, 59, 59 }.Select(max => new NumericUpDown { Maximum = max, Width = 52 }).ToArray();
+            FlowLayoutPanel intervalRow = AddRow("Interval (d h m s):", new FlowLayoutPanel { Width = 216, Height = 26, Margin = Padding.Empty }, ref y);
+            _interval = new[] { 365, 23, 59, 59 }.Select(max => new NumericUpDown { Maximum = max, Width = 48 }).ToArray();
             intervalRow.Controls.AddRange(_interval);
             _cbReset = AddRow("Reset item:", NewItemCombo(), ref y);
             _cbError = AddRow("Error number item:", NewItemCombo(), ref y);
             _cbTrigger = AddRow("Trigger item:", NewItemCombo(), ref y);
 
             Label lblItems = new Label { Text = "Logged items:", Location = new Point(350, 56), AutoSize = true };
-            _lbItems = new ListBox { Location = new Point(350, 76), Size = new Size(300, 170) };
-            _cbNewItem = new ComboBox { Location = new Point(350, 254), Width = 220, DropDownStyle = ComboBoxStyle.DropDownList, Sorted = false };
-            Button btnAddItem = new Button { Text = "Add", Location = new Point(576, 252), Size = new Size(74, 26) };
-            Button btnRemove = new Button { Text = "Remove", Location = new Point(660, 76), Size = new Size(84, 26) };
-            Button btnUp = new Button { Text = "Up", Location = new Point(660, 108), Size = new Size(84, 26) };
-            Button btnDown = new Button { Text = "Down", Location = new Point(660, 140), Size = new Size(84, 26) };
+            _lbItems = new ListBox { Location = new Point(350, 76), Size = new Size(200, 136) };
+            _cbNewItem = new ComboBox { Location = new Point(350, 254), Width = 140, DropDownStyle = ComboBoxStyle.DropDownList };
+            Button btnAddItem = new Button { Text = "Add", Location = new Point(496, 252), Size = new Size(54, 26) };
+            Button btnRemove = new Button { Text = "Remove", Location = new Point(350, 218), Size = new Size(64, 26) };
+            Button btnUp = new Button { Text = "Up", Location = new Point(418, 218), Size = new Size(64, 26) };
+            Button btnDown = new Button { Text = "Down", Location = new Point(486, 218), Size = new Size(64, 26) };
             _gbSet.Controls.AddRange(new Control[] { lblItems, _lbItems, _cbNewItem, btnAddItem, btnRemove, btnUp, btnDown });
 
             _tbDescription.TextChanged += (s, e) => Edit(() => _logSet.Description = _tbDescription.Text);
@@ -127,7 +127,7 @@ namespace DALSALIA
 
         private static ComboBox NewItemCombo()
         {
-            return new ComboBox { Width = 220, DropDownStyle = ComboBoxStyle.DropDownList };
+            return new ComboBox { Width = 200, DropDownStyle = ComboBoxStyle.DropDownList };
         }
 
         #endregion

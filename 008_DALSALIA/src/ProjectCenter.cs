@@ -248,8 +248,9 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
                     case "/regeniomaptext":         _swRegenIOMapText = true;               break;
 
                     default:
-                        // Unknown slash arguments are skipped silently.
-                        if (cmdLineSwitch[0] == '/') continue;      //  switch not recognized or processed
+                        // Unknown slash arguments are skipped silently. A second '/' makes it an
+                        // absolute path (Linux), not a switch.
+                        if (cmdLineSwitch[0] == '/' && cmdLineSwitch.IndexOf('/', 1) < 0) continue;      //  switch not recognized or processed
                         // If several non-switch arguments are given, the last one wins.
                         _cmdLineProjectPath = cmdLineSwitch;        //  not a switch, assume it's the path, to be opened after form initialization
                         break;
@@ -786,6 +787,13 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
 		// The window title shows the project file name without its extension.
 		Text = string.Format(LANTALOR.Net.Utilities.Resources.Project_Resources.ProjectCenter_Title + " ({0})", projName);
 
+        // The message and explorer area is shown only while a project is open. It is hidden in the
+        // constructor and in FileMenu_Close. It is shown before the panels and the messages are
+        // set up: a hidden grid lays out its bound columns again when shown (Mono), and a hidden
+        // Panel2 is not sized.
+        splitContainerMessage.Visible = true;
+        ResizeProjectMessages();
+
         foreach (InfoPanelBase panel in _infoPanelList)    panel.Setup(Project);
         ucProjectPanel.UpdateForm("");
         ucFlowchartPanel.UpdateForm((CFlowchart) _projectExplorer.SelectedFlowchart);
@@ -797,9 +805,6 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
         SetMenubarAttributes();
         SetToolbarAttributes();
 
-        // The message and explorer area is shown only while a project is open. It is hidden in the
-        // constructor and in FileMenu_Close.
-        splitContainerMessage.Visible = true;
         _projectExplorer.Initialize(_registryTools, FlowWorks, Project.Settings);
         _projectExplorer.DataItemTree_Initialize(Project.Settings);
         _projectExplorer.DataLogTree_Initialize(Project.DataLogManager);

@@ -203,6 +203,8 @@ namespace DALSALIA
             DocumentTree_Clear();
             DocumentTree_Fill();
             ReLayout();
+            // An opened project starts on its project panel.
+            SelectPanel(PanelType.Project);
         }
 
         /// <summary>Fits the panel buttons to the explorer's width.</summary>
@@ -228,8 +230,8 @@ namespace DALSALIA
         #region Flowchart tree
 
         /// <summary>
-        /// Flowcharts in execution order, then subcharts, simulation, unused and external charts by
-        /// name, then the charts of each active chart group. The selected chart stays selected.
+        /// The project's chart groups, each with its charts; flowcharts show their execution order.
+        /// The selected chart stays selected.
         /// </summary>
         public void FlowchartTree_Fill()
         {
@@ -238,17 +240,11 @@ namespace DALSALIA
             _flowchartTree.Nodes.Clear();
             if (_flowWorks != null)
             {
-                List<CFlowchartBase> charts = _flowWorks.FCContainer.FCList;
-                bool used(CFlowchartBase fc) => !fc.Unused && !fc.Simulation;
-                AddChartGroup("Flowcharts", charts.Where(fc => used(fc) && fc.Kind == FCKind.Standard).OrderBy(fc => fc.Order), true);
-                AddChartGroup("Subcharts", charts.Where(fc => used(fc) && fc.Kind == FCKind.Subchart).OrderBy(fc => fc.Name), false);
-                AddChartGroup("Simulation", charts.Where(fc => !fc.Unused && fc.Simulation).OrderBy(fc => fc.Name), false);
-                AddChartGroup("Unused", charts.Where(fc => fc.Unused).OrderBy(fc => fc.Name), false);
-                AddChartGroup("External Modules", charts.Where(fc => used(fc) && fc.IsExternalModule()).OrderBy(fc => fc.Name), false);
-                if (_flowWorks.FCContainer.ChartGroups != null)
+                foreach (FCGroup group in _flowWorks.GetActiveGroups())
                 {
-                    foreach (FCGroup group in _flowWorks.GetActiveGroups())
-                        AddChartGroup(_flowWorks.GetGroupText(group), _flowWorks.GetGroupMembers(group), false);
+                    TreeNode groupNode = _flowchartTree.Nodes.Add(_flowWorks.GetGroupText(group));
+                    foreach (CFlowchartBase fc in _flowWorks.GetGroupMembers(group))
+                        groupNode.Nodes.Add(new TreeNode(fc.Kind == FCKind.Standard ? string.Format("{0}: {1}", fc.Order + 1, fc.Name) : fc.Name) { Tag = fc });
                 }
             }
             _flowchartTree.ExpandAll();
@@ -275,13 +271,6 @@ namespace DALSALIA
         public void FlowchartTree_SelectPrev()
         {
             SelectChartStep(-1);
-        }
-
-        private void AddChartGroup(string text, IEnumerable<CFlowchartBase> charts, bool showOrder)
-        {
-            TreeNode groupNode = _flowchartTree.Nodes.Add(text);
-            foreach (CFlowchartBase fc in charts)
-                groupNode.Nodes.Add(new TreeNode(showOrder ? string.Format("{0}: {1}", fc.Order + 1, fc.Name) : fc.Name) { Tag = fc });
         }
 
         private List<TreeNode> ChartNodes()

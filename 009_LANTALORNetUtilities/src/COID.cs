@@ -540,9 +540,9 @@ namespace LANTALOR.Net.Utilities
 			ulong value = 0;
 
 			// get TypeBi
-			value = ((uintValue & 0xf0000000) >> 28) << (int)TypeShift;
+			value = (ulong)((uintValue & 0xf0000000) >> 28) << (int)TypeShift;
 			// get Info1
-			value |= ((uintValue & 0x0ff00000) >> 20) << (int)Info1Shift;
+			value |= (ulong)((uintValue & 0x0ff00000) >> 20) << (int)Info1Shift;
 
 			// get the object type and info1
 			ulong type = (uintValue & 0xf0000000) >> 28;
@@ -569,6 +569,7 @@ namespace LANTALOR.Net.Utilities
 					}
 					break;
 
+				case ObjectType.Block:	// 8.x chart-file block ids; the upgrader adds block type and ChartID
 				case ObjectType.Screen:
 					value |= index;
 					break;

@@ -474,6 +474,24 @@ namespace LANTALOR.Net.Utilities {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to ASCII.
+        /// </summary>
+        public static string DIName_ASCII {
+            get {
+                return ResourceManager.GetString("DIName_ASCII", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Null String.
+        /// </summary>
+        public static string DIName_NullString {
+            get {
+                return ResourceManager.GetString("DIName_NullString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Axis.
         /// </summary>
         public static string DIName_Axis {

@@ -633,6 +633,9 @@ namespace LANTALOR.Net.Utilities
             DIType2Text.Add(DataItemType.IntegerConst, UIResources.DIName_IntegerConst);
             DIType2Text.Add(DataItemType.FloatConst, UIResources.DIName_FloatConst);
             DIType2Text.Add(DataItemType.StringConst, UIResources.DIName_StringConst);
+            // The Move dialog's source kinds without a data item.
+            DIType2Text.Add(DataItemType.Ascii, UIResources.DIName_ASCII);
+            DIType2Text.Add(DataItemType.NullString, UIResources.DIName_NullString);
 
             foreach (KeyValuePair<DataItemType, string> entry in DIType2Text)
             {

@@ -863,6 +863,8 @@ namespace LANTALOR.Net.Project
             // Force some of the data to resave regardless of changed
             DataWorks.Save();
             DataLogManager.Save();
+            // The chart list is in the data set just written, so FlowWorks has no unsaved change.
+            FlowWorks.FCContainer.ClearDirty();
 
             // Write all this out to the runtime config file
             _rtConfig.WriteRTConfigFile();

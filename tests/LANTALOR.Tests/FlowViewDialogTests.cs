@@ -116,6 +116,37 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void DecisionDialog_OkKeepsAValidExpressionTypedWithTagNames_AndRefusesAnUnknownName()
+        {
+            var messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem run = NewDataItem(DataItemType.Flag, "Run");
+                CDataItem fault = NewDataItem(DataItemType.Flag, "Fault");
+                CBlockBase decision = AddBlock(chart, BlockType.Decision, 1, "");
+                string expression = "= $" + run.OID.HexValue + " and not $" + fault.OID.HexValue;
+                using (Form dialog = OpenDialog(decision, EditDialogTab.expression))
+                {
+                    SetText(dialog, "txtExpression", "= Run  and not Fault");
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.Equal(expression, decision.ExpressionString);
+
+                using (Form dialog = OpenDialog(decision, EditDialogTab.expression))
+                {
+                    Assert.Equal("= Run and not Fault", Find(dialog, "txtExpression").Text);
+                    SetText(dialog, "txtExpression", "= Run or Pump");
+                    PressButton(dialog, "OK");
+                    Assert.True(dialog.Visible);
+                }
+                Assert.Equal(expression, decision.ExpressionString);
+            });
+            Assert.Single(messages);
+            Assert.Contains(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.BlockExpression_ParsingError, messages[0]);
+        }
+
+        [Fact]
         public void Cancel_RestoresTheDescriptionAndTheDestinationThePropertiesTabChanged()
         {
             var messages = RunUI(() =>

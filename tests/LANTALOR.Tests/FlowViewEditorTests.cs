@@ -252,7 +252,7 @@ namespace LANTALOR.Tests
                 Drop(fce, BlockType.Decision, 3, 1);
                 Connect(fce, 1, 1, 3, 1);
 
-                CDataItem level = _project.DataWorks.CreateNewDataItem(DataItemType.Register);
+                CDataItem level = _project.DataWorks.CreateNewDataItem(DataItemType.Number);
                 level.Tagname = "Level";
                 _project.DataWorks.AddDataItem(level);
                 string expression = "Level = Level + 1";
@@ -274,7 +274,8 @@ namespace LANTALOR.Tests
                 Assert.Equal(BlockType.Decision, decision.Type);
                 Assert.Same(decision, calc.Connections.OutConnection.DestBlock);
                 Assert.Single(fce.FCEConnectors);
-                Assert.Contains("Level", calc.ExpressionString);
+                // The expression names the item by its OID; the block shows its tag name.
+                Assert.Equal("$" + level.OID.HexValue + " = $" + level.OID.HexValue + " + 1", calc.ExpressionString);
                 Assert.Contains(fce.Cells[1, 1].InsideText, t => t.Text.Contains("Level"));
             });
             Assert.Empty(messages);
@@ -321,6 +322,9 @@ namespace LANTALOR.Tests
         private static void Move(FrmFlowChartEditor fce, int row, int col, int dx, int dy, MouseButtons button = MouseButtons.None)
         {
             var p = Pixel(fce, row, col, dx, dy);
+            // The editor ignores a move to the point it last saw, so the pointer first passes the
+            // pixel beside it.
+            Invoke(fce, "Mouse_Move", null, new MouseEventArgs(button, 0, p.X - 1, p.Y, 0));
             Invoke(fce, "Mouse_Move", null, new MouseEventArgs(button, 0, p.X, p.Y, 0));
         }
 
@@ -385,7 +389,7 @@ namespace LANTALOR.Tests
                 .First(mi => mi.Name == method && mi.GetParameters().Length == args.Length &&
                              mi.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
             try { return m.Invoke(owner, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
         private static readonly List<Action<Form>> _answers = new List<Action<Form>>();
@@ -453,7 +457,7 @@ namespace LANTALOR.Tests
 
         private static void PressButton(Control parent, string text)
         {
-            AllControls(parent).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick();
+            AllControls(parent).OfType<Button>().First(b => b.Text.Replace("&", "") == text && b.Visible).PerformClick();
             Application.DoEvents();
         }
 

@@ -74,7 +74,7 @@ namespace LANTALOR.Tests
                 Assert.Null(pc.Project);
 
                 ToolStripMenuItem recent = Field<ToolStripMenuItem>(pc, "menuFile").DropDownItems.OfType<ToolStripMenuItem>()
-                    .First(item => item.Visible && item.Text == "&1 Demo.lantalor");
+                    .First(item => item.Available && item.Text == "&1 Demo.lantalor");
                 recent.PerformClick();
                 Assert.NotNull(pc.Project);
                 Assert.Equal("Demo", pc.Project.Title);
@@ -141,7 +141,8 @@ namespace LANTALOR.Tests
                 NewDataItem(pc, DataItemType.Number, "LogError");
                 NewDataItem(pc, DataItemType.Number, "Level");
 
-                Click(pc, "menuFileNewDataLog");
+                // New ▸ Datalog Set on the toolbar (the File menu's item is disabled by the designer).
+                Click(pc, "tbNewDatalogSet");
                 DataLogPanel panel = Field<DataLogPanel>(pc, "ucDataLogPanel");
                 Field<TextBox>(panel, "_tbDescription").Text = "Tank";
                 Field<TextBox>(panel, "_tbFilename").Text = "tank.csv";
@@ -163,6 +164,62 @@ namespace LANTALOR.Tests
                 Assert.Contains("Tank", text);
                 Assert.Contains("tank.csv", text);
                 Assert.Contains("Level", text);
+            });
+        }
+
+        [Fact]
+        public void SaveAs_CopiesProjectUnderTheNewName_WithItsCrossReference()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Orig");
+                WhenShown<NewProjectDialog>(dlg =>
+                {
+                    dlg.ProjectName = "Copy";
+                    dlg.Controls.Find("tbLocation", true).Single().Text = _root;
+                    PressButton(dlg, "SaveAs");
+                });
+                Click(pc, "menuFileSaveAs");
+
+                string copyDir = Path.Combine(_root, "Copy");
+                foreach (string ext in new[] { ".lantalor", ".xref", ".ini", ".tio" })
+                {
+                    Assert.True(File.Exists(Path.Combine(copyDir, "Copy" + ext)), "Copy" + ext);
+                    Assert.False(File.Exists(Path.Combine(copyDir, "Orig" + ext)), "Orig" + ext);
+                }
+                Assert.Equal("Copy", pc.Project.Title);
+                Assert.Equal("Copy", pc.Project.ProjInfo.Name);
+                Assert.True(File.Exists(Path.Combine(_root, "Orig", "Orig.lantalor")));
+            });
+        }
+
+        [Fact]
+        public void ErrorDecoder_DecodesChartAndBlock_AndFlagsAnInvalidWord()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Decode");
+                pc.FlowWorks.NewChart(FCKind.Standard, "Main");
+                using (DlgErrorDecoder dlg = new DlgErrorDecoder(pc))
+                {
+                    dlg.Show();
+                    TextBox value = Field<TextBox>(dlg, "txtErrorValue");
+                    MethodInfo validate = typeof(DlgErrorDecoder).GetMethod("txtErrorCode_Validating", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                    // Bits 0-15: chart 1 (order 0), 16-19: code 1, 20-31: block 3.
+                    value.Text = "0x00310001";
+                    validate.Invoke(dlg, new object[] { value, new CancelEventArgs() });
+                    Assert.Equal("Main", Field<TextBox>(dlg, "txtFlowchart").Text);
+                    Assert.Equal("3", Field<TextBox>(dlg, "txtBlockNumber").Text);
+                    Assert.Equal("1", Field<TextBox>(dlg, "txtErrorCode").Text);
+                    Assert.False(Field<Label>(dlg, "lblInvalidErrorCode").Visible);
+
+                    value.Text = "0x";
+                    validate.Invoke(dlg, new object[] { value, new CancelEventArgs() });
+                    Assert.True(Field<Label>(dlg, "lblInvalidErrorCode").Visible);
+                    Assert.Equal("", Field<TextBox>(dlg, "txtFlowchart").Text);
+                    Assert.False(Field<Button>(dlg, "btnGoTo").Enabled);
+                }
             });
         }
 
@@ -189,7 +246,9 @@ namespace LANTALOR.Tests
                         if (!seen.ContainsKey(f)) seen[f] = DateTime.Now;
                         else if (DateTime.Now - seen[f] > TimeSpan.FromSeconds(10))
                         {
-                            stray.Add(f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+                            // Mono's message box draws its text; it keeps it in msgbox_text.
+                            object boxText = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(f);
+                            stray.Add(f.Text + ": " + boxText + " " + string.Join(" ", AllControls(f).Select(c => c.Text)));
                             f.Close();
                         }
                     }
@@ -288,9 +347,10 @@ namespace LANTALOR.Tests
             return block;
         }
 
+        /// <summary>A connection with no connector line drawn for it.</summary>
         private static void Connect(CBlockBase from, CBlockBase to)
         {
-            from.UpdateConnection(ConnectionType.Out, to, Anchor.BottomCenter, Anchor.BlockTop);
+            from.UpdateConnection(ConnectionType.Out, to, Anchor.BottomCenter, Anchor.None);
         }
 
         private static void Click(ProjectCenter pc, string menuItem)

@@ -6,7 +6,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.TabControl tabControl;
         private System.Windows.Forms.TabPage tabExpression;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.TextBox txtExpression;
         private System.Windows.Forms.TabPage tabProperties;
         private PropertiesControl PropertiesControl;
         private System.Windows.Forms.Button btnOK;
@@ -30,7 +30,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         {
             this.tabControl = new System.Windows.Forms.TabControl();
             this.tabExpression = new System.Windows.Forms.TabPage();
-            this.label1 = new System.Windows.Forms.Label();
+            this.txtExpression = new System.Windows.Forms.TextBox();
             this.tabProperties = new System.Windows.Forms.TabPage();
             this.PropertiesControl = new LANTALOR.Net.FlowView.BlockDialogs.PropertiesControl();
             this.btnOK = new System.Windows.Forms.Button();
@@ -54,7 +54,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // 
             // tabExpression
             // 
-            this.tabExpression.Controls.Add(this.label1);
+            this.tabExpression.Controls.Add(this.txtExpression);
             this.tabExpression.Location = new System.Drawing.Point(4, 27);
             this.tabExpression.Margin = new System.Windows.Forms.Padding(4);
             this.tabExpression.Name = "tabExpression";
@@ -64,17 +64,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             this.tabExpression.Text = "Expression";
             this.tabExpression.UseVisualStyleBackColor = true;
             // 
-            // label1
+            // txtExpression
             // 
-            this.label1.AutoSize = true;
-            this.label1.BackColor = System.Drawing.Color.Yellow;
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label1.Location = new System.Drawing.Point(4, 55);
-            this.label1.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(473, 24);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Decision, Enable & Freeze  Blocks use DlgBooleanBlock";
+            this.txtExpression.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.txtExpression.Multiline = true;
+            this.txtExpression.Name = "txtExpression";
+            this.txtExpression.TabIndex = 0;
             // 
             // tabProperties
             // 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using LANTALOR.Net.FlowWorks;
 using LANTALOR.Net.FlowView.BlockDialogs.Common_Controls;
 using LANTALOR.Net.Utilities;
+using LANTALOR.Net.Utilities.Resources;
 
 namespace LANTALOR.Net.FlowView.BlockDialogs
 {
@@ -37,20 +38,29 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             tabControl.SelectedIndex = (int)tab;
         }
 
+        /// <summary>The expression as text, data items named by their tag names ("= Level and not Pump").</summary>
         private void InitializeExpression()
         {
+            txtExpression.Text = DlgExpressionBlock.ToUserText(_block, _newExpression.GetExpressionString());
         }
 
-        private void UpdateExpression()
+        /// <summary>
+        /// Parses the text into _newExpression; text that does not parse queues its error on the block.
+        /// The words are joined by single spaces, the form the expression writes back.
+        /// </summary>
+        private bool UpdateExpression()
         {
+            _block.ErrorQueue.Clear();
+            string text = string.Join(" ", App.SplitExpressionString(DlgExpressionBlock.ToStoredText(_block, txtExpression.Text)));
+            try { if (_newExpression.ParseIntoExpression(text)) return true; }
+            catch (ArgumentOutOfRangeException) { }     // "and" or "or" before the first operand
+            return _newExpression.AddValidationError(ValidateMode.Verify, FlowWorks_Resources.BlockExpression_ParsingError, Severity.Error);
         }
 
         private void BtnOK_Click(object sender, EventArgs e)
         {
-            UpdateExpression();
-
             // On failure the dialog stays open and shows the first error queued on the block.
-            if (!_newExpression.Validate(ValidateMode.Verify)) {     // Validate expression
+            if (!UpdateExpression() || !_newExpression.Validate(ValidateMode.Verify)) {     // Validate expression
                 ShowValidationMessage messageDlg = new ShowValidationMessage(k.BlockTitle[_block.Type], _block.ErrorQueue.Dequeue());
                 messageDlg.ShowDialog();
                 return;

@@ -26,7 +26,7 @@ namespace DALSALIA.Dialogs
                 Location = new Point(16, 16),
                 Size = new Size(388, 56),
                 Text = "This project was made with LANTALOR 8.x. It will be converted to a current project; " +
-                       "the 8.x project file is left as it is."
+                       "the 8.x project file is kept as a copy with the extension .pdbbak."
             };
             _checkEdge = new CheckBox { Text = "Create an empty Aveva Edge HMI project", Location = new Point(16, 80), AutoSize = true };
             Button btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(248, 120), Size = new Size(75, 26) };

@@ -1,0 +1,178 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Data;
+using System.Data.Odbc;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using LANTALOR.Net.DataAccessLayer;
+using LANTALOR.Net.Utilities;
+using LANTALOR.Net.Utilities.DataSets;
+using Xunit;
+
+namespace LANTALOR.Tests
+{
+    /// <summary>
+    /// Part 004's 8.x upgrader, through its own steps. No tool here writes an Access file, so the
+    /// old project tables are built in memory, as AccessDbLoader hands them over ("[Name]").
+    /// </summary>
+    public class UpgradeTests : IDisposable
+    {
+        private const uint OldChartOID = 0x10000003;   // 8.x flowchart, ChartID 3
+        private readonly string _dir;
+        private readonly Lantalor8xUpgrader _upgrader;
+        private readonly LantalorDataSet _ds;
+
+        public UpgradeTests()
+        {
+            // The test's own licence context keeps App's configuration message away (DESIGN.md).
+            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+            RuntimeHelpers.RunClassConstructor(typeof(App).TypeHandle);
+            _dir = Path.Combine(Path.GetTempPath(), "upgrade-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(_dir, "Logic"));
+            string path = Path.Combine(_dir, "Plant.lantalor");
+            File.Copy(Path.Combine(App.SupportDir, "EmptyProject.xml"), path);
+            _ds = new DAL(path).Load();
+
+            // The state Upgrade8XProject sets up before its steps.
+            _upgrader = new Lantalor8xUpgrader(_ds);
+            Call("InitializeMaps");
+            typeof(Lantalor8xUpgrader).GetProperty("Stats").SetValue(_upgrader, new Lantalor8xUpgrader.UpgradeStats());
+            var log = new UpgradeLog(Path.Combine(_dir, "LANTALOR10Upgrade.log"), false);
+            log.StartStopWatch();
+            Field("_log").SetValue(_upgrader, log);
+            Field("_projectDir").SetValue(_upgrader, _dir + Path.DirectorySeparatorChar);
+        }
+
+        public void Dispose()
+        {
+            ((UpgradeLog)Field("_log").GetValue(_upgrader)).Close();
+            Directory.Delete(_dir, true);
+        }
+
+        private static FieldInfo Field(string name) => typeof(Lantalor8xUpgrader).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private object Call(string method, params object[] args) =>
+            typeof(Lantalor8xUpgrader).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_upgrader, args);
+
+        private static DataTable OldTable(DataSet oldDB, string name, params object[] columns)
+        {
+            DataTable table = oldDB.Tables.Add("[" + name + "]");
+            for (int i = 0; i < columns.Length; i += 2)
+                table.Columns.Add((string)columns[i], (Type)columns[i + 1]);
+            return table;
+        }
+
+        private static DataTable OldFlowchartTable(DataSet oldDB) =>
+            OldTable(oldDB, "Flowchart", "FlowchartOID", typeof(int), "FlowchartName", typeof(string), "FlowchartFileName", typeof(string),
+                "FlowchartOrder", typeof(int), "FlowchartIsSimulation", typeof(bool), "FlowchartIsUnused", typeof(bool),
+                "FlowchartKind", typeof(int), "FlowchartDescription", typeof(string));
+
+        private void CopyDataTables(DataSet oldDB) => Call("CopyDataTables", oldDB, Call("GetMap", "lantalor.TableMap"));
+
+        [Fact]
+        public void OldTables_AreCopiedIntoTheTablesOfTheMap()
+        {
+            var oldDB = new DataSet();
+            DataTable tabs = OldTable(oldDB, "FlowTabText", "TabNumber", typeof(int), "TabText", typeof(string));
+            tabs.Rows.Add(0, "Standard 123...");
+            tabs.Rows.Add(1, "Subcharts");
+            OldFlowchartTable(oldDB).Rows.Add((int)OldChartOID, "Main", "Main.vsd", 1, false, false, 0, DBNull.Value);
+            OldTable(oldDB, "DataLogging", "OID", typeof(int), "Enabled", typeof(bool), "WriteHeader", typeof(bool),
+                    "Description", typeof(string), "UseOID", typeof(bool), "FileName", typeof(string), "ResetOID", typeof(int),
+                    "ErrorOID", typeof(int), "Comma", typeof(bool), "Change", typeof(bool), "Error", typeof(bool),
+                    "Time", typeof(bool), "TriggerOID", typeof(int), "Interval", typeof(int))
+                .Rows.Add(unchecked((int)0x80000001), true, true, "Hourly", false, "log.csv", 0, 0, true, false, false, true, 0, 3600);
+            // A mapped table that the new data set does not have, and a table of no map.
+            OldTable(oldDB, "Messages", "MessageOID", typeof(int)).Rows.Add(1);
+            OldTable(oldDB, "Scratch", "A", typeof(int)).Rows.Add(1);
+
+            CopyDataTables(oldDB);
+
+            // Tables of ClearTableList take the old rows in place of the template's.
+            Assert.Equal(new[] { "Standard 123...", "Subcharts" }, _ds.FlowchartGroups.Select(g => g.Text));
+            LantalorDataSet.FlowchartRow chart = _ds.Flowchart.Single();
+            Assert.Equal(new COID(OldChartOID).HexValue, chart.OID);
+            Assert.Equal(3, new COID(chart.OID).ChartID);
+            Assert.Equal("Main.vsd", chart.FileName);
+            Assert.Equal("", chart.Description);
+            LantalorDataSet.DataLogSetsRow logSet = _ds.DataLogSets.Single();
+            Assert.Equal((uint)DataLogType.Interval, logSet.Type);
+            Assert.Equal(",", logSet.Delimiter);
+            Assert.Equal(3600, logSet.Interval);
+            Assert.False(_ds.Tables.Contains("Messages"));
+        }
+
+        [Fact]
+        public void OldChartFile_IsRewrittenAsANewFlowchartFile()
+        {
+            var oldDB = new DataSet();
+            OldFlowchartTable(oldDB).Rows.Add((int)OldChartOID, "Main", "Main.vsd", 1, false, false, 0, "");
+            CopyDataTables(oldDB);
+            Call("UpgradeFlowchartTable");
+
+            // The 8.x chart: a Begin block, a Wait block, one connection, a routed connector, a note.
+            var old = new OldFlowchartDS();
+            var created = new DateTime(2015, 3, 4);
+            old.Tables["FlowChart"].Rows.Add((long)OldChartOID, 1, false, "100%", 5, created, created, created);
+            DataTable blocks = old.Tables["Block"];
+            blocks.Rows.Add(1L, 0xD0000001L, (long)OldChartOID, (int)BlockType.Begin, DBNull.Value, 1, "", 1, 1, 1, "", "", "g1");
+            blocks.Rows.Add(2L, 0xD0000002L, (long)OldChartOID, (int)BlockType.Wait, DBNull.Value, 2, "", 1, 2, 1, "", "", "g2");
+            old.Tables["Connection"].Rows.Add(1L, 1L, 2L, 0, 0, 0, false);
+            old.Tables["Connector"].Rows.Add(1L, (long)OldChartOID, 1);
+            old.Tables["Point"].Rows.Add(1L, 1L, 0, 1, 1, 0, 0);
+            old.Tables["FlowChart_Notes"].Rows.Add(1L, (long)OldChartOID, "note", "", 0, true, false, 3, 1, 0, 0, 0, 0);
+            string logic = Path.Combine(_dir, "Logic");
+            old.WriteXml(Path.Combine(logic, "Main.fch"));
+            File.WriteAllText(Path.Combine(logic, "Old.fch"), "");
+
+            Call("UpgradeFlowchartFiles");
+
+            LantalorDataSet.FlowchartRow chart = _ds.Flowchart.Single();
+            Assert.Equal("Main.fch", chart.FileName);
+            Assert.Equal(created, chart.CreateDate);
+            Assert.True(File.Exists(Path.Combine(logic, "Main.fchbak")));
+            // A chart file no chart row names is set aside.
+            Assert.True(File.Exists(Path.Combine(logic, "Old.fch.unused")));
+            var fch = new FlowchartDS();
+            fch.ReadXml(Path.Combine(logic, "Main.fch"));
+            Assert.Equal(chart.OID, fch.Flowchart[0].OID);
+            Assert.Equal(3u, fch.Flowchart[0].NextBlockIndex);
+            COID begin = new COID(fch.Block.Single(b => b.Number == 1).OID);
+            COID wait = new COID(fch.Block.Single(b => b.Number == 2).OID);
+            Assert.Equal(BlockType.Begin, begin.BlockType);
+            Assert.Equal(BlockType.Wait, wait.BlockType);
+            Assert.Equal(new[] { 3, 3 }, new[] { (int)begin.ChartID, (int)wait.ChartID });
+            Assert.Equal(new[] { 1, 2 }, new[] { (int)begin.Index, (int)wait.Index });
+            Assert.All(fch.Block, b => Assert.Equal(chart.OID, b.FlowchartOID));
+            Assert.Equal("Wait(0)", fch.Block.Single(b => b.Number == 2).Expression);
+            Assert.Equal(begin.HexValue, fch.Connection[0].SourceBlockOID);
+            Assert.Equal(wait.HexValue, fch.Connection[0].DestBlockOID);
+            Assert.Equal(chart.OID, fch.Connector[0].FlowchartOID);
+            Assert.Equal(1L, fch.Point[0].ConnectorID);
+            Assert.Equal("note", fch.Notes[0].Note);
+        }
+
+        [Fact]
+        public void MsdasqlConnectString_BecomesAnOdbcOne_OthersStayAsTheyAre()
+        {
+            Assert.Equal("Provider=ODBC;User ID=root;DSN=Plant;Database=Db0;",
+                Call("ConvertConnectString", "Provider=MSDASQL.1;Persist Security Info=False;User ID=root;Data Source=Plant;Initial Catalog=Db0"));
+            Assert.Equal("Provider=MySqlConnector;Server=127.0.0.1;",
+                Call("ConvertConnectString", "Provider=MySqlConnector;Server=127.0.0.1;"));
+        }
+
+        [Fact]
+        public void AccessFile_UnderMono_IsReadThroughTheMdbToolsDriver()
+        {
+            Assert.Null(AccessDbLoader.LoadFromFile(Path.Combine(_dir, "missing.pdb")));
+            string pdb = Path.Combine(_dir, "x.pdb");
+            File.WriteAllText(pdb, "not an Access file");
+            // The driver itself refuses the file; the driver manager found it (no "[Driver Manager]" error).
+            var e = Assert.Throws<OdbcException>(() => AccessDbLoader.LoadFromFile(pdb));
+            Assert.DoesNotContain(e.Errors.Cast<OdbcError>(), error => error.Message.Contains("[Driver Manager]"));
+        }
+    }
+}
