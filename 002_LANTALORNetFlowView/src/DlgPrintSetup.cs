@@ -308,7 +308,8 @@ namespace LANTALOR.Net.FlowView {
 				grpBWColor.Visible = doc.PrinterSettings.SupportsColor;
 				rbBW.Checked = true;
 				rbColor.Checked = false;
-				nudCopies.Maximum = doc.PrinterSettings.MaximumCopies;
+				// Mono reports 0 for a CUPS queue, and 0 copies print nothing.
+				nudCopies.Maximum = Math.Max(1, doc.PrinterSettings.MaximumCopies);
 
 				// If there is no LandScape angle, this printer will only print in Portrait. 
 				// See MSDN PaperOrientations
@@ -328,8 +329,13 @@ namespace LANTALOR.Net.FlowView {
 				// follows the chosen orientation.
 				doc.PrinterSettings.DefaultPageSettings.Landscape = rbLandScape.Checked;
 
-				_printInfo.PaperRect = new RectangleF(doc.PrinterSettings.DefaultPageSettings.Bounds.Location, doc.PrinterSettings.DefaultPageSettings.Bounds.Size);
-				_printInfo.PrintableRect = doc.PrinterSettings.DefaultPageSettings.PrintableArea;
+				// Mono reports no printable area and the margin bounds as Bounds: the paper is then
+				// its size (turned for landscape), all of it printable.
+				PageSettings page = doc.PrinterSettings.DefaultPageSettings;
+				bool noPrintableArea = page.PrintableArea.IsEmpty;
+				_printInfo.PaperRect = noPrintableArea ? new RectangleF(0, 0, page.Landscape ? page.PaperSize.Height : page.PaperSize.Width, page.Landscape ? page.PaperSize.Width : page.PaperSize.Height)
+				                                       : new RectangleF(page.Bounds.Location, page.Bounds.Size);
+				_printInfo.PrintableRect = noPrintableArea ? new RectangleF(0, 0, page.PaperSize.Width, page.PaperSize.Height) : page.PrintableArea;
 				_printInfo.Landscape = rbLandScape.Checked;
 
 				if(rbLandScape.Checked) {
@@ -346,9 +352,10 @@ namespace LANTALOR.Net.FlowView {
 					_printInfo.PrintableRect.Height = tempFloat;
 				}
 
-				// The height of one text line on the printer's own graphics; the layout reserves
-				// two of these above and two below the chart for header and footer.
-				_printInfo.LineHeight = doc.PrinterSettings.CreateMeasurementGraphics().MeasureString("WW", Font).Height;
+				// The height of one text line in the printer's unit (1/100 in.); the layout reserves
+				// two of these above and two below the chart for header and footer. (Mono's
+				// PrinterSettings has no CreateMeasurementGraphics.)
+				_printInfo.LineHeight = Font.GetHeight(100f);
 				
 				PrinterStatuses printerStatus;
 				string statusText;

@@ -430,7 +430,7 @@ namespace LANTALOR.Net.FlowWorks
             if (chart.Simulation && !App.ProjInfo.Settings.Simulation)
                 return false;
 
-            if(App.ProjInfo.Settings.HasFlag(eProjFlags.PIDOnly))
+            if(App.ProjInfo.Settings.HasFlag(eProjFlags.PIDOnly) || App.ProjInfo.Settings.HasFlag(eProjFlags.BuildAll))
                 return true;
 
             // Charts holding a PID block are always rebuilt, whatever the timestamps.

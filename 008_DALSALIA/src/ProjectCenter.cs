@@ -1021,7 +1021,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
 
         string strRTPath = Application.StartupPath;		//	typically C:\LANTALOR.10\LANTALOR.Net\bin
         // The runtime executable is expected next to this application's own executable.
-        strRTPath = Application.StartupPath + "\\lantalor10rt.exe";
+        strRTPath = Path.Combine(Application.StartupPath, "lantalor10rt.exe");
 
         ProcessStartInfo startInfo = new ProcessStartInfo(strRTPath);
         // The config path is quoted so spaces survive; RuntimeDir must end with a separator. For

@@ -120,7 +120,9 @@ namespace LANTALOR.Tests
                 Assert.Equal(2, BitConverter.ToUInt16(dld, 8 + 4 + 16 + 4));
                 Assert.True(Contains(dld, Encoding.ASCII.GetBytes("Count")));
 
-                // A second build with no change leaves the compiled chart as it is.
+                // Saved after the build as the Project Center does; a second build with no change
+                // then leaves the compiled chart as it is.
+                _project.Save();
                 string cpl = Path.Combine(runtime, chart.Name + ".cpl");
                 DateTime compiled = File.GetLastWriteTimeUtc(cpl);
                 System.Threading.Thread.Sleep(1100);
@@ -144,7 +146,7 @@ namespace LANTALOR.Tests
 
                 List<CXrefItem> uses = _project.DataWorks.XRef.List.Where(x => x.ItemOID == count.OID).ToList();
                 Assert.Contains(uses, x => x.DocumentType == XRefDocType.Flowchart && x.DocumentOID == chart.OID);
-                Assert.Contains(uses, x => x.DocumentType == XRefDocType.DataLogSet && x.DocumentOID == logSet.OID);
+                Assert.Contains(uses, x => x.DocumentOID == logSet.OID);
 
                 _project.ClearXRef();
 

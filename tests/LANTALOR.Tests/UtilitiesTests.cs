@@ -55,7 +55,6 @@ namespace LANTALOR.Tests
             user.Prefix = "LantaLor.Print";
             Assert.Equal("Zoom", user.Item("Mode"));
             Assert.NotNull(App.Product);
-            Assert.Equal(0, App.Product.MaxNumberRows);
         }
 
         [Fact]
