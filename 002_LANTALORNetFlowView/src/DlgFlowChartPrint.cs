@@ -22,7 +22,8 @@ namespace LANTALOR.Net.FlowView
 
 			PrintPreview.Document = document;
 			// EndPrint fires after every preview render as well as after real printing. The
-			// handler tells these apart by PrintAction.
+			// handler tells these apart by PrintAction (by the preview controller under Mono,
+			// which reports every print as PrintToFile).
 			document.EndPrint += Document_EndPrint;
 			// Keep this in step with the item checked below. Index 6 is the 1.50 entry.
 			PrintPreview.Zoom = 1.5;
@@ -56,7 +57,7 @@ namespace LANTALOR.Net.FlowView
 
 		private void Document_EndPrint(object sender, System.Drawing.Printing.PrintEventArgs e)
 		{
-			switch (e.PrintAction)
+			switch (((System.Drawing.Printing.PrintDocument)sender).PrintController.IsPreview ? System.Drawing.Printing.PrintAction.PrintToPreview : e.PrintAction)
 			{
 			case System.Drawing.Printing.PrintAction.PrintToPreview:
 				// A fresh render starts on the first page, so Previous is disabled. Next is

@@ -592,6 +592,7 @@ namespace LANTALOR.Net.FlowView {
         /// The scale comes from the bitmap width, so a resized magnifier has to be redrawn.
         /// </summary>
         internal override void BlockMagnifierSizeChanged() { FCE_PaintBlockToBitmap(); }
+        internal override void FlowChartRenamed() { Text = _flowchart.Name; }
         #endregion
     }
 }

@@ -519,8 +519,10 @@ namespace LANTALOR.Net.FlowView
             if (editor == null) return;
             string tag = Prompt("Find Data Item", "Data item:");
             if (string.IsNullOrEmpty(tag)) return;
-            CBlockBase found = editor.Flowchart.BlockList.Find(b => !b.Deleted && b.ExpressionString != null &&
-                b.ExpressionString.IndexOf(tag, StringComparison.OrdinalIgnoreCase) >= 0);
+            // Expressions name data items by OID, so the tag name is looked up and each block's
+            // expression asked for that item.
+            var item = _project.DataWorks.DataItemList.Find(d => string.Equals(d.Tagname, tag, StringComparison.OrdinalIgnoreCase));
+            CBlockBase found = item == null ? null : editor.Flowchart.BlockList.Find(b => !b.Deleted && b.Expression != null && b.Expression.FindDataItem(item.OID));
             if (found != null) editor.GotoBlock(found.Address);
             else Status = string.Format("{0} is not used in {1}.", tag, editor.Flowchart.Name);
         }
@@ -555,9 +557,10 @@ namespace LANTALOR.Net.FlowView
             {
                 dialog.Setup(_project.FlowWorks.FCContainer);
                 FocusDialog = dialog;
-                bool ok = dialog.ShowDialog(this) == DialogResult.OK;
+                // The dialog sets no DialogResult: the chart picked is SelectedFlowchart (null on Cancel).
+                dialog.ShowDialog(this);
                 FocusDialog = null;
-                if (ok && dialog.SelectedFlowchart != null) OpenFlowchart(dialog.SelectedFlowchart.OID, ChartVisibility.Visible);
+                if (dialog.SelectedFlowchart != null) OpenFlowchart(dialog.SelectedFlowchart.OID, ChartVisibility.Visible);
             }
         }
 
@@ -588,10 +591,11 @@ namespace LANTALOR.Net.FlowView
             using (var dialog = new DlgChartProperties(editor.Flowchart))
             {
                 FocusDialog = dialog;
-                bool ok = dialog.ShowDialog(this) == DialogResult.OK;
+                // The dialog applies its changes to the chart itself and sets no DialogResult.
+                dialog.ShowDialog(this);
                 FocusDialog = null;
-                if (!ok) return;
                 editor.Text = editor.Flowchart.Name;
+                if (editor.Flowchart.NumberOfCols != editor.FlowChartContainer.NumberOfCols) editor.SetNumberOfColumns(editor.Flowchart.NumberOfCols);
                 editor.Repaint();
             }
         }

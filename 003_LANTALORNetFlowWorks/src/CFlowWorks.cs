@@ -254,6 +254,10 @@ namespace LANTALOR.Net.FlowWorks
         {
             CFlowchartBase orgChart = FCContainer.FindByOID(orgFCOID);
             App.DebugAssert(orgChart != null);
+            // The copy is made from the chart file, so unsaved edits of a loaded chart are saved
+            // first, as BuildFlowchart does.
+            if (orgChart is CFlowchart loaded && loaded.IsLoaded && loaded.IsDirty())
+                loaded.Save();
 
             string srcFileName = App.ProjInfo.LogicDir + orgChart.FileName;
             App.DebugAssert(File.Exists(srcFileName), "DuplicateChart: source chart " + srcFileName + ".");

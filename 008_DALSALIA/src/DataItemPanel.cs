@@ -58,8 +58,7 @@ namespace DALSALIA
         {
             _lblType.Text = k.DIType2Text[diType];
             _grid.Rows.Clear();
-            COID typeOID = k.DIType2OID[diType];
-            foreach (CDataItem di in DataWorks.DataItemList.Where(o => !o.IsDeleted() && o.TypeOID == typeOID).OrderBy(o => o.Tagname))
+            foreach (CDataItem di in DataWorks.FindAll(diType).Where(o => !o.IsDeleted()).OrderBy(o => o.Tagname))
             {
                 int index = _grid.Rows.Add(di.Tagname, di.Description, di.InitValueString, di.IOMapping, di.ReadOnly, di.Retentive);
                 _grid.Rows[index].Tag = di;

@@ -1128,7 +1128,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
                     _iFlowView?.CloseChart(chart.OID);
                     FlowWorks.DeleteFlowchart(chart.OID);
                     Project.Save();
-                    _projectExplorer.FlowchartTree_Fill();
+                    UpdateFlowchartTree();
                     break;
 
                 case ProjectExplorer.TreeAction.Duplicate:
@@ -1160,11 +1160,13 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
     }   //  FlowchartTree_Event
 
     /// <summary>
-    /// Also attached to Project.CallTreeChanged in OpenProject.
+    /// Also attached to Project.CallTreeChanged in OpenProject. The chart panel follows the
+    /// selection, which is gone when the chart was removed.
     /// </summary>
     private void UpdateFlowchartTree()
     {
         FlowchartPanel_ActionEvent(FlowchartPanel.Action.RefreshTree, 0);
+        ucFlowchartPanel.UpdateForm(_projectExplorer.SelectedFlowchart as CFlowchart);
     }   //  UpdateFlowchartTree
 
     //---------------------------------------------------------------------------
@@ -1831,10 +1833,10 @@ private void ProjectMenu_XRef(object sender, EventArgs e)
 
 private void	ProjectMenu_Settings(object sender, EventArgs e)
 {
-    COID        counterTypeOID  = k.DIType2OID[DataItemType.Counter];
+    COID        counterTypeOID  = LANTALOR.Net.DataWorks.CDataItem.GenerateTypeOID(DataItemType.Counter);
     // Only whether any counter or register items exist is passed on, not how many.
     bool        hasCounters     = DataWorks.DataItemList.FindAll(o => o.TypeOID == counterTypeOID).Count > 0;
-    COID        registerTypeOID = k.DIType2OID[DataItemType.Register];
+    COID        registerTypeOID = LANTALOR.Net.DataWorks.CDataItem.GenerateTypeOID(DataItemType.Register);
     bool        hasRegisters    = DataWorks.DataItemList.FindAll(o => o.TypeOID == registerTypeOID).Count > 0;
     using (DALSALIA.Dialogs.ProjectSettingsDialog dlg = new DALSALIA.Dialogs.ProjectSettingsDialog(Project.Settings, hasCounters, hasRegisters))
     {

@@ -71,6 +71,8 @@ namespace DALSALIA
             // NumericUpDown throws if ScanInterval is outside 1 to 1000. Setting these controls
             // raises their change handlers, which write the same values back.
             spinScanInterval.Value = Project.ScanInterval;
+            // The list holds CRuntimeTarget.SupportedTargets in order; another target selects none.
+            cbTarget.SelectedIndex = Array.IndexOf(CRuntimeTarget.SupportedTargets, Project.RuntimeTarget);
             tbDescription.Text = Project.Description;
             rbSimulatedIO.Checked = Project.Settings.Simulation;
             rbRealIO.Checked = !rbSimulatedIO.Checked;
@@ -166,7 +168,7 @@ namespace DALSALIA
 
         private void cbTarget_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (Project == null) return;
+            if (Project == null || cbTarget.SelectedIndex < 0) return;
             Project.RuntimeTarget = CRuntimeTarget.SupportedTargets[cbTarget.SelectedIndex];
         }
 

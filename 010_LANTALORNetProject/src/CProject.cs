@@ -1486,6 +1486,8 @@ namespace LANTALOR.Net.Project
         public void RemoveFlowChart( CFlowchart moose)
         {
             FlowWorks.DeleteFlowchart(moose.OID);
+            // The Project Center refills its flowchart tree on this event.
+            CallTreeChanged?.Invoke();
         }
     }
 }

@@ -240,6 +240,104 @@ namespace LANTALOR.Tests
 
         #endregion
 
+        #region Find, chart properties and print (jobs 25, 28, 29)
+
+        [Fact]
+        public void FindDataItem_SelectsTheBlockThatUsesTheItem()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 6, 2);
+                CBlockBase calc = fce.Cells[6, 2].Block;
+                CDataItem level = _project.DataWorks.CreateNewDataItem(DataItemType.Number);
+                level.Tagname = "Level";
+                _project.DataWorks.AddDataItem(level);
+                calc.ExpressionString = "$" + level.OID.HexValue + " = 1";
+                calc.ParseExpressionString();
+                AnswerNext<Form>(prompt => { AllControls(prompt).OfType<TextBox>().Single().Text = "Level"; PressButton(prompt, "OK"); });
+                Menu(fce, "mnuEditFindDataItem_Click");
+                Assert.Equal(new[] { calc.OID }, fce.SelectedBlocks);
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void NewChart_IsSavedUnderTheNameTyped_AndChartPropertiesAndOpenByGroupApply()
+        {
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                AnswerNext<DlgRenameChart>(dialog => { Find(dialog, "txtName").Text = "Pumps"; PressButton(dialog, "OK"); });
+                Menu(fce, "mnuFileSave_Click");
+                Assert.Equal("Pumps", fce.Flowchart.Name);
+                Assert.Equal("Pumps.fch", fce.Flowchart.FileName);
+                Assert.Equal("Pumps", fce.Text);
+
+                // Chart properties apply to the chart; its new width reaches the editor's grid.
+                AnswerNext<LANTALOR.Net.FlowView.Dialogs.DlgChartProperties>(dialog => { ((NumericUpDown)Find(dialog, "updnColumns")).Value = 8; PressButton(dialog, "OK"); });
+                Invoke(_flowView, "FileChartProperties");
+                Assert.Equal(8, fce.FlowChartContainer.NumberOfCols);
+
+                CFlowchart subchart = _project.FlowWorks.NewChart(FCKind.Subchart);
+                AnswerNext<DlgOpenFlowchart>(dialog =>
+                {
+                    TreeView tree = AllControls(dialog).OfType<TreeView>().Single();
+                    tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()).First(n => n.Text == subchart.Name);
+                    PressButton(dialog, "OK");
+                });
+                Invoke(_flowView, "FileOpen");
+                Assert.Contains(_flowView.FCESessions, editor => editor.Flowchart == subchart);
+            });
+            Assert.Empty(messages);
+        }
+
+        /// <summary>Needs the CUPS PDF printer of stubs/printer/start.sh (the default printer).</summary>
+        [Fact]
+        public void PrintPreview_ShowsThePagesOfThePrintSetup_AndPrintWritesAPdfFile()
+        {
+            // cups-pdf writes to ~/PDF of the user who prints (Out in /etc/cups/cups-pdf.conf).
+            string pdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            var before = Directory.Exists(pdfFolder) ? Directory.GetFiles(pdfFolder) : new string[0];
+            int setupPages = 0, previewPages = 0;
+            var messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                AnswerNext<DlgPrintSetup>(dialog =>
+                {
+                    setupPages = int.Parse(Find(dialog, "txtPagesWide").Text) * int.Parse(Find(dialog, "txtPagesHigh").Text);
+                    PressButton(dialog, "Preview");
+                });
+                AnswerNext<DlgFlowChartPrint>(dialog =>
+                {
+                    PrintPreviewControl preview = AllControls(dialog).OfType<PrintPreviewControl>().Single();
+                    FieldInfo pagesField = typeof(PrintPreviewControl).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                        .First(fi => fi.FieldType == typeof(System.Drawing.Printing.PreviewPageInfo[]));
+                    // The control renders its pages on its first paint.
+                    for (int i = 0; i < 50 && pagesField.GetValue(preview) == null; i++) { Application.DoEvents(); Thread.Sleep(100); }
+                    previewPages = ((Array)pagesField.GetValue(preview)).Length;
+                    dialog.Close();
+                });
+                Menu(fce, "mnuFilePrint_Click");
+                AnswerNext<DlgPrintSetup>(dialog => PressButton(dialog, "Print"));
+                Menu(fce, "mnuFilePrint_Click");
+            });
+            Assert.Empty(messages);
+            Assert.True(setupPages > 1);
+            Assert.Equal(setupPages, previewPages);
+            string[] written = new string[0];
+            for (int i = 0; i < 60 && written.Length == 0; i++)
+            {
+                Thread.Sleep(500);
+                written = Directory.Exists(pdfFolder) ? Directory.GetFiles(pdfFolder, "*.pdf").Except(before).ToArray() : written;
+            }
+            string pdf = Assert.Single(written);
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 4));
+            File.Delete(pdf);
+        }
+
+        #endregion
+
         #region FlowView as the IDE drives it (issue 11)
 
         [Fact]
@@ -392,12 +490,12 @@ namespace LANTALOR.Tests
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
-        private static readonly List<Action<Form>> _answers = new List<Action<Form>>();
+        private static readonly List<(Type Type, Action<Form> Answer)> _answers = new List<(Type, Action<Form>)>();
 
         /// <summary>The next modal window of type T is answered by the action instead of closed.</summary>
         private static void AnswerNext<T>(Action<T> answer) where T : Form
         {
-            _answers.Add(f => answer((T)f));
+            _answers.Add((typeof(T), f => answer((T)f)));
         }
 
         /// <summary>
@@ -418,9 +516,9 @@ namespace LANTALOR.Tests
                     {
                         foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
                         {
-                            if (_answers.Count > 0 && (f is DlgNote || f is DlgExpressionBlock))
+                            if (_answers.Count > 0 && _answers[0].Type.IsInstanceOfType(f))
                             {
-                                Action<Form> answer = _answers[0];
+                                Action<Form> answer = _answers[0].Answer;
                                 _answers.RemoveAt(0);
                                 answer(f);
                                 continue;

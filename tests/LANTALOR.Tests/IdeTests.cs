@@ -73,9 +73,7 @@ namespace LANTALOR.Tests
                 Click(pc, "menuFileClose");
                 Assert.Null(pc.Project);
 
-                ToolStripMenuItem recent = Field<ToolStripMenuItem>(pc, "menuFile").DropDownItems.OfType<ToolStripMenuItem>()
-                    .First(item => item.Available && item.Text == "&1 Demo.lantalor");
-                recent.PerformClick();
+                OpenRecent(pc, "Demo.lantalor");
                 Assert.NotNull(pc.Project);
                 Assert.Equal("Demo", pc.Project.Title);
             });
@@ -90,25 +88,7 @@ namespace LANTALOR.Tests
                 CDataItem pump = NewDataItem(pc, DataItemType.Number, "Pump");
                 string pumpRef = "$" + pump.OID.HexValue;
 
-                // A flowchart as the editor makes one (Enable at A1, Freeze at E1) with two blocks
-                // that use the data item, in a loop.
-                CFlowchart chart = pc.FlowWorks.NewChart(FCKind.Standard, "Main");
-                chart.Load();
-                foreach (var (type, row, col, number) in new[] { (BlockType.Enable, 0, 0, 65535), (BlockType.Freeze, 0, 4, 65534) })
-                {
-                    CBlockBase end = chart.CreateNewBlock(type);
-                    chart.AddBlock(end, true);
-                    end.Row = row;
-                    end.Col = col;
-                    end.Number = number;
-                }
-                CBlockBase first = AddBlock(chart, 1, pumpRef + " = " + pumpRef + " + 1");
-                CBlockBase second = AddBlock(chart, 2, pumpRef + " = " + pumpRef + " * 2");
-                Connect(chart.StartBlock, first);
-                Connect(first, second);
-                Connect(second, first);
-                chart.Save();
-                chart.Unload();
+                List<CBlockBase> blocks = SavedChart(pc, "Main", pumpRef + " = " + pumpRef + " + 1", pumpRef + " = " + pumpRef + " * 2");
 
                 Build(pc);
 
@@ -119,7 +99,7 @@ namespace LANTALOR.Tests
                 Assert.NotEmpty(rows);
                 Assert.All(rows, r => Assert.Equal("Main", r.Cells[0].Value));
                 Assert.All(rows, r => Assert.Equal("Pump", r.Cells[1].Value));
-                Assert.Equal(new[] { first.Number, second.Number }.Select(n => n.ToString()).OrderBy(n => n),
+                Assert.Equal(blocks.Select(b => b.Number.ToString()).OrderBy(n => n),
                              rows.Select(r => (string) r.Cells[3].Value).Distinct().OrderBy(n => n));
 
                 // Go To: a double-click on a reference opens its chart in FlowView.
@@ -223,6 +203,192 @@ namespace LANTALOR.Tests
             });
         }
 
+        [Fact]
+        public void ProjectPanel_EditsAreSaved_AndEachProjectShowsItsOwn()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Panel");
+                ProjectPanel panel = Field<ProjectPanel>(pc, "ucProjectPanel");
+                TextBox name = Field<TextBox>(panel, "tbProjectName");
+                name.Focus();
+                Application.DoEvents();
+                name.Text = "Line 2";
+                PressButton(panel, "Rename");
+                Field<TextBox>(panel, "tbDescription").Text = "Bottling";
+                Field<NumericUpDown>(panel, "spinScanInterval").Value = 120;
+                ComboBox target = Field<ComboBox>(panel, "cbTarget");
+                target.SelectedIndex = 1;
+                Field<RadioButton>(panel, "rbSimulatedIO").Checked = true;
+                Click(pc, "menuFileSave");
+                Click(pc, "menuFileClose");
+
+                OpenRecent(pc, "Panel.lantalor");
+                Assert.Equal("Line 2", pc.Project.Title);
+                Assert.Equal("Bottling", pc.Project.Description);
+                Assert.Equal(120, pc.Project.ScanInterval);
+                Assert.Equal(CRuntimeTarget.SupportedTargets[1], pc.Project.RuntimeTarget);
+                Assert.True(pc.Project.Settings.Simulation);
+                Assert.Contains("MaxScan=120", File.ReadAllText(Path.Combine(_root, "Panel", "Runtime", "Panel.cfg")));
+
+                // The next project shows its own target, not the one last chosen.
+                NewProject(pc, "Other");
+                Assert.Equal(0, target.SelectedIndex);
+            });
+        }
+
+        [Fact]
+        public void Flowcharts_DuplicateRenameDelete_FromExplorerAndPanel()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Charts");
+                // FlowView opens the new chart with its start and end blocks, not yet saved.
+                Click(pc, "menuFileNewFlowchart");
+                SelectChart(pc, "chart1");
+                WhenShown<DALSALIA.Dialogs.DlgGetChartName>(dlg =>
+                {
+                    dlg.Controls.OfType<TextBox>().Single().Text = "Copy";
+                    PressButton(dlg, "OK");
+                });
+                ChartMenu(pc, "Duplicate...");
+                Assert.Equal(2, pc.FlowWorks.FindFlowchart("Copy").BlockCount);
+
+                FlowchartPanel panel = Field<FlowchartPanel>(pc, "ucFlowchartPanel");
+                TextBox name = Field<TextBox>(panel, "tbFlowchartName");
+                SelectChart(pc, "chart1");
+                name.Focus();
+                Application.DoEvents();
+                name.Text = "Pumps";
+                WhenMessageBox("Yes");          // save the project before the rename
+                PressButton(panel, "Rename");
+                Assert.NotNull(pc.FlowWorks.FindFlowchart("Pumps"));
+
+                SelectChart(pc, "Copy");
+                WhenMessageBox("Yes");
+                ChartMenu(pc, "Delete");
+                Assert.Null(pc.FlowWorks.FindFlowchart("Copy"));
+                Assert.Equal("", name.Text);
+
+                // A new chart closed in FlowView without saving leaves the project and its tree.
+                Click(pc, "menuFileNewSubchart");
+                string dropped = pc.FlowWorks.FCContainer.FCList.Last().Name;
+                WhenMessageBox("No");
+                Application.OpenForms.Cast<Form>().Single(f => f.Text == dropped).Close();
+                Assert.Null(pc.FlowWorks.FindFlowchart(dropped));
+                Assert.Equal(new[] { "Pumps" }, ChartNodes(pc).Select(n => ((CFlowchartBase) n.Tag).Name));
+            });
+        }
+
+        [Fact]
+        public void RebuildAll_AndBuildFromExplorer_CompileAnUnchangedChart()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Rebuild");
+                CDataItem count = NewDataItem(pc, DataItemType.Number, "Count");
+                SavedChart(pc, "Main", "$" + count.OID.HexValue + " = $" + count.OID.HexValue + " + 1");
+                Build(pc);
+                string cpl = Path.Combine(_root, "Rebuild", "Runtime", "Main.cpl");
+                DateTime built = File.GetLastWriteTimeUtc(cpl);
+
+                Thread.Sleep(1100);
+                Build(pc, "menuProjectBuildAll");
+                DateTime rebuilt = File.GetLastWriteTimeUtc(cpl);
+                Assert.True(rebuilt > built);
+                Assert.False(pc.Project.Settings.HasFlag(eProjFlags.BuildAll));
+
+                Thread.Sleep(1100);
+                SelectChart(pc, "Main");
+                ChartMenu(pc, "Build");
+                Assert.True(File.GetLastWriteTimeUtc(cpl) > rebuilt);
+            });
+        }
+
+        [Fact]
+        public void Run_StartsTheRuntimeWithTheProjectsCfg()
+        {
+            // The runtime (its stand-in) is installed beside the program, here the test runner;
+            // the library it needs is there already.
+            File.Copy(Path.Combine(Application.StartupPath, "..", "bin", "lantalor10rt.exe"), Path.Combine(Application.StartupPath, "lantalor10rt.exe"), true);
+            RunUI(pc =>
+            {
+                NewProject(pc, "RunDemo");
+                Build(pc);
+                Click(pc, "menuProjectRun");
+                System.Diagnostics.Process runtime = null;
+                for (int i = 0; i < 100 && runtime == null; i++, Thread.Sleep(100))
+                    runtime = System.Diagnostics.Process.GetProcesses().FirstOrDefault(p => CommandLine(p).Contains("lantalor10rt.exe") && CommandLine(p).Contains("RunDemo.cfg"));
+                Assert.NotNull(runtime);
+                try
+                {
+                    Thread.Sleep(1000);
+                    Assert.False(runtime.HasExited);
+                }
+                finally
+                {
+                    runtime.Kill();
+                }
+            });
+        }
+
+        [Fact]
+        public void ProjectSettings_KeepCountersOn_WhileTheProjectHasCounters()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Settings");
+                WhenShown<DALSALIA.Dialogs.ProjectSettingsDialog>(dlg =>
+                {
+                    dlg.Controls.OfType<CheckBox>().Single(c => c.Text == "Enable counters").Checked = true;
+                    PressButton(dlg, "OK");
+                });
+                Click(pc, "menuProjectSettings");
+                Assert.True(pc.Project.Settings.CountersEnabled);
+                Assert.Contains(ExplorerTree(pc, "DataItemTree").Nodes.Cast<TreeNode>(), n => n.Text == "Counter");
+
+                NewDataItem(pc, DataItemType.Counter, "Parts");
+                bool canTurnOff = true;
+                WhenShown<DALSALIA.Dialogs.ProjectSettingsDialog>(dlg =>
+                {
+                    canTurnOff = dlg.Controls.OfType<CheckBox>().Single(c => c.Text == "Enable counters").Enabled;
+                    PressButton(dlg, "Cancel");
+                });
+                Click(pc, "menuProjectSettings");
+                Assert.False(canTurnOff);
+            });
+        }
+
+        [Fact]
+        public void DataItemPanel_ListsTheItemsOfAType_AndTheirCrossReference()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Items");
+                CDataItem level = NewDataItem(pc, DataItemType.Number, "Level");
+                NewDataItem(pc, DataItemType.Flag, "Pump");
+                SavedChart(pc, "Main", "$" + level.OID.HexValue + " = $" + level.OID.HexValue + " + 1");
+                Build(pc);
+
+                PressButton(Field<ProjectExplorer>(pc, "_projectExplorer"), "Data Items");
+                TreeView types = ExplorerTree(pc, "DataItemTree");
+                types.SelectedNode = types.Nodes.Cast<TreeNode>().Single(n => n.Text == "Number");
+                Application.DoEvents();
+                DataItemPanel panel = Field<DataItemPanel>(pc, "ucDataItemPanel");
+                Assert.Equal(new object[] { "Level" }, Field<DataGridView>(panel, "_grid").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+
+                PressButton(panel, "Cross Reference");
+                DataGridView xref = Field<ProjectMessages>(pc, "_projectMessagesControl").XRefControl.Controls.OfType<DataGridView>().Single();
+                Assert.NotEmpty(xref.Rows);
+                Assert.All(xref.Rows.Cast<DataGridViewRow>(), r => Assert.Equal("Level", r.Cells[1].Value));
+
+                // The cross reference of the whole type, from the explorer.
+                types.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Cross Reference").PerformClick();
+                Assert.NotEmpty(xref.Rows);
+                Assert.All(xref.Rows.Cast<DataGridViewRow>(), r => Assert.Equal("Number", r.Cells[2].Value));
+            });
+        }
+
         #endregion
 
         #region Helpers
@@ -284,19 +450,25 @@ namespace LANTALOR.Tests
             Assert.True(stray.Count == 0, "Unexpected modal window: " + string.Join(" | ", stray));
         }
 
-        /// <summary>Answers the next modal dialog of type T when it shows.</summary>
-        private static void WhenShown<T>(Action<T> answer) where T : Form
+        /// <summary>Answers the next modal dialog of type T (that matches) when it shows.</summary>
+        private static void WhenShown<T>(Action<T> answer, Func<T, bool> matches = null) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (matches == null || matches(f)));
                 if (dlg == null) return;
                 timer.Stop();
                 timer.Dispose();
                 answer(dlg);
             };
             timer.Start();
+        }
+
+        /// <summary>Answers the next message box with one of its buttons.</summary>
+        private static void WhenMessageBox(string button)
+        {
+            WhenShown<Form>(box => PressButton(box, button), f => f.GetType().Name == "MessageBoxForm");
         }
 
         /// <summary>File > New > Project, answered in the New Project dialog.</summary>
@@ -312,8 +484,8 @@ namespace LANTALOR.Tests
             Assert.NotNull(pc.Project);
         }
 
-        /// <summary>Project > Build Project; returns the status dialog's problems text after OK closed it.</summary>
-        private static string Build(ProjectCenter pc)
+        /// <summary>Project > Build Project (or another build item); returns the status dialog's problems text after OK closed it.</summary>
+        private static string Build(ProjectCenter pc, string menuItem = "menuProjectBuild")
         {
             string status = null;
             DialogResult result = DialogResult.None;
@@ -323,7 +495,7 @@ namespace LANTALOR.Tests
                 dlg.FormClosed += (s, e) => result = dlg.DialogResult;
                 PressButton(dlg, "OK");
             });
-            Click(pc, "menuProjectBuild");
+            Click(pc, menuItem);
             Assert.Equal(DialogResult.OK, result);
             return status;
         }
@@ -334,6 +506,38 @@ namespace LANTALOR.Tests
             item.Tagname = tagname;
             pc.DataWorks.AddDataItem(item);
             return item;
+        }
+
+        /// <summary>File > (recent file), from the File menu's list.</summary>
+        private static void OpenRecent(ProjectCenter pc, string file)
+        {
+            Field<ToolStripMenuItem>(pc, "menuFile").DropDownItems.OfType<ToolStripMenuItem>()
+                .First(item => item.Available && item.Text == "&1 " + file).PerformClick();
+        }
+
+        /// <summary>
+        /// A saved flowchart as the editor makes one (Enable at A1, Freeze at E1) with a Calc block
+        /// per expression below it, in a loop; returns the Calc blocks.
+        /// </summary>
+        private static List<CBlockBase> SavedChart(ProjectCenter pc, string name, params string[] expressions)
+        {
+            CFlowchart chart = pc.FlowWorks.NewChart(FCKind.Standard, name);
+            chart.Load();
+            foreach (var (type, row, col, number) in new[] { (BlockType.Enable, 0, 0, 65535), (BlockType.Freeze, 0, 4, 65534) })
+            {
+                CBlockBase end = chart.CreateNewBlock(type);
+                chart.AddBlock(end, true);
+                end.Row = row;
+                end.Col = col;
+                end.Number = number;
+            }
+            List<CBlockBase> blocks = expressions.Select((expression, i) => AddBlock(chart, i + 1, expression)).ToList();
+            Connect(chart.StartBlock, blocks[0]);
+            for (int i = 0; i < blocks.Count; i++)
+                Connect(blocks[i], blocks[(i + 1) % blocks.Count]);
+            chart.Save();
+            chart.Unload();
+            return blocks;
         }
 
         private static CBlockBase AddBlock(CFlowchart chart, int row, string expression)
@@ -357,6 +561,35 @@ namespace LANTALOR.Tests
         {
             Field<ToolStripMenuItem>(pc, menuItem).PerformClick();
             Application.DoEvents();
+        }
+
+        private static TreeView ExplorerTree(ProjectCenter pc, string name)
+        {
+            return AllControls(Field<ProjectExplorer>(pc, "_projectExplorer")).OfType<TreeView>().Single(t => t.Name == name);
+        }
+
+        private static IEnumerable<TreeNode> ChartNodes(ProjectCenter pc)
+        {
+            return ExplorerTree(pc, "FlowchartTree").Nodes.Cast<TreeNode>().SelectMany(group => group.Nodes.Cast<TreeNode>());
+        }
+
+        private static void SelectChart(ProjectCenter pc, string name)
+        {
+            ExplorerTree(pc, "FlowchartTree").SelectedNode = ChartNodes(pc).First(n => ((CFlowchartBase) n.Tag).Name == name);
+            Application.DoEvents();
+        }
+
+        /// <summary>An item of the explorer's flowchart menu, for the selected chart.</summary>
+        private static void ChartMenu(ProjectCenter pc, string item)
+        {
+            ExplorerTree(pc, "FlowchartTree").ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static string CommandLine(System.Diagnostics.Process process)
+        {
+            try { return File.ReadAllText("/proc/" + process.Id + "/cmdline"); }
+            catch (Exception) { return ""; }
         }
 
         private static void PressButton(Control parent, string text)

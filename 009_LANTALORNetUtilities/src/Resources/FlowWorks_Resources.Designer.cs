@@ -1273,7 +1273,7 @@ namespace LANTALOR.Net.Utilities.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Flowchart name contains invalid character(s) or more than %d characters..
+        ///   Looks up a localized string similar to &lt;&gt;:"/\|?*.
         /// </summary>
         public static string IDS_INVALID_FC_NAME_CHARS {
             get {
