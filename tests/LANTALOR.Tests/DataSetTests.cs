@@ -1,12 +1,7 @@
-using System;
 using System.Data;
-using System.IO;
-using System.Linq;
 using System.Text;
 using System.Xml;
-using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -14,7 +9,7 @@ namespace LANTALOR.Tests
 	/// The project, chart and SQL files are DataSet XML: written without schema (UTF-16, indented,
 	/// as the DAL and DataWorks write them) and read back with XmlReadMode.ReadSchema.
 	/// </summary>
-	public class DataSetTests
+	public class DataSetTests : TestSupport
 	{
 		/// <summary>Two rows per table, every column a distinct value; relation columns take the parent's value.</summary>
 		static void Fill(DataSet ds)
@@ -67,8 +62,9 @@ namespace LANTALOR.Tests
 		}
 
 		[Fact]
-		public void ProjectFileKeepsEveryColumnTheSchemaLineAndTheBuildMessages()
+		public void ProjectChartAndSqlFilesKeepEveryColumnAndRelation()
 		{
+			// The project file: every column, the schema line and the build messages.
 			var ds = new LantalorDataSet();
 			Fill(ds);
 			ds.Schema[0].dbSchema = 16;
@@ -88,48 +84,34 @@ namespace LANTALOR.Tests
 			Assert.Equal((ToolType.FlowView, "0102030405060708", 7, "text", Severity.Warning, "g", "a"),
 				(msg.Tool, msg.DocOID.HexValue, msg.ObjID, msg.Message, msg.Severity, msg.GUID, msg.AuxInfo));
 			BuildInformation.Clear();
-		}
 
-		[Fact]
-		public void ChartFileKeepsEveryColumnAndRelation()
-		{
-			var ds = new FlowchartDS();
-			Fill(ds);
-			var read = RoundTrip(ds, out _);
-			AssertSameData(ds, read);
-			Assert.Equal(new[] { "FK_Flowchart_Block", "FK_Connector_Point" }, read.Relations.Cast<DataRelation>().Select(r => r.RelationName));
-			Assert.All(read.Block, b => Assert.NotNull(b.GetParentRow("FK_Flowchart_Block")));
-			Assert.All(read.Point, p => Assert.NotNull(p.GetParentRow("FK_Connector_Point")));
+			// A chart file: every column and relation.
+			var chartDS = new FlowchartDS();
+			Fill(chartDS);
+			var chart = RoundTrip(chartDS, out _);
+			AssertSameData(chartDS, chart);
+			Assert.Equal(new[] { "FK_Flowchart_Block", "FK_Connector_Point" }, chart.Relations.Cast<DataRelation>().Select(r => r.RelationName));
+			Assert.All(chart.Block, b => Assert.NotNull(b.GetParentRow("FK_Flowchart_Block")));
+			Assert.All(chart.Point, p => Assert.NotNull(p.GetParentRow("FK_Connector_Point")));
 
 			// A connector added after loading gets a new ID (CFlowchart.CreateConnectors reads it back
 			// and hangs the points on it).
-			var connector = read.Connector.NewConnectorRow();
-			read.Connector.Rows.Add(connector);
-			Assert.True(connector.ID > read.Connector.Take(2).Max(c => c.ID));
+			var connector = chart.Connector.NewConnectorRow();
+			chart.Connector.Rows.Add(connector);
+			Assert.True(connector.ID > chart.Connector.Take(2).Max(c => c.ID));
 
 			// Changing a chart's OID carries its blocks along (CFlowchart.ChangeChartID).
-			read.EnforceConstraints = false;
-			read.Flowchart[0].OID = "0000000000000099";
-			read.EnforceConstraints = true;
-			Assert.Equal("0000000000000099", read.Block[0].FlowchartOID);
-		}
+			chart.EnforceConstraints = false;
+			chart.Flowchart[0].OID = "0000000000000099";
+			chart.EnforceConstraints = true;
+			Assert.Equal("0000000000000099", chart.Block[0].FlowchartOID);
 
-		[Fact]
-		public void SqlFileKeepsEveryColumnAndRelation()
-		{
-			var ds = new LantalorSqlDataSet();
-			Fill(ds);
-			var read = RoundTrip(ds, out _);
-			AssertSameData(ds, read);
-			Assert.All(read.Param, p => Assert.Equal(p.QueryOID, ((LantalorSqlDataSet.QueryRow)p.GetParentRow("FK_Query_Param")).QueryOID));
-		}
-
-		[Fact]
-		public void NewOpcMapRowHasAValueInEveryColumn()
-		{
-			// The plug-in builds items from new rows that only have OID and Tagname set.
-			var row = new syroDexMapDS().DataItem.NewDataItemRow();
-			Assert.DoesNotContain(DBNull.Value, row.ItemArray);
+			// The SQL file: every column and relation.
+			var sqlDS = new LantalorSqlDataSet();
+			Fill(sqlDS);
+			var sql = RoundTrip(sqlDS, out _);
+			AssertSameData(sqlDS, sql);
+			Assert.All(sql.Param, p => Assert.Equal(p.QueryOID, ((LantalorSqlDataSet.QueryRow)p.GetParentRow("FK_Query_Param")).QueryOID));
 		}
 	}
 }

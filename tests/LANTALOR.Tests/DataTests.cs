@@ -1,17 +1,7 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.ComponentModel.Design;
 using System.Data;
-using System.IO;
-using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Xml;
 using LANTALOR.Net.DataAccessLayer;
-using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -19,36 +9,13 @@ namespace LANTALOR.Tests
     /// Parts 004 and 005: a project made from the empty template, loaded through the DAL and the
     /// data-items manager, its runtime files, and the rules the operand and SQL texts rest on.
     /// </summary>
-    public class DataTests : IDisposable
+    public class DataTests : TemporaryFolderTests
     {
-        private readonly string _dir;
         private readonly string _path;
 
-        public DataTests()
+        public DataTests() : base("data-tests")
         {
-            // The test's own licence context keeps App's configuration message away (DESIGN.md).
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            RuntimeHelpers.RunClassConstructor(typeof(App).TypeHandle);
-            _dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dir);
-            _path = Path.Combine(_dir, "Plant.lantalor");
-            File.Copy(Path.Combine(App.SupportDir, "EmptyProject.xml"), _path);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
-        private CDataWorks Open(out DAL dal)
-        {
-            dal = new DAL(_path);
-            Assert.NotNull(dal.Load());
-            // As CProject.Open does before it creates the data-items manager.
-            dal.LantalorDS.AcceptChanges();
-            var dataWorks = new CDataWorks(dal);
-            dataWorks.Load();
-            return dataWorks;
+            _path = CopyEmptyProjectTemplate(_root);
         }
 
         private static void Save(CDataWorks dataWorks, DAL dal)
@@ -62,7 +29,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void EmptyTemplate_LoadsThroughDal_WithTheSystemItemsOfTheSupportFile()
         {
-            CDataWorks dataWorks = Open(out DAL dal);
+            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
 
             Assert.Equal(DAL.CurrentProjectSchema, dal.LantalorDS.Schema[0].dbSchema);
             Assert.Single(dal.LantalorDS.Project);
@@ -82,11 +49,8 @@ namespace LANTALOR.Tests
         [Fact]
         public void DataItemAndLocal_Created_Saved_FoundAgainAfterReload()
         {
-            CDataWorks dataWorks = Open(out DAL dal);
-            CDataItem number = dataWorks.CreateNewDataItem(DataItemType.Number);
-            number.Tagname = "Speed";
-            number.InitValueString = "12";
-            dataWorks.AddDataItem(number);
+            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataItem number = NewDataItem(dataWorks, DataItemType.Number, "Speed", "12");
             var chartOID = new COID(ObjectType.Flowchart, (byte)FCKind.Subchart, 0, 0, 3, 0);
             CDataItem local = dataWorks.CreateNewLocal(DataItemType.Float, chartOID, 1);
             local.Tagname = "Ratio";
@@ -95,7 +59,7 @@ namespace LANTALOR.Tests
             Save(dataWorks, dal);
             Assert.False(dataWorks.HasChanges);
 
-            CDataWorks reloaded = Open(out dal);
+            CDataWorks reloaded = LoadDataWorks(_path, out dal);
             CDataItem speed = reloaded.FindByTagname("Speed");
             Assert.NotNull(speed);
             Assert.Equal(number.OID, speed.OID);
@@ -113,20 +77,17 @@ namespace LANTALOR.Tests
         [Fact]
         public void Build_WritesTheRuntimeFiles_AndTheyReadBackWithTheValuesGiven()
         {
-            CDataWorks dataWorks = Open(out DAL dal);
-            CDataItem number = Add(dataWorks, DataItemType.Number, "Count", "7");
-            CDataItem ratio = Add(dataWorks, DataItemType.Float, "Ratio", "2.5");
-            CDataItem text = Add(dataWorks, DataItemType.String, "Message", "hello");
+            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataItem number = NewDataItem(dataWorks, DataItemType.Number, "Count", "7");
+            CDataItem ratio = NewDataItem(dataWorks, DataItemType.Float, "Ratio", "2.5");
+            CDataItem text = NewDataItem(dataWorks, DataItemType.String, "Message", "hello");
             text.MaxStringLen = 20;
-            CDataItem pump = Add(dataWorks, DataItemType.Output, "Pump", "250");
-            CDataItem table = dataWorks.CreateNewDataItem(DataItemType.Array, DataItemType.Number);
-            table.Tagname = "Table";
-            table.SetArraySize(4);
-            dataWorks.AddDataItem(table);
+            CDataItem pump = NewDataItem(dataWorks, DataItemType.Output, "Pump", "250");
+            CDataItem table = NewArrayDataItem(dataWorks, DataItemType.Number, "Table", 4);
             dataWorks.UpdateArrayInitialValues(table.OID, new List<string> { "", "11", "", "13" });
 
-            string runtimeDir = Path.Combine(_dir, "Runtime") + Path.DirectorySeparatorChar;
-            App.ProjInfo = new CProjInfo { Name = "Plant", ProjectDir = _dir + Path.DirectorySeparatorChar, RuntimeDir = runtimeDir, Settings = new CProjectSettings(0UL) };
+            string runtimeDir = Path.Combine(_root, "Runtime") + Path.DirectorySeparatorChar;
+            App.ProjInfo = new CProjInfo { Name = "Plant", ProjectDir = _root + Path.DirectorySeparatorChar, RuntimeDir = runtimeDir, Settings = new CProjectSettings(0UL) };
             dataWorks.SqlManager.Open();
             dataWorks.Build();
             dataWorks.SqlManager.Close();
@@ -222,15 +183,6 @@ namespace LANTALOR.Tests
             Assert.Single(sql.Schema);
         }
 
-        private static CDataItem Add(CDataWorks dataWorks, DataItemType type, string tagname, string initialValue)
-        {
-            CDataItem item = dataWorks.CreateNewDataItem(type);
-            item.Tagname = tagname;
-            item.InitValueString = initialValue;
-            dataWorks.AddDataItem(item);
-            return item;
-        }
-
         #endregion
 
         #region Rules
@@ -243,7 +195,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void TimerFieldReference_RoundTripsThroughExpressionText()
         {
-            CDataWorks dataWorks = Open(out DAL dal);
+            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
             CDataItem timer = dataWorks.CreateNewDataItem(DataItemType.Timer);
             dataWorks.AddDataItem(timer);
             Assert.Equal(DataItemType.Struct, timer.BaseType);
@@ -271,11 +223,11 @@ namespace LANTALOR.Tests
         [Fact]
         public void UpgradedQueryText_ParsesAsSqlBlock_AndGivesTheRuntimeRows()
         {
-            CDataWorks dataWorks = Open(out DAL dal);
-            CDataItem level = Add(dataWorks, DataItemType.Number, "Level", "");
-            CDataItem limit = Add(dataWorks, DataItemType.Number, "Limit", "");
+            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataItem level = NewDataItem(dataWorks, DataItemType.Number, "Level", "");
+            CDataItem limit = NewDataItem(dataWorks, DataItemType.Number, "Limit", "");
 
-            var log = new UpgradeLog(Path.Combine(_dir, "upgrade.log"), false);
+            var log = new UpgradeLog(Path.Combine(_root, "upgrade.log"), false);
             log.StartStopWatch();
             CSqlQuery.SetLog(log);
             var upgraded = new CSqlQuery(dal.LantalorDS, new SqlMiscStore { FromNames = "Level", WhereNames = "Limit" })
@@ -301,14 +253,14 @@ namespace LANTALOR.Tests
             Assert.Equal("Tanks", Assert.Single(query.GetParams(SqlItemType.From)).Table);
             Assert.Equal("SELECT Tanks.Level FROM Tanks WHERE Tanks.Limit >= ::=Limit;", query.GetQueryString(SqlQuery.StringOptions.ForRuntime));
 
-            App.ProjInfo = new CProjInfo { Name = "Plant", RuntimeDir = _dir + Path.DirectorySeparatorChar, Settings = new CProjectSettings(0UL) };
+            App.ProjInfo = new CProjInfo { Name = "Plant", RuntimeDir = _root + Path.DirectorySeparatorChar, Settings = new CProjectSettings(0UL) };
             dataWorks.Build();
             dataWorks.SqlManager.Open();
             foreach (SqlParam param in query.ParamList)
                 param.UpdateRTID(dataWorks);
             dataWorks.SqlManager.UpdateQuery(query, queryItem.RTID, null, null, null, null, null);
             var sql = new LantalorSqlDataSet();
-            using (var reader = XmlReader.Create(Path.Combine(_dir, "Plant.css")))
+            using (var reader = XmlReader.Create(Path.Combine(_root, "Plant.css")))
                 sql.ReadXml(reader, XmlReadMode.ReadSchema);
             Assert.Equal(queryItem.RTID.HexValue, sql.Query.Single().QueryRTID);
             Assert.Equal((int)SqlItemType.Select, sql.Param.Single(p => p.ItemName == "::=Level").ItemType);
@@ -320,7 +272,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void UpdateParams_DeletesLeftOut_KeepsAndAddsTheOthers()
         {
-            CDataWorks dataWorks = Open(out DAL dal);
+            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
             var chartOID = new COID(ObjectType.Flowchart, (byte)FCKind.Subchart, 0, 0, 2, 0);
             LantalorDataSet.FlowchartRow chart = dal.LantalorDS.Flowchart.NewFlowchartRow();
             chart.OID = chartOID.HexValue;
@@ -338,7 +290,7 @@ namespace LANTALOR.Tests
             dataWorks.UpdateParams(oldList, new List<CDataItem> { edited, added });
             Save(dataWorks, dal);
 
-            CDataWorks reloaded = Open(out dal);
+            CDataWorks reloaded = LoadDataWorks(_path, out dal);
             List<CDataItem> parameters = reloaded.GetListOfParams(2);
             Assert.Equal(new[] { "Renamed", "Added" }, parameters.Select(o => o.Tagname));
             Assert.All(parameters, o => Assert.Equal(chartOID, o.FCOID));

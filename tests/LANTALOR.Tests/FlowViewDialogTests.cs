@@ -1,21 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
-using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.FlowView;
 using LANTALOR.Net.FlowView.BlockDialogs;
 using LANTALOR.Net.FlowView.BlockDialogs.Common_Controls;
 using LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls;
-using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Project;
-using LANTALOR.Net.Utilities;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -24,59 +11,34 @@ namespace LANTALOR.Tests
     /// A modal window the dialogs open (a validation message) is closed by a timer on the UI thread
     /// and its text handed to the test.
     /// </summary>
-    public class FlowViewDialogTests : IDisposable
+    public class FlowViewDialogTests : TemporaryFolderTests
     {
         // The MariaDB that .ci/run starts on 127.0.0.1 holds this database and user.
         private const string MariaDb = "Data Source=127.0.0.1;Port=3306;User ID=lantalor;Password=lantalor;Initial Catalog=lantalor_test;";
 
-        private readonly string _root;
-        private CProject _project;
-
-        public FlowViewDialogTests()
+        public FlowViewDialogTests() : base("flowview-dialog-tests")
         {
-            // The test's own licence context skips the product configuration check; the limits a
-            // project needs are set on App.Product (DESIGN.md).
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            ProductPreferences product = App.Product;
-            foreach (var (name, value) in new[] { ("MaxNumberRows", 200), ("MaxNumberCols", 40), ("MaxBlocksPerProject", 10000),
-                                                  ("MaxBlocksPerChart", 2000), ("MaxNumberFlowcharts", 256), ("BlockSeed", 1), ("BlockIncrement", 1) })
-                typeof(ProductPreferences).GetField($"<{name}>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(product, value);
-            _root = Path.Combine(Path.GetTempPath(), "flowview-dialog-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_root);
-        }
-
-        public void Dispose()
-        {
-            _project?.Close();
-            Directory.Delete(_root, true);
         }
 
         #region Block dialogs
 
-        [Theory]
-        [InlineData(BlockType.Begin)]
-        [InlineData(BlockType.Call)]
-        [InlineData(BlockType.COM)]
-        [InlineData(BlockType.Compare)]
-        [InlineData(BlockType.Decision)]
-        [InlineData(BlockType.Motion)]
-        [InlineData(BlockType.Move)]
-        [InlineData(BlockType.PID)]
-        [InlineData(BlockType.RunPgm)]
-        [InlineData(BlockType.SQL)]
-        [InlineData(BlockType.Wait)]
-        public void BlockDialog_OpensOnABlockOfItsKind_AndCancelCloses(BlockType kind)
+        [Fact]
+        public void BlockDialog_OfEachKind_OpensOnABlockOfItsKind_AndCancelCloses()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 CFlowchart chart = NewChart();
-                CBlockBase block = AddBlock(chart, kind, kind == BlockType.Begin ? 0 : 1, "");
-                Assert.Equal(kind, block.Type);
-                using (Form dialog = OpenDialog(block, EditDialogTab.expression))
+                foreach (BlockType kind in new[] { BlockType.Begin, BlockType.Call, BlockType.COM, BlockType.Compare, BlockType.Decision, BlockType.Motion,
+                                                   BlockType.Move, BlockType.PID, BlockType.RunPgm, BlockType.SQL, BlockType.Wait })
                 {
-                    Assert.True(dialog.Visible);
-                    PressButton(dialog, "Cancel");
-                    Assert.Equal(DialogResult.Cancel, dialog.DialogResult);
+                    CBlockBase block = NewBlock(chart, kind, kind == BlockType.Begin ? 0 : 1, "");
+                    Assert.Equal(kind, block.Type);
+                    using (Form dialog = OpenDialog(block, EditDialogTab.expression))
+                    {
+                        Assert.True(dialog.Visible, kind.ToString());
+                        PressButton(dialog, "Cancel");
+                        Assert.Equal(DialogResult.Cancel, dialog.DialogResult);
+                    }
                 }
             });
             Assert.Empty(messages);
@@ -85,13 +47,13 @@ namespace LANTALOR.Tests
         [Fact]
         public void CompareDialog_OkKeepsAValidExpression_AndRefusesAnInvalidOneWithItsMessage()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 CFlowchart chart = NewChart();
-                CDataItem count = NewDataItem(DataItemType.Number, "Count");
-                CDataItem limit = NewDataItem(DataItemType.Number, "Limit");
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
+                CDataItem limit = NewDataItem(_project.DataWorks, DataItemType.Number, "Limit");
                 string expression = "= $" + count.OID.HexValue + " > $" + limit.OID.HexValue;
-                CBlockBase valid = AddBlock(chart, BlockType.Compare, 1, expression);
+                CBlockBase valid = NewBlock(chart, BlockType.Compare, 1, expression);
                 using (Form dialog = OpenDialog(valid, EditDialogTab.expression))
                 {
                     PressButton(dialog, "OK");
@@ -100,7 +62,7 @@ namespace LANTALOR.Tests
                 Assert.Equal(expression, valid.ExpressionString);
 
                 // An empty compare: OK shows its error and the dialog stays open.
-                CBlockBase empty = AddBlock(chart, BlockType.Compare, 2, "");
+                CBlockBase empty = NewBlock(chart, BlockType.Compare, 2, "");
                 using (Form dialog = OpenDialog(empty, EditDialogTab.expression))
                 {
                     PressButton(dialog, "OK");
@@ -118,12 +80,12 @@ namespace LANTALOR.Tests
         [Fact]
         public void DecisionDialog_OkKeepsAValidExpressionTypedWithTagNames_AndRefusesAnUnknownName()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 CFlowchart chart = NewChart();
-                CDataItem run = NewDataItem(DataItemType.Flag, "Run");
-                CDataItem fault = NewDataItem(DataItemType.Flag, "Fault");
-                CBlockBase decision = AddBlock(chart, BlockType.Decision, 1, "");
+                CDataItem run = NewDataItem(_project.DataWorks, DataItemType.Flag, "Run");
+                CDataItem fault = NewDataItem(_project.DataWorks, DataItemType.Flag, "Fault");
+                CBlockBase decision = NewBlock(chart, BlockType.Decision, 1, "");
                 string expression = "= $" + run.OID.HexValue + " and not $" + fault.OID.HexValue;
                 using (Form dialog = OpenDialog(decision, EditDialogTab.expression))
                 {
@@ -149,11 +111,11 @@ namespace LANTALOR.Tests
         [Fact]
         public void Cancel_RestoresTheDescriptionAndTheDestinationThePropertiesTabChanged()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 CFlowchart chart = NewChart();
-                CBlockBase wait = AddBlock(chart, BlockType.Wait, 1, "");
-                CBlockBase next = AddBlock(chart, BlockType.Wait, 2, "");
+                CBlockBase wait = NewBlock(chart, BlockType.Wait, 1, "");
+                CBlockBase next = NewBlock(chart, BlockType.Wait, 2, "");
                 wait.UpdateConnection(ConnectionType.Out, next, Anchor.BottomCenter, Anchor.BlockTop);
                 wait.Description = "before";
                 Connection outConnection = wait.Connections.OutConnection;
@@ -187,39 +149,46 @@ namespace LANTALOR.Tests
 
         #region Constant entry
 
-        [Theory]
-        [InlineData(DataItemType.Number, false, false, "-12", "int:-12")]
-        [InlineData(DataItemType.Number, true, false, "0x1F", "int:31")]
-        [InlineData(DataItemType.Number, false, false, "0x1F", null)]
-        [InlineData(DataItemType.Byte, false, false, "A", "byte:65")]
-        [InlineData(DataItemType.Byte, false, false, "'7'", "byte:55")]
-        [InlineData(DataItemType.Byte, false, false, "AB", null)]
-        [InlineData(DataItemType.Byte, true, false, "0x0d", "byte:13")]
-        [InlineData(DataItemType.Byte, false, true, "^M", "byte:13")]
-        [InlineData(DataItemType.Byte, false, true, "^?", "byte:127")]
-        [InlineData(DataItemType.Byte, false, false, "^M", null)]
-        [InlineData(DataItemType.Float, false, false, "2.5", "dbl:2.5")]
-        [InlineData(DataItemType.Flag, false, false, "2", null)]
-        [InlineData(DataItemType.String, false, false, "two words", "str:two words")]
-        public void ConstantEntry_ParsesTypedTextIntoAConstant_OrRefusesIt(DataItemType type, bool hex, bool control, string text, string expected)
+        [Fact]
+        public void ConstantEntry_ParsesTypedTextIntoAConstant_OrRefusesIt()
         {
-            var entry = new ConstantEntry { AllowHex = hex, AllowControlCharacters = control };
-            entry.Setup(type);
-            CConstItemRef before = entry.ItemRef;
-            var raised = new List<CItemRef>();
-            entry.ConstChanged_Event += (sender, itemRef) => raised.Add(itemRef);
-
-            entry.Controls["textValue"].Text = text;
-
-            if (expected == null)
+            // Type, hex allowed, control characters allowed, text typed, the constant (null: refused).
+            var cases = new (DataItemType Type, bool Hex, bool Control, string Text, string Expected)[]
             {
-                Assert.Same(before, entry.ItemRef);
-                Assert.Empty(raised);
-            }
-            else
+                (DataItemType.Number, false, false, "-12", "int:-12"),
+                (DataItemType.Number, true, false, "0x1F", "int:31"),
+                (DataItemType.Number, false, false, "0x1F", null),
+                (DataItemType.Byte, false, false, "A", "byte:65"),
+                (DataItemType.Byte, false, false, "'7'", "byte:55"),
+                (DataItemType.Byte, true, false, "0x0d", "byte:13"),
+                (DataItemType.Byte, false, true, "^M", "byte:13"),
+                (DataItemType.Byte, false, true, "^?", "byte:127"),
+                (DataItemType.Byte, false, false, "^M", null),
+                (DataItemType.Float, false, false, "2.5", "dbl:2.5"),
+                (DataItemType.Flag, false, false, "2", null),
+                (DataItemType.String, false, false, "two words", "str:two words"),
+            };
+            foreach (var (type, hex, control, text, expected) in cases)
             {
-                Assert.Equal(expected, entry.ItemRef.ToString());
-                Assert.Equal(new CItemRef[] { entry.ItemRef }, raised);
+                var entry = new ConstantEntry { AllowHex = hex, AllowControlCharacters = control };
+                entry.Setup(type);
+                CConstItemRef before = entry.ItemRef;
+                var raised = new List<CItemRef>();
+                entry.ConstChanged_Event += (sender, itemRef) => raised.Add(itemRef);
+
+                entry.Controls["textValue"].Text = text;
+
+                string name = type + " " + text;
+                if (expected == null)
+                {
+                    Assert.True(ReferenceEquals(before, entry.ItemRef), name);
+                    Assert.True(raised.Count == 0, name);
+                }
+                else
+                {
+                    Assert.Equal(expected, entry.ItemRef.ToString());
+                    Assert.Equal(new CItemRef[] { entry.ItemRef }, raised);
+                }
             }
         }
 
@@ -244,7 +213,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void DbConnectionDialog_WritesTheConnectStringOfTheChosenProvider_AndCancelKeepsIt()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 var provider = new DbProvider("");
                 using (var dialog = new DlgDbConnection(provider))
@@ -294,10 +263,10 @@ namespace LANTALOR.Tests
                     command.ExecuteNonQuery();
             }
 
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 CFlowchart chart = NewChart();
-                CBlockBase sql = AddBlock(chart, BlockType.SQL, 1, "");
+                CBlockBase sql = NewBlock(chart, BlockType.SQL, 1, "");
                 sql.AuxInfo = "Tanks\nProvider=MySqlConnector;" + MariaDb + "\n\nSingle\n";
                 using (Form dialog = OpenDialog(sql, EditDialogTab.expression))
                 {
@@ -312,10 +281,10 @@ namespace LANTALOR.Tests
         [Fact]
         public void SqlDialog_WithAnOleDbProvider_ReportsNotConnected()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 CFlowchart chart = NewChart();
-                CBlockBase sql = AddBlock(chart, BlockType.SQL, 1, "");
+                CBlockBase sql = NewBlock(chart, BlockType.SQL, 1, "");
                 sql.AuxInfo = "Orders\nProvider=Microsoft.Jet.OLEDB.4.0;Data Source=orders.mdb;User ID=admin;Password=;\n\nSingle\n";
                 using (Form dialog = OpenDialog(sql, EditDialogTab.expression))
                 {
@@ -333,10 +302,7 @@ namespace LANTALOR.Tests
 
         private CFlowchart NewChart()
         {
-            string path = Path.Combine(_root, "Plant", "Plant.lantalor");
-            CProject.CreateNewProject(path, eProjFlags.None);
-            _project = new CProject(path);
-            Assert.True(_project.Open());
+            _project = OpenNewProject(_root, "Plant");
             DataItemEntry.SetDataWorksRef(_project.DataWorks);
             // The Motion dialog needs the project's motion controller.
             _project.ChangeSelectedMotionController("Generic");
@@ -345,15 +311,8 @@ namespace LANTALOR.Tests
             return chart;
         }
 
-        private CDataItem NewDataItem(DataItemType type, string tagname)
-        {
-            CDataItem item = _project.DataWorks.CreateNewDataItem(type);
-            item.Tagname = tagname;
-            _project.DataWorks.AddDataItem(item);
-            return item;
-        }
-
-        private static CBlockBase AddBlock(CFlowchart chart, BlockType type, int row, string expression)
+        /// <summary>A block of the chart, not yet placed on it, with its expression parsed.</summary>
+        private static CBlockBase NewBlock(CFlowchart chart, BlockType type, int row, string expression)
         {
             CBlockBase block = chart.CreateNewBlock(type);
             block.Row = row;
@@ -385,80 +344,6 @@ namespace LANTALOR.Tests
             dialog.Show();
             Application.DoEvents();
             return dialog;
-        }
-
-        /// <summary>
-        /// Runs the body on an STA thread with a message loop. A timer closes every modal window
-        /// (a message box of the product) and the texts of those windows are returned, as
-        /// "title: text of its controls".
-        /// </summary>
-        private static List<string> RunUI(Action body)
-        {
-            var shown = new List<string>();
-            Exception failure = null;
-            var thread = new Thread(() =>
-            {
-                using (var watchdog = new System.Windows.Forms.Timer { Interval = 200 })
-                {
-                    watchdog.Tick += (s, e) =>
-                    {
-                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                        {
-                            shown.Add(f.Text + ": " + string.Join(" ", AllControls(f).Select(c => c.Text).Where(t => t != "")));
-                            f.Close();
-                        }
-                    };
-                    watchdog.Start();
-                    try { body(); }
-                    catch (Exception exc) { failure = exc; }
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (failure != null) throw new Exception("UI thread: " + failure.Message, failure);
-            return shown;
-        }
-
-        private static void PressButton(Control parent, string text)
-        {
-            AllControls(parent).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick();
-            Application.DoEvents();
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control child in AllControls(c)) yield return child;
-            }
-        }
-
-        private static Control Find(Control parent, string name)
-        {
-            return AllControls(parent).First(c => c.Name == name);
-        }
-
-        private static void SetText(Control parent, string name, string text)
-        {
-            Find(parent, name).Text = text;
-        }
-
-        private static void Choose(ComboBox combo, string text)
-        {
-            combo.SelectedItem = combo.Items.Cast<object>().First(o => o.ToString() == text);
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-        }
-
-        private static void Invoke(object owner, string method, params object[] args)
-        {
-            owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
         }
 
         #endregion

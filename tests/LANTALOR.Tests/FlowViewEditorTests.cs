@@ -1,19 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using LANTALOR.Net.FlowView;
 using LANTALOR.Net.FlowView.BlockDialogs;
-using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Project;
-using LANTALOR.Net.Utilities;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -22,68 +11,20 @@ namespace LANTALOR.Tests
     /// Project Center drives FlowView and with the editor's own mouse handlers, under Xvfb. Modal
     /// windows the product opens are closed by a timer on the UI thread and their texts returned.
     /// </summary>
-    public class FlowViewEditorTests : IDisposable
+    public class FlowViewEditorTests : TemporaryFolderTests
     {
-        private readonly string _root;
-        private CProject _project;
         private FrmFlowView _flowView;
 
-        public FlowViewEditorTests()
+        public FlowViewEditorTests() : base("flowview-editor-tests")
         {
-            // The test's own licence context skips the product configuration check; the limits
-            // are set on App.Product (DESIGN.md).
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            SetLimit("MaxNumberRows", 200);
-            SetLimit("MaxNumberCols", 40);
-            SetLimit("MaxBlocksPerProject", 10000);
-            SetLimit("MaxBlocksPerChart", 2000);
-            SetLimit("MaxNumberFlowcharts", 256);
-            SetLimit("BlockSeed", 1);
-            SetLimit("BlockIncrement", 1);
-            _root = Path.Combine(Path.GetTempPath(), "flowview-editor-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_root);
-        }
-
-        public void Dispose()
-        {
-            _project?.Close();
-            Directory.Delete(_root, true);
         }
 
         #region Editor (issue 9)
 
         [Fact]
-        public void TwoDroppedBlocks_AreLaidOutIntoTheirCells_AndComeBackThereOnOpen()
-        {
-            var messages = RunUI(() =>
-            {
-                FrmFlowChartEditor fce = NewChart();
-                Drop(fce, BlockType.Calc, 2, 1);
-                Drop(fce, BlockType.Decision, 4, 1);
-                Assert.Equal(BlockType.Calc, fce.Cells[2, 1].Block.Type);
-                Assert.Equal(BlockType.Decision, fce.Cells[4, 1].Block.Type);
-                Assert.True(fce.Cells[2, 1].IsRootCell);
-                // The cell holds the block's inside text, laid out in lines.
-                Assert.NotEmpty(fce.Cells[2, 1].InsideText);
-                Assert.Equal(Squeeze(fce.Cells[2, 1].Block.InsideStrings), Squeeze(fce.Cells[2, 1].InsideText.Select(t => t.Text)));
-
-                COID chart = fce.Flowchart.OID;
-                _flowView.SaveModifiedCharts();
-                _flowView.CloseChart(chart);
-                _flowView.OpenChart(chart, ChartOptions.Slow, ChartVisibility.Visible);
-                fce = _flowView.FCESessions.Single();
-                Assert.Equal(BlockType.Calc, fce.Cells[2, 1].Block.Type);
-                Assert.Equal(BlockType.Decision, fce.Cells[4, 1].Block.Type);
-                // The new chart's start block stays at A1.
-                Assert.Equal(BlockType.Enable, fce.Cells[0, 0].Block.Type);
-            });
-            Assert.Empty(messages);
-        }
-
-        [Fact]
         public void MousePointsOnABlocksEdges_MapToItsAnchors()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Decision, 2, 1);
@@ -102,7 +43,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void ConnectionToABlockInAnotherRowAndColumn_IsAutoRouted()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Calc, 1, 1);
@@ -125,20 +66,31 @@ namespace LANTALOR.Tests
         [Fact]
         public void Paste_RefusesABlockPastTheBlockLimit_WithItsMessage()
         {
-            var messages = RunUI(() =>
+            int limit = 0;
+            List<string> messages;
+            try
             {
-                FrmFlowChartEditor fce = NewChart();
-                Drop(fce, BlockType.Calc, 1, 1);
-                Drop(fce, BlockType.Calc, 2, 1);
-                Select(fce, 1, 1);
-                Menu(fce, "mnuEditCopy_Click");
-                SetLimit("MaxBlocksPerChart", fce.Flowchart.GetHighestBlockNumber() + 1);
-                Menu(fce, "mnuEditPaste_Click");
-                Click(fce, 5, 3, 150, 150);
-                Assert.True(fce.Cells.IsEmpty(5, 3));
-            });
+                messages = RunUI(() =>
+                {
+                    FrmFlowChartEditor fce = NewChart();
+                    Drop(fce, BlockType.Calc, 1, 1);
+                    Drop(fce, BlockType.Calc, 2, 1);
+                    Select(fce, 1, 1);
+                    Menu(fce, "mnuEditCopy_Click");
+                    limit = fce.Flowchart.GetHighestBlockNumber() + 1;
+                    SetProductLimit("MaxBlocksPerChart", limit);
+                    Menu(fce, "mnuEditPaste_Click");
+                    Click(fce, 5, 3, 150, 150);
+                    Assert.True(fce.Cells.IsEmpty(5, 3));
+                });
+            }
+            finally
+            {
+                // No other test sees the lowered limit.
+                SetProductLimits();
+            }
             Assert.Single(messages);
-            Assert.Contains(string.Format("A flowchart can hold at most {0} blocks.", App.Product.MaxBlocksPerChart), messages[0]);
+            Assert.Contains(string.Format("A flowchart can hold at most {0} blocks.", limit), messages[0]);
         }
 
         #endregion
@@ -148,7 +100,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void DropAndConnect_UndoToTheStateBefore_AndRedoToTheStateAfter()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Calc, 1, 1);
@@ -176,7 +128,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void MoveAndPaste_UndoToTheStateBefore_AndRedoToTheStateAfter()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Calc, 1, 1);
@@ -207,7 +159,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void RowContentsDeleteAndNoteEdit_UndoToTheStateBefore_AndRedoToTheStateAfter()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Calc, 3, 1);
@@ -245,7 +197,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void FindDataItem_SelectsTheBlockThatUsesTheItem()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Calc, 6, 2);
@@ -265,7 +217,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void NewChart_IsSavedUnderTheNameTyped_AndChartPropertiesAndOpenByGroupApply()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 AnswerNext<DlgRenameChart>(dialog => { Find(dialog, "txtName").Text = "Pumps"; PressButton(dialog, "OK"); });
@@ -300,7 +252,7 @@ namespace LANTALOR.Tests
             string pdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             var before = Directory.Exists(pdfFolder) ? Directory.GetFiles(pdfFolder) : new string[0];
             int setupPages = 0, previewPages = 0;
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 AnswerNext<DlgPrintSetup>(dialog =>
@@ -341,13 +293,19 @@ namespace LANTALOR.Tests
         #region FlowView as the IDE drives it (issue 11)
 
         [Fact]
-        public void NewChart_TwoBlocksConnected_CalcEditedInItsDialog_SavedClosedAndReopened()
+        public void NewChart_TwoBlocksDroppedIntoTheirCellsAndConnected_CalcEditedInItsDialog_SavedClosedAndReopened()
         {
-            var messages = RunUI(() =>
+            List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Calc, 1, 1);
                 Drop(fce, BlockType.Decision, 3, 1);
+                Assert.Equal(BlockType.Calc, fce.Cells[1, 1].Block.Type);
+                Assert.Equal(BlockType.Decision, fce.Cells[3, 1].Block.Type);
+                Assert.True(fce.Cells[1, 1].IsRootCell);
+                // The cell holds the block's inside text, laid out in lines.
+                Assert.NotEmpty(fce.Cells[1, 1].InsideText);
+                Assert.Equal(Squeeze(fce.Cells[1, 1].Block.InsideStrings), Squeeze(fce.Cells[1, 1].InsideText.Select(t => t.Text)));
                 Connect(fce, 1, 1, 3, 1);
 
                 CDataItem level = _project.DataWorks.CreateNewDataItem(DataItemType.Number);
@@ -372,6 +330,8 @@ namespace LANTALOR.Tests
                 Assert.Equal(BlockType.Decision, decision.Type);
                 Assert.Same(decision, calc.Connections.OutConnection.DestBlock);
                 Assert.Single(fce.FCEConnectors);
+                // The new chart's start block stays at A1.
+                Assert.Equal(BlockType.Enable, fce.Cells[0, 0].Block.Type);
                 // The expression names the item by its OID; the block shows its tag name.
                 Assert.Equal("$" + level.OID.HexValue + " = $" + level.OID.HexValue + " + 1", calc.ExpressionString);
                 Assert.Contains(fce.Cells[1, 1].InsideText, t => t.Text.Contains("Level"));
@@ -383,21 +343,13 @@ namespace LANTALOR.Tests
 
         #region Helpers
 
-        private static void SetLimit(string name, int value)
-        {
-            typeof(ProductPreferences).GetField($"<{name}>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(App.Product, value);
-        }
-
         /// <summary>
         /// A new project, FlowView opened on it as the Project Center opens it, and a new standard
         /// chart opened in FlowView as the Project Center's New Chart does.
         /// </summary>
         private FrmFlowChartEditor NewChart()
         {
-            string path = Path.Combine(_root, "Plant", "Plant.lantalor");
-            CProject.CreateNewProject(path, eProjFlags.None);
-            _project = new CProject(path);
-            Assert.True(_project.Open());
+            _project = OpenNewProject(_root, "Plant");
             _flowView = new FrmFlowView(_project, new[] { "" }, null);
             _flowView.Initialize();
             _flowView.StartUp();
@@ -481,96 +433,9 @@ namespace LANTALOR.Tests
             Application.DoEvents();
         }
 
-        private static object Invoke(object owner, string method, params object[] args)
-        {
-            MethodInfo m = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(mi => mi.Name == method && mi.GetParameters().Length == args.Length &&
-                             mi.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
-            try { return m.Invoke(owner, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
-        }
-
-        private static readonly List<(Type Type, Action<Form> Answer)> _answers = new List<(Type, Action<Form>)>();
-
-        /// <summary>The next modal window of type T is answered by the action instead of closed.</summary>
-        private static void AnswerNext<T>(Action<T> answer) where T : Form
-        {
-            _answers.Add((typeof(T), f => answer((T)f)));
-        }
-
-        /// <summary>
-        /// Runs the body on an STA thread with a message loop. A timer answers the dialogs the test
-        /// expects (AnswerNext) and closes every other modal window, whose text ("title: texts of its
-        /// controls") is returned.
-        /// </summary>
-        private List<string> RunUI(Action body)
-        {
-            var shown = new List<string>();
-            Exception failure = null;
-            _answers.Clear();
-            var thread = new Thread(() =>
-            {
-                using (var watchdog = new System.Windows.Forms.Timer { Interval = 200 })
-                {
-                    watchdog.Tick += (s, e) =>
-                    {
-                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                        {
-                            if (_answers.Count > 0 && _answers[0].Type.IsInstanceOfType(f))
-                            {
-                                Action<Form> answer = _answers[0].Answer;
-                                _answers.RemoveAt(0);
-                                answer(f);
-                                continue;
-                            }
-                            shown.Add(f.Text + ": " + string.Join(" ", AllControls(f).Select(c => c.Text).Concat(MessageText(f)).Where(t => !string.IsNullOrEmpty(t))));
-                            f.Close();
-                        }
-                    };
-                    watchdog.Start();
-                    try { body(); }
-                    catch (Exception exc) { failure = exc; }
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (failure != null) throw new Exception("UI thread: " + failure + Environment.NewLine + "Windows: " + string.Join(" | ", shown), failure);
-            return shown;
-        }
-
-        /// <summary>Mono's message box draws its text itself; it is read from the form's fields.</summary>
-        private static IEnumerable<string> MessageText(Form f)
-        {
-            if (!f.GetType().Name.Contains("MessageBox")) return Enumerable.Empty<string>();
-            return f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .Where(fi => fi.FieldType == typeof(string)).Select(fi => (string)fi.GetValue(f));
-        }
-
         private static string Squeeze(IEnumerable<string> lines)
         {
             return new string(string.Concat(lines).Where(c => !char.IsWhiteSpace(c)).ToArray());
-        }
-
-        private static void PressButton(Control parent, string text)
-        {
-            AllControls(parent).OfType<Button>().First(b => b.Text.Replace("&", "") == text && b.Visible).PerformClick();
-            Application.DoEvents();
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control child in AllControls(c)) yield return child;
-            }
-        }
-
-        private static Control Find(Control parent, string name)
-        {
-            return AllControls(parent).First(c => c.Name == name);
         }
 
         #endregion

@@ -1,17 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Text;
-using System.Windows.Forms;
-using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Project;
-using LANTALOR.Net.Utilities;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -19,28 +6,11 @@ namespace LANTALOR.Tests
     /// The chart model and compiler of part 003 (FlowWorks), driven through a project the product
     /// creates (CProject), and the compiler's output buffer (CLantalorStack).
     /// </summary>
-    public class FlowWorksTests : IDisposable
+    public class FlowWorksTests : TemporaryFolderTests
     {
-        private readonly string _root;
-        private CProject _project;
 
-        public FlowWorksTests()
+        public FlowWorksTests() : base("flowworks-tests")
         {
-            // The test's own licence context skips the product configuration check; the limits a
-            // project needs are set on App.Product (DESIGN.md).
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            ProductPreferences product = App.Product;
-            foreach (var (name, value) in new[] { ("MaxNumberRows", 200), ("MaxNumberCols", 40), ("MaxBlocksPerProject", 10000),
-                                                  ("MaxBlocksPerChart", 2000), ("MaxNumberFlowcharts", 256), ("BlockSeed", 1), ("BlockIncrement", 1) })
-                typeof(ProductPreferences).GetField($"<{name}>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(product, value);
-            _root = Path.Combine(Path.GetTempPath(), "flowworks-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_root);
-        }
-
-        public void Dispose()
-        {
-            _project?.Close();
-            Directory.Delete(_root, true);
         }
 
         #region Compile job
@@ -50,21 +20,21 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Plant");
-                CDataItem count = NewDataItem(DataItemType.Number, "Count");
-                CDataItem limit = NewDataItem(DataItemType.Number, "Limit");
-                CDataItem running = NewDataItem(DataItemType.Flag, "Running");
+                _project = OpenNewProject(_root, "Plant");
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
+                CDataItem limit = NewDataItem(_project.DataWorks, DataItemType.Number, "Limit");
+                CDataItem running = NewDataItem(_project.DataWorks, DataItemType.Flag, "Running");
 
-                CFlowchart worker = NewSubchart();
+                CFlowchart worker = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
                 Connect(worker.StartBlock, worker.SecondaryBlock);
                 worker.Save();
-                CFlowchart sub = NewSubchart();
+                CFlowchart sub = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
 
-                CBlockBase calc = AddBlock(sub, BlockType.Calc, 1, "$" + count.OID.HexValue + " = $" + count.OID.HexValue + " + 1");
-                CBlockBase decision = AddBlock(sub, BlockType.Decision, 2, "= $" + running.OID.HexValue);
-                CBlockBase move = AddBlock(sub, BlockType.Move, 3, "MoveOneToOne($" + count.OID.HexValue + ",$" + limit.OID.HexValue + ")");
-                CBlockBase call = AddBlock(sub, BlockType.Call, 4, "Call $" + worker.OID.HexValue + "()");
-                CBlockBase wait = AddBlock(sub, BlockType.Wait, 5, "Wait(500)");
+                CBlockBase calc = AddBlock(sub, BlockType.Calc, 1, 1, "$" + count.OID.HexValue + " = $" + count.OID.HexValue + " + 1");
+                CBlockBase decision = AddBlock(sub, BlockType.Decision, 2, 1, "= $" + running.OID.HexValue);
+                CBlockBase move = AddBlock(sub, BlockType.Move, 3, 1, "MoveOneToOne($" + count.OID.HexValue + ",$" + limit.OID.HexValue + ")");
+                CBlockBase call = AddBlock(sub, BlockType.Call, 4, 1, "Call $" + worker.OID.HexValue + "()");
+                CBlockBase wait = AddBlock(sub, BlockType.Wait, 5, 1, "Wait(500)");
                 Connect(sub.StartBlock, calc);
                 Connect(calc, decision);
                 decision.UpdateConnection(ConnectionType.Yes, move, Anchor.BottomCenter, Anchor.BlockTop);
@@ -84,9 +54,9 @@ namespace LANTALOR.Tests
                 sub.Unload();
 
                 // A main flowchart that counts and calls the subchart, round and round.
-                CFlowchart main = NewChart(FCKind.Standard);
-                CBlockBase count2 = AddBlock(main, BlockType.Calc, 1, "$" + limit.OID.HexValue + " = $" + limit.OID.HexValue + " + 1");
-                CBlockBase callSub = AddBlock(main, BlockType.Call, 2, "Call $" + sub.OID.HexValue + "()");
+                CFlowchart main = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Standard);
+                CBlockBase count2 = AddBlock(main, BlockType.Calc, 1, 1, "$" + limit.OID.HexValue + " = $" + limit.OID.HexValue + " + 1");
+                CBlockBase callSub = AddBlock(main, BlockType.Call, 2, 1, "Call $" + sub.OID.HexValue + "()");
                 Connect(main.StartBlock, count2);
                 Connect(count2, callSub);
                 Connect(callSub, count2);
@@ -121,14 +91,14 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Broken");
-                CFlowchart worker = NewSubchart();
+                _project = OpenNewProject(_root, "Broken");
+                CFlowchart worker = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
                 Connect(worker.StartBlock, worker.SecondaryBlock);
                 worker.UpdateParams(new List<CDataItem> { _project.DataWorks.CreateNewParam(DataItemType.Number, worker.OID, 0) });
                 worker.Save();
-                CFlowchart sub = NewSubchart();
+                CFlowchart sub = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
                 // The call leaves the worker's one parameter without an argument.
-                CBlockBase call = AddBlock(sub, BlockType.Call, 1, "Call $" + worker.OID.HexValue + "()");
+                CBlockBase call = AddBlock(sub, BlockType.Call, 1, 1, "Call $" + worker.OID.HexValue + "()");
                 Connect(sub.StartBlock, call);
                 Connect(call, sub.SecondaryBlock);
                 sub.Save();
@@ -187,100 +157,9 @@ namespace LANTALOR.Tests
 
         #region Helpers
 
-        private void OpenNewProject(string name)
-        {
-            string path = Path.Combine(_root, name, name + ".lantalor");
-            CProject.CreateNewProject(path, eProjFlags.None);
-            _project = new CProject(path);
-            Assert.True(_project.Open());
-        }
-
-        private CFlowchart NewSubchart() => NewChart(FCKind.Subchart);
-
-        /// <summary>
-        /// A new chart as the IDE makes it: FlowWorks.NewChart, then the editor's New() puts Enable
-        /// at A1 and Freeze at E1 (a flowchart) or Begin at A1 and Return at A4 (a subchart).
-        /// </summary>
-        private CFlowchart NewChart(FCKind kind)
-        {
-            CFlowchart chart = _project.FlowWorks.NewChart(kind);
-            chart.Load();
-            var ends = kind == FCKind.Subchart
-                ? new[] { (BlockType.Begin, 0, 0, 65535), (BlockType.Return, 3, 0, 65534) }
-                : new[] { (BlockType.Enable, 0, 0, 65535), (BlockType.Freeze, 0, 4, 65534) };
-            foreach (var (type, row, col, number) in ends)
-            {
-                CBlockBase block = chart.CreateNewBlock(type);
-                chart.AddBlock(block, true);
-                block.Row = row;
-                block.Col = col;
-                block.Number = number;
-            }
-            return chart;
-        }
-
-        private CDataItem NewDataItem(DataItemType type, string tagname)
-        {
-            CDataItem item = _project.DataWorks.CreateNewDataItem(type);
-            item.Tagname = tagname;
-            _project.DataWorks.AddDataItem(item);
-            return item;
-        }
-
-        private static CBlockBase AddBlock(CFlowchart chart, BlockType type, int row, string expression)
-        {
-            CBlockBase block = chart.CreateNewBlock(type);
-            chart.AddBlock(block, true);
-            block.Row = row;
-            block.Col = 1;
-            block.ExpressionString = expression;
-            block.ParseExpressionString();
-            return block;
-        }
-
-        private static void Connect(CBlockBase from, CBlockBase to)
-        {
-            from.UpdateConnection(ConnectionType.Out, to, Anchor.BottomCenter, Anchor.BlockTop);
-        }
-
         private static string BuildMessages()
         {
             return string.Join("\n", Enumerable.Range(0, BuildInformation.Count).Select(BuildInformation.GetAt).Select(m => m.Severity + ": " + m.Message));
-        }
-
-        private static bool Contains(byte[] data, byte[] part)
-        {
-            for (int i = 0; i + part.Length <= data.Length; i++)
-            {
-                int j = 0;
-                while (j < part.Length && data[i + j] == part[j]) j++;
-                if (j == part.Length) return true;
-            }
-            return false;
-        }
-
-        /// <summary>
-        /// Runs the body with a timer that closes any modal window (an assert or message box of
-        /// the product) and fails the test with its text, so the test cannot hang on one.
-        /// </summary>
-        private static void NoModalWindows(Action body)
-        {
-            var shown = new List<string>();
-            using (var watchdog = new Timer { Interval = 500 })
-            {
-                watchdog.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                    {
-                        shown.Add(f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
-                        f.DialogResult = DialogResult.Ignore;
-                        f.Close();
-                    }
-                };
-                watchdog.Start();
-                body();
-            }
-            Assert.Empty(shown);
         }
 
         #endregion

@@ -1,19 +1,9 @@
-using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DALSALIA;
-using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Project;
-using LANTALOR.Net.Utilities;
 using Microsoft.Win32;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -22,32 +12,15 @@ namespace LANTALOR.Tests
     /// dialogs the jobs open are answered by a timer on the UI thread; any other modal window fails
     /// the test instead of hanging it.
     /// </summary>
-    public class IdeTests : IDisposable
+    public class IdeTests : TemporaryFolderTests
     {
-        private readonly string _root;
-
-        public IdeTests()
+        public IdeTests() : base("ide-tests")
         {
-            // The test's own licence context skips the product configuration check, and the limits
-            // a project needs are set on App.Product (DESIGN.md); product code does neither.
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            ProductPreferences product = App.Product;
-            foreach (var (name, value) in new[] { ("MaxNumberRows", 200), ("MaxNumberCols", 40), ("MaxBlocksPerProject", 10000),
-                                                  ("MaxBlocksPerChart", 2000), ("MaxNumberFlowcharts", 256), ("BlockSeed", 1), ("BlockIncrement", 1) })
-                typeof(ProductPreferences).GetField($"<{name}>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(product, value);
-
             // No recent files and no auto-open from an earlier run.
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\LantaLix\DALSALIA\ProjectCenter\RecentFiles"))
                 foreach (string name in key.GetValueNames()) key.DeleteValue(name);
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\LantaLix\DALSALIA\ProjectCenter"))
                 key.SetValue("AutoOpenLastProj", 0);
-            _root = Path.Combine(Path.GetTempPath(), "ide-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_root);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_root, true);
         }
 
         #region Jobs
@@ -85,7 +58,7 @@ namespace LANTALOR.Tests
             RunUI(pc =>
             {
                 NewProject(pc, "XRefDemo");
-                CDataItem pump = NewDataItem(pc, DataItemType.Number, "Pump");
+                CDataItem pump = NewDataItem(pc.DataWorks, DataItemType.Number, "Pump");
                 string pumpRef = "$" + pump.OID.HexValue;
 
                 List<CBlockBase> blocks = SavedChart(pc, "Main", pumpRef + " = " + pumpRef + " + 1", pumpRef + " = " + pumpRef + " * 2");
@@ -116,10 +89,10 @@ namespace LANTALOR.Tests
             RunUI(pc =>
             {
                 NewProject(pc, "LogDemo");
-                NewDataItem(pc, DataItemType.Flag, "LogReset");
-                NewDataItem(pc, DataItemType.Flag, "LogTrigger");
-                NewDataItem(pc, DataItemType.Number, "LogError");
-                NewDataItem(pc, DataItemType.Number, "Level");
+                NewDataItem(pc.DataWorks, DataItemType.Flag, "LogReset");
+                NewDataItem(pc.DataWorks, DataItemType.Flag, "LogTrigger");
+                NewDataItem(pc.DataWorks, DataItemType.Number, "LogError");
+                NewDataItem(pc.DataWorks, DataItemType.Number, "Level");
 
                 // New ▸ Datalog Set on the toolbar (the File menu's item is disabled by the designer).
                 Click(pc, "tbNewDatalogSet");
@@ -153,7 +126,7 @@ namespace LANTALOR.Tests
             RunUI(pc =>
             {
                 NewProject(pc, "Orig");
-                WhenShown<NewProjectDialog>(dlg =>
+                AnswerNext<NewProjectDialog>(dlg =>
                 {
                     dlg.ProjectName = "Copy";
                     dlg.Controls.Find("tbLocation", true).Single().Text = _root;
@@ -246,7 +219,7 @@ namespace LANTALOR.Tests
                 // FlowView opens the new chart with its start and end blocks, not yet saved.
                 Click(pc, "menuFileNewFlowchart");
                 SelectChart(pc, "chart1");
-                WhenShown<DALSALIA.Dialogs.DlgGetChartName>(dlg =>
+                AnswerNext<DALSALIA.Dialogs.DlgGetChartName>(dlg =>
                 {
                     dlg.Controls.OfType<TextBox>().Single().Text = "Copy";
                     PressButton(dlg, "OK");
@@ -260,12 +233,12 @@ namespace LANTALOR.Tests
                 name.Focus();
                 Application.DoEvents();
                 name.Text = "Pumps";
-                WhenMessageBox("Yes");          // save the project before the rename
+                AnswerNextMessageBox("Yes");    // save the project before the rename
                 PressButton(panel, "Rename");
                 Assert.NotNull(pc.FlowWorks.FindFlowchart("Pumps"));
 
                 SelectChart(pc, "Copy");
-                WhenMessageBox("Yes");
+                AnswerNextMessageBox("Yes");
                 ChartMenu(pc, "Delete");
                 Assert.Null(pc.FlowWorks.FindFlowchart("Copy"));
                 Assert.Equal("", name.Text);
@@ -273,7 +246,7 @@ namespace LANTALOR.Tests
                 // A new chart closed in FlowView without saving leaves the project and its tree.
                 Click(pc, "menuFileNewSubchart");
                 string dropped = pc.FlowWorks.FCContainer.FCList.Last().Name;
-                WhenMessageBox("No");
+                AnswerNextMessageBox("No");
                 Application.OpenForms.Cast<Form>().Single(f => f.Text == dropped).Close();
                 Assert.Null(pc.FlowWorks.FindFlowchart(dropped));
                 Assert.Equal(new[] { "Pumps" }, ChartNodes(pc).Select(n => ((CFlowchartBase) n.Tag).Name));
@@ -281,15 +254,17 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
-        public void RebuildAll_AndBuildFromExplorer_CompileAnUnchangedChart()
+        public void RebuildAll_AndBuildFromExplorer_CompileAnUnchangedChart_TheLatterThatChartOnly()
         {
             RunUI(pc =>
             {
                 NewProject(pc, "Rebuild");
-                CDataItem count = NewDataItem(pc, DataItemType.Number, "Count");
+                CDataItem count = NewDataItem(pc.DataWorks, DataItemType.Number, "Count");
                 SavedChart(pc, "Main", "$" + count.OID.HexValue + " = $" + count.OID.HexValue + " + 1");
+                SavedChart(pc, "Other", "$" + count.OID.HexValue + " = 0");
                 Build(pc);
                 string cpl = Path.Combine(_root, "Rebuild", "Runtime", "Main.cpl");
+                string otherCpl = Path.Combine(_root, "Rebuild", "Runtime", "Other.cpl");
                 DateTime built = File.GetLastWriteTimeUtc(cpl);
 
                 Thread.Sleep(1100);
@@ -297,11 +272,14 @@ namespace LANTALOR.Tests
                 DateTime rebuilt = File.GetLastWriteTimeUtc(cpl);
                 Assert.True(rebuilt > built);
                 Assert.False(pc.Project.Settings.HasFlag(eProjFlags.BuildAll));
+                DateTime otherRebuilt = File.GetLastWriteTimeUtc(otherCpl);
 
+                // The explorer's Build compiles the chart selected, and that chart only.
                 Thread.Sleep(1100);
                 SelectChart(pc, "Main");
                 ChartMenu(pc, "Build");
                 Assert.True(File.GetLastWriteTimeUtc(cpl) > rebuilt);
+                Assert.Equal(otherRebuilt, File.GetLastWriteTimeUtc(otherCpl));
             });
         }
 
@@ -338,7 +316,7 @@ namespace LANTALOR.Tests
             RunUI(pc =>
             {
                 NewProject(pc, "Settings");
-                WhenShown<DALSALIA.Dialogs.ProjectSettingsDialog>(dlg =>
+                AnswerNext<DALSALIA.Dialogs.ProjectSettingsDialog>(dlg =>
                 {
                     dlg.Controls.OfType<CheckBox>().Single(c => c.Text == "Enable counters").Checked = true;
                     PressButton(dlg, "OK");
@@ -347,9 +325,9 @@ namespace LANTALOR.Tests
                 Assert.True(pc.Project.Settings.CountersEnabled);
                 Assert.Contains(ExplorerTree(pc, "DataItemTree").Nodes.Cast<TreeNode>(), n => n.Text == "Counter");
 
-                NewDataItem(pc, DataItemType.Counter, "Parts");
+                NewDataItem(pc.DataWorks, DataItemType.Counter, "Parts");
                 bool canTurnOff = true;
-                WhenShown<DALSALIA.Dialogs.ProjectSettingsDialog>(dlg =>
+                AnswerNext<DALSALIA.Dialogs.ProjectSettingsDialog>(dlg =>
                 {
                     canTurnOff = dlg.Controls.OfType<CheckBox>().Single(c => c.Text == "Enable counters").Enabled;
                     PressButton(dlg, "Cancel");
@@ -365,8 +343,8 @@ namespace LANTALOR.Tests
             RunUI(pc =>
             {
                 NewProject(pc, "Items");
-                CDataItem level = NewDataItem(pc, DataItemType.Number, "Level");
-                NewDataItem(pc, DataItemType.Flag, "Pump");
+                CDataItem level = NewDataItem(pc.DataWorks, DataItemType.Number, "Level");
+                NewDataItem(pc.DataWorks, DataItemType.Flag, "Pump");
                 SavedChart(pc, "Main", "$" + level.OID.HexValue + " = $" + level.OID.HexValue + " + 1");
                 Build(pc);
 
@@ -394,36 +372,17 @@ namespace LANTALOR.Tests
         #region Helpers
 
         /// <summary>
-        /// Runs a test body on its own UI thread with a shown Project Center, closes it after, and
-        /// fails on any modal window left open for 10 s (a message box the job should not show).
+        /// Runs a test body on its own UI thread with a shown Project Center, as Program.Main shows
+        /// it, and closes it after; fails on any modal window the test does not answer (a message
+        /// box the job should not show).
         /// </summary>
         private static void RunUI(Action<ProjectCenter> body)
         {
-            Exception failure = null;
-            List<string> stray = new List<string>();
-            Thread thread = new Thread(() =>
+            List<string> stray = TestSupport.RunUI(() =>
             {
-                Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
-                System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer { Interval = 1000 };
-                watchdog.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                    {
-                        if (!seen.ContainsKey(f)) seen[f] = DateTime.Now;
-                        else if (DateTime.Now - seen[f] > TimeSpan.FromSeconds(10))
-                        {
-                            // Mono's message box draws its text; it keeps it in msgbox_text.
-                            object boxText = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(f);
-                            stray.Add(f.Text + ": " + boxText + " " + string.Join(" ", AllControls(f).Select(c => c.Text)));
-                            f.Close();
-                        }
-                    }
-                };
-                watchdog.Start();
-                ProjectCenter pc = null;
+                ProjectCenter pc = new ProjectCenter();
                 try
                 {
-                    pc = new ProjectCenter();
                     // The runner's own arguments are on the process command line; the Project
                     // Center is started as with none.
                     typeof(ProjectCenter).GetField("_cmdLineProjectPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pc, "");
@@ -431,50 +390,20 @@ namespace LANTALOR.Tests
                     Application.DoEvents();
                     body(pc);
                 }
-                catch (Exception exc)
-                {
-                    failure = exc;
-                }
                 finally
                 {
-                    if (pc != null && pc.Project != null && pc.Project.HasChanges) pc.Project.Save();
-                    pc?.Close();
-                    pc?.Dispose();
-                    watchdog.Dispose();
+                    if (pc.Project != null && pc.Project.HasChanges) pc.Project.Save();
+                    pc.Close();
+                    pc.Dispose();
                 }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (failure != null) throw new Exception("UI test failed; modal windows left open: " + string.Join(" | ", stray), failure);
             Assert.True(stray.Count == 0, "Unexpected modal window: " + string.Join(" | ", stray));
-        }
-
-        /// <summary>Answers the next modal dialog of type T (that matches) when it shows.</summary>
-        private static void WhenShown<T>(Action<T> answer, Func<T, bool> matches = null) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (matches == null || matches(f)));
-                if (dlg == null) return;
-                timer.Stop();
-                timer.Dispose();
-                answer(dlg);
-            };
-            timer.Start();
-        }
-
-        /// <summary>Answers the next message box with one of its buttons.</summary>
-        private static void WhenMessageBox(string button)
-        {
-            WhenShown<Form>(box => PressButton(box, button), f => f.GetType().Name == "MessageBoxForm");
         }
 
         /// <summary>File > New > Project, answered in the New Project dialog.</summary>
         private void NewProject(ProjectCenter pc, string name)
         {
-            WhenShown<NewProjectDialog>(dlg =>
+            AnswerNext<NewProjectDialog>(dlg =>
             {
                 dlg.ProjectName = name;
                 dlg.Controls.Find("tbLocation", true).Single().Text = _root;
@@ -489,7 +418,7 @@ namespace LANTALOR.Tests
         {
             string status = null;
             DialogResult result = DialogResult.None;
-            WhenShown<DALSALIA.Dialogs.DlgBuildStatus>(dlg =>
+            AnswerNext<DALSALIA.Dialogs.DlgBuildStatus>(dlg =>
             {
                 status = Field<RichTextBox>(dlg, "richTextBox3", typeof(BuildStatusDialog)).Text;
                 dlg.FormClosed += (s, e) => result = dlg.DialogResult;
@@ -498,14 +427,6 @@ namespace LANTALOR.Tests
             Click(pc, menuItem);
             Assert.Equal(DialogResult.OK, result);
             return status;
-        }
-
-        private static CDataItem NewDataItem(ProjectCenter pc, DataItemType type, string tagname)
-        {
-            CDataItem item = pc.DataWorks.CreateNewDataItem(type);
-            item.Tagname = tagname;
-            pc.DataWorks.AddDataItem(item);
-            return item;
         }
 
         /// <summary>File > (recent file), from the File menu's list.</summary>
@@ -521,40 +442,15 @@ namespace LANTALOR.Tests
         /// </summary>
         private static List<CBlockBase> SavedChart(ProjectCenter pc, string name, params string[] expressions)
         {
-            CFlowchart chart = pc.FlowWorks.NewChart(FCKind.Standard, name);
-            chart.Load();
-            foreach (var (type, row, col, number) in new[] { (BlockType.Enable, 0, 0, 65535), (BlockType.Freeze, 0, 4, 65534) })
-            {
-                CBlockBase end = chart.CreateNewBlock(type);
-                chart.AddBlock(end, true);
-                end.Row = row;
-                end.Col = col;
-                end.Number = number;
-            }
-            List<CBlockBase> blocks = expressions.Select((expression, i) => AddBlock(chart, i + 1, expression)).ToList();
-            Connect(chart.StartBlock, blocks[0]);
+            CFlowchart chart = NewChartWithStartAndEndBlocks(pc.FlowWorks, FCKind.Standard, name);
+            List<CBlockBase> blocks = expressions.Select((expression, i) => AddBlock(chart, BlockType.Calc, i + 1, 1, expression)).ToList();
+            // Connections with no connector line drawn for them.
+            Connect(chart.StartBlock, blocks[0], Anchor.None);
             for (int i = 0; i < blocks.Count; i++)
-                Connect(blocks[i], blocks[(i + 1) % blocks.Count]);
+                Connect(blocks[i], blocks[(i + 1) % blocks.Count], Anchor.None);
             chart.Save();
             chart.Unload();
             return blocks;
-        }
-
-        private static CBlockBase AddBlock(CFlowchart chart, int row, string expression)
-        {
-            CBlockBase block = chart.CreateNewBlock(BlockType.Calc);
-            chart.AddBlock(block, true);
-            block.Row = row;
-            block.Col = 1;
-            block.ExpressionString = expression;
-            block.ParseExpressionString();
-            return block;
-        }
-
-        /// <summary>A connection with no connector line drawn for it.</summary>
-        private static void Connect(CBlockBase from, CBlockBase to)
-        {
-            from.UpdateConnection(ConnectionType.Out, to, Anchor.BottomCenter, Anchor.None);
         }
 
         private static void Click(ProjectCenter pc, string menuItem)
@@ -590,32 +486,6 @@ namespace LANTALOR.Tests
         {
             try { return File.ReadAllText("/proc/" + process.Id + "/cmdline"); }
             catch (Exception) { return ""; }
-        }
-
-        private static void PressButton(Control parent, string text)
-        {
-            AllControls(parent).OfType<Button>().First(b => b.Text == text).PerformClick();
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control child in AllControls(c)) yield return child;
-            }
-        }
-
-        private static void Choose(ComboBox combo, string text)
-        {
-            object item = combo.Items.Cast<object>().FirstOrDefault(o => o.ToString() == text);
-            Assert.True(item != null, text + " is not among: " + string.Join(", ", combo.Items.Cast<object>()));
-            combo.SelectedItem = item;
-        }
-
-        private static T Field<T>(object owner, string name, Type declaring = null)
-        {
-            return (T) (declaring ?? owner.GetType()).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
         #endregion

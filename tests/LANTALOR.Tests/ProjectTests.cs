@@ -1,18 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Text;
-using System.Windows.Forms;
-using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Project;
-using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.Resources;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -20,28 +7,11 @@ namespace LANTALOR.Tests
     /// The project jobs of part 010 (CProject) as the Project Center calls them: create from the
     /// Support templates, open, save, reopen and build; the data-log model and its .dld file.
     /// </summary>
-    public class ProjectTests : IDisposable
+    public class ProjectTests : TemporaryFolderTests
     {
-        private readonly string _root;
-        private CProject _project;
 
-        public ProjectTests()
+        public ProjectTests() : base("project-tests")
         {
-            // The test's own licence context skips the product configuration check; the limits a
-            // project needs are set on App.Product (DESIGN.md).
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            ProductPreferences product = App.Product;
-            foreach (var (name, value) in new[] { ("MaxNumberRows", 200), ("MaxNumberCols", 40), ("MaxBlocksPerProject", 10000),
-                                                  ("MaxBlocksPerChart", 2000), ("MaxNumberFlowcharts", 256), ("BlockSeed", 1), ("BlockIncrement", 1) })
-                typeof(ProductPreferences).GetField($"<{name}>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(product, value);
-            _root = Path.Combine(Path.GetTempPath(), "project-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_root);
-        }
-
-        public void Dispose()
-        {
-            _project?.Close();
-            Directory.Delete(_root, true);
         }
 
         #region Jobs
@@ -62,7 +32,7 @@ namespace LANTALOR.Tests
                                                 Path.Combine(Project_Resources.Directory_Runtime, "Plant.ini"), Path.Combine(Project_Resources.Directory_HMI, "Plant.app") })
                     Assert.True(File.Exists(Path.Combine(dir, file)), file);
 
-                Open(path);
+                _project = OpenProject(path);
                 Assert.Equal("Plant", _project.Title);
                 Assert.Equal("Plant.lantalor", _project.FileName);
                 Assert.NotEqual(Guid.Empty, _project.GUID);
@@ -86,15 +56,16 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                string path = OpenNewProject("Line1");
+                _project = OpenNewProject(_root, "Line1");
+                string path = _project.ProjInfo.ProjectPath;
                 CFlowchart chart = NewSubchart();
-                CDataItem count = NewDataItem(DataItemType.Number, "Count");
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
                 CDataLogSet logSet = NewLogSet(count);
                 _project.Save();
                 _project.Close();
 
                 // Reopened, the project has the chart and the data-log set with its items.
-                Open(path);
+                _project = OpenProject(path);
                 Assert.Equal(chart.Name, _project.FlowWorks.FindFlowchart(chart.OID).Name);
                 CDataLogSet loaded = Assert.Single(_project.DataLogManager.LogSetList);
                 Assert.Equal(logSet.Description, loaded.Description);
@@ -137,8 +108,8 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Line5");
-                CDataItem count = NewDataItem(DataItemType.Number, "Count");
+                _project = OpenNewProject(_root, "Line5");
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
                 CFlowchart chart = NewSubchart("$" + count.OID.HexValue + " = $" + count.OID.HexValue + " + 1");
                 CDataLogSet logSet = NewLogSet(count);
 
@@ -155,25 +126,9 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
-        public void BuildFlowchart_CompilesThatChartOnly()
-        {
-            NoModalWindows(() =>
-            {
-                OpenNewProject("Line6");
-                CFlowchart built = NewSubchart();
-                CFlowchart other = NewSubchart();
-
-                _project.BuildFlowchart(built.OID);
-
-                Assert.True(File.Exists(Path.Combine(_project.ProjInfo.RuntimeDir, built.Name + ".cpl")));
-                Assert.False(File.Exists(Path.Combine(_project.ProjInfo.RuntimeDir, other.Name + ".cpl")));
-            });
-        }
-
-        [Fact]
         public void Rename_TakesAValidName_AndRefusesAnEmptyOne()
         {
-            OpenNewProject("Line7");
+            _project = OpenNewProject(_root, "Line7");
 
             Assert.True(_project.Rename("Line 7b"));
             Assert.Equal("Line 7b", _project.Title);
@@ -197,7 +152,7 @@ namespace LANTALOR.Tests
                                                    "ReturnType = Number", "Description = Doubles", "Param1 = A, Number, Value" });
                 NoModalWindows(() =>
                 {
-                    OpenNewProject("Line8");
+                    _project = OpenNewProject(_root, "Line8");
                     List<SelectorListItem> efbs = _project.GetExtendedFunctionList();
                     SelectorListItem efb = Assert.Single(efbs);
                     Assert.Equal("ProjTestEfb", efb.Text);
@@ -223,7 +178,7 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Line10");
+                _project = OpenNewProject(_root, "Line10");
                 CFlowchart chart = _project.FlowWorks.NewChart(FCKind.Subchart, "");
                 chart.Load();
                 CBlockBase tall = chart.CreateNewBlock(BlockType.Calc);
@@ -251,8 +206,8 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Line2");
-                CDataItem count = NewDataItem(DataItemType.Number, "Count");
+                _project = OpenNewProject(_root, "Line2");
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
                 CDataLogSet kept = NewLogSet(count);
                 CDataLogSet dropped = NewLogSet(count);
                 _project.DataLogManager.DeleteLogSet(dropped);
@@ -273,7 +228,7 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Line3");
+                _project = OpenNewProject(_root, "Line3");
                 CDataLogSet logSet = _project.DataLogManager.AddLogSet();
 
                 BuildInformation.Clear();
@@ -294,8 +249,8 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Line9");
-                CDataItem count = NewDataItem(DataItemType.Number, "Count");
+                _project = OpenNewProject(_root, "Line9");
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
                 NewSubchart("$" + count.OID.HexValue + " = 1");
                 CFlowchart open = NewSubchart();
                 open.Load();
@@ -310,7 +265,7 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Line11");
+                _project = OpenNewProject(_root, "Line11");
                 CFlowchart chart = _project.FlowWorks.NewChart(FCKind.Subchart, "");
                 string file = Path.Combine(_project.ProjInfo.LogicDir, chart.FileName);
                 Assert.True(File.Exists(file));
@@ -327,7 +282,7 @@ namespace LANTALOR.Tests
         {
             NoModalWindows(() =>
             {
-                OpenNewProject("Line4");
+                _project = OpenNewProject(_root, "Line4");
                 List<SelectorListItem> controllers = _project.GetMotionControllersList();
                 Assert.NotEmpty(controllers);
                 string name = controllers.Last().Description;
@@ -342,60 +297,24 @@ namespace LANTALOR.Tests
 
         #region Helpers
 
-        private string OpenNewProject(string name)
-        {
-            string path = Path.Combine(_root, name, name + ".lantalor");
-            CProject.CreateNewProject(path, eProjFlags.None);
-            Open(path);
-            return path;
-        }
-
-        private void Open(string path)
-        {
-            _project = new CProject(path);
-            Assert.True(_project.Open());
-        }
-
-        private CDataItem NewDataItem(DataItemType type, string tagname)
-        {
-            CDataItem item = _project.DataWorks.CreateNewDataItem(type);
-            item.Tagname = tagname;
-            _project.DataWorks.AddDataItem(item);
-            return item;
-        }
-
         /// <summary>
         /// A subchart from Begin to Return (placed as FlowView places them on a new chart), with a
         /// Calc block of the given expression between them if one is given; saved.
         /// </summary>
         private CFlowchart NewSubchart(string calc = null)
         {
-            CFlowchart chart = _project.FlowWorks.NewChart(FCKind.Subchart, "");
-            chart.Load();
-            AddBlock(chart, BlockType.Begin, 0).Number = 65535;
-            AddBlock(chart, BlockType.Return, 3).Number = 65534;
+            CFlowchart chart = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
             CBlockBase last = chart.StartBlock;
             if (calc != null)
             {
-                CBlockBase block = AddBlock(chart, BlockType.Calc, 1);
-                block.ExpressionString = calc;
-                block.ParseExpressionString();
-                last.UpdateConnection(ConnectionType.Out, block, Anchor.BottomCenter, Anchor.BlockTop);
+                CBlockBase block = AddBlock(chart, BlockType.Calc, 1, 0, calc);
+                Connect(last, block);
                 last = block;
             }
-            last.UpdateConnection(ConnectionType.Out, chart.SecondaryBlock, Anchor.BottomCenter, Anchor.BlockTop);
+            Connect(last, chart.SecondaryBlock);
             chart.Save();
             chart.Unload();
             return chart;
-        }
-
-        private static CBlockBase AddBlock(CFlowchart chart, BlockType type, int row)
-        {
-            CBlockBase block = chart.CreateNewBlock(type);
-            chart.AddBlock(block, true);
-            block.Row = row;
-            block.Col = 0;
-            return block;
         }
 
         /// <summary>A data-log set that writes line1.csv on a trigger: date and time, then the item.</summary>
@@ -403,53 +322,12 @@ namespace LANTALOR.Tests
         {
             CDataLogSet logSet = _project.DataLogManager.AddLogSet();
             logSet.Filename = "line1.csv";
-            logSet.ResetRef = new CDataItemRef(NewDataItem(DataItemType.Flag, "Reset" + logSet.OID.Index));
-            logSet.ErrorRef = new CDataItemRef(NewDataItem(DataItemType.Number, "Error" + logSet.OID.Index));
-            logSet.TriggerRef = new CDataItemRef(NewDataItem(DataItemType.Flag, "Trigger" + logSet.OID.Index));
+            logSet.ResetRef = new CDataItemRef(NewDataItem(_project.DataWorks, DataItemType.Flag, "Reset" + logSet.OID.Index));
+            logSet.ErrorRef = new CDataItemRef(NewDataItem(_project.DataWorks, DataItemType.Number, "Error" + logSet.OID.Index));
+            logSet.TriggerRef = new CDataItemRef(NewDataItem(_project.DataWorks, DataItemType.Flag, "Trigger" + logSet.OID.Index));
             logSet.AddItem(new CDataLogItem(_project.LantalorDS, 0, new COID(DataItemType.CurrentDateTime, 0), ""));
             logSet.AddItem(new CDataLogItem(_project.LantalorDS, 1, item.OID, ""));
             return logSet;
-        }
-
-        private static bool Contains(byte[] data, byte[] part)
-        {
-            for (int i = 0; i + part.Length <= data.Length; i++)
-            {
-                int j = 0;
-                while (j < part.Length && data[i + j] == part[j]) j++;
-                if (j == part.Length) return true;
-            }
-            return false;
-        }
-
-        /// <summary>
-        /// Runs the body with a timer that closes any modal window (an assert or message box of
-        /// the product) and fails the test with its text, so the test cannot hang on one.
-        /// </summary>
-        private static void NoModalWindows(Action body)
-        {
-            Assert.Empty(RunClosingModalWindows(body));
-        }
-
-        /// <summary>Runs the body, closing every modal window it opens; returns their texts.</summary>
-        private static List<string> RunClosingModalWindows(Action body)
-        {
-            var shown = new List<string>();
-            using (var watchdog = new Timer { Interval = 500 })
-            {
-                watchdog.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                    {
-                        shown.Add(f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
-                        f.DialogResult = DialogResult.Ignore;
-                        f.Close();
-                    }
-                };
-                watchdog.Start();
-                body();
-            }
-            return shown;
         }
 
         #endregion

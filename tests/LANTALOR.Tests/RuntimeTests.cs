@@ -1,17 +1,7 @@
-using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.ComponentModel.Design;
 using System.Data.Odbc;
 using System.Diagnostics;
-using System.IO;
-using System.Linq;
-using System.Runtime.CompilerServices;
 using LANTALOR.Net.DataAccessLayer;
-using LANTALOR.Net.DataWorks;
-using LANTALOR.Net.Utilities;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -22,31 +12,26 @@ namespace LANTALOR.Tests
     /// NSPlugin started as the programs they are. The databases are the ones
     /// stubs/databases/start.sh starts on 127.0.0.1.
     /// </summary>
-    public class RuntimeTests : IDisposable
+    public class RuntimeTests : TemporaryFolderTests
     {
         private const string MariaDbOdbc = "Driver={MariaDB Unicode};Server=127.0.0.1;Port=3306;Database=lantalor_test;Uid=lantalor;Pwd=lantalor;";
         private const string PostgresOdbc = "Driver={PostgreSQL Unicode};Server=127.0.0.1;Port=5432;Database=lantalor_test;Uid=lantalor;Pwd=lantalor;";
 
-        private readonly string _dir;
         private readonly string _runtimeDir;
         private readonly List<StandIn> _programs = new List<StandIn>();
         private CDataWorks _dataWorks;
 
-        public RuntimeTests()
+        public RuntimeTests() : base("runtime-tests")
         {
-            // The test's own licence context keeps App's configuration message away (DESIGN.md).
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            RuntimeHelpers.RunClassConstructor(typeof(App).TypeHandle);
-            _dir = Path.Combine(Path.GetTempPath(), "runtime-tests-" + Guid.NewGuid().ToString("N"));
-            _runtimeDir = Path.Combine(_dir, "Runtime") + Path.DirectorySeparatorChar;
+            _runtimeDir = Path.Combine(_root, "Runtime") + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(_runtimeDir);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             foreach (StandIn program in _programs)
                 program.Dispose();
-            Directory.Delete(_dir, true);
+            base.Dispose();
         }
 
         #region Jobs
@@ -75,14 +60,15 @@ namespace LANTALOR.Tests
                                     $"INSERT INTO {table} VALUES (1, 'Bread', 180.5)", $"INSERT INTO {table} VALUES (2, 'Cake', 165)");
             try
             {
-                CreateProject(out CDataWorks dataWorks);
-                CDataItem busy = Add(DataItemType.Flag, "Busy");
-                CDataItem rows = Add(DataItemType.Number, "Rows");
-                CDataItem status = Add(DataItemType.String, "Status");
-                Add(DataItemType.Number, "RecipeId");
-                Add(DataItemType.String, "RecipeName");
-                Add(DataItemType.Float, "Temperature");
-                AddArray(DataItemType.Float, "Temps", 4);
+                // A project from the empty template, loaded as CProject does.
+                CDataWorks dataWorks = _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+                CDataItem busy = NewDataItem(_dataWorks, DataItemType.Flag, "Busy");
+                CDataItem rows = NewDataItem(_dataWorks, DataItemType.Number, "Rows");
+                CDataItem status = NewDataItem(_dataWorks, DataItemType.String, "Status");
+                NewDataItem(_dataWorks, DataItemType.Number, "RecipeId");
+                NewDataItem(_dataWorks, DataItemType.String, "RecipeName");
+                NewDataItem(_dataWorks, DataItemType.Float, "Temperature");
+                NewArrayDataItem(_dataWorks, DataItemType.Float, "Temps", 4);
                 string[] statements =
                 {
                     $"SELECT {table}.name = ::=RecipeName, {table}.temp = ::=Temperature FROM {table} WHERE {table}.id = ::=RecipeId;",
@@ -212,9 +198,9 @@ namespace LANTALOR.Tests
         [Fact]
         public void MelriVik_OleDbConnectString_UnderMono_LeavesItRunning()
         {
-            CreateProject(out CDataWorks dataWorks);
-            CDataItem rows = Add(DataItemType.Number, "Rows");
-            Add(DataItemType.Float, "Temperature");
+            CDataWorks dataWorks = _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+            CDataItem rows = NewDataItem(_dataWorks, DataItemType.Number, "Rows");
+            NewDataItem(_dataWorks, DataItemType.Float, "Temperature");
             CDataItem query = dataWorks.CreateSqlDataItem(QueryOID(0));
             Build();
             dataWorks.SqlManager.Open();
@@ -240,54 +226,25 @@ namespace LANTALOR.Tests
             return new COID(ObjectType.DataItem, (byte)DataItemType.SqlQuery, (byte)DataItemType.SqlQuery, 0, 1, (ushort)(index + 1));
         }
 
-        /// <summary>A project from the empty template, loaded as CProject does.</summary>
-        private void CreateProject(out CDataWorks dataWorks)
-        {
-            string path = Path.Combine(_dir, "Plant.lantalor");
-            File.Copy(Path.Combine(App.SupportDir, "EmptyProject.xml"), path);
-            var dal = new DAL(path);
-            Assert.NotNull(dal.Load());
-            dal.LantalorDS.AcceptChanges();
-            dataWorks = _dataWorks = new CDataWorks(dal);
-            dataWorks.Load();
-        }
-
-        private CDataItem Add(DataItemType type, string tagname, bool readOnly = false)
-        {
-            CDataItem item = _dataWorks.CreateNewDataItem(type);
-            item.Tagname = tagname;
-            item.ReadOnly = readOnly;
-            _dataWorks.AddDataItem(item);
-            return item;
-        }
-
-        private void AddArray(DataItemType elementType, string tagname, int size)
-        {
-            CDataItem array = _dataWorks.CreateNewDataItem(DataItemType.Array, elementType);
-            array.Tagname = tagname;
-            array.SetArraySize(size);
-            _dataWorks.AddDataItem(array);
-        }
-
         /// <summary>The IDE's build of the data: runtime ids, Plant.map.xml, Plant.css; and the runtime's Plant.cfg.</summary>
         private void Build()
         {
-            App.ProjInfo = new CProjInfo { Name = "Plant", ProjectDir = _dir + Path.DirectorySeparatorChar, RuntimeDir = _runtimeDir, Settings = new CProjectSettings(0UL) };
+            App.ProjInfo = new CProjInfo { Name = "Plant", ProjectDir = _root + Path.DirectorySeparatorChar, RuntimeDir = _runtimeDir, Settings = new CProjectSettings(0UL) };
             _dataWorks.Build();
             File.WriteAllText(_runtimeDir + "Plant.cfg", "[Configuration]\nProjectName=Plant\nMaxScan=50\n");
         }
 
         private StandIn StartOpcProject()
         {
-            CreateProject(out _);
-            Add(DataItemType.Flag, "Run");
-            Add(DataItemType.Number, "Count");
-            Add(DataItemType.Number, "Setpoint", readOnly: true);
-            Add(DataItemType.Float, "Temp");
-            Add(DataItemType.String, "Name");
-            AddArray(DataItemType.Float, "Temps", 3);
-            Add(DataItemType.Register, "Speed");
-            Add(DataItemType.Counter, "Parts");
+            _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+            NewDataItem(_dataWorks, DataItemType.Flag, "Run");
+            NewDataItem(_dataWorks, DataItemType.Number, "Count");
+            NewDataItem(_dataWorks, DataItemType.Number, "Setpoint", readOnly: true);
+            NewDataItem(_dataWorks, DataItemType.Float, "Temp");
+            NewDataItem(_dataWorks, DataItemType.String, "Name");
+            NewArrayDataItem(_dataWorks, DataItemType.Float, "Temps", 3);
+            NewDataItem(_dataWorks, DataItemType.Register, "Speed");
+            NewDataItem(_dataWorks, DataItemType.Counter, "Parts");
             Build();
             return StartRuntime();
         }
@@ -312,7 +269,7 @@ namespace LANTALOR.Tests
 
         private StandIn StartProgram(string exe, string args = "")
         {
-            var program = new StandIn(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "bin", exe), args, Path.Combine(_dir, "table"));
+            var program = new StandIn(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "bin", exe), args, Path.Combine(_root, "table"));
             _programs.Add(program);
             return program;
         }

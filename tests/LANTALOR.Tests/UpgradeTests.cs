@@ -1,16 +1,8 @@
-using System;
-using System.ComponentModel;
-using System.ComponentModel.Design;
 using System.Data;
 using System.Data.Odbc;
-using System.IO;
-using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using LANTALOR.Net.DataAccessLayer;
-using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
@@ -18,38 +10,31 @@ namespace LANTALOR.Tests
     /// Part 004's 8.x upgrader, through its own steps. No tool here writes an Access file, so the
     /// old project tables are built in memory, as AccessDbLoader hands them over ("[Name]").
     /// </summary>
-    public class UpgradeTests : IDisposable
+    public class UpgradeTests : TemporaryFolderTests
     {
         private const uint OldChartOID = 0x10000003;   // 8.x flowchart, ChartID 3
-        private readonly string _dir;
         private readonly Lantalor8xUpgrader _upgrader;
         private readonly LantalorDataSet _ds;
 
-        public UpgradeTests()
+        public UpgradeTests() : base("upgrade-tests")
         {
-            // The test's own licence context keeps App's configuration message away (DESIGN.md).
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            RuntimeHelpers.RunClassConstructor(typeof(App).TypeHandle);
-            _dir = Path.Combine(Path.GetTempPath(), "upgrade-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(_dir, "Logic"));
-            string path = Path.Combine(_dir, "Plant.lantalor");
-            File.Copy(Path.Combine(App.SupportDir, "EmptyProject.xml"), path);
-            _ds = new DAL(path).Load();
+            Directory.CreateDirectory(Path.Combine(_root, "Logic"));
+            _ds = new DAL(CopyEmptyProjectTemplate(_root)).Load();
 
             // The state Upgrade8XProject sets up before its steps.
             _upgrader = new Lantalor8xUpgrader(_ds);
             Call("InitializeMaps");
             typeof(Lantalor8xUpgrader).GetProperty("Stats").SetValue(_upgrader, new Lantalor8xUpgrader.UpgradeStats());
-            var log = new UpgradeLog(Path.Combine(_dir, "LANTALOR10Upgrade.log"), false);
+            var log = new UpgradeLog(Path.Combine(_root, "LANTALOR10Upgrade.log"), false);
             log.StartStopWatch();
             Field("_log").SetValue(_upgrader, log);
-            Field("_projectDir").SetValue(_upgrader, _dir + Path.DirectorySeparatorChar);
+            Field("_projectDir").SetValue(_upgrader, _root + Path.DirectorySeparatorChar);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             ((UpgradeLog)Field("_log").GetValue(_upgrader)).Close();
-            Directory.Delete(_dir, true);
+            base.Dispose();
         }
 
         private static FieldInfo Field(string name) => typeof(Lantalor8xUpgrader).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
@@ -124,7 +109,7 @@ namespace LANTALOR.Tests
             old.Tables["Connector"].Rows.Add(1L, (long)OldChartOID, 1);
             old.Tables["Point"].Rows.Add(1L, 1L, 0, 1, 1, 0, 0);
             old.Tables["FlowChart_Notes"].Rows.Add(1L, (long)OldChartOID, "note", "", 0, true, false, 3, 1, 0, 0, 0, 0);
-            string logic = Path.Combine(_dir, "Logic");
+            string logic = Path.Combine(_root, "Logic");
             old.WriteXml(Path.Combine(logic, "Main.fch"));
             File.WriteAllText(Path.Combine(logic, "Old.fch"), "");
 
@@ -167,8 +152,8 @@ namespace LANTALOR.Tests
         [Fact]
         public void AccessFile_UnderMono_IsReadThroughTheMdbToolsDriver()
         {
-            Assert.Null(AccessDbLoader.LoadFromFile(Path.Combine(_dir, "missing.pdb")));
-            string pdb = Path.Combine(_dir, "x.pdb");
+            Assert.Null(AccessDbLoader.LoadFromFile(Path.Combine(_root, "missing.pdb")));
+            string pdb = Path.Combine(_root, "x.pdb");
             File.WriteAllText(pdb, "not an Access file");
             // The driver itself refuses the file; the driver manager found it (no "[Driver Manager]" error).
             var e = Assert.Throws<OdbcException>(() => AccessDbLoader.LoadFromFile(pdb));

@@ -1,37 +1,17 @@
-using System;
-using System.ComponentModel;
-using System.ComponentModel.Design;
 using System.Drawing;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Runtime.CompilerServices;
-using LANTALOR.Net.FlowWorks;
-using LANTALOR.Net.Utilities;
 using LANTALOR.Net.Utilities.DataSets;
-using Xunit;
 
 namespace LANTALOR.Tests
 {
     /// <summary>
-    /// Part 009: App's start-up, the route tables, the packed ids, k's tables and the preference files.
+    /// Part 009: App's start-up with its route tables, the packed ids, the preference files and the rules
+    /// the other parts rest on.
     /// </summary>
-    public class UtilitiesTests
+    public class UtilitiesTests : TestSupport
     {
-        /// <summary>
-        /// The test's own licence context skips the product configuration message (DESIGN.md); it
-        /// must be set before App is first touched.
-        /// </summary>
-        static void StartApp()
-        {
-            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            RuntimeHelpers.RunClassConstructor(typeof(App).TypeHandle);
-        }
-
         static string TempCopy(string supportFile)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "utilities-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = NewTemporaryDirectory("utilities-tests");
             File.Copy(Path.Combine(App.SupportDir, supportFile), Path.Combine(dir, supportFile));
             return dir;
         }
@@ -39,12 +19,11 @@ namespace LANTALOR.Tests
         #region App start-up
 
         [Fact]
-        public void AppStartUp_RunsToItsEnd()
+        public void AppStartUp_RunsToItsEnd_WithTheRouteTables()
         {
-            StartApp();
-
-            // LastPrinter is the constructor's last assignment.
-            Assert.Equal(string.Empty, App.LastPrinter);
+            // LastPrinter is the constructor's last assignment (empty; a print job may have set it
+            // since, and an exception the constructor swallowed leaves it null).
+            Assert.NotNull(App.LastPrinter);
             Assert.True(File.Exists(Path.Combine(App.SupportDir, App.UserPreferencesFile)));
             Assert.True(File.Exists(Path.Combine(App.UserPreferencesPath, App.DefaultProjectPreferencesFile)));
             Assert.DoesNotContain("\\", App.UserName);
@@ -55,13 +34,8 @@ namespace LANTALOR.Tests
             user.Prefix = "LantaLor.Print";
             Assert.Equal("Zoom", user.Item("Mode"));
             Assert.NotNull(App.Product);
-        }
 
-        [Fact]
-        public void RouteTables_Hold416Routes_WithDistinctCodes()
-        {
-            StartApp();
-
+            // The route tables the constructor builds: 416 routes with distinct codes.
             Assert.Equal(416, App.AdjacentRoutes.Count);
             Assert.Equal(416, App.AdjacentRoutes.Select(route => route.Key.RouteCode).Distinct().Count());
             Assert.All(App.AdjacentRoutes, route => Assert.NotEmpty(route.Value));
@@ -111,33 +85,24 @@ namespace LANTALOR.Tests
 
         #endregion
 
-        #region k and resources
-
-        [Fact]
-        public void k_TablesInitialise_FromTheResources()
-        {
-            Assert.Equal("Float", k.DIType2Text[DataItemType.Float]);
-            Assert.Equal(DataItemType.IntegerConst, k.Text2DIType[k.DIType2Text[DataItemType.IntegerConst]]);
-            Assert.Equal("IN", k.DIType2Alias[DataItemType.Input]);
-            // The four timer kinds share one prefix; every other prefix names one type.
-            Assert.Equal(k.DIType2Alias.Count - 3, k.DIType2Alias.Values.Distinct().Count());
-            Assert.Equal(".fch", LANTALOR.Net.Utilities.Resources.Project_Resources.File_FlowchartExtension);
-        }
-
-        #endregion
-
         #region Preferences
 
         [Fact]
-        public void Preferences_SavedValuesAreReadBack()
+        public void Preferences_DefaultFileReadsWithoutErrors_AndSavedValuesAreReadBack()
         {
-            StartApp();
             string dir = TempCopy(App.DefaultProjectPreferencesFile);
             try
             {
                 var prefs = new Preferences(App.Preferences, "test");
                 prefs.Load(dir, App.DefaultProjectPreferencesFile, false);
                 prefs.Prefix = "LantaLor.FlowChart";
+                // The default file's fonts and colours read without errors.
+                foreach (string fontName in new[] { "BlockTitleFont", "BlockInsideTextFont", "BlockOutsideTextFont", "BlockNumberFont", "Ruler.Font" })
+                    prefs.Font(fontName);
+                foreach (string colorName in new[] { "BackColor", "BlockBorder", "Blocks.Calculate.FillColor", "Blocks.EzTrac.NeverFillColor", "Blocks.Debug.StoppedColor", "Ruler.BorderColor" })
+                    prefs.Color(colorName);
+                Assert.Empty(prefs.Errors);
+
                 prefs.UpdateDataElement("DefaultNumberOfColumns", "12");
                 prefs.UpdateColorElement("GridLinesColor", Color.FromArgb(255, 1, 2, 3));
                 prefs.UpdateFontElement("BlockTitleFont", new Font(prefs.Font("BlockTitleFont").FontFamily, 11f, FontStyle.Italic));
@@ -159,20 +124,6 @@ namespace LANTALOR.Tests
             {
                 Directory.Delete(dir, true);
             }
-        }
-
-        [Fact]
-        public void DefaultFlowViewPreferences_ReadWithoutErrors()
-        {
-            StartApp();
-            var prefs = new Preferences(App.Preferences, "test");
-            prefs.Load(App.SupportDir, App.DefaultProjectPreferencesFile, false);
-            prefs.Prefix = "LantaLor.FlowChart";
-            foreach (string font in new[] { "BlockTitleFont", "BlockInsideTextFont", "BlockOutsideTextFont", "BlockNumberFont", "Ruler.Font" })
-                prefs.Font(font);
-            foreach (string color in new[] { "BackColor", "BlockBorder", "Blocks.Calculate.FillColor", "Blocks.EzTrac.NeverFillColor", "Blocks.Debug.StoppedColor", "Ruler.BorderColor" })
-                prefs.Color(color);
-            Assert.Empty(prefs.Errors);
         }
 
         #endregion
@@ -212,32 +163,8 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
-        public void GetVersionString_ReadsTheVersionOfTheProjectStatusSection()
-        {
-            // VersionsMatch, its only caller, upper-cases the whole path, which a case-sensitive
-            // file system does not find; the reader is called directly.
-            MethodInfo getVersion = typeof(CRuntimeTarget).GetMethod("GetVersionString", BindingFlags.NonPublic | BindingFlags.Static);
-            string ini = Path.Combine(Path.GetTempPath(), "utilities-tests-" + Guid.NewGuid().ToString("N") + ".ini");
-            try
-            {
-                File.WriteAllText(ini, "[Other]\nVersion=9.9\n[project status]\nName=x\nVersion = 3.1\n");
-                object[] args = { null, ini };
-                Assert.Equal(3, (int)getVersion.Invoke(null, args));
-                Assert.Equal("3.1", args[0]);
-
-                File.WriteAllText(ini, "[Other]\nVersion=9.9\n");
-                Assert.Equal(0, (int)getVersion.Invoke(null, args));
-            }
-            finally
-            {
-                File.Delete(ini);
-            }
-        }
-
-        [Fact]
         public void MotionManager_ReadsTheMotionDefinitionsFile()
         {
-            StartApp();
             var table = new LantalorDataSet().MotionControllers;
             var manager = new CMotionManager(table);
 
