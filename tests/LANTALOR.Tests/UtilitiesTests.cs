@@ -39,6 +39,10 @@ namespace LANTALOR.Tests
             Assert.Equal(416, App.AdjacentRoutes.Count);
             Assert.Equal(416, App.AdjacentRoutes.Select(route => route.Key.RouteCode).Distinct().Count());
             Assert.All(App.AdjacentRoutes, route => Assert.NotEmpty(route.Value));
+
+            // k's maps, built from the resources: each type's text leads back to the type.
+            Assert.All(k.DIType2Text, entry => Assert.Equal(entry.Key, k.Text2DIType[entry.Value]));
+            Assert.Equal(k.DIType2Filter.Count, k.DIFilter2Type.Count);
         }
 
         #endregion
