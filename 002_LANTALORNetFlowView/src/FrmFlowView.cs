@@ -393,6 +393,17 @@ namespace LANTALOR.Net.FlowView
         internal void EditBlock(CBlockBase block, EditDialogTab tab)
         {
             DataItemEntry.SetDataWorksRef(_project.DataWorks);
+            using (Form dialog = CreateBlockDialog(block, tab))
+            {
+                FocusDialog = dialog;
+                dialog.ShowDialog(this);
+                FocusDialog = null;
+            }
+        }
+
+        /// <summary>The edit dialog of the block's kind, on the given tab.</summary>
+        internal static Form CreateBlockDialog(CBlockBase block, EditDialogTab tab)
+        {
             Form dialog;
             switch (block.Type)
             {
@@ -409,12 +420,7 @@ namespace LANTALOR.Net.FlowView
                 case BlockType.Wait: dialog = new DlgWaitBlock(block, tab); break;
                 default: dialog = new DlgExpressionBlock(block, tab); break;
             }
-            using (dialog)
-            {
-                FocusDialog = dialog;
-                dialog.ShowDialog(this);
-                FocusDialog = null;
-            }
+            return dialog;
         }
 
         /// <summary>

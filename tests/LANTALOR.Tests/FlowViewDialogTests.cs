@@ -325,22 +325,7 @@ namespace LANTALOR.Tests
         /// <summary>Opens the block's dialog as the FlowView window does, but not modally.</summary>
         private static Form OpenDialog(CBlockBase block, EditDialogTab tab)
         {
-            Form dialog;
-            switch (block.Type)
-            {
-                case BlockType.Begin: dialog = new DlgBeginBlock(block, tab); break;
-                case BlockType.Call: dialog = new DlgCallBlock(block, tab); break;
-                case BlockType.COM: dialog = new DlgComBlock(block, tab); break;
-                case BlockType.Compare: dialog = new DlgCompareBlock(block, tab); break;
-                case BlockType.Decision: dialog = new DlgDecisionBlock(block, tab); break;
-                case BlockType.Motion: dialog = new DlgMotionBlock(block, tab); break;
-                case BlockType.Move: dialog = new DlgMoveBlock(block, tab); break;
-                case BlockType.PID: dialog = new DlgPIDBlock(block, tab); break;
-                case BlockType.RunPgm: dialog = new DlgRunBlock(block, tab); break;
-                case BlockType.SQL: dialog = new DlgSQLBlock(block, tab); break;
-                case BlockType.Wait: dialog = new DlgWaitBlock(block, tab); break;
-                default: throw new ArgumentException(block.Type.ToString());
-            }
+            Form dialog = FrmFlowView.CreateBlockDialog(block, tab);
             dialog.Show();
             Application.DoEvents();
             return dialog;
