@@ -25,8 +25,8 @@ namespace LANTALOR.Net.Utilities
     /// Description = Adds two numbers
     /// Param1 = A, Number, Value           (name, DataItemType, ParamPassBy)
     /// </code>
-    /// A function's chart ID is 0x8000 | ModuleID &lt;&lt; 8 | ID, so it stays the same between
-    /// sessions and is at or above 0x8000, where the IDE looks for EFB charts.
+    /// A function's chart ID is 0x8000 | ModuleID &lt;&lt; 8 | ID, so it stays the same each time
+    /// the file is read and is at or above 0x8000, where the IDE looks for EFB charts.
     /// </summary>
     public class EFBFileManager
     {

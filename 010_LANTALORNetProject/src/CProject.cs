@@ -459,7 +459,7 @@ namespace LANTALOR.Net.Project
         #region Create and Open project methods
 
         /// <summary>Constructor to create a project object.</summary>
-        public CProject(string projPath, Modes mode = Modes.Existing)
+        public CProject(string projPath, Modes mode)
         {
             // Save the project path
             _projPath = projPath;

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
-# Stands in for the printer of the desk FlowView prints from (job 29: print setup, print preview,
-# print): installs CUPS with the cups-pdf driver when missing, starts the CUPS scheduler by hand
+# Stands in for the printer of the desk FlowView prints from (its print setup, print preview
+# and print): installs CUPS with the cups-pdf driver when missing, starts the CUPS scheduler by hand
 # (no systemd) and makes a PDF queue named PDF the default printer. A printed chart lands as a
 # .pdf file in cups-pdf's output folder ("Out" in /etc/cups/cups-pdf.conf: ~/PDF of the user who
 # prints, e.g. /root/PDF).

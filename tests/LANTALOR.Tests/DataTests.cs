@@ -6,34 +6,36 @@ using LANTALOR.Net.Utilities.DataSets;
 namespace LANTALOR.Tests
 {
     /// <summary>
-    /// Parts 004 and 005: a project made from the empty template, loaded through the DAL and the
-    /// data-items manager, its runtime files, and the rules the operand and SQL texts rest on.
+    /// Parts 004 and 005: a project made from the templates and opened as the IDE opens it (its data
+    /// loaded through the DAL and the data-items manager), its runtime files, and the rules the
+    /// operand and SQL texts rest on.
     /// </summary>
     public class DataTests : TemporaryFolderTests
     {
-        private readonly string _path;
-
         public DataTests() : base("data-tests")
         {
-            _path = CopyEmptyProjectTemplate(_root);
+            _project = OpenNewProject(_root, "Plant");
         }
 
-        private static void Save(CDataWorks dataWorks, DAL dal)
+        /// <summary>The project saved, closed and opened again; returns its data items.</summary>
+        private CDataWorks SaveAndReopen()
         {
-            dataWorks.Save();
-            dal.Save();
+            _project.Save();
+            _project.Close();
+            _project = OpenProject(Path.Combine(_root, "Plant", "Plant.lantalor"));
+            return _project.DataWorks;
         }
 
-        #region Jobs
+        #region Main paths
 
         [Fact]
-        public void EmptyTemplate_LoadsThroughDal_WithTheSystemItemsOfTheSupportFile()
+        public void NewProject_LoadsThroughDal_WithTheSystemItemsOfTheSupportFile()
         {
-            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataWorks dataWorks = _project.DataWorks;
 
-            Assert.Equal(DAL.CurrentProjectSchema, dal.LantalorDS.Schema[0].dbSchema);
-            Assert.Single(dal.LantalorDS.Project);
-            Assert.Equal(32, dal.LantalorDS.FlowchartGroups.Count);
+            Assert.Equal(DAL.CurrentProjectSchema, _project.LantalorDS.Schema[0].dbSchema);
+            Assert.Single(_project.LantalorDS.Project);
+            Assert.Equal(32, _project.LantalorDS.FlowchartGroups.Count);
             // Every line of the CSV names a system item of the template with the same tag.
             foreach (string line in File.ReadAllLines(Path.Combine(App.SupportDir, "System Dataitems.csv")))
             {
@@ -49,17 +51,16 @@ namespace LANTALOR.Tests
         [Fact]
         public void DataItemAndLocal_Created_Saved_FoundAgainAfterReload()
         {
-            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataWorks dataWorks = _project.DataWorks;
             CDataItem number = NewDataItem(dataWorks, DataItemType.Number, "Speed", "12");
             var chartOID = new COID(ObjectType.Flowchart, (byte)FCKind.Subchart, 0, 0, 3, 0);
             CDataItem local = dataWorks.CreateNewLocal(DataItemType.Float, chartOID, 1);
             local.Tagname = "Ratio";
             dataWorks.AddDataItem(local);
             Assert.True(dataWorks.HasChanges);
-            Save(dataWorks, dal);
+            CDataWorks reloaded = SaveAndReopen();
             Assert.False(dataWorks.HasChanges);
 
-            CDataWorks reloaded = LoadDataWorks(_path, out dal);
             CDataItem speed = reloaded.FindByTagname("Speed");
             Assert.NotNull(speed);
             Assert.Equal(number.OID, speed.OID);
@@ -77,7 +78,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void Build_WritesTheRuntimeFiles_AndTheyReadBackWithTheValuesGiven()
         {
-            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataWorks dataWorks = _project.DataWorks;
             CDataItem number = NewDataItem(dataWorks, DataItemType.Number, "Count", "7");
             CDataItem ratio = NewDataItem(dataWorks, DataItemType.Float, "Ratio", "2.5");
             CDataItem text = NewDataItem(dataWorks, DataItemType.String, "Message", "hello");
@@ -86,11 +87,8 @@ namespace LANTALOR.Tests
             CDataItem table = NewArrayDataItem(dataWorks, DataItemType.Number, "Table", 4);
             dataWorks.UpdateArrayInitialValues(table.OID, new List<string> { "", "11", "", "13" });
 
-            string runtimeDir = Path.Combine(_root, "Runtime") + Path.DirectorySeparatorChar;
-            App.ProjInfo = new CProjInfo { Name = "Plant", ProjectDir = _root + Path.DirectorySeparatorChar, RuntimeDir = runtimeDir, Settings = new CProjectSettings(0UL) };
-            dataWorks.SqlManager.Open();
-            dataWorks.Build();
-            dataWorks.SqlManager.Close();
+            string runtimeDir = App.ProjInfo.RuntimeDir;
+            _project.Build();
 
             // Runtime IDs: the template's system items keep theirs, new items get the next free
             // index of their type, the array's elements a block of their own type.
@@ -195,7 +193,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void TimerFieldReference_RoundTripsThroughExpressionText()
         {
-            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataWorks dataWorks = _project.DataWorks;
             CDataItem timer = dataWorks.CreateNewDataItem(DataItemType.Timer);
             dataWorks.AddDataItem(timer);
             Assert.Equal(DataItemType.Struct, timer.BaseType);
@@ -223,14 +221,14 @@ namespace LANTALOR.Tests
         [Fact]
         public void UpgradedQueryText_ParsesAsSqlBlock_AndGivesTheRuntimeRows()
         {
-            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataWorks dataWorks = _project.DataWorks;
             CDataItem level = NewDataItem(dataWorks, DataItemType.Number, "Level", "");
             CDataItem limit = NewDataItem(dataWorks, DataItemType.Number, "Limit", "");
 
             var log = new UpgradeLog(Path.Combine(_root, "upgrade.log"), false);
             log.StartStopWatch();
             CSqlQuery.SetLog(log);
-            var upgraded = new CSqlQuery(dal.LantalorDS, new SqlMiscStore { FromNames = "Level", WhereNames = "Limit" })
+            var upgraded = new CSqlQuery(_project.LantalorDS, new SqlMiscStore { FromNames = "Level", WhereNames = "Limit" })
             {
                 QueryString = "select Tanks.Level from Tanks where Tanks.Limit >= ::=Limit"
             };
@@ -253,14 +251,13 @@ namespace LANTALOR.Tests
             Assert.Equal("Tanks", Assert.Single(query.GetParams(SqlItemType.From)).Table);
             Assert.Equal("SELECT Tanks.Level FROM Tanks WHERE Tanks.Limit >= ::=Limit;", query.GetQueryString(SqlQuery.StringOptions.ForRuntime));
 
-            App.ProjInfo = new CProjInfo { Name = "Plant", RuntimeDir = _root + Path.DirectorySeparatorChar, Settings = new CProjectSettings(0UL) };
             dataWorks.Build();
             dataWorks.SqlManager.Open();
             foreach (SqlParam param in query.ParamList)
                 param.UpdateRTID(dataWorks);
             dataWorks.SqlManager.UpdateQuery(query, queryItem.RTID, null, null, null, null, null);
             var sql = new LantalorSqlDataSet();
-            using (var reader = XmlReader.Create(Path.Combine(_root, "Plant.css")))
+            using (var reader = XmlReader.Create(Path.Combine(App.ProjInfo.RuntimeDir, "Plant.css")))
                 sql.ReadXml(reader, XmlReadMode.ReadSchema);
             Assert.Equal(queryItem.RTID.HexValue, sql.Query.Single().QueryRTID);
             Assert.Equal((int)SqlItemType.Select, sql.Param.Single(p => p.ItemName == "::=Level").ItemType);
@@ -272,12 +269,12 @@ namespace LANTALOR.Tests
         [Fact]
         public void UpdateParams_DeletesLeftOut_KeepsAndAddsTheOthers()
         {
-            CDataWorks dataWorks = LoadDataWorks(_path, out DAL dal);
+            CDataWorks dataWorks = _project.DataWorks;
             var chartOID = new COID(ObjectType.Flowchart, (byte)FCKind.Subchart, 0, 0, 2, 0);
-            LantalorDataSet.FlowchartRow chart = dal.LantalorDS.Flowchart.NewFlowchartRow();
+            LantalorDataSet.FlowchartRow chart = _project.LantalorDS.Flowchart.NewFlowchartRow();
             chart.OID = chartOID.HexValue;
             chart.Name = "Fill";
-            dal.LantalorDS.Flowchart.Rows.Add(chart);
+            _project.LantalorDS.Flowchart.Rows.Add(chart);
             CDataItem first = dataWorks.CreateNewParam(DataItemType.Number, chartOID, 0);
             CDataItem second = dataWorks.CreateNewParam(DataItemType.Number, chartOID, 1);
             dataWorks.AddDataItem(first);
@@ -285,12 +282,10 @@ namespace LANTALOR.Tests
             List<CDataItem> oldList = dataWorks.GetListOfParams(chartOID);
 
             // As DlgBeginBlock builds them: detached items with the OID, tag and order only.
-            var edited = new CDataItem(dal.LantalorDS) { OID = second.OID, Tagname = "Renamed", LogicalIndex = 0, DisplayOrder = 0 };
-            var added = new CDataItem(dal.LantalorDS) { OID = new COID(ObjectType.DataItem, (byte)DataItemType.Param, (byte)DataItemType.Flag, 0, 2, 7), Tagname = "Added", LogicalIndex = 1, DisplayOrder = 1 };
+            var edited = new CDataItem(_project.LantalorDS) { OID = second.OID, Tagname = "Renamed", LogicalIndex = 0, DisplayOrder = 0 };
+            var added = new CDataItem(_project.LantalorDS) { OID = new COID(ObjectType.DataItem, (byte)DataItemType.Param, (byte)DataItemType.Flag, 0, 2, 7), Tagname = "Added", LogicalIndex = 1, DisplayOrder = 1 };
             dataWorks.UpdateParams(oldList, new List<CDataItem> { edited, added });
-            Save(dataWorks, dal);
-
-            CDataWorks reloaded = LoadDataWorks(_path, out dal);
+            CDataWorks reloaded = SaveAndReopen();
             List<CDataItem> parameters = reloaded.GetListOfParams(2);
             Assert.Equal(new[] { "Renamed", "Added" }, parameters.Select(o => o.Tagname));
             Assert.All(parameters, o => Assert.Equal(chartOID, o.FCOID));

@@ -19,7 +19,7 @@ namespace LANTALOR.Tests
         {
         }
 
-        #region Editor (issue 9)
+        #region Editor
 
         [Fact]
         public void MousePointsOnABlocksEdges_MapToItsAnchors()
@@ -95,7 +95,7 @@ namespace LANTALOR.Tests
 
         #endregion
 
-        #region Undo and redo (issue 12)
+        #region Undo and redo
 
         [Fact]
         public void DropAndConnect_UndoToTheStateBefore_AndRedoToTheStateAfter()
@@ -192,7 +192,7 @@ namespace LANTALOR.Tests
 
         #endregion
 
-        #region Find, chart properties and print (jobs 25, 28, 29)
+        #region Find, chart properties and print
 
         [Fact]
         public void FindDataItem_SelectsTheBlockThatUsesTheItem()
@@ -290,7 +290,7 @@ namespace LANTALOR.Tests
 
         #endregion
 
-        #region FlowView as the IDE drives it (issue 11)
+        #region FlowView as the IDE drives it
 
         [Fact]
         public void NewChart_TwoBlocksDroppedIntoTheirCellsAndConnected_CalcEditedInItsDialog_SavedClosedAndReopened()

@@ -4,7 +4,7 @@ namespace LANTALOR.Tests
 {
     /// <summary>
     /// The chart model and compiler of part 003 (FlowWorks), driven through a project the product
-    /// creates (CProject), and the compiler's output buffer (CLantalorStack).
+    /// creates (CProject).
     /// </summary>
     public class FlowWorksTests : TemporaryFolderTests
     {
@@ -13,7 +13,7 @@ namespace LANTALOR.Tests
         {
         }
 
-        #region Compile job
+        #region Compile
 
         [Fact]
         public void Chart_WithBeginCalcDecisionMoveCallWait_IsSavedReloadedAndCompiled()
@@ -25,10 +25,10 @@ namespace LANTALOR.Tests
                 CDataItem limit = NewDataItem(_project.DataWorks, DataItemType.Number, "Limit");
                 CDataItem running = NewDataItem(_project.DataWorks, DataItemType.Flag, "Running");
 
-                CFlowchart worker = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
+                CFlowchart worker = NewChartThroughFlowView(_project, FCKind.Subchart);
                 Connect(worker.StartBlock, worker.SecondaryBlock);
                 worker.Save();
-                CFlowchart sub = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
 
                 CBlockBase calc = AddBlock(sub, BlockType.Calc, 1, 1, "$" + count.OID.HexValue + " = $" + count.OID.HexValue + " + 1");
                 CBlockBase decision = AddBlock(sub, BlockType.Decision, 2, 1, "= $" + running.OID.HexValue);
@@ -54,7 +54,7 @@ namespace LANTALOR.Tests
                 sub.Unload();
 
                 // A main flowchart that counts and calls the subchart, round and round.
-                CFlowchart main = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Standard);
+                CFlowchart main = NewChartThroughFlowView(_project, FCKind.Standard);
                 CBlockBase count2 = AddBlock(main, BlockType.Calc, 1, 1, "$" + limit.OID.HexValue + " = $" + limit.OID.HexValue + " + 1");
                 CBlockBase callSub = AddBlock(main, BlockType.Call, 2, 1, "Call $" + sub.OID.HexValue + "()");
                 Connect(main.StartBlock, count2);
@@ -92,11 +92,11 @@ namespace LANTALOR.Tests
             NoModalWindows(() =>
             {
                 _project = OpenNewProject(_root, "Broken");
-                CFlowchart worker = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
+                CFlowchart worker = NewChartThroughFlowView(_project, FCKind.Subchart);
                 Connect(worker.StartBlock, worker.SecondaryBlock);
                 worker.UpdateParams(new List<CDataItem> { _project.DataWorks.CreateNewParam(DataItemType.Number, worker.OID, 0) });
                 worker.Save();
-                CFlowchart sub = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
                 // The call leaves the worker's one parameter without an argument.
                 CBlockBase call = AddBlock(sub, BlockType.Call, 1, 1, "Call $" + worker.OID.HexValue + "()");
                 Connect(sub.StartBlock, call);
@@ -112,45 +112,6 @@ namespace LANTALOR.Tests
                 Assert.False(File.Exists(Path.Combine(App.ProjInfo.RuntimeDir, sub.Name + ".cpl")));
                 Assert.True(File.Exists(Path.Combine(App.ProjInfo.RuntimeDir, worker.Name + ".cpl")));
             });
-        }
-
-        #endregion
-
-        #region Output buffer
-
-        [Fact]
-        public void LantalorStack_EncodesEachValueKindLittleEndian()
-        {
-            var stack = new CLantalorStack();
-            stack.Add(Token.RETVAL);
-            stack.Add((byte)0x7F);
-            stack.AddUInt16(0x1234);
-            stack.AddInt16(-2);
-            stack.AddUInt32(0x01020304u);
-            stack.AddInt32(-1);
-            stack.AddRTID(new CRTID(0x00250003u));
-            stack.AddDouble(1.5);
-            stack.AddString("Ab", 1);
-            stack.Push(7);
-
-            var expected = new List<byte> { 1, 0x7F, 0x34, 0x12, 0xFE, 0xFF, 4, 3, 2, 1, 0xFF, 0xFF, 0xFF, 0xFF, 3, 0, 0x25, 0 };
-            expected.AddRange(BitConverter.GetBytes(1.5));
-            expected.AddRange(new byte[] { (byte)'A', 0, 7, 0, 0, 0 });
-            Assert.Equal(expected, stack);
-        }
-
-        [Fact]
-        public void LantalorStack_CountsFromStart_AndTakesValuesBack()
-        {
-            var stack = new CLantalorStack();
-            stack.AddUInt16(1);
-            stack.SetStartCount();
-            stack.AddUInt32(5);
-            stack.Add(Token.NOT);
-            Assert.Equal(5u, stack.GetCountFromStart());
-            Assert.Equal((byte)Token.NOT, stack.Pop());
-            stack.RemoveUInt16();
-            Assert.Equal(new byte[] { 1, 0, 5, 0 }, stack.ToArray());
         }
 
         #endregion

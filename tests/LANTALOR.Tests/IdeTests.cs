@@ -9,7 +9,7 @@ namespace LANTALOR.Tests
 {
     /// <summary>
     /// The Project Center (part 008) driven through its own menus, as Program.Main creates it. Modal
-    /// dialogs the jobs open are answered by a timer on the UI thread; any other modal window fails
+    /// dialogs the menus open are answered by a timer on the UI thread; any other modal window fails
     /// the test instead of hanging it.
     /// </summary>
     public class IdeTests : TemporaryFolderTests
@@ -23,7 +23,7 @@ namespace LANTALOR.Tests
                 key.SetValue("AutoOpenLastProj", 0);
         }
 
-        #region Jobs
+        #region Main paths
 
         [Fact]
         public void NewProject_Build_Save_Close_ReopenFromRecentList()
@@ -374,7 +374,7 @@ namespace LANTALOR.Tests
         /// <summary>
         /// Runs a test body on its own UI thread with a shown Project Center, as Program.Main shows
         /// it, and closes it after; fails on any modal window the test does not answer (a message
-        /// box the job should not show).
+        /// box the test does not expect).
         /// </summary>
         private static void RunUI(Action<ProjectCenter> body)
         {
@@ -442,7 +442,7 @@ namespace LANTALOR.Tests
         /// </summary>
         private static List<CBlockBase> SavedChart(ProjectCenter pc, string name, params string[] expressions)
         {
-            CFlowchart chart = NewChartWithStartAndEndBlocks(pc.FlowWorks, FCKind.Standard, name);
+            CFlowchart chart = NewChartThroughFlowView(pc.Project, FCKind.Standard, name);
             List<CBlockBase> blocks = expressions.Select((expression, i) => AddBlock(chart, BlockType.Calc, i + 1, 1, expression)).ToList();
             // Connections with no connector line drawn for them.
             Connect(chart.StartBlock, blocks[0], Anchor.None);

@@ -4,7 +4,7 @@ using LANTALOR.Net.Utilities.Resources;
 namespace LANTALOR.Tests
 {
     /// <summary>
-    /// The project jobs of part 010 (CProject) as the Project Center calls them: create from the
+    /// The project work of part 010 (CProject) as the Project Center calls them: create from the
     /// Support templates, open, save, reopen and build; the data-log model and its .dld file.
     /// </summary>
     public class ProjectTests : TemporaryFolderTests
@@ -14,7 +14,7 @@ namespace LANTALOR.Tests
         {
         }
 
-        #region Jobs
+        #region Main paths
 
         [Fact]
         public void CreateNewProject_MakesTheProjectFromTheTemplates()
@@ -43,7 +43,7 @@ namespace LANTALOR.Tests
                 // A second project of the same template gets a GUID of its own.
                 string other = Path.Combine(_root, "Other", "Other.lantalor");
                 CProject.CreateNewProject(other, eProjFlags.None);
-                var second = new CProject(other);
+                var second = new CProject(other, Modes.Existing);
                 second.Open();
                 Assert.NotEqual(_project.GUID, second.GUID);
                 Assert.False(second.Settings.HasFlag(eProjFlags.AvevaEdge23));
@@ -202,7 +202,7 @@ namespace LANTALOR.Tests
         #region Faults
 
         [Fact]
-        public void DataLogSets_AddedAndDeletedInOneSession_AreWrittenAsTheyStand()
+        public void DataLogSets_AddedAndDeletedBeforeASave_AreWrittenAsTheyStand()
         {
             NoModalWindows(() =>
             {
@@ -303,7 +303,7 @@ namespace LANTALOR.Tests
         /// </summary>
         private CFlowchart NewSubchart(string calc = null)
         {
-            CFlowchart chart = NewChartWithStartAndEndBlocks(_project.FlowWorks, FCKind.Subchart);
+            CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Subchart);
             CBlockBase last = chart.StartBlock;
             if (calc != null)
             {

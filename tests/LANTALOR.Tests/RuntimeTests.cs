@@ -34,7 +34,7 @@ namespace LANTALOR.Tests
             base.Dispose();
         }
 
-        #region Jobs
+        #region Main paths
 
         [Fact]
         public void MelriVik_AnswersTriggers_MariaDbThroughMySqlConnector()

@@ -16,6 +16,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using LANTALOR.Net.DataAccessLayer;
+using LANTALOR.Net.FlowView;
 
 namespace LANTALOR.Tests
 {
@@ -42,7 +43,7 @@ namespace LANTALOR.Tests
         /// <summary>
         /// The test's own licence context skips the product configuration check and keeps its modal
         /// message away; it is set before App is first touched. The limits a project needs are then set
-        /// on App.Product, every time, so no test reads limits another test left (DESIGN.md). Product
+        /// on App.Product, every time, so no test reads limits another test left. Product
         /// code does neither.
         /// </summary>
         public static void StartLicensed()
@@ -229,7 +230,7 @@ namespace LANTALOR.Tests
 
         public static CProject OpenProject(string path)
         {
-            var project = new CProject(path);
+            var project = new CProject(path, Modes.Existing);
             Assert.True(project.Open());
             return project;
         }
@@ -277,19 +278,23 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
-        /// A new chart as the IDE makes it, loaded: FlowWorks.NewChart, then the editor's New() puts
-        /// Enable at A1 and Freeze at E1 (a flowchart) or Begin at A1 and Return at A4 (a subchart),
-        /// numbered 65535 and 65534.
+        /// A new chart as the Project Center's New Chart makes it: FlowWorks.NewChart, opened in
+        /// FlowView, whose editor places the start and end blocks; saved and closed there, then
+        /// loaded for the test to fill.
         /// </summary>
-        public static CFlowchart NewChartWithStartAndEndBlocks(CFlowWorks flowWorks, FCKind kind, string name = "")
+        public static CFlowchart NewChartThroughFlowView(CProject project, FCKind kind, string name = "")
         {
-            CFlowchart chart = flowWorks.NewChart(kind, name);
+            CFlowchart chart = project.FlowWorks.NewChart(kind, name);
+            using (var flowView = new FrmFlowView(project, new[] { "" }, null))
+            {
+                flowView.Initialize();
+                flowView.StartUp();
+                flowView.Show();
+                flowView.OpenChart(chart.OID, ChartOptions.New, ChartVisibility.Visible);
+                flowView.SaveModifiedCharts();
+                flowView.CloseChart(chart.OID);
+            }
             chart.Load();
-            var ends = kind == FCKind.Subchart
-                ? new[] { (BlockType.Begin, 0, 0, 65535), (BlockType.Return, 3, 0, 65534) }
-                : new[] { (BlockType.Enable, 0, 0, 65535), (BlockType.Freeze, 0, 4, 65534) };
-            foreach (var (type, row, col, number) in ends)
-                AddBlock(chart, type, row, col).Number = number;
             return chart;
         }
 

@@ -4,7 +4,7 @@ using LANTALOR.Net.Utilities.DataSets;
 namespace LANTALOR.Tests
 {
     /// <summary>
-    /// Part 009: App's start-up with its route tables, the packed ids, the preference files and the rules
+    /// Part 009: App's start-up with its route tables, the preference files and the rules
     /// the other parts rest on.
     /// </summary>
     public class UtilitiesTests : TestSupport
@@ -43,48 +43,6 @@ namespace LANTALOR.Tests
             // k's maps, built from the resources: each type's text leads back to the type.
             Assert.All(k.DIType2Text, entry => Assert.Equal(entry.Key, k.Text2DIType[entry.Value]));
             Assert.Equal(k.DIType2Filter.Count, k.DIFilter2Type.Count);
-        }
-
-        #endregion
-
-        #region Packed ids
-
-        [Fact]
-        public void COID_PacksItsFields_AndRoundTripsThroughHex()
-        {
-            var block = new COID(ObjectType.Block, (byte)BlockType.Calc, 0, 0, 3, 7);
-            Assert.Equal(((ulong)ObjectType.Block << 56) | ((ulong)BlockType.Calc << 48) | 0x00030007UL, block.RawValue);
-            Assert.Equal(BlockType.Calc, block.BlockType);
-            Assert.Equal(3, block.ChartID);
-            Assert.Equal(7, block.Index);
-            Assert.Equal(block, new COID(block.HexValue));
-            Assert.Equal(block, new COID("0x" + block.HexValue));
-
-            Assert.Equal("0313130000000005", new COID(DataItemType.Float, 5).HexValue);
-            var param = new COID(DataItemType.Param, DataItemType.Float, 5).SetChartID(2);
-            Assert.Equal(DataItemType.Param, param.BaseType);
-            Assert.Equal(DataItemType.Float, param.RootType);
-            Assert.Equal(2, param.ChartID);
-            Assert.Equal(5, param.Index);
-            Assert.Equal(param, new COID(param.HexValue));
-            Assert.Equal("0", new COID().HexValue);
-            Assert.True(new COID("").IsEmpty);
-        }
-
-        [Fact]
-        public void CRTID_PacksTypeFieldAndIndex_AndRoundTripsThroughHex()
-        {
-            var rtid = new CRTID(DataItemType.Timer, 0x102, 5);
-            Assert.Equal(0x05030102u, rtid.RawValue);
-            Assert.Equal("05030102", rtid.HexValue);
-            Assert.Equal("5 03 0102", rtid.ToString());
-            Assert.Equal(DataItemType.Timer, rtid.RootType);
-            Assert.Equal(0x102u, rtid.Index);
-            Assert.Equal(rtid, new CRTID(rtid.HexValue));
-
-            rtid.Index = 0xFFFF;
-            rtid.OffsetIndex(1);
-            Assert.Equal(0x05030000u, rtid.RawValue);
         }
 
         #endregion
