@@ -538,7 +538,8 @@ namespace LANTALOR.Net.FlowWorks
                 TotalNumberOfBlocks += numBlocks;
 
                 strStatus = string.Format(Resources.IDS_CMP_BLOCK_NUM_FC, chart.GetName(), numBlocks);
-                BuildInformation.AddMessageFW(Context, strStatus, Severity.Information);
+                // As document information the line counts the chart in the build's totals.
+                BuildInformation.AddMessageFW(Context, strStatus, Severity.DocInfo);
 
                 BuildInformation.IncreaseIndent();
 

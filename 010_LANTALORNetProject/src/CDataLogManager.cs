@@ -284,6 +284,8 @@ namespace LANTALOR.Net.Project
             DataLogHeader header = new DataLogHeader { SetCount = (ushort)_logSets.Count };
 
             header.Write(bw);
+            // The sets written are the build's data log set total.
+            BuildInformation.DataSetCount = _logSets.Count;
 
             // Write the Data Log Sets and the items within each Set
             foreach (CDataLogSet logSet in _logSets.Values)
