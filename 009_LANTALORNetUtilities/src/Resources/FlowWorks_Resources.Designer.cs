@@ -270,7 +270,7 @@ namespace LANTALOR.Net.Utilities.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This Block can&apos;t assign to DATA_ITEM %1%2.
+        ///   Looks up a localized string similar to Block {0} can&apos;t be compiled because an exit is not connected to a block.
         /// </summary>
         public static string ERROR_BLOCK_CANT_COMPILE_DEST {
             get {
