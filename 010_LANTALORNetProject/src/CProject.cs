@@ -588,7 +588,7 @@ namespace LANTALOR.Net.Project
             proj.GUID = Guid.NewGuid();
 
             // Create the runtime config object for the new project.
-            proj._rtConfig = new RTConfigFile(projPath, 50);
+            proj._rtConfig = new RTConfigFile(projPath, 50) { ConfigName = projName };
 
             // Copy empty HMI project files to HMI path and set the edge flag - only if we are dealing with AVEVA Edge
             if ((hmiFlags & eProjFlags.AvevaEdge23) != 0)
@@ -704,8 +704,9 @@ namespace LANTALOR.Net.Project
             // times during the project management.
             _rtConfig = new RTConfigFile(_projPath);
 
-            // read it in
+            // read it in; its ProjectName is always this project's name
             _rtConfig.ReadRTConfigFile();
+            _rtConfig.ConfigName = projName;
 
             // Create the project prefs object. This is initialized from the project data in the .lantalor file
             // except project sof which values are stored in the config .rtConfig file and refreshed when
