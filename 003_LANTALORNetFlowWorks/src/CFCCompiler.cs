@@ -776,7 +776,10 @@ namespace LANTALOR.Net.FlowWorks
 
         public bool CompileSingleChart(CFlowchart flowchart)
         {
-            var ret = CompileFlowchart(flowchart);
+            // As in CompileCharts, the chart is validated under its own context and compiled only
+            // when valid.
+            Context = new CompilerContext(flowchart.OID, -1);
+            var ret = flowchart.Validate(ValidateMode.Build) && CompileFlowchart(flowchart);
             var csTokenFilePath = App.ProjInfo.RuntimeDir + flowchart.Name + ".cpl";
             if (File.Exists(csTokenFilePath))
                 File.Delete(csTokenFilePath);

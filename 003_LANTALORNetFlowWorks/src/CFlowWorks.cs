@@ -226,6 +226,9 @@ namespace LANTALOR.Net.FlowWorks
                 if (found.IsDirty())
                     found.Save();
 
+                // As in the project build, a loaded chart's blocks are taken from its block list,
+                // which the editor keeps up to date.
+                found.ReloadBlockContainer();
                 compiler.CompileSingleChart(found);
             }
             else

@@ -988,7 +988,10 @@ namespace LANTALOR.Net.Project
 
         public void BuildFlowchart(COID fcOID)
         {
+            // As Build does, the chart's messages replace the last build's in the build messages table.
+            BuildInformation.Clear();
             FlowWorks.BuildFlowchart(fcOID);
+            BuildInformation.Save(LantalorDS.BuildMessages);
         }
         /// <summary>Internal method to copy a runtime file from the project directory to the simulation directory.</summary>
         private void CopyRteFile(string fileExtension)

@@ -284,6 +284,28 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void BuildFromExplorer_OfAChartWithAnOpenExit_ReportsTheErrorsOfTheProjectBuild()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "OpenExit");
+                // FlowView opens the new chart with its start and end blocks; a Calc block joins
+                // it with its exit left unconnected, and the chart is saved.
+                Click(pc, "menuFileNewFlowchart");
+                CFlowchart chart = pc.FlowWorks.FindFlowchart("chart1");
+                AddBlock(chart, BlockType.Calc, 1, 0);
+                chart.Save();
+                SelectChart(pc, "chart1");
+                ChartMenu(pc, "Build");
+                List<string> chartErrors = BuildErrors(pc);
+
+                Build(pc);
+                Assert.NotEmpty(chartErrors);
+                Assert.Equal(BuildErrors(pc), chartErrors);
+            });
+        }
+
+        [Fact]
         public void Run_StartsTheRuntimeWithTheProjectsCfg()
         {
             // The runtime (its stand-in) is installed beside the program, here the test runner;
@@ -427,6 +449,12 @@ namespace LANTALOR.Tests
             Click(pc, menuItem);
             Assert.Equal(DialogResult.OK, result);
             return status;
+        }
+
+        /// <summary>The errors listed on the Build tab, without their indent.</summary>
+        private static List<string> BuildErrors(ProjectCenter pc)
+        {
+            return pc.Project.LantalorDS.BuildMessages.Where(m => m.Severity == (int) Severity.Error).Select(m => m.Message.Trim()).ToList();
         }
 
         /// <summary>File > (recent file), from the File menu's list.</summary>
