@@ -1069,13 +1069,6 @@ namespace LANTALOR.Net.Project
                 var storType = (IOVItemStatus)(ushort)
                     (!App.ProjInfo.Settings.HasFlag(eProjFlags.SimTest) ? tempStorTypeB : 2);
 
-                // If marked for deletion, then it doesn't belong in this project anymore
-                if (storType == IOVItemStatus.Delete)
-                {
-                    // Hence we don't need to parse through any more of this string.
-                    continue;
-                }
-
                 // create an comand object identifer
                 uint.TryParse(iovArray[1], System.Globalization.NumberStyles.AllowHexSpecifier, null, out uint tempOID);
                 COID oid = new COID(tempOID);
@@ -1122,6 +1115,11 @@ namespace LANTALOR.Net.Project
                         if (iovDataItem != null)
                             iovDataItem.IOMapping = IOaddress;
                         break;
+
+                    // If marked for deletion, then it doesn't belong in this project anymore
+                    case IOVItemStatus.Delete:
+                        DataWorks.DeleteDataItem(oid);
+                        break;
                 }
             }
         }
@@ -1157,7 +1155,14 @@ namespace LANTALOR.Net.Project
                         item.BaseType == DataItemType.MotionPlanner ||
                         item.BaseType == DataItemType.SubCriteria ||
                         item.BaseType == DataItemType.Criteria ||
-                        item.BaseType == DataItemType.MotionSimProfile)
+                        item.BaseType == DataItemType.MotionSimProfile ||
+                        // and the kinds that IOView adds
+                        item.BaseType == DataItemType.Input ||
+                        item.BaseType == DataItemType.Output ||
+                        item.BaseType == DataItemType.Flag ||
+                        item.BaseType == DataItemType.Number ||
+                        item.BaseType == DataItemType.Float ||
+                        item.BaseType == DataItemType.Byte)
                     {
                         newList.Add(item);
                     }

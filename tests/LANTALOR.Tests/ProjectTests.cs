@@ -104,6 +104,40 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void IOViewFile_NewModifiedAndDeleteLines_CreateRemapAndDropItemsAtBuild()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Press");
+                string path = _project.ProjInfo.ProjectPath, iov = Path.ChangeExtension(path, ".iov");
+                // Lines as IOView adds items: status New, old-form OID, no RTID, logical index, tag name, I/O address.
+                string New(DataItemType type, string tag, string address) => $"1,{new COID(type, 1).GetOldOIDValue():x8},00000000,   1,{tag},{address}";
+                File.WriteAllLines(iov, new[] { New(DataItemType.Number, "Speed", "D100"), New(DataItemType.Flag, "Spare", "M10") });
+                _project.Build();
+                _project.Save();
+
+                // The build writes the items back with status 0; then one line of each status.
+                string[] lines = File.ReadAllLines(iov);
+                Assert.All(lines, l => Assert.StartsWith("0,", l));
+                string speed = lines.Single(l => l.Contains(",Speed,")), spare = lines.Single(l => l.Contains(",Spare,"));
+                File.WriteAllLines(iov, new[] { "2" + speed.Substring(1, speed.LastIndexOf(',')) + "D200", "3" + spare.Substring(1), New(DataItemType.Output, "Valve", "Y0.1") });
+                _project.Build();
+                _project.Save();
+                _project.Close();
+
+                _project = OpenProject(path);
+                Assert.Equal("D200", _project.DataWorks.FindByTagname("Speed").IOMapping);
+                Assert.Null(_project.DataWorks.FindByTagname("Spare"));
+                CDataItem valve = _project.DataWorks.FindByTagname("Valve");
+                Assert.Equal(new COID(DataItemType.Output, 1), valve.OID);
+                Assert.Equal("Y0.1", valve.IOMapping);
+                string map = File.ReadAllText(Path.Combine(_project.ProjInfo.RuntimeDir, "Press.map.xml"));
+                Assert.Contains("<Tagname>Valve</Tagname>", map);
+                Assert.DoesNotContain("<Tagname>Spare</Tagname>", map);
+            });
+        }
+
+        [Fact]
         public void RegenXRef_ListsChartAndDataLogUses_ClearXRef_EmptiesThem()
         {
             NoModalWindows(() =>
