@@ -1482,7 +1482,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
     //---------------------------------------------------------------------------
     private void   OpenIOView()
     {
-        string appPath = App.AppPath + "\\IOView.exe";
+        string appPath = Path.Combine(App.AppPath, "IOView.exe");
         // The .tio path is quoted so spaces survive; ProjectDir must end with a separator.
         string args = "\"" + App.ProjInfo.ProjectDir + App.ProjInfo.Name + ".tio\"";
         Process p = Process.Start(appPath, args);
