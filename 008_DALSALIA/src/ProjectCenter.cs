@@ -913,9 +913,10 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
     //---------------------------------------------------------------------------
     private void NewProject()
     {
-        // The current project is closed before the dialog appears, so cancelling the dialog leaves
-        // no project open.
-        if (!CloseProject()) return;
+        // The current project is closed before the dialog appears, as File > Close closes it, so
+        // cancelling the dialog leaves no project open and no project area shown.
+        FileMenu_Close(this, EventArgs.Empty);
+        if (IsProjectOpen) return;
 
         using (NewProjectDialog dlg = new NewProjectDialog(NewProjectDialog.Mode.New, _registryTools))
         {
