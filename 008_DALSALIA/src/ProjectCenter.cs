@@ -1695,7 +1695,8 @@ private void FileMenu_SaveAs(object sender, EventArgs e)
         File.Move(pre + ".tio", post + ".tio");                         //   We only need to get them to match the new name, 
         File.Move(pre + "_FlowViewPreferences.xml", post + "_FlowViewPreferences.xml");                  
         // Only the files directly in the runtime folders are deleted; their subfolders are left.
-        // The copy then holds no runtime output from the old project.
+        // The copy then holds no runtime output from the old project, but keeps its runtime
+        // settings (.cfg, saved above) under the new name.
         string RuntimeDir = dlg.ProjectDir + "\\" + LANTALOR.Net.Utilities.Resources.Project_Resources.Directory_Runtime;
         if (Directory.Exists(RuntimeDir))
         {
@@ -1704,6 +1705,7 @@ private void FileMenu_SaveAs(object sender, EventArgs e)
             {
                 file.Delete();
             }   //  foreach files in directory
+            File.Copy(Path.Combine(oldProjectPath, LANTALOR.Net.Utilities.Resources.Project_Resources.Directory_Runtime, oldProjectTitle + ".cfg"), Path.Combine(RuntimeDir, dlg.ProjectName + ".cfg"));
         }   //  if RuntimeDir exists
         RuntimeDir = dlg.ProjectDir + "\\" + LANTALOR.Net.Utilities.Resources.Project_Resources.Directory_Runtime_CE;
         if (Directory.Exists(RuntimeDir))
@@ -1717,8 +1719,9 @@ private void FileMenu_SaveAs(object sender, EventArgs e)
         // The old project was saved above, so this close is not expected to prompt.
         CloseProject();
         OpenProject(dlg.ProjectPath);
-        // The title and modify date are set on the copy just opened and saved at once.
+        // The title, file name and modify date are set on the copy just opened and saved at once.
         Project.Title = dlg.ProjectName;
+        Project.FileName = Path.GetFileName(dlg.ProjectPath);
         Project.ModifyDate = DateTime.Now;
         Project.Save();
     }   //  using NewProjectDialog

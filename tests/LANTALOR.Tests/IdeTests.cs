@@ -121,11 +121,12 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
-        public void SaveAs_CopiesProjectUnderTheNewName_WithItsCrossReference()
+        public void SaveAs_CopiesProjectUnderTheNewName_WithItsCrossReferenceAndSettings()
         {
             RunUI(pc =>
             {
                 NewProject(pc, "Orig");
+                Field<NumericUpDown>(Field<ProjectPanel>(pc, "ucProjectPanel"), "spinScanInterval").Value = 75;
                 AnswerNext<NewProjectDialog>(dlg =>
                 {
                     dlg.ProjectName = "Copy";
@@ -142,6 +143,8 @@ namespace LANTALOR.Tests
                 }
                 Assert.Equal("Copy", pc.Project.Title);
                 Assert.Equal("Copy", pc.Project.ProjInfo.Name);
+                Assert.Equal("Copy.lantalor", pc.Project.FileName);
+                Assert.Equal(75, pc.Project.ScanInterval);
                 Assert.True(File.Exists(Path.Combine(_root, "Orig", "Orig.lantalor")));
             });
         }
