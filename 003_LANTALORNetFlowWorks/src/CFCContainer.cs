@@ -410,9 +410,9 @@ namespace LANTALOR.Net.FlowWorks
             // Order 0 is already the first position.
             if (fc1.Order == 0) return;
 
-            // The chart just above is found by order value alone. If no used chart has order
-            // Order-1, fc2 is null.
-            CFlowchartBase fc2 = FCList.Find(o => o.Order == fc1.Order - 1 && !o.Unused);
+            // The chart just above is the used flowchart of order Order-1; subcharts number
+            // their own orders.
+            CFlowchartBase fc2 = FCList.Find(o => o.Kind == FCKind.Standard && o.Order == fc1.Order - 1 && !o.Unused);
 
             // Swap orders
             int x = fc2.Order;
@@ -428,8 +428,8 @@ namespace LANTALOR.Net.FlowWorks
             if (fc1.Order == GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, false).Count - 1)
                 return;
 
-            // Unlike MoveUp, this search does not skip unused charts or other kinds of chart.
-            CFlowchartBase fc2 = FCList.Find(o => o.Order == fc1.Order + 1);
+            // As in MoveUp, the chart just below is the used flowchart of the next order.
+            CFlowchartBase fc2 = FCList.Find(o => o.Kind == FCKind.Standard && o.Order == fc1.Order + 1 && !o.Unused);
             // Swap orders
             int x = fc2.Order;
             fc2.Order = fc1.Order;
@@ -442,9 +442,8 @@ namespace LANTALOR.Net.FlowWorks
             if (fc.Kind != FCKind.Standard)
                 return;
 
-            // The upper bound is checked against FCList.Count, which counts charts of every kind,
-            // not only flowcharts.
-            if (newOrder < 0 || newOrder >= this.FCList.Count - 1)
+            // The last position is the number of used, non-simulation flowcharts minus one.
+            if (newOrder < 0 || newOrder >= GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, false).Count)
                 return;
 
             // The list is indexed by position, which assumes that the Order values run without

@@ -278,6 +278,30 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void ChartOrder_MovesStayAmongTheFlowcharts_AndTheLastPositionCanBeChosen()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line12");
+                CFlowWorks flowWorks = _project.FlowWorks;
+                CFlowchart first = flowWorks.NewChart(FCKind.Standard, "");
+                CFlowchart second = flowWorks.NewChart(FCKind.Standard, "");
+
+                flowWorks.ChangeOrder(first, 1);
+                Assert.Equal((0, 1), (second.Order, first.Order));
+
+                // Subcharts number their own orders from 1, before the third flowchart is made.
+                CFlowchart sub1 = flowWorks.NewChart(FCKind.Subchart, "");
+                CFlowchart sub2 = flowWorks.NewChart(FCKind.Subchart, "");
+                CFlowchart third = flowWorks.NewChart(FCKind.Standard, "");
+                flowWorks.MoveChartDown(first);
+                Assert.Equal((0, 1, 2, 1, 2), (second.Order, third.Order, first.Order, sub1.Order, sub2.Order));
+                flowWorks.MoveChartUp(first);
+                Assert.Equal((0, 1, 2, 1, 2), (second.Order, first.Order, third.Order, sub1.Order, sub2.Order));
+            });
+        }
+
+        [Fact]
         public void MotionController_Selected_IsTheOnlyOneEnabled()
         {
             NoModalWindows(() =>
