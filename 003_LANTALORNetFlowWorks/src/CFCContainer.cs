@@ -756,6 +756,7 @@ namespace LANTALOR.Net.FlowWorks
                 SetGroupMembership(fc, FCGroup.Standard123, !bUnused);
             else
                 SetGroupMembership(fc, FCGroup.Subchart, !bUnused);
+            this.HasChanges = true;
         }
 
         public void ChangeSimulationState(CFlowchartBase fc, bool bSimulation)
@@ -766,6 +767,7 @@ namespace LANTALOR.Net.FlowWorks
             fc.Simulation = bSimulation;
 
             SetGroupMembership(fc, FCGroup.Simulation, bSimulation);
+            this.HasChanges = true;
         }
 
         public void SetGroupMembership(CFlowchartBase fc, FCGroup fcGroup, bool membership)

@@ -300,8 +300,9 @@ namespace DALSALIA
                 return;
             
             // Written on every text change, so the flowchart always holds the current box
-            // contents.
+            // contents; the chart list then has a change to save.
             _flowchart.Description = rtbDescription.Text;
+            _flowchart.FCContainer.HasChanges = true;
         }
 
         private void tbOrder_Leave(object sender, EventArgs e)
