@@ -80,9 +80,12 @@ namespace LANTALOR.Net.FlowWorks
       _originalSize = new BlockAddress(0, 0);
       IsNumberRowsColsChanged = false;
 
-      // The name falls back to chart followed by the chart ID, for example chart12. It has to be
-      // set before InitializeNewFlowchartFile, which builds the file name from it.
-      Name = fcName == "" ? $"chart{OID.ChartID}" : fcName;  // true flowchart name before uniqueness testing
+      // The name falls back to chart followed by the chart ID, for example chart12, or by the
+      // next number that no chart's name uses (names differing in case only share one .fch
+      // file). It has to be set before InitializeNewFlowchartFile, which builds the file name
+      // from it.
+      for (int n = OID.ChartID; Name == ""; n++)
+        if (!FCContainer.FCList.Exists(fc => string.Equals(fc.Name, $"chart{n}", StringComparison.OrdinalIgnoreCase))) Name = $"chart{n}";
       FileName = InitializeNewFlowchartFile(App.ProjInfo.LogicDir);
 
       BlockContainer = new CBlockContainer();

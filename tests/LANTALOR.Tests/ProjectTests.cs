@@ -302,6 +302,24 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void NewChart_TakesANameNoChartHas_AndLeavesTheOtherChartsFile()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line13");
+                CFlowchart renamed = _project.FlowWorks.NewChart(FCKind.Standard, "");
+                Assert.True(renamed.Rename("chart2", out _));
+                string file = Path.Combine(_project.ProjInfo.LogicDir, "chart2.fch");
+                byte[] content = File.ReadAllBytes(file);
+
+                CFlowchart chart = _project.FlowWorks.NewChart(FCKind.Standard, "");
+
+                Assert.Equal("chart3", chart.Name);
+                Assert.Equal(content, File.ReadAllBytes(file));
+            });
+        }
+
+        [Fact]
         public void MotionController_Selected_IsTheOnlyOneEnabled()
         {
             NoModalWindows(() =>
