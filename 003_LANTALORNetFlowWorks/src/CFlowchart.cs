@@ -1196,6 +1196,14 @@ namespace LANTALOR.Net.FlowWorks
     {
       var validated = true;
 
+      // A chart the editor never saved is still its template, with no start or end block: it has
+      // too few blocks to compile.
+      if (StartBlock == null || SecondaryBlock == null)
+      {
+        BuildInformation.AddMessageFW(new CompilerContext(_fchOID, -1), Kind == FCKind.Standard ? FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW : FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW_SUB, Severity.Error);
+        return false;
+      }
+
       // The search starts at 999999. For a subchart it starts at the secondary block's number, so
       // that block takes part in the smallest-number check.
       var smallestBlockNumber = 999999;

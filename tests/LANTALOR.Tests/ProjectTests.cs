@@ -320,6 +320,23 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void Build_ReportsNewChartsTheEditorNeverSaved()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line14");
+                _project.FlowWorks.NewChart(FCKind.Subchart, "");
+                _project.FlowWorks.NewChart(FCKind.Standard, "");
+
+                _project.Build();
+
+                List<string> errors = Enumerable.Range(0, BuildInformation.Count).Select(BuildInformation.GetAt)
+                    .Where(m => m.Severity == Severity.Error).Select(m => m.Message.Trim()).ToList();
+                Assert.Equal(new[] { FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW_SUB, FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW }, errors);
+            });
+        }
+
+        [Fact]
         public void MotionController_Selected_IsTheOnlyOneEnabled()
         {
             NoModalWindows(() =>
