@@ -780,9 +780,9 @@ namespace LANTALOR.Net.FlowView
 			_host.LogicEditorClosed(this);
 
 
-			_noPaint = false;
-			// Repaints stay deferred from here on because the drawing cache they would use is
-			// disposed next.
+			// Nothing is painted from here on because the drawing cache the paint handlers use
+			// is disposed next; the editor may still be shown while FlowView closes the others.
+			_noPaint = true;
 			DeferFlowChartRepaint = true;
 			((IDisposable)_drawingCache).Dispose();
 
