@@ -80,9 +80,12 @@ namespace LANTALOR.Net.FlowWorks
       _originalSize = new BlockAddress(0, 0);
       IsNumberRowsColsChanged = false;
 
-      // The name falls back to chart followed by the chart ID, for example chart12. It has to be
-      // set before InitializeNewFlowchartFile, which builds the file name from it.
-      Name = fcName == "" ? $"chart{OID.ChartID}" : fcName;  // true flowchart name before uniqueness testing
+      // The name falls back to chart followed by the chart ID, for example chart12, or by the
+      // next number that no chart's name uses (names differing in case only share one .fch
+      // file). It has to be set before InitializeNewFlowchartFile, which builds the file name
+      // from it.
+      for (int n = OID.ChartID; Name == ""; n++)
+        if (!FCContainer.FCList.Exists(fc => string.Equals(fc.Name, $"chart{n}", StringComparison.OrdinalIgnoreCase))) Name = $"chart{n}";
       FileName = InitializeNewFlowchartFile(App.ProjInfo.LogicDir);
 
       BlockContainer = new CBlockContainer();
@@ -1192,6 +1195,14 @@ namespace LANTALOR.Net.FlowWorks
     public bool Validate(ValidateMode mode)
     {
       var validated = true;
+
+      // A chart the editor never saved is still its template, with no start or end block: it has
+      // too few blocks to compile.
+      if (StartBlock == null || SecondaryBlock == null)
+      {
+        BuildInformation.AddMessageFW(new CompilerContext(_fchOID, -1), Kind == FCKind.Standard ? FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW : FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW_SUB, Severity.Error);
+        return false;
+      }
 
       // The search starts at 999999. For a subchart it starts at the secondary block's number, so
       // that block takes part in the smallest-number check.

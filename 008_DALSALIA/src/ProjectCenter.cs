@@ -913,9 +913,10 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
     //---------------------------------------------------------------------------
     private void NewProject()
     {
-        // The current project is closed before the dialog appears, so cancelling the dialog leaves
-        // no project open.
-        if (!CloseProject()) return;
+        // The current project is closed before the dialog appears, as File > Close closes it, so
+        // cancelling the dialog leaves no project open and no project area shown.
+        FileMenu_Close(this, EventArgs.Empty);
+        if (IsProjectOpen) return;
 
         using (NewProjectDialog dlg = new NewProjectDialog(NewProjectDialog.Mode.New, _registryTools))
         {
@@ -1694,7 +1695,8 @@ private void FileMenu_SaveAs(object sender, EventArgs e)
         File.Move(pre + ".tio", post + ".tio");                         //   We only need to get them to match the new name, 
         File.Move(pre + "_FlowViewPreferences.xml", post + "_FlowViewPreferences.xml");                  
         // Only the files directly in the runtime folders are deleted; their subfolders are left.
-        // The copy then holds no runtime output from the old project.
+        // The copy then holds no runtime output from the old project, but keeps its runtime
+        // settings (.cfg, saved above) under the new name.
         string RuntimeDir = dlg.ProjectDir + "\\" + LANTALOR.Net.Utilities.Resources.Project_Resources.Directory_Runtime;
         if (Directory.Exists(RuntimeDir))
         {
@@ -1703,6 +1705,7 @@ private void FileMenu_SaveAs(object sender, EventArgs e)
             {
                 file.Delete();
             }   //  foreach files in directory
+            File.Copy(Path.Combine(oldProjectPath, LANTALOR.Net.Utilities.Resources.Project_Resources.Directory_Runtime, oldProjectTitle + ".cfg"), Path.Combine(RuntimeDir, dlg.ProjectName + ".cfg"));
         }   //  if RuntimeDir exists
         RuntimeDir = dlg.ProjectDir + "\\" + LANTALOR.Net.Utilities.Resources.Project_Resources.Directory_Runtime_CE;
         if (Directory.Exists(RuntimeDir))
@@ -1716,8 +1719,9 @@ private void FileMenu_SaveAs(object sender, EventArgs e)
         // The old project was saved above, so this close is not expected to prompt.
         CloseProject();
         OpenProject(dlg.ProjectPath);
-        // The title and modify date are set on the copy just opened and saved at once.
+        // The title, file name and modify date are set on the copy just opened and saved at once.
         Project.Title = dlg.ProjectName;
+        Project.FileName = Path.GetFileName(dlg.ProjectPath);
         Project.ModifyDate = DateTime.Now;
         Project.Save();
     }   //  using NewProjectDialog

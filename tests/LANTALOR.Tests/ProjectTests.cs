@@ -312,6 +312,65 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void ChartOrder_MovesStayAmongTheFlowcharts_AndTheLastPositionCanBeChosen()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line12");
+                CFlowWorks flowWorks = _project.FlowWorks;
+                CFlowchart first = flowWorks.NewChart(FCKind.Standard, "");
+                CFlowchart second = flowWorks.NewChart(FCKind.Standard, "");
+
+                flowWorks.ChangeOrder(first, 1);
+                Assert.Equal((0, 1), (second.Order, first.Order));
+
+                // Subcharts number their own orders from 1, before the third flowchart is made.
+                CFlowchart sub1 = flowWorks.NewChart(FCKind.Subchart, "");
+                CFlowchart sub2 = flowWorks.NewChart(FCKind.Subchart, "");
+                CFlowchart third = flowWorks.NewChart(FCKind.Standard, "");
+                flowWorks.MoveChartDown(first);
+                Assert.Equal((0, 1, 2, 1, 2), (second.Order, third.Order, first.Order, sub1.Order, sub2.Order));
+                flowWorks.MoveChartUp(first);
+                Assert.Equal((0, 1, 2, 1, 2), (second.Order, first.Order, third.Order, sub1.Order, sub2.Order));
+            });
+        }
+
+        [Fact]
+        public void NewChart_TakesANameNoChartHas_AndLeavesTheOtherChartsFile()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line13");
+                CFlowchart renamed = _project.FlowWorks.NewChart(FCKind.Standard, "");
+                Assert.True(renamed.Rename("chart2", out _));
+                string file = Path.Combine(_project.ProjInfo.LogicDir, "chart2.fch");
+                byte[] content = File.ReadAllBytes(file);
+
+                CFlowchart chart = _project.FlowWorks.NewChart(FCKind.Standard, "");
+
+                Assert.Equal("chart3", chart.Name);
+                Assert.Equal(content, File.ReadAllBytes(file));
+            });
+        }
+
+        [Fact]
+        public void Build_ReportsNewChartsTheEditorNeverSaved()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line14");
+                _project.FlowWorks.NewChart(FCKind.Subchart, "");
+                _project.FlowWorks.NewChart(FCKind.Standard, "");
+
+                _project.Build();
+
+                List<string> errors = Enumerable.Range(0, BuildInformation.Count).Select(BuildInformation.GetAt)
+                    .Where(m => m.Severity == Severity.Error).Select(m => m.Message.Trim()).ToList();
+                Assert.Equal(new[] { FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW_SUB, FlowWorks_Resources.IDS_CANT_COMPILE_TOOFEW }, errors);
+            });
+        }
+
+        [Fact]
         public void MotionController_Selected_IsTheOnlyOneEnabled()
         {
             NoModalWindows(() =>
