@@ -583,6 +583,7 @@ namespace LANTALOR.Net.FlowWorks
       foreach (var note in Notes)
       {
         if (note.Deleted) note.Delete();
+        note.ChangesMade = false;
       }
 
       FlowchartDS.AcceptChanges();
