@@ -148,12 +148,13 @@ namespace LANTALOR.Net.FlowView
                 return false;
 
 
-			// Cannot drop block onto another block
-			Cell cell;
-			cell = Cells[dropAddress];
-			if (cell != null)
+			// Cannot drop block onto another block, nor onto a line that cannot take one
+			Cell cell = Cells[dropAddress];
+			if (!CreateBlock_DropTest(dropAddress, cell))
 			{
-				if (!cell.IsEmpty()) return false;
+				if (cell.Block == null)
+					MessageBox.Show(string.Format(FlowChart_Resources.CCP_CantDropReason2, App.ColumnNames[dropAddress.Col], dropAddress.Row + App.FirstRow), FlowChart_Resources.MsgBox_ActionIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return false;
 			}
 
 		    if (!(dropAddress.Col < FlowChartContainer.NumberOfCols))
@@ -201,11 +202,10 @@ namespace LANTALOR.Net.FlowView
 			foreach (Segment s in dropCell.Segments)
 			{
 				// A linking-anchor end inside the cell means a line passes through it. That
-				// connector is returned for a DO loop, or when its shape does not qualify for
-				// auto-connect.
+				// connector is returned when it qualifies for auto-connect (never for a DO loop).
 				if (s.Start.Anchor == CellAnchor.MidCenter || s.End.Anchor == CellAnchor.MidCenter)
 				{
-					if (_blockDrawingMode == BlockType.DoLoop || !CreateBlock_IsAutoConnectAvailable(dropCell.Address))
+					if (_blockDrawingMode != BlockType.DoLoop && CreateBlock_IsAutoConnectAvailable(dropCell.Address))
 					{
 						return _fceConnectors[s.ConnectorID];
 					}

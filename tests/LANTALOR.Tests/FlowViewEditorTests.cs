@@ -93,6 +93,26 @@ namespace LANTALOR.Tests
             Assert.Contains(string.Format("A flowchart can hold at most {0} blocks.", limit), messages[0]);
         }
 
+        [Fact]
+        public void BlockDroppedOnALine_IsConnectedIntoIt()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                Drop(fce, BlockType.Wait, 3, 1);
+                Connect(fce, 1, 1, 3, 1);
+                Drop(fce, BlockType.Move, 2, 1);
+                CBlockBase calc = fce.Cells[1, 1].Block, move = fce.Cells[2, 1].Block, wait = fce.Cells[3, 1].Block;
+                Assert.Equal(BlockType.Move, move.Type);
+                Assert.Same(move, calc.Connections.OutConnection.DestBlock);
+                Assert.Same(wait, move.Connections.OutConnection.DestBlock);
+                Assert.Equal(2, fce.FCEConnectors.Count);
+                Assert.All(fce.FCEConnectors.Values, connector => Assert.True(connector.Validate()));
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Undo and redo (issue 12)
