@@ -122,7 +122,7 @@ namespace LANTALOR.Net.FlowView
             {
                 var button = new ToolStripButton(kind.Item2) { Tag = kind.Item1, Name = "tbBlock" + kind.Item1 };
                 button.Click += (s, e) => ActiveEditor?.BlockToolBar_Click((BlockType)((ToolStripItem)s).Tag);
-                button.MouseDown += BlockButton_MouseDown;
+                button.MouseMove += BlockButton_MouseMove;
                 _blockToolBar.Items.Add(button);
             }
 
@@ -195,12 +195,14 @@ namespace LANTALOR.Net.FlowView
             return new ToolStripButton(text, null, (s, e) => { var editor = ActiveEditor; if (editor != null) action(editor); });
         }
 
-        private void BlockButton_MouseDown(object sender, MouseEventArgs e)
+        /// <summary>A move with the left button down on a block button drags that block kind.</summary>
+        private void BlockButton_MouseMove(object sender, MouseEventArgs e)
         {
             if (!DropDownStyleBlockToolBar || e.Button != MouseButtons.Left || ActiveEditor == null) return;
             var button = (ToolStripItem)sender;
             ActiveEditor.BlockToolBar_Drag((BlockType)button.Tag);
-            _blockToolBar.DoDragDrop(button.Tag, DragDropEffects.Copy);
+            // The editor's drop handlers take the block kind as an int and a Move effect.
+            _blockToolBar.DoDragDrop((int)(BlockType)button.Tag, DragDropEffects.Move);
         }
 
         #endregion
@@ -356,7 +358,7 @@ namespace LANTALOR.Net.FlowView
         internal DoNotShowDialog DoNotShowAgain { get; set; }
         internal bool ViewNotes { get; set; }
         /// <summary>True when blocks are dragged from the block toolbar onto the chart.</summary>
-        internal bool DropDownStyleBlockToolBar => false;
+        internal bool DropDownStyleBlockToolBar => true;
         internal bool PauseRTEMonitor { get; set; }
 
         #endregion
