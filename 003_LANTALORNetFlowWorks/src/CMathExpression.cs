@@ -158,11 +158,10 @@ namespace LANTALOR.Net.FlowWorks
         /// <returns>true if successful</returns>
         public override bool ParseIntoExpression(string csExpression)
         {
-            // An empty string returns success without calling Empty, so any previously parsed
-            // content is kept.
+            // An empty string leaves the expression empty.
+            Empty();
             if (csExpression == "")
                 return true;
-            Empty();
             // GetInfixList returns null when the string splits into no tokens. The steps below
             // expect a list, so their behaviour on null is not handled here.
             InfixList = GetInfixList(csExpression);

@@ -210,6 +210,28 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void UndoOfACalcsFirstExpression_LeavesTheBlockEmpty()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                NewDataItem(_project.DataWorks, DataItemType.Number, "Level");
+                AnswerNext<DlgExpressionBlock>(dialog => { Find(dialog, "txtExpression").Text = "Level = Level + 1"; PressButton(dialog, "OK"); });
+                Select(fce, 1, 1);
+                Invoke(fce, "Block_Edit", EditDialogTab.expression);
+                Assert.NotEmpty(fce.Cells[1, 1].Block.ExpressionString);
+
+                Menu(fce, "mnuEditUnDo_Click");
+                CBlockBase calc = fce.Cells[1, 1].Block;
+                Assert.Equal("", calc.ExpressionString);
+                Assert.True(calc.Expression.IsEmpty());
+                Assert.DoesNotContain(fce.Cells[1, 1].InsideText, t => t.Text.Contains("Level"));
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Find, chart properties and print (jobs 25, 28, 29)
