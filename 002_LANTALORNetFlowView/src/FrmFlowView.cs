@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using LANTALOR.Net.Utilities;
+using LANTALOR.Net.DataWorks;
 using LANTALOR.Net.FlowWorks;
 using LANTALOR.Net.Project;
 using LANTALOR.Net.FlowView.BlockDialogs;
@@ -536,27 +537,40 @@ namespace LANTALOR.Net.FlowView
         }
 
         /// <summary>
-        /// Edit ▸ Offset Data Items: adds an offset to the array indexes written in the expressions
-        /// of the selected blocks ("Tag[3]" with offset 2 becomes "Tag[5]").
+        /// Edit ▸ Offset Data Items (and Paste with Offset, on the pasted blocks): asks for a data item
+        /// type, a range of its indexes and an offset, then replaces each item of that type in the range
+        /// that the selected blocks use by the item of that type the offset further on (item 3 offset
+        /// by 2 becomes item 5), as one undoable edit. A block whose new item does not exist is left as
+        /// it was.
         /// </summary>
         internal void EditDataOffsetItems()
         {
             var editor = ActiveEditor;
             if (editor == null) return;
-            string text = Prompt("Offset Data Items", "Offset:");
-            if (!int.TryParse(text, out int offset) || offset == 0) return;
+            var offsetInfo = new COffsetInfo(_project.DataWorks);
+            COffset offset = OffsetPrompt(offsetInfo);
+            if (offset == null) return;
             editor.Recorder.Start(RecorderOperationTypes.Edit, FlowChart_Resources.UnDo_Item_Selection);
+            bool changed = false;
             foreach (COID blockOID in editor.SelectedBlocks ?? new COID[0])
             {
                 CBlockBase block = editor.Flowchart.BlockList.Find(b => b.OID == blockOID);
-                if (block == null || string.IsNullOrEmpty(block.ExpressionString)) continue;
+                if (block == null || block.Expression == null) continue;
                 editor.Recorder.RecordBlockStep(RecorderStepActions.Change, block);
-                block.ExpressionString = System.Text.RegularExpressions.Regex.Replace(block.ExpressionString, @"\[(\d+)\]",
-                    m => "[" + (int.Parse(m.Groups[1].Value) + offset) + "]");
+                string before = block.ExpressionString;
+                if (block.Expression.OffsetAllDataItems(offsetInfo))
+                    block.ExpressionString = block.Expression.GetExpressionString();
+                else
+                    MessageBox.Show(this, string.Format("The block at {0} is left as it was: a {1} item it uses has no {1} item {2} further on.",
+                        App.ColumnNames[block.Col] + (block.Row + App.FirstRow), offset.m_eType, offset.m_nOffset),
+                        FlowChart_Resources.MsgBox_ActionIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                changed |= block.ExpressionString != before;
+                // Parsed again from its text: the offset expression, or the one it had.
                 block.ParseExpressionString();
                 ReDrawBlock(block);
             }
-            editor.Recorder.Stop();
+            if (changed) editor.Recorder.Stop();
+            else editor.Recorder.Rewind();
         }
 
         private void FileOpen()
@@ -637,6 +651,44 @@ namespace LANTALOR.Net.FlowView
             {
                 editor.SetPreferences();
                 editor.Repaint();
+            }
+        }
+
+        /// <summary>
+        /// Asks for the data item type, the first and last index of the range and the offset, and
+        /// sets them in that type's entry of the offset info; null when cancelled.
+        /// </summary>
+        private COffset OffsetPrompt(COffsetInfo offsetInfo)
+        {
+            using (var form = new Form { Text = "Offset Data Items", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(300, 160), MinimizeBox = false, MaximizeBox = false })
+            {
+                var type = new ComboBox { Name = "cboType", DropDownStyle = ComboBoxStyle.DropDownList };
+                type.Items.AddRange(offsetInfo.Keys.Cast<object>().ToArray());
+                var first = new TextBox { Name = "txtFirst" };
+                var last = new TextBox { Name = "txtLast" };
+                var offset = new TextBox { Name = "txtOffset" };
+                Control[] fields = { type, first, last, offset };
+                string[] labels = { "Type:", "First index:", "Last index:", "Offset:" };
+                for (int i = 0; i < fields.Length; i++)
+                {
+                    form.Controls.Add(new Label { Text = labels[i], Location = new Point(10, 13 + 30 * i), AutoSize = true });
+                    fields[i].Location = new Point(100, 10 + 30 * i);
+                    fields[i].Width = 190;
+                    form.Controls.Add(fields[i]);
+                }
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(134, 130) };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(215, 130) };
+                form.Controls.AddRange(new Control[] { ok, cancel });
+                form.AcceptButton = ok;
+                form.CancelButton = cancel;
+                FocusDialog = form;
+                DialogResult result = form.ShowDialog(this);
+                FocusDialog = null;
+                if (result != DialogResult.OK || type.SelectedItem == null) return null;
+                COffset entry = offsetInfo[(DataItemType)type.SelectedItem];
+                if (!int.TryParse(first.Text, out entry.m_nStartID) || !int.TryParse(last.Text, out entry.m_nEndID) || !int.TryParse(offset.Text, out entry.m_nOffset))
+                    return null;
+                return entry;
             }
         }
 

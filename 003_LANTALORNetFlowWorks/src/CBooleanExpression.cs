@@ -383,6 +383,10 @@ namespace LANTALOR.Net.FlowWorks {
       }
     }
 
+    public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo) {
+      return OffsetDataItems(pOffsetInfo, BooleanNodes.Select(node => node.Operand));
+    }
+
     public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> pModifierArray) {
       foreach (var node in BooleanNodes) {
         pDIArray.Add(node.Operand.DataItem);

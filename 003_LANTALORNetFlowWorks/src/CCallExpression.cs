@@ -362,6 +362,12 @@ namespace LANTALOR.Net.FlowWorks
         }
 
         //************************************************************************
+        public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+        {
+            // The return data item and the parameter arguments
+            return OffsetDataItems(pOffsetInfo, new CItemRef[] { ReturnDataItem }.Concat(ParamMapList.Select(paramMap => paramMap.ArgumentRef)));
+        }
+
         public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> pModifierArray)
         {
             // Gather all DIs referenced in the Return Expression

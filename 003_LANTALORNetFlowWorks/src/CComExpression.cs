@@ -428,6 +428,11 @@ namespace LANTALOR.Net.FlowWorks
 			}
 		}
 
+		public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+		{
+			return OffsetDataItems(pOffsetInfo, new CItemRef[] { DIPortRef, DIDataRef, CountRef });
+		}
+
 		public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> pModifierArray)
 		{
 			if (DIPortRef != null)

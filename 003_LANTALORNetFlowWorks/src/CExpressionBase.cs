@@ -102,13 +102,23 @@ namespace LANTALOR.Net.FlowWorks
          * @param   pOffsetInfo   Pointer to a COffsetInfo struct, which contains information
          * about a read/write operation performed by the editor and that caused an OnOff
          * callback.
-         * @return Returns True if any changes were made to the data items associated with the block within the OffsetRange
-         * specified by OffsetInfo; and whether it should be considered a critical change requiring editor-scripts.ini to be updated.
-         * returns false if no changes were made.
+         * @return Returns true when every data item in the OffsetRange was replaced by the item offset further on
+         * (or none was in range); false when such an item does not exist, which may leave the expression half offset.
          */
-        public virtual bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+        public abstract bool OffsetAllDataItems(COffsetInfo pOffsetInfo);
+
+        /*!
+         * Offsets the data items of each item reference in turn (CItemRef.OffsetDataItems); null references are skipped.
+         * @return false at the first reference whose offset item does not exist.
+         */
+        protected static bool OffsetDataItems(COffsetInfo pOffsetInfo, IEnumerable<CItemRef> itemRefs)
         {
-            return false;
+            foreach (CItemRef itemRef in itemRefs)
+            {
+                if (itemRef != null && !itemRef.OffsetDataItems(pOffsetInfo))
+                    return false;
+            }
+            return true;
         }
 
         /*!

@@ -335,6 +335,13 @@ namespace LANTALOR.Net.FlowWorks
             return PostfixList[i + 1];
         }
 
+        public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+        {
+            if (InfixList == null)
+                return true;
+            return OffsetDataItems(pOffsetInfo, InfixList.Where(node => node.IsOperand).Select(node => node.OperandRef));
+        }
+
         public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<UInt16> pModifierArray)
         {
             // Both output lists are cleared first, so callers always get only this expression's

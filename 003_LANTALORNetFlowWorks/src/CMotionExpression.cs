@@ -382,6 +382,11 @@ namespace LANTALOR.Net.FlowWorks
 			return tokenStack.GetCountFromStart();
 		}
 
+		public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+		{
+			return OffsetDataItems(pOffsetInfo, new CItemRef[] { AxisItemRef }) && OffsetDataItems(pOffsetInfo, Params);
+		}
+
 		public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> unnamedParameter)
 		{
 			if (!Validate(ValidateMode.Verify))

@@ -441,6 +441,11 @@ namespace LANTALOR.Net.FlowWorks
                 }
             }
         //
+        public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+            {
+            return OffsetDataItems(pOffsetInfo, new CItemRef[] { FromStartOperand, FromEndOperand, ToStartOperand, ToEndOperand });
+            }
+        //
         public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<UInt16> pArrays)
             {
             if (FromStartOperand != null &&

@@ -557,6 +557,15 @@ namespace LANTALOR.Net.FlowWorks
         /// Both output lists are cleared first, even when the loop is undefined and nothing is
         /// added.
         /// </summary>
+        public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+        {
+            return OffsetDataItems(pOffsetInfo, new CItemRef[] {
+                ProcessVariable, OutputVariable, LocalSetPoint, RemoteSetPoint, ErrorBias, ProportionalGain, ErrorDeadband,
+                SetPointRamp, Integral, Derivative, AutoManCascade, LowerRangeFlag, UpperRangeFlag, RemoteFlag, ErrorFlag,
+                AutoManFlag, WildFlow, ExternalReset, OutputTrackValue, LowerLimit, UpperLimit, InhibitOutputIncreaseFlag,
+                InhibitOutputDecreaseFlag, OutputTrackFlag, ImposeLowerLimitFlag, ImposeUpperLimitFlag });
+        }
+
         public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> UnnamedParameter)
         {
             pDIArray.Clear();

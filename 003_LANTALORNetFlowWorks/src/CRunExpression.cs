@@ -272,6 +272,11 @@ namespace LANTALOR.Net.FlowWorks
       tokenStack.AddUInt32((UInt32)ProcessParams);
     }
 
+    public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+    {
+      return OffsetDataItems(pOffsetInfo, new CItemRef[] { PathItemRef, ArgsItemRef, ErrorItemRef });
+    }
+
     public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<UInt16> pModifierArray)
     {
       if( PathItemRef as CDataItemRef != null )

@@ -232,6 +232,35 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void OffsetDataItems_PutsTheItemTwoFurtherOnInTheCalc_AndUndoPutsTheFirstBack()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                CBlockBase calc = fce.Cells[1, 1].Block;
+                CDataItem[] levels = Enumerable.Range(1, 3).Select(i => NewDataItem(_project.DataWorks, DataItemType.Number, "Level" + i)).ToArray();
+                calc.ExpressionString = "$" + levels[0].OID.HexValue + " = 1";
+                calc.ParseExpressionString();
+                Select(fce, 1, 1);
+                AnswerNext<Form>(prompt =>
+                {
+                    Choose((ComboBox)Find(prompt, "cboType"), "Number");
+                    SetText(prompt, "txtFirst", levels[0].LogicalIndex.ToString());
+                    SetText(prompt, "txtLast", levels[0].LogicalIndex.ToString());
+                    SetText(prompt, "txtOffset", "2");
+                    PressButton(prompt, "OK");
+                });
+                Menu(fce, "mnuEditOffsetDataItems_Click");
+                Assert.Equal("$" + levels[2].OID.HexValue + " = 1", fce.Cells[1, 1].Block.ExpressionString);
+
+                Menu(fce, "mnuEditUnDo_Click");
+                Assert.Equal("$" + levels[0].OID.HexValue + " = 1", fce.Cells[1, 1].Block.ExpressionString);
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Find, chart properties and print (jobs 25, 28, 29)
