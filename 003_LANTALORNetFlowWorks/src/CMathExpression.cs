@@ -158,11 +158,10 @@ namespace LANTALOR.Net.FlowWorks
         /// <returns>true if successful</returns>
         public override bool ParseIntoExpression(string csExpression)
         {
-            // An empty string returns success without calling Empty, so any previously parsed
-            // content is kept.
+            // An empty string leaves the expression empty.
+            Empty();
             if (csExpression == "")
                 return true;
-            Empty();
             // GetInfixList returns null when the string splits into no tokens. The steps below
             // expect a list, so their behaviour on null is not handled here.
             InfixList = GetInfixList(csExpression);
@@ -334,6 +333,13 @@ namespace LANTALOR.Net.FlowWorks
             if (!(i + 1 < PostfixList.Count))
                 return null;
             return PostfixList[i + 1];
+        }
+
+        public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
+        {
+            if (InfixList == null)
+                return true;
+            return OffsetDataItems(pOffsetInfo, InfixList.Where(node => node.IsOperand).Select(node => node.OperandRef));
         }
 
         public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<UInt16> pModifierArray)

@@ -93,6 +93,26 @@ namespace LANTALOR.Tests
             Assert.Contains(string.Format("A flowchart can hold at most {0} blocks.", limit), messages[0]);
         }
 
+        [Fact]
+        public void BlockDroppedOnALine_IsConnectedIntoIt()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                Drop(fce, BlockType.Wait, 3, 1);
+                Connect(fce, 1, 1, 3, 1);
+                Drop(fce, BlockType.Move, 2, 1);
+                CBlockBase calc = fce.Cells[1, 1].Block, move = fce.Cells[2, 1].Block, wait = fce.Cells[3, 1].Block;
+                Assert.Equal(BlockType.Move, move.Type);
+                Assert.Same(move, calc.Connections.OutConnection.DestBlock);
+                Assert.Same(wait, move.Connections.OutConnection.DestBlock);
+                Assert.Equal(2, fce.FCEConnectors.Count);
+                Assert.All(fce.FCEConnectors.Values, connector => Assert.True(connector.Validate()));
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Undo and redo
@@ -186,6 +206,57 @@ namespace LANTALOR.Tests
                 Assert.Equal(before, fce.Flowchart.FindNote(note.ID).Text);
                 Menu(fce, "mnuEditReDo_Click");
                 Assert.Equal("Pump starts here", fce.Flowchart.FindNote(note.ID).Text);
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void UndoOfACalcsFirstExpression_LeavesTheBlockEmpty()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                NewDataItem(_project.DataWorks, DataItemType.Number, "Level");
+                AnswerNext<DlgExpressionBlock>(dialog => { Find(dialog, "txtExpression").Text = "Level = Level + 1"; PressButton(dialog, "OK"); });
+                Select(fce, 1, 1);
+                Invoke(fce, "Block_Edit", EditDialogTab.expression);
+                Assert.NotEmpty(fce.Cells[1, 1].Block.ExpressionString);
+
+                Menu(fce, "mnuEditUnDo_Click");
+                CBlockBase calc = fce.Cells[1, 1].Block;
+                Assert.Equal("", calc.ExpressionString);
+                Assert.True(calc.Expression.IsEmpty());
+                Assert.DoesNotContain(fce.Cells[1, 1].InsideText, t => t.Text.Contains("Level"));
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void OffsetDataItems_PutsTheItemTwoFurtherOnInTheCalc_AndUndoPutsTheFirstBack()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                CBlockBase calc = fce.Cells[1, 1].Block;
+                CDataItem[] levels = Enumerable.Range(1, 3).Select(i => NewDataItem(_project.DataWorks, DataItemType.Number, "Level" + i)).ToArray();
+                calc.ExpressionString = "$" + levels[0].OID.HexValue + " = 1";
+                calc.ParseExpressionString();
+                Select(fce, 1, 1);
+                AnswerNext<Form>(prompt =>
+                {
+                    Choose((ComboBox)Find(prompt, "cboType"), "Number");
+                    SetText(prompt, "txtFirst", levels[0].LogicalIndex.ToString());
+                    SetText(prompt, "txtLast", levels[0].LogicalIndex.ToString());
+                    SetText(prompt, "txtOffset", "2");
+                    PressButton(prompt, "OK");
+                });
+                Menu(fce, "mnuEditOffsetDataItems_Click");
+                Assert.Equal("$" + levels[2].OID.HexValue + " = 1", fce.Cells[1, 1].Block.ExpressionString);
+
+                Menu(fce, "mnuEditUnDo_Click");
+                Assert.Equal("$" + levels[0].OID.HexValue + " = 1", fce.Cells[1, 1].Block.ExpressionString);
             });
             Assert.Empty(messages);
         }
