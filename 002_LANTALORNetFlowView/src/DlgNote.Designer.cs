@@ -111,6 +111,8 @@ namespace LANTALOR.Net.FlowView
             _orgNote.Text = _note.Text;
             _orgNote.FontInfo = _note.FontInfo;
             _orgNote.AutoSize = _note.AutoSize;
+            _orgNote.Alignment = _note.Alignment;
+            _orgNote.Border = _note.Border;
 
             _orgNote.Font = new Font(_note.Font.FontFamily, _note.Font.Size);
         }
