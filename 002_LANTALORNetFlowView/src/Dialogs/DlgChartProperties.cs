@@ -48,6 +48,7 @@ namespace LANTALOR.Net.FlowView.Dialogs
 			txtNumber.Text = _chart.ChartNumber.ToString();
 			chkSimulation.Checked = _chart.IsSimulationChart();
 			chkUnused.Checked = _chart.IsChartUnused();
+			rtbDescription.Text = _chart.Description;
 			// Value is set before Minimum. Raising Minimum above the value lifts the value to it,
 			// so the column count cannot drop below the highest column in use.
 			updnColumns.Value = _chart.NumberOfCols;
@@ -82,6 +83,7 @@ namespace LANTALOR.Net.FlowView.Dialogs
 			}
 			_chart.Simulation = chkSimulation.Checked;
 			_chart.Unused = chkUnused.Checked;
+			_chart.Description = rtbDescription.Text;
 
 			Close();
 		}
