@@ -240,7 +240,7 @@ namespace LANTALOR.Tests
                     SetText(dialog, "txtDatabase", "plant");
                     PressButton(dialog, "OK");
                 }
-                Assert.Equal("Provider=ODBC;DSN=PlantDSN;User ID=;Password=;Database=plant;", provider.GetConnectionString());
+                Assert.Equal("Provider=ODBC;DSN=PlantDSN;UID=;PWD=;Database=plant;", provider.GetConnectionString());
 
                 using (var dialog = new DlgDbConnection(provider))
                 {
@@ -276,6 +276,51 @@ namespace LANTALOR.Tests
                 }
             });
             Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void SqlDialog_ThroughOdbc_ListsTheTablesOfTheMariaDbDatabase()
+        {
+            using (var connection = new MySqlConnector.MySqlConnection(MariaDb))
+            {
+                connection.Open();
+                using (var command = new MySqlConnector.MySqlCommand("CREATE TABLE IF NOT EXISTS flowview_tanks (id INT PRIMARY KEY, level DOUBLE)", connection))
+                    command.ExecuteNonQuery();
+            }
+            // A data source name for MariaDB's ODBC driver, in an odbc.ini of the test's own.
+            string odbcIni = Path.Combine(_root, "odbc.ini");
+            File.WriteAllText(odbcIni, "[PlantDb]\nDriver=MariaDB Unicode\nServer=127.0.0.1\nPort=3306\n");
+            string userIni = Environment.GetEnvironmentVariable("ODBCINI");
+            Environment.SetEnvironmentVariable("ODBCINI", odbcIni);
+            try
+            {
+                List<string> messages = RunUI(() =>
+                {
+                    CBlockBase sql = NewBlock(NewChart(), BlockType.SQL, 1, "");
+                    using (Form dialog = OpenDialog(sql, EditDialogTab.expression))
+                    {
+                        AnswerNext<DlgDbConnection>(db =>
+                        {
+                            Choose(Field<ComboBox>(db, "cbxProvider"), DbProvider.Provider2Desc[DbProvider.ProviderType.ODBC]);
+                            SetText(db, "txtDataSourceName", "PlantDb");
+                            SetText(db, "txtUid", "lantalor");
+                            SetText(db, "txtPwd", "lantalor");
+                            SetText(db, "txtDatabase", "lantalor_test");
+                            PressButton(db, "OK");
+                        });
+                        PressButton(dialog, "Modify DB");
+                        PressButton(dialog, "Connect");
+                        Assert.Equal("Connected!", Find(dialog, "lblConnected").Text);
+                        Assert.Contains("flowview_tanks", Field<CheckedListBox>(dialog, "chkListTables").Items.Cast<string>());
+                        PressButton(dialog, "Cancel");
+                    }
+                });
+                Assert.Empty(messages);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ODBCINI", userIni);
+            }
         }
 
         [Fact]

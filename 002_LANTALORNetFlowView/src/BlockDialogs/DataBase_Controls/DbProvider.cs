@@ -43,6 +43,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
             // For ODBC
             DataSourceName,
             Database,
+            Uid,
+            Pwd,
         };
 
         /// <summary>
@@ -278,13 +280,13 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
                     PropertyOrder = new List<PropertyID> {
                         PropertyID.Provider,
                         PropertyID.DataSourceName,
-                        PropertyID.UserID,
-                        PropertyID.Password,
+                        PropertyID.Uid,
+                        PropertyID.Pwd,
                         PropertyID.Database
                     };
                     SetProperty(PropertyID.DataSourceName, "");
-                    SetProperty(PropertyID.UserID, "");
-                    SetProperty(PropertyID.Password, "");
+                    SetProperty(PropertyID.Uid, "");
+                    SetProperty(PropertyID.Pwd, "");
                     SetProperty(PropertyID.Database, "");
                     _includeBlanks = true;
                     break;
@@ -342,6 +344,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
             PropertyId2Name.Add(PropertyID.Port, "Port");
             PropertyId2Name.Add(PropertyID.DataSourceName, "DSN");
             PropertyId2Name.Add(PropertyID.Database, "Database");
+            PropertyId2Name.Add(PropertyID.Uid, "UID");
+            PropertyId2Name.Add(PropertyID.Pwd, "PWD");
 
 
             Name2PropertyId.Add("Provider", PropertyID.Provider);
@@ -358,6 +362,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
             Name2PropertyId.Add("Port", PropertyID.Port);
             Name2PropertyId.Add("DSN", PropertyID.DataSourceName);
             Name2PropertyId.Add("Database", PropertyID.Database);
+            Name2PropertyId.Add("UID", PropertyID.Uid);
+            Name2PropertyId.Add("PWD", PropertyID.Pwd);
 
             Provider2Name.Add(ProviderType.OleDbACE, "Microsoft.ACE.OLEDB.16.0");
             Provider2Name.Add(ProviderType.OleDbJet, "Microsoft.Jet.OLEDB.4.0");

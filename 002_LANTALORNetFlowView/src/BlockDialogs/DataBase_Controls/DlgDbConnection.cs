@@ -72,7 +72,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
             {
                 var label = new Label { Text = DbProvider.PropertyId2Name[id], Location = new Point(12, y + 3), AutoSize = true };
                 var box = new TextBox { Name = "txt" + id, Text = source.GetProperty(id), Location = new Point(120, y), Width = 288 };
-                box.UseSystemPasswordChar = id == DbProvider.PropertyID.Password;
+                box.UseSystemPasswordChar = id == DbProvider.PropertyID.Password || id == DbProvider.PropertyID.Pwd;
                 panelProperties.Controls.Add(label);
                 panelProperties.Controls.Add(box);
                 _fields.Add(id, box);
