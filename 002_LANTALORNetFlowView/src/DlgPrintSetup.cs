@@ -750,7 +750,7 @@ namespace LANTALOR.Net.FlowView {
 				}
 				  
 				if(rbFit.Checked) {
-					if(_mode == Mode.RandCChanged) {
+					if(_mode == Mode.RandCChanged || _mode == Mode.RandC) {
 						cboZoom.SelectedIndex = -1;
 
 						// In fit mode the zoom comes from the columns entered, and the rows then
@@ -760,11 +760,11 @@ namespace LANTALOR.Net.FlowView {
 
 						_printInfo.Zoom = zoomFactorCol / DrawingMetrics.CellSize.Width;
 						txtRows.Text = Convert.ToString((int)(flowChartSize.Height / (DrawingMetrics.CellSize.Height * _printInfo.Zoom)));
-						// Returning to RandC means later recalculations, such as a margin change,
-						// do not derive the zoom again until a value is edited.
+						// In RandC later recalculations, such as a margin or orientation change,
+						// derive the zoom again from the columns entered.
 						_mode = Mode.RandC;
 					}
-					if(_mode == Mode.RandRChanged) {
+					if(_mode == Mode.RandRChanged || _mode == Mode.RandR) {
 						cboZoom.SelectedIndex = -1;
 
 						float zoomFactorRow = flowChartSize.Height / Convert.ToInt32(txtRows.Text);
