@@ -375,7 +375,6 @@ namespace LANTALOR.Net.FlowView
             BlockColorsGrid.Rows.Add(DrameBex_Resources.Preferences_DebugStoppedColor, GridImage(_ProjectPreferences.Color("StoppedColor")), DrameBex_Resources.Preferences_EditCaption);
             BlockColorsGrid.Rows[25].Cells[1].Tag = _ProjectPreferences.Color("StoppedColor");
 
-            BlockColorsGrid.AutoSize = true;
 
             if (_ProjectPreferences.Errors.HasErrors)
             {
