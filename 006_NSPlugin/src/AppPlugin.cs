@@ -115,13 +115,13 @@ namespace NSPlugin
                 WriteToLog("  DALSALIA OPC-UA License not found.");
 
             // Initialize server
-            int browseMode, refreshRate, reserved;
-            char branchDelimiter;
-            GetServerParameters(out refreshRate, out browseMode, out reserved, out branchDelimiter);
+            int numItems, refreshRate, reserved;
+            char refreshRateUnits;
+            GetServerParameters(out refreshRate, out numItems, out reserved, out refreshRateUnits);
 
-            // Only when the server browses its real item list (the cache) is every item added and
-            // placed on the refresh list. Otherwise the refresh list stays empty.
-            if (browseMode == (int)BROWSEMODE.REAL)
+            // Only when the host has no cached items is every item added and placed on the refresh
+            // list. Otherwise the refresh list stays empty.
+            if (numItems == 0)
             {
                 // There is no data item cache. 
                 // Buid cache with all LANTALOR items.

@@ -21,6 +21,8 @@ namespace NSPluginHostStandIn
         {
             GenericServer.IsUA = args.Contains("--ua");
             GenericServer.ClientCount = 1;
+            GenericServer.RefreshRate = 100;
+            GenericServer.RefreshRateUnits = 'm';
             string path = args.FirstOrDefault(a => a != "--ua") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NSPluginNet4.dll");
 
             Type pluginType = Assembly.LoadFrom(path).GetType("NSPlugin.AppPlugin", true);

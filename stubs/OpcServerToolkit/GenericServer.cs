@@ -113,16 +113,22 @@ namespace NSPlugin
             return value is Array array ? array.Clone() : value;
         }
 
+        /// <summary>The refresh rate the server runs with, in RefreshRateUnits.</summary>
+        public static int RefreshRate { get; set; }
+
+        /// <summary>The unit of RefreshRate ('m' for milliseconds).</summary>
+        public static char RefreshRateUnits { get; set; }
+
         /// <summary>
-        /// The server's settings: update rate (ms), browse mode (0 = BROWSEMODE.REAL, every item
-        /// in the cache), validate mode and the branch delimiter.
+        /// The server's parameters: its refresh rate and unit, and the number of items it already
+        /// holds in its cache (0 at a first start). reserved is 0.
         /// </summary>
-        public int GetServerParameters(out int updateRate, out int browseMode, out int validateMode, out char branchDelimiter)
+        public int GetServerParameters(out int refreshRate, out int numItems, out int reserved, out char refreshRateUnits)
         {
-            updateRate = 100;
-            browseMode = 0;     // BROWSEMODE.REAL
-            validateMode = 0;
-            branchDelimiter = '.';
+            refreshRate = RefreshRate;
+            lock (_lock) numItems = _items.Count;
+            reserved = 0;
+            refreshRateUnits = RefreshRateUnits;
             return S_OK;
         }
 
