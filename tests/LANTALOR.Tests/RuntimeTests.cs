@@ -1,13 +1,13 @@
 using System.Collections.Concurrent;
 using System.Data.Odbc;
 using System.Diagnostics;
-using LANTALOR.Net.DataAccessLayer;
+using LantalorDataTable;
 
 namespace LANTALOR.Tests
 {
     /// <summary>
-    /// The runtime side (parts 006, 007): a project's runtime files written by the IDE's own code
-    /// (CDataWorks.Build: the .map.xml; CSqlManager: the .css), the runtime stand-in playing the
+    /// The runtime side (parts 006, 007): a project's runtime files written by its build
+    /// (CProject.Build: the .cfg, the .map.xml and the .css), the runtime stand-in playing the
     /// running flowchart through its input, melriVik and the OPC server stand-in host with
     /// NSPlugin started as the programs they are. The databases are the ones
     /// stubs/databases/start.sh starts on 127.0.0.1.
@@ -23,8 +23,7 @@ namespace LANTALOR.Tests
 
         public RuntimeTests() : base("runtime-tests")
         {
-            _runtimeDir = Path.Combine(_root, "Runtime") + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(_runtimeDir);
+            _runtimeDir = Path.Combine(_root, "Plant", "Runtime") + Path.DirectorySeparatorChar;
         }
 
         public override void Dispose()
@@ -60,8 +59,8 @@ namespace LANTALOR.Tests
                                     $"INSERT INTO {table} VALUES (1, 'Bread', 180.5)", $"INSERT INTO {table} VALUES (2, 'Cake', 165)");
             try
             {
-                // A project from the empty template, loaded as CProject does.
-                CDataWorks dataWorks = _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+                _project = OpenNewProject(_root, "Plant");
+                CDataWorks dataWorks = _dataWorks = _project.DataWorks;
                 CDataItem busy = NewDataItem(_dataWorks, DataItemType.Flag, "Busy");
                 CDataItem rows = NewDataItem(_dataWorks, DataItemType.Number, "Rows");
                 CDataItem status = NewDataItem(_dataWorks, DataItemType.String, "Status");
@@ -198,7 +197,8 @@ namespace LANTALOR.Tests
         [Fact]
         public void MelriVik_OleDbConnectString_UnderMono_LeavesItRunning()
         {
-            CDataWorks dataWorks = _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+            _project = OpenNewProject(_root, "Plant");
+            CDataWorks dataWorks = _dataWorks = _project.DataWorks;
             CDataItem rows = NewDataItem(_dataWorks, DataItemType.Number, "Rows");
             NewDataItem(_dataWorks, DataItemType.Float, "Temperature");
             CDataItem query = dataWorks.CreateSqlDataItem(QueryOID(0));
@@ -226,17 +226,16 @@ namespace LANTALOR.Tests
             return new COID(ObjectType.DataItem, (byte)DataItemType.SqlQuery, (byte)DataItemType.SqlQuery, 0, 1, (ushort)(index + 1));
         }
 
-        /// <summary>The IDE's build of the data: runtime ids, Plant.map.xml, Plant.css; and the runtime's Plant.cfg.</summary>
+        /// <summary>The project built as Project > Build builds it: runtime ids, Plant.map.xml, Plant.css and Plant.cfg in its Runtime folder.</summary>
         private void Build()
         {
-            App.ProjInfo = new CProjInfo { Name = "Plant", ProjectDir = _root + Path.DirectorySeparatorChar, RuntimeDir = _runtimeDir, Settings = new CProjectSettings(0UL) };
-            _dataWorks.Build();
-            File.WriteAllText(_runtimeDir + "Plant.cfg", "[Configuration]\nProjectName=Plant\nMaxScan=50\n");
+            NoModalWindows(_project.Build);
         }
 
         private StandIn StartOpcProject()
         {
-            _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+            _project = OpenNewProject(_root, "Plant");
+            _dataWorks = _project.DataWorks;
             NewDataItem(_dataWorks, DataItemType.Flag, "Run");
             NewDataItem(_dataWorks, DataItemType.Number, "Count");
             NewDataItem(_dataWorks, DataItemType.Number, "Setpoint", readOnly: true);
