@@ -4,7 +4,7 @@
 // every MaxScan ms, and takes commands on its input so that a user or a test plays the running
 // flowchart:
 //   get <Type> <index> | get <tag> | get <tag>[i]       prints the value
-//   set <Type> <index> <value> | set <tag>[[i]] <value>  writes it ("ok")
+//   set <Type> <index> <value> | set <tag>[[i]] <value>  writes it ("ok"; not a read-only System item)
 //   valid 0|1   list   quit
 using System;
 using System.Collections.Generic;
@@ -232,6 +232,11 @@ namespace LantalorRuntimeStandIn
             if (cells.Count != 1)
                 return "error: name one element: tag[i]";
             var (type, index) = cells[0];
+            // The runtime's read-only System items (the licence bits among them) are its own.
+            syroDexMapDS.DataItemRow row = _map.DataItem.Cast<syroDexMapDS.DataItemRow>()
+                .FirstOrDefault(r => r.RTID == new CRTID(type, (uint)index).HexValue);
+            if (type == DataItemType.System && row != null && row.ReadOnly)
+                return "error: " + row.Tagname + " is a read-only System item";
             int rc;
             if (type == DataItemType.Float)
                 rc = _table.WriteFloat(index, double.Parse(value, CultureInfo.InvariantCulture));

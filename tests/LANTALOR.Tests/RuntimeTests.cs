@@ -162,14 +162,16 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
-        /// NSPlugin in UA mode: without the licence bit (System item 40, 0x100) values are zero and
-        /// writes are dropped; with the bit set through the runtime real values are published.
+        /// NSPlugin in UA mode: without the licence bit (System item 40, 0x100), which the runtime's
+        /// input cannot set, values are zero and writes are dropped; with the bit set in the
+        /// runtime's table real values are published.
         /// </summary>
         [Fact]
         public void NSPlugin_UaMode_KeepsTheLicenceGate()
         {
             StandIn runtime = StartOpcProject();
             runtime.Ask("set Count 5");
+            Assert.Equal("error: LicenseOptions is a read-only System item", runtime.Ask("set LicenseOptions 256"));
             StandIn host = StartHost(ua: true);
             Dictionary<string, (string value, string quality)> items = WaitForList(host, l => l["Number.Count"].quality == "OUT_OF_SERVICE");
             Assert.Equal("0", items["Number.Count"].value);
@@ -177,7 +179,8 @@ namespace LANTALOR.Tests
             Assert.Equal("5", runtime.Ask("get Count"));
             Assert.Equal("shut down", host.Ask("quit"));
 
-            Assert.Equal("ok", runtime.Ask("set LicenseOptions 256"));
+            using (RuntimeTable table = RuntimeTable.Open(Path.Combine(_root, "table")))
+                Assert.Equal(RuntimeTable.Ok, table.Write(DataItemType.System, 40, 0x100));
             host = StartHost(ua: true);
             items = WaitForList(host, l => l["Number.Count"].quality == "GOOD");
             Assert.Equal("5", items["Number.Count"].value);
