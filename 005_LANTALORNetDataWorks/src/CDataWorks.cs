@@ -364,7 +364,8 @@ namespace LANTALOR.Net.DataWorks
 
         /// <summary>
         /// A new detached item of the kind at the next logical index, tagged "&lt;type name&gt;&lt;index&gt;";
-        /// an array takes arrayType as its element type. AddDataItem puts it into the project.
+        /// an array takes arrayType as its element type. Strings hold up to k.DefaultStringLen
+        /// characters. AddDataItem puts it into the project.
         /// </summary>
         public CDataItem CreateNewDataItem(DataItemType diType, DataItemType arrayType = 0)
         {
@@ -376,6 +377,8 @@ namespace LANTALOR.Net.DataWorks
             var di = new CDataItem(_lantalorDS, baseType, rootType, index);
             if (baseType == DataItemType.Struct || diType == DataItemType.Array)
                 di.TypeOID = new COID(ObjectType.DataTypeDef, (byte)baseType, (byte)rootType, 0);
+            if (rootType == DataItemType.String)
+                di.MaxStringLen = k.DefaultStringLen;
             di.LogicalIndex = index;
             di.DisplayOrder = index;
             di.Tagname = DefaultTagname(diType, index);

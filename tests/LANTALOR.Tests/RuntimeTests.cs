@@ -147,9 +147,11 @@ namespace LANTALOR.Tests
             Assert.Equal("ok", host.Ask("write Number.Count 42"));
             Assert.Equal("ok", host.Ask("write Array.Temps 1.5,2,3"));
             Assert.Equal("ok", host.Ask("write Register.Speed 1500"));
+            Assert.Equal("ok", host.Ask("write String.Name Line 2"));
             Assert.Equal("42", runtime.Ask("get Count"));
             Assert.Equal("1.5,2,3", runtime.Ask("get Temps"));
             Assert.Equal("1500", runtime.Ask("get Speed"));
+            Assert.Equal("Line 2", runtime.Ask("get Name"));
 
             Assert.Equal("error 0xC0040006", host.Ask("write Number.Setpoint 9"));
             Assert.Equal("0", runtime.Ask("get Setpoint"));
