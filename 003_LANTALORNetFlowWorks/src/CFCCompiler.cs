@@ -437,6 +437,11 @@ namespace LANTALOR.Net.FlowWorks
             if (chart.ContainsPIDBlock())
                 return true;
 
+            // So are charts holding a SQL block (a query item keyed by the chart), because every
+            // build starts an empty .css that their blocks write their queries into.
+            if (chart.DataWorks.DataItemList.Exists(o => o.OID.BaseType == DataItemType.SqlQuery && o.OID.ChartID == chart.OID.ChartID))
+                return true;
+
             var compiledFilePath = projDir + chart.Name + ".cpl";
             if (!File.Exists(compiledFilePath))
                 return true;

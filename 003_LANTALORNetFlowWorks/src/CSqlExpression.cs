@@ -261,6 +261,8 @@ namespace LANTALOR.Net.FlowWorks
     public void UpdateRunTimeSqlDS()
     {
       CSqlManager manager = Block.DataWorks.SqlManager;
+      // The parameters take the runtime IDs the build gave their items.
+      _query.UpdateRTIDs(Block.DataWorks);
       manager.UpdateQuery(_query, _queryDI.RTID, _diRetFlag, _diRetNumber, _diRetString, _diSelectIndex, _diWhereIndex);
       manager.SaveRuntimeDataSet();
     }

@@ -586,6 +586,8 @@ namespace LANTALOR.Net.DataWorks
 
         public void UpdateRTIDs(CDataWorks dataWorks)
         {
+            foreach (SqlParam param in ParamList)
+                param.UpdateRTID(dataWorks);
         }
 
         public string GetQueryString(StringOptions options)

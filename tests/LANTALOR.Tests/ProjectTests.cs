@@ -1,4 +1,5 @@
 using System.Text;
+using LANTALOR.Net.Utilities.DataSets;
 using LANTALOR.Net.Utilities.Resources;
 
 namespace LANTALOR.Tests
@@ -100,6 +101,49 @@ namespace LANTALOR.Tests
                 _project.Build();
                 Assert.Equal(0, BuildInformation.ErrorCount);
                 Assert.Equal(compiled, File.GetLastWriteTimeUtc(cpl));
+            });
+        }
+
+        /// <summary>
+        /// A SQL block on a chart that stays open, over items that have no runtime ID yet: the
+        /// first build and a second one with nothing changed both write its query to the .css,
+        /// with the runtime IDs the build gave the items.
+        /// </summary>
+        [Fact]
+        public void Build_WritesEverySqlQuery_WithItsItemsRuntimeIDs_EachTime()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line12");
+                CDataWorks dataWorks = _project.DataWorks;
+                CDataItem busy = NewDataItem(dataWorks, DataItemType.Flag, "Busy");
+                CDataItem rows = NewDataItem(dataWorks, DataItemType.Number, "Rows");
+                CDataItem status = NewDataItem(dataWorks, DataItemType.String, "Status");
+                CDataItem id = NewDataItem(dataWorks, DataItemType.Number, "RecipeId");
+                CDataItem name = NewDataItem(dataWorks, DataItemType.String, "RecipeName");
+                CFlowchart chart = NewSubchart();
+                chart.Load();
+                CBlockBase sql = AddBlock(chart, BlockType.SQL, 1, 0);
+                COID queryOID = CSqlExpression.CreateSqlQueryOID(sql);
+                sql.AuxInfo = "Recipe\nProvider=MySqlConnector;Server=127.0.0.1;Initial Catalog=lantalor_test;\n\nSingle\n" +
+                              $"SELECT recipe.name = ${name.OID.HexValue} FROM recipe WHERE recipe.id = ${id.OID.HexValue};";
+                sql.ExpressionString = $"SQL(${queryOID.HexValue},${busy.OID.HexValue},${rows.OID.HexValue},${status.OID.HexValue},$0,$0)";
+                sql.ParseExpressionString();
+                Connect(chart.StartBlock, sql);
+                Connect(sql, chart.SecondaryBlock);
+                chart.Save();
+
+                for (int build = 0; build < 2; build++)
+                {
+                    _project.Build();
+                    _project.Save();
+                    var css = new LantalorSqlDataSet();
+                    css.ReadXml(Path.Combine(_project.ProjInfo.RuntimeDir, "Line12.css"));
+                    Assert.Equal(dataWorks.FindByOID(queryOID).RTID.HexValue, Assert.Single(css.Query).QueryRTID);
+                    Assert.False(name.RTID.IsEmpty);
+                    Assert.Equal(new[] { "::=RecipeName " + name.RTID.HexValue, "::=RecipeId " + id.RTID.HexValue },
+                                 css.Param.Select(p => p.ItemName + " " + p.ItemRTID));
+                }
             });
         }
 
