@@ -1251,8 +1251,9 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
                 break;
 
             case FlowchartPanel.Action.Open:
-                // Requires a selected chart in the explorer; with none, this throws
-                // NullReferenceException.
+                // With no chart selected in the explorer there is nothing to open.
+                if (_projectExplorer.SelectedFlowchart == null)
+                    break;
                 COID chartOID = _projectExplorer.SelectedFlowchart.OID;
                 OpenFlowView();
                 _flowView.OpenFlowchart(chartOID, ChartVisibility.Visible);
