@@ -1,13 +1,13 @@
 using System.Collections.Concurrent;
 using System.Data.Odbc;
 using System.Diagnostics;
-using LANTALOR.Net.DataAccessLayer;
+using LantalorDataTable;
 
 namespace LANTALOR.Tests
 {
     /// <summary>
-    /// The runtime side (parts 006, 007): a project's runtime files written by the IDE's own code
-    /// (CDataWorks.Build: the .map.xml; CSqlManager: the .css), the runtime stand-in playing the
+    /// The runtime side (parts 006, 007): a project's runtime files written by its build
+    /// (CProject.Build: the .cfg, the .map.xml and the .css), the runtime stand-in playing the
     /// running flowchart through its input, melriVik and the OPC server stand-in host with
     /// NSPlugin started as the programs they are. The databases are the ones
     /// stubs/databases/start.sh starts on 127.0.0.1.
@@ -23,8 +23,7 @@ namespace LANTALOR.Tests
 
         public RuntimeTests() : base("runtime-tests")
         {
-            _runtimeDir = Path.Combine(_root, "Runtime") + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(_runtimeDir);
+            _runtimeDir = Path.Combine(_root, "Plant", "Runtime") + Path.DirectorySeparatorChar;
         }
 
         public override void Dispose()
@@ -60,8 +59,8 @@ namespace LANTALOR.Tests
                                     $"INSERT INTO {table} VALUES (1, 'Bread', 180.5)", $"INSERT INTO {table} VALUES (2, 'Cake', 165)");
             try
             {
-                // A project from the empty template, loaded as CProject does.
-                CDataWorks dataWorks = _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+                _project = OpenNewProject(_root, "Plant");
+                CDataWorks dataWorks = _dataWorks = _project.DataWorks;
                 CDataItem busy = NewDataItem(_dataWorks, DataItemType.Flag, "Busy");
                 CDataItem rows = NewDataItem(_dataWorks, DataItemType.Number, "Rows");
                 CDataItem status = NewDataItem(_dataWorks, DataItemType.String, "Status");
@@ -148,9 +147,11 @@ namespace LANTALOR.Tests
             Assert.Equal("ok", host.Ask("write Number.Count 42"));
             Assert.Equal("ok", host.Ask("write Array.Temps 1.5,2,3"));
             Assert.Equal("ok", host.Ask("write Register.Speed 1500"));
+            Assert.Equal("ok", host.Ask("write String.Name Line 2"));
             Assert.Equal("42", runtime.Ask("get Count"));
             Assert.Equal("1.5,2,3", runtime.Ask("get Temps"));
             Assert.Equal("1500", runtime.Ask("get Speed"));
+            Assert.Equal("Line 2", runtime.Ask("get Name"));
 
             Assert.Equal("error 0xC0040006", host.Ask("write Number.Setpoint 9"));
             Assert.Equal("0", runtime.Ask("get Setpoint"));
@@ -163,14 +164,16 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
-        /// NSPlugin in UA mode: without the licence bit (System item 40, 0x100) values are zero and
-        /// writes are dropped; with the bit set through the runtime real values are published.
+        /// NSPlugin in UA mode: without the licence bit (System item 40, 0x100), which the runtime's
+        /// input cannot set, values are zero and writes are dropped; with the bit set in the
+        /// runtime's table real values are published.
         /// </summary>
         [Fact]
         public void NSPlugin_UaMode_KeepsTheLicenceGate()
         {
             StandIn runtime = StartOpcProject();
             runtime.Ask("set Count 5");
+            Assert.Equal("error: LicenseOptions is a read-only System item", runtime.Ask("set LicenseOptions 256"));
             StandIn host = StartHost(ua: true);
             Dictionary<string, (string value, string quality)> items = WaitForList(host, l => l["Number.Count"].quality == "OUT_OF_SERVICE");
             Assert.Equal("0", items["Number.Count"].value);
@@ -178,7 +181,8 @@ namespace LANTALOR.Tests
             Assert.Equal("5", runtime.Ask("get Count"));
             Assert.Equal("shut down", host.Ask("quit"));
 
-            Assert.Equal("ok", runtime.Ask("set LicenseOptions 256"));
+            using (RuntimeTable table = RuntimeTable.Open(Path.Combine(_root, "table")))
+                Assert.Equal(RuntimeTable.Ok, table.Write(DataItemType.System, 40, 0x100));
             host = StartHost(ua: true);
             items = WaitForList(host, l => l["Number.Count"].quality == "GOOD");
             Assert.Equal("5", items["Number.Count"].value);
@@ -198,7 +202,8 @@ namespace LANTALOR.Tests
         [Fact]
         public void MelriVik_OleDbConnectString_UnderMono_LeavesItRunning()
         {
-            CDataWorks dataWorks = _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+            _project = OpenNewProject(_root, "Plant");
+            CDataWorks dataWorks = _dataWorks = _project.DataWorks;
             CDataItem rows = NewDataItem(_dataWorks, DataItemType.Number, "Rows");
             NewDataItem(_dataWorks, DataItemType.Float, "Temperature");
             CDataItem query = dataWorks.CreateSqlDataItem(QueryOID(0));
@@ -226,17 +231,16 @@ namespace LANTALOR.Tests
             return new COID(ObjectType.DataItem, (byte)DataItemType.SqlQuery, (byte)DataItemType.SqlQuery, 0, 1, (ushort)(index + 1));
         }
 
-        /// <summary>The IDE's build of the data: runtime ids, Plant.map.xml, Plant.css; and the runtime's Plant.cfg.</summary>
+        /// <summary>The project built as Project > Build builds it: runtime ids, Plant.map.xml, Plant.css and Plant.cfg in its Runtime folder.</summary>
         private void Build()
         {
-            App.ProjInfo = new CProjInfo { Name = "Plant", ProjectDir = _root + Path.DirectorySeparatorChar, RuntimeDir = _runtimeDir, Settings = new CProjectSettings(0UL) };
-            _dataWorks.Build();
-            File.WriteAllText(_runtimeDir + "Plant.cfg", "[Configuration]\nProjectName=Plant\nMaxScan=50\n");
+            NoModalWindows(_project.Build);
         }
 
         private StandIn StartOpcProject()
         {
-            _dataWorks = LoadDataWorks(CopyEmptyProjectTemplate(_root), out _);
+            _project = OpenNewProject(_root, "Plant");
+            _dataWorks = _project.DataWorks;
             NewDataItem(_dataWorks, DataItemType.Flag, "Run");
             NewDataItem(_dataWorks, DataItemType.Number, "Count");
             NewDataItem(_dataWorks, DataItemType.Number, "Setpoint", readOnly: true);
