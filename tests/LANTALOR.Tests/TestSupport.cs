@@ -15,7 +15,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
-using LANTALOR.Net.DataAccessLayer;
 using LANTALOR.Net.FlowView;
 
 namespace LANTALOR.Tests
@@ -241,18 +240,6 @@ namespace LANTALOR.Tests
             string path = Path.Combine(directory, "Plant.lantalor");
             File.Copy(Path.Combine(App.SupportDir, "EmptyProject.xml"), path);
             return path;
-        }
-
-        /// <summary>A project's data loaded through the DAL and the data-items manager, as CProject.Open loads them.</summary>
-        public static CDataWorks LoadDataWorks(string path, out DAL dal)
-        {
-            dal = new DAL(path);
-            Assert.NotNull(dal.Load());
-            // As CProject.Open does before it creates the data-items manager.
-            dal.LantalorDS.AcceptChanges();
-            var dataWorks = new CDataWorks(dal);
-            dataWorks.Load();
-            return dataWorks;
         }
 
         /// <summary>A new data item of the type with the tag name (and initial value, read-only flag), added to the project's data.</summary>
