@@ -1829,6 +1829,7 @@ private void ProjectMenu_XRef(object sender, EventArgs e)
         dlg.StartPosition = FormStartPosition.CenterParent;
         dlg.ShowDialog();
     }
+    _projectMessagesControl.ReloadXRefGrid();
 }
 
 private void	ProjectMenu_Settings(object sender, EventArgs e)

@@ -1332,11 +1332,13 @@ namespace LANTALOR.Net.Project
                 if (fc == null || (fc.Simulation && !includeSimulation) || (fc.Unused && !includeUnused))
                     continue;
 
-                // Each flowchart is loaded only for XRef generation and unloaded afterwards to
-                // limit memory use.
+                // A flowchart not loaded yet is loaded only for XRef generation and unloaded
+                // afterwards to limit memory use; one open in FlowView stays loaded.
+                bool loaded = fc.IsLoaded;
                 fc.Load();
                 fc.GenerateXRef();
-                fc.Unload();
+                if (!loaded)
+                    fc.Unload();
             }
 
             DataLogManager.GenerateXRef();
