@@ -122,7 +122,7 @@ namespace DALSALIA
                     CDataLogSet logSet = _project.DataLogManager.FindByOID(docOID);
                     return logSet != null ? logSet.Description : "Data log set 0x" + docOID.HexValue;
                 default:
-                    return docOID.HexValue == "1" ? "I/O Map" : "0x" + docOID.HexValue;
+                    return docOID.RawValue == 1 ? "I/O Map" : "0x" + docOID.HexValue;
             }
         }
 
