@@ -1871,7 +1871,7 @@ private void ProjectMenu_EFBOptions(object sender, EventArgs e)
             case DialogResult.Cancel:   return;
             // The same list given to the dialog is handed back on OK, so the dialog's choices must
             // be made on these items. Results other than OK or Cancel do nothing.
-            case DialogResult.OK:       Project.UpdateExtendedFunctionEnables(efbList); break;
+            case DialogResult.OK:       Project.UpdateExtendedFunctionEnables(efbList); Project.Save(); break;
         }   //  switch
     }   //  using
 }   //  ProjectMenu_EFBOptions
