@@ -15,7 +15,7 @@ namespace DALSALIA
     /// </summary>
     public class DataLogPanel : InfoPanelBase
     {
-        public enum Action { AddLogSet, DeleteLogSet }
+        public enum Action { AddLogSet, DeleteLogSet, RenameLogSet }
 
         public delegate void ActionHandler(Action action);
         public event ActionHandler Action_Event;
@@ -84,7 +84,7 @@ namespace DALSALIA
             Button btnDown = new Button { Text = "Down", Location = new Point(486, 218), Size = new Size(64, 26) };
             _gbSet.Controls.AddRange(new Control[] { lblItems, _lbItems, _cbNewItem, btnAddItem, btnRemove, btnUp, btnDown });
 
-            _tbDescription.TextChanged += (s, e) => Edit(() => _logSet.Description = _tbDescription.Text);
+            _tbDescription.TextChanged += (s, e) => Edit(() => { _logSet.Description = _tbDescription.Text; Action_Event?.Invoke(Action.RenameLogSet); });
             _checkEnabled.CheckedChanged += (s, e) => Edit(() => _logSet.Enabled = _checkEnabled.Checked);
             _checkHeader.CheckedChanged += (s, e) => Edit(() => _logSet.WriteHeader = _checkHeader.Checked);
             _tbFilename.TextChanged += (s, e) => Edit(() => _logSet.Filename = _tbFilename.Text);
@@ -139,6 +139,9 @@ namespace DALSALIA
         {
             _logSet = logSet;
             _filling = true;
+            // The items of a set no longer shown (a deleted one's rows are gone) leave the list
+            // before it is repainted.
+            _lbItems.Items.Clear();
             _gbSet.Enabled = _btnDeleteSet.Enabled = logSet != null;
             if (logSet != null)
             {

@@ -1327,6 +1327,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
                 break;
 
             case DataLogPanel.Action.DeleteLogSet:
+            case DataLogPanel.Action.RenameLogSet:
                 _projectExplorer.DataLogTree_Fill();
                 break;
         }

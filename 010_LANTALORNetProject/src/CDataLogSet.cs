@@ -304,7 +304,7 @@ namespace LANTALOR.Net.Project
             // Default names follow the set's index, so set 3 gets the name "DataLogSet3".
             _description = string.Format("DataLogSet{0}", OID.Index);
             _filename = "";
-            _delimiter = "',";
+            _delimiter = ",";
             Type = DataLogType.NewFileOnTrigger;
             Interval = 0;
         }
