@@ -847,9 +847,15 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
     //---------------------------------------------------------------------------
     private bool    CloseProject()
 	{
-		// Returns false only when the user cancels the save prompt, and nothing has been unloaded
+		// Returns false only when the user cancels a save prompt, and nothing has been unloaded
 		// by then. Returns true with no project.
 		if (Project == null) return true;
+
+        // Open FlowView charts are closed before the project's save prompt, so that a new chart
+        // discarded there leaves the project before it is saved.
+        bool        cancelled = false;
+        _iFlowView?.CloseAllCharts(out cancelled);
+        if (cancelled) return false;
 
         int         saveAnswer;
 
