@@ -1851,8 +1851,9 @@ private void	ProjectMenu_Settings(object sender, EventArgs e)
         dlg.StartPosition = FormStartPosition.CenterParent;
         if (dlg.ShowDialog() == DialogResult.OK)
         {
-            // The data item tree is reconfigured only after OK.
+            // The data item tree and the project panel are updated only after OK.
             _projectExplorer.DataItemTree_Configure(Project.Settings);
+            ucProjectPanel.UpdateForm("");
         }
     }   //  using
 }   //  ProjectMenu_Settings
