@@ -713,6 +713,9 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
 			// If the user cancels the save prompt, the open is abandoned and the current project
 			// stays loaded.
 			if (!CloseProject()) return false;
+			// Until another project opens, the project area is hidden and the plain title shown.
+			splitContainerMessage.Hide();
+			Text = LANTALOR.Net.Utilities.Resources.Project_Resources.ProjectCenter_Title;
 		}
 
         //	Check for the case where the file name passed in is the project INI file instead of the project database file.
@@ -819,6 +822,9 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
             string updateFile = Project.ProjInfo.ProjectDir + "LANTALOR10Upgrade.log";
             if (File.Exists(updateFile))
                 _projectMessagesControl.FillAndDisplayUpdateLog(updateFile);
+            // The log is shown at the first open only.
+            Project.Settings.ClearFlag(eProjFlags.JustUpgraded);
+            Project.Save();
         }
 
         // Each open creates a new CProject, so this handler is attached once to each project
