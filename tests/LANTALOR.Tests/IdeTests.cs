@@ -367,6 +367,55 @@ namespace LANTALOR.Tests
             });
         }
 
+        [Fact]
+        public void CrossReference_RegeneratedWhileAChartIsOpen_ReloadsTheGrid_AndGoToOpensThatChart()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Regen");
+                CDataItem level = NewDataItem(pc.DataWorks, DataItemType.Number, "Level");
+                // A new chart, open in FlowView, with a block that writes the item, saved.
+                Click(pc, "menuFileNewFlowchart");
+                CFlowchart chart = (CFlowchart) pc.FlowWorks.FCContainer.FCList.Last();
+                Connect(chart.StartBlock, AddBlock(chart, BlockType.Calc, 1, 0, "$" + level.OID.HexValue + " = 1"));
+                chart.Save();
+
+                AnswerNext<DALSALIA.Dialogs.DlgXRef>(dlg =>
+                {
+                    PressButton(dlg, "Regenerate");
+                    PressButton(dlg, "Close");
+                });
+                Click(pc, "menuProjectXRef");
+                DataGridView grid = Field<ProjectMessages>(pc, "_projectMessagesControl").XRefControl.Controls.OfType<DataGridView>().Single();
+                Assert.NotEmpty(grid.Rows);
+
+                // Go To: a double-click on the reference brings the open chart forward.
+                grid.GetType().GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                Application.DoEvents();
+                Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Visible && f.Text == chart.Name);
+            });
+        }
+
+        [Fact]
+        public void NewChart_DiscardedWhenTheProjectCloses_LeavesTheProject()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Discard");
+                // File > New > Standard Chart, then File > Close: No to the chart, Yes to the project.
+                Click(pc, "menuFileNewFlowchart");
+                string dropped = pc.FlowWorks.FCContainer.FCList.Last().Name;
+                AnswerNextMessageBox("No");
+                AnswerNextMessageBox("Yes");
+                Click(pc, "menuFileClose");
+                Assert.Null(pc.Project);
+
+                OpenRecent(pc, "Discard.lantalor");
+                Assert.Null(pc.FlowWorks.FindFlowchart(dropped));
+            });
+        }
+
         #endregion
 
         #region Helpers
