@@ -713,6 +713,9 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
 			// If the user cancels the save prompt, the open is abandoned and the current project
 			// stays loaded.
 			if (!CloseProject()) return false;
+			// Until another project opens, the project area is hidden and the plain title shown.
+			splitContainerMessage.Hide();
+			Text = LANTALOR.Net.Utilities.Resources.Project_Resources.ProjectCenter_Title;
 		}
 
         //	Check for the case where the file name passed in is the project INI file instead of the project database file.
@@ -819,6 +822,9 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
             string updateFile = Project.ProjInfo.ProjectDir + "LANTALOR10Upgrade.log";
             if (File.Exists(updateFile))
                 _projectMessagesControl.FillAndDisplayUpdateLog(updateFile);
+            // The log is shown at the first open only.
+            Project.Settings.ClearFlag(eProjFlags.JustUpgraded);
+            Project.Save();
         }
 
         // Each open creates a new CProject, so this handler is attached once to each project
@@ -847,9 +853,15 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
     //---------------------------------------------------------------------------
     private bool    CloseProject()
 	{
-		// Returns false only when the user cancels the save prompt, and nothing has been unloaded
+		// Returns false only when the user cancels a save prompt, and nothing has been unloaded
 		// by then. Returns true with no project.
 		if (Project == null) return true;
+
+        // Open FlowView charts are closed before the project's save prompt, so that a new chart
+        // discarded there leaves the project before it is saved.
+        bool        cancelled = false;
+        _iFlowView?.CloseAllCharts(out cancelled);
+        if (cancelled) return false;
 
         int         saveAnswer;
 
@@ -1329,6 +1341,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
                 break;
 
             case DataLogPanel.Action.DeleteLogSet:
+            case DataLogPanel.Action.RenameLogSet:
                 _projectExplorer.DataLogTree_Fill();
                 break;
         }
@@ -1834,6 +1847,7 @@ private void ProjectMenu_XRef(object sender, EventArgs e)
         dlg.StartPosition = FormStartPosition.CenterParent;
         dlg.ShowDialog();
     }
+    _projectMessagesControl.ReloadXRefGrid();
 }
 
 private void	ProjectMenu_Settings(object sender, EventArgs e)
@@ -1848,8 +1862,9 @@ private void	ProjectMenu_Settings(object sender, EventArgs e)
         dlg.StartPosition = FormStartPosition.CenterParent;
         if (dlg.ShowDialog() == DialogResult.OK)
         {
-            // The data item tree is reconfigured only after OK.
+            // The data item tree and the project panel are updated only after OK.
             _projectExplorer.DataItemTree_Configure(Project.Settings);
+            ucProjectPanel.UpdateForm("");
         }
     }   //  using
 }   //  ProjectMenu_Settings
@@ -1875,7 +1890,7 @@ private void ProjectMenu_EFBOptions(object sender, EventArgs e)
             case DialogResult.Cancel:   return;
             // The same list given to the dialog is handed back on OK, so the dialog's choices must
             // be made on these items. Results other than OK or Cancel do nothing.
-            case DialogResult.OK:       Project.UpdateExtendedFunctionEnables(efbList); break;
+            case DialogResult.OK:       Project.UpdateExtendedFunctionEnables(efbList); Project.Save(); break;
         }   //  switch
     }   //  using
 }   //  ProjectMenu_EFBOptions
