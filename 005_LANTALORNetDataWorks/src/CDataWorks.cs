@@ -161,10 +161,13 @@ namespace LANTALOR.Net.DataWorks
             return DataItemList.Find(o => Kind(o) == diType && o.DisplayOrder == order);
         }
 
-        /// <summary>Items of a kind; for locals and params a chart ID other than -1 keeps that chart's only.</summary>
+        /// <summary>
+        /// The global items of a kind; with a chart ID other than -1 also that chart's locals and
+        /// params whose type is that kind.
+        /// </summary>
         public List<CDataItem> FindAll(DataItemType diType, int chartID = -1)
         {
-            return DataItemList.FindAll(o => Kind(o) == diType && (chartID == -1 || o.OID.ChartID == chartID));
+            return DataItemList.FindAll(o => o.IsLocalOrParam() ? chartID != -1 && o.OID.ChartID == chartID && o.RootType == diType : Kind(o) == diType);
         }
 
         public void FindStructInstance(COID oid)
