@@ -252,8 +252,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 			{
 				case Keys.Escape:
 					{
-						this.LookupDoneEvent?.Invoke(this, null);
-
+						// Escape closes the popup as a click elsewhere does: nothing is picked.
 						this.SelectedItem = null;
 						this.Close();
 					}

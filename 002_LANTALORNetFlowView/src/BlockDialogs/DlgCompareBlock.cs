@@ -293,6 +293,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 return;
 
             Operand1 = itemRef;
+            // Escape in the entry clears the item.
+            if (Operand1 == null)
+                return;
 
             // Can now compare anything against a struct
             if (Operand1.IsStruct & Operand1.FieldType == FieldType.None)
@@ -471,6 +474,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 return;
 
             Operand2 = itemRef;
+            if (Operand2 == null)
+                return;
             lblArrayType2.Text = Operand2.IsArrayEx ? $"{Operand2.RootType}" : "";
             lblArrayType2.Visible = Operand2.IsArrayEx;
         }
