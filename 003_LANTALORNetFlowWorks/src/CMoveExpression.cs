@@ -561,11 +561,6 @@ namespace LANTALOR.Net.FlowWorks
         //
         public Boolean ValidateOneToOneMove(ValidateMode mode)
             {
-            // Conversions
-            if (!ValidateMoveRule(mode,
-                                  MoveType.OneToOne))
-                return false;
-            
             // Source
             if (FromStartOperand == null)
                 {
@@ -581,6 +576,11 @@ namespace LANTALOR.Net.FlowWorks
                 AddValidationError(mode, lErrMsg, Severity.Error);
                 return false;
                 }
+
+            // Conversions
+            if (!ValidateMoveRule(mode,
+                                  MoveType.OneToOne))
+                return false;
 
             // Sanity check
             if (FromEndOperand != null || ToEndOperand != null)
