@@ -150,7 +150,7 @@ namespace LANTALOR.Net.FlowWorks
 				string csMsg = String.Format(FlowWorks_Resources.WARNING_BLOCK_EXPRESSION_EMPTY, Block.Type);
 				return AddValidationError(mode, csMsg, Severity.Error);
 			}
-			if (DIPortRef.Validate(mode, CFCCompiler.Context, ToolType.FlowView, CItemRef.Validation.Standard) == false)
+			if (DIPortRef.Validate(mode, Block.Context, ToolType.FlowView, CItemRef.Validation.None) == false)
 			{
 				App.DebugAssert(false);
 				return false;
@@ -170,12 +170,12 @@ namespace LANTALOR.Net.FlowWorks
 			{
 				if (DIDataRef.RootType == DataItemType.String) // string[]
 				{
-					if (DIDataRef.Validate(mode, CFCCompiler.Context, ToolType.FlowView, CItemRef.Validation.ArrayMustHaveIndex) == false)
+					if (DIDataRef.Validate(mode, Block.Context, ToolType.FlowView, CItemRef.Validation.ArrayMustHaveIndex) == false)
 						return AddValidationError(mode, FlowWorks_Resources.ComBlock_StringArrayMissingIndex, Severity.Warning);
 				}
 				else  // byte[] or int/flag/float[]
 				{
-					if (DIDataRef.Validate(mode, CFCCompiler.Context, ToolType.FlowView, CItemRef.Validation.ArrayCannotHaveIndex) == false)
+					if (DIDataRef.Validate(mode, Block.Context, ToolType.FlowView, CItemRef.Validation.ArrayCannotHaveIndex) == false)
 						return AddValidationError(mode, FlowWorks_Resources.ComBlock_ByteArrayHasIndex, Severity.Warning);;
 				}
 			}
