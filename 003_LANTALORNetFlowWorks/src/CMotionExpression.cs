@@ -145,18 +145,18 @@ namespace LANTALOR.Net.FlowWorks
 				paramTypes.Add(type);
 			for (int index = 0; index < ParamCount; index++)
 			{
+				if (Params[index] == null || Params[index].IsEmpty)
+				{
+					string error = string.Format(FlowWorks_Resources.ERROR_MOTION_ParamMissing, index + 1);
+					AddValidationError(mode, error, Severity.Error);
+					return false;
+				}
+
 				// Index 0 is passed as the first item because it holds the return value when
 				// HasReturnValue is set.
 				if (!ParameterMatchesType(paramTypes[index], Params[index], index == 0))
 				{
 					string error = string.Format(FlowWorks_Resources.ERROR_MOTION_InvalidParamType, index + 1);
-					AddValidationError(mode, error, Severity.Error);
-					return false;
-				}
-
-				if (Params[index] == null || Params[index].IsEmpty)
-				{
-					string error = string.Format(FlowWorks_Resources.ERROR_MOTION_ParamMissing, index + 1);
 					AddValidationError(mode, error, Severity.Error);
 					return false;
 				}
