@@ -400,6 +400,22 @@ namespace LANTALOR.Net.FlowView
 			_host.Enabled = false;
 			_host.Enabled = true;
 			_host.EditBlock(oldBlock, initialTab);
+			// A destination the Properties tab set or blanked: the old connector is deleted, and a
+			// new destination is routed as a drawn connection is.
+			for (int iLoop = 0; iLoop < oldBlock.Connections.Count; iLoop++)
+			{
+				Connection		conn		= oldBlock.Connections[iLoop];
+				CBlockBase		dest		= conn.DestBlock;
+				if (dest == theBlock.Connections[iLoop].DestBlock)
+					continue;
+				int				conID		= CCP_FindConnectorID(oldBlock.Address, conn.SourceAnchor);
+				if (conID != -1)
+					_fceConnectors.DeleteConnector(_cells, conID);
+				oldBlock.UpdateConnection(conn.Type, null);
+				if (dest != null)
+					IPL_AutoRoute(new FlowChartPoint(GetConnectorStartAddress(oldBlock, conn), conn.SourceAnchor),
+						new FlowChartPoint(dest.Address, Utilities.Anchor.BlockTop), true, false, true, false);
+			}
 			_host.ReDrawBlock(oldBlock);
 			_recorder.ReStart();
 
@@ -422,12 +438,14 @@ namespace LANTALOR.Net.FlowView
 			else
 			{
 				// The live block now holds the edited state and theBlock the copy taken before the
-				// dialog. A connection that had a destination before the edit and has none after
-				// it lost its connector, so a delete step is recorded from the connector snapshot
-				// taken before the dialog opened.
+				// dialog. A connection that had a destination before the edit and has none or
+				// another after it lost its connector, so a delete step is recorded from the
+				// connector snapshot taken before the dialog opened; the connector routed to a new
+				// destination is recorded as created.
 				for (int Loop = 0; Loop < theBlock.Connections.Count; Loop++)
 				{
-					if (oldBlock.Connections[Loop].DestAnchor == Utilities.Anchor.None && theBlock.Connections[Loop].DestAnchor != Utilities.Anchor.None)
+					bool		newDest			= oldBlock.Connections[Loop].DestBlock != theBlock.Connections[Loop].DestBlock;
+					if ((oldBlock.Connections[Loop].DestAnchor == Utilities.Anchor.None || newDest) && theBlock.Connections[Loop].DestAnchor != Utilities.Anchor.None)
 					{
 						BlockAddress	curAddr		= GetConnectorStartAddress(theBlock,theBlock.Connections[Loop]);
 						SegmentPoint	sPt			= new SegmentPoint(true, false, theBlock.Connections[Loop].SourceAnchor, curAddr);
@@ -435,6 +453,8 @@ namespace LANTALOR.Net.FlowView
 						App.DebugAssert(ID != -1, String.Empty);
 						_recorder.RecordConnectorStep(RecorderStepActions.Delete, fceConnectors, ID);
 					}				
+					if (newDest && oldBlock.Connections[Loop].DestAnchor != Utilities.Anchor.None)
+						_recorder.RecordConnectorStep(RecorderStepActions.Create, CCP_FindConnectorID(oldBlock.Address, oldBlock.Connections[Loop].SourceAnchor), false);
 				}			
 				// Connection steps are recorded before the block step, both from the pre-edit
 				// copy.
