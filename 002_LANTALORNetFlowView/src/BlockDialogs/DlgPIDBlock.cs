@@ -686,19 +686,24 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		}
 
 		/// <summary>
-		/// Validates the working expression and, only when it passes, hands it to the block and
-		/// closes with OK.
+		/// Validates the working expression and, when it passes or its warning is answered Yes,
+		/// hands it to the block and closes with OK.
 		/// </summary>
 		private void BtnOK_Click(object sender, EventArgs e)
 		{
-			// On failure the dialog stays open with all edits intact. The message shown is the
+			// On an error the dialog stays open with all edits intact. The message shown is the
 			// next one dequeued from the block's ErrorQueue.
 			if (!_expression.Validate(ValidateMode.Verify))
 			{
 				ShowValidationMessage f;
 				f = new ShowValidationMessage(k.BlockTitle[_block.Type], _block.ErrorQueue.Dequeue());
-				f.ShowDialog();
-				return;
+				// A warning asks whether to save: Yes saves, Cancel closes without saving, No
+				// stays in the dialog.
+				DialogResult answer = f.ShowDialog();
+				if (answer == DialogResult.Cancel)
+					BtnCancel_Click(sender, e);
+				if (answer != DialogResult.Yes)
+					return;
 			}
 
 			String blockExpressionString = _expression.GetExpressionString();
