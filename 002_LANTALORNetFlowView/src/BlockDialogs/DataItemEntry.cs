@@ -389,7 +389,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 _editMenuStringIndex.Visible = true;
             }
 
-            if (ShowField && CDataItem.IsStruct(dataItem.RootType))
+            if (ShowField && dataItem.IsStruct())
             {
                 // This equals the offset of the '.' appended next.
                 _structFieldStart = displayText.Length;

@@ -434,6 +434,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         // programmatically. Otherwise they would clear the operands being loaded.
         _isInitializing = true;
 
+        // The label shows the stored move type.
+        SetMoveType(_expression.MoveType);
         FromTypeComboFill();
 
         _fromComboType = GetComboType(_expression.FromStartOperand);
@@ -463,9 +465,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
     private DataItemType GetComboType(CItemRef operandRef)
     {
       // Read-only arrays and variables are listed under their root type, since the combos have no
-      // read-only entries.
+      // read-only entries; a timer is listed under its kind, Timer.
       if (operandRef.BaseType == DataItemType.ArrayParam ||
-          operandRef.BaseType == DataItemType.Param)
+          operandRef.BaseType == DataItemType.Param ||
+          operandRef.BaseType == DataItemType.Struct)
         return operandRef.RootType;
       else
         return operandRef.BaseType;
