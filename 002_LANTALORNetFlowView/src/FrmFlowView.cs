@@ -396,7 +396,9 @@ namespace LANTALOR.Net.FlowView
             using (Form dialog = CreateBlockDialog(block, tab))
             {
                 FocusDialog = dialog;
-                dialog.ShowDialog(this);
+                // The dialogs store the new text; the block is parsed from it as a pasted block is.
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    block.ParseExpressionString();
                 FocusDialog = null;
             }
         }
