@@ -145,6 +145,73 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void DataItemLookup_OfABlockDialog_OffersTheProjectsGlobalItems()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
+                CBlockBase compare = NewBlock(chart, BlockType.Compare, 1, "");
+                using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
+                {
+                    Choose(Field<ComboBox>(dialog, "TypeCombo1"), "Number");
+                    Invoke(Field<DataItemEntry>(dialog, "ItemEntry1"), "BrowseButton_Click", null, EventArgs.Empty);
+                    DataItemLookup lookup = Application.OpenForms.OfType<DataItemLookup>().Single();
+                    Assert.Contains(Field<ListView>(lookup, "_dataItemListView").Items.Cast<ListViewItem>(), item => item.Tag == count);
+                    PressButton(dialog, "Cancel");
+                }
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void MoveDialog_WithOnlyASource_RefusesOkWithItsMessage()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
+                CBlockBase move = NewBlock(chart, BlockType.Move, 1, "");
+                string before = move.ExpressionString;
+                using (Form dialog = OpenDialog(move, EditDialogTab.expression))
+                {
+                    ComboBox fromType = Field<ComboBox>(dialog, "_fromTypeCombo");
+                    Invoke(dialog, "FromTypeCombo_DropDown", fromType, EventArgs.Empty);
+                    Choose(fromType, "Number");
+                    Field<DataItemEntry>(dialog, "_fromStartItemEntry").DataItemLookup_Callback(null, count);
+                    PressButton(dialog, "OK");
+                    Assert.True(dialog.Visible);
+                }
+                Assert.Equal(before, move.ExpressionString);
+            });
+            Assert.Single(messages);
+            Assert.Contains(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.ERROR_MOVE_MissingDestination, messages[0]);
+        }
+
+        [Fact]
+        public void ComDialog_ReadFromAPortIntoAString_IsKeptOnOk()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem port = NewDataItem(_project.DataWorks, DataItemType.Comm, "Port1");
+                CDataItem reply = NewDataItem(_project.DataWorks, DataItemType.String, "Reply");
+                CBlockBase com = NewBlock(chart, BlockType.COM, 1, "");
+                using (Form dialog = OpenDialog(com, EditDialogTab.expression))
+                {
+                    Field<DataItemEntry>(dialog, "PortDataEntry").DataItemLookup_Callback(null, port);
+                    Field<DataItemEntry>(dialog, "DI_DataEntry").DataItemLookup_Callback(null, reply);
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                var expression = (CComExpression)com.Expression;
+                Assert.Same(port, expression.DIPortRef.DataItem);
+                Assert.Same(reply, expression.DIDataRef.DataItem);
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Constant entry

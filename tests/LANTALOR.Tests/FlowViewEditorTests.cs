@@ -3,6 +3,7 @@ using System.Threading;
 using System.Windows.Forms;
 using LANTALOR.Net.FlowView;
 using LANTALOR.Net.FlowView.BlockDialogs;
+using LANTALOR.Net.FlowView.BlockDialogs.Common_Controls;
 
 namespace LANTALOR.Tests
 {
@@ -339,6 +340,66 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void DestinationSetOnThePropertiesTab_IsDrawnAsAConnection_AndBlankingItRemovesIt()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Wait, 1, 1);
+                Drop(fce, BlockType.Wait, 4, 2);
+                CBlockBase wait = fce.Cells[1, 1].Block, next = fce.Cells[4, 2].Block;
+                Connection outConnection = wait.Connections.OutConnection;
+
+                EditDestination(fce, next.Number.ToString());
+                Assert.Same(next, outConnection.DestBlock);
+                Assert.Equal(Anchor.BlockTop, outConnection.DestAnchor);
+                FCEConnector connector = fce.FCEConnectors.Values.Single(c => c.StartCellAddress == new BlockAddress(1, 1));
+                Assert.Equal(new BlockAddress(4, 2), connector.EndCellAddress);
+                Assert.True(connector.Validate());
+
+                EditDestination(fce, "");
+                Assert.Null(outConnection.DestBlock);
+                Assert.Equal(Anchor.None, outConnection.DestAnchor);
+                Assert.DoesNotContain(fce.FCEConnectors.Values, c => c.StartCellAddress == new BlockAddress(1, 1));
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void SqlBlockConfiguredInItsDialog_TheProjectBuilds()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.SQL, 1, 1);
+                CDataItem busy = NewDataItem(_project.DataWorks, DataItemType.Flag, "Busy");
+                CDataItem result = NewDataItem(_project.DataWorks, DataItemType.Number, "Result");
+                CDataItem reply = NewDataItem(_project.DataWorks, DataItemType.String, "Reply");
+                AnswerNext<DlgSQLBlock>(dialog =>
+                {
+                    Field<DataItemEntry>(dialog, "diEntryInProcessFlag").DataItemLookup_Callback(null, busy);
+                    Field<DataItemEntry>(dialog, "diEntryResultNumber").DataItemLookup_Callback(null, result);
+                    Field<DataItemEntry>(dialog, "diEntryResultString").DataItemLookup_Callback(null, reply);
+                    // OK asks whether to save a query without a database: a timer of its own
+                    // answers Yes.
+                    using (var yes = new System.Windows.Forms.Timer { Interval = 100 })
+                    {
+                        yes.Tick += (s, e) => Application.OpenForms.OfType<ShowValidationMessage>().ToList().ForEach(w => { yes.Stop(); PressButton(w, "Yes"); });
+                        yes.Start();
+                        PressButton(dialog, "OK");
+                    }
+                });
+                Select(fce, 1, 1);
+                Invoke(fce, "Block_Edit", EditDialogTab.expression);
+
+                // As Project > Build does: the changed charts are saved, then the project built.
+                _flowView.SaveModifiedCharts();
+                _project.Build();
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Helpers
@@ -405,6 +466,21 @@ namespace LANTALOR.Tests
         {
             Click(fce, fromRow, fromCol, 150, 250);
             Click(fce, toRow, toCol, 150, 50);
+        }
+
+        /// <summary>Types the destination into the Properties tab of the Wait block at B1 and presses OK.</summary>
+        private static void EditDestination(FrmFlowChartEditor fce, string destination)
+        {
+            AnswerNext<DlgWaitBlock>(dialog =>
+            {
+                PropertiesControl properties = AllControls(dialog).OfType<PropertiesControl>().Single();
+                TextBox box = Field<TextBox>(properties, "textYesBlockNumber");
+                box.Text = destination;
+                Invoke(properties, "DestinationBlockNumber_Leave", box, EventArgs.Empty);
+                PressButton(dialog, "OK");
+            });
+            Select(fce, 1, 1);
+            Invoke(fce, "Block_Edit", EditDialogTab.properties);
         }
 
         private static void Select(FrmFlowChartEditor fce, int row, int col)
