@@ -566,11 +566,6 @@ namespace LANTALOR.Net.FlowWorks
         //
         public Boolean ValidateOneToOneMove(ValidateMode mode)
             {
-            // Conversions
-            if (!ValidateMoveRule(mode,
-                                  MoveType.OneToOne))
-                return false;
-            
             // Source
             if (FromStartOperand == null)
                 {
@@ -586,6 +581,11 @@ namespace LANTALOR.Net.FlowWorks
                 AddValidationError(mode, lErrMsg, Severity.Error);
                 return false;
                 }
+
+            // Conversions
+            if (!ValidateMoveRule(mode,
+                                  MoveType.OneToOne))
+                return false;
 
             // Sanity check
             if (FromEndOperand != null || ToEndOperand != null)
