@@ -58,6 +58,10 @@ namespace LANTALOR.Net.FlowWorks
       COID querOID = CSqlExpression.CreateSqlQueryOID(block.Flowchart.OID.ChartID, block.OID.Index);
 
       _queryDI = (dw.FindByOID(querOID) ?? dw.CreateSqlDataItem(querOID));
+
+      // A new block's empty text is parsed now, so its tags read as empty until its dialog sets them.
+      if (block.ExpressionString == "")
+        ParseIntoExpression("");
     }
 
     public CSqlExpression(CExpressionBase expression)
@@ -92,11 +96,11 @@ namespace LANTALOR.Net.FlowWorks
       Debug.Assert(_queryDI != null);
 
       // An empty string is replaced in the block by a default with the query id and zeros for the
-      // five tags, and nothing else is parsed.
+      // five tags, which is then parsed like any other text, so the tags read as empty.
       if( csExpression=="" )
       {
         Block.ExpressionString = "SQL($"+queryOID.HexValue+",0,0,0,0,0)";
-        return true;
+        csExpression = Block.ExpressionString;
       }
 
       List<string> list = CExpressionBase.SplitExpressionString(csExpression);

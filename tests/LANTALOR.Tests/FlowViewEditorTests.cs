@@ -438,12 +438,15 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
-        public void SqlBlockConfiguredInItsDialog_TheProjectBuilds()
+        public void SqlBlock_NewAndConfiguredInItsDialog_TheProjectBuilds()
         {
             List<string> messages = RunUI(() =>
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.SQL, 1, 1);
+                // As Project > Build does: the changed charts are saved, then the project built.
+                _flowView.SaveModifiedCharts();
+                _project.Build();
                 CDataItem busy = NewDataItem(_project.DataWorks, DataItemType.Flag, "Busy");
                 CDataItem result = NewDataItem(_project.DataWorks, DataItemType.Number, "Result");
                 CDataItem reply = NewDataItem(_project.DataWorks, DataItemType.String, "Reply");
@@ -463,8 +466,6 @@ namespace LANTALOR.Tests
                 });
                 Select(fce, 1, 1);
                 Invoke(fce, "Block_Edit", EditDialogTab.expression);
-
-                // As Project > Build does: the changed charts are saved, then the project built.
                 _flowView.SaveModifiedCharts();
                 _project.Build();
             });
