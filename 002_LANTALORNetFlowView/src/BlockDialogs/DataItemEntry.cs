@@ -521,10 +521,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             switch (e.KeyCode)
             {
                 case Keys.Escape:
-                    // Only the reference is cleared; the text stays, so the next Return or Leave
-                    // parses it again.
+                    // Only the reference is cleared, and no change is reported (the dialogs take
+                    // an item, not none); the text stays, so the next Return or Leave parses it
+                    // again and reports it.
                     ItemRef = null;
-                    ItemChanged_Event?.Invoke(this, ItemRef);
                     return;
 
                 case Keys.Return:
