@@ -424,8 +424,9 @@ namespace LANTALOR.Net.FlowWorks
         public void MoveDown(CFlowchartBase fc1)
         {
             if (fc1.Kind != FCKind.Standard) return;
-            // The last position equals the number of used, non-simulation flowcharts minus one.
-            if (fc1.Order == GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, false).Count - 1)
+            // The last position equals the number of used flowcharts minus one; simulation charts
+            // keep their place in the order.
+            if (fc1.Order == GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, true).Count - 1)
                 return;
 
             // As in MoveUp, the chart just below is the used flowchart of the next order.
@@ -442,14 +443,14 @@ namespace LANTALOR.Net.FlowWorks
             if (fc.Kind != FCKind.Standard)
                 return;
 
-            // The last position is the number of used, non-simulation flowcharts minus one.
-            if (newOrder < 0 || newOrder >= GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, false).Count)
+            // The last position is the number of used flowcharts minus one, as in MoveDown.
+            if (newOrder < 0 || newOrder >= GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, true).Count)
                 return;
 
             // The list is indexed by position, which assumes that the Order values run without
             // gaps from 0. For example, moving the chart at 4 to 1 raises the orders at 1, 2 and 3
             // to 2, 3 and 4.
-            List<CFlowchartBase> fcList = GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, false);
+            List<CFlowchartBase> fcList = GetSortedList(FCKind.Standard, FCSortOrder.ByOrder, true);
 
             if (newOrder < fc.Order)
             {

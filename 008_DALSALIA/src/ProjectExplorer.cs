@@ -292,7 +292,7 @@ namespace DALSALIA
             SelectedFlowchart = e.Node.Tag as CFlowchartBase;
             if (SelectedFlowchart == null) return;
 
-            int lastOrder = _flowWorks.FCContainer.FCList.Count(fc => fc.Kind == FCKind.Standard && !fc.Unused && !fc.Simulation) - 1;
+            int lastOrder = _flowWorks.FCContainer.FCList.Count(fc => fc.Kind == FCKind.Standard && !fc.Unused) - 1;
             bool ordered = SelectedFlowchart.Kind == FCKind.Standard && !SelectedFlowchart.Unused && !SelectedFlowchart.Simulation;
             FCEnablements = new FlowchartEnablements
             {

@@ -430,6 +430,28 @@ namespace LANTALOR.Tests
             });
         }
 
+        [Fact]
+        public void ChartOrder_WithASimulationChart_StaysDistinct_AndMovesPastIt()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line15");
+                CFlowWorks flowWorks = _project.FlowWorks;
+                CFlowchart first = flowWorks.NewChart(FCKind.Standard, "");
+                CFlowchart simulated = flowWorks.NewChart(FCKind.Standard, "");
+                CFlowchart third = flowWorks.NewChart(FCKind.Standard, "");
+                flowWorks.FCContainer.ChangeSimulationState(simulated, true);
+
+                flowWorks.ChangeOrder(first, 1);
+                Assert.Equal((0, 1, 2), (simulated.Order, first.Order, third.Order));
+                flowWorks.MoveChartUp(third);
+                Assert.Equal((0, 1, 2), (simulated.Order, third.Order, first.Order));
+                // The last position stays within reach.
+                flowWorks.MoveChartDown(third);
+                Assert.Equal((0, 1, 2), (simulated.Order, first.Order, third.Order));
+            });
+        }
+
         #endregion
 
         #region Helpers
