@@ -1341,8 +1341,13 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
                 break;
 
             case DataLogPanel.Action.DeleteLogSet:
-            case DataLogPanel.Action.RenameLogSet:
                 _projectExplorer.DataLogTree_Fill();
+                break;
+
+            case DataLogPanel.Action.RenameLogSet:
+                // Only the labels change: a refill would select the set again and fill the panel
+                // again, rewriting the name box being typed in.
+                _projectExplorer.DataLogTree_Relabel();
                 break;
         }
     }   //  DataLogPanel_ActionEvent

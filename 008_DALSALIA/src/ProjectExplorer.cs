@@ -366,6 +366,13 @@ namespace DALSALIA
             _dataLogTree.EndUpdate();
         }
 
+        /// <summary>The labels follow the sets' names; the selection, and the panel showing it, stay as they are.</summary>
+        public void DataLogTree_Relabel()
+        {
+            foreach (TreeNode node in _dataLogTree.Nodes)
+                node.Text = ((CDataLogSet) node.Tag).Description;
+        }
+
         #endregion
 
         #region Document tree
