@@ -118,6 +118,8 @@ namespace LANTALOR.Net.DataAccessLayer
         string msg  = "Error reading " + _projectName + ".pdb file";
         _log.WriteLine(msg, UpgradeLog.Indenting.None);
         _log.WriteLine("  " + ex.Message, UpgradeLog.Indenting.None);
+        // The log is closed here too, so a later upgrade in this session can write it again.
+        _log.Close();
         msg        += "\n\n" + ex.Message;
         MessageBox.Show( msg, "Project Upgrade", MessageBoxButtons.OK, MessageBoxIcon.Error );
         return false;

@@ -729,32 +729,32 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
 
         bool        convertEFBChannels = false;
 
-        // Project is assigned before the upgrade check. Each early return below resets it to null
-        // so the form never holds a half-opened project.
+        // Project is assigned before the upgrade check. Each early return below, and the catch,
+        // reset it to null so the form never holds a half-opened project.
         Project = new LANTALOR.Net.Project.CProject(projFilePath, Modes.Existing);
-        if (Project.Is8XProject(projFilePath))
-        {
-            Dialogs.DlgUpgrade dlgUpgrade = new Dialogs.DlgUpgrade();
-            dlgUpgrade.StartPosition = FormStartPosition.CenterParent;
-            DialogResult dlgResult = dlgUpgrade.ShowDialog();
-            if (dlgResult == DialogResult.Cancel)
-            {
-                Project = null;
-                return false;
-            }
-            // Read before the upgrade, because it decides the HMI directory rebuild after Open
-            // succeeds.
-            convertEFBChannels = dlgUpgrade.CreateEmptyEdgeProject;
-            bool upgradeFromOldVersion = Project.UpgradeFrom8X(projFilePath);
-            if (!upgradeFromOldVersion)
-            {
-                Project = null;
-                return false;
-            }
-        }
-
 		try
 		{
+            if (Project.Is8XProject(projFilePath))
+            {
+                Dialogs.DlgUpgrade dlgUpgrade = new Dialogs.DlgUpgrade();
+                dlgUpgrade.StartPosition = FormStartPosition.CenterParent;
+                DialogResult dlgResult = dlgUpgrade.ShowDialog();
+                if (dlgResult == DialogResult.Cancel)
+                {
+                    Project = null;
+                    return false;
+                }
+                // Read before the upgrade, because it decides the HMI directory rebuild after Open
+                // succeeds.
+                convertEFBChannels = dlgUpgrade.CreateEmptyEdgeProject;
+                bool upgradeFromOldVersion = Project.UpgradeFrom8X(projFilePath);
+                if (!upgradeFromOldVersion)
+                {
+                    Project = null;
+                    return false;
+                }
+            }
+
 			Project.Open();
             if (convertEFBChannels)
             {

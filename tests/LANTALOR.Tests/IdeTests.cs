@@ -441,6 +441,33 @@ namespace LANTALOR.Tests
             });
         }
 
+        [Fact]
+        public void Upgrade_ThatFails_ReportsItEachTime_AndLeavesNoProject()
+        {
+            // A .pdb that is no Access file: its upgrade fails reading it.
+            string dir = Path.Combine(_root, "Old");
+            Directory.CreateDirectory(dir);
+            string pdb = Path.Combine(dir, "Old.pdb");
+            File.WriteAllText(pdb, "not an 8.x project");
+            string log = Path.Combine(dir, "LANTALOR10Upgrade.log");
+            RunUI(pc =>
+            {
+                for (int attempt = 0; attempt < 2; attempt++)
+                {
+                    int reported = 0;
+                    AnswerNext<DALSALIA.Dialogs.DlgUpgrade>(dlg => PressButton(dlg, "OK"));
+                    AnswerNext<Form>(box => { reported++; PressButton(box, "OK"); }, form => form.GetType().Name == "MessageBoxForm");
+
+                    Assert.False((bool) Invoke(pc, "OpenProject", pdb));
+
+                    Assert.Equal(1, reported);
+                    Assert.Contains("Error reading Old.pdb file", File.ReadAllText(log));
+                    Assert.Null(pc.Project);
+                    Assert.False(File.Exists(Path.ChangeExtension(pdb, ".lantalor")));
+                }
+            });
+        }
+
         #endregion
 
         #region Helpers
