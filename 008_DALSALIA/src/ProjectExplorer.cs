@@ -292,7 +292,7 @@ namespace DALSALIA
             SelectedFlowchart = e.Node.Tag as CFlowchartBase;
             if (SelectedFlowchart == null) return;
 
-            int lastOrder = _flowWorks.FCContainer.FCList.Count(fc => fc.Kind == FCKind.Standard && !fc.Unused && !fc.Simulation) - 1;
+            int lastOrder = _flowWorks.FCContainer.FCList.Count(fc => fc.Kind == FCKind.Standard && !fc.Unused) - 1;
             bool ordered = SelectedFlowchart.Kind == FCKind.Standard && !SelectedFlowchart.Unused && !SelectedFlowchart.Simulation;
             FCEnablements = new FlowchartEnablements
             {
@@ -364,6 +364,13 @@ namespace DALSALIA
                 if (logSet == selected) _dataLogTree.SelectedNode = node;
             }
             _dataLogTree.EndUpdate();
+        }
+
+        /// <summary>The labels follow the sets' names; the selection, and the panel showing it, stay as they are.</summary>
+        public void DataLogTree_Relabel()
+        {
+            foreach (TreeNode node in _dataLogTree.Nodes)
+                node.Text = ((CDataLogSet) node.Tag).Description;
         }
 
         #endregion
