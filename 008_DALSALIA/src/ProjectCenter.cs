@@ -1337,7 +1337,7 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
         switch (action)
         {
             case DataLogPanel.Action.AddLogSet:
-                _projectExplorer.DataLogTree_Fill();
+                _projectExplorer.DataLogTree_Fill(Project.DataLogManager.LogSetList.Last());
                 break;
 
             case DataLogPanel.Action.DeleteLogSet:

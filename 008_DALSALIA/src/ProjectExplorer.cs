@@ -352,9 +352,10 @@ namespace DALSALIA
             DataLogTree_Fill();
         }
 
-        public void DataLogTree_Fill()
+        /// <summary>Lists the sets; the set given (a new one), else the one selected before, stays selected.</summary>
+        public void DataLogTree_Fill(CDataLogSet select = null)
         {
-            object selected = _dataLogTree.SelectedNode?.Tag;
+            object selected = select ?? _dataLogTree.SelectedNode?.Tag;
             _dataLogTree.BeginUpdate();
             _dataLogTree.Nodes.Clear();
             foreach (CDataLogSet logSet in _dataLogManager.LogSetList)
