@@ -576,12 +576,13 @@ namespace LANTALOR.Net.Utilities
 
 				case ObjectType.DataItem:
 					// Every non-Timer branch copies the old type byte into Info2, as the DataItem
-					// constructor does. For Timer, old bits 12-19 become Info2 and only the low 12
-					// bits remain as the index.
+					// constructor does. For Timer and a structure, old bits 12-19 become Info2 and
+					// only the low 12 bits remain as the index.
 					ulong info2 = (uintValue & 0x00000fff);
 					ulong diType = (uintValue & 0x0ff00000) >> 20;
 					switch (info1)
 					{
+						case (ulong)DataItemType.Struct:
 						case (ulong)DataItemType.Timer:
 							value |= ((ulong)(uintValue & 0x000ff000) >> 12) << (int)Info2Shift;
 							value |= (index = info2);
@@ -659,11 +660,12 @@ namespace LANTALOR.Net.Utilities
 			switch (ObjType)
 			{
 				case ObjectType.DataItem:
-					if (BaseType == DataItemType.Timer)
+					if (BaseType == DataItemType.Struct)
 					{
-						// Timer uses the fixed upper bits 0x34000000 and only the low 12 bits of
-						// Index. Info2 is not written back.
+						// A structure (Timer, Comm) uses the fixed upper bits 0x34000000, its kind
+						// (Info2) in bits 12-19 and only the low 12 bits of Index.
 						value = 0x34000000; // DI Sig
+						value |= (UInt32)Info2 << 12; // kind
 						value |= (UInt32)(Index & 0x00000fff); // set TIMER index
 					}
 					else
