@@ -1098,7 +1098,7 @@ namespace LANTALOR.Net.Project
                             if (iovDataItem == null)
                             {
                                 // Create a new CMO object
-                                iovDataItem = DataWorks.CreateNewDataItem(oid.BaseType, oid.BaseType);
+                                iovDataItem = DataWorks.CreateNewDataItem(oid.RootType, oid.RootType);
                                 iovDataItem.OID = oid;
                                 iovDataItem.LogicalIndex = logIndex;
                                 iovDataItem.Tagname = tagname;
@@ -1154,7 +1154,7 @@ namespace LANTALOR.Net.Project
                     if (item.BaseType == DataItemType.Datasource ||
                         item.BaseType == DataItemType.SerialIn ||
                         item.BaseType == DataItemType.Step ||
-                        item.BaseType == DataItemType.Timer ||
+                        item.RootType == DataItemType.Timer ||
                         item.BaseType == DataItemType.MotionDwellTime ||
                         item.BaseType == DataItemType.MotionPlanner ||
                         item.BaseType == DataItemType.SubCriteria ||
@@ -1166,7 +1166,12 @@ namespace LANTALOR.Net.Project
                         item.BaseType == DataItemType.Flag ||
                         item.BaseType == DataItemType.Number ||
                         item.BaseType == DataItemType.Float ||
-                        item.BaseType == DataItemType.Byte)
+                        item.BaseType == DataItemType.Byte ||
+                        item.BaseType == DataItemType.String ||
+                        item.BaseType == DataItemType.Counter ||
+                        item.BaseType == DataItemType.Register ||
+                        item.RootType == DataItemType.Comm ||
+                        item.BaseType == DataItemType.Axis)
                     {
                         newList.Add(item);
                     }

@@ -19,8 +19,9 @@ namespace IOViewStandIn
 {
     static class IOViewProgram
     {
-        // The kinds an item can be added as.
-        static readonly DataItemType[] Types = { DataItemType.Input, DataItemType.Output, DataItemType.Flag, DataItemType.Number, DataItemType.Float, DataItemType.Byte };
+        // The kinds an item can be added as (a Timer or Comm is a structure, the kind its root type).
+        static readonly DataItemType[] Types = { DataItemType.Input, DataItemType.Output, DataItemType.Flag, DataItemType.Number, DataItemType.Float, DataItemType.Byte,
+            DataItemType.String, DataItemType.Timer, DataItemType.Counter, DataItemType.Register, DataItemType.Comm, DataItemType.Axis };
 
         static readonly List<string[]> _lines = new List<string[]>();
         static ListView _list;
@@ -60,8 +61,8 @@ namespace IOViewStandIn
                 else
                 {
                     var diType = (DataItemType)type.SelectedItem;
-                    int index = 1 + _lines.Where(f => Oid(f).BaseType == diType).Select(f => int.Parse(f[3])).DefaultIfEmpty(0).Max();
-                    _lines.Add(new[] { ((int)IOVItemStatus.New).ToString(), $"{new COID(diType, (uint)index).GetOldOIDValue():x8}", $"{0:x8}", $"{index,4}", name, address.Text });
+                    int index = 1 + _lines.Where(f => Oid(f).RootType == diType).Select(f => int.Parse(f[3])).DefaultIfEmpty(0).Max();
+                    _lines.Add(new[] { ((int)IOVItemStatus.New).ToString(), $"{new COID(k.DIType2OID[diType].BaseType, diType, (uint)index).GetOldOIDValue():x8}", $"{0:x8}", $"{index,4}", name, address.Text });
                     tag.Text = "";
                 }
             });
@@ -111,7 +112,7 @@ namespace IOViewStandIn
         {
             _list.Items.Clear();
             foreach (string[] f in _lines)
-                _list.Items.Add(new ListViewItem(new[] { Status(f).ToString(), Oid(f).BaseType.ToString(), f[3].Trim(), f[4], f[5] }));
+                _list.Items.Add(new ListViewItem(new[] { Status(f).ToString(), Oid(f).RootType.ToString(), f[3].Trim(), f[4], f[5] }));
         }
     }
 }
