@@ -38,19 +38,33 @@ namespace LANTALOR.Tests
         [Fact]
         public void MelriVik_AnswersTriggers_MariaDbThroughMySqlConnector()
         {
-            RunQueries("Provider=MySqlConnector;Server=127.0.0.1;Port=3306;User ID=lantalor;Password=lantalor;Initial Catalog=lantalor_test;", MariaDbOdbc);
+            RunQueries("Provider=MySqlConnector;Data Source=127.0.0.1;Port=3306;User ID=lantalor;Password=lantalor;Initial Catalog=lantalor_test;", MariaDbOdbc);
         }
 
         [Fact]
         public void MelriVik_AnswersTriggers_PostgreSqlThroughOdbc()
         {
-            RunQueries("Provider=ODBC;" + PostgresOdbc, PostgresOdbc);
+            // A data source name for PostgreSQL's ODBC driver, in an odbc.ini of the test's own
+            // that melriVik reads too.
+            string odbcIni = Path.Combine(_root, "odbc.ini");
+            File.WriteAllText(odbcIni, "[PlantPg]\nDriver=PostgreSQL Unicode\nServername=127.0.0.1\nPort=5432\n");
+            string userIni = Environment.GetEnvironmentVariable("ODBCINI");
+            Environment.SetEnvironmentVariable("ODBCINI", odbcIni);
+            try
+            {
+                RunQueries("Provider=ODBC;DSN=PlantPg;UID=lantalor;PWD=lantalor;Database=lantalor_test;", PostgresOdbc);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ODBCINI", userIni);
+            }
         }
 
         /// <summary>
-        /// A SELECT into single items, an INSERT, an UPDATE and a multi-row SELECT into an array:
-        /// each trigger goes 1 -> 2 -> 3 (the return flag set while the query runs) and the rows,
-        /// the row count and the return string land in the table.
+        /// A SELECT into single items, an INSERT, an UPDATE and a multi-row SELECT into an array,
+        /// each in a SQL block of a chart that the build compiles into the .css: each trigger goes
+        /// 1 -> 2 -> 3 (the return flag set while the query runs) and the rows, the row count and
+        /// the return string land in the table.
         /// </summary>
         private void RunQueries(string connect, string odbcToSameDatabase)
         {
@@ -60,35 +74,23 @@ namespace LANTALOR.Tests
             try
             {
                 _project = OpenNewProject(_root, "Plant");
-                CDataWorks dataWorks = _dataWorks = _project.DataWorks;
-                CDataItem busy = NewDataItem(_dataWorks, DataItemType.Flag, "Busy");
-                CDataItem rows = NewDataItem(_dataWorks, DataItemType.Number, "Rows");
-                CDataItem status = NewDataItem(_dataWorks, DataItemType.String, "Status");
-                NewDataItem(_dataWorks, DataItemType.Number, "RecipeId");
-                NewDataItem(_dataWorks, DataItemType.String, "RecipeName");
-                NewDataItem(_dataWorks, DataItemType.Float, "Temperature");
-                NewArrayDataItem(_dataWorks, DataItemType.Float, "Temps", 4);
-                string[] statements =
-                {
-                    $"SELECT {table}.name = ::=RecipeName, {table}.temp = ::=Temperature FROM {table} WHERE {table}.id = ::=RecipeId;",
-                    $"INSERT INTO {table} (id, name, temp) VALUES (::=RecipeId, ::=RecipeName, ::=Temperature);",
-                    $"UPDATE {table} SET temp = ::=Temperature WHERE {table}.id = ::=RecipeId;",
-                    $"SELECT {table}.temp = ::=Temps FROM {table} ORDER BY {table}.id ASC;",
-                };
-                var queryItems = statements.Select((s, i) => dataWorks.CreateSqlDataItem(QueryOID(i))).ToList();
+                _dataWorks = _project.DataWorks;
+                string id = "$" + NewDataItem(_dataWorks, DataItemType.Number, "RecipeId").OID.HexValue;
+                string name = "$" + NewDataItem(_dataWorks, DataItemType.String, "RecipeName").OID.HexValue;
+                string temp = "$" + NewDataItem(_dataWorks, DataItemType.Float, "Temperature").OID.HexValue;
+                string temps = "$" + NewArrayDataItem(_dataWorks, DataItemType.Float, "Temps", 4).OID.HexValue;
+                List<CDataItem> queries = SqlChart(connect,
+                    $"SELECT {table}.name = {name}, {table}.temp = {temp} FROM {table} WHERE {table}.id = {id};",
+                    $"INSERT INTO {table} (id, name, temp) VALUES ({id}, {name}, {temp});",
+                    $"UPDATE {table} SET temp = {temp} WHERE {table}.id = {id};",
+                    $"SELECT {table}.temp = {temps} FROM {table} ORDER BY {table}.id ASC;");
                 Build();
-                dataWorks.SqlManager.Open();
-                for (int i = 0; i < statements.Length; i++)
-                {
-                    var query = new SqlQuery(QueryOID(i), $"Query{i}\n{connect}\n\nSingle\n{statements[i]}");
-                    dataWorks.SqlManager.UpdateQuery(query, queryItems[i].RTID, busy, rows, status, null, null);
-                }
 
                 StandIn runtime = StartRuntime();
                 StartProgram("melriVik.exe");
 
                 runtime.Ask("set RecipeId 2");
-                Trigger(runtime, queryItems[0], "Busy");
+                Trigger(runtime, queries[0], "Busy");
                 Assert.Equal("Cake", runtime.Ask("get RecipeName"));
                 Assert.Equal("165", runtime.Ask("get Temperature"));
                 Assert.Equal("1", runtime.Ask("get Rows"));
@@ -98,18 +100,18 @@ namespace LANTALOR.Tests
                 runtime.Ask("set RecipeName O'Brien pie");
                 runtime.Ask("set Temperature 150.5");
                 runtime.Ask("set Status -");
-                Trigger(runtime, queryItems[1], "Busy");
+                Trigger(runtime, queries[1], "Busy");
                 Assert.Equal("1", runtime.Ask("get Rows"));
                 Assert.Equal("Request complete", runtime.Ask("get Status"));
 
                 runtime.Ask("set RecipeId 2");
                 runtime.Ask("set Temperature 175.25");
-                Trigger(runtime, queryItems[2], "Busy");
+                Trigger(runtime, queries[2], "Busy");
                 Assert.Equal("1", runtime.Ask("get Rows"));
                 Assert.Equal(new[] { "1|Bread|180.5", "2|Cake|175.25", "3|O'Brien pie|150.5" },
                              Sql(odbcToSameDatabase, $"SELECT id, name, temp FROM {table} ORDER BY id"));
 
-                Trigger(runtime, queryItems[3], "Busy");
+                Trigger(runtime, queries[3], "Busy");
                 Assert.Equal("180.5,175.25,150.5,0", runtime.Ask("get Temps"));
                 Assert.Equal("3", runtime.Ask("get Rows"));
             }
@@ -203,14 +205,11 @@ namespace LANTALOR.Tests
         public void MelriVik_OleDbConnectString_UnderMono_LeavesItRunning()
         {
             _project = OpenNewProject(_root, "Plant");
-            CDataWorks dataWorks = _dataWorks = _project.DataWorks;
-            CDataItem rows = NewDataItem(_dataWorks, DataItemType.Number, "Rows");
-            NewDataItem(_dataWorks, DataItemType.Float, "Temperature");
-            CDataItem query = dataWorks.CreateSqlDataItem(QueryOID(0));
+            _dataWorks = _project.DataWorks;
+            string temp = "$" + NewDataItem(_dataWorks, DataItemType.Float, "Temperature").OID.HexValue;
+            CDataItem query = SqlChart("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=plant.mdb;User ID=admin;Password=;",
+                                       $"SELECT t.temp = {temp} FROM t;").Single();
             Build();
-            dataWorks.SqlManager.Open();
-            dataWorks.SqlManager.UpdateQuery(new SqlQuery(QueryOID(0), "Q\nProvider=Microsoft.Jet.OLEDB.4.0;Data Source=plant.mdb\n\nSingle\nSELECT t.temp = ::=Temperature FROM t;"),
-                                             query.RTID, null, rows, null, null, null);
             StandIn runtime = StartRuntime();
             StandIn melriVik = StartProgram("melriVik.exe");
             runtime.Ask("set Rows 7");
@@ -226,15 +225,42 @@ namespace LANTALOR.Tests
 
         #region Helpers
 
-        private static COID QueryOID(int index)
+        /// <summary>
+        /// A subchart from Begin to Return through a SQL block per statement, each as the SQL Block
+        /// dialog's OK leaves it: its text (name, connect string, DSN, select type and the
+        /// statement naming items by OID) and its expression (the block's query item and new
+        /// Busy, Rows and Status items); saved. Returns the query items.
+        /// </summary>
+        private List<CDataItem> SqlChart(string connect, params string[] statements)
         {
-            return new COID(ObjectType.DataItem, (byte)DataItemType.SqlQuery, (byte)DataItemType.SqlQuery, 0, 1, (ushort)(index + 1));
+            string status = "$" + NewDataItem(_dataWorks, DataItemType.Flag, "Busy").OID.HexValue + ",$" +
+                            NewDataItem(_dataWorks, DataItemType.Number, "Rows").OID.HexValue + ",$" +
+                            NewDataItem(_dataWorks, DataItemType.String, "Status").OID.HexValue;
+            CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Subchart);
+            var queries = new List<CDataItem>();
+            CBlockBase last = chart.StartBlock;
+            for (int i = 0; i < statements.Length; i++)
+            {
+                CBlockBase sql = AddBlock(chart, BlockType.SQL, i + 1, 1);
+                COID query = CSqlExpression.CreateSqlQueryOID(sql);
+                sql.AuxInfo = $"Query{i}\n{connect}\n\nSingle\n{statements[i]}";
+                sql.ExpressionString = $"SQL(${query.HexValue},{status},$0,$0)";
+                sql.ParseExpressionString();
+                Connect(last, sql);
+                last = sql;
+                queries.Add(_dataWorks.FindByOID(query));
+            }
+            Connect(last, chart.SecondaryBlock);
+            chart.Save();
+            chart.Unload();
+            return queries;
         }
 
-        /// <summary>The project built as Project > Build builds it: runtime ids, Plant.map.xml, Plant.css and Plant.cfg in its Runtime folder.</summary>
+        /// <summary>The project built as Project > Build builds it: runtime ids, compiled charts, Plant.map.xml, Plant.css and Plant.cfg in its Runtime folder.</summary>
         private void Build()
         {
             NoModalWindows(_project.Build);
+            Assert.Equal(0, BuildInformation.ErrorCount);
         }
 
         private StandIn StartOpcProject()
