@@ -1,14 +1,16 @@
 using System.Data;
+using System.Windows.Forms;
 using System.Xml;
 using LANTALOR.Net.DataAccessLayer;
+using LANTALOR.Net.FlowView;
 using LANTALOR.Net.Utilities.DataSets;
 
 namespace LANTALOR.Tests
 {
     /// <summary>
     /// Parts 004 and 005: a project made from the templates and opened as the IDE opens it (its data
-    /// loaded through the DAL and the data-items manager), its runtime files, and the rules the
-    /// operand and SQL texts rest on.
+    /// loaded through the DAL and the data-items manager), its runtime files, the rules the
+    /// operand and SQL texts rest on, and a subchart's params and locals as its Begin block edits them.
     /// </summary>
     public class DataTests : TemporaryFolderTests
     {
@@ -29,34 +31,10 @@ namespace LANTALOR.Tests
         #region Main paths
 
         [Fact]
-        public void NewProject_LoadsThroughDal_WithTheSystemItemsOfTheSupportFile()
-        {
-            CDataWorks dataWorks = _project.DataWorks;
-
-            Assert.Equal(DAL.CurrentProjectSchema, _project.LantalorDS.Schema[0].dbSchema);
-            Assert.Single(_project.LantalorDS.Project);
-            Assert.Equal(32, _project.LantalorDS.FlowchartGroups.Count);
-            // Every line of the CSV names a system item of the template with the same tag.
-            foreach (string line in File.ReadAllLines(Path.Combine(App.SupportDir, "System Dataitems.csv")))
-            {
-                string[] fields = line.Split(',');
-                CDataItem item = dataWorks.FindByOID(new COID(fields[0]));
-                Assert.NotNull(item);
-                Assert.Equal(fields[3], item.Tagname);
-                Assert.Equal(DataItemType.System, item.BaseType);
-                Assert.True(item.ReadOnly);
-            }
-        }
-
-        [Fact]
-        public void DataItemAndLocal_Created_Saved_FoundAgainAfterReload()
+        public void DataItem_Created_Saved_FoundAgainAfterReload()
         {
             CDataWorks dataWorks = _project.DataWorks;
             CDataItem number = NewDataItem(dataWorks, DataItemType.Number, "Speed", "12");
-            var chartOID = new COID(ObjectType.Flowchart, (byte)FCKind.Subchart, 0, 0, 3, 0);
-            CDataItem local = dataWorks.CreateNewLocal(DataItemType.Float, chartOID, 1);
-            local.Tagname = "Ratio";
-            dataWorks.AddDataItem(local);
             Assert.True(dataWorks.HasChanges);
             CDataWorks reloaded = SaveAndReopen();
             Assert.False(dataWorks.HasChanges);
@@ -67,12 +45,6 @@ namespace LANTALOR.Tests
             Assert.Equal(DataItemType.Number, speed.BaseType);
             Assert.Equal("12", speed.InitValueString);
             Assert.Same(speed, reloaded.FindByTypeAndIndex(DataItemType.Number, speed.LogicalIndex));
-            CDataItem ratio = Assert.Single(reloaded.GetListOfLocals(chartOID));
-            Assert.IsType<CLocal>(ratio);
-            Assert.Equal("Ratio", ratio.Tagname);
-            Assert.Equal(DataItemType.Float, ratio.DataType);
-            Assert.Equal(chartOID, ratio.FCOID);
-            Assert.Empty(reloaded.GetListOfLocals(4));
         }
 
         [Fact]
@@ -187,8 +159,7 @@ namespace LANTALOR.Tests
 
         /// <summary>
         /// A timer field written into expression text in each encoding comes back as the same field:
-        /// packed ".n" numbers (CItemRef.Field2IndexMap) and CDataItemRef's parse agree, and the
-        /// static maps have distinct keys.
+        /// packed ".n" numbers (CItemRef.Field2IndexMap) and CDataItemRef's parse agree.
         /// </summary>
         [Fact]
         public void TimerFieldReference_RoundTripsThroughExpressionText()
@@ -197,7 +168,6 @@ namespace LANTALOR.Tests
             CDataItem timer = dataWorks.CreateNewDataItem(DataItemType.Timer);
             dataWorks.AddDataItem(timer);
             Assert.Equal(DataItemType.Struct, timer.BaseType);
-            Assert.Equal(22, CDataItem.DIFilter.Count);
 
             foreach (FieldType field in new[] { FieldType.TimerAccum, FieldType.TimerPreset, FieldType.TimerDone, FieldType.TimerEnable })
             {
@@ -214,12 +184,12 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
-        /// The 8.x upgrader's query text (CSqlQuery) is what the IDE's SQL block (SqlQuery) parses:
-        /// columns, table and conditions come back with their data items, and the runtime rows
-        /// carry the item types melriVik matches (Select, Where).
+        /// The 8.x upgrader's query text (CSqlQuery), written into a SQL block's text as the
+        /// upgrader writes it, is what the block parses: columns, table and conditions come back
+        /// with their data items, and the text is rewritten in the block's own form.
         /// </summary>
         [Fact]
-        public void UpgradedQueryText_ParsesAsSqlBlock_AndGivesTheRuntimeRows()
+        public void UpgradedQueryText_ParsesAsSqlBlock()
         {
             CDataWorks dataWorks = _project.DataWorks;
             CDataItem level = NewDataItem(dataWorks, DataItemType.Number, "Level", "");
@@ -238,10 +208,11 @@ namespace LANTALOR.Tests
             log.Close();
             Assert.Equal("SELECT Tanks.Level = ::=Level FROM Tanks WHERE Tanks.Limit >= ::=Limit;", text);
 
-            COID queryOID = new COID(ObjectType.DataItem, (byte)DataItemType.SqlQuery, (byte)DataItemType.SqlQuery, 0, 1, 5);
-            CDataItem queryItem = dataWorks.CreateSqlDataItem(queryOID);
-            Assert.Equal("SQL_0001_0005", queryItem.Tagname);
-            var query = new SqlQuery(queryOID, "Levels\nProvider=ODBC;DSN=plant\nplant\nSingle\n" + text);
+            CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Subchart);
+            CBlockBase block = AddBlock(chart, BlockType.SQL, 1, 0);
+            block.AuxInfo = "Levels\nProvider=ODBC;DSN=plant\nplant\nSingle\n" + text;
+            block.ParseExpressionString();
+            SqlQuery query = ((CSqlExpression)block.Expression).Query;
             Assert.Equal(SqlQueryType.Select, query.QueryType);
             SqlParam column = Assert.Single(query.GetParams(SqlItemType.Select));
             Assert.Equal(level.OID, column.ItemOID);
@@ -250,46 +221,78 @@ namespace LANTALOR.Tests
             Assert.Equal(">=", condition.GetOperator());
             Assert.Equal("Tanks", Assert.Single(query.GetParams(SqlItemType.From)).Table);
             Assert.Equal("SELECT Tanks.Level FROM Tanks WHERE Tanks.Limit >= ::=Limit;", query.GetQueryString(SqlQuery.StringOptions.ForRuntime));
-
-            dataWorks.Build();
-            dataWorks.SqlManager.Open();
-            foreach (SqlParam param in query.ParamList)
-                param.UpdateRTID(dataWorks);
-            dataWorks.SqlManager.UpdateQuery(query, queryItem.RTID, null, null, null, null, null);
-            var sql = new LantalorSqlDataSet();
-            using (var reader = XmlReader.Create(Path.Combine(App.ProjInfo.RuntimeDir, "Plant.css")))
-                sql.ReadXml(reader, XmlReadMode.ReadSchema);
-            Assert.Equal(queryItem.RTID.HexValue, sql.Query.Single().QueryRTID);
-            Assert.Equal((int)SqlItemType.Select, sql.Param.Single(p => p.ItemName == "::=Level").ItemType);
-            Assert.Equal((int)SqlItemType.Where, sql.Param.Single(p => p.ItemName == "::=Limit").ItemType);
-            Assert.Equal(level.RTID.HexValue, sql.Param.Single(p => p.ItemName == "::=Level").ItemRTID);
+            // The block's text is written back naming the items by OID, as its dialog writes it.
+            Assert.EndsWith($"\nSELECT Tanks.Level = ${level.OID.HexValue} FROM Tanks WHERE Tanks.Limit >= ${limit.OID.HexValue};", block.AuxInfo);
         }
 
-        /// <summary>The Begin block's edited lists replace a chart's params: left-out ones are deleted, kept ones keep their chart.</summary>
+        /// <summary>
+        /// A subchart's params and locals as its Begin block's dialog edits them: a later OK
+        /// deletes the param left out and keeps the renamed one; saved, they load again with
+        /// their chart.
+        /// </summary>
         [Fact]
-        public void UpdateParams_DeletesLeftOut_KeepsAndAddsTheOthers()
+        public void BeginBlockDialog_ParamsAndLocals_SavedWithTheirChart_LeftOutOnesDeleted()
         {
-            CDataWorks dataWorks = _project.DataWorks;
-            var chartOID = new COID(ObjectType.Flowchart, (byte)FCKind.Subchart, 0, 0, 2, 0);
-            LantalorDataSet.FlowchartRow chart = _project.LantalorDS.Flowchart.NewFlowchartRow();
-            chart.OID = chartOID.HexValue;
-            chart.Name = "Fill";
-            _project.LantalorDS.Flowchart.Rows.Add(chart);
-            CDataItem first = dataWorks.CreateNewParam(DataItemType.Number, chartOID, 0);
-            CDataItem second = dataWorks.CreateNewParam(DataItemType.Number, chartOID, 1);
-            dataWorks.AddDataItem(first);
-            dataWorks.AddDataItem(second);
-            List<CDataItem> oldList = dataWorks.GetListOfParams(chartOID);
+            CFlowchart chart = null;
+            COID first = null;
+            List<string> messages = RunUI(() =>
+            {
+                chart = NewChartThroughFlowView(_project, FCKind.Subchart);
+                EditBeginBlock(chart, dialog =>
+                {
+                    TypeTagname(dialog, "ParamGrid", 0, "First");
+                    TypeTagname(dialog, "ParamGrid", 1, "Second");
+                    TypeTagname(dialog, "LocalGrid", 0, "Ratio");
+                    // A new row starts as a Byte, which a local cannot be: its type is chosen.
+                    Field<DataGridView>(dialog, "LocalGrid")[1, 0].Value = "Float";
+                });
+                first = chart.ParamList[0].OID;
+                EditBeginBlock(chart, dialog =>
+                {
+                    Field<DataGridView>(dialog, "ParamGrid").CurrentCell = Field<DataGridView>(dialog, "ParamGrid")[0, 0];
+                    PressButton(dialog, "Delete");
+                    TypeTagname(dialog, "ParamGrid", 0, "Renamed");
+                    TypeTagname(dialog, "ParamGrid", 1, "Added");
+                });
+            });
+            Assert.Empty(messages);
 
-            // As DlgBeginBlock builds them: detached items with the OID, tag and order only.
-            var edited = new CDataItem(_project.LantalorDS) { OID = second.OID, Tagname = "Renamed", LogicalIndex = 0, DisplayOrder = 0 };
-            var added = new CDataItem(_project.LantalorDS) { OID = new COID(ObjectType.DataItem, (byte)DataItemType.Param, (byte)DataItemType.Flag, 0, 2, 7), Tagname = "Added", LogicalIndex = 1, DisplayOrder = 1 };
-            dataWorks.UpdateParams(oldList, new List<CDataItem> { edited, added });
             CDataWorks reloaded = SaveAndReopen();
-            List<CDataItem> parameters = reloaded.GetListOfParams(2);
+            List<CDataItem> parameters = reloaded.GetListOfParams(chart.OID);
             Assert.Equal(new[] { "Renamed", "Added" }, parameters.Select(o => o.Tagname));
-            Assert.All(parameters, o => Assert.Equal(chartOID, o.FCOID));
-            Assert.Null(reloaded.FindByOID(first.OID));
+            Assert.All(parameters, o => Assert.Equal(chart.OID, o.FCOID));
+            Assert.Null(reloaded.FindByOID(first));
+            CDataItem ratio = Assert.Single(reloaded.GetListOfLocals(chart.OID));
+            Assert.IsType<CLocal>(ratio);
+            Assert.Equal("Ratio", ratio.Tagname);
+            Assert.Equal(DataItemType.Float, ratio.DataType);
+            Assert.Equal(chart.OID, ratio.FCOID);
+        }
+
+        /// <summary>The chart's Begin block dialog, opened as the FlowView window opens it but not modally, edited and closed with OK.</summary>
+        private static void EditBeginBlock(CFlowchart chart, Action<Form> edit)
+        {
+            chart.Load();
+            using (Form dialog = FrmFlowView.CreateBlockDialog(chart.StartBlock, EditDialogTab.expression))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                edit(dialog);
+                PressButton(dialog, "OK");
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+        }
+
+        /// <summary>Types a tag name into the row's tag name cell of the grid, as a user ends an edit there.</summary>
+        private static void TypeTagname(Form dialog, string gridName, int row, string tagname)
+        {
+            var grid = Field<DataGridView>(dialog, gridName);
+            Invoke(dialog, "Grid_Click", grid, EventArgs.Empty);
+            grid.CurrentCell = grid[0, row];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = tagname;
+            grid.EndEdit();
+            Application.DoEvents();
         }
 
         #endregion

@@ -234,14 +234,6 @@ namespace LANTALOR.Tests
             return project;
         }
 
-        /// <summary>The empty project template copied to directory/Plant.lantalor, as CProject.CreateNewProject copies it; returns the path.</summary>
-        public static string CopyEmptyProjectTemplate(string directory)
-        {
-            string path = Path.Combine(directory, "Plant.lantalor");
-            File.Copy(Path.Combine(App.SupportDir, "EmptyProject.xml"), path);
-            return path;
-        }
-
         /// <summary>A new data item of the type with the tag name (and initial value, read-only flag), added to the project's data.</summary>
         public static CDataItem NewDataItem(CDataWorks dataWorks, DataItemType type, string tagname, string initialValue = null, bool readOnly = false)
         {

@@ -19,25 +19,25 @@ namespace LANTALOR.Tests
         public UpgradeTests() : base("upgrade-tests")
         {
             Directory.CreateDirectory(Path.Combine(_root, "Logic"));
-            _ds = new DAL(CopyEmptyProjectTemplate(_root)).Load();
+            // An 8.x project file and, beside it, the empty project that CProject.UpgradeFrom8X
+            // copies there, loaded through the DAL as DAL.UpgradeFrom8x loads it.
+            string pdb = Path.Combine(_root, "Plant.pdb"), lantalor = Path.ChangeExtension(pdb, ".lantalor");
+            File.WriteAllText(pdb, "not an Access file");
+            File.Copy(Path.Combine(App.SupportDir, "EmptyProject.xml"), lantalor);
+            _ds = new DAL(lantalor).Load();
 
-            // The state Upgrade8XProject sets up before its steps.
+            // Upgrade8XProject sets itself up and then stops at the Access read with its
+            // message (no Access file can be written here); its steps run from that state.
             _upgrader = new Lantalor8xUpgrader(_ds);
-            Call("InitializeMaps");
-            typeof(Lantalor8xUpgrader).GetProperty("Stats").SetValue(_upgrader, new Lantalor8xUpgrader.UpgradeStats());
-            var log = new UpgradeLog(Path.Combine(_root, "LANTALOR10Upgrade.log"), false);
-            log.StartStopWatch();
-            Field("_log").SetValue(_upgrader, log);
-            Field("_projectDir").SetValue(_upgrader, _root + Path.DirectorySeparatorChar);
+            List<string> shown = RunClosingModalWindows(() => Assert.False(_upgrader.Upgrade8XProject(pdb, lantalor)));
+            Assert.Contains("Error reading Plant.pdb file", Assert.Single(shown));
         }
 
         public override void Dispose()
         {
-            ((UpgradeLog)Field("_log").GetValue(_upgrader)).Close();
+            Field<UpgradeLog>(_upgrader, "_log").Close();
             base.Dispose();
         }
-
-        private static FieldInfo Field(string name) => typeof(Lantalor8xUpgrader).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
 
         private object Call(string method, params object[] args) =>
             typeof(Lantalor8xUpgrader).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_upgrader, args);
