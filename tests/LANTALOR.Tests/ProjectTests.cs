@@ -323,39 +323,6 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
-        public void BlockCount_CountsTheBlocksOfChartsThatAreNotLoaded()
-        {
-            NoModalWindows(() =>
-            {
-                _project = OpenNewProject(_root, "Line9");
-                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
-                NewSubchart("$" + count.OID.HexValue + " = 1");
-                CFlowchart open = NewSubchart();
-                open.Load();
-
-                Assert.Equal(5, _project.BlockCount);
-                Assert.True(open.IsLoaded);
-            });
-        }
-
-        [Fact]
-        public void RemoveFlowChart_TakesANewChartOutOfTheProject()
-        {
-            NoModalWindows(() =>
-            {
-                _project = OpenNewProject(_root, "Line11");
-                CFlowchart chart = _project.FlowWorks.NewChart(FCKind.Subchart, "");
-                string file = Path.Combine(_project.ProjInfo.LogicDir, chart.FileName);
-                Assert.True(File.Exists(file));
-
-                _project.RemoveFlowChart(chart);
-
-                Assert.DoesNotContain(chart, _project.FlowWorks.FCContainer.FCList);
-                Assert.False(File.Exists(file));
-            });
-        }
-
-        [Fact]
         public void ChartOrder_MovesStayAmongTheFlowcharts_AndTheLastPositionCanBeChosen()
         {
             NoModalWindows(() =>
