@@ -472,6 +472,62 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        /// <summary>File > Preferences: the changes taken by OK are saved to the project's preference file and the open chart takes them.</summary>
+        [Fact]
+        public void Preferences_ChangedInTheDialog_AreSavedForTheProject_AndTheOpenChartTakesThem()
+        {
+            bool gridLines = false;
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                gridLines = !Field<bool>(fce, "_gridLinesVisible");
+                AnswerNext<DlgPreferences>(dialog =>
+                {
+                    Field<CheckBox>(dialog, "chkGridLines").Checked = gridLines;
+                    Field<NumericUpDown>(dialog, "spinColumns").Value = 12;
+                    // OK asks where the changes go: a timer of its own takes the choice offered,
+                    // this project.
+                    using (var save = new System.Windows.Forms.Timer { Interval = 100 })
+                    {
+                        save.Tick += (s, e) => Application.OpenForms.OfType<DlgPreferencesSave>().ToList().ForEach(w => { save.Stop(); PressButton(w, "OK"); });
+                        save.Start();
+                        PressButton(dialog, "OK");
+                    }
+                });
+                _flowView.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Name == "mnuFile")
+                    .DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == "Pr&eferences...").PerformClick();
+                Assert.Equal(gridLines, Field<bool>(fce, "_gridLinesVisible"));
+            });
+            Assert.Empty(messages);
+            var saved = new Preferences(App.Preferences, "saved");
+            saved.Load(Path.Combine(_root, "Plant"), "Plant" + App.ProjectPreferencesSuffix, false);
+            saved.Prefix = "LantaLor.FlowChart";
+            Assert.Equal(gridLines ? "1" : "0", saved.Item("GridLines"));
+            Assert.Equal("12", saved.Item("DefaultNumberOfColumns"));
+        }
+
+        [Fact]
+        public void BlockMagnifier_ShowsTheBlockUnderTheCursor()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Calc, 1, 1);
+                Field<ToolStripMenuItem>(_flowView, "_mnuViewMagnifier").PerformClick();
+                FrmBlockMagnifier magnifier = _flowView.BlockMagnifierForm;
+
+                Move(fce, 1, 1, 150, 150);
+                Assert.True(magnifier.Visible);
+                // The block is drawn over the magnifier's plain background.
+                System.Drawing.Bitmap bitmap = magnifier.BlockBitmap;
+                Assert.Contains(Enumerable.Range(0, bitmap.Width * bitmap.Height), i => bitmap.GetPixel(i % bitmap.Width, i / bitmap.Width).ToArgb() != System.Drawing.Color.LemonChiffon.ToArgb());
+
+                Move(fce, 3, 3, 150, 150);
+                Assert.False(magnifier.Visible);
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Helpers

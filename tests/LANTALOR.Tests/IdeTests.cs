@@ -441,6 +441,61 @@ namespace LANTALOR.Tests
             });
         }
 
+        [Fact]
+        public void Options_MessageTabsAtTop_AppliedOnOk_AndKeptForTheNextStart()
+        {
+            const string options = @"Software\LantaLix\DALSALIA\ProjectCenter\ProjectCenter\Options";
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(options))
+                key.SetValue("MessageTabsAtTop", 0);
+            try
+            {
+                RunUI(pc =>
+                {
+                    NewProject(pc, "Tabs");
+                    Assert.Equal(TabAlignment.Bottom, MessageTabs(pc).Alignment);
+                    AnswerNext<DlgOptions>(dlg =>
+                    {
+                        Field<CheckBox>(dlg, "chkTabsAtTop").Checked = true;
+                        PressButton(dlg, "OK");
+                    });
+                    Click(pc, "menuToolsOptions");
+                    Assert.Equal(TabAlignment.Top, MessageTabs(pc).Alignment);
+                });
+                // The next start shows the project opened with the tabs at the top.
+                RunUI(pc =>
+                {
+                    OpenRecent(pc, "Tabs.lantalor");
+                    Assert.Equal(TabAlignment.Top, MessageTabs(pc).Alignment);
+                });
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(options))
+                    key.SetValue("MessageTabsAtTop", 0);
+            }
+        }
+
+        [Fact]
+        public void DocumentsPanel_ListsTheProjectsDocuments_AndShowsTheOneSelected()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Docs");
+                string documents = Path.Combine(_root, "Docs", LANTALOR.Net.Utilities.Resources.Project_Resources.Directory_Documents);
+                File.WriteAllText(Path.Combine(documents, "wiring.txt"), "L1 L2 L3");
+                File.WriteAllText(Path.Combine(documents, "manual.txt"), "Start");
+                Click(pc, "menuFileClose");
+                OpenRecent(pc, "Docs.lantalor");
+
+                PressButton(Field<ProjectExplorer>(pc, "_projectExplorer"), "Documents");
+                TreeView tree = ExplorerTree(pc, "DocumentTree");
+                Assert.Equal(new[] { "manual.txt", "wiring.txt" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                tree.SelectedNode = tree.Nodes[1];
+                Application.DoEvents();
+                Assert.Equal("wiring.txt", Field<Label>(Field<DocumentPanel>(pc, "ucDocsPanel"), "_lblName").Text);
+            });
+        }
+
         #endregion
 
         #region Helpers
@@ -560,6 +615,11 @@ namespace LANTALOR.Tests
         {
             ExplorerTree(pc, "FlowchartTree").ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
             Application.DoEvents();
+        }
+
+        private static TabControl MessageTabs(ProjectCenter pc)
+        {
+            return Field<TabControl>(Field<ProjectMessages>(pc, "_projectMessagesControl"), "_messagesTabControl");
         }
 
         private static string CommandLine(System.Diagnostics.Process process)
