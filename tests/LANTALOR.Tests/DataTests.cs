@@ -234,7 +234,7 @@ namespace LANTALOR.Tests
         public void BeginBlockDialog_ParamsAndLocals_SavedWithTheirChart_LeftOutOnesDeleted()
         {
             CFlowchart chart = null;
-            COID first = null;
+            COID first = null, second = null;
             List<string> messages = RunUI(() =>
             {
                 chart = NewChartThroughFlowView(_project, FCKind.Subchart);
@@ -247,6 +247,7 @@ namespace LANTALOR.Tests
                     Field<DataGridView>(dialog, "LocalGrid")[1, 0].Value = "Float";
                 });
                 first = chart.ParamList[0].OID;
+                second = chart.ParamList[1].OID;
                 EditBeginBlock(chart, dialog =>
                 {
                     Field<DataGridView>(dialog, "ParamGrid").CurrentCell = Field<DataGridView>(dialog, "ParamGrid")[0, 0];
@@ -260,6 +261,7 @@ namespace LANTALOR.Tests
             CDataWorks reloaded = SaveAndReopen();
             List<CDataItem> parameters = reloaded.GetListOfParams(chart.OID);
             Assert.Equal(new[] { "Renamed", "Added" }, parameters.Select(o => o.Tagname));
+            Assert.Equal(second, parameters[0].OID);
             Assert.All(parameters, o => Assert.Equal(chart.OID, o.FCOID));
             Assert.Null(reloaded.FindByOID(first));
             CDataItem ratio = Assert.Single(reloaded.GetListOfLocals(chart.OID));
