@@ -31,6 +31,10 @@ namespace LANTALOR.Tests
             _upgrader = new Lantalor8xUpgrader(_ds);
             List<string> shown = RunClosingModalWindows(() => Assert.False(_upgrader.Upgrade8XProject(pdb, lantalor)));
             Assert.Contains("Error reading Plant.pdb file", Assert.Single(shown));
+            // The failed read closed its log; the steps write to a log of their own.
+            var log = new UpgradeLog(Path.Combine(_root, "steps.log"), false);
+            log.StartStopWatch();
+            typeof(Lantalor8xUpgrader).GetField("_log", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_upgrader, log);
         }
 
         public override void Dispose()
