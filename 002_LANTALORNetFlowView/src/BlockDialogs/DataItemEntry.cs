@@ -842,8 +842,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 if (openBracket > 0)
                     indexText = (dot >= 0) ? textEntry.Substring(openBracket, dot - openBracket) : textEntry.Substring(openBracket);
 
-                // The lookup is limited to the base type given to Setup.
-                var item = _dataWorks.FindByTypeAndTagname(_diBaseType, tagname);
+                // The lookup is limited to the base type given to Setup, with the chart's params
+                // and locals of that type, as the lookup dialog lists them.
+                var item = _dataWorks.FindAll(_diBaseType, _chartID).Find(o => o.Tagname == tagname);
 
                 if (item != null)
                 {
