@@ -6,8 +6,9 @@ namespace LANTALOR.Net.FlowView.ColorPicker
 {
     /// <summary>
     /// A small colour picker: a palette of 40 swatches and a "More Colors..." button (ColorDialog).
-    /// Show places it on a parent control at a point in that control's coordinates; picking a
-    /// colour sets Color, raises SelectedColorChanged and hides the picker, as does leaving it.
+    /// Show places it on the form of a parent control, so the parent does not clip it, at a point
+    /// in that control's coordinates; picking a colour sets Color, raises SelectedColorChanged and
+    /// hides the picker, as does leaving it. A click on the palette leaves the focus where it is.
     /// </summary>
     public class OfficeColorPicker : UserControl
     {
@@ -42,6 +43,7 @@ namespace LANTALOR.Net.FlowView.ColorPicker
             BorderStyle = BorderStyle.FixedSingle;
             BackColor = SystemColors.Menu;
             DoubleBuffered = true;
+            SetStyle(ControlStyles.Selectable, false);
             Visible = false;
             _moreColors = new Button
             {
@@ -55,11 +57,14 @@ namespace LANTALOR.Net.FlowView.ColorPicker
             Leave += (s, e) => Hide();
         }
 
-        /// <summary>Shows the picker on parent at location (parent coordinates).</summary>
+        /// <summary>Shows the picker on parent's form at location (parent coordinates).</summary>
         public void Show(Control parent, Point location)
         {
-            parent.Controls.Add(this);
-            Location = location;
+            Form form = parent.FindForm();
+            form.Controls.Add(this);
+            Location = form.PointToClient(parent.PointToScreen(location));
+            // Near the foot of the form the picker moves up, so that all of it shows.
+            Top = Math.Min(Top, form.ClientSize.Height - Height);
             BringToFront();
             Visible = true;
             Focus();
