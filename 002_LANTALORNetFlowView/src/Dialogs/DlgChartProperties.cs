@@ -81,9 +81,15 @@ namespace LANTALOR.Net.FlowView.Dialogs
 			{
 				_chart.Rename(txtName.Text, out string msg);
 			}
-			_chart.Simulation = chkSimulation.Checked;
-			_chart.Unused = chkUnused.Checked;
-			_chart.Description = rtbDescription.Text;
+			// As the Project Center's chart panel does, through the container, so that the project
+			// knows it has changed.
+			_chart.FCContainer.ChangeSimulationState(_chart, chkSimulation.Checked);
+			_chart.FCContainer.ChangeUnusedState(_chart, chkUnused.Checked);
+			if (_chart.Description != rtbDescription.Text)
+			{
+				_chart.Description = rtbDescription.Text;
+				_chart.FCContainer.HasChanges = true;
+			}
 
 			Close();
 		}
