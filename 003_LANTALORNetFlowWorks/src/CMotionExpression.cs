@@ -392,7 +392,7 @@ namespace LANTALOR.Net.FlowWorks
 			if (!Validate(ValidateMode.Verify))
 				return;
 
-			if (!AxisItemRef.IsEmpty)
+			if (AxisItemRef != null && !AxisItemRef.IsEmpty)
 			{
 				AxisItemRef.BuildListOfAllDI(pDIArray);
 			}

@@ -460,7 +460,7 @@ namespace LANTALOR.Net.FlowWorks
                 FromEndOperand.BuildListOfAllDI(pDIArray);
                 }
             //
-            ToStartOperand.BuildListOfAllDI(pDIArray);
+            ToStartOperand?.BuildListOfAllDI(pDIArray);
             //
             if (_toThruSet)
                 {

@@ -297,8 +297,7 @@ namespace LANTALOR.Net.FlowWorks
       if( this.ArgsItemRef as CDataItemRef != null )
         ((CDataItemRef)(this.ArgsItemRef)).XRefChart( xref, Block.Flowchart.OID, Block.OID, Block.Number, "Args" );
 
-      // The error reference is assumed non-null here, unlike path and args which are checked.
-      ErrorItemRef.XRefChart( xref, Block.Flowchart.OID, Block.OID, Block.Number, "Error" );
+      ErrorItemRef?.XRefChart( xref, Block.Flowchart.OID, Block.OID, Block.Number, "Error" );
     }
 
     public override bool Refresh()

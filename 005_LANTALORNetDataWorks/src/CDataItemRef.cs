@@ -963,7 +963,7 @@ public partial class CDataItemRef : CItemRef
     /// <returns></returns>
     public override bool FindDataItem(COID oid)
     {
-        if (DataItem.OID.IsEmpty)
+        if (IsEmpty || DataItem.OID.IsEmpty)
             return false;
 
         if (oid == DataItem.OID)

@@ -472,6 +472,25 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void RunAndMoveBlocksNeverConfigured_TheProjectBuilds_AndFindDataItemRuns()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.RunPgm, 1, 1);
+                Drop(fce, BlockType.Move, 2, 1);
+                NewDataItem(_project.DataWorks, DataItemType.Number, "Level");
+                // As Project > Build does: the changed charts are saved, then the project built.
+                _flowView.SaveModifiedCharts();
+                _project.Build();
+                AnswerNext<Form>(prompt => { AllControls(prompt).OfType<TextBox>().Single().Text = "Level"; PressButton(prompt, "OK"); });
+                Menu(fce, "mnuEditFindDataItem_Click");
+                Assert.StartsWith("Level is not used", Field<ToolStripStatusLabel>(_flowView, "_statusLabel").Text);
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Helpers
