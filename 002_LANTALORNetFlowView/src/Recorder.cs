@@ -782,6 +782,9 @@ namespace LANTALOR.Net.FlowView {
             _fce.FCEConnectors.RestoreConnector(connectorStep.Connector.DeepCopy(), connectorStep.ConnectorID);
             // We need to relink the cells with the segments that they originally contain.
             _fce.FCEConnectors.LinkSegmentsToCells(_fce.Cells, connectorStep.ConnectorID);
+            // The root block's connection ends where the connector does, as CreateConnector sets it.
+            FCEConnector connector = connectorStep.Connector;
+            _fce.Cells[connector.StartCellAddress].Block.Connections.FindConnection(connector.FirstSegmentPoint.Anchor).DestAnchor = connector.LastSegmentPoint.Anchor;
         }
 
         /// <summary>

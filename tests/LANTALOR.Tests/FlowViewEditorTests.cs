@@ -491,6 +491,33 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void MoveOfABlockWithALine_UndoAndRedo_KeepTheLinesAnchors()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                Drop(fce, BlockType.Decision, 2, 1);
+                Drop(fce, BlockType.Motion, 2, 2);
+                // The Decision's N exit, on its right, to the Motion's top.
+                Click(fce, 2, 1, 250, 150);
+                Click(fce, 2, 2, 150, 50);
+                Select(fce, 2, 1);
+                MoveSelection(fce, 2, 1, 1, 1);
+                Anchor moved = fce.Cells[1, 1].Block.Connections.FindConnection(ConnectionType.No).DestAnchor;
+
+                Menu(fce, "mnuEditUnDo_Click");
+                Menu(fce, "mnuEditReDo_Click");
+                Connection no = fce.Cells[1, 1].Block.Connections.FindConnection(ConnectionType.No);
+                FCEConnector connector = fce.FCEConnectors.Values.Single(c => c.StartCellAddress == new BlockAddress(1, 1));
+                Assert.Equal(Anchor.BlockTop, moved);
+                Assert.Equal(moved, no.DestAnchor);
+                Assert.Equal(no.DestAnchor, connector.LastSegmentPoint.Anchor);
+                Assert.True(connector.Validate());
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Helpers
