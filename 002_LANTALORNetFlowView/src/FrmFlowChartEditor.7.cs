@@ -29,6 +29,9 @@ namespace LANTALOR.Net.FlowView
 
 			if (DropIsAllowed(localBlockPointer))
 				CreateAndDropBlock(localBlockPointer);
+			// A refused drop that ends the block tool takes its prompt away, as Escape does.
+			else if (!_keyDown[_key.Control])
+				_host.Status = FlowChart_Resources.Status_Ready;
 
 			// Holding Control keeps the block tool active for repeated drops; otherwise the editor
 			// returns to plain drawing mode.
