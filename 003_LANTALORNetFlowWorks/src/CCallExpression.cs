@@ -368,6 +368,7 @@ namespace LANTALOR.Net.FlowWorks
             return OffsetDataItems(pOffsetInfo, new CItemRef[] { ReturnDataItem }.Concat(ParamMapList.Select(paramMap => paramMap.ArgumentRef)));
         }
 
+        //************************************************************************
         public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> pModifierArray)
         {
             // Gather all DIs referenced in the Return Expression

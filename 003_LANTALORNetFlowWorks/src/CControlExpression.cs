@@ -833,14 +833,14 @@ namespace LANTALOR.Net.FlowWorks
             }        //for
         }
 
-        /** Builds a list of all of the data items used in the various relations. This is so we
-         *   can increase the read or write count when necessary.
-         */
         public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
         {
             return OffsetDataItems(pOffsetInfo, ControlNodes.ConvertAll<CItemRef>(controlNode => controlNode.DIRef));
         }
 
+        /** Builds a list of all of the data items used in the various relations. This is so we
+         *   can increase the read or write count when necessary.
+         */
         public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> pModifierArray)
         {
             if (ControlNodes == null)

@@ -553,10 +553,6 @@ namespace LANTALOR.Net.FlowWorks
             this.UpdatePIDFile();
         }
 
-        /// <summary>
-        /// Both output lists are cleared first, even when the loop is undefined and nothing is
-        /// added.
-        /// </summary>
         public override bool OffsetAllDataItems(COffsetInfo pOffsetInfo)
         {
             return OffsetDataItems(pOffsetInfo, new CItemRef[] {
@@ -566,6 +562,10 @@ namespace LANTALOR.Net.FlowWorks
                 InhibitOutputDecreaseFlag, OutputTrackFlag, ImposeLowerLimitFlag, ImposeUpperLimitFlag });
         }
 
+        /// <summary>
+        /// Both output lists are cleared first, even when the loop is undefined and nothing is
+        /// added.
+        /// </summary>
         public override void BuildListOfAllDI(List<CDataItem> pDIArray, List<ushort> UnnamedParameter)
         {
             pDIArray.Clear();
