@@ -99,9 +99,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
         // String constants are written |~text~|; names inside them are not data items.
         private static readonly Regex StoredToken = new Regex(@"(\|~.*?~\|)|\$([0-9A-Fa-f]+)", RegexOptions.Singleline);
-        private static readonly Regex UserToken = new Regex(@"(\|~.*?~\|)|(?<![$\w.])([A-Za-z_][A-Za-z0-9_]*)", RegexOptions.Singleline);
+        private static readonly Regex UserToken = new Regex(@"(\|~.*?~\|)|(?<![$\w.])([A-Za-z_][A-Za-z0-9_]*)(?:\.(\w+))?", RegexOptions.Singleline);
 
-        /// <summary>"$" + OID of a data item becomes its tag name (also the Decision dialog's text).</summary>
+        /// <summary>
+        /// "$" + OID of a data item becomes its tag name (also the Decision dialog's text); a timer's
+        /// or COM port's field, which the expression keeps in the OID, becomes "." + its name ("T1.Done").
+        /// </summary>
         internal static string ToUserText(CBlockBase block, string stored)
         {
             var dataWorks = block.DataWorks;
@@ -110,11 +113,21 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             {
                 if (m.Groups[1].Success) return m.Value;
                 CDataItem item = dataWorks.DataItemList.Find(d => string.Equals(d.OID.HexValue, m.Groups[2].Value, StringComparison.OrdinalIgnoreCase));
-                return item != null && !string.IsNullOrEmpty(item.Tagname) && item.Tagname.IndexOf(' ') < 0 ? item.Tagname : m.Value;
+                string field = "";
+                COID oid = new COID(m.Groups[2].Value, COID.OIDType.DALSALIA);
+                if (item == null && k.FieldType2Text.TryGetValue(oid.Field, out string fieldName) && fieldName != "")
+                {
+                    item = dataWorks.DataItemList.Find(d => d.OID == oid.SetField(FieldType.None));
+                    field = "." + fieldName;
+                }
+                return item != null && !string.IsNullOrEmpty(item.Tagname) && item.Tagname.IndexOf(' ') < 0 ? item.Tagname + field : m.Value;
             });
         }
 
-        /// <summary>A tag name becomes "$" + the data item's OID; other words stay as typed.</summary>
+        /// <summary>
+        /// A tag name becomes "$" + the data item's OID, and a tag name with the name of one of its
+        /// fields ("T1.Done") the OID with that field in it; other words stay as typed.
+        /// </summary>
         internal static string ToStoredText(CBlockBase block, string user)
         {
             var dataWorks = block.DataWorks;
@@ -125,7 +138,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 string name = m.Groups[2].Value;
                 CDataItem item = dataWorks.DataItemList.Find(d => d.Tagname == name)
                               ?? dataWorks.DataItemList.Find(d => string.Equals(d.Tagname, name, StringComparison.OrdinalIgnoreCase));
-                return item != null ? "$" + item.OID.HexValue : name;
+                if (item == null || !m.Groups[3].Success) return item != null ? "$" + item.OID.HexValue : m.Value;
+                // A field's kind is the item's root type (TimerDone is 0x0303 for a Timer, 3).
+                return k.Text2FieldType.TryGetValue(m.Groups[3].Value, out FieldType field) && (int)field >> 8 == (int)item.RootType
+                     ? "$" + item.OID.SetField(field).HexValue : m.Value;
             });
         }
 

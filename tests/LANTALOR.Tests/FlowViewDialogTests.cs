@@ -408,6 +408,39 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void DecisionDialog_TakesATimersDoneTypedByName_AndTheChartBuilds()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                _project = OpenNewProject(_root, "Plant");
+                DataItemEntry.SetDataWorksRef(_project.DataWorks);
+                CDataItem timer = NewDataItem(_project.DataWorks, DataItemType.Timer, "T1");
+                CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Standard);
+                CBlockBase decision = AddBlock(chart, BlockType.Decision, 1, 0);
+                using (Form dialog = OpenDialog(decision, EditDialogTab.expression))
+                {
+                    SetText(dialog, "txtExpression", "= T1.Done");
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                // The expression keeps the field in the timer's OID; the dialog names it again.
+                Assert.Equal("= $" + timer.OID.SetField(FieldType.TimerDone).HexValue, decision.ExpressionString);
+                decision.ParseExpressionString();
+                using (Form dialog = OpenDialog(decision, EditDialogTab.expression))
+                    Assert.Equal("= T1.Done", Find(dialog, "txtExpression").Text);
+
+                Connect(chart.StartBlock, decision);
+                decision.UpdateConnection(ConnectionType.Yes, decision, Anchor.BlockRight, Anchor.BlockTop);
+                decision.UpdateConnection(ConnectionType.No, decision, Anchor.BottomCenter, Anchor.BlockTop);
+                chart.Save();
+                _project.Build();
+                Assert.True(BuildInformation.ErrorCount == 0, string.Join("\n", Enumerable.Range(0, BuildInformation.Count).Select(i => BuildInformation.GetAt(i).Message)));
+                Assert.True(File.Exists(Path.Combine(App.ProjInfo.RuntimeDir, chart.Name + ".cpl")));
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Helpers
