@@ -411,7 +411,9 @@ public partial class DlgSQLBlock : DlgBlockEditBase
     private CSqlExpression GetNewSqlExpression()
     {
         // Both Validate and OK push the current name and grid lists into the shared _query before
-        // building the expression.
+        // building the expression, and empty the block's queue of what a build left there, so it
+        // holds only the messages of their own check.
+        _block.ErrorQueue.Clear();
         _query.Name = txtQueryName.Text;
         _query.UpdateParams(_mappingItems, _whereItems, _orderItems, _fromItems);
         return new CSqlExpression(_block)
