@@ -103,7 +103,8 @@ public partial class DlgSQLBlock : DlgBlockEditBase
 
         _block = block as CSQLBlock;
         _chartID = _block.Flowchart.OID.ChartID;
-        _expression = block.Expression as CSqlExpression;
+        // The entries' callbacks write to a copy, so Cancel leaves the block's expression as it was.
+        _expression = new CSqlExpression(block.Expression);
         _dataWorks = _block.Flowchart.DataWorks;
 
         // Static; set before the SqlQuery below is created.
