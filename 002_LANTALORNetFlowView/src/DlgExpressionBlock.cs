@@ -99,7 +99,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
         // String constants are written |~text~|; names inside them are not data items.
         private static readonly Regex StoredToken = new Regex(@"(\|~.*?~\|)|\$([0-9A-Fa-f]+)", RegexOptions.Singleline);
-        private static readonly Regex UserToken = new Regex(@"(\|~.*?~\|)|(?<![$\w.])([A-Za-z_][A-Za-z0-9_]*)(?:\.(\w+))?", RegexOptions.Singleline);
+        private static readonly Regex UserToken = new Regex(@"(\|~.*?~\|)|(?<![$\w.])([A-Za-z_][A-Za-z0-9_]*)(?:\.([A-Za-z]\w*))?", RegexOptions.Singleline);
 
         /// <summary>
         /// "$" + OID of a data item becomes its tag name (also the Decision dialog's text); a timer's
