@@ -103,7 +103,8 @@ public partial class DlgSQLBlock : DlgBlockEditBase
 
         _block = block as CSQLBlock;
         _chartID = _block.Flowchart.OID.ChartID;
-        _expression = block.Expression as CSqlExpression;
+        // The entries' callbacks write to a copy, so Cancel leaves the block's expression as it was.
+        _expression = new CSqlExpression(block.Expression);
         _dataWorks = _block.Flowchart.DataWorks;
 
         // Static; set before the SqlQuery below is created.
@@ -411,7 +412,9 @@ public partial class DlgSQLBlock : DlgBlockEditBase
     private CSqlExpression GetNewSqlExpression()
     {
         // Both Validate and OK push the current name and grid lists into the shared _query before
-        // building the expression.
+        // building the expression, and empty the block's queue of what a build left there, so it
+        // holds only the messages of their own check.
+        _block.ErrorQueue.Clear();
         _query.Name = txtQueryName.Text;
         _query.UpdateParams(_mappingItems, _whereItems, _orderItems, _fromItems);
         return new CSqlExpression(_block)
