@@ -1113,6 +1113,14 @@ public partial class  ProjectCenter : Form                //  begin (1 of 2) cla
         {
             NewChartHandler(FCKind.Subchart);
         }
+        else if (_projectExplorer.SelectedFlowchart == null)
+        {
+            // A group node: the panel is cleared and offers no chart action.
+            if (action == ProjectExplorer.TreeAction.Select)
+                ucFlowchartPanel.UpdateForm(null);
+            else if (action == ProjectExplorer.TreeAction.UpdateEnablements)
+                ucFlowchartPanel.UpdateEnablements(_projectExplorer.FCEnablements);
+        }
         else
         {
             // The remaining actions need a selected chart; external-module entries are ignored for

@@ -289,11 +289,11 @@ namespace DALSALIA
 
         private void FlowchartTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            // A group node selects no chart, so it enables no chart action.
             SelectedFlowchart = e.Node.Tag as CFlowchartBase;
-            if (SelectedFlowchart == null) return;
 
             int lastOrder = _flowWorks.FCContainer.FCList.Count(fc => fc.Kind == FCKind.Standard && !fc.Unused) - 1;
-            bool ordered = SelectedFlowchart.Kind == FCKind.Standard && !SelectedFlowchart.Unused && !SelectedFlowchart.Simulation;
+            bool ordered = SelectedFlowchart != null && SelectedFlowchart.Kind == FCKind.Standard && !SelectedFlowchart.Unused && !SelectedFlowchart.Simulation;
             FCEnablements = new FlowchartEnablements
             {
                 IsMoveUpOK = ordered && SelectedFlowchart.Order > 0,
