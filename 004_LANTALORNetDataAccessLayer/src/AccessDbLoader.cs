@@ -82,6 +82,10 @@ namespace LANTALOR.Net.DataAccessLayer
                 using (var reader = new OdbcCommand("LIST TABLES", connection).ExecuteReader())
                     while (reader.Read())
                         if (!reader.GetString(0).StartsWith("MSys")) tables.Add(reader.GetString(0));
+                // The driver opens a file it cannot read (an empty one, say) without an error and
+                // lists no table in it; that is reported as the OLE DB path does, by an exception.
+                if (tables.Count == 0)
+                    throw new InvalidDataException("Unable to read " + fileName);
 
                 foreach (string table in tables)
                 {
