@@ -23,6 +23,8 @@ namespace LantalorRuntimeStandIn
     static class RuntimeProgram
     {
         static RuntimeTable _table;
+        static Thread _ticker;
+        static volatile bool _stopping;
         static string _tablePath;
         static readonly syroDexMapDS _map = new syroDexMapDS();
 
@@ -89,8 +91,8 @@ namespace LantalorRuntimeStandIn
                 _table.WriteArray(a.array, a.type, a.size, a.start);
             _table.Valid = true;
 
-            var ticker = new Thread(() => { while (true) { Thread.Sleep(scan); _table.TickScan(); } }) { IsBackground = true };
-            ticker.Start();
+            _ticker = new Thread(() => { while (!_stopping) { Thread.Sleep(scan); _table.TickScan(); } }) { IsBackground = true };
+            _ticker.Start();
             Console.CancelKeyPress += (s, e) => { Stop(); Environment.Exit(0); };
 
             Console.WriteLine("running {0}{1}: {2} items, scan {3} ms, table {4}", dir, name, _map.DataItem.Count, scan, _tablePath);
@@ -130,6 +132,9 @@ namespace LantalorRuntimeStandIn
 
         static void Stop()
         {
+            // The scan ends before the table closes.
+            _stopping = true;
+            _ticker.Join();
             _table.Valid = false;
             _table.Dispose();
             File.Delete(_tablePath);
