@@ -660,7 +660,14 @@ namespace LANTALOR.Net.Utilities
 			switch (ObjType)
 			{
 				case ObjectType.DataItem:
-					if (BaseType == DataItemType.Struct)
+					if (BaseType == DataItemType.Timer)
+					{
+						// Timer uses the fixed upper bits 0x34000000 and only the low 12 bits of
+						// Index. Info2 is not written back.
+						value = 0x34000000; // DI Sig
+						value |= (UInt32)(Index & 0x00000fff); // set TIMER index
+					}
+					else if (BaseType == DataItemType.Struct)
 					{
 						// A structure (Timer, Comm) uses the fixed upper bits 0x34000000, its kind
 						// (Info2) in bits 12-19 and only the low 12 bits of Index.

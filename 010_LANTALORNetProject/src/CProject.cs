@@ -1154,7 +1154,7 @@ namespace LANTALOR.Net.Project
                     if (item.BaseType == DataItemType.Datasource ||
                         item.BaseType == DataItemType.SerialIn ||
                         item.BaseType == DataItemType.Step ||
-                        item.RootType == DataItemType.Timer ||
+                        item.BaseType == DataItemType.Timer ||
                         item.BaseType == DataItemType.MotionDwellTime ||
                         item.BaseType == DataItemType.MotionPlanner ||
                         item.BaseType == DataItemType.SubCriteria ||
@@ -1170,7 +1170,7 @@ namespace LANTALOR.Net.Project
                         item.BaseType == DataItemType.String ||
                         item.BaseType == DataItemType.Counter ||
                         item.BaseType == DataItemType.Register ||
-                        item.RootType == DataItemType.Comm ||
+                        item.BaseType == DataItemType.Struct ||   // Timer, Comm
                         item.BaseType == DataItemType.Axis)
                     {
                         newList.Add(item);

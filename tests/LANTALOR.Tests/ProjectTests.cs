@@ -182,6 +182,27 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void IOViewFile_ListsIOViewTimerAndCommWithTheirKinds_NotAChartsTimerParam()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Mixer");
+                string iov = Path.ChangeExtension(_project.ProjInfo.ProjectPath, ".iov");
+                // A Timer and a Comm as IOView adds them: a structure with its kind beside it.
+                string Line(DataItemType type, string tag) => $"1,{new COID(k.DIType2OID[type].BaseType, type, 1).GetOldOIDValue():x8},00000000,   1,{tag},";
+                File.WriteAllLines(iov, new[] { Line(DataItemType.Timer, "Delay"), Line(DataItemType.Comm, "Port") });
+                CFlowchart chart = NewSubchart();
+                chart.UpdateParams(new List<CDataItem> { _project.DataWorks.CreateNewParam(DataItemType.Timer, chart.OID, 0) });
+                _project.Build();
+
+                string[] lines = File.ReadAllLines(iov);
+                Assert.Equal(new[] { "0,34003001,", "0,3400a001," }, lines.Select(l => l.Substring(0, 11)));
+                Assert.Equal(new[] { "Delay", "Port" }, lines.Select(l => _project.DataWorks.FindByOID(new COID(Convert.ToUInt32(l.Split(',')[1], 16))).Tagname));
+                Assert.Equal(new[] { DataItemType.Timer, DataItemType.Comm }, new[] { "Delay", "Port" }.Select(t => _project.DataWorks.FindByTagname(t).RootType).ToArray());
+            });
+        }
+
+        [Fact]
         public void RegenXRef_ListsChartAndDataLogUses_ClearXRef_EmptiesThem()
         {
             NoModalWindows(() =>
