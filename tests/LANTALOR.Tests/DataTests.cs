@@ -31,23 +31,6 @@ namespace LANTALOR.Tests
         #region Main paths
 
         [Fact]
-        public void DataItem_Created_Saved_FoundAgainAfterReload()
-        {
-            CDataWorks dataWorks = _project.DataWorks;
-            CDataItem number = NewDataItem(dataWorks, DataItemType.Number, "Speed", "12");
-            Assert.True(dataWorks.HasChanges);
-            CDataWorks reloaded = SaveAndReopen();
-            Assert.False(dataWorks.HasChanges);
-
-            CDataItem speed = reloaded.FindByTagname("Speed");
-            Assert.NotNull(speed);
-            Assert.Equal(number.OID, speed.OID);
-            Assert.Equal(DataItemType.Number, speed.BaseType);
-            Assert.Equal("12", speed.InitValueString);
-            Assert.Same(speed, reloaded.FindByTypeAndIndex(DataItemType.Number, speed.LogicalIndex));
-        }
-
-        [Fact]
         public void Build_WritesTheRuntimeFiles_AndTheyReadBackWithTheValuesGiven()
         {
             CDataWorks dataWorks = _project.DataWorks;

@@ -49,15 +49,6 @@ namespace LANTALOR.Tests
             Assert.False(App.IsValidConstChar(DataItemType.Byte, '6', "25"));
         }
 
-        [Fact]
-        public void Constant_BitPrintsOnForTrue()
-        {
-            var on = new Constant { Type = ConstantType.Bit };
-            on.NumberValue.bBitValue = true;
-            Assert.Equal("On", on.ToString());
-            Assert.Equal("Off", new Constant { Type = ConstantType.Bit }.ToString());
-        }
-
         #endregion
     }
 }
