@@ -147,7 +147,7 @@ namespace LANTALOR.Net.FlowView
 			PointF start = new PointF((address.Col-HorizontalScrollBar.ColumnValue) * cellWidth , (address.Row - VerticalScrollBar.RowValue)*cellHeight);
 			PointF end = new PointF((address.Col + 1-HorizontalScrollBar.ColumnValue) * cellWidth , (address.Row + 1 - VerticalScrollBar.RowValue)*cellHeight);
 			return ((start.X >=0 && start.X <= Width ) && (start.Y >=0 && start.Y <= Height)) ||
-					((end.X >= 0 && end.X <= Width) && (end.Y >= 0 && end.Y <= Height));
+					((end.X > 0 && end.X <= Width) && (end.Y > 0 && end.Y <= Height));
 		}
 
 		/// <summary>
