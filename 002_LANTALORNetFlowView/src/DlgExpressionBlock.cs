@@ -99,7 +99,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
         // String constants are written |~text~|; names inside them are not data items.
         private static readonly Regex StoredToken = new Regex(@"(\|~.*?~\|)|\$([0-9A-Fa-f]+)", RegexOptions.Singleline);
-        private static readonly Regex UserToken = new Regex(@"(\|~.*?~\|)|(?<![$\w.])([A-Za-z_][A-Za-z0-9_]*)(?:\.([A-Za-z]\w*))?", RegexOptions.Singleline);
+        private static readonly Regex UserToken = new Regex(@"(\|~.*?~\|)|(?<![$\w.])([A-Za-z_][A-Za-z0-9_]*)(?:\.(\w+))?", RegexOptions.Singleline);
 
         /// <summary>
         /// "$" + OID of a data item becomes its tag name (also the Decision dialog's text); a timer's
@@ -126,7 +126,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
         /// <summary>
         /// A tag name becomes "$" + the data item's OID, and a tag name with the name of one of its
-        /// fields ("T1.Done") the OID with that field in it; other words stay as typed.
+        /// fields ("T1.Done") the OID with that field in it; other words stay as typed, and so does a
+        /// tag name with anything else after its dot ("T1.3"), which the parser then refuses.
         /// </summary>
         internal static string ToStoredText(CBlockBase block, string user)
         {
