@@ -409,8 +409,8 @@ namespace LANTALOR.Net.FlowWorks {
 
     #region Private Methods
     /// <summary>
-    /// Shunting-yard conversion where AND ranks above OR. The last node's OpNone is changed to
-    /// OpOr, and this changes the stored nodes. Operators still on the stack when the loop ends are
+    /// Shunting-yard conversion where AND ranks above OR. The last node's OpNone is taken as OpOr;
+    /// the stored nodes are left as they are. Operators still on the stack when the loop ends are
     /// not added to the list.
     /// </summary>
     private List<BooleanNode> CreatePostfixNodeList() {
@@ -425,8 +425,7 @@ namespace LANTALOR.Net.FlowWorks {
       var list = new List<BooleanNode>();
 
       foreach (var node in reorderedList) {
-        if (node.Operator == OperatorType.OpNone)
-          node.Operator = OperatorType.OpOr;
+        var op = (node.Operator == OperatorType.OpNone) ? OperatorType.OpOr : node.Operator;
 
         // Always add the Operand 
         list.Add(new BooleanNode(node.Operand));
@@ -436,13 +435,13 @@ namespace LANTALOR.Net.FlowWorks {
           list.Add(new BooleanNode(Condition.IsOff));
 
         // If the stack is empty or the operator is higher priority than the one on the stack, push it
-        if (stack.Count == 0 || operatorPrecedence[node.Operator] > operatorPrecedence[stack.Peek().Operator])
-          stack.Push(new BooleanNode(node.Operator));
+        if (stack.Count == 0 || operatorPrecedence[op] > operatorPrecedence[stack.Peek().Operator])
+          stack.Push(new BooleanNode(op));
         else {
           // Otherwise, pop off the operator(s) and push it on the list until you find one with lower priority
-          while (stack.Count > 0 && (operatorPrecedence[stack.Peek().Operator] >= operatorPrecedence[node.Operator]))
+          while (stack.Count > 0 && (operatorPrecedence[stack.Peek().Operator] >= operatorPrecedence[op]))
             list.Add(stack.Pop());
-          stack.Push(new BooleanNode(node.Operator));
+          stack.Push(new BooleanNode(op));
         }
       }
       return list;
