@@ -30,6 +30,7 @@ namespace LANTALOR.Net.FlowView
 		#region Member Fields
 
 		private IContainer components = null;
+		private ToolStripMenuItem mnuViewBlockMagnifier;
 
 		#endregion
 
@@ -102,6 +103,8 @@ namespace LANTALOR.Net.FlowView
 			mnuEditCopy.Image = FlowChart_Resources.CopyHS;
 			mnuEditCopy.ImageTransparentColor = Color.Black;
 			mnuViewSep1.Visible = false;
+			mnuViewBlockMagnifier = new ToolStripMenuItem("Block &Magnifier", null, mnuViewBlockMagnifier_Click);
+			mnuView.DropDownItems.Add(mnuViewBlockMagnifier);
 			ColSelectorPnl.Height = 20;
 			RowSelectorPnl.Width = 20;
 			_easyTracCellSegments = new EasyTracStates[30];

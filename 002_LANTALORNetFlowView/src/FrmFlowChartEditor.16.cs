@@ -728,6 +728,7 @@ namespace LANTALOR.Net.FlowView
 			// The magnifier form is hidden only when turning the feature off and the form exists.
 			if (_host.BlockMagnifierForm != null && _host.BlockMagnifierEnabled) _host.BlockMagnifierForm.Visible = false;
 			_host.BlockMagnifierEnabled = !_host.BlockMagnifierEnabled;
+			mnuViewBlockMagnifier.Checked = _host.BlockMagnifierEnabled;
 		}
 
 		private void mnuViewRefresh_Click(object sender, EventArgs e)
@@ -785,6 +786,7 @@ namespace LANTALOR.Net.FlowView
 			else if (_flowchart.Zoom == FlowChart_Resources_Invariant.Zoom_Percent_75) mnuViewZoom75.Checked = true;
 			else if (_flowchart.Zoom == FlowChart_Resources_Invariant.Zoom_Percent_50) mnuViewZoom50.Checked = true;
 			else if (_flowchart.Zoom == FlowChart_Resources_Invariant.Zoom_Percent_25) mnuViewZoom25.Checked = true;
+			mnuViewBlockMagnifier.Checked = _host.BlockMagnifierEnabled;
 			// In monitor mode the edit items and the notes check are left as they are.
 			if (!App.MonitorMode)
 			{

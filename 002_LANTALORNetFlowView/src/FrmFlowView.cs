@@ -36,7 +36,6 @@ namespace LANTALOR.Net.FlowView
         private ToolStrip _blockToolBar;
         private StatusStrip _statusStrip;
         private ToolStripStatusLabel _statusLabel, _cellLabel, _capsLabel, _numLabel;
-        private ToolStripMenuItem _mnuViewMagnifier, _mnuViewNotes;
         private FrmBlockMagnifier _blockMagnifier;
 
         /// <summary>The zoom combo, 200% (index 0) down to 25%; the active editor reads it.</summary>
@@ -74,17 +73,11 @@ namespace LANTALOR.Net.FlowView
             mnuFile.DropDownItems.Add(new ToolStripMenuItem("Pr&eferences...", null, (s, e) => FilePreferences()));
             mnuFile.DropDownItems.Add(new ToolStripSeparator());
             mnuFile.DropDownItems.Add(new ToolStripMenuItem("E&xit FlowView", null, (s, e) => Close()));
-            var mnuView = new ToolStripMenuItem("&View") { Name = "mnuView", MergeIndex = 2 };
-            _mnuViewMagnifier = new ToolStripMenuItem("Block &Magnifier", null, (s, e) => BlockMagnifierEnabled = !BlockMagnifierEnabled);
-            _mnuViewNotes = new ToolStripMenuItem("&Notes", null, (s, e) => { ViewNotes = !ViewNotes; ActiveEditor?.Invalidate(RedrawModes.All); });
-            mnuView.DropDownItems.Add(_mnuViewMagnifier);
-            mnuView.DropDownItems.Add(_mnuViewNotes);
-            mnuView.DropDownOpening += (s, e) => { _mnuViewMagnifier.Checked = BlockMagnifierEnabled; _mnuViewNotes.Checked = ViewNotes; };
             var mnuWindow = new ToolStripMenuItem("&Window") { Name = "mnuWindow", MergeIndex = 3 };
             mnuWindow.DropDownItems.Add(new ToolStripMenuItem("&Cascade", null, (s, e) => LayoutMdi(MdiLayout.Cascade)));
             mnuWindow.DropDownItems.Add(new ToolStripMenuItem("Tile &Horizontally", null, (s, e) => LayoutMdi(MdiLayout.TileHorizontal)));
             mnuWindow.DropDownItems.Add(new ToolStripMenuItem("Tile &Vertically", null, (s, e) => LayoutMdi(MdiLayout.TileVertical)));
-            _menu.Items.AddRange(new ToolStripItem[] { mnuFile, mnuView, mnuWindow });
+            _menu.Items.AddRange(new ToolStripItem[] { mnuFile, mnuWindow });
             _menu.MdiWindowListItem = mnuWindow;
             MainMenuStrip = _menu;
 

@@ -513,7 +513,7 @@ namespace LANTALOR.Tests
             {
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Calc, 1, 1);
-                Field<ToolStripMenuItem>(_flowView, "_mnuViewMagnifier").PerformClick();
+                Field<ToolStripMenuItem>(fce, "mnuViewBlockMagnifier").PerformClick();
                 FrmBlockMagnifier magnifier = _flowView.BlockMagnifierForm;
 
                 Move(fce, 1, 1, 150, 150);
