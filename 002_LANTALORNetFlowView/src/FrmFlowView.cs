@@ -36,6 +36,7 @@ namespace LANTALOR.Net.FlowView
         private ToolStrip _blockToolBar;
         private StatusStrip _statusStrip;
         private ToolStripStatusLabel _statusLabel, _cellLabel, _capsLabel, _numLabel;
+        private ToolStripItem _pressedBlockButton;
         private FrmBlockMagnifier _blockMagnifier;
 
         /// <summary>The zoom combo, 200% (index 0) down to 25%; the active editor reads it.</summary>
@@ -116,6 +117,8 @@ namespace LANTALOR.Net.FlowView
             {
                 var button = new ToolStripButton(kind.Item2) { Tag = kind.Item1, Name = "tbBlock" + kind.Item1 };
                 button.Click += (s, e) => ActiveEditor?.BlockToolBar_Click((BlockType)((ToolStripItem)s).Tag);
+                button.MouseDown += (s, e) => _pressedBlockButton = (ToolStripItem)s;
+                button.MouseUp += (s, e) => _pressedBlockButton = null;
                 button.MouseMove += BlockButton_MouseMove;
                 _blockToolBar.Items.Add(button);
             }
@@ -189,11 +192,15 @@ namespace LANTALOR.Net.FlowView
             return new ToolStripButton(text, null, (s, e) => { var editor = ActiveEditor; if (editor != null) action(editor); });
         }
 
-        /// <summary>A move with the left button down on a block button drags that block kind.</summary>
+        /// <summary>
+        /// A move with the left button down after a press on a block button drags the kind of the
+        /// button pressed; a fast first move can already be over another button.
+        /// </summary>
         private void BlockButton_MouseMove(object sender, MouseEventArgs e)
         {
-            if (!DropDownStyleBlockToolBar || e.Button != MouseButtons.Left || ActiveEditor == null) return;
-            var button = (ToolStripItem)sender;
+            if (!DropDownStyleBlockToolBar || e.Button != MouseButtons.Left || ActiveEditor == null || _pressedBlockButton == null) return;
+            var button = _pressedBlockButton;
+            _pressedBlockButton = null;
             ActiveEditor.BlockToolBar_Drag((BlockType)button.Tag);
             // The editor's drop handlers take the block kind as an int and a Move effect.
             _blockToolBar.DoDragDrop((int)(BlockType)button.Tag, DragDropEffects.Move);
