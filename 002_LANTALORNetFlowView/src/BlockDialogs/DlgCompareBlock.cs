@@ -95,10 +95,11 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
                 #region Operand 1
 
-                // FillType1Combo leaves out Array and Field, so such operands are shown under
-                // their root type.
+                // FillType1Combo leaves out Array and Field, and Rules has no Param or Local, so
+                // such operands are shown under their root type.
                 _operand1Type = Operand1.BaseType;
-                if (Operand1.BaseType == DataItemType.Array ||
+                if (Operand1.IsLocalOrParam ||
+                    Operand1.BaseType == DataItemType.Array ||
                     Operand1.BaseType == DataItemType.StructField ||
                     Operand1.BaseType == DataItemType.FixedIndex)
                     _operand1Type = Operand1.RootType;
