@@ -235,6 +235,42 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void CompareDialog_WithAParamInItem1AndALocalInItem2_ReopensShowingThem()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem level = _project.DataWorks.CreateNewParam(DataItemType.Number, chart.OID, 0);
+                level.Tagname = "pLevel";
+                chart.UpdateParams(new List<CDataItem> { level });
+                CDataItem count = _project.DataWorks.CreateNewLocal(DataItemType.Number, chart.OID, 0);
+                count.Tagname = "lCount";
+                chart.UpdateLocals(new List<CDataItem> { count });
+                CBlockBase compare = NewBlock(chart, BlockType.Compare, 1, "");
+                using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
+                {
+                    Choose(Field<ComboBox>(dialog, "TypeCombo1"), "Number");
+                    TypeName(Field<DataItemEntry>(dialog, "ItemEntry1"), "pLevel");
+                    ComboBox type2 = Field<ComboBox>(dialog, "TypeCombo2");
+                    Invoke(dialog, "TypeCombo2_DropDown", type2, EventArgs.Empty);
+                    Choose(type2, "Number");
+                    TypeName(Field<DataItemEntry>(dialog, "ItemEntry2"), "lCount");
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                compare.ParseExpressionString();
+                using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
+                {
+                    Assert.Equal("Number", Field<ComboBox>(dialog, "TypeCombo1").Text);
+                    Assert.Same(level, ((CDataItemRef)Field<DataItemEntry>(dialog, "ItemEntry1").ItemRef).DataItem);
+                    Assert.Same(count, ((CDataItemRef)Field<DataItemEntry>(dialog, "ItemEntry2").ItemRef).DataItem);
+                    PressButton(dialog, "Cancel");
+                }
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region SQL block database
@@ -393,6 +429,13 @@ namespace LANTALOR.Tests
             dialog.Show();
             Application.DoEvents();
             return dialog;
+        }
+
+        /// <summary>Types a tag name into a data-item entry and presses Return, as a user does.</summary>
+        private static void TypeName(DataItemEntry entry, string tagname)
+        {
+            SetText(entry, "_dataEntryTextBox", tagname);
+            Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Return));
         }
 
         #endregion
