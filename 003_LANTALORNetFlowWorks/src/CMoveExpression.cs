@@ -536,6 +536,18 @@ namespace LANTALOR.Net.FlowWorks
         public Boolean ValidateMoveRule(ValidateMode mode,
                                         MoveType moveType)
             {
+            // An operand whose item is gone (deleted) has no types to look a rule up by: its own
+            // check reports it.
+            if (FromStartOperand.IsEmpty || ToStartOperand.IsEmpty)
+                {
+                var lOperand = FromStartOperand.IsEmpty ? FromStartOperand : ToStartOperand;
+                lOperand.Validate(mode, Block.Context, ToolType.DataView, CItemRef.Validation.None);
+                var lErrMsg = lOperand == FromStartOperand ? Resources.FlowWorks_Resources.ERROR_MOVE_InvalidSource
+                                                           : Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDestination;
+                AddValidationError(mode, lErrMsg + "\n" + lOperand.ErrorMessage.Message, Severity.Error);
+                return false;
+                }
+
             // The rule lookup runs first so the other checks can assume a load token exists for
             // this pair of types.
             var tokens  = GetTokens(moveType);

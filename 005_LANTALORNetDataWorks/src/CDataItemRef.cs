@@ -288,11 +288,12 @@ public partial class CDataItemRef : CItemRef
     /// Final Type is: TYPE_DISCRETE_COIL
     /// Intermediate Type is : TYPE_DISCRETES
     /// Base Type is : TYPE_BIT
+    /// A reference without its item (deleted) has the Null type, as its expression text is "$0".
     /// </summary>
-    public override DataItemType BaseType => DataItem.OID.BaseType;
+    public override DataItemType BaseType => DataItem?.OID.BaseType ?? DataItemType.Null;
 
     // RootType
-    public override DataItemType RootType => DataItem.OID.RootType;
+    public override DataItemType RootType => DataItem?.OID.RootType ?? DataItemType.Null;
 
     public override DataItemType ArrayType => DataItem.OID.ArrayType;
     public override DataItemType DataType => DataItem.DataType;
