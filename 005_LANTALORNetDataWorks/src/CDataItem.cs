@@ -432,7 +432,7 @@ namespace LANTALOR.Net.DataWorks
 			PassBy = di.PassBy;
 		}
 
-		protected bool m_btDeleted;							// TRUE after delete is done
+		protected internal bool m_btDeleted;							// TRUE after delete is done
 
         protected DataItemValue _initialDataValue;
         protected string _initialStringValue;

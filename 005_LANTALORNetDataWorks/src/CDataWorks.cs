@@ -434,6 +434,8 @@ namespace LANTALOR.Net.DataWorks
                 xrefItem.Delete();
                 XRef.List.Remove(xrefItem);
             }
+            // A block that still refers to the item finds it deleted (CDataItemRef.Validate).
+            di.m_btDeleted = true;
             RemoveDataItem(di);
         }
 
