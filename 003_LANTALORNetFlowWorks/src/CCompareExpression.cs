@@ -174,14 +174,15 @@ namespace LANTALOR.Net.FlowWorks
 			  return false;
 		  }
 
-		  if (Operand1 == null)
+		  // An operand whose item was deleted is missing as well.
+		  if (Operand1 == null || Operand1.IsEmpty)
 		  {
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_MissingOperand, 1);
 			  AddValidationError(mode, errorMessage, Severity.Error);
 			  return false;
 		  }
 
-		  if (Operand2 == null)
+		  if (Operand2 == null || Operand2.IsEmpty)
 		  {
 			  string errorMessage = string.Format(FlowWorks_Resources.ERROR_COMPARE_MissingOperand, 2);
 			  AddValidationError(mode, errorMessage, Severity.Error);

@@ -734,9 +734,8 @@ namespace LANTALOR.Net.FlowWorks
 
             foreach (ControlNode controlNode in ControlNodes)
             {
-                // This reads DataItem.Tagname directly, so each reference must already be resolved
-                // to its data item before display strings are built.
-                string displayString = ActionToDisplayString[controlNode.Action] + "\t" + controlNode.DIRef.DataItem.Tagname;
+                // A reference whose item was deleted shows no tag name.
+                string displayString = ActionToDisplayString[controlNode.Action] + "\t" + controlNode.DIRef.GetTagname();
                 insideStrings.Add(displayString);
                 string displayString2 = controlNode.DIRef.GetLogicalID();
                 outsideStrings.Add(displayString2);

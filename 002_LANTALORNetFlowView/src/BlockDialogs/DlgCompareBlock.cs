@@ -74,7 +74,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // Operand1 has a String or Enum root type.
             FillOperatorCombo();
 
-            if (_expression.IsEmpty())
+            // An operand whose item was deleted opens the dialog as a new compare.
+            if (_expression.IsEmpty() || Operand1.IsEmpty || Operand2.IsEmpty)
             {
                 // Checking the box here also sets CaseSensitive on the copy through
                 // ckbCaseSensitive_CheckedChanged, which has no _initializing guard.
