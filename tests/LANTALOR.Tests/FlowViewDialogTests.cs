@@ -396,6 +396,38 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void MoveWithItsDestinationDeleted_TheChartBuildsWithTheMissingItemsMessage()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                _project = OpenNewProject(_root, "Plant");
+                CDataItem source = NewDataItem(_project.DataWorks, DataItemType.Number, "Num1");
+                CDataItem destination = NewDataItem(_project.DataWorks, DataItemType.Number, "Num2");
+                CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Standard);
+                CBlockBase move = AddBlock(chart, BlockType.Move, 1, 0, "MoveOneToOne($" + source.OID.HexValue + ",$" + destination.OID.HexValue + ")");
+                Connect(chart.StartBlock, move);
+                Connect(move, move);
+                chart.Save();
+                // As the IOView stand-in's Delete does at the next build: the open chart's Move
+                // still holds the item.
+                _project.DataWorks.DeleteDataItem(destination.OID);
+                _project.Build();
+                Assert.Contains(BuildErrors(), m => m.Contains(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDestination));
+                // Closed, the chart is read again for the build and its Move has no item.
+                chart.Unload();
+                _project.Build();
+                Assert.Contains(BuildErrors(), m => m.Contains(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDestination));
+            });
+            // Reading the chart shows the Move's message (and the assert that its text changed).
+            Assert.Contains(messages, m => m.StartsWith("Parse Error:"));
+        }
+
+        private static List<string> BuildErrors()
+        {
+            return Enumerable.Range(0, BuildInformation.Count).Select(i => BuildInformation.GetAt(i)).Where(m => m.Severity == Severity.Error).Select(m => m.Message).ToList();
+        }
+
         #endregion
 
         #region Helpers
