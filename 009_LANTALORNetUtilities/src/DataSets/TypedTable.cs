@@ -50,14 +50,16 @@ namespace LANTALOR.Net.Utilities.DataSets
 	/// <summary>
 	/// Base of the typed rows: a property reads and writes the column of its own name. An empty
 	/// (DBNull) cell reads as null for text and as 0/false for values. A deleted row reads the values
-	/// it had, so an item deleted while a block still refers to it keeps its name.
+	/// it had, or as empty where it has none left (a new row deleted again), so an item deleted while
+	/// a block still refers to it can still be shown.
 	/// </summary>
 	public abstract class TypedRow : DataRow
 	{
 		protected TypedRow(DataRowBuilder builder) : base(builder) { }
 
 		protected T Get<T>([CallerMemberName] string column = null) =>
-			(RowState == DataRowState.Deleted ? this[column, DataRowVersion.Original] : this[column]) is T value ? value : default(T);
+			(RowState == DataRowState.Deleted ? this[column, DataRowVersion.Original]
+			 : HasVersion(DataRowVersion.Default) ? this[column] : null) is T value ? value : default(T);
 
 		protected void Set(object value, [CallerMemberName] string column = null) => this[column] = value ?? DBNull.Value;
 	}
