@@ -235,6 +235,42 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void CompareDialog_WithAParamInItem1AndALocalInItem2_ReopensShowingThem()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem level = _project.DataWorks.CreateNewParam(DataItemType.Number, chart.OID, 0);
+                level.Tagname = "pLevel";
+                chart.UpdateParams(new List<CDataItem> { level });
+                CDataItem count = _project.DataWorks.CreateNewLocal(DataItemType.Number, chart.OID, 0);
+                count.Tagname = "lCount";
+                chart.UpdateLocals(new List<CDataItem> { count });
+                CBlockBase compare = NewBlock(chart, BlockType.Compare, 1, "");
+                using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
+                {
+                    Choose(Field<ComboBox>(dialog, "TypeCombo1"), "Number");
+                    TypeName(Field<DataItemEntry>(dialog, "ItemEntry1"), "pLevel");
+                    ComboBox type2 = Field<ComboBox>(dialog, "TypeCombo2");
+                    Invoke(dialog, "TypeCombo2_DropDown", type2, EventArgs.Empty);
+                    Choose(type2, "Number");
+                    TypeName(Field<DataItemEntry>(dialog, "ItemEntry2"), "lCount");
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                compare.ParseExpressionString();
+                using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
+                {
+                    Assert.Equal("Number", Field<ComboBox>(dialog, "TypeCombo1").Text);
+                    Assert.Same(level, ((CDataItemRef)Field<DataItemEntry>(dialog, "ItemEntry1").ItemRef).DataItem);
+                    Assert.Same(count, ((CDataItemRef)Field<DataItemEntry>(dialog, "ItemEntry2").ItemRef).DataItem);
+                    PressButton(dialog, "Cancel");
+                }
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region SQL block database
@@ -360,6 +396,38 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void MoveWithItsDestinationDeleted_TheChartBuildsWithTheMissingItemsMessage()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                _project = OpenNewProject(_root, "Plant");
+                CDataItem source = NewDataItem(_project.DataWorks, DataItemType.Number, "Num1");
+                CDataItem destination = NewDataItem(_project.DataWorks, DataItemType.Number, "Num2");
+                CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Standard);
+                CBlockBase move = AddBlock(chart, BlockType.Move, 1, 0, "MoveOneToOne($" + source.OID.HexValue + ",$" + destination.OID.HexValue + ")");
+                Connect(chart.StartBlock, move);
+                Connect(move, move);
+                chart.Save();
+                // As the IOView stand-in's Delete does at the next build: the open chart's Move
+                // still holds the item.
+                _project.DataWorks.DeleteDataItem(destination.OID);
+                _project.Build();
+                Assert.Contains(BuildErrors(), m => m.Contains(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDestination));
+                // Closed, the chart is read again for the build and its Move has no item.
+                chart.Unload();
+                _project.Build();
+                Assert.Contains(BuildErrors(), m => m.Contains(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.ERROR_MOVE_InvalidDestination));
+            });
+            // Reading the chart shows the Move's message (and the assert that its text changed).
+            Assert.Contains(messages, m => m.StartsWith("Parse Error:"));
+        }
+
+        private static List<string> BuildErrors()
+        {
+            return Enumerable.Range(0, BuildInformation.Count).Select(i => BuildInformation.GetAt(i)).Where(m => m.Severity == Severity.Error).Select(m => m.Message).ToList();
+        }
+
         #endregion
 
         #region Helpers
@@ -393,6 +461,13 @@ namespace LANTALOR.Tests
             dialog.Show();
             Application.DoEvents();
             return dialog;
+        }
+
+        /// <summary>Types a tag name into a data-item entry and presses Return, as a user does.</summary>
+        private static void TypeName(DataItemEntry entry, string tagname)
+        {
+            SetText(entry, "_dataEntryTextBox", tagname);
+            Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Return));
         }
 
         #endregion

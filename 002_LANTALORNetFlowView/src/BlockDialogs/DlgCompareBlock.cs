@@ -74,7 +74,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // Operand1 has a String or Enum root type.
             FillOperatorCombo();
 
-            if (_expression.IsEmpty())
+            // An operand whose item was deleted opens the dialog as a new compare.
+            if (_expression.IsEmpty() || Operand1.IsEmpty || Operand2.IsEmpty)
             {
                 // Checking the box here also sets CaseSensitive on the copy through
                 // ckbCaseSensitive_CheckedChanged, which has no _initializing guard.
@@ -95,10 +96,11 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
                 #region Operand 1
 
-                // FillType1Combo leaves out Array and Field, so such operands are shown under
-                // their root type.
+                // FillType1Combo leaves out Array and Field, and Rules has no Param or Local, so
+                // such operands are shown under their root type.
                 _operand1Type = Operand1.BaseType;
-                if (Operand1.BaseType == DataItemType.Array ||
+                if (Operand1.IsLocalOrParam ||
+                    Operand1.BaseType == DataItemType.Array ||
                     Operand1.BaseType == DataItemType.StructField ||
                     Operand1.BaseType == DataItemType.FixedIndex)
                     _operand1Type = Operand1.RootType;
