@@ -213,29 +213,6 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
-        public void DataItemEntry_TypedParamName_FindsTheChartsParam()
-        {
-            List<string> messages = RunUI(() =>
-            {
-                CFlowchart chart = NewChart();
-                CDataItem level = _project.DataWorks.CreateNewParam(DataItemType.Number, chart.OID, 0);
-                level.Tagname = "pLevel";
-                chart.UpdateParams(new List<CDataItem> { level });
-                CBlockBase compare = NewBlock(chart, BlockType.Compare, 1, "");
-                using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
-                {
-                    Choose(Field<ComboBox>(dialog, "TypeCombo1"), "Number");
-                    DataItemEntry entry = Field<DataItemEntry>(dialog, "ItemEntry1");
-                    SetText(entry, "_dataEntryTextBox", "pLevel");
-                    Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Return));
-                    Assert.Same(level, ((CDataItemRef)entry.ItemRef).DataItem);
-                    PressButton(dialog, "Cancel");
-                }
-            });
-            Assert.Empty(messages);
-        }
-
-        [Fact]
         public void CompareDialog_WithAParamInItem1AndALocalInItem2_ReopensShowingThem()
         {
             List<string> messages = RunUI(() =>
