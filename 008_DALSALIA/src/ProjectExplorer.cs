@@ -289,6 +289,9 @@ namespace DALSALIA
 
         private void FlowchartTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            // UnLoad clears the tree after the project is gone; a node the tree selects meanwhile selects nothing.
+            if (_flowWorks == null) return;
+
             // A group node selects no chart, so it enables no chart action.
             SelectedFlowchart = e.Node.Tag as CFlowchartBase;
 

@@ -442,6 +442,23 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void Close_WithAGroupNodeSelected_ClosesTheProject()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Groups");
+                NewChartThroughFlowView(pc.Project, FCKind.Standard, "Main");
+                SelectChart(pc, "Main");
+                TreeView tree = ExplorerTree(pc, "FlowchartTree");
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Subcharts");
+                Application.DoEvents();
+                Click(pc, "menuFileSave");
+                Click(pc, "menuFileClose");
+                Assert.Null(pc.Project);
+            });
+        }
+
+        [Fact]
         public void Upgrade_ThatFails_ReportsItEachTime_AndLeavesNoProject()
         {
             // A .pdb that is no Access file: its upgrade fails reading it.
