@@ -245,6 +245,9 @@ namespace DALSALIA
 
         private void tbFlowchartName_Leave(object sender, System.EventArgs e)
         {
+            if (_flowchart == null)
+                return;
+
             // Leaving the name box by clicking Rename must not restore the old name or prompt
             // first, or the click would see the stored name. The bounds test is inclusive and uses
             // panel client coordinates, which match btnRename.Location because the button sits
