@@ -227,7 +227,7 @@ namespace DALSALIA
 
         private void tbFlowchartName_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            if (e.KeyCode != System.Windows.Forms.Keys.Escape)
+            if (e.KeyCode != System.Windows.Forms.Keys.Escape || _flowchart == null)
                 return;
 
             // Escape restores the stored name without asking.
@@ -238,6 +238,9 @@ namespace DALSALIA
 
         private void tbFlowchartName_Enter(object sender, System.EventArgs e)
         {
+            if (_flowchart == null)
+                return;
+
             // Highlights the box and enables Rename while the name is being edited.
             tbFlowchartName.BackColor = SystemColors.Info;
             btnRename.Enabled = true;
