@@ -145,7 +145,8 @@ namespace DALSALIA
             _gbSet.Enabled = _btnDeleteSet.Enabled = logSet != null;
             if (logSet != null)
             {
-                List<ItemChoice> dataItems = DataWorks.DataItemList.Where(o => !o.IsDeleted() && !string.IsNullOrEmpty(o.Tagname))
+                // A set's item references take no structure (a Timer or Comm).
+                List<ItemChoice> dataItems = DataWorks.DataItemList.Where(o => !o.IsDeleted() && !o.IsStruct() && !string.IsNullOrEmpty(o.Tagname))
                     .OrderBy(o => o.Tagname).Select(o => new ItemChoice { DataItem = o, Text = o.Tagname }).ToList();
                 FillItemCombo(_cbFilenameItem, dataItems, logSet.FilenameRef);
                 FillItemCombo(_cbReset, dataItems, logSet.ResetRef);
