@@ -121,6 +121,31 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void DataLogSet_ItemList_OffersOnlyItemsTheSetCanAdd()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "LogKinds");
+                NewDataItem(pc.DataWorks, DataItemType.Timer, "Delay");
+                NewDataItem(pc.DataWorks, DataItemType.Comm, "Port");
+                NewDataItem(pc.DataWorks, DataItemType.Number, "Level");
+
+                Click(pc, "tbNewDatalogSet");
+                DataLogPanel panel = Field<DataLogPanel>(pc, "ucDataLogPanel");
+                ComboBox newItem = Field<ComboBox>(panel, "_cbNewItem");
+                foreach (object choice in newItem.Items.Cast<object>().ToList())
+                {
+                    newItem.SelectedItem = choice;
+                    PressButton(panel, "Add");
+                }
+
+                CDataLogSet set = pc.Project.DataLogManager.LogSetList.Single();
+                Assert.Equal(newItem.Items.Count, set.ItemList.Count);
+                Assert.Contains(set.ItemList, item => item.ToString().EndsWith("Level"));
+            });
+        }
+
+        [Fact]
         public void SaveAs_CopiesProjectUnderTheNewName_WithItsCrossReferenceAndSettings()
         {
             RunUI(pc =>
