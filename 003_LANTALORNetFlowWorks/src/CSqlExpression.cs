@@ -167,8 +167,8 @@ namespace LANTALOR.Net.FlowWorks
       if( mode == ValidateMode.Parse )
         return true;
 
-      // A default COID counts as unset; all three status tags are required.
-      if (RetFlagOID == new COID() || RetNumberOID == new COID() || RetStringOID == new COID())
+      // A default COID or an item deleted in IOView counts as unset; all three status tags are required.
+      if (Block.DataWorks.FindByOID(RetFlagOID) == null || Block.DataWorks.FindByOID(RetNumberOID) == null || Block.DataWorks.FindByOID(RetStringOID) == null)
       {
         string error = "Status tag entries missing. All three Status Tags must be configured.";
         AddValidationError(mode, error, Severity.Error);

@@ -170,15 +170,15 @@ namespace LANTALOR.Net.DataWorks
             csField = csField.Trim();
 
             // A leading '$' means the rest is an OID; otherwise the text is looked up as a
-            // tagname. An unknown item passes in release builds and then throws a
+            // tagname. An OID whose item was deleted keeps only the OID (SqlQuery.Validate
+            // reports it); an unknown tagname passes in release builds and then throws a
             // NullReferenceException.
             if (csField.StartsWith("$"))
             {
                 ItemOID = new COID(csField.Substring(1), COID.OIDType.DALSALIA);
                 CDataItem dataItem = DataWorks.FindByOID(ItemOID);
-                System.Diagnostics.Debug.Assert(dataItem != null);
-                ItemRTID = dataItem.RTID;
-                ItemName = dataItem.Tagname;
+                ItemRTID = dataItem?.RTID;
+                ItemName = dataItem?.Tagname;
             }
             else
             {

@@ -508,6 +508,14 @@ namespace LANTALOR.Net.DataWorks
                     }
                     break;
             }
+
+            // A param whose item was deleted in IOView names its field.
+            SqlParam lost = ParamList.Find(o => o.ItemOID?.IsEmpty == false && DataWorks.FindByOID(o.ItemOID) == null);
+            if (lost != null)
+            {
+                ValidateSeverity = (mode == ValidateMode.Build) ? Severity.Error : Severity.Warning;
+                ValidateMessage = "The data item of " + lost.Field + " no longer exists.";
+            }
         }
 
         public string GetConnectDisplayString()

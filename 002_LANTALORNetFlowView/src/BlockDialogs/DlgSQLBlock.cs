@@ -271,10 +271,10 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         var rows = new List<DataGridViewRow>();
         foreach (var param in _mappingItems)
         {
-            // Every mapped ItemOID must resolve to a data item; a null result throws on Tagname.
+            // A mapped item deleted in IOView shows no tag name.
             var di=_dataWorks.FindByOID(param.ItemOID);
             rows.Add(new DataGridViewRow());
-            rows[rows.Count - 1].CreateCells(gridMapping, param.Sequence, param.Field, di.Tagname, param.ItemOID.BaseType);
+            rows[rows.Count - 1].CreateCells(gridMapping, param.Sequence, param.Field, di?.Tagname, param.ItemOID.BaseType);
         }
         gridMapping.Rows.AddRange(rows.ToArray());
     }
@@ -289,7 +289,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
             SqlParam param = _whereItems[i];
             var di = _dataWorks.FindByOID(param.ItemOID);
             rows.Add(new DataGridViewRow());
-            rows[i].CreateCells(gridWhere, param.Sequence, param.Field, param.GetOperator(), di.Tagname, di.BaseType, "");
+            rows[i].CreateCells(gridWhere, param.Sequence, param.Field, param.GetOperator(), di?.Tagname, di?.BaseType, "");
         }
         gridWhere.Rows.AddRange(rows.ToArray());
 
