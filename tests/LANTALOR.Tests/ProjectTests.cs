@@ -147,6 +147,52 @@ namespace LANTALOR.Tests
             });
         }
 
+        /// <summary>
+        /// Two charts with a SQL block each; IOView's Delete line takes away the item one of them
+        /// maps: the build runs to its end with that block's message and the .css keeps the other
+        /// chart's query.
+        /// </summary>
+        [Fact]
+        public void Build_SqlBlockWhoseMappedItemIsDeleted_ReportsIt_AndWritesTheOtherQuery()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line41");
+                CDataWorks dataWorks = _project.DataWorks;
+                string status = string.Join(",", new[] { DataItemType.Flag, DataItemType.Number, DataItemType.String }
+                                                     .Select(type => "$" + NewDataItem(dataWorks, type, "Status" + type).OID.HexValue));
+                COID[] queries = new[] { "Count", "Other" }.Select(tag =>
+                {
+                    CDataItem item = NewDataItem(dataWorks, DataItemType.Number, tag);
+                    CFlowchart chart = NewSubchart();
+                    chart.Load();
+                    CBlockBase sql = AddBlock(chart, BlockType.SQL, 1, 0);
+                    COID queryOID = CSqlExpression.CreateSqlQueryOID(sql);
+                    sql.AuxInfo = $"Q{tag}\nProvider=MySqlConnector;Server=127.0.0.1;Initial Catalog=lantalor_test;\n\nSingle\nSELECT t.qty = ${item.OID.HexValue} FROM t;";
+                    sql.ExpressionString = $"SQL(${queryOID.HexValue},{status},$0,$0)";
+                    sql.ParseExpressionString();
+                    Connect(chart.StartBlock, sql);
+                    Connect(sql, chart.SecondaryBlock);
+                    chart.Save();
+                    chart.Unload();
+                    return queryOID;
+                }).ToArray();
+                _project.Build();
+                _project.Save();
+                Assert.Equal(0, BuildInformation.ErrorCount);
+
+                string iov = Path.ChangeExtension(_project.ProjInfo.ProjectPath, ".iov");
+                File.WriteAllLines(iov, File.ReadAllLines(iov).Select(l => l.Contains(",Count,") ? "3" + l.Substring(1) : l));
+                _project.Build();
+
+                Assert.Contains(Enumerable.Range(0, BuildInformation.Count).Select(BuildInformation.GetAt),
+                                m => m.Severity == Severity.Error && m.Message.Contains("t.qty no longer exists"));
+                var css = new LantalorSqlDataSet();
+                css.ReadXml(Path.Combine(_project.ProjInfo.RuntimeDir, "Line41.css"));
+                Assert.Equal(dataWorks.FindByOID(queries[1]).RTID.HexValue, Assert.Single(css.Query).QueryRTID);
+            });
+        }
+
         [Fact]
         public void IOViewFile_NewModifiedAndDeleteLines_CreateRemapAndDropItemsAtBuild()
         {
