@@ -175,6 +175,13 @@ namespace LANTALOR.Net.FlowWorks
         return false;
       }
 
+      // An index tag may stay unset, but one whose item was deleted in IOView is reported.
+      if ((!SelectIndexOID.IsEmpty && Block.DataWorks.FindByOID(SelectIndexOID) == null) || (!WhereIndexOID.IsEmpty && Block.DataWorks.FindByOID(WhereIndexOID) == null))
+      {
+        AddValidationError(mode, "The data item of an index tag no longer exists.", Severity.Error);
+        return false;
+      }
+
       // A missing connection string is only a warning so the chart can still be saved.
       if (string.IsNullOrEmpty(_query.ConnectString))
       {

@@ -74,7 +74,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
                 var diRef = new CDataItemRef(di, new COID());
                 // Selecting the type fires its handler, which runs diEntry.Setup for that type, so
                 // the stored item has to be applied after this line.
-                cbxDiType.SelectedItem = di.BaseType.ToString();
+                // An item deleted in IOView shows the type its OID holds.
+                cbxDiType.SelectedItem = (di?.BaseType ?? SqlParam.ItemOID.BaseType).ToString();
                 //Don't change this. Type order concern.
                 diEntry.Setup(diRef, DataEntryType.TagOrDI | DataEntryType.Browse, 0, DataItemFilter.Float, FieldFilter.None);                
             }
