@@ -81,8 +81,11 @@ namespace DALSALIA
         private void Clear()
         {
             // Does not touch _flowchart. Unchecking the boxes raises their handlers, which do
-            // nothing while _flowchart is null.
+            // nothing while _flowchart is null. The name box leaves edit mode, as Rename has no
+            // chart to rename.
             tbFlowchartName.Text = "";
+            tbFlowchartName.BackColor = SystemColors.Control;
+            btnRename.Enabled = false;
             txtType.Text = "";
             tbOrder.Text = "";
             txtCreateDate.Text = "";

@@ -484,6 +484,33 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void Rename_DeclinedThenAGroupNode_LeavesRenameOff()
+        {
+            RunUI(pc =>
+            {
+                NewProject(pc, "Declined");
+                NewChartThroughFlowView(pc.Project, FCKind.Standard, "Main");
+                FlowchartPanel panel = Field<FlowchartPanel>(pc, "ucFlowchartPanel");
+                TextBox name = Field<TextBox>(panel, "tbFlowchartName");
+                SelectChart(pc, "Main");
+                name.Focus();
+                Application.DoEvents();
+                name.Text = "Blender";
+                AnswerNextMessageBox("No");    // do not save the project before the rename
+                PressButton(panel, "Rename");
+                Assert.Equal("Main", name.Text);
+
+                TreeView tree = ExplorerTree(pc, "FlowchartTree");
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Standard");
+                Application.DoEvents();
+                Assert.False(Field<Button>(panel, "btnRename").Enabled);
+                name.Text = "xyz";
+                PressButton(panel, "Rename");
+                Assert.NotNull(pc.FlowWorks.FindFlowchart("Main"));
+            });
+        }
+
+        [Fact]
         public void Upgrade_ThatFails_ReportsItEachTime_AndLeavesNoProject()
         {
             // A .pdb that is no Access file: its upgrade fails reading it.
