@@ -228,8 +228,8 @@ namespace LANTALOR.Net.FlowView
 			FlowChartContainer.LostFocus += FCE_LostFocus;
 			_FCE.ClientSizeChanged += FCE_ClientSizeChanged;
 			// A pick in FlowView's Window list raises only this Activated (Mono), not FlowView's
-			// MdiChildActivate, so the magnifier's check is set from the host here too.
-			_FCE.Activated += (s, e) => mnuViewBlockMagnifier.Checked = _host.BlockMagnifierEnabled;
+			// MdiChildActivate, so the editor state (zoom, magnifier) is set here too.
+			_FCE.Activated += (s, e) => SetLogicEditorState();
 
 			_rowSelectorPopUpMenu = new ContextMenuStrip();
 			_rowSelectorPopUpMenu.Items.Add(FlowChart_Resources.RowSelectorContextMenu_InsertBefore, RowColSelectorImages.Images[0], mnuRowInsertBefore);
