@@ -81,11 +81,13 @@ namespace DALSALIA
         private void Clear()
         {
             // Does not touch _flowchart. Unchecking the boxes raises their handlers, which do
-            // nothing while _flowchart is null. The name box leaves edit mode, as Rename has no
-            // chart to rename.
+            // nothing while _flowchart is null. The name box leaves edit mode, and Rename, Up and
+            // Down are turned off, as there is no chart to rename or move.
             tbFlowchartName.Text = "";
             tbFlowchartName.BackColor = SystemColors.Control;
             btnRename.Enabled = false;
+            btnMoveUp.Enabled = false;
+            btnMoveDown.Enabled = false;
             txtType.Text = "";
             tbOrder.Text = "";
             txtCreateDate.Text = "";

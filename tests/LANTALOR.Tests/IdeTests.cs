@@ -270,6 +270,9 @@ namespace LANTALOR.Tests
                 ChartMenu(pc, "Delete");
                 Assert.Null(pc.FlowWorks.FindFlowchart("Copy"));
                 Assert.Equal("", name.Text);
+                // The cleared panel offers no move, though the deleted chart could move up.
+                Assert.False(Field<Button>(panel, "btnMoveUp").Enabled);
+                Assert.False(Field<Button>(panel, "btnMoveDown").Enabled);
 
                 // A new chart closed in FlowView without saving leaves the project and its tree.
                 Click(pc, "menuFileNewSubchart");
