@@ -70,6 +70,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
                 cbxColumns.SelectedItem = SqlParam.Column;
                 //Get offLine Item. if wasnt created, it was corrupted or something.
                 var di = DataWorks.FindByOID(SqlParam.ItemOID);
+                // An ORDER BY field has no data item to show.
+                if (di == null && SqlParam.ItemOID == null) return;
 
                 var diRef = new CDataItemRef(di, new COID());
                 // Selecting the type fires its handler, which runs diEntry.Setup for that type, so
@@ -190,7 +192,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
         private bool IsValid()
         {
             var valid = true;
-            valid = valid && SqlParam.Table != "" && SqlParam.Column != "";
+            // Column is null when the table offered no column to select.
+            valid = valid && SqlParam.Table != "" && !string.IsNullOrEmpty(SqlParam.Column);
             // An Order parameter counts as valid even with no table or column; the four types
             // above also need a chosen data item.
             switch (SqlParam.Type)
@@ -222,9 +225,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.DataBase_Controls
             if (!_isInitialized) return;
             var table = (string)cbxTables.SelectedItem;
             FillColumnCombo(table);
-            // Throws when every column of the table is already in ItemsInUse, because the list is
-            // then empty.
-            cbxColumns.SelectedIndex = 0;
+            // Nothing is selected when every column of the table is already in ItemsInUse, because
+            // the list is then empty.
+            if (cbxColumns.Items.Count > 0) cbxColumns.SelectedIndex = 0;
         }
         private void cbxColumns_SelectedIndexChanged(object sender, EventArgs e)
         {
