@@ -248,6 +248,34 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void BeginDialog_KeepsADecimalDefaultOfAByteParam()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CBlockBase begin = NewBlock(NewChart(), BlockType.Begin, 0, "");
+                using (Form dialog = OpenDialog(begin, EditDialogTab.expression))
+                {
+                    DataGridView grid = Field<DataGridView>(dialog, "ParamGrid");
+                    Invoke(dialog, "Grid_Click", grid, EventArgs.Empty);
+                    // A tagname makes the row a Byte param; then its default is typed.
+                    foreach (var (column, text) in new[] { (0, "pCount"), (2, "12") })
+                    {
+                        grid.CurrentCell = grid[column, 0];
+                        grid.BeginEdit(false);
+                        grid.EditingControl.Text = text;
+                        grid.EndEdit();
+                    }
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                CDataItem param = ((CBeginExpression)begin.Expression).ParamList.Single();
+                Assert.Equal(DataItemType.Byte, param.RootType);
+                Assert.Equal("12", param.InitValueString);
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region SQL block database

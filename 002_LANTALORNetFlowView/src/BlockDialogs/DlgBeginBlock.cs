@@ -478,12 +478,13 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
          _ignoreComboBoxChange = true;
          // The current row is swapped downward one step at a time until it lies past the filled
          // block. The rows below it move up one place, and the row it lands on is then cleared.
-         int lastFilledRow = GetFilledRowCount(_selectedGrid) + 1;
+         int lastFilledRow = Math.Min(GetFilledRowCount(_selectedGrid) + 1, NumRowsInGrids - 1);
          int i = _selectedGrid.CurrentRow.Index;
          for (; i<lastFilledRow; ++i) {
             SwapRows(_selectedGrid, i, i+1);
          }
          SetRowDefaults(_selectedGrid.Rows[i]);
+         _selectedGrid[ColTagname, GetFilledRowCount(_selectedGrid)].ReadOnly = false;
          _ignoreComboBoxChange = false;
 
          _selectedGrid.CurrentCell = null;
@@ -558,9 +559,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
          DataItemType gridType = GetGridType(grid);
          int row = grid.CurrentCell.RowIndex;
          string typeText = (string) grid[ColType, row].Value;
-         // The type is read before the switch fills it in. An empty type therefore means this
-         // end-edit is the first one on a new row, and that is what opens the next row for entry.
-         bool emptyRow = string.IsNullOrEmpty(typeText);
+         // The type is read before the switch fills it in. An empty type with a tagname therefore
+         // means this end-edit is the first one on a new row, and that is what opens the next row for entry.
+         bool emptyRow = string.IsNullOrEmpty(typeText) && !IsRowEmpty(grid, row);
          if (emptyRow && row < NumRowsInGrids-1)
             grid[0, row+1].ReadOnly = false; // Make the next row's tagname cell read/writable
 
@@ -873,7 +874,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
          switch (csType) {
          case "Byte":
             if (csValue.Length > 1) {
-               ok = !byte.TryParse(csValue, System.Globalization.NumberStyles.AllowHexSpecifier, null, out byte cmpByte);
+               // Hex after "0x", else decimal, as a byte constant is read.
+               ok = csValue.ToLower().StartsWith("0x")
+                  ? byte.TryParse(csValue.Substring(2), System.Globalization.NumberStyles.AllowHexSpecifier, null, out byte cmpByte)
+                  : byte.TryParse(csValue, out cmpByte);
                if (!ok) csValue = "?";
             }
             break;
