@@ -621,9 +621,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             if( e.KeyChar == 8 )
                 return;
 
+            if( _selectedCell == null )
+                return;
+
             CDataItem subParam = _subchartParamList[_selectedRowIndex];
             // Setting Handled drops the rejected character from the cell.
-            if( !App.IsValidConstChar( subParam.DataType, e.KeyChar, (string)_selectedCell.Value ) )
+            if( !App.IsValidConstChar( subParam.DataType, e.KeyChar, Convert.ToString( _selectedCell.Value ) ) )
             {
                 Console.Beep();
                 e.Handled = true;
