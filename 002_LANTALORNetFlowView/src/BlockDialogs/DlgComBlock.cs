@@ -153,7 +153,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // Hide all panels until the Operation group radio button is enabled
             rbRead.Checked = true;
             rbStringDI.Checked = true;
-            groupByteCount.Visible = false;
+            groupByteCount.Visible = true;
             groupControl.Visible = false;
             groupTerminators.Visible = false;
             groupTermination.Visible = true;
@@ -912,7 +912,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             // 
             // groupTermination
             // 
-            this.groupTermination.Controls.Add(this.groupControl);
+            this.tabExpression.Controls.Add(this.groupControl);
             this.groupTermination.Controls.Add(this.constReadTermChar);
             this.groupTermination.Controls.Add(this.chkReadTermCopy);
             this.groupTermination.Controls.Add(this.chkReadTermSpecial);
