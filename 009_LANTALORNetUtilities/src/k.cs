@@ -720,7 +720,7 @@ namespace LANTALOR.Net.Utilities
 
         /// <summary>
         /// Only the types listed here have an entry kind. TryGetValue or ContainsKey is needed for
-        /// other types, such as Input, Output and Flag, because the indexer would throw.
+        /// other types, such as Input and Output, because the indexer would throw.
         /// </summary>
         private static void IntializeDIType2EntryMap()
         {
@@ -728,7 +728,8 @@ namespace LANTALOR.Net.Utilities
             {
                 DataItemType.Array, DataItemType.Byte, DataItemType.Counter, DataItemType.Float,
                 DataItemType.Number, DataItemType.Register, DataItemType.String, DataItemType.System,
-                DataItemType.Timer, DataItemType.Param, DataItemType.Local
+                DataItemType.Timer, DataItemType.Param, DataItemType.Local, DataItemType.Flag,
+                DataItemType.CurrentTime, DataItemType.Ascii
             };
             foreach (DataItemType type in tagOrDITypes)
             {

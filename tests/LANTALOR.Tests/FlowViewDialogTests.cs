@@ -227,6 +227,8 @@ namespace LANTALOR.Tests
                 CBlockBase compare = NewBlock(chart, BlockType.Compare, 1, "");
                 using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
                 {
+                    // The first type list shows the types' names; a type whose name is not its enum name can be picked.
+                    Choose(Field<ComboBox>(dialog, "TypeCombo1"), k.DIType2Text[DataItemType.CurrentTime]);
                     Choose(Field<ComboBox>(dialog, "TypeCombo1"), "Number");
                     TypeName(Field<DataItemEntry>(dialog, "ItemEntry1"), "pLevel");
                     ComboBox type2 = Field<ComboBox>(dialog, "TypeCombo2");

@@ -247,7 +247,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             list.Sort();
 
             foreach (var type in list)
-                TypeCombo1.Items.Add(type);
+                TypeCombo1.Items.Add(k.DIType2Text[type]);
 
             TypeCombo1.SelectedIndex = -1;
         }
