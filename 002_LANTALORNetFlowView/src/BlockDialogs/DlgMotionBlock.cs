@@ -355,6 +355,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
                 SetCopleyMemoryBank(c.MemBank);
                 // For example, ID 0x0024 with bank 'f' on the reset value gives 0x00020024.
                 SetCopleyParamID((ushort)c.AsciiCode);
+                SetCopleyGetSet(rbGet.Checked ? CopleyGetSet.Get : CopleyGetSet.Set);
                 if(c.Units != "")
                     _descriptionText.Text += "\n\nUnits: " + c.Units;
 
