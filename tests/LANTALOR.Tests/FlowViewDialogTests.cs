@@ -278,6 +278,25 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void MoveDialog_ShiftLeftTurnedIntoARotate_StaysLeft()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem counts = NewArrayDataItem(_project.DataWorks, DataItemType.Number, "Counts", 4);
+                CBlockBase move = NewBlock(chart, BlockType.Move, 1, "Shift($" + counts.OID.HexValue + ",Left,2)");
+                using (Form dialog = OpenDialog(move, EditDialogTab.expression))
+                {
+                    Field<RadioButton>(dialog, "_rotateRadioButton").Checked = true;
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.Equal("Rotate($" + counts.OID.HexValue + ",Left,2)", move.ExpressionString);
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region SQL block database

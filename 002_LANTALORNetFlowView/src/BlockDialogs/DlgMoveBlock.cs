@@ -485,7 +485,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       if (_expression.Direction == CMoveExpression.Directions.Right)
         _rightRadioButton.Checked = true;
       else
-        _leftRadioButton.Checked = _rightRadioButton.Checked;
+        _leftRadioButton.Checked = true;
 
       // NumericUpDown throws if the value is outside its range of 0 to 10000, so a stored amount
       // must lie in that range.
@@ -744,6 +744,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
           break;
         case DataItemType.Array:
           SetMoveType(MoveType.OneToOne);
+          _toTypeCombo.Items.Clear();
+          _toComboTypeList.Clear();
           _moveTypePanel.Visible = true;
           _fromConstantPanel.Visible = false;
           _shiftRotatePanel.Visible = false;
@@ -802,8 +804,6 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
     {
       _expression.FromStartOperand = itemRef;
       _fromStartItemEntry.RefreshText();
-      // Picking a start item in move mode resets to a single move. A shift or rotate type is kept.
-      if (!_expression.IsShiftOrRotate()) SetMoveType(MoveType.OneToOne);
 
       SetContextMenu(_fromStartItemEntry);
       _fromStartItemEntry.RefreshText();
@@ -815,6 +815,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       // nothing below is reset.
       if (oldTo != null && oldTo.DataItem.OID == newFrom.DataItem.OID) return;
       _expression.FromEndOperand = null;
+      // Picking a start item that drops the range in move mode resets to a single move. A shift or
+      // rotate type is kept.
+      if (!_expression.IsShiftOrRotate()) SetMoveType(MoveType.OneToOne);
       _fromEndDataItemEntry.Clear();
       _fromEndDataItemEntry.Enabled = !itemRef.IsConstRef;
 
