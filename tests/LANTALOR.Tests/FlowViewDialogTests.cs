@@ -327,6 +327,36 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void SqlDialog_SortFieldChosenAgain_KeepsItsDirection()
+        {
+            using (var connection = new MySqlConnector.MySqlConnection(MariaDb))
+            {
+                connection.Open();
+                using (var command = new MySqlConnector.MySqlCommand("CREATE TABLE IF NOT EXISTS flowview_tanks (id INT PRIMARY KEY, level DOUBLE)", connection))
+                    command.ExecuteNonQuery();
+            }
+
+            List<string> messages = RunUI(() =>
+            {
+                CBlockBase sql = NewBlock(NewChart(), BlockType.SQL, 1, "");
+                CDataItem level = NewDataItem(_project.DataWorks, DataItemType.Float, "Level");
+                sql.AuxInfo = "Tanks\nProvider=MySqlConnector;" + MariaDb + "\n\nSingle\n" +
+                              "SELECT flowview_tanks.level = $" + level.OID.HexValue + " FROM flowview_tanks ORDER BY flowview_tanks.id DESC;";
+                using (Form dialog = OpenDialog(sql, EditDialogTab.expression))
+                {
+                    // The field selector offers the columns not yet sorted on: level replaces id.
+                    AnswerNext<DbFieldSelector>(selector => { Choose(Field<ComboBox>(selector, "cbxColumns"), "level"); PressButton(selector, "OK"); });
+                    DataGridView grid = Field<DataGridView>(dialog, "gridOrder");
+                    Invoke(dialog, "gridOrder_CellClick", grid, new DataGridViewCellEventArgs(1, 0));
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.EndsWith("ORDER BY flowview_tanks.level DESC;", sql.AuxInfo);
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
         public void SqlDialog_ThroughOdbc_ListsTheTablesOfTheMariaDbDatabase()
         {
             using (var connection = new MySqlConnector.MySqlConnection(MariaDb))

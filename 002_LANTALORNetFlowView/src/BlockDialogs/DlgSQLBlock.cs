@@ -622,9 +622,11 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         {
             //remove the old item
             SqlParam sf = _mappingItems.Find((i) => { return i.Sequence == e.RowIndex + 1; });
+            var index = _mappingItems.IndexOf(sf);
             _mappingItems.Remove(sf);
             //replace the original item
-            _mappingItems.Add(tempParam);
+            tempParam.Sequence = e.RowIndex + 1;
+            _mappingItems.Insert(index, tempParam);
         }
 
         //show the selected data in the UI
@@ -697,9 +699,13 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         {
             //remove the old item
             SqlParam sf = _whereItems.Find((i) => { return i.Sequence == e.RowIndex + 1; });
+            var index = _whereItems.IndexOf(sf);
             _whereItems.Remove(sf);
             //replace the original item
-            _whereItems.Add(tempParam);
+            tempParam.Sequence = e.RowIndex + 1;
+            tempParam.SetOperator(sf.GetOperator());
+            tempParam.SetAndOr(sf.GetAndOr());
+            _whereItems.Insert(index, tempParam);
         }
 
         //show the data in the UI
@@ -750,6 +756,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         // to user edits of combo cells.
         if (gridWhere.CurrentCell is not DataGridViewComboBoxCell comboBox) return;
 
+        if (e.RowIndex >= _whereItems.Count) return;
         // Relies on row index matching the item's position in _whereItems.
         SqlParam tempParam = _whereItems[e.RowIndex];
         switch (e.ColumnIndex)
@@ -824,9 +831,12 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         {
             //remove the old item
             SqlParam sf = _orderItems.Find((i) => { return i.Sequence == e.RowIndex + 1; });
+            var index = _orderItems.IndexOf(sf);
             _orderItems.Remove(sf);
             //replace the original item
-            _orderItems.Add(tempParam);
+            tempParam.Sequence = e.RowIndex + 1;
+            tempParam.SetOrder(sf.GetOrder());
+            _orderItems.Insert(index, tempParam);
         }
 
         //show the data in the UI
@@ -855,6 +865,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         if (gridOrder.CurrentCell is not DataGridViewComboBoxCell comboBox) return;
 
         if (e.ColumnIndex != (int)OrderGridCol.Order) return;
+        if (e.RowIndex >= _orderItems.Count) return;
         SqlParam tempParam = _orderItems[e.RowIndex];
         tempParam.SetOrder((string)comboBox.Value);
         gridWhere.Invalidate();
@@ -885,8 +896,7 @@ public partial class DlgSQLBlock : DlgBlockEditBase
 
     private void DeleteItem(int rowIndex, DataGridView grid, List<SqlParam> itemList)
     {
-        // Replacing an item appends it to the end of its list, so sort by Sequence first to put
-        // list index back in row order.
+        // Sort by Sequence first so that list index follows row order.
         itemList.Sort((o1, o2) => o1.Sequence.CompareTo(o2.Sequence));
 
         // UserDeletingRow runs before the row is removed, so grid rows still have their old
@@ -922,6 +932,9 @@ public partial class DlgSQLBlock : DlgBlockEditBase
         _mappingItems.Clear();
         _whereItems.Clear();
         _orderItems.Clear();
+        gridMapping.Rows.Clear();
+        gridWhere.Rows.Clear();
+        gridOrder.Rows.Clear();
     }
 
     private void EnableTabs(SqlQueryType queryType)
