@@ -297,6 +297,28 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void WaitDialog_RefusesAnEmptyTime_AndWaitOneScanIsSavedAsZero()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CBlockBase wait = NewBlock(NewChart(), BlockType.Wait, 1, "Wait(500)");
+                using (Form dialog = OpenDialog(wait, EditDialogTab.expression))
+                {
+                    SetText(dialog, "_textMilliseconds", "");
+                    PressButton(dialog, "OK");
+                    Assert.True(dialog.Visible);
+
+                    SetText(dialog, "_textMilliseconds", "500");
+                    Field<CheckBox>(dialog, "checkWaitOneScan").Checked = true;
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.Equal("Wait(0)", wait.ExpressionString);
+            });
+            Assert.Single(messages);
+        }
+
         #endregion
 
         #region SQL block database

@@ -41,7 +41,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
     void BtnOK_Click(object sender, EventArgs e)
     {
-      uint m = uint.Parse(_textMilliseconds.Text);
+      uint m = 0;
+      if (!checkWaitOneScan.Checked && !uint.TryParse(_textMilliseconds.Text, out m))
+      {
+        MessageBox.Show("Enter a whole number of milliseconds.");
+        return;
+      }
       _expression.SetTime(m);
 
       // On failure only the first queued error is shown and the dialog stays open.
