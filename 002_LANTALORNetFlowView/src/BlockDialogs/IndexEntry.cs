@@ -23,8 +23,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 		private readonly CDataWorks _dataWorks;
 		private int _chartID;
 		/// <summary>
-		/// Set when the lookup opens and never cleared, so after browsing only a pick, Tab or a key
-		/// closes this entry.
+		/// Set when the lookup opens or Escape cancels, and never cleared, so after browsing only a
+		/// pick, Tab or a key closes this entry.
 		/// </summary>
 		private bool _ignoreLeave = false; //  Don't respond too many times
 		private DataItemType _browseType;
@@ -132,6 +132,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 			switch (e.KeyCode)
 			{
 				case Keys.Escape:
+					_ignoreLeave = true;
 					Close();
 					break;
 
