@@ -171,6 +171,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     LantaLorMessageBox errorDlg = new LantaLorMessageBox("'Exit' is only valid inside of a subchart.",
                                     "Block Properties", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     errorDlg.ShowDialog();
+                    return;
                 }
                 connection.DestBlock = _block.Flowchart.SecondaryBlock;
                 connection.DestAnchor = LANTALOR.Net.Utilities.Anchor.BlockTop;
