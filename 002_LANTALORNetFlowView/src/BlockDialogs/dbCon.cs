@@ -167,7 +167,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
       if (_dbProvider.Type == DataBase_Controls.DbProvider.ProviderType.MySqlConnector)
       {
         System.Data.DataTable t = new System.Data.DataTable();
-        MySqlConnector.MySqlDataAdapter adapter = new MySqlConnector.MySqlDataAdapter("Show TABLES from " + QuoteIdentifier(_dbMySqlConnection.Database), _dbMySqlConnection);
+        MySqlConnector.MySqlDataAdapter adapter = new MySqlConnector.MySqlDataAdapter("SELECT * FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()", _dbMySqlConnection);
         adapter.Fill(t);
         return (t);
       }
@@ -177,7 +177,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
         string dbName = !string.IsNullOrEmpty(_dbOdbc.Database) && !_dbOdbc.Database.Equals("null")
             ? _dbOdbc.Database
             : _dbProvider.GetProperty(DataBase_Controls.DbProvider.PropertyID.Database);
-        System.Data.Odbc.OdbcDataAdapter adapter = new System.Data.Odbc.OdbcDataAdapter("Show TABLES from " + QuoteIdentifier(dbName), _dbOdbc);
+        System.Data.Odbc.OdbcDataAdapter adapter = new System.Data.Odbc.OdbcDataAdapter("SELECT * FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = ?", _dbOdbc);
+        adapter.SelectCommand.Parameters.AddWithValue("@db", dbName);
         adapter.Fill(t);
         return (t);
       }
