@@ -166,7 +166,8 @@ namespace LANTALOR.Net.FlowView.Dialogs
       if (_nodeSubchart != null && ExpandSubcharts)
       {
         _nodeSubchart.ExpandAll();
-        _flowchartTree.SelectedNode = _nodeSubchart.Nodes[0];
+        if (_nodeSubchart.Nodes.Count > 0)
+          _flowchartTree.SelectedNode = _nodeSubchart.Nodes[0];
       }
 
       // In ShowAll mode the tree has a single top-level node, so this branch only applies when
@@ -238,11 +239,12 @@ namespace LANTALOR.Net.FlowView.Dialogs
 
       _flowchartTree.SelectedNode = node;
 
-      // Depth 0 is the root and depth 1 is a group, so neither is treated as a chart.
-      if (nodeDepth < 2) // Ignore everything except bottom-tier nodes
+      // In ShowAll mode depth 0 is the root and depth 1 is a group; otherwise groups sit at depth 0.
+      // Neither is treated as a chart.
+      if (nodeDepth < (_nodeRoot != null ? 2 : 1)) // Ignore everything except bottom-tier nodes
         SelectedFlowchart = null;
       else
-        SelectedFlowchart = node.Tag as CFlowchartBase;
+        SelectedFlowchart = _node2FC[node];
     }
 
     #region Special Purpose
