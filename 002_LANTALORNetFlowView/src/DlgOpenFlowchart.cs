@@ -19,14 +19,15 @@ namespace LANTALOR.Net.FlowView {
 
 		public CFlowchartBase SelectedFlowchart { get; private set; }
 
+		// Indices into TreeImageList, in the order of its image keys.
 		enum NodeImage {
 			NodeClosed = 0,
 			NodeOpen = 1,
 			Standard = 2,
-			Subchart = 3,
-			StandardSim = 4,
-			SubchartSim = 5,
-			StandardUnused = 6,
+			Subchart = 5,
+			StandardSim = 3,
+			SubchartSim = 6,
+			StandardUnused = 4,
 			SubchartUnused = 7,
 		}
 
@@ -80,7 +81,7 @@ namespace LANTALOR.Net.FlowView {
 		}
 
 		public void Setup(CFCContainer fcContainer) {
-			treeFlowcharts.ImageList = _nodeImages;
+			treeFlowcharts.ImageList = TreeImageList;
 
 			foreach (CFlowchartBase fc in fcContainer.GetSortedList(FCKind.Standard, FCSortOrder.ByName, false, false)) {
 				TreeNode node = new TreeNode(fc.Name);
@@ -191,6 +192,8 @@ namespace LANTALOR.Net.FlowView {
 		private void treeFlowcharts_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e) {
 			// Same as pressing OK.
 			// The event handler will find the FC chosen and store it.
+			TreeNode node = treeFlowcharts.GetNodeAt(e.Location);
+			if (node==null || _node2FC[node]==null) return;
 			Close();
 		}
 
