@@ -654,7 +654,7 @@ namespace LANTALOR.Net.FlowView
 
         private void DesignerColorsGrid_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (e.ColumnIndex == 2)
+            if (e.ColumnIndex == 2 && e.RowIndex >= 0)
             {
 
                 if (_OCP != null)
@@ -755,7 +755,7 @@ namespace LANTALOR.Net.FlowView
 
         private void BlockColorsGrid_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (e.ColumnIndex == 2)
+            if (e.ColumnIndex == 2 && e.RowIndex >= 0)
             {
                 if (_OCP != null)
                 {
