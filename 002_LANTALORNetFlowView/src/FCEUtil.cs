@@ -615,14 +615,16 @@ namespace LANTALOR.Net.FlowView
                 return targetCellAddress;
             }
             BlockAddress doLoop = BlockAddress.None;
-            // Rows are scanned from the target upward and later matches overwrite earlier ones. So
-            // the result is the DoLoop in the smallest row number at or above the target, and the
-            // rightmost one within that row.
+            // Rows are scanned from the target upward and later matches overwrite earlier ones.
+            // Only DoLoops whose row span contains the target count as matches, so the result is
+            // the containing DoLoop in the smallest row number, and the rightmost one in that row.
             for (int row = targetCellAddress.Row; row >= 0; row--)
             {
                 for (int col = 0; col < maxCols; col++) if (cells.ContainsBlock(row, col) && cells[row, col].Block.Type == BlockType.DoLoop)
                     {
-                        doLoop = new BlockAddress(row, col);
+                        CDoLoopBlock candidate = (CDoLoopBlock)flowchart.BlockReferenceForAddress(new BlockAddress(row, col));
+                        if (targetCellAddress.Row >= candidate.Address.Row && targetCellAddress.Row <= candidate.LoopEndBlock.Address.Row)
+                            doLoop = new BlockAddress(row, col);
                     }
             }
             if (doLoop == BlockAddress.None)
