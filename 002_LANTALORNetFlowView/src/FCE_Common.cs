@@ -142,6 +142,9 @@ internal sealed class FCEConnectorList : SortedList<int, FCEConnector>
 		{
 			foreach (FCEConnector connector in this.Values)
 			{
+				if (connector==null)
+					continue;
+
 				// A point that is neither origin nor end never matches, and the method returns
 				// null.
 				if (segmentPoint.Origin)
@@ -163,6 +166,9 @@ internal sealed class FCEConnectorList : SortedList<int, FCEConnector>
 		{
 			foreach (KeyValuePair<int, FCEConnector> pair in this)
 			{
+				if (pair.Value==null)
+					continue;
+
 				if (segmentPoint.Origin)
 				{
 					if (pair.Value.FirstSegmentPoint==segmentPoint)
