@@ -281,7 +281,11 @@ namespace LANTALOR.Net.FlowView
 					foreach (BlockAddress nextAddress in _selection.BlockAddresses)
 					{
 						if (!_cells.IsEmpty(nextAddress) && _cells[nextAddress].Block != null)
-							return _flowchart.BlockReferenceForAddress(nextAddress).OID;
+						{
+							CBlockBase b	= _flowchart.BlockReferenceForAddress(nextAddress);
+							if (b != null)
+								return b.OID;
+						}
 					}
 					return new COID();
 				}
