@@ -146,7 +146,12 @@ namespace LANTALOR.Net.FlowView
                         currentCell = newCell;
                         testPositionY += DrawingMetrics.CellSize.Height;
                     }
-                    else {BlockText bt = targetCell.InsideText[targetCell.InsideText.Count - 1]; bt.Text = FlowChart_Resources.BlockText_More; targetCell.InsideText[targetCell.InsideText.Count - 1] = bt; break;}
+                    else
+                    {
+                        if (targetCell.InsideText.Count == 0) targetCell.InsideText.AddRange(Layout_InsideBlockTextEx(g, FlowChart_Resources.BlockText_More, _drawingCache.BlockInsideTextFont, ref targetRect, TextAlignments.Center));
+                        else {BlockText bt = targetCell.InsideText[targetCell.InsideText.Count - 1]; bt.Text = FlowChart_Resources.BlockText_More; targetCell.InsideText[targetCell.InsideText.Count - 1] = bt;}
+                        break;
+                    }
                 }
                 TextAlignments ta = centered ? TextAlignments.Center : TextAlignments.Left;
                 List<BlockText> blockText = Layout_InsideBlockTextEx(g, s, _drawingCache.BlockInsideTextFont, ref targetRect, ta);
@@ -207,9 +212,9 @@ namespace LANTALOR.Net.FlowView
             {
                 ResizeMultiHighBlock(targetCell, rows);
             }
-            // Outside string i takes the Y of inside entry i, so there must be at least as many
-            // inside entries as outside strings.
-            List<string> outsideStrings = targetCell.Block.OutsideStrings; for (int i = 0; i < outsideStrings.Count; i++) targetCell.OutsideText.Add(new BlockText(outsideStrings[i], new PointF(270, targetCell.InsideText[i].Address.Y)));
+            // Outside string i takes the Y of inside entry i; strings with no matching inside
+            // entry are not shown.
+            List<string> outsideStrings = targetCell.Block.OutsideStrings; for (int i = 0; i < outsideStrings.Count && i < targetCell.InsideText.Count; i++) targetCell.OutsideText.Add(new BlockText(outsideStrings[i], new PointF(270, targetCell.InsideText[i].Address.Y)));
         }
         /// <summary>
         /// Splits each string at a tab into two aligned columns.
@@ -237,8 +242,8 @@ namespace LANTALOR.Net.FlowView
                     secondColumn.Add(" ");
                 }
             }
-            float testPositionY = 267;
             int rows = targetCell.Block.Height;
+            float testPositionY = 267 + DrawingMetrics.CellSize.Height * (rows - 1);
             SizeF maxFirst = new SizeF();
             foreach (string strf in firstColumn)
             {
@@ -307,8 +312,8 @@ namespace LANTALOR.Net.FlowView
             if (insideStrings.Count == 0) return;
             Cell currentCell = targetCell;
             float textPositionY = 35F;
-            float testPositionY = 267F;
             int rows = targetCell.Block.Height;
+            float testPositionY = 267F + DrawingMetrics.CellSize.Height * (rows - 1);
             float textPositionX = targetCell.Block.Type == BlockType.Message ? 46 : 35;
             float wtextWidth = targetCell.Block.Type == BlockType.Message ? 199 : 232;
             foreach (string liness in insideStrings)
@@ -328,7 +333,12 @@ namespace LANTALOR.Net.FlowView
                         currentCell = newCell;
                         testPositionY += DrawingMetrics.CellSize.Height;
                     } 
-                    else {BlockText bt = targetCell.InsideText[targetCell.InsideText.Count - 1]; bt.Text = FlowChart_Resources.BlockText_More; targetCell.InsideText[targetCell.InsideText.Count - 1] = bt; break;}
+                    else
+                    {
+                        if (targetCell.InsideText.Count == 0) targetCell.InsideText.AddRange(Layout_InsideBlockTextEx(g, FlowChart_Resources.BlockText_More, _drawingCache.BlockInsideTextFont, ref targetRect, TextAlignments.Left));
+                        else {BlockText bt = targetCell.InsideText[targetCell.InsideText.Count - 1]; bt.Text = FlowChart_Resources.BlockText_More; targetCell.InsideText[targetCell.InsideText.Count - 1] = bt;}
+                        break;
+                    }
                 }
                 List<BlockText> blockText = Layout_InsideBlockTextEx(g, lines, _drawingCache.BlockInsideTextFont, ref targetRect, TextAlignments.Left);
                 targetCell.InsideText.AddRange(blockText);
@@ -428,7 +438,7 @@ namespace LANTALOR.Net.FlowView
             RectangleF r3 = new RectangleF(82, r2.Y + r2.Height, 135, 219 - (r2.Y + r2.Height));
             targetCell.InsideText.AddRange(Layout_InsideBlockTextEx(g, insideStrings[0], _drawingCache.BlockInsideTextFont, ref r1, TextAlignments.BottomCenter)); 
             targetCell.InsideText.AddRange(Layout_InsideBlockTextEx(g, insideStrings[1], _drawingCache.BlockInsideTextFont, ref r2, TextAlignments.Center)); 
-            targetCell.InsideText.AddRange(Layout_InsideBlockTextEx(g, insideStrings[2], _drawingCache.BlockInsideTextFont, ref r3, TextAlignments.TopCenter)); 
+            if (insideStrings.Count > 2) targetCell.InsideText.AddRange(Layout_InsideBlockTextEx(g, insideStrings[2], _drawingCache.BlockInsideTextFont, ref r3, TextAlignments.TopCenter)); 
             List<string> outsideStrings = targetCell.Block.OutsideStrings;
             for (int i = 0 ; i < outsideStrings.Count ; i++) 
             {

@@ -407,6 +407,12 @@ namespace LANTALOR.Tests
                 // The expression names the item by its OID; the block shows its tag name.
                 Assert.Equal("$" + level.OID.HexValue + " = $" + level.OID.HexValue + " + 1", calc.ExpressionString);
                 Assert.Contains(fce.Cells[1, 1].InsideText, t => t.Text.Contains("Level"));
+
+                // A first line taller than the block, which cannot grow, shows as the "more" marker.
+                AnswerNext<DlgExpressionBlock>(dialog => { Find(dialog, "txtExpression").Text = expression + string.Concat(Enumerable.Repeat(" + 1", 400)); PressButton(dialog, "OK"); });
+                Select(fce, 1, 1);
+                Invoke(fce, "Block_Edit", EditDialogTab.expression);
+                Assert.Equal(FlowChart_Resources.BlockText_More, fce.Cells[1, 1].InsideText.Single().Text);
             });
             Assert.Empty(messages);
         }
