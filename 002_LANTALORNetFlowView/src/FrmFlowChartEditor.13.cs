@@ -549,9 +549,9 @@ namespace LANTALOR.Net.FlowView
                     _printInfo.HeaderFooterRect.Right - pageNumberSize.Width,
                     _printInfo.HeaderFooterRect.Bottom - pageNumberSize.Height);
 
-                // When ColorPrinting is set, the cached pens and brushes are switched to black on
+                // When ColorPrinting is not set, the cached pens and brushes are switched to black on
                 // white for the rest of the job.
-                if (_printInfo.ColorPrinting)
+                if (!_printInfo.ColorPrinting)
                 {
                     _drawingCache.GridPen.Color = Color.Black;
                     _drawingCache.DesignerBrush.Color = Color.White;
@@ -1057,12 +1057,13 @@ namespace LANTALOR.Net.FlowView
 
             printGraph.ResetTransform();
 
-            // Go back to normal colors in case Color printing
+            // Go back to normal colors in case of black-and-white printing
 
-            if (!_flowChartDocument.DefaultPageSettings.Color)
+            if (!_printInfo.ColorPrinting &&
+                !_printInfo.Pages.ContainsKey(_printInfo.PageNumber + 1))
             {
-                // The preference colors are reloaded only when the document's page settings are
-                // not color.
+                // The preference colors are reloaded only when the job is not printed in color,
+                // and only after the last page of the job.
                 App.Preferences[PrefType.Project].Prefix = "LantaLor.FlowChart";
                 _drawingCache.GridPen.Color = App.Preferences[PrefType.Project].Color("GridLinesColor");
                 _drawingCache.DesignerBrush.Color = App.Preferences[PrefType.Project].Color("BackColor");
