@@ -524,7 +524,9 @@ namespace LANTALOR.Net.FlowView
                             _errors.Add("Source block does not have a RightSide connection.");
                         else
                         {
-                            if (conn.DestBlock.Address != pointList[pointList.Count - 1].Address)
+                            if (conn.DestBlock == null)
+                                _errors.Add("Connection's destination is null.");
+                            else if (conn.DestBlock.Address != pointList[pointList.Count - 1].Address)
                                 _errors.Add("Connection's destination address does not match connector's.");
                             else if (conn.DestAnchor != pointList[pointList.Count - 1].Anchor)
                                 _errors.Add("Connection's destination anchor does not match connector's.");
@@ -551,7 +553,9 @@ namespace LANTALOR.Net.FlowView
                             _errors.Add("Source block does not have a LeftSide connection.");
                         else
                         {
-                            if (conn.DestBlock.Address != pointList[pointList.Count - 1].Address)
+                            if (conn.DestBlock == null)
+                                _errors.Add("Connection's destination is null.");
+                            else if (conn.DestBlock.Address != pointList[pointList.Count - 1].Address)
                                 _errors.Add("Connection's destination address does not match connector's.");
                             else if (conn.DestAnchor != pointList[pointList.Count - 1].Anchor)
                                 _errors.Add("Connection's destination anchor does not match connector's.");
