@@ -727,8 +727,8 @@ namespace LANTALOR.Net.FlowView
 			// If we're in monitor mode, turn it off
 			if (App.MonitorMode)
 			{
-				// Monitor tracing stops before the save prompt. Monitor mode is restarted at the
-				// end of a close that goes through.
+				// Monitor tracing stops before the save prompt. Monitor mode is restarted when the
+				// close is cancelled, or at the end of a close that goes through.
 				inMonitorMode = true;
 
 				// Disable monitor-related items before we get rid of the at-tag
@@ -773,7 +773,14 @@ namespace LANTALOR.Net.FlowView
 
 			// Continue to close them.
 			if (e.Cancel)
+			{
+				if (inMonitorMode)
+				{
+					_noPaint = false;
+					_host.EzTrac_BeginMonitorMode();
+				}
 				return;
+			}
 
 			// Very important clean-up step:
 			// Need to clean up the RtfEditor Form that lives behind the document UI
