@@ -60,9 +60,9 @@ namespace LANTALOR.Net.FlowView
 					// started at row 7 with the top at 5 and the mouse at row 9 leaves the mouse
 					// at row 7, so the top row lands at 7.
 					if ( _mouse.DragStart.Row  >  pasteBufferExtents.Top  ) _mouse.Row = _mouse.Row - (_mouse.DragStart.Row - pasteBufferExtents.Top);
-					else                                                    _mouse.Row = _mouse.Row + (_mouse.DragStart.Row - pasteBufferExtents.Top);
+					else                                                    _mouse.Row = _mouse.Row - (_mouse.DragStart.Row - pasteBufferExtents.Top);
 					if ( _mouse.DragStart.Col  >  pasteBufferExtents.Left ) _mouse.Col = _mouse.Col - (_mouse.DragStart.Col - pasteBufferExtents.Left);
-					else													_mouse.Col = _mouse.Col + (_mouse.DragStart.Col - pasteBufferExtents.Left );
+					else													_mouse.Col = _mouse.Col - (_mouse.DragStart.Col - pasteBufferExtents.Left );
 
 					// From here on DragStart is the top-left of the selection, so the mouse minus
 					// the extents is the move offset.
