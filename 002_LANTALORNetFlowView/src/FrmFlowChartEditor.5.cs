@@ -465,7 +465,7 @@ namespace LANTALOR.Net.FlowView
                 switch (sFirst.Start.Anchor)
                 {
                     case Utilities.Anchor.BottomCenter:
-                        ActiveIndex = _cells[_inProcessLine[0].Start.Address].Block.Connections.Find(Connections.IsBottomAnchorSource);
+                        ActiveIndex = blockStart.Connections.Find(Connections.IsBottomAnchorSource);
                         blockStart.UpdateConnection(
                             ActiveIndex.Type
                             , blockEnd
