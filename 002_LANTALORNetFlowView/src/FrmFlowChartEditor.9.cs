@@ -726,7 +726,7 @@ namespace LANTALOR.Net.FlowView
                             // segment. It is cut at the adjacent point, and the remainder is
                             // inserted at i + 1, which the next pass examines and splits again if
                             // it is still too long.
-                            for (int i = 0; i < fceConnector.Count - 1; i++)
+                            for (int i = 0; i < fceConnector.Count; i++)
                             {
                                 Measurement distance = FCEUtil.MeasureDistance(fceConnector[i].Start.Address, fceConnector[i].Start.Anchor, fceConnector[i].End.Address, fceConnector[i].End.Anchor);
 
