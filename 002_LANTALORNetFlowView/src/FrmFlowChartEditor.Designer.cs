@@ -43,6 +43,14 @@ namespace LANTALOR.Net.FlowView
 
                     FV_AutoRouteTrace.TraceEvent(TraceEventType.Verbose, 207, "FindRoute: All paths are blocked, backing up one segment and trying again");
                     workingRouteList.RemoveAt(workingRouteList.Count - 1);
+                    SegmentPoint backSP = new SegmentPoint(false, false, startPoint.Anchor, startPoint.Address);
+                    foreach (Directions d in workingRouteList)
+                    {
+                        backSP = IPL_NextSegment(backSP, d, false, false).End;
+                    }
+                    chartPoint = new FlowChartPoint(backSP.Address, backSP.Anchor);
+                    direction = IPL_AutoRoute_Direction(chartPoint.Address, endPoint.Address);
+                    continue;
                 }
                 else if (nextHop.End.Address == endPoint.Address
                     && nextHop.End.Anchor == endPoint.Anchor)
@@ -190,7 +198,7 @@ namespace LANTALOR.Net.FlowView
                     excludedDirection = Directions.Right;
                     break;
             }
-            patience_diff_count = Math.Max(Math.Max(startPoint.Address.Row, finalPoint.Address.Row) - Math.Min(startPoint.Address.Row, finalPoint.Address.Row) * 3, Math.Max(startPoint.Address.Col, finalPoint.Address.Col) - Math.Min(startPoint.Address.Col, finalPoint.Address.Col)) * 3;
+            patience_diff_count = Math.Max(Math.Max(startPoint.Address.Row, finalPoint.Address.Row) - Math.Min(startPoint.Address.Row, finalPoint.Address.Row), Math.Max(startPoint.Address.Col, finalPoint.Address.Col) - Math.Min(startPoint.Address.Col, finalPoint.Address.Col)) * 3;
             if (startPoint.Anchor == Utilities.Anchor.BottomCenter)
             {
                 patience_diff_count++;
