@@ -234,7 +234,7 @@ namespace LANTALOR.Net.FlowView {
 										break;
 								}
 								destBlock.Address = pasteAt;
-								destBlock.AuxInfo = destBlock.AuxInfo;
+								destBlock.AuxInfo = bPItem.AuxInfo;
 								destBlock.ParseExpressionString();
 								destBlock.UpdateBlockText();
 

@@ -472,6 +472,11 @@ namespace LANTALOR.Tests
                 });
                 Select(fce, 1, 1);
                 Invoke(fce, "Block_Edit", EditDialogTab.expression);
+                // A pasted copy keeps the block's query.
+                Menu(fce, "mnuEditCopy_Click");
+                Menu(fce, "mnuEditPaste_Click");
+                Click(fce, 5, 0, 150, 150);
+                Assert.Equal(fce.Cells[1, 1].Block.AuxInfo, fce.Cells[5, 0].Block.AuxInfo);
                 _flowView.SaveModifiedCharts();
                 _project.Build();
             });
