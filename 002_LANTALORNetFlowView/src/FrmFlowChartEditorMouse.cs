@@ -117,9 +117,9 @@ namespace LANTALOR.Net.FlowView
 
                     // Drawing the same reversible frame a second time removes it from the screen.
                     ControlPaint.DrawReversibleFrame(_resizeNoteRect, _drawingCache.DesignerBrush.Color, FrameStyle.Thick);
-                    // The position shifts by the raw pixel delta, but the size is divided by zoom.
+                    // Both the pixel delta of the position and the size are divided by zoom.
                     // A 300-pixel-wide frame at zoom 1.5 becomes width 200.
-                    resizeNote.LayoutRect = new RectangleF(resizeNote.LayoutRect.X + (_resizeNoteRect.X - _resizeNoteStartRect.X), resizeNote.LayoutRect.Y + (_resizeNoteRect.Y - _resizeNoteStartRect.Y), _resizeNoteRect.Width / this.FlowChartContainer.Zoom.sx, _resizeNoteRect.Height / this.FlowChartContainer.Zoom.sy);
+                    resizeNote.LayoutRect = new RectangleF(resizeNote.LayoutRect.X + (_resizeNoteRect.X - _resizeNoteStartRect.X) / this.FlowChartContainer.Zoom.sx, resizeNote.LayoutRect.Y + (_resizeNoteRect.Y - _resizeNoteStartRect.Y) / this.FlowChartContainer.Zoom.sy, _resizeNoteRect.Width / this.FlowChartContainer.Zoom.sx, _resizeNoteRect.Height / this.FlowChartContainer.Zoom.sy);
                     resizeNote.ChangesMade = true;
                     _resizeNoteRect = Rectangle.Empty;
                     _mouse.DragMode = ObjectDragModes.None;
