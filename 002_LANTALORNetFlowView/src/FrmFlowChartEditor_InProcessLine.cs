@@ -32,7 +32,8 @@ namespace LANTALOR.Net.FlowView
                             _cells[_inProcessSegmentStart.Address].Block is CTwoDestinationBlock &&
                             _inProcessSegmentStart.Anchor == AnchorPoint.MidRight &&
                             _inProcessSegmentStart.Address.Row == _mouse.Row &&
-                            _inProcessSegmentStart.Address.Col == _mouse.Col && _inProcessSegmentStart.Address == _inProcessLine[0].Start.Address)
+                            _inProcessSegmentStart.Address.Col == _mouse.Col &&
+                            (_inProcessLine.Count == 0 || _inProcessSegmentStart.Address == _inProcessLine[0].Start.Address))
                         {
                             _inProcessLine.Clear();
                             _direction = Directions.None;
