@@ -270,7 +270,7 @@ namespace LANTALOR.Net.FlowWorks
 
         /// <summary>
         /// These cached COIDs mirror the hex strings in the row. The flowchart-only constructor
-        /// writes only the hex strings, not these fields.
+        /// writes the hex strings and then builds these fields from them.
         /// </summary>
         private COID _oid;
 
@@ -502,6 +502,9 @@ namespace LANTALOR.Net.FlowWorks
 			this._oidValue = new COID(CBlockBase._nextCOID++).HexValue;
 			this._fcOIDValue = flowchart.OID.HexValue;
 			this._auxOIDValue = new COID().HexValue;
+			this._oid    = new COID(this._oidValue, COID.OIDType.DALSALIA);
+			this._fcOID  = new COID(this._fcOIDValue, COID.OIDType.DALSALIA);
+			this._auxOID = new COID(this._auxOIDValue, COID.OIDType.DALSALIA);
 			// A type value of 0 marks the block as unset until the flowchart assigns a real type.
 			this._blockType = (BlockType)(0);	// Always illegal unless Flowchart is completely in control
 			this._blkNumber = 0;
@@ -798,7 +801,7 @@ namespace LANTALOR.Net.FlowWorks
 			}
 			set
 			{
-				if( value > INVALID_BLOCK_NUM || value < 0 ) new ArgumentOutOfRangeException("Illegal block number value (" + value.ToString() +")");
+				if( value > INVALID_BLOCK_NUM || value < 0 ) throw new ArgumentOutOfRangeException("Illegal block number value (" + value.ToString() +")");
 				// Equal numbers return before the flag is set, so re-assigning the current number
 				// is not recorded as a change.
 				if( value.Equals( _blkNumber )) return;
