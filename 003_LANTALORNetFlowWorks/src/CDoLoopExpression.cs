@@ -27,6 +27,7 @@ namespace LANTALOR.Net.FlowWorks
         public CDoLoopExpression(CExpressionBase expression)
             : base ( expression )
         {
+            _loopCount = (expression as CDoLoopExpression)?.LoopCount ?? 10;
             string expr = expression.Block.ExpressionString;
             ParseIntoExpression(expr);
         }
