@@ -806,13 +806,10 @@ namespace LANTALOR.Net.FlowWorks
             string csTemp = csTmpTag.Substring(0, wraplen);     // else, it's a string longer then 15 chars...
             first = first + csTemp;
 
-            // The start index is the full length minus the original tag length minus the wrap
-            // length, so it depends on how many quotes were added; when no quote was added and the
-            // tag is longer than 15 characters, it goes negative.
-            csTmpTag = csTmpTag.Substring(csTmpTag.Length - tag.Length - wraplen);    // (it's going to use more then one block)
-            // This keeps everything from index 11 of that remainder onward. A remainder shorter
-            // than 11 characters makes Substring throw.
-            csTemp = csTmpTag.Substring(wraplen - 4);
+            // The remainder is everything after the first line of wrap length characters.
+            csTmpTag = csTmpTag.Substring(wraplen);    // (it's going to use more then one block)
+            // This keeps at most the first 11 characters of that remainder.
+            csTemp = csTmpTag.Substring(0, Math.Min(wraplen - 4, csTmpTag.Length));
             last = csTemp;                   // take the next few chars and add '..." if they are text
 
             if (csTmpTag.Length > (wraplen - 4))            // strlen past the constant initial 11 why copy the end data of the string,
