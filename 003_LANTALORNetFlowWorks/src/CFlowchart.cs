@@ -512,8 +512,8 @@ namespace LANTALOR.Net.FlowWorks
     /// </summary>
     public void Load()
     {
-      // A second Load on a loaded chart does nothing. Reload clears the lists but not _row, so
-      // this check returns straight away there as well.
+      // A second Load on a loaded chart does nothing. Reload clears the lists and _row, so the
+      // chart is read again there.
       if (IsLoaded) return;
 
       FlowchartDS = new FlowchartDS();
@@ -910,6 +910,7 @@ namespace LANTALOR.Net.FlowWorks
     /// </summary>
     public void Reload()
     {
+      _row = null;
       BlockList.Clear();
       BlockCount = 0;
       _originalSize = new BlockAddress(0, 0);
@@ -1575,6 +1576,7 @@ namespace LANTALOR.Net.FlowWorks
       BlockList.Add(_deleteList[pos]);
       ++BlockCount;
       _deleteList.RemoveAt(pos);
+      block.Deleted = false;
 
       _changesMade = true;
       return block;
@@ -1659,9 +1661,10 @@ namespace LANTALOR.Net.FlowWorks
       var index = Notes.IndexOf(oldNote);
       if (index < 0) return;
 
-      // The old note only gets a flag, so it stays out of the list but is still deleted from the
-      // data set when Save runs.
+      // The old note is flagged and removed from the data set now, because it leaves the list
+      // and Save only deletes notes that are still in the list.
       oldNote.Deleted = true;
+      oldNote.Delete();
 
       Notes[index] = newNote;
 
