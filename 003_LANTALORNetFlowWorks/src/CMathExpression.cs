@@ -451,10 +451,11 @@ namespace LANTALOR.Net.FlowWorks
             while (index < tokenArray.Count)
             {
                 string token = tokenArray[index++];
-                // After these two steps the token is fully lower-cased, so operator lookup ignores
-                // case. Keys containing upper-case letters in String2MathOp cannot match here.
+                // Unless the token with only its first letter lower-cased already matches a key,
+                // it is fully lower-cased, so operator lookup ignores case.
                 var tokenLowered = token.Substring(0,1).ToLower() + token.Substring(1);
-                tokenLowered = tokenLowered.ToLower();
+                if (!String2MathOp.ContainsKey(tokenLowered))
+                    tokenLowered = tokenLowered.ToLower();
                 // Because && binds tighter than ||, a token is a constant when it starts with a
                 // quote, starts with "|~", or is not a lone "." and starts with a digit or ".".
                 // For example, "3.5" and ".5" are constants, while "." falls through to the
@@ -561,9 +562,8 @@ namespace LANTALOR.Net.FlowWorks
             while (index < tokenArray.Count)
             {
                 string token = tokenArray[index++];
-                // Only the first character is lower-cased here, unlike the instance overload.
-                // "keyPress" therefore matches in this overload, and operator case matching
-                // differs between the two.
+                // Only the first character is lower-cased here. Unlike the instance overload there
+                // is no fully lower-cased retry, so "SIN" matches there but not here.
                 var tokenLowered = token.Substring(0, 1).ToLower() + token.Substring(1);
                 
                 if (token.StartsWith("'") || token.StartsWith(@"|~") || token != "." && "0123456789.".Contains(token.Substring(0, 1)))
@@ -642,7 +642,7 @@ namespace LANTALOR.Net.FlowWorks
         }
 
         /// <summary>
-        /// Searches the infix list for a unary operator followed by a constant and replaces the two with a single negated constant.
+        /// Searches the infix list for a unary minus followed by a constant and replaces the two with a single negated constant.
         /// </summary>
         /// <param name="infixList"></param>
         static void RemoveConstantUnaryOperators(List<CMathNode> infixList)
@@ -652,9 +652,9 @@ namespace LANTALOR.Net.FlowWorks
             int i = infixList.Count - 1;
             while (i > 0)
             {
-                // Any unary node before a constant triggers NegateValue, whichever unary operator
-                // it is. For example, NEG followed by 5 becomes the single constant -5.
-                if (infixList[i].IsConstant && infixList[i-1].IsUnary)
+                // Only a unaryMinus node before a constant triggers NegateValue; a not stays in the
+                // list as an operator. For example, NEG followed by 5 becomes the single constant -5.
+                if (infixList[i].IsConstant && infixList[i-1].IsUnary && infixList[i-1].Operator == MathOperator.unaryMinus)
                 {
                     var constDataItemRef = (CConstItemRef)infixList[i].OperandRef;
                     constDataItemRef.NegateValue();

@@ -114,6 +114,33 @@ namespace LANTALOR.Tests
             });
         }
 
+        [Fact]
+        public void CalcBlock_WithKeyPressAndNotBeforeAConstant_KeepsBothAndCompiles()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Keys");
+                CDataItem key = NewDataItem(_project.DataWorks, DataItemType.Number, "Key");
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
+                CBlockBase calc = AddBlock(sub, BlockType.Calc, 1, 1, "$" + key.OID.HexValue + " = keyPress() + not 5");
+                Connect(sub.StartBlock, calc);
+                Connect(calc, sub.SecondaryBlock);
+
+                // The dialogs store the expression the block gives back: the key press function
+                // and the not before 5 are both still there.
+                string stored = calc.Expression.GetExpressionString();
+                Assert.Contains("keyPress", stored);
+                Assert.EndsWith("+ not 5", stored);
+                sub.Save();
+                sub.Unload();
+
+                _project.Build();
+
+                Assert.True(BuildInformation.ErrorCount == 0, BuildMessages());
+                Assert.True(File.Exists(Path.Combine(App.ProjInfo.RuntimeDir, sub.Name + ".cpl")));
+            });
+        }
+
         #endregion
 
         #region Helpers
