@@ -36,6 +36,7 @@ namespace LANTALOR.Net.FlowWorks
 		{
 			AxisItemRef = null;
 			CommandCode = 0;
+			MotionCommand = null;
 			HasReturnValue = false;
 			ParamCount = 0;
 			for (int index = 0; index < 5; ++index)
