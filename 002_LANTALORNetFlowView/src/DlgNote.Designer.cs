@@ -114,7 +114,7 @@ namespace LANTALOR.Net.FlowView
             _orgNote.Alignment = _note.Alignment;
             _orgNote.Border = _note.Border;
 
-            _orgNote.Font = new Font(_note.Font.FontFamily, _note.Font.Size);
+            _orgNote.Font = new Font(_note.Font.FontFamily, _note.Font.Size, _note.Font.Style);
         }
 
 

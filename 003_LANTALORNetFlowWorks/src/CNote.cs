@@ -143,9 +143,9 @@ namespace LANTALOR.Net.FlowWorks
 			set 
 			{ 
 				_font = value;
-				// Size is written in the current culture but parsed back with the invariant
-				// culture, so a decimal size may not round-trip where the separator is a comma.
-				_fontInfo = String.Format("{0}:{1}:{2}", _font.FontFamily.Name, Font.Size, (int)Font.Style);
+				// Size is written and parsed back with the invariant culture, so a decimal size
+				// round-trips whatever the current separator.
+				_fontInfo = String.Format(CultureInfo.InvariantCulture, "{0}:{1}:{2}", _font.FontFamily.Name, Font.Size, (int)Font.Style);
 			}
 		}
 		public RectangleF LayoutRect;
@@ -246,9 +246,9 @@ namespace LANTALOR.Net.FlowWorks
 			Border    = orgNote.Border; 
 			Alignment = orgNote.Alignment;
 
-			// Only family and size are copied here, so the style set by FontInfo above is lost
-			// from both Font and the stored font string.
-			Font = new Font(orgNote.Font.FontFamily, orgNote.Font.Size);
+			// Family, size and style are copied here, so Font and the stored font string match
+			// the original.
+			Font = new Font(orgNote.Font.FontFamily, orgNote.Font.Size, orgNote.Font.Style);
 
 			Address = new BlockAddress(orgNote.Address.Row, orgNote.Address.Col);
 			LayoutRect = new RectangleF(orgNote.LayoutRect.X, orgNote.LayoutRect.Y, orgNote.LayoutRect.Width, orgNote.LayoutRect.Height);

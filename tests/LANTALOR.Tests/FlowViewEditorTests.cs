@@ -200,9 +200,12 @@ namespace LANTALOR.Tests
                 Click(fce, 6, 2, 50, 50);
                 CNote note = fce.Flowchart.Notes.Single(n => !n.Deleted);
                 string before = note.Text;
+                note.FontInfo = "Arial:12:1";
                 AnswerNext<DlgNote>(dialog => { AllControls(dialog).OfType<TextBox>().First().Text = "Pump starts here"; PressButton(dialog, "OK"); });
                 Invoke(fce, "Note_Edit", note.ID);
                 Assert.Equal("Pump starts here", note.Text);
+                // Editing the text keeps the note's bold font, in the font and in the stored string.
+                Assert.True(note.Font.Bold && note.FontInfo.EndsWith(":1"), note.FontInfo);
                 Menu(fce, "mnuEditUnDo_Click");
                 Assert.Equal(before, fce.Flowchart.FindNote(note.ID).Text);
                 Menu(fce, "mnuEditReDo_Click");
