@@ -177,13 +177,16 @@ namespace LANTALOR.Net.FlowWorks
                 throw new LantalorParseException("Unable to parse LoopID.");
 
             // A stored ID of 0xFFFF means this block has no loop yet. The flowchart hands out the
-            // next ID and records it, and the block's expression is rewritten at once so the new
-            // ID persists.
+            // next ID and records it, and the block's expression is rewritten once the items are
+            // read so the new ID persists.
+            var loopIDAssigned = false;
             if (this.LoopID == 0xFFFF)
             {
                 this.LoopID = this.Block.Flowchart.GetNextPIDLoopID();
                 this.Block.Flowchart.SetPIDLoopID(this.LoopID);
-                this.Block.UpdateExperssionString(this.GetExpressionString()); // Update the block expression now
+                loopIDAssigned = true;
+                if (evalList.Count != 102)
+                    this.Block.UpdateExperssionString(this.GetExpressionString()); // Update the block expression now
             }
 
             // A full expression has exactly 102 tokens. Anything shorter keeps only the name and
@@ -249,15 +252,17 @@ namespace LANTALOR.Net.FlowWorks
             this.SetPointInManual = (SPInManuals) Convert.ToInt32(evalList[92]);
             this.ProportionalMode = (ProportionalModes) Convert.ToInt32(evalList[94]);
             this.DerivativeMode = (DerivativeModes) Convert.ToInt32(evalList[96]);
-            bool.TryParse(evalList[98], out this._usingAdvanced);
+            this._usingAdvanced = evalList[98] == "1";
 
             if (tempPID2)
                 this.SetPointRamp = new CDataItemRef(evalList[100], this.FieldEncoding, this.Block.OID);
 
 
-            // The expression is rebuilt from the parsed state, but the resulting string is not
-            // used.
+            // The expression is rebuilt from the parsed state. It is stored in the block only when
+            // a new loop ID was assigned above.
             var verify = this.GetExpressionString();
+            if (loopIDAssigned)
+                this.Block.UpdateExperssionString(verify); // Update the block expression now
 
             return result;
         }
