@@ -80,9 +80,11 @@ namespace LANTALOR.Net.FlowWorks
 			if (string.IsNullOrEmpty(sExpTrimmed))
 				return true;
 
-			// Indexes 0 to 3 are read below without a count check, so a string that splits into
-			// fewer than four parts throws here instead of returning false.
+			// Indexes 0 to 3 are read below, so a string that splits into fewer than four parts
+			// returns false.
 			List<string> partialExpressionStrings = App.SplitExpressionString(csExpression.Trim());
+			if (partialExpressionStrings.Count < 4)
+				return false;
 
 			App.DebugAssert(partialExpressionStrings[0] == "Wait", "'Wait' not found in expression string");
 			App.DebugAssert(partialExpressionStrings[1] == "(", "'(' not found in expression string");
