@@ -240,6 +240,7 @@ namespace LANTALOR.Net.FlowWorks
           switch (_diSubType)
             {
             case DISubType.Integer:
+            case DISubType.Message:
             case DISubType.Date:
             case DISubType.Time:
             case DISubType.DOW:
@@ -380,7 +381,7 @@ namespace LANTALOR.Net.FlowWorks
               break;
 
             case DISubType.Time:
-              if (!DateTime.TryParseExact(_value, "HH:mm:ss", null, DateTimeStyles.None, out dtval))
+              if (!DateTime.TryParseExact(_value, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out dtval))
                 {
                 throw new Exception("ExpressionOperand.FormattedValue - Invalid Time constant in Operand!");
                 }
@@ -451,9 +452,9 @@ namespace LANTALOR.Net.FlowWorks
             break;
 
           case DISubType.Date:
-            // Dates are parsed with the UI culture but stored as yyyy-MM-dd, for example
+            // Dates are parsed with the current culture but stored as yyyy-MM-dd, for example
             // "31/12/2010" in a day-first culture becomes "2010-12-31".
-            if (!DateTime.TryParse(value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dtTime))
+            if (!DateTime.TryParse(value, CultureInfo.CurrentCulture, DateTimeStyles.None, out dtTime))
               _errors.Add(BlockEditError_InvalidDate);
             else
               // This format bypasses the CurrentCulture format.
@@ -466,7 +467,7 @@ namespace LANTALOR.Net.FlowWorks
               _errors.Add(BlockEditError_InvalidTime);
             else
               // This format bypasses the CurrentCulture format.
-              _value = dtTime.ToString("HH:mm:ss");
+              _value = dtTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
             break;
 
           case DISubType.DOW:
