@@ -1493,6 +1493,7 @@ namespace LANTALOR.Net.FlowWorks.Expressions
 			_oneToOneRules.Add(386406425u, 9961564u);
 			_oneToOneRules.Add(386406429u, 9961563u);
 			_oneToOneRules.Add(386406681u, 9961564u);
+			_oneToOneRules.Add(386407709u, 9961563u);
 			_oneToOneRules.Add(386411523u, 9961563u);
 			_oneToOneRules.Add(386411525u, 9961562u);
 			_oneToOneRules.Add(386411527u, 9961563u);
