@@ -104,7 +104,7 @@ namespace LANTALOR.Net.FlowWorks
 					infixList.Add(node.LeftLeaf);
 			}
 			infixList.Add(node);
-			if (node.RightLeaf.IsOperator)
+			if (node.RightLeaf != null && node.RightLeaf.IsOperator)
 			{
 				InfixTraverse(node.RightLeaf, infixList);
 			}
