@@ -180,6 +180,7 @@ namespace LANTALOR.Net.DataAccessLayer
             TempList.AddRange(IntoList);
             TempList.AddRange(ValueList);
             TempList.AddRange(SetList);
+            ParamList = TempList;
         }
 
         /// <summary>
