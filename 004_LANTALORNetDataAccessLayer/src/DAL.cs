@@ -119,9 +119,9 @@ namespace LANTALOR.Net.DataAccessLayer
 			}
 			catch (Exception)
 			{
-				// Any read failure yields null instead of an exception, and the post-load
+				// Any read failure is passed on to the caller, and the post-load
 				// conversion and system item refresh are skipped.
-				return null;
+				throw;
 			}
 
 			if (dataUpdated)
