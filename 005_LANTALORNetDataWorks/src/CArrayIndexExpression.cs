@@ -149,9 +149,9 @@ namespace LANTALOR.Net.DataWorks
                     tokenStack.Add(Token.EndAddress);
                     break;
 
-                // Three dimensions nest a dimension 1 address inside a dimension 2 address. Both
-                // expression evaluations are closed one after the other, followed by a single
-                // EndAddress.
+                // Three dimensions nest a dimension 1 address inside a dimension 2 address. Each
+                // expression evaluation is closed and followed by the EndAddress of its own
+                // address.
                 case 3:
                     tokenStack.Add(Token.MakeArray2Address);
                     tokenStack.AddRTID(arrayRTID);
@@ -165,6 +165,7 @@ namespace LANTALOR.Net.DataWorks
                     ItemRef.TokenizeStandardLoad(tokenStack, false);
 
                     tokenStack.Add(Token.EndExpressionEval);
+                    tokenStack.Add(Token.EndAddress);
                     tokenStack.Add(Token.EndExpressionEval);
                     tokenStack.Add(Token.EndAddress);
                     break;
