@@ -38,6 +38,7 @@ namespace LANTALOR.Net.DataWorks
             // array's.
             OID = diArray.OID;
             Index1 = (uint)index;
+            _rtidOffset = (uint)index;
             Index2 = 0;
             Index3 = 0;
             InitValString = initVal;
