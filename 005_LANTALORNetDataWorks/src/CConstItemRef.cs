@@ -173,7 +173,7 @@
                     {                    
                         if (!byte.TryParse(csValue.Substring(2), System.Globalization.NumberStyles.HexNumber, null, out _byteValue))
                             LantalorError.CError32(LantalorError.Severity.Severe, "Error parsing " + csValue + " as a byte/ASCII.", false);
-                        _constFormat = String.Format("0x(0:x{0}", csValue.Length - 2);
+                        _constFormat = String.Format("0x{{0:x{0}}}", csValue.Length - 2);
                     }
                     else
                     {
@@ -300,7 +300,7 @@
         }
   
         /// <summary>
-        /// Copies the type and the value fields. The format, _rtid and _originalText keep the
+        /// Copies the type, the value fields and _rtid. The format and _originalText keep the
         /// values CommonConstruct gave them. A null argument gives an Invalid constant.
         /// </summary>
         public CConstItemRef(CConstItemRef constRef)
@@ -312,6 +312,7 @@
                 _stringValue = constRef._stringValue;
                 _floatValue  = constRef._floatValue;
                 _byteValue   = constRef._byteValue;
+                _rtid        = constRef._rtid;
                 ConstType = constRef.ConstType;
             }
         }
@@ -469,7 +470,7 @@
                     // Only the lowest bit is written, so a stored value of 3 appears as 1.
                     return string.Format("{0}", _longValue & 0x1);
                 case DataItemType.ByteConst:
-                    return string.Format(_constFormat, (char)_byteValue);
+                    return string.Format(_constFormat, _constFormat == "\'{0}\'" ? (object)(char)_byteValue : _byteValue);
                 case DataItemType.FloatConst:
                     return String.Format(_constFormat, _floatValue);
                 case DataItemType.StringConst:
@@ -500,7 +501,7 @@
                     csRetVal = String.Format("{0,1}", _longValue);
                     break;
                 case DataItemType.ByteConst:
-                    csRetVal = String.Format(_constFormat, (char)_byteValue);
+                    csRetVal = String.Format(_constFormat, _constFormat.StartsWith("0x") ? (object)_byteValue : (char)_byteValue);
                     break;
                 case DataItemType.FloatConst:
                     csRetVal = String.Format(_constFormat, _floatValue);
@@ -1032,7 +1033,7 @@
                 case DataItemType.ByteConst:
                     if (csValue.ToLower().StartsWith("0x")){
                         bRet = byte.TryParse(csValue.Substring(2), System.Globalization.NumberStyles.HexNumber, null, out _byteValue);
-                        if (bRet) _constFormat = String.Format("{{0:{0}}}", csValue.Length - 1);
+                        if (bRet) _constFormat = String.Format("0x{{0:x{0}}}", csValue.Length - 2);
                     }
                     else {
                         bRet = true; _byteValue = (byte)csValue[0];
@@ -1043,7 +1044,7 @@
                 case DataItemType.IntegerConst:
                     if (csValue.ToLower().StartsWith("0x")){
                         bRet = int.TryParse(csValue.Substring(2), System.Globalization.NumberStyles.HexNumber, null, out _longValue);
-                        if (bRet) _constFormat = String.Format("{{0:{0}}}", csValue.Length - 1);
+                        if (bRet) _constFormat = String.Format("0x{{0:x{0}}}", csValue.Length - 2);
                     }
                     else{
                         bRet = int.TryParse(csValue, out _longValue);
@@ -1114,6 +1115,7 @@
                     {
                         double t = _longValue;
                         _floatValue = t;
+                        _constFormat = "{0}";
                         ConstType = DataItemType.FloatConst;
                         fRet = true;
                     }

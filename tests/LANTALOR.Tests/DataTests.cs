@@ -167,6 +167,20 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
+        /// A byte constant, given as a character or in hex, written into expression text reads back
+        /// as the same byte, as a Call block's argument for a Byte param is read.
+        /// </summary>
+        [Fact]
+        public void ByteConstant_RoundTripsThroughExpressionText()
+        {
+            NoModalWindows(() =>
+            {
+                foreach (CConstItemRef constant in new[] { new CConstItemRef((byte)'A'), new CConstItemRef(DataItemType.Byte, "0x41") })
+                    Assert.Equal(0x41, new CConstItemRef(DataItemType.Byte, constant.GetStringForExpression()).GetByteConstantValue());
+            });
+        }
+
+        /// <summary>
         /// The 8.x upgrader's query text (CSqlQuery), written into a SQL block's text as the
         /// upgrader writes it, is what the block parses: columns, table and conditions come back
         /// with their data items, and the text is rewritten in the block's own form.
