@@ -98,7 +98,7 @@ namespace LANTALOR.Net.DataWorks
 				_arrayRTIDValue = value.HexValue;
 			}
 		}
-		public bool HasChanges { get { return Row.RowState.HasFlag(DataRowState.Unchanged); } }		
+		public bool HasChanges { get { return Row.RowState != DataRowState.Unchanged; } }		
 
 		public int ArrayDims { get; private set; } = 1;
 		public int ArraySize { get; private set; }
@@ -428,6 +428,7 @@ namespace LANTALOR.Net.DataWorks
 			TypeOID = new COID(di.TypeOID);
 			MaxStringLen = di.MaxStringLen;
 			ArrayType = di.ArrayType;
+			_arraySize = di._arraySize;
 			ArraySize = di.ArraySize;
 			PassBy = di.PassBy;
 		}
@@ -717,9 +718,9 @@ namespace LANTALOR.Net.DataWorks
 		}
 		public void SetTagName(string tagName)
 		{
-			// When the current Tagname is empty, the argument is ignored. A default of type name
-			// plus LogicalIndex is built instead.
-			if (this.Tagname == "")
+			// When the argument is empty, a default of type name plus LogicalIndex is built
+			// instead.
+			if (tagName == "")
 			{
 				GetTypeString(GetDIType(), out string csType);
 				Tagname = $"{csType}{LogicalIndex}";
