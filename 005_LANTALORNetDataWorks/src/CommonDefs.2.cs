@@ -141,8 +141,10 @@ namespace LANTALOR.Net.DataWorks {
                 // bytes. Both shapes fill the same 8 bytes, so the choice changes only how the
                 // value is decoded.
                 FloatVal = br.ReadDouble();
+                IsFloat = true;
             } else {
                 IntVal = br.ReadInt32();
+                IsFloat = false;
                 // Padding
                 br.ReadUInt32();
             }
@@ -255,7 +257,8 @@ namespace LANTALOR.Net.DataWorks {
         }
 
         public void Read(BinaryReader br) {
-            OID = new COID(br.ReadUInt32());
+            OldOID = br.ReadUInt32();
+            OID = new COID(OldOID);
             RTID = new CRTID(br.ReadUInt32());
             Count = br.ReadUInt16();
         }
