@@ -399,7 +399,7 @@ namespace LANTALOR.Net.DataWorks
             csFormattedValue = "";
             try
             {
-                csFormattedValue = string.Format("%-.15G", dValue);
+                csFormattedValue = dValue.ToString("G15");
             }
             catch (Exception e)
             {
@@ -495,7 +495,7 @@ namespace LANTALOR.Net.DataWorks
                 if (btValue == 0)
                     csFormattedValue = "0x00";
                 else
-                    csFormattedValue = string.Format("%#04x", btValue);
+                    csFormattedValue = "0x" + btValue.ToString("x2");
             }
 
             return (b);
