@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Linq;
 using System.Windows.Forms;
 using System.Data;
@@ -189,7 +190,7 @@ namespace LANTALOR.Net.DataAccessLayer
         public void ParseSqlStatement()
         {
             // Keyword upper-casing and bracket normalising must come first. GetFields searches
-            // case-sensitively, and the WHERE parser splits on single spaces.
+            // case-sensitively, and the WHERE parser splits on blanks.
             ChangeAllKeywordsToUpperCase();
             NormalizeTableNames();
             string csExpr = QueryString.Trim();
@@ -212,9 +213,9 @@ namespace LANTALOR.Net.DataAccessLayer
                 case SqlQueryType.Insert:
                     ValueList = ParseValueList(ref csExpr);
                     IntoList = ParseIntoList(ref csExpr);
-                    // VALUES and INTO entries are paired by position, so the INTO list needs at
-                    // least as many columns as there are values.
-                    for (int i = 0; i < ValueList.Count; i++)
+                    // VALUES and INTO entries are paired by position; values beyond the INTO
+                    // columns get no column.
+                    for (int i = 0; i < ValueList.Count && i < IntoList.Count; i++)
                     {
                         ValueList[i].TableName = IntoList[i].TableName;
                         ValueList[i].Column = IntoList[i].Column;
@@ -340,7 +341,7 @@ namespace LANTALOR.Net.DataAccessLayer
             if (csWhere == "") return WhereList;
 
             csWhere = csWhere.Replace(";", "");  // Remove semi-colon
-            string[] csArray = csWhere.Split(' ');
+            string[] csArray = csWhere.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             // Each condition is four tokens (field, operator, value, AND/OR), and the last one has
             // no connector. For example, "A = ::=x AND B < ::=y" has 7 tokens, and (7+1)/4 = 2
             // conditions.
@@ -648,7 +649,9 @@ namespace LANTALOR.Net.DataAccessLayer
 
         private string GetFields(string csSearch,ref string csExpr)
         {
-            int index = csExpr.IndexOf(csSearch);
+            // Only a whole word counts, so a name such as SETTINGS does not match SET.
+            Match match = Regex.Match(csExpr, @"(?<!\w)" + csSearch + @"(?!\w)");
+            int index = match.Success ? match.Index : -1;
             if (index < 0) return "";
 
             string csRetVal = csExpr.Substring(index + csSearch.Length + 1);

@@ -116,7 +116,7 @@ namespace LANTALOR.Net.DataWorks
                 _selectType = (SqlSelectType)Enum.Parse(typeof(SqlSelectType), parts[3]);
                 string statement = parts[4].Trim();
                 if (_connectString != "")
-                    Provider = _connectString.Substring(0, _connectString.IndexOf(';'));
+                    Provider = _connectString.Contains(';') ? _connectString.Substring(0, _connectString.IndexOf(';')) : _connectString;
 
                 ParseSqlStatement(statement);
             }
@@ -161,9 +161,11 @@ namespace LANTALOR.Net.DataWorks
             // embedded blank space(s) in table name can confuse the parser so change the spaces to underscores
             queryString = NormalizeTableNames(queryString);
 
-            // Only one pass is made, so a run of three or more spaces still leaves double spaces,
-            // which would put empty words into the WHERE split.
-            queryString = queryString.Replace("  ", " ");           // make sure all single spaces b/w fields
+            // Tabs and line breaks become spaces and runs of spaces are collapsed, so the WHERE
+            // split sees single spaces only.
+            queryString = queryString.Replace('\t', ' ').Replace('\r', ' ').Replace('\n', ' ');
+            while (queryString.Contains("  "))
+                queryString = queryString.Replace("  ", " ");           // make sure all single spaces b/w fields
 
             if (queryString.StartsWith("SELECT"))
                 _queryType = SqlQueryType.Select;
@@ -203,12 +205,13 @@ namespace LANTALOR.Net.DataWorks
                     List<SqlParam> valueList = ParseValueClause(ref csExpr);
                     List<SqlParam> intoList = ParseIntoClause(ref csExpr);
 
-                    // INSERT columns and values are paired by position, so both lists must be the
-                    // same length or the loop indexes past intoList.
+                    // INSERT columns and values are paired by position, so pairs are made only
+                    // when both lists are the same length.
                     Debug.Assert(valueList.Count == intoList.Count);
 
-                    for (int i = 0; i < valueList.Count; i++)
-                        columnList.Add(new SqlParam(valueList[i], intoList[i]));
+                    if (valueList.Count == intoList.Count)
+                        for (int i = 0; i < valueList.Count; i++)
+                            columnList.Add(new SqlParam(valueList[i], intoList[i]));
                     break;
 
                 case SqlQueryType.Update:
@@ -444,9 +447,10 @@ namespace LANTALOR.Net.DataWorks
                 return columnList;
 
             // Removes every ')' and splits off the table name before the first '('; with no '('
-            // the index is -1 and Substring throws.
+            // there is no column list and no columns are returned.
             columnStr = columnStr.Replace(")", "").Trim();
             int index = columnStr.IndexOf('(');
+            if (index < 0) return columnList;
             string table = columnStr.Substring(0, index).Trim();
 
             columnStr = columnStr.Substring(index+1);
@@ -463,14 +467,14 @@ namespace LANTALOR.Net.DataWorks
         }
 
         /// <summary>
-        /// Returns everything after the first occurrence of csSearch, skipping the keyword and one
+        /// Returns everything after the first whole-word occurrence of csSearch, skipping the keyword and one
         /// following space, and truncates csExpr to the trimmed text before it. Example: "SELECT a
         /// FROM t" with "FROM" returns "t" and leaves "SELECT a". Returns "" with csExpr untouched
         /// when the keyword is absent.
         /// </summary>
         private static string ParseFields(string csSearch, ref string csExpr)
         {
-            int index = csExpr.IndexOf(csSearch);
+            int index = FindKeyword(csExpr, csSearch);
             if (index < 0)
                 return "";
 
@@ -479,6 +483,21 @@ namespace LANTALOR.Net.DataWorks
             string result = csExpr.Substring(index + csSearch.Length + 1);      // query parameter formats
             csExpr = csExpr.Substring(0, index).Trim();
             return result;
+        }
+
+        private static int FindKeyword(string csExpr, string csSearch)
+        {
+            int index = csExpr.IndexOf(csSearch);
+            while (index >= 0)
+            {
+                int end = index + csSearch.Length;
+                bool before = index == 0 || !(char.IsLetterOrDigit(csExpr[index - 1]) || csExpr[index - 1] == '_');
+                bool after = end >= csExpr.Length || !(char.IsLetterOrDigit(csExpr[end]) || csExpr[end] == '_');
+                if (before && after)
+                    return index;
+                index = csExpr.IndexOf(csSearch, index + 1);
+            }
+            return -1;
         }
 
         public void Validate(ValidateMode mode)

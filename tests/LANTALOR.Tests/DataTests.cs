@@ -223,6 +223,24 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
+        /// A SQL block's table whose name holds a keyword (SETTINGS holds SET) is read as the name:
+        /// the updated column comes back with its table and data item.
+        /// </summary>
+        [Fact]
+        public void SqlBlock_TableNamedWithAKeyword_ParsesItsColumn()
+        {
+            CDataItem level = NewDataItem(_project.DataWorks, DataItemType.Number, "Level", "");
+            CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Subchart);
+            CBlockBase block = AddBlock(chart, BlockType.SQL, 1, 0);
+            block.AuxInfo = $"Settings\nProvider=ODBC;DSN=plant\nplant\nSingle\nUPDATE SETTINGS SET Level = ${level.OID.HexValue}";
+            block.ParseExpressionString();
+            SqlParam column = Assert.Single(((CSqlExpression)block.Expression).Query.GetParams(SqlItemType.Select));
+            Assert.Equal("SETTINGS", column.Table);
+            Assert.Equal("Level", column.Column);
+            Assert.Equal(level.OID, column.ItemOID);
+        }
+
+        /// <summary>
         /// A subchart's params and locals as its Begin block's dialog edits them: a later OK
         /// deletes the param left out and keeps the renamed one; saved, they load again with
         /// their chart.
