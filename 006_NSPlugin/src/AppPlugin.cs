@@ -202,12 +202,14 @@ namespace NSPlugin
             if (_mode != Mode.Connected)
                 return 0;
 
+            var written = 0;
             try
             {
                 WriteToLog(string.Format("  values.Length: {0} ", values.Length));
 
                 for (var i = 0; i < values.Length; i++)
                 {
+                    written = i;
                     // The handle is used directly as the list index. This relies on OPCID
                     // equalling the item's position in _lantalorItemList, as LoadLantalorItems assigns them.
                     var item = _lantalorItemList[values[i].Handle];
@@ -223,6 +225,9 @@ namespace NSPlugin
             catch (Exception e)
             {
                 WriteToLog("  Exception: " + e.Message);
+                for (var j = written; j < values.Length; j++)
+                    errors[j] = unchecked((int)0x80004005); // E_FAIL
+                return unchecked((int)0x80004005);
             }
 
             return 0;
@@ -569,7 +574,7 @@ namespace NSPlugin
             // Creating the directory can throw here, which is not caught, unlike the writes below.
             if (!_loggingEnabled) return;
 
-            if (!Directory.Exists(_logPath))
+            if (!string.IsNullOrEmpty(_logPath) && !Directory.Exists(_logPath))
                 Directory.CreateDirectory(_logPath);
 
             WriteToLog("================================================================================");
