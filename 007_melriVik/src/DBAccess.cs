@@ -45,8 +45,9 @@ namespace melriVik
 			{
 				m_connection.Open();
 			}
-			catch(Exception)
+			catch(Exception exception)
 			{
+				melriVik._eventLog.AddEvent( "DBAccess Open Exception " + exception.Message );
 			}
 		}
 
@@ -147,13 +148,14 @@ namespace melriVik
 			m_connection = new OleDbConnection();
 			m_connection.ConnectionString = m_connectionString;
 			// On failure the connection is disposed and nulled, so later queries return 0 or an
-			// empty table with errorCode left at 0.
+			// empty table with errorCode set to -1.
 			try
 			{
 				m_connection.Open();
 			}
-			catch (Exception)
+			catch (Exception exception)
 			{
+				melriVik._eventLog.AddEvent( "OleDBAccess Open Exception " + exception.Message );
 				m_connection.Dispose();
 				m_connection = null;
 			}
@@ -177,11 +179,12 @@ namespace melriVik
 		}
 
 		/// <summary>
-		/// Returns the affected row count, or 0 with errorCode -1 when the command throws.
+		/// Returns the affected row count, or 0 with errorCode -1 when there is no connection or the
+		/// command throws.
 		/// </summary>
 		public Int32 Query_ExecuteNonQuery( string query, out Int32 errorCode )
 		{
-			errorCode = 0;
+			errorCode = m_connection != null ? 0 : -1;
 			if( m_connection != null )
 			{
 				try
@@ -200,7 +203,7 @@ namespace melriVik
 
 		public DataTable Query_ExecuteQuery( string query, out Int32 errorCode )
 		{
-			errorCode = 0;
+			errorCode = m_connection != null ? 0 : -1;
 			DataTable dataTable = new DataTable();
 			if( m_connection != null )
 			{
@@ -247,8 +250,9 @@ namespace melriVik
 			{
 				m_connection.Open();
 			}
-			catch (Exception)
+			catch (Exception exception)
 			{
+				melriVik._eventLog.AddEvent("MySqlAccess Open Exception " + exception.Message);
 				m_connection.Dispose();
 				m_connection = null;
 			}
@@ -276,7 +280,7 @@ namespace melriVik
 		/// </summary>
 		public Int32 Query_ExecuteNonQuery(string query, out Int32 errorCode)
 		{
-			errorCode = 0;
+			errorCode = m_connection != null ? 0 : -1;
 			if (m_connection != null)
 			{
 				try
@@ -295,7 +299,7 @@ namespace melriVik
 
 		public DataTable Query_ExecuteQuery(string query, out Int32 errorCode)
 		{
-			errorCode = 0;
+			errorCode = m_connection != null ? 0 : -1;
 			DataTable dataTable = new DataTable();
 			if (m_connection != null)
 			{

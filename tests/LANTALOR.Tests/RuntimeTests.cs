@@ -199,7 +199,8 @@ namespace LANTALOR.Tests
         /// <summary>
         /// A connect string that is neither MySqlConnector nor ODBC takes melriVik's OLE DB path,
         /// which under Mono makes no connection (its finalizer would end the process): the query
-        /// completes with no rows and melriVik keeps answering.
+        /// completes with the error code -1, as a failed connection gives, and melriVik keeps
+        /// answering.
         /// </summary>
         [Fact]
         public void MelriVik_OleDbConnectString_UnderMono_LeavesItRunning()
@@ -216,7 +217,7 @@ namespace LANTALOR.Tests
             for (int i = 0; i < 2; i++)
             {
                 Trigger(runtime, query);
-                Assert.Equal("0", runtime.Ask("get Rows"));
+                Assert.Equal("-1", runtime.Ask("get Rows"));
             }
             Assert.False(melriVik.Process.HasExited);
         }
