@@ -114,7 +114,9 @@ namespace DALSALIA {
             if (_fillingDialog) return;
 
             // e.Index is a view position; map it back to the ItemList index.
-            UpdateCheckedState((int)_itemListView.Items[e.Index].Tag);
+            int index = (int)_itemListView.Items[e.Index].Tag;
+            UpdateCheckedState(index);
+            e.NewValue = ItemList[index].Enabled ? CheckState.Checked : CheckState.Unchecked;
         }
 
         protected override void Dispose(bool disposing) {
