@@ -54,6 +54,7 @@ namespace DALSALIA
 
         public override void Setup(CProject project)
         {
+            if (Project != null) Project.Changed_Event -= new Action<string>(UpdateForm);
             base.Setup(project);
             // Any project change refreshes the whole form, whatever property is named.
             project.Changed_Event += new Action<string>(UpdateForm);
@@ -80,6 +81,7 @@ namespace DALSALIA
 
         public void UnLoad()
         {
+            if (Project != null) Project.Changed_Event -= new Action<string>(UpdateForm);
             Project = null;
         }
         private void ProjectInfoControl_Load(object sender, EventArgs e)
