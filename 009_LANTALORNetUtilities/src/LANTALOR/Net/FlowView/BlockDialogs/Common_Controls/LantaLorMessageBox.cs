@@ -146,6 +146,14 @@ namespace LANTALOR.Net.FlowView.BlockDialogs.Common_Controls {
         btn2.Text = "No";
         btn3.Visible = false;
         break;
+      case MessageBoxButtons.YesNoCancel:
+        btn1.Visible = true;
+        btn1.Text = "Yes";
+        btn2.Visible = true;
+        btn2.Text = "No";
+        btn3.Visible = true;
+        btn3.Text = "Cancel";
+        break;
       }
     }
 
