@@ -43,6 +43,7 @@ namespace LANTALOR.Net.FlowWorks {
         ? new CCopleyCommand(this,line,true)
         : new CMotionCommand(this,line);
       cmd.AddSubCommand(sub);
+      SubCommandList.Add(sub);
     }
 
     public CMotionCommand FindCommand(string line) {
