@@ -73,7 +73,7 @@ namespace LANTALOR.Net.Utilities
             RegistryKey key = root?.CreateSubKey(_root + "\\" + section);
 
             //Verify that the key exists
-            if ((string)key?.GetValue(name, "xxx") != "xxx") key?.DeleteValue(name);
+            if (key?.GetValue(name, "xxx") as string != "xxx") key?.DeleteValue(name);
         }
 
         public void LoadFormSettings(string section, Form frm)
