@@ -108,8 +108,8 @@ namespace LANTALOR.Net.Utilities
         }
 
         /// <summary>
-        /// Reads only the direct children of parent. Values come from the same section that
-        /// SaveChildSettings writes to.
+        /// Recurses into containers. Values come from the same section that SaveChildSettings
+        /// writes to.
         /// </summary>
         public void LoadChildSettings(string app_name, Control parent)
         {
@@ -155,6 +155,8 @@ namespace LANTALOR.Net.Utilities
                         nu.Value = decimal.Parse(GetSetting(app_name, ctrl.Name, nu.Value).ToString());
                         break;
                 }
+
+                LoadChildSettings(app_name, ctrl);
             }
         }
 

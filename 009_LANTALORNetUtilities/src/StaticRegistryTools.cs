@@ -92,7 +92,7 @@ namespace LANTALOR.Net.Utilities
         }
 
         /// <summary>
-        /// Reads only direct children. Names are matched by exact type name, so subclasses are
+        /// Recurses into containers. Names are matched by exact type name, so subclasses are
         /// skipped.
         /// </summary>
         public static void LoadChildSettings(string app_name, Control parent)
@@ -136,6 +136,8 @@ namespace LANTALOR.Net.Utilities
                         nu.Value = Decimal.Parse(GetSetting(app_name, ctrl.Name, nu.Value).ToString());
                         break;
                 }
+
+                LoadChildSettings(app_name, ctrl);
             }
         }
 
