@@ -80,8 +80,13 @@ namespace LANTALOR.Net.Utilities
 		/// <summary>
 		/// API to get the number of milliseconds since the system was started.
 		/// </summary>
+		public static long GetTickCount()
+		{
+			return NativeGetTickCount();
+		}
+
 		[DllImport("kernel32.dll",EntryPoint="GetTickCount")]
-		public static extern long GetTickCount();
+		private static extern uint NativeGetTickCount();
 
 		/// <summary>
 		/// API to paint window.
