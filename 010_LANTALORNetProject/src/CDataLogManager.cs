@@ -306,7 +306,7 @@ namespace LANTALOR.Net.Project
                // Only the first character of Delimiter is used, so it must not be empty.
                dataLogSet.Delimiter      = (byte) logSet.Delimiter[0];
                dataLogSet.Type           = logSet.Type;
-               dataLogSet.TriggerRTID    = logSet.TriggerRef.GetRTID();
+               dataLogSet.TriggerRTID    = logSet.TriggerRef == null ? new CRTID(0) : logSet.TriggerRef.GetRTID();
                dataLogSet.Interval       = logSet.Interval;
                // ItemCount counts set items, yet an array item writes one record per element, so
                // the count can differ from the records that follow.

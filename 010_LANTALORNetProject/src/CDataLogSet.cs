@@ -152,7 +152,7 @@ namespace LANTALOR.Net.Project
                 if (_resetRef != value)
                 {
                     _resetRef = value;
-                    _resetOIDValue = value.DataItem.OID.HexValue;
+                    _resetOIDValue = value?.DataItem.OID.HexValue ?? "0";
                 }
             }
         }
@@ -168,7 +168,7 @@ namespace LANTALOR.Net.Project
                 if (_errorRef != value)
                 {
                     _errorRef = value;
-                    _errorOIDValue = value.DataItem.OID.HexValue;
+                    _errorOIDValue = value?.DataItem.OID.HexValue ?? "0";
                 }
             }
         }
@@ -184,7 +184,7 @@ namespace LANTALOR.Net.Project
                 if (_triggerRef != value)
                 {
                     _triggerRef = value;
-                    _triggerOIDValue = value.DataItem.OID.HexValue;
+                    _triggerOIDValue = value?.DataItem.OID.HexValue ?? "0";
                 }
             }
         }
@@ -320,7 +320,7 @@ namespace LANTALOR.Net.Project
                 _filenameRef = new CDataItemRef(new COID(_filenameOIDValue, COID.OIDType.DALSALIA), null);
 
             // Reset, error and trigger refs are always created, even for an empty OID, because
-            // Validate reads IsEmpty on them without a null check.
+            // Validate reads IsEmpty on them.
             _resetRef = new CDataItemRef(new COID(_resetOIDValue, COID.OIDType.DALSALIA), null);
             _errorRef = new CDataItemRef(new COID(_errorOIDValue, COID.OIDType.DALSALIA), null);
             _triggerRef = new CDataItemRef(new COID(_triggerOIDValue, COID.OIDType.DALSALIA), null);
@@ -424,7 +424,7 @@ namespace LANTALOR.Net.Project
                 return false;
             }
 
-            if (ResetRef.IsEmpty)
+            if (ResetRef?.IsEmpty ?? true)
             {
                 buildError = new BuildMessage(ToolType.DataLog,
                                                     comp_context, Severity.Error,
@@ -433,7 +433,7 @@ namespace LANTALOR.Net.Project
                 return false;
             }
 
-            if (ErrorRef.IsEmpty)
+            if (ErrorRef?.IsEmpty ?? true)
             {
                 buildError = new BuildMessage(ToolType.DataLog,
                                                     comp_context, Severity.Error,
@@ -447,7 +447,7 @@ namespace LANTALOR.Net.Project
                 case DataLogType.NewFileOnTrigger:
                     // Only the trigger type needs a trigger item. Interval and IntervalReset need
                     // a non-zero interval instead.
-                    if (TriggerRef.IsEmpty)
+                    if (TriggerRef?.IsEmpty ?? true)
                     {
                         buildError = new BuildMessage(ToolType.DataLog,
                                                             comp_context, Severity.Error,
