@@ -58,9 +58,10 @@ namespace LANTALOR.Net.Utilities
     }
 
     /// <summary>
-    /// Route codes of the routes to a block's left side that App.4.cs names. They follow the
-    /// numbering of the other left-side routes (1300 NorthEast ... 1800 West): 1000 in the cell,
-    /// 1100 NorthWest, 1200 North; the tens give the start anchor and the units the pass.
+    /// Route codes of the routes to a block's left side that App.RouteValidationAndLeftSideNorth.cs
+    /// names. They follow the numbering of the other left-side routes (1300 NorthEast ... 1800
+    /// West): 1000 in the cell, 1100 NorthWest, 1200 North; the tens give the start anchor and the
+    /// units the pass.
     /// </summary>
     public enum BlockLeftSideRoute : uint
     {
