@@ -206,7 +206,7 @@ namespace LANTALOR.Net.FlowView
 		public MouseEventArgs LastMoveArg;
 
 
-		// Request #28: Scroll when dragging against edge
+		// Scroll when dragging against edge
 
 		/// <summary>
 		/// A Timer event scrolling the window.
