@@ -44,52 +44,52 @@ namespace LANTALOR.Net.Utilities
 		/// TypeMax is 255 and TypeMask is 0xFF00000000000000. The Info bytes follow at shifts 48,
 		/// 40 and 32, giving Type:Info1:Info2:Info3 in the top four bytes.
 		/// </summary>
-		public const ulong TypeMax = (1 << (int)TypeSize) - 1;
-		public const int TypeShift = (8 * (int)7);
-		public const ulong TypeMask = TypeMax << (int)TypeShift;
+		public const ulong TypeMax = (1 << TypeSize) - 1;
+		public const int TypeShift = (8 * 7);
+		public const ulong TypeMask = TypeMax << TypeShift;
 
 		public const int Info1Size = 8;
-		public const ulong Info1Max = (1 << (int)Info1Size) - 1;
-		public const int Info1Shift = (8 * (int)6);
-		public const ulong Info1Mask = Info1Max << (int)Info1Shift;
+		public const ulong Info1Max = (1 << Info1Size) - 1;
+		public const int Info1Shift = (8 * 6);
+		public const ulong Info1Mask = Info1Max << Info1Shift;
 
 		public const int Info2Size = 8;
-		public const ulong Info2Max = (1 << (int)Info2Size) - 1;
-		public const int Info2Shift = (8 * (int)5);
-		public const ulong Info2Mask = Info2Max << (int)Info2Shift;
+		public const ulong Info2Max = (1 << Info2Size) - 1;
+		public const int Info2Shift = (8 * 5);
+		public const ulong Info2Mask = Info2Max << Info2Shift;
 
 		public const int Info3Size = 8;
-		public const ulong Info3Max = (1 << (int)Info3Size) - 1;
-		public const int Info3Shift = (8 * (int)4);
-		public const ulong Info3Mask = Info3Max << (int)Info3Shift;
+		public const ulong Info3Max = (1 << Info3Size) - 1;
+		public const int Info3Shift = (8 * 4);
+		public const ulong Info3Mask = Info3Max << Info3Shift;
 
 		/// <summary>
 		/// ChartID and ChartIndex occupy the same bits 16-31. The six-argument MakeValue uses the
 		/// ChartIndex constants for chartID.
 		/// </summary>
 		public const int ChartIDSize = 16;
-		public const ulong ChartIDMax = (1 << (int)ChartIDSize) - 1;
+		public const ulong ChartIDMax = (1 << ChartIDSize) - 1;
 		public const int ChartIDShift = 16;
-		public const ulong ChartIDMask = ChartIDMax << (int)ChartIDShift;
+		public const ulong ChartIDMask = ChartIDMax << ChartIDShift;
 
 		public const int ChartIndexSize = 16;
-		public const ulong ChartIndexMax = (1 << (int)ChartIndexSize) - 1;
+		public const ulong ChartIndexMax = (1 << ChartIndexSize) - 1;
 		public const int ChartIndexShift = 16;
-		public const ulong ChartIndexMask = ChartIndexMax << (int)ChartIndexShift;
+		public const ulong ChartIndexMask = ChartIndexMax << ChartIndexShift;
 
 		public const int IndexSize = 16;
-		public const ulong IndexMax = (1 << (int)IndexSize) - 1;
+		public const ulong IndexMax = (1 << IndexSize) - 1;
 		public const int IndexShift = 0;
-		public const ulong IndexMask = IndexMax << (int)IndexShift;
+		public const ulong IndexMask = IndexMax << IndexShift;
 
 		/// <summary>
 		/// The 20-bit DI index overlaps the low 4 bits of ChartID (bits 16-19). Index and ID read
 		/// only 16 bits, so a DI index above 0xFFFF shows up in ChartID instead.
 		/// </summary>
 		public const int DIIndexSize = 20;
-		public const ulong DIIndexMax = (1 << (int)DIIndexSize) - 1;
+		public const ulong DIIndexMax = (1 << DIIndexSize) - 1;
 		public const int DIIndexShift = 0;
-		public const ulong DIIndexMask = DIIndexMax << (int)DIIndexShift;
+		public const ulong DIIndexMask = DIIndexMax << DIIndexShift;
 
 		public static COID EmptyOID
 		{
@@ -540,9 +540,9 @@ namespace LANTALOR.Net.Utilities
 			ulong value = 0;
 
 			// get TypeBi
-			value = (ulong)((uintValue & 0xf0000000) >> 28) << (int)TypeShift;
+			value = (ulong)((uintValue & 0xf0000000) >> 28) << TypeShift;
 			// get Info1
-			value |= (ulong)((uintValue & 0x0ff00000) >> 20) << (int)Info1Shift;
+			value |= (ulong)((uintValue & 0x0ff00000) >> 20) << Info1Shift;
 
 			// get the object type and info1
 			ulong type = (uintValue & 0xf0000000) >> 28;
@@ -565,7 +565,7 @@ namespace LANTALOR.Net.Utilities
 					else
 					{
 						// chart attached to an object - put that attachment's id in
-						value |= index << (int)ChartIDShift;
+						value |= index << ChartIDShift;
 					}
 					break;
 
@@ -584,18 +584,18 @@ namespace LANTALOR.Net.Utilities
 					{
 						case (ulong)DataItemType.Struct:
 						case (ulong)DataItemType.Timer:
-							value |= ((ulong)(uintValue & 0x000ff000) >> 12) << (int)Info2Shift;
+							value |= ((ulong)(uintValue & 0x000ff000) >> 12) << Info2Shift;
 							value |= (index = info2);
 							break;
 
 						case (ulong)DataItemType.ArrayParam:
 						case (ulong)DataItemType.Param:
-							value |= diType << (int)Info2Shift;
+							value |= diType << Info2Shift;
 							value |= (index = (uintValue & 0x0000ffff));
 							break;
 
 						default:
-							value |= info1 << (int)Info2Shift;
+							value |= info1 << Info2Shift;
 							value |= (index = (uintValue & 0x0000ffff));
 							break;
 					}
@@ -608,12 +608,12 @@ namespace LANTALOR.Net.Utilities
 				// Only the low 8 bits of the old index are kept, and they go to Info2. The Index
 				// field stays zero.
 				case ObjectType.DataTypeDef:
-					value |= (index & 0x000000ff) << (int)Info2Shift;
+					value |= (index & 0x000000ff) << Info2Shift;
 					break;
 
 				case ObjectType.StructFieldDef:
-					value |= ((ulong)(uintValue & 0x000000ff)) << (int)Info2Shift;
-					value |= (uintValue & 0x0ff00000ul) >> (int)Info3Shift;
+					value |= ((ulong)(uintValue & 0x000000ff)) << Info2Shift;
+					value |= (uintValue & 0x0ff00000ul) >> Info3Shift;
 					break;
 
 				case ObjectType.Invalid:
