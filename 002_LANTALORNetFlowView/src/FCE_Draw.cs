@@ -34,11 +34,11 @@ namespace LANTALOR.Net.FlowView
 
 			if (colorBlocks)
 			{
-				g.FillRectangle((System.Drawing.Brush)_drawingCache.BlockFillBrush, rect);
+				g.FillRectangle(_drawingCache.BlockFillBrush, rect);
 			}
 			else
 			{
-				g.FillRectangle((System.Drawing.Brush)_drawingCache.DesignerBrush, rect);
+				g.FillRectangle(_drawingCache.DesignerBrush, rect);
 			}
 			// The edge is drawn after the fill so the fill does not cover it.
 			g.DrawRectangle(_drawingCache.BlockEdgePen, DrawingMetrics.BlockRect.Left, DrawingMetrics.BlockRect.Top, DrawingMetrics.BlockRect.Width,
@@ -111,11 +111,11 @@ namespace LANTALOR.Net.FlowView
 			{
 				// This pen is created here and disposed of below. The cached pens and brushes are
 				// shared and are never disposed of here.
-				thinPen = new Pen((System.Drawing.Brush)_drawingCache.BlockFillBrush, 1.0f);
+				thinPen = new Pen(_drawingCache.BlockFillBrush, 1.0f);
 			}
 			else
 			{
-				thinPen = new Pen((System.Drawing.Brush)_drawingCache.DesignerBrush, 1.0f);
+				thinPen = new Pen(_drawingCache.DesignerBrush, 1.0f);
 			}
 
 			float y = h * DrawingMetrics.CellSize.Height;
@@ -138,11 +138,11 @@ namespace LANTALOR.Net.FlowView
 
 			if (colorBlocks)
 			{
-				g.FillPath((System.Drawing.Brush)_drawingCache.BlockFillBrush, block);
+				g.FillPath(_drawingCache.BlockFillBrush, block);
 			}
 			else
 			{
-				g.FillPath((System.Drawing.Brush)_drawingCache.DesignerBrush, block);
+				g.FillPath(_drawingCache.DesignerBrush, block);
 			}
 			thinPen.Dispose();
 			block.Dispose();
@@ -210,7 +210,7 @@ namespace LANTALOR.Net.FlowView
 			// height counts the extra rows beyond the first, the same as h in SquareBlock.
 			float height = targetCell.Block.Height - 1;
 
-			thinPen = colorBlocks ? new Pen((System.Drawing.Brush)_drawingCache.BlockFillBrush, 1.0f) : new Pen((System.Drawing.Brush)_drawingCache.DesignerBrush, 1.0f);
+			thinPen = colorBlocks ? new Pen(_drawingCache.BlockFillBrush, 1.0f) : new Pen(_drawingCache.DesignerBrush, 1.0f);
 
 			GraphicsPath diamond = new GraphicsPath();
 			// The diamond's top points, side starts and upper arcs stay fixed. Only the parts
@@ -238,7 +238,7 @@ namespace LANTALOR.Net.FlowView
 			g.DrawPath(thinPen, diamond);
 			thinPen.Dispose();
 
-			g.FillPath((System.Drawing.Brush)(colorBlocks ? _drawingCache.BlockFillBrush : _drawingCache.DesignerBrush), diamond);
+			g.FillPath(colorBlocks ? _drawingCache.BlockFillBrush : _drawingCache.DesignerBrush, diamond);
 			diamond.Dispose();
 			g.DrawLine(_drawingCache.BlockEdgePen, DrawingMetrics.DiamondRightTopSideStart, DrawingMetrics.DiamondRightTopSideEnd);
 			g.DrawArc(_drawingCache.BlockEdgePen, DrawingMetrics.DiamondUpperRightCornerArc, DrawingMetrics.DiamondUpperRightCornerStartAngle, DrawingMetrics.DiamondUpperRightCornerSweepAngle);
@@ -346,7 +346,7 @@ namespace LANTALOR.Net.FlowView
 
 			// The bottom label is placed to the left of the centre line, just above the block's
 			// bottom edge, and moves down with the extra rows.
-			g.DrawString(noVerbage, _drawingCache.BlockNumberFont, (System.Drawing.Brush)_drawingCache.BlockTextBrush,
+			g.DrawString(noVerbage, _drawingCache.BlockNumberFont, _drawingCache.BlockTextBrush,
 			  new PointF(DrawingMetrics.BlockCenterLineX - g.MeasureString(yesVerbage, _drawingCache.BlockNumberFont).Width,
 				DrawingMetrics.BlockBottomY - _drawingCache.BlockEdgePen.Width + (height * DrawingMetrics.CellSize.Height)));
 
@@ -407,7 +407,7 @@ namespace LANTALOR.Net.FlowView
 			}
 
 			// The right label is drawn at the moved right stub start, even for a loop.
-			g.DrawString(yesVerbage, _drawingCache.BlockNumberFont, (System.Drawing.Brush)_drawingCache.BlockTextBrush, rightConnectorPoint);
+			g.DrawString(yesVerbage, _drawingCache.BlockNumberFont, _drawingCache.BlockTextBrush, rightConnectorPoint);
 		}
 
 		/// <summary>
@@ -424,7 +424,7 @@ namespace LANTALOR.Net.FlowView
 
 			float height = targetCell.Block.Height - 1;
 
-			thinPen = colorBlocks ? new Pen((System.Drawing.Brush)_drawingCache.BlockFillBrush, 1.0f) : new Pen((System.Drawing.Brush)_drawingCache.DesignerBrush, 1.0f);
+			thinPen = colorBlocks ? new Pen(_drawingCache.BlockFillBrush, 1.0f) : new Pen(_drawingCache.DesignerBrush, 1.0f);
 
 			GraphicsPath diamond = new GraphicsPath();
 			diamond.AddLine(DrawingMetrics.DiamondRightTopSideStart, DrawingMetrics.DiamondRightTopSideEnd);
@@ -448,11 +448,11 @@ namespace LANTALOR.Net.FlowView
 			g.DrawPath(thinPen, diamond);
 			if (colorBlocks)
 			{
-				g.FillPath((System.Drawing.Brush)_drawingCache.BlockFillBrush, diamond);
+				g.FillPath(_drawingCache.BlockFillBrush, diamond);
 			}
 			else
 			{
-				g.FillPath((System.Drawing.Brush)_drawingCache.DesignerBrush, diamond);
+				g.FillPath(_drawingCache.DesignerBrush, diamond);
 			}
 			thinPen.Dispose();
 			diamond.Dispose();
@@ -524,7 +524,7 @@ namespace LANTALOR.Net.FlowView
 				}
 			}
 
-			g.DrawString(yesVerbage, _drawingCache.BlockNumberFont, (System.Drawing.Brush)_drawingCache.BlockTextBrush,
+			g.DrawString(yesVerbage, _drawingCache.BlockNumberFont, _drawingCache.BlockTextBrush,
 			  new PointF(DrawingMetrics.BlockCenterLineX - g.MeasureString(noVerbage, _drawingCache.BlockNumberFont).Width,
 				DrawingMetrics.BlockBottomY - _drawingCache.BlockEdgePen.Width + (height * DrawingMetrics.CellSize.Height)));
 
@@ -550,7 +550,7 @@ namespace LANTALOR.Net.FlowView
 			g.DrawLine(curPen, DrawingMetrics.DoLoopLoopBack[1], DrawingMetrics.DoLoopLoopBack[2]);
 			g.DrawLine(curPen, DrawingMetrics.DoLoopLoopBack[3], DrawingMetrics.DoLoopLoopBack[4]);
 
-			g.DrawString(noVerbage, _drawingCache.BlockNumberFont, (System.Drawing.Brush)_drawingCache.BlockTextBrush, rightConnectorPoint);
+			g.DrawString(noVerbage, _drawingCache.BlockNumberFont, _drawingCache.BlockTextBrush, rightConnectorPoint);
 		}
 
 		/// <summary>
@@ -597,10 +597,10 @@ namespace LANTALOR.Net.FlowView
 			g.DrawRectangle(_drawingCache.BlockEdgePen, DrawingMetrics.SelectionHandleLeft.X, DrawingMetrics.SelectionHandleLeft.Y, DrawingMetrics.SelectionHandleSize.Width, DrawingMetrics.SelectionHandleSize.Height);
 
 			// The fill is inset by 1 on each side, so the border drawn above stays visible.
-			g.FillRectangle((System.Drawing.Brush)_drawingCache.DesignerBrush, DrawingMetrics.SelectionHandleTop.X + 1f, DrawingMetrics.SelectionHandleTop.Y + 1f, DrawingMetrics.SelectionHandleSize.Width - 2f, DrawingMetrics.SelectionHandleSize.Height - 2f);
-			g.FillRectangle((System.Drawing.Brush)_drawingCache.DesignerBrush, DrawingMetrics.SelectionHandleRight.X + 1f, DrawingMetrics.SelectionHandleRight.Y + 1f, DrawingMetrics.SelectionHandleSize.Width - 2f, DrawingMetrics.SelectionHandleSize.Height - 2f);
-			g.FillRectangle((System.Drawing.Brush)_drawingCache.DesignerBrush, DrawingMetrics.SelectionHandleBottom.X + 1f, DrawingMetrics.SelectionHandleBottom.Y + 1f, DrawingMetrics.SelectionHandleSize.Width - 2f, DrawingMetrics.SelectionHandleSize.Height - 2f);
-			g.FillRectangle((System.Drawing.Brush)_drawingCache.DesignerBrush, DrawingMetrics.SelectionHandleLeft.X + 1f, DrawingMetrics.SelectionHandleLeft.Y + 1f, DrawingMetrics.SelectionHandleSize.Width - 2f, DrawingMetrics.SelectionHandleSize.Height - 2f);
+			g.FillRectangle(_drawingCache.DesignerBrush, DrawingMetrics.SelectionHandleTop.X + 1f, DrawingMetrics.SelectionHandleTop.Y + 1f, DrawingMetrics.SelectionHandleSize.Width - 2f, DrawingMetrics.SelectionHandleSize.Height - 2f);
+			g.FillRectangle(_drawingCache.DesignerBrush, DrawingMetrics.SelectionHandleRight.X + 1f, DrawingMetrics.SelectionHandleRight.Y + 1f, DrawingMetrics.SelectionHandleSize.Width - 2f, DrawingMetrics.SelectionHandleSize.Height - 2f);
+			g.FillRectangle(_drawingCache.DesignerBrush, DrawingMetrics.SelectionHandleBottom.X + 1f, DrawingMetrics.SelectionHandleBottom.Y + 1f, DrawingMetrics.SelectionHandleSize.Width - 2f, DrawingMetrics.SelectionHandleSize.Height - 2f);
+			g.FillRectangle(_drawingCache.DesignerBrush, DrawingMetrics.SelectionHandleLeft.X + 1f, DrawingMetrics.SelectionHandleLeft.Y + 1f, DrawingMetrics.SelectionHandleSize.Width - 2f, DrawingMetrics.SelectionHandleSize.Height - 2f);
 		}
 
 		// BlockText
@@ -610,7 +610,7 @@ namespace LANTALOR.Net.FlowView
 			// nothing.
 			foreach (BlockText text in textList)
 			{
-				g.DrawString(text.Text, textFont, (System.Drawing.Brush)_drawingCache.BlockTextBrush, text.Address);
+				g.DrawString(text.Text, textFont, _drawingCache.BlockTextBrush, text.Address);
 			}
 		}
 
