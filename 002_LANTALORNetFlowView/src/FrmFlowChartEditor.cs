@@ -204,8 +204,8 @@ namespace LANTALOR.Net.FlowView {
 										string oldReference = tmpS.Substring(i + 2, j - i - 2); // "2" to skip opening quote...each ref ends with comma
 
 										COID pasteOID = new COID(oldReference, COID.OIDType.DALSALIA);
-										pasteOID = pasteOID.SetChartID((int)destBlock.Flowchart.OID.ChartID);
-										pasteOID = pasteOID.SetIndex((int)destBlock.OID.ID);
+										pasteOID = pasteOID.SetChartID(destBlock.Flowchart.OID.ChartID);
+										pasteOID = pasteOID.SetIndex(destBlock.OID.ID);
 
 										destBlock.ExpressionString = tmpS.Replace(oldReference, pasteOID.HexValue); ;
 										break;

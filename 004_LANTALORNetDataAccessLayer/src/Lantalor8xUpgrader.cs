@@ -1602,7 +1602,7 @@ namespace LANTALOR.Net.DataAccessLayer
         // used as a key.
         blockOID                        = blockOID.SetBlockType(blockType);
 
-        blockOID                        = blockOID.SetChartID((int)chartOID.ChartID);
+        blockOID                        = blockOID.SetChartID(chartOID.ChartID);
         newBlockRow["OID"]              = blockOID.HexValue;
 
         // Set block flowchart
@@ -1945,7 +1945,7 @@ namespace LANTALOR.Net.DataAccessLayer
       {
         var sNbrOID                 = UpgradeLocalParamOID(csExpression, ref sNbrIdx, callingChartOID);
         if(sNbrOID.BaseType == DataItemType.Local || sNbrOID.BaseType == DataItemType.Param)
-          sNbrOID                    = sNbrOID.SetChartID((int)callingChartOID.ChartID);
+          sNbrOID                    = sNbrOID.SetChartID(callingChartOID.ChartID);
         // The return target is inserted in front of the text already built, so it ends up ahead of
         // "Call ".
         sb.Insert(0, "$" + sNbrOID.HexValue + "=");
@@ -2526,7 +2526,7 @@ namespace LANTALOR.Net.DataAccessLayer
       if (oid.BaseType != DataItemType.Local && oid.BaseType != DataItemType.Param)
         return oid;
 
-      oid                           = oid.SetChartID((int)fcOID.ChartID);
+      oid                           = oid.SetChartID(fcOID.ChartID);
       // A return of null means the chart has no such local or parameter. Callers either drop the
       // argument or substitute an empty COID.
       if (!_paramLocalMap.ContainsKey(oid))

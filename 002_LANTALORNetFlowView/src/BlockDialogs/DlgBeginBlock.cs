@@ -581,7 +581,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs {
                // indices 1, 3 and 4, the next new param gets 5 and the one after gets 6.
                uint newIndex = (gridType == DataItemType.Param ? ++_maxParamIndex : ++_maxLocalIndex);
                COID newOid = new COID(gridType, DataItemType.Byte, newIndex);
-               newOid = newOid.SetChartID((int) _block.Flowchart.OID.ChartID);
+               newOid = newOid.SetChartID(_block.Flowchart.OID.ChartID);
                grid[ColOID, e.RowIndex].Value = newOid.HexValue;
             }
             break;
