@@ -27,7 +27,7 @@ namespace LANTALOR.Net.FlowWorks
         // Init the bitmap.
         public void Clear()
         {
-            MapValue = (ulong)0;
+            MapValue = 0;
         }
 
         // Add all the settings of another map to this one.

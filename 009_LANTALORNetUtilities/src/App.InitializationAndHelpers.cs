@@ -341,7 +341,7 @@ namespace LANTALOR.Net.Utilities
                 #region instantiate-preferences-structures
 
                 // Establish preference file management objects.
-                Preferences = (PreferencesManager)new PreferencesManager();
+                Preferences = new PreferencesManager();
                 // Preferences must be created after UserPreferencesPath exists and the default
                 // file has been copied, because Load reads from that folder.
                 Preferences[PrefType.User].Load(UserPreferencesPath, UserPreferencesFile, false);

@@ -24,8 +24,8 @@ namespace LANTALOR.Net.Utilities
         public const int        TypeShift = 16;
         public const int        IndexShift = 0;
         public const uint       FieldMask = MaxField << FieldShift;
-        public const uint       TypeMask = (uint)MaxType << TypeShift;
-        public const uint       IndexMask = (uint)MaxIndex << IndexShift;  // 0x0000'0000...0000'0000'1111'1111'1111'1111
+        public const uint       TypeMask = MaxType << TypeShift;
+        public const uint       IndexMask = MaxIndex << IndexShift;  // 0x0000'0000...0000'0000'1111'1111'1111'1111
         /// <summary>
         /// The Field getter combines both parts as field + (type &lt;&lt; 8). For example, type
         /// 0x03 with field nibble 5 gives 0x0305.
