@@ -187,7 +187,7 @@ namespace LANTALOR.Net.DataAccessLayer
 		private void ParseOrderType( string csItem )
 		{
 			string[] ar = csItem.Trim().Split(new[]{' '});
-			Modifier = GetModifierFromString(ar[1]);
+			Modifier = ar.Length > 1 ? GetModifierFromString(ar[1]) : SqlModifier.None;
 			string[] ar1 = ar[0].Split(new[]{'.'});
 			TableName = NormalizeTableName(ar1[0].Trim());
 			Column = ar1[1].Trim();

@@ -241,6 +241,27 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
+        /// An 8.x query whose ORDER BY names a column with no ASC or DESC is read by the upgrader
+        /// and written back with the column alone.
+        /// </summary>
+        [Fact]
+        public void UpgradedQueryText_OrderByWithoutDirection_KeepsTheColumn()
+        {
+            NewDataItem(_project.DataWorks, DataItemType.Number, "Level", "");
+            var log = new UpgradeLog(Path.Combine(_root, "upgrade.log"), false);
+            log.StartStopWatch();
+            CSqlQuery.SetLog(log);
+            var upgraded = new CSqlQuery(_project.LantalorDS, new SqlMiscStore { FromNames = "Level" })
+            {
+                QueryString = "select Tanks.Level from Tanks order by Tanks.Level"
+            };
+            upgraded.SetQueryType("SELECT");
+            upgraded.UpdateFromSqlString();
+            log.Close();
+            Assert.Equal("SELECT Tanks.Level = ::=Level FROM Tanks ORDER BY Tanks.Level ;", upgraded.GetQueryString());
+        }
+
+        /// <summary>
         /// A subchart's params and locals as its Begin block's dialog edits them: a later OK
         /// deletes the param left out and keeps the renamed one; saved, they load again with
         /// their chart.
