@@ -148,6 +148,7 @@ namespace LANTALOR.Net.DataWorks
 
         public void ParseSqlStatement(string queryString)
         {
+            ParamList.Clear();
             if (queryString == "")
                 return;
 
@@ -228,8 +229,7 @@ namespace LANTALOR.Net.DataWorks
                     break;
             }
 
-            // Parsed params are appended, not replacing existing ones, so calling this twice on
-            // one query duplicates entries unless ParamList was cleared first.
+            // Parsed params replace those of an earlier parse, cleared on entry.
             ParamList.AddRange(columnList);
             ParamList.AddRange(whereList);
             ParamList.AddRange(orderList);

@@ -262,6 +262,25 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
+        /// A SQL block's query read again from its saved text holds each column, condition and
+        /// table once.
+        /// </summary>
+        [Fact]
+        public void SqlBlock_QueryReadAgainFromItsText_HoldsEachParamOnce()
+        {
+            CDataItem level = NewDataItem(_project.DataWorks, DataItemType.Number, "Level", "");
+            CDataItem limit = NewDataItem(_project.DataWorks, DataItemType.Number, "Limit", "");
+            CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Subchart);
+            CBlockBase block = AddBlock(chart, BlockType.SQL, 1, 0);
+            block.AuxInfo = $"Levels\nProvider=ODBC;DSN=plant\nplant\nSingle\nSELECT Tanks.Level = ${level.OID.HexValue} FROM Tanks WHERE Tanks.Limit >= ${limit.OID.HexValue}";
+            block.ParseExpressionString();
+            SqlQuery query = ((CSqlExpression)block.Expression).Query;
+            query.UpdateFromAuxInfo(query.GetAuxInfo());
+            Assert.Equal(3, query.ParamList.Count);
+            Assert.Equal("SELECT Tanks.Level FROM Tanks WHERE Tanks.Limit >= ::=Limit;", query.GetQueryString(SqlQuery.StringOptions.ForRuntime));
+        }
+
+        /// <summary>
         /// A subchart's params and locals as its Begin block's dialog edits them: a later OK
         /// deletes the param left out and keeps the renamed one; saved, they load again with
         /// their chart.
