@@ -2237,9 +2237,8 @@ public partial class CDataItemRef : CItemRef
 
         if (eDIType == DataItemType.Local || eDIType == DataItemType.Param)
         {
-            // Only a context equal to an empty COID reaches the lookup. Any other context returns
-            // null.
-            if (this.ContextOID != new COID())
+            // An empty context names no flowchart to search, so it returns null.
+            if (this.ContextOID == new COID())
                 return null;
             var flowchartOID = ContextOID;
 

@@ -280,6 +280,29 @@ namespace LANTALOR.Tests
             Assert.Equal("SELECT Tanks.Level FROM Tanks WHERE Tanks.Limit >= ::=Limit;", query.GetQueryString(SqlQuery.StringOptions.ForRuntime));
         }
 
+        /// <summary>A reference's base item, as the expressions' item lists take it.</summary>
+        private class BaseItemProbe : CDataItemRef
+        {
+            public BaseItemProbe(CDataItem di, COID contextOID) : base(di, contextOID) { }
+            public CDataItem BaseItem => GetCopyOfBaseDataItem();
+        }
+
+        /// <summary>
+        /// A local whose OID carries the local type (its value type in the third field), referenced
+        /// from a block of its chart, is found in that chart's locals.
+        /// </summary>
+        [Fact]
+        public void LocalReferencedFromItsChart_GivesItsBaseItem()
+        {
+            CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Subchart);
+            CDataItem local = _project.DataWorks.CreateNewLocal(DataItemType.Number, chart.OID, 0);
+            local.OID = new COID(ObjectType.DataItem, (byte)DataItemType.Local, (byte)DataItemType.Local, (byte)DataItemType.Number, chart.OID.ChartID, 0);
+            local.TypeOID = new COID();
+            chart.UpdateLocals(new List<CDataItem> { local });
+            CBlockBase block = AddBlock(chart, BlockType.Compare, 1, 0);
+            Assert.Same(local, new BaseItemProbe(local, block.OID).BaseItem);
+        }
+
         /// <summary>
         /// A subchart's params and locals as its Begin block's dialog edits them: a later OK
         /// deletes the param left out and keeps the renamed one; saved, they load again with
