@@ -129,7 +129,8 @@ namespace LANTALOR.Net.DataWorks
         {
             string[] aFields = csItem.Trim().Split(' ');
             ParseField(aFields[0].Trim());
-            SetOrder(aFields[1].Trim());
+            if (aFields.Length > 1)
+                SetOrder(aFields[1].Trim());
         }
 
         private void ParseFromType(string csItem)

@@ -272,12 +272,12 @@ namespace LANTALOR.Tests
             CDataItem limit = NewDataItem(_project.DataWorks, DataItemType.Number, "Limit", "");
             CFlowchart chart = NewChartThroughFlowView(_project, FCKind.Subchart);
             CBlockBase block = AddBlock(chart, BlockType.SQL, 1, 0);
-            block.AuxInfo = $"Levels\nProvider=ODBC;DSN=plant\nplant\nSingle\nSELECT Tanks.Level = ${level.OID.HexValue} FROM Tanks WHERE Tanks.Limit >= ${limit.OID.HexValue}";
+            block.AuxInfo = $"Levels\nProvider=ODBC;DSN=plant\nplant\nSingle\nSELECT Tanks.Level = ${level.OID.HexValue} FROM Tanks WHERE Tanks.Limit >= ${limit.OID.HexValue} ORDER BY Tanks.Level";
             block.ParseExpressionString();
             SqlQuery query = ((CSqlExpression)block.Expression).Query;
             query.UpdateFromAuxInfo(query.GetAuxInfo());
-            Assert.Equal(3, query.ParamList.Count);
-            Assert.Equal("SELECT Tanks.Level FROM Tanks WHERE Tanks.Limit >= ::=Limit;", query.GetQueryString(SqlQuery.StringOptions.ForRuntime));
+            Assert.Equal(4, query.ParamList.Count);
+            Assert.Equal("SELECT Tanks.Level FROM Tanks WHERE Tanks.Limit >= ::=Limit ORDER BY Tanks.Level ;", query.GetQueryString(SqlQuery.StringOptions.ForRuntime));
         }
 
         /// <summary>A reference's base item, as the expressions' item lists take it.</summary>
