@@ -78,6 +78,30 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void CompareDialog_AByteConstantTypedAsDecimalHexOrCharacter_KeepsItsValue()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem code = NewDataItem(_project.DataWorks, DataItemType.Byte, "Code");
+                foreach (var (text, written) in new[] { ("66", "66"), ("0x42", "0x42"), ("'C'", "'C'") })
+                {
+                    CBlockBase compare = NewBlock(chart, BlockType.Compare, 1, "= $" + code.OID.HexValue + " > 'A'");
+                    using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
+                    {
+                        SetText(Field<DataItemEntry>(dialog, "ItemEntry2"), "_dataEntryTextBox", text);
+                        Invoke(Field<DataItemEntry>(dialog, "ItemEntry2"), "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Return));
+                        PressButton(dialog, "OK");
+                        Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    }
+                    // The byte is written as it was typed: decimal, hex or the quoted character.
+                    Assert.Equal("= $" + code.OID.HexValue + " > " + written, compare.ExpressionString);
+                }
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
         public void DecisionDialog_OkKeepsAValidExpressionTypedWithTagNames_AndRefusesAnUnknownName()
         {
             List<string> messages = RunUI(() =>

@@ -877,7 +877,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             if (_entryType.HasFlag(DataEntryType.IntegerConst | DataEntryType.Hex))
             {
-                ItemRef = new CConstItemRef((byte)textEntry[0]);
+                ItemRef = new CConstItemRef(DataItemType.ByteConst, textEntry);
                 return true;
             }
 
