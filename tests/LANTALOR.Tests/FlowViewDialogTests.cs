@@ -102,6 +102,31 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void CompareDialog_EscapeThenLeavingTheEntry_KeepsTheItemItShows()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
+                CDataItem limit = NewDataItem(_project.DataWorks, DataItemType.Number, "Limit");
+                string expression = "= $" + count.OID.HexValue + " > $" + limit.OID.HexValue;
+                CBlockBase compare = NewBlock(chart, BlockType.Compare, 1, expression);
+                using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
+                {
+                    DataItemEntry entry = Field<DataItemEntry>(dialog, "ItemEntry1");
+                    Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Escape));
+                    Invoke(entry, "DataEntry_Leave", null, EventArgs.Empty);
+                    Assert.Equal("Count", entry.GetText());
+                    Assert.Same(count, ((CDataItemRef)entry.ItemRef).DataItem);
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.Equal(expression, compare.ExpressionString);
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
         public void DecisionDialog_OkKeepsAValidExpressionTypedWithTagNames_AndRefusesAnUnknownName()
         {
             List<string> messages = RunUI(() =>

@@ -525,6 +525,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                     // an item, not none); the text stays, so the next Return or Leave parses it
                     // again and reports it.
                     ItemRef = null;
+                    _lastGoodText = null;
                     return;
 
                 case Keys.Return:
