@@ -127,6 +127,30 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void CompareDialog_AnArrayIndexedByADataItem_IsReadBackFromItsText()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                CFlowchart chart = NewChart();
+                CDataItem counts = NewArrayDataItem(_project.DataWorks, DataItemType.Number, "Counts", 4);
+                CDataItem levels = NewArrayDataItem(_project.DataWorks, DataItemType.Number, "Levels", 4);
+                CDataItem idx = NewDataItem(_project.DataWorks, DataItemType.Number, "Idx");
+                CDataItem limit = NewDataItem(_project.DataWorks, DataItemType.Number, "Limit");
+                CBlockBase compare = NewBlock(chart, BlockType.Compare, 1, "= $" + counts.OID.HexValue + "[$" + idx.OID.HexValue + "] > $" + limit.OID.HexValue);
+                using (Form dialog = OpenDialog(compare, EditDialogTab.expression))
+                {
+                    // The index is shown as the item's logical ID; the array's name is typed over.
+                    DataItemEntry entry = Field<DataItemEntry>(dialog, "ItemEntry1");
+                    TypeName(entry, entry.GetText().Replace("Counts", "Levels"));
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.Equal("= $" + levels.OID.HexValue + "[$" + idx.OID.HexValue + "] > $" + limit.OID.HexValue, compare.ExpressionString);
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
         public void DecisionDialog_OkKeepsAValidExpressionTypedWithTagNames_AndRefusesAnUnknownName()
         {
             List<string> messages = RunUI(() =>

@@ -843,6 +843,12 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 if (openBracket > 0)
                     indexText = (dot >= 0) ? textEntry.Substring(openBracket, dot - openBracket) : textEntry.Substring(openBracket);
 
+                // An index item is shown by its logical ID, for example "[NUM-1]"; it goes back
+                // into the reference as "$" and that item's OID hex value.
+                foreach (var indexItem in _dataWorks.DataItemList.FindAll(o => (!o.IsLocalOrParam() || o.OID.ChartID == _chartID) &&
+                    k.DIType2Alias.ContainsKey(o.BaseType) && k.DIType2Alias.ContainsKey(o.RootType)))
+                    indexText = indexText.Replace("[" + indexItem.GetLogicalID() + "]", "[$" + indexItem.OID.HexValue + "]");
+
                 // The lookup is limited to the base type given to Setup, with the chart's params
                 // and locals of that type, as the lookup dialog lists them.
                 var item = _dataWorks.FindAll(_diBaseType, _chartID).Find(o => o.Tagname == tagname);
