@@ -865,6 +865,11 @@ namespace LANTALOR.Net.FlowView
             // Any state other than Large is stored as "2".
             App.Preferences[PrefType.User].UpdateDataElement("ToolBarIcons", rbToolbarIconsLarge.Checked ? "1" : "2");
 
+            _ProjectPreferences.Prefix = "LantaLor.FlowChartExplorer";
+            _ProjectPreferences.UpdateColorElement("TreeFontColor", pbxFlowChartTreeFontColor.BackColor);
+            _ProjectPreferences.UpdateColorElement("BackColor", pbxFlowChartTreeBackColor.BackColor);
+            _ProjectPreferences.UpdateFontElement("TreeFont", txtFlowChartTreeFont.Font);
+
             // Stays empty when no crossing option is checked, which happens when the stored code
             // was not 0, 1 or 2. That empty string is then written as CrossOver.
             string valueData = string.Empty;

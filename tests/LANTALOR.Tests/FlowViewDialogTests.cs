@@ -574,6 +574,46 @@ namespace LANTALOR.Tests
             Assert.Contains(messages, m => m.StartsWith("Parse Error:"));
         }
 
+        #region Preferences
+
+        /// <summary>The flow chart explorer's tree font and colours, changed in the Preferences dialog and saved for the project.</summary>
+        [Fact]
+        public void Preferences_TheExplorerTreesFontAndColours_AreSavedForTheProject()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                NewChart();
+                using (var flowView = new FrmFlowView(_project, new[] { "" }, null))
+                using (var dialog = new DlgPreferences())
+                {
+                    flowView.Initialize();
+                    dialog.Setup(_project, "Plant", flowView);
+                    dialog.Show();
+                    Application.DoEvents();
+                    foreach (var (button, color) in new[] { ("btnFlowChartTreeFontColor_Click", System.Drawing.Color.Navy), ("btnFlowChartTreeBackColor_Click", System.Drawing.Color.Khaki) })
+                    {
+                        Invoke(dialog, button, null, EventArgs.Empty);
+                        Invoke(Field<LANTALOR.Net.FlowView.ColorPicker.OfficeColorPicker>(dialog, "_OCP"), "Pick", color);
+                    }
+                    // As the font button does with the font the user picked.
+                    Invoke(dialog, "FontProperties", new System.Drawing.Font("DejaVu Sans", 11), Field<TextBox>(dialog, "txtFlowChartTreeFont"), System.Drawing.Color.Navy, System.Drawing.Color.Khaki);
+                    // OK asks where the changes go; the choice offered, this project, is taken.
+                    AnswerNext<DlgPreferencesSave>(save => PressButton(save, "OK"));
+                    PressButton(dialog, "OK");
+                    Assert.Equal(DialogResult.OK, dialog.Result);
+                }
+            });
+            Assert.Empty(messages);
+            var saved = new Preferences(App.Preferences, "saved");
+            saved.Load(Path.Combine(_root, "Plant"), "Plant" + App.ProjectPreferencesSuffix, false);
+            saved.Prefix = "LantaLor.FlowChartExplorer";
+            Assert.Equal(System.Drawing.Color.Navy.ToArgb(), saved.Color("TreeFontColor").ToArgb());
+            Assert.Equal(System.Drawing.Color.Khaki.ToArgb(), saved.Color("BackColor").ToArgb());
+            Assert.Equal(11, saved.Font("TreeFont").Size);
+        }
+
+        #endregion
+
         private static List<string> BuildErrors()
         {
             return Enumerable.Range(0, BuildInformation.Count).Select(i => BuildInformation.GetAt(i)).Where(m => m.Severity == Severity.Error).Select(m => m.Message).ToList();
