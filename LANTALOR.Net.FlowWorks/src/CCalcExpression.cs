@@ -140,7 +140,7 @@ namespace LANTALOR.Net.FlowWorks
           AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_ResultNotDataItem, Severity.Error);
         return false;
       }
-      if (!InfixList[1].IsAssignment)
+      if (InfixList.Count < 2 || !InfixList[1].IsAssignment)
       {
         AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_MissingAssignmentOperator, Severity.Error);
         return false;

@@ -141,6 +141,28 @@ namespace LANTALOR.Tests
             });
         }
 
+        [Fact]
+        public void CalcBlock_WithAWrongExpression_IsRefusedWithTheReason()
+        {
+            List<string> shown = RunClosingModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Refused");
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
+                CBlockBase calc = AddBlock(sub, BlockType.Calc, 1, 1);
+                string result = "$" + count.OID.HexValue;
+
+                // As the block dialog parses the typed text: a refused one leaves its reason on the
+                // block, which the dialog shows. Only the result, with no "=" after it:
+                calc.ExpressionString = result;
+                calc.ErrorQueue.Clear();
+                Assert.Throws<LantalorValidateException>(() => calc.ParseExpressionString());
+                Assert.Equal(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.ERROR_CALC_MissingAssignmentOperator, calc.ErrorQueue.Peek().Message);
+            });
+            // The expression tree asserts on a lone operand before the block validates it.
+            Assert.All(shown, text => Assert.Contains("MathTree", text));
+        }
+
         #endregion
 
         #region Helpers
