@@ -175,10 +175,14 @@ namespace LANTALOR.Net.FlowWorks {
         } else if (expressionTokens[i] == BoolExpressionAnd) {//Is it an AND
           ++operatorCount;
           // An operator goes on the node before it. An expression that begins with "and" or "or"
-          // has no node yet, and indexing at -1 throws.
+          // has no node yet, and is refused.
+          if (BooleanNodes.Count == 0)
+            return false;
           BooleanNodes[BooleanNodes.Count - 1].Operator = OperatorType.OpAnd;
         } else if (expressionTokens[i] == BoolExpressionOr) { //Is it an OR
           ++operatorCount;
+          if (BooleanNodes.Count == 0)
+            return false;
           BooleanNodes[BooleanNodes.Count - 1].Operator = OperatorType.OpOr;
         } else if (expressionTokens[i][0] == '$') {           // Otherwise, it must be a di
           var diRef = new CDataItemRef(expressionTokens[i], FieldEncoding, Block.OID);

@@ -163,6 +163,25 @@ namespace LANTALOR.Tests
             Assert.All(shown, text => Assert.Contains("MathTree", text));
         }
 
+        [Fact]
+        public void DecisionBlock_WithAnOperatorBeforeItsFirstOperand_IsRefused()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Refused");
+                CDataItem running = NewDataItem(_project.DataWorks, DataItemType.Flag, "Running");
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
+                CBlockBase decision = AddBlock(sub, BlockType.Decision, 1, 1);
+
+                foreach (string word in new[] { "and", "or" })
+                {
+                    decision.ExpressionString = "= " + word + " $" + running.OID.HexValue;
+                    Assert.False(decision.ParseExpressionString());
+                    Assert.True(decision.Expression.IsEmpty());
+                }
+            });
+        }
+
         #endregion
 
         #region Helpers
