@@ -119,8 +119,8 @@ namespace LANTALOR.Net.FlowWorks
                 string errorStr;
                 DataItemType rootType = DIRef.RootType;
                 // The errorStr values set in this branch are always overwritten by the out
-                // parameter of ValidateOperationAndType. Only the bOK value from this branch
-                // affects what is returned.
+                // parameter of ValidateOperationAndType, and the bOK value set here does not
+                // change what is returned: ValidateOperationAndType alone decides it below.
                 if (DIRef.IsStructureField())
                 {
                     if (rootType == DataItemType.Timer)
@@ -160,7 +160,7 @@ namespace LANTALOR.Net.FlowWorks
                     BuildInformation.AddMessageFW(CFCCompiler.Context, errorStr, diTypeStr, blockNumStr, Severity.Fault);
                 }
 
-                return bOK;
+                return false;
             }
 
             private bool ValidateOperationAndType(ControlAction op, DataItemType eType, CBlockBase block, out string csError)

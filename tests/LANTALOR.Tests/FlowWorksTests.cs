@@ -182,6 +182,34 @@ namespace LANTALOR.Tests
             });
         }
 
+        [Fact]
+        public void ControlBlock_WithAnActionItsItemCannotTake_IsRefused()
+        {
+            List<string> shown = RunClosingModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Refused");
+                CDataItem lamp = NewDataItem(_project.DataWorks, DataItemType.Flag, "Lamp");
+                CDataItem button = NewDataItem(_project.DataWorks, DataItemType.Input, "Button");
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
+                CDataItem delay = _project.DataWorks.CreateNewParam(DataItemType.Timer, sub.OID, 0);
+                sub.UpdateParams(new List<CDataItem> { delay });
+                CBlockBase control = AddBlock(sub, BlockType.Control, 1, 1);
+
+                // As the block dialog checks the typed text: parsed, then validated.
+                Func<string, bool> accepts = action =>
+                {
+                    control.ExpressionString = "ActionList(Action(" + action + "))";
+                    return control.ParseExpressionString() && control.Expression.Validate(ValidateMode.Verify);
+                };
+                Assert.True(accepts("TurnOn,$" + lamp.OID.HexValue));
+                Assert.True(accepts("Start,$" + delay.OID.HexValue));
+                // An input is turned on or off only in a simulation chart.
+                Assert.False(accepts("TurnOn,$" + button.OID.HexValue));
+            });
+            // The refused text also fails the parse's own check of it.
+            Assert.All(shown, text => Assert.Contains("CControlExpression", text));
+        }
+
         #endregion
 
         #region Helpers
