@@ -116,6 +116,10 @@ namespace LANTALOR.Net.FlowWorks
                     }
                 }
 
+                // A reference that failed its checks above, or a refused pulse, fails the node.
+                if (!bOK)
+                    return false;
+
                 string errorStr;
                 DataItemType rootType = DIRef.RootType;
                 // The errorStr values set in this branch are always overwritten by the out
