@@ -152,27 +152,27 @@ namespace LANTALOR.Net.FlowWorks
         return false;
       }
       var nest = 0;
-      if (InfixList.Count(i=>i.Operator == MathOperator.openParenOp) != 
-          InfixList.Count(i => i.Operator == MathOperator.closeParenOp))
+      // The scan starts at 2 to skip the result and the "=", which can never be parentheses.
+      for (int i = 2; i < InfixList.Count; i++)
       {
-        // The scan starts at 2 to skip the result and the "=", which can never be parentheses.
-        for (int i = 2; i < InfixList.Count; i++)
+        switch (InfixList[i].NodeType)
         {
-          switch (InfixList[i].NodeType)
-          {
-            case NodeType.OpenParen:
-              nest++;
-              if (i < InfixList.Count - 1 && InfixList[i + 1].IsCloseParen)
-              {
-                AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_EmptyParens, Severity.Error);
-                return false;
-              }
-              break;
-            case NodeType.CloseParen:
-              nest--;
-              break;
-          }
+          case NodeType.OpenParen:
+            nest++;
+            // "()" after a function without parameters is its call, as in keyPress().
+            if (i < InfixList.Count - 1 && InfixList[i + 1].IsCloseParen && !InfixList[i - 1].IsNoParamFunction)
+            {
+              AddValidationError(mode, FlowWorks_Resources.ERROR_CALC_EmptyParens, Severity.Error);
+              return false;
+            }
+            break;
+          case NodeType.CloseParen:
+            nest--;
+            break;
         }
+        // A close paren before its open paren is mismatched, even when the counts agree.
+        if (nest < 0)
+          break;
       }
 
       if (nest != 0)

@@ -158,6 +158,12 @@ namespace LANTALOR.Tests
                 calc.ErrorQueue.Clear();
                 Assert.Throws<LantalorValidateException>(() => calc.ParseExpressionString());
                 Assert.Equal(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.ERROR_CALC_MissingAssignmentOperator, calc.ErrorQueue.Peek().Message);
+
+                // An empty pair of parentheses that calls no function:
+                calc.ExpressionString = result + " = " + result + " ()";
+                calc.ErrorQueue.Clear();
+                Assert.Throws<LantalorValidateException>(() => calc.ParseExpressionString());
+                Assert.Equal(LANTALOR.Net.Utilities.Resources.FlowWorks_Resources.ERROR_CALC_EmptyParens, calc.ErrorQueue.Peek().Message);
             });
             // The expression tree asserts on a lone operand before the block validates it.
             Assert.All(shown, text => Assert.Contains("MathTree", text));
