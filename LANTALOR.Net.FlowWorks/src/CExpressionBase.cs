@@ -425,10 +425,12 @@ namespace LANTALOR.Net.FlowWorks
                     // parse constants
                     if (char.IsDigit(csInput[i]))
                     {
-                        // A digit starts a number that may contain dots and x. For example, 0x1F
-                        // stops at F because only x, digits and dots continue it, so it splits
-                        // into 0x1 and F.
-                        while (i < csInput.Length && ((char.IsDigit(csInput[i]) || csInput[i] == '.') || csInput[i] == 'x'))
+                        // A digit starts a number that may contain dots and x. A number that
+                        // starts with 0x (or 0X) is hex, so the letters a to f continue it as well,
+                        // and 0x1F stays one field.
+                        bool hex = csInput.StartsWith("0x", StringComparison.OrdinalIgnoreCase);
+                        while (i < csInput.Length && ((char.IsDigit(csInput[i]) || csInput[i] == '.') || csInput[i] == 'x'
+                               || (hex && (i == 1 || Uri.IsHexDigit(csInput[i])))))
                         {
                             i++;
                         }

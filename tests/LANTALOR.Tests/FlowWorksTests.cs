@@ -216,6 +216,13 @@ namespace LANTALOR.Tests
             Assert.All(shown, text => Assert.Contains("CControlExpression", text));
         }
 
+        [Fact]
+        public void ExpressionText_WithHexConstants_KeepsEachAsOneField()
+        {
+            Assert.Equal(new[] { "SQL", "(", "0x1F", ",", "0XaB", ",", "12", ")" },
+                         CExpressionBase.SplitExpressionString("SQL(0x1F,0XaB,12)"));
+        }
+
         #endregion
 
         #region Helpers
