@@ -41,12 +41,15 @@ namespace LANTALOR.Net.FlowWorks {
                 if (callingChart.Kind == FCKind.Subchart) {
                     LoadContextsRecursively(callingChart);
                 } else {
-                    // Built callee-first, reversed so the chain reads from the top-level chart
-                    // down.
-                    _callChain.Reverse();
-                    Add(_callChain);
-                    _callChain = null;
+                    // Built callee-first, so a reversed copy is added that reads from the
+                    // top-level chart down.
+                    CallChain callChain = new CallChain();
+                    callChain.AddRange(_callChain);
+                    callChain.Reverse();
+                    Add(callChain);
                 }
+                // The path keeps the definitions below this caller for the next one.
+                _callChain.RemoveAt(_callChain.Count - 1);
             }
         } // LoadContextsRecursively
     }

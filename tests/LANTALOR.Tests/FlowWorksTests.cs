@@ -87,6 +87,44 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void CallChains_OfASubchart_RunFromEachFlowchartDownThroughItsCallers()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Chains");
+                // A new chart of the kind whose one block calls the other chart, saved.
+                CFlowchart NewCallingChart(FCKind kind, CFlowchart called)
+                {
+                    CFlowchart chart = NewChartThroughFlowView(_project, kind);
+                    CBlockBase call = AddBlock(chart, BlockType.Call, 1, 1, "Call $" + called.OID.HexValue + "()");
+                    Connect(chart.StartBlock, call);
+                    Connect(call, kind == FCKind.Subchart ? chart.SecondaryBlock : call);
+                    chart.Save();
+                    return chart;
+                }
+
+                CFlowchart worker = NewChartThroughFlowView(_project, FCKind.Subchart);
+                Connect(worker.StartBlock, worker.SecondaryBlock);
+                worker.Save();
+                CFlowchart sub = NewCallingChart(FCKind.Subchart, worker);
+                CFlowchart main1 = NewCallingChart(FCKind.Standard, sub);
+                // A subchart that calls the middle one but that nothing calls itself gives no chain.
+                NewCallingChart(FCKind.Subchart, sub);
+                CFlowchart main2 = NewCallingChart(FCKind.Standard, sub);
+
+                // The editor's call chain choice: one chain per flowchart, each down to the worker.
+                var chains = new CallChainList(worker).Select(chain => chain.GetDebugContext()).ToList();
+
+                int CallBlock(CFlowchart chart) => chart.BlockList.First(b => b.Type == BlockType.Call).Number;
+                Assert.Equal(new[]
+                {
+                    new List<int> { main1.OID.ChartID, CallBlock(main1), sub.OID.ChartID, CallBlock(sub), worker.OID.ChartID },
+                    new List<int> { main2.OID.ChartID, CallBlock(main2), sub.OID.ChartID, CallBlock(sub), worker.OID.ChartID },
+                }, chains);
+            });
+        }
+
+        [Fact]
         public void Chart_WithInvalidExpression_GivesBuildMessage_AndNoOutput()
         {
             NoModalWindows(() =>
