@@ -215,9 +215,10 @@ namespace LANTALOR.Net.FlowWorks
             // the Order values of the charts themselves change.
             List<CFlowchartBase> list = FCList.FindAll(o => o.Kind == kind); // using copy
             list.Sort(CompareByOrder);
-            // Flowcharts are renumbered from 0 and every other kind from 1000. With three used
-            // subcharts the orders become 1000, 1001 and 1002, and MaxSubchartOrder becomes 1002.
-            int i = (kind == FCKind.Standard) ? 0 : 1000;
+            // Flowcharts are renumbered from 0 and every other kind from 10000, the threshold
+            // GetFlowchartByExecOrder uses. With three used subcharts the orders become 10000,
+            // 10001 and 10002, and MaxSubchartOrder becomes 10002.
+            int i = (kind == FCKind.Standard) ? 0 : k.SUBCHART_ORDER_BASE;
 
             foreach (CFlowchartBase fc in list)
             {
@@ -230,7 +231,7 @@ namespace LANTALOR.Net.FlowWorks
                 }
             }
             // If no chart of the kind is used, the maximum becomes the start value minus one: -1
-            // for flowcharts and 999 for the others.
+            // for flowcharts and 9999 for the others.
             if (kind == FCKind.Subchart)
                 this.MaxSubchartOrder = i - 1;
             else

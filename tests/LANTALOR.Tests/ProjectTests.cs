@@ -414,6 +414,28 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void ChartOrder_DeletingOrHidingASubchart_KeepsTheOthersFoundByExecutionOrder()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line16");
+                CFlowWorks flowWorks = _project.FlowWorks;
+                CFlowchart sub1 = flowWorks.NewChart(FCKind.Subchart, "");
+                CFlowchart sub2 = flowWorks.NewChart(FCKind.Subchart, "");
+                CFlowchart sub3 = flowWorks.NewChart(FCKind.Subchart, "");
+
+                // The runtime names a subchart by its order; orders from 10000 up are subcharts.
+                flowWorks.DeleteFlowchart(sub1.OID);
+                Assert.True(flowWorks.FCContainer.GetFlowchartByExecOrder((ushort)sub2.Order, out CFlowchartBase found), sub2.Order.ToString());
+                Assert.Same(sub2, found);
+
+                flowWorks.FCContainer.ChangeUnusedState(sub2, true);
+                Assert.True(flowWorks.FCContainer.GetFlowchartByExecOrder((ushort)sub3.Order, out found), sub3.Order.ToString());
+                Assert.Same(sub3, found);
+            });
+        }
+
+        [Fact]
         public void NewChart_TakesANameNoChartHas_AndLeavesTheOtherChartsFile()
         {
             NoModalWindows(() =>
