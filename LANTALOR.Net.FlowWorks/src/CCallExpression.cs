@@ -803,7 +803,7 @@ namespace LANTALOR.Net.FlowWorks
                     case DataItemType.Local:
                         {
                             App.DebugAssert(Block.Flowchart.Kind == FCKind.Standard);
-                            COID localOID = this.ReturnDataItem.DataItem.OID;
+                            COID localOID = ((CDataItemRef)paramMap.ArgumentRef).DataItem.OID;
                             CDataItem localDI = Block.DataWorks.FindByOID(localOID);
                             App.DebugAssert(localDI.BaseType == DataItemType.Local);
                             DataItemType localType = localDI.DataType;
