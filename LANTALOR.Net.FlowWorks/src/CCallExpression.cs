@@ -331,7 +331,7 @@ namespace LANTALOR.Net.FlowWorks
             tokenStack.SetStartCount();
 
             // Is this a stub box?  Stub == empty subchart, no params, no return dataitem.
-            if (Subchart.OID == null && ParamMapList.Count == 0 && ReturnDataItem == null)
+            if (Subchart == null && ParamMapList.Count == 0 && ReturnDataItem == null)
             {
                 Connection conn = Block.Connections.OutConnection;
                 Token tok = conn.OneScanWait ? Token.RETVALWAIT : Token.RETVAL;
