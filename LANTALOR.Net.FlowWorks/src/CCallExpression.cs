@@ -188,7 +188,7 @@ namespace LANTALOR.Net.FlowWorks
             {
                 string str = string.Format(Resources.FlowWorks_Resources.WARNING_BLOCK_EXPRESSION_EMPTY, Resources.FlowWorks_Resources.IDS_CALL_BLOCK);
                 AddValidationError(mode, str, Severity.Warning);
-                return false;
+                return true;
             }
 
             if (Subchart == null)

@@ -153,6 +153,28 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void Chart_WithACallBlockNotYetSet_CompilesWithAWarning()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Stub");
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
+                // A call block placed but not yet given a chart to call.
+                CBlockBase call = AddBlock(sub, BlockType.Call, 1, 1);
+                Connect(sub.StartBlock, call);
+                Connect(call, sub.SecondaryBlock);
+                sub.Save();
+                sub.Unload();
+
+                _project.Build();
+
+                Assert.True(BuildInformation.ErrorCount == 0, BuildMessages());
+                Assert.True(BuildInformation.WarningCount > 0, BuildMessages());
+                Assert.True(File.Exists(Path.Combine(App.ProjInfo.RuntimeDir, sub.Name + ".cpl")), BuildMessages());
+            });
+        }
+
+        [Fact]
         public void CalcBlock_WithKeyPressAndNotBeforeAConstant_KeepsBothAndCompiles()
         {
             NoModalWindows(() =>
