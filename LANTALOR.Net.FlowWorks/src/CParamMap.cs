@@ -79,11 +79,11 @@ namespace LANTALOR.Net.FlowWorks
 
         public override string ToString()
         {
-            // Any map that is not a by-value constant is formatted as a data item reference, so a
-            // null argument or a by-value data item goes down this path too.
-            if (PassBy == ParamPassBy.Value && ArgumentRef is CConstItemRef)
-                return $"{ParamOID.HexValue} {Order} ByVal {(CConstItemRef)ArgumentRef}";
-            return $"{ParamOID.HexValue} {Order} ByRef {((CDataItemRef)ArgumentRef).DataItem.OID.HexValue} {ArgumentRef.GetDisplayText()}";
+            // Any map that is not a constant is formatted as a data item reference, so a by-value
+            // data item goes down this path too; a null argument shows no item.
+            if (ArgumentRef is CConstItemRef)
+                return $"{ParamOID.HexValue} {Order} {(PassBy == ParamPassBy.Value ? "ByVal" : "ByRef")} {(CConstItemRef)ArgumentRef}";
+            return $"{ParamOID.HexValue} {Order} ByRef {((CDataItemRef)ArgumentRef)?.DataItem?.OID.HexValue} {ArgumentRef?.GetDisplayText()}";
         }
 
         /// <summary>

@@ -139,6 +139,8 @@ namespace LANTALOR.Tests
                 CBlockBase call = AddBlock(sub, BlockType.Call, 1, 1, "Call $" + worker.OID.HexValue + "()");
                 Connect(sub.StartBlock, call);
                 Connect(call, sub.SecondaryBlock);
+                // The unmapped parameter still shows as text, with no argument.
+                Assert.StartsWith(worker.ParamList[0].OID.HexValue + " 0 ByRef", ((CCallExpression)call.Expression).ParamMapList[0].ToString());
                 sub.Save();
                 sub.Unload();
 
