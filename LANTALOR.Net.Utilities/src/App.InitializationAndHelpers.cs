@@ -667,11 +667,12 @@ namespace LANTALOR.Net.Utilities
         // -----------------------------------------------------------------------
         private static void ParseOutNumberField(string csInput, ref int index)
         {
+            bool hex = string.Compare(csInput, index, "0x", 0, 2, StringComparison.OrdinalIgnoreCase) == 0;
             while (index < csInput.Length)
             {
-                // 'x' is accepted so that "0x1F" starts as one field. Letters A to F, however, end
-                // the field, so "0x1F" splits into "0x1" and "F".
-                if (char.IsDigit(csInput[index]) || csInput[index] == 'x' || csInput[index] == 'X' || csInput[index] == '.')
+                // 'x' is accepted so that "0x1F" starts as one field, and after "0x" the letters A
+                // to F continue it, so "0x1F" stays one field.
+                if (char.IsDigit(csInput[index]) || csInput[index] == 'x' || csInput[index] == 'X' || csInput[index] == '.' || (hex && Uri.IsHexDigit(csInput[index])))
                 {
                     ++index;
                 }

@@ -204,6 +204,19 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void CalcBlock_WithAHexConstant_KeepsItAsOneNumber()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Hex");
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
+                CBlockBase calc = AddBlock(sub, BlockType.Calc, 1, 1, "$" + count.OID.HexValue + " = 0x1f + 1");
+                Assert.EndsWith("= 0x1f + 1", calc.Expression.GetExpressionString());
+            });
+        }
+
+        [Fact]
         public void CalcBlock_WithAWrongExpression_IsRefusedWithTheReason()
         {
             List<string> shown = RunClosingModalWindows(() =>
