@@ -857,7 +857,7 @@ namespace LANTALOR.Net.FlowView {
             // top-down walk would copy the same row over and over. The last row's contents
             // (NumberOfRows - 1) are overwritten and lost, and the loop stops at RowIndex, which
             // is left empty.
-            for (int row = _fce.FlowChartContainer.NumberOfRows - 2; row >= rowStep.RowIndex; row--) {
+            for (int row = _fce.FlowChartContainer.NumberOfRows - 1; row >= rowStep.RowIndex; row--) {
                 for (int column = 0; column < _fce.FlowChartContainer.NumberOfCols; column++) {
 
                     if (row == rowStep.RowIndex) {

@@ -147,6 +147,50 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void RowInsertStep_UndoAndRedo_PutTheBlocksOfEveryRowBack()
+        {
+            List<string> messages;
+            try
+            {
+                messages = RunUI(() =>
+                {
+                    FrmFlowChartEditor fce = NewChart();
+                    Drop(fce, BlockType.Calc, 1, 1);
+                    Drop(fce, BlockType.Wait, 3, 1);
+                    // A chart at the product's row limit takes a block in its last row.
+                    int last = fce.FlowChartContainer.NumberOfRows - 1;
+                    SetProductLimit("MaxNumberRows", last + 1);
+                    fce.FlowChartContainer.ScrollToBottom();
+                    Drop(fce, BlockType.Move, last, 1);
+                    Assert.Equal(last + 1, fce.FlowChartContainer.NumberOfRows);
+                    // A row insert before row 2 as the recorder keeps it: undo takes the row out,
+                    // redo puts it back.
+                    Recorder recorder = Field<Recorder>(fce, "_recorder", typeof(FrmLogicEditorBase));
+                    recorder.Start(RecorderOperationTypes.Insert, "Row");
+                    recorder.RecordRowStep(RecorderStepActions.Insert, 2);
+                    recorder.Stop();
+
+                    Menu(fce, "mnuEditUnDo_Click");
+                    Assert.Equal(BlockType.Wait, fce.Cells[2, 1].Block.Type);
+                    Assert.Equal(BlockType.Move, fce.Cells[last - 1, 1].Block.Type);
+                    Menu(fce, "mnuEditReDo_Click");
+                    Assert.Equal(BlockType.Calc, fce.Cells[1, 1].Block.Type);
+                    Assert.True(fce.Cells.IsEmpty(2, 1));
+                    Assert.Equal(BlockType.Wait, fce.Cells[3, 1].Block.Type);
+                    Assert.Equal(3, fce.Cells[3, 1].Block.Row);
+                    Assert.Equal(BlockType.Move, fce.Cells[last, 1].Block.Type);
+                    Assert.Equal(last, fce.Cells[last, 1].Block.Row);
+                });
+            }
+            finally
+            {
+                // No other test sees the lowered limit.
+                SetProductLimits();
+            }
+            Assert.Empty(messages);
+        }
+
+        [Fact]
         public void MoveAndPaste_UndoToTheStateBefore_AndRedoToTheStateAfter()
         {
             List<string> messages = RunUI(() =>
