@@ -187,6 +187,7 @@ namespace LANTALOR.Net.FlowView
       : base(FlowChartObjectTypes.Block, operation)
     {
       _originalBlock = block;
+      _orginalUbid = (long)block.OID.RawValue;
       // Keeps a deep copy as the recorded state, so later edits to the live block do not change
       // what this step restores; the live block itself stays in _originalBlock.
       _recordedBlock = block.DeepCopy();

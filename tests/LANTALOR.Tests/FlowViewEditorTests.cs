@@ -126,6 +126,13 @@ namespace LANTALOR.Tests
                 FrmFlowChartEditor fce = NewChart();
                 Drop(fce, BlockType.Calc, 1, 1);
                 Drop(fce, BlockType.Wait, 3, 1);
+                // F11 opens the recorder window; the drop's step names the block by its OID.
+                Invoke(fce, "FCE_KeyDown", null, new KeyEventArgs(Keys.F11));
+                Application.DoEvents();
+                TreeView undoTree = Field<TreeView>(fce.FrmRecorder, "treeUnDo");
+                string ubid = $"<UBID={(long)fce.Cells[3, 1].Block.OID.RawValue}>";
+                Assert.Contains(undoTree.Nodes[0].Nodes.Cast<TreeNode>(), step => step.Text.EndsWith(ubid));
+                fce.FrmRecorder.Close();
                 Connect(fce, 1, 1, 3, 1);
                 Assert.Equal(1, fce.FCEConnectors.Count);
 
