@@ -392,8 +392,8 @@ namespace LANTALOR.Net.FlowView
 
         /// <summary>
         /// Expands route from startAddress and startAnchor, finds the two halves of routeAround's
-        /// connector that meet at the centre, and rebuilds from segment1's start. Only the
-        /// directions of the rebuilt segments are returned.
+        /// connector that meet at the centre, and lays routeAround's own route from segment1's
+        /// start in their place. Only the directions of that route-around are returned.
         /// </summary>
         private RouteList IPL_ApplyInCellRouteAroundToRoute(RouteList route, BlockAddress startAddress, Anchor startAnchor, InCellRouteAround routeAround)
         {
@@ -438,7 +438,7 @@ namespace LANTALOR.Net.FlowView
 
             startingDetailedRoute.Segments.Remove(segment2);
 
-            DetailedRoute returnDetailedRoute = this.IPL_AutoRoute_DetailedRoute(route, segment1.Start.Address, segment1.Start.Anchor, false);
+            DetailedRoute returnDetailedRoute = this.IPL_AutoRoute_DetailedRoute(routeAround.RouteAround, segment1.Start.Address, segment1.Start.Anchor, false);
 
             ReplaceSegment(startingDetailedRoute.Segments, segment1, returnDetailedRoute.Segments);
 

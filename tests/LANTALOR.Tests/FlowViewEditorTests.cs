@@ -114,6 +114,27 @@ namespace LANTALOR.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void InCellRouteAroundAppliedToARoute_GivesTheRouteAroundsDirections()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                FrmFlowChartEditor fce = NewChart();
+                // A line of no connector yet straight across the empty cell C3, and a detour over
+                // the top half of that cell.
+                var route = new App.RouteList { Directions.Right, Directions.Right };
+                var routeAround = new InCellRouteAround
+                {
+                    Type = MoveableRouteTypes.HorizontalLeft2Right,
+                    ConnectorNumber = -1,
+                    RouteAround = new App.RouteList { Directions.Up, Directions.Right, Directions.Right, Directions.Down }
+                };
+                var applied = (App.RouteList)Invoke(fce, "IPL_ApplyInCellRouteAroundToRoute", route, new BlockAddress(3, 2), Anchor.MidLeft, routeAround);
+                Assert.Equal(routeAround.RouteAround, applied);
+            });
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region Undo and redo
