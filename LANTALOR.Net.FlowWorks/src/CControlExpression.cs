@@ -58,7 +58,7 @@ namespace LANTALOR.Net.FlowWorks
                 // Locals and parameters are resolved first. If that fails and the data item is
                 // missing, the block has lost a local or parameter, and the message names the
                 // block.
-                bool bOK = DIRef.ValidateLocalsAndParams(mode, CFCCompiler.Context, ToolType.FlowView);
+                bool bOK = DIRef.ValidateLocalsAndParams(mode, block.Context, ToolType.FlowView);
                 if (bOK)
                 {
                     CItemRef.Validation validateFlags = CItemRef.Validation.None | CItemRef.Validation.ArrayMustHaveIndex;
@@ -69,7 +69,7 @@ namespace LANTALOR.Net.FlowWorks
                         // other actions also require it.
                         validateFlags |= CItemRef.Validation.Writable;
                     }
-                    bOK = DIRef.Validate(mode, CFCCompiler.Context, ToolType.FlowView, validateFlags);
+                    bOK = DIRef.Validate(mode, block.Context, ToolType.FlowView, validateFlags);
                 }
                 else if (DIRef.DataItem == null)
                 {

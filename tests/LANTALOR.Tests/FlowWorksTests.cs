@@ -271,12 +271,15 @@ namespace LANTALOR.Tests
                 _project = OpenNewProject(_root, "Refused");
                 CDataItem lamp = NewDataItem(_project.DataWorks, DataItemType.Flag, "Lamp");
                 CDataItem button = NewDataItem(_project.DataWorks, DataItemType.Input, "Button");
+                CDataItem lamps = NewArrayDataItem(_project.DataWorks, DataItemType.Flag, "Lamps", 4);
                 CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
                 CDataItem delay = _project.DataWorks.CreateNewParam(DataItemType.Timer, sub.OID, 0);
                 sub.UpdateParams(new List<CDataItem> { delay });
                 CBlockBase control = AddBlock(sub, BlockType.Control, 1, 1);
 
-                // As the block dialog checks the typed text: parsed, then validated.
+                // As the block dialog checks the typed text: parsed, then validated, in a program
+                // that has not built a chart yet.
+                CFCCompiler.Context = new CompilerContext();
                 Func<string, bool> accepts = action =>
                 {
                     control.ExpressionString = "ActionList(Action(" + action + "))";
@@ -286,6 +289,8 @@ namespace LANTALOR.Tests
                 Assert.True(accepts("Start,$" + delay.OID.HexValue));
                 // An input is turned on or off only in a simulation chart.
                 Assert.False(accepts("TurnOn,$" + button.OID.HexValue));
+                // An array without an index.
+                Assert.False(accepts("TurnOn,$" + lamps.OID.HexValue));
             });
             // The refused text also fails the parse's own check of it.
             Assert.All(shown, text => Assert.Contains("CControlExpression", text));
