@@ -714,7 +714,7 @@ namespace LANTALOR.Net.Utilities
 
 		public static uint GetIndexFromOldOID(int oldOID)
 		{
-			return (uint)(oldOID & 0xF0000000);
+			return (uint)(oldOID & 0x0000ffff);
 		}
 
 		

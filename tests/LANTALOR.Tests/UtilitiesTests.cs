@@ -49,6 +49,13 @@ namespace LANTALOR.Tests
             Assert.False(App.IsValidConstChar(DataItemType.Byte, '6', "25"));
         }
 
+        [Fact]
+        public void OldOIDIndex_IsTheIndexTheConversionReads()
+        {
+            const int oldNumber = 0x3070012A;   // 8.x data item: type 3, Number, index 0x12A
+            Assert.Equal(new COID((uint)oldNumber).Index, COID.GetIndexFromOldOID(oldNumber));
+        }
+
         #endregion
     }
 }
