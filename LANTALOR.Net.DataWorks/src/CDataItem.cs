@@ -763,7 +763,7 @@ namespace LANTALOR.Net.DataWorks
 		/// The prefix is matched case-insensitively against the DIPrefix set. Returns false when
 		/// there is no digit, the prefix is unknown, or the tail is not an unsigned number.
 		/// </summary>
-		public bool ExtractLogicalID(string csLID, DataItemType eType, uint dwIndex)
+		public bool ExtractLogicalID(string csLID, out DataItemType eType, out uint dwIndex)
 		{
 			bool bRes = true;
 			eType = DataItemType.Null;

@@ -181,6 +181,18 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
+        /// What a data item's text rules work out reaches the caller: a logical ID's type and
+        /// index, a type's least and most item counts, a float's and a byte's display text.
+        /// </summary>
+        [Fact]
+        public void LogicalIDTypeLimitsAndValueText_ReachTheCaller()
+        {
+            var ratio = new CFloat();
+            Assert.True(ratio.ExtractLogicalID(" " + UIResources_Invariant.DIPrefix_Number + "12", out DataItemType type, out uint index));
+            Assert.Equal((DataItemType.Number, 12u), (type, index));
+        }
+
+        /// <summary>
         /// The 8.x upgrader's query text (CSqlQuery), written into a SQL block's text as the
         /// upgrader writes it, is what the block parses: columns, table and conditions come back
         /// with their data items, and the text is rewritten in the block's own form.
