@@ -962,7 +962,7 @@ namespace LANTALOR.Net.DataWorks
 				return true;
 			return false;
 		}
-		public static bool GetMaxDataItemsForType(DataItemType eType, int dVal)
+		public static bool GetMaxDataItemsForType(DataItemType eType, out int dVal)
 		{
 			bool bRes = true;
 			dVal = 0;
@@ -983,7 +983,7 @@ namespace LANTALOR.Net.DataWorks
 			}
 			return bRes;
 		}
-		public static bool GetMinDataItemsForType(DataItemType  eType, int dVal)
+		public static bool GetMinDataItemsForType(DataItemType  eType, out int dVal)
 		{
 			bool bRes = true;
 			dVal = 0;

@@ -190,6 +190,9 @@ namespace LANTALOR.Tests
             var ratio = new CFloat();
             Assert.True(ratio.ExtractLogicalID(" " + UIResources_Invariant.DIPrefix_Number + "12", out DataItemType type, out uint index));
             Assert.Equal((DataItemType.Number, 12u), (type, index));
+            Assert.True(CDataItem.GetMinDataItemsForType(DataItemType.Comm, out int least));
+            Assert.True(CDataItem.GetMaxDataItemsForType(DataItemType.Comm, out int most));
+            Assert.Equal((1, 255), (least, most));
         }
 
         /// <summary>
