@@ -392,7 +392,7 @@ namespace LANTALOR.Net.DataWorks
             return double.MaxValue;
         }
 
-        public bool FormatValue(double dValue, string csFormattedValue)
+        public bool FormatValue(double dValue, out string csFormattedValue)
         {
             bool b = true;
 
@@ -480,7 +480,7 @@ namespace LANTALOR.Net.DataWorks
             return (0xFF);
         }
 
-        public bool FormatValue(byte btValue, string csFormattedValue)
+        public bool FormatValue(byte btValue, out string csFormattedValue)
         {
             bool b = true;
 

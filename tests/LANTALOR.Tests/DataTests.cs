@@ -193,6 +193,9 @@ namespace LANTALOR.Tests
             Assert.True(CDataItem.GetMinDataItemsForType(DataItemType.Comm, out int least));
             Assert.True(CDataItem.GetMaxDataItemsForType(DataItemType.Comm, out int most));
             Assert.Equal((1, 255), (least, most));
+            Assert.True(ratio.FormatValue(1e20, out string floatText));
+            Assert.True(new CLantalorByte().FormatValue(7, out string byteText));
+            Assert.Equal(("1E+20", "0x07"), (floatText, byteText));
         }
 
         /// <summary>
