@@ -511,9 +511,10 @@ namespace LANTALOR.Net.DataAccessLayer
           // Rows are matched by position, so the old Flowchart table order must match the copied
           // table order.
           DataRow oldRow    = oldDB.Tables["[Flowchart]"].Rows[i];
-          // Old PID columns come from Access as signed int. The cast to UInt64 sign-extends
-          // negative halves.
-          UInt64 pid1       = (UInt64)(int)oldRow["FlowchartPIDsUsed1"];
+          // Old PID columns come from Access as signed int. The low half goes through uint so a
+          // negative value does not sign-extend into the high half; the high half's sign
+          // extension is shifted out below.
+          UInt64 pid1       = (UInt64)(uint)(int)oldRow["FlowchartPIDsUsed1"];
           UInt64 pid2       = (UInt64)(int)oldRow["FlowchartPIDsUsed2"];
           // The two 32-bit halves are joined into one 64-bit map. For example, pid1 = 1 and pid2 =
           // 2 give 0x0000000200000001.

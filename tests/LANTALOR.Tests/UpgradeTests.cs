@@ -68,7 +68,11 @@ namespace LANTALOR.Tests
             DataTable tabs = OldTable(oldDB, "FlowTabText", "TabNumber", typeof(int), "TabText", typeof(string));
             tabs.Rows.Add(0, "Standard 123...");
             tabs.Rows.Add(1, "Subcharts");
-            OldFlowchartTable(oldDB).Rows.Add((int)OldChartOID, "Main", "Main.vsd", 1, false, false, 0, DBNull.Value);
+            // The chart's used PIDs in two halves, the low one with bit 31 set (negative from Access).
+            DataTable flowcharts = OldFlowchartTable(oldDB);
+            flowcharts.Columns.Add("FlowchartPIDsUsed1", typeof(int));
+            flowcharts.Columns.Add("FlowchartPIDsUsed2", typeof(int));
+            flowcharts.Rows.Add((int)OldChartOID, "Main", "Main.vsd", 1, false, false, 0, DBNull.Value, unchecked((int)0x80000001), 2);
             OldTable(oldDB, "DataLogging", "OID", typeof(int), "Enabled", typeof(bool), "WriteHeader", typeof(bool),
                     "Description", typeof(string), "UseOID", typeof(bool), "FileName", typeof(string), "ResetOID", typeof(int),
                     "ErrorOID", typeof(int), "Comma", typeof(bool), "Change", typeof(bool), "Error", typeof(bool),
@@ -79,6 +83,9 @@ namespace LANTALOR.Tests
             OldTable(oldDB, "Scratch", "A", typeof(int)).Rows.Add(1);
 
             CopyDataTables(oldDB);
+            // A 7.x schema joins the two PID halves into the chart's map.
+            OldTable(oldDB, "Schema", "dbSchema", typeof(int)).Rows.Add(12);
+            Call("UpgradeSchemaSpecificData", oldDB);
 
             // Tables of ClearTableList take the old rows in place of the template's.
             Assert.Equal(new[] { "Standard 123...", "Subcharts" }, _ds.FlowchartGroups.Select(g => g.Text));
@@ -87,6 +94,7 @@ namespace LANTALOR.Tests
             Assert.Equal(3, new COID(chart.OID).ChartID);
             Assert.Equal("Main.vsd", chart.FileName);
             Assert.Equal("", chart.Description);
+            Assert.Equal(0x0000000280000001ul, chart.PIDMap);
             LantalorDataSet.DataLogSetsRow logSet = _ds.DataLogSets.Single();
             Assert.Equal((uint)DataLogType.Interval, logSet.Type);
             Assert.Equal(",", logSet.Delimiter);
