@@ -1965,7 +1965,7 @@ namespace LANTALOR.Net.DataAccessLayer
       string csArguments;
       if (isSqlQuery)
       {
-        csArguments = ParseSqlBlockParams(csExpression, ref i, newCalledChartOID);
+        csArguments = ParseSqlBlockParams(csExpression, ref i, callingChartOID);
       }
       else
       {

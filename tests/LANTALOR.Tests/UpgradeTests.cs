@@ -46,6 +46,9 @@ namespace LANTALOR.Tests
         private object Call(string method, params object[] args) =>
             typeof(Lantalor8xUpgrader).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_upgrader, args);
 
+        private void SetField(string name, object value) =>
+            typeof(Lantalor8xUpgrader).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_upgrader, value);
+
         private static DataTable OldTable(DataSet oldDB, string name, params object[] columns)
         {
             DataTable table = oldDB.Tables.Add("[" + name + "]");
@@ -150,6 +153,24 @@ namespace LANTALOR.Tests
             Assert.Equal(chart.OID, fch.Connector[0].FlowchartOID);
             Assert.Equal(1L, fch.Point[0].ConnectorID);
             Assert.Equal("note", fch.Notes[0].Note);
+        }
+
+        /// <summary>
+        /// A Call of a SQL query (chart ID 0x0Bxx) passing a local of the calling chart: the
+        /// argument becomes that chart's upgraded local, not an empty OID.
+        /// </summary>
+        [Fact]
+        public void SqlQueryCall_LocalArgument_IsTheCallingChartsLocal()
+        {
+            // Local 1 of chart 3 (8.x OID 0x31800001), as the upgrader maps locals and params.
+            var newLocal = new COID(ObjectType.DataItem, (byte)DataItemType.Local, (byte)DataItemType.Local, (byte)DataItemType.Number, 3, 1);
+            SetField("_paramLocalMap", new Dictionary<COID, COID> { { new COID(0x31800001u).SetChartID(3), newLocal } });
+            SetField("_subchartMap", new Dictionary<COID, COID>());
+            SetField("_arrayOIDMap", new Dictionary<COID, COID>());
+
+            string upgraded = (string)Call("UpgradeCallExpression", "Call $10000B01(Param($31800001))", new COID(OldChartOID), new COID());
+
+            Assert.Equal("Call $" + new COID(0x10000B01u).HexValue + "(Param(" + newLocal.GetStringForExpression() + "))", upgraded);
         }
 
         [Fact]
