@@ -571,8 +571,8 @@ namespace LANTALOR.Net.FlowWorks
         //
         public bool CreateAndOrderSubchartsArray(List<CFlowchartBase> fcList, bool bIncludeSim)
         {
-            // Subcharts that are not simulations come first, then simulation subcharts, each group
-            // sorted by name.
+            // Subcharts that are not simulations come first, then, for a simulation build,
+            // simulation subcharts, each group sorted by name.
             List<CFlowchartBase> newList = new List<CFlowchartBase>();
 
             //
@@ -584,7 +584,7 @@ namespace LANTALOR.Net.FlowWorks
                     newList.Add(fc);
             }
 
-            foreach (CFlowchartBase fc in GetSortedList(FCKind.Subchart, FCSortOrder.ByName, false))
+            foreach (CFlowchartBase fc in GetSortedList(FCKind.Subchart, FCSortOrder.ByName, bIncludeSim))
             {
                 if (fc.IsSimulationChart())
                     newList.Add(fc);

@@ -436,6 +436,24 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void ChartOrder_ASimulationBuild_NumbersTheSimulationSubchartAfterTheOthers()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Line17");
+                CFlowWorks flowWorks = _project.FlowWorks;
+                CFlowchart simulated = flowWorks.NewChart(FCKind.Subchart, "");
+                CFlowchart plain = flowWorks.NewChart(FCKind.Subchart, "");
+                flowWorks.FCContainer.ChangeSimulationState(simulated, true);
+                _project.Settings.Simulation = true;
+
+                _project.Build();
+
+                Assert.Equal((k.SUBCHART_ORDER_BASE, k.SUBCHART_ORDER_BASE + 1), (plain.Order, simulated.Order));
+            });
+        }
+
+        [Fact]
         public void NewChart_TakesANameNoChartHas_AndLeavesTheOtherChartsFile()
         {
             NoModalWindows(() =>
