@@ -231,10 +231,10 @@ namespace LANTALOR.Net.FlowWorks
                 }
             }
             // If no chart of the kind is used, the maximum becomes the start value minus one: -1
-            // for flowcharts and 9999 for the others.
+            // for flowcharts and 9999 for subcharts. Modules have no maximum to set.
             if (kind == FCKind.Subchart)
                 this.MaxSubchartOrder = i - 1;
-            else
+            else if (kind == FCKind.Standard)
                 this.MaxFlowchartOrder = i - 1;
         }
 

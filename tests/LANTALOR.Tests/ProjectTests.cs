@@ -308,7 +308,11 @@ namespace LANTALOR.Tests
                     _project.UpdateExtendedFunctionEnables(efbs);
 
                     Assert.True(_project.LantalorDS.ExternalFunction.Single().Enabled);
-                    Assert.Contains(_project.FlowWorks.FCContainer.FCList, fc => fc.Kind == FCKind.ExtModule && fc.Name == "Twice");
+                    CFlowchartBase twice = Assert.Single(_project.FlowWorks.FCContainer.FCList, fc => fc.Kind == FCKind.ExtModule && fc.Name == "Twice");
+
+                    // Deleting a module leaves the flowchart orders alone: the first flowchart is still 0.
+                    _project.FlowWorks.DeleteFlowchart(twice.OID);
+                    Assert.Equal(0, _project.FlowWorks.NewChart(FCKind.Standard, "").Order);
                 });
             }
             finally
