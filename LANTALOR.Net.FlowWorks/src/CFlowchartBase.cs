@@ -735,10 +735,9 @@ namespace LANTALOR.Net.FlowWorks
 		}
 
 		/// <summary>
-		/// pName is passed by value, so the adorned name built here is not visible to the caller;
-		/// nLen goes unused.
+		/// Returns in pName the chart's name with its marks, e.g. "chart2 (S)"; nLen goes unused.
 		/// </summary>
-		public void GetAdornedName(string pName, int nLen)
+		public void GetAdornedName(out string pName, int nLen)
 		{
 			string csName = Name;
 			bool   bSim = _simulation;
@@ -1009,13 +1008,13 @@ namespace LANTALOR.Net.FlowWorks
 		}
 
 		/// <summary>
-		/// GetAdornedName leaves pName unchanged, so the caller's text is the one numbered. Order
-		/// is zero-based and shown one-based, with an extra space under 10 to align the columns.
+		/// Returns in pName the adorned name numbered by order. Order is zero-based and shown
+		/// one-based, with an extra space under 10 to align the columns.
 		/// Charts that are not standard come back empty.
 		/// </summary>
-		public void GetFullyAdornedName(string pName, int nLen)
+		public void GetFullyAdornedName(out string pName, int nLen)
 		{
-			GetAdornedName(pName, nLen);
+			GetAdornedName(out pName, nLen);
 			string sToType = "";
 			if (Kind == FCKind.Standard)
 			{

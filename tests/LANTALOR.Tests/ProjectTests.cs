@@ -527,6 +527,12 @@ namespace LANTALOR.Tests
                 // The last position stays within reach.
                 flowWorks.MoveChartDown(third);
                 Assert.Equal((0, 1, 2), (simulated.Order, first.Order, third.Order));
+
+                // Its names as listed: marked as simulation, and numbered by its order.
+                flowWorks.FCContainer.ChangeUnusedState(first, true);
+                first.GetAdornedName(out string adorned, 0);
+                simulated.GetFullyAdornedName(out string numbered, 0);
+                Assert.Equal((first.Name + " (U)", "1.    " + simulated.Name + " (S)"), (adorned, numbered));
             });
         }
 
