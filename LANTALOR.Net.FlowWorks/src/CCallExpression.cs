@@ -766,13 +766,15 @@ namespace LANTALOR.Net.FlowWorks
                 {
                     case DataItemType.CommParam:
                     case DataItemType.IntegerConst:
+                    case DataItemType.BitConst:
+                    case DataItemType.ByteConst:
                     case DataItemType.Enum:
                     case DataItemType.FloatConst:
                         // Constants cannot receive an output value, so a by-value constant only
                         // raises a warning, but the slot counter still advances.
                         if (di.PassBy == ParamPassBy.Value) // Ignore Type and Index params
                         {
-                            string str = string.Format(Resources.FlowWorks_Resources.IDS_EXTMOD_RETTYPE_INVALID, Block.Number, k.DIType2Text[paramMap.ArgumentRef.RootType]);
+                            string str = string.Format(Resources.FlowWorks_Resources.IDS_EXTMOD_RETTYPE_INVALID, Block.Number, k.DIType2Text.TryGetValue(paramMap.ArgumentRef.RootType, out string typeText) ? typeText : paramMap.ArgumentRef.RootType.ToString());
                             BuildInformation.AddMessageFW(CFCCompiler.Context, str, Severity.Warning);
                         }
                         i++;

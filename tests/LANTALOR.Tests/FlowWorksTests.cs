@@ -177,6 +177,53 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void CallOfAnExtendedFunction_WithAFlagConstant_Compiles()
+        {
+            string list = Path.Combine(App.EFBDir, "tndefb.ini");
+            string module = Path.Combine(App.EFBDir, "FwTestEfb.ini");
+            string[] original = File.ReadAllLines(list);
+            try
+            {
+                File.WriteAllLines(list, original.Concat(new[] { "FwTestEfb.ini" }));
+                File.WriteAllLines(module, new[] { "[Module]", "Name = FwTestEfb", "DLL = FwTestEfb.dll", "Description = Test functions",
+                                                   "Version = 1", "ModuleID = 10", "", "[Function1]", "Name = Lamp", "ID = 1", "Timeout = 100",
+                                                   "ReturnType = Null", "Description = Sets a lamp",
+                                                   "Param1 = On, Flag, Value" });
+                NoModalWindows(() =>
+                {
+                    _project = OpenNewProject(_root, "Efb");
+                    List<SelectorListItem> efbs = _project.GetExtendedFunctionList();
+                    efbs.Single().Enabled = true;
+                    _project.UpdateExtendedFunctionEnables(efbs);
+                    // Reopened, the function has its parameters.
+                    string path = _project.ProjInfo.ProjectPath;
+                    _project.Save();
+                    _project.Close();
+                    _project = OpenProject(path);
+                    CFlowchartBase lamp = _project.FlowWorks.FCContainer.FCList.Single(fc => fc.Kind == FCKind.ExtModule);
+
+                    // The call passes the constant 1 by value, as the Call dialog fills it in.
+                    CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
+                    CBlockBase call = AddBlock(sub, BlockType.Call, 1, 1, "Call $" + lamp.OID.HexValue + "(Param($" + lamp.ParamList[0].OID.HexValue + ",1))");
+                    Connect(sub.StartBlock, call);
+                    Connect(call, sub.SecondaryBlock);
+                    sub.Save();
+                    sub.Unload();
+
+                    _project.Build();
+
+                    Assert.True(BuildInformation.ErrorCount == 0, BuildMessages());
+                    Assert.True(File.Exists(Path.Combine(App.ProjInfo.RuntimeDir, sub.Name + ".cpl")), BuildMessages());
+                });
+            }
+            finally
+            {
+                File.WriteAllLines(list, original);
+                File.Delete(module);
+            }
+        }
+
+        [Fact]
         public void CalcBlock_WithKeyPressAndNotBeforeAConstant_KeepsBothAndCompiles()
         {
             NoModalWindows(() =>
