@@ -97,8 +97,10 @@ namespace LANTALOR.Net.FlowWorks
             this.Subchart = this.Block.Flowchart.FCContainer.FindByOID(subchartOID);
 
             // The map list is rebuilt from the chart's parameters before any arguments are filled
-            // in, so parameters that are absent from the text stay unmapped.
-            ResetParamMapList(Subchart);
+            // in, so parameters that are absent from the text stay unmapped. A chart no longer in
+            // the container leaves the list empty, and the call then counts as not set.
+            if (Subchart != null)
+                ResetParamMapList(Subchart);
 
             ++cOffset;
 

@@ -160,13 +160,20 @@ namespace LANTALOR.Tests
             NoModalWindows(() =>
             {
                 _project = OpenNewProject(_root, "Stub");
+                CFlowchart worker = NewChartThroughFlowView(_project, FCKind.Subchart);
+                Connect(worker.StartBlock, worker.SecondaryBlock);
+                worker.Save();
                 CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
                 // A call block placed but not yet given a chart to call.
                 CBlockBase call = AddBlock(sub, BlockType.Call, 1, 1);
+                // And one whose chart is deleted afterwards: its text still names that chart.
+                CBlockBase callGone = AddBlock(sub, BlockType.Call, 2, 1, "Call $" + worker.OID.HexValue + "()");
                 Connect(sub.StartBlock, call);
-                Connect(call, sub.SecondaryBlock);
+                Connect(call, callGone);
+                Connect(callGone, sub.SecondaryBlock);
                 sub.Save();
                 sub.Unload();
+                _project.FlowWorks.DeleteFlowchart(worker.OID);
 
                 _project.Build();
 
