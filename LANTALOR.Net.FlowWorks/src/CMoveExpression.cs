@@ -1223,9 +1223,8 @@ namespace LANTALOR.Net.FlowWorks
                         tokenStack.Add(loadTok);
                         FromStartOperand.TokenizeItemRef(tokenStack, LoadHint.None);
 
-                        // The conversion token is only added when the destination range runs one
-                        // item downward (range -1).
-                        if (convTok != Token.NOOP && GetRangeOfDestinationItems() == -1)
+                        // The value is converted once, before it is stored to every destination.
+                        if (convTok != Token.NOOP)
                             tokenStack.Add(convTok);
 
                         tokenStack.Add(saveTok);
