@@ -202,10 +202,11 @@ namespace LANTALOR.Net.FlowWorks {
         }
       }
 
-      // For n operands there must be exactly n-1 operators. On failure the nodes already parsed
-      // are kept.
+      // For n operands there must be exactly n-1 operators. On failure every node is cleared and
+      // false is returned.
       if (operandCount != operatorCount + 1) {
         App.DebugAssert(false, "Too many Operands.");
+        Empty();
         return false;
       }
 

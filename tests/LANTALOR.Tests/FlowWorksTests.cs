@@ -301,7 +301,7 @@ namespace LANTALOR.Tests
         [Fact]
         public void DecisionBlock_WithAnOperatorBeforeItsFirstOperand_IsRefused()
         {
-            NoModalWindows(() =>
+            List<string> shown = RunClosingModalWindows(() =>
             {
                 _project = OpenNewProject(_root, "Refused");
                 CDataItem running = NewDataItem(_project.DataWorks, DataItemType.Flag, "Running");
@@ -314,7 +314,15 @@ namespace LANTALOR.Tests
                     Assert.False(decision.ParseExpressionString());
                     Assert.True(decision.Expression.IsEmpty());
                 }
+
+                // Two operands with no operator between them: refused, with no node left to be
+                // shown, built or saved.
+                decision.ExpressionString = "= $" + running.OID.HexValue + " $" + running.OID.HexValue;
+                Assert.False(decision.ParseExpressionString());
+                Assert.True(decision.Expression.IsEmpty());
             });
+            // The parse asserts on the operator count before it refuses the text.
+            Assert.All(shown, text => Assert.Contains("Too many Operands", text));
         }
 
         [Fact]
