@@ -202,9 +202,10 @@ namespace LANTALOR.Net.FlowWorks {
         }
       }
 
-      // For n operands there must be exactly n-1 operators. On failure every node is cleared and
+      // For n operands there must be exactly n-1 operators, and the last operand must carry none
+      // ("= $A $B and" has the count but not the order). On failure every node is cleared and
       // false is returned.
-      if (operandCount != operatorCount + 1) {
+      if (operandCount != operatorCount + 1 || BooleanNodes[BooleanNodes.Count - 1].Operator != OperatorType.OpNone) {
         App.DebugAssert(false, "Too many Operands.");
         Empty();
         return false;
@@ -467,8 +468,8 @@ namespace LANTALOR.Net.FlowWorks {
           if (!andStarted)
             list.Add(BooleanNodes[i]);
 
-          // Reads the node after an AND. If the last node carries AND this index goes past the end
-          // and throws.
+          // Reads the node after an AND. The parse refuses a last node that carries an operator,
+          // so that node exists.
           list.Add(BooleanNodes[i + 1]);
           andStarted = true;
         } else if (andStarted) {

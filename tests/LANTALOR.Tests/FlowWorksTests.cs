@@ -315,11 +315,15 @@ namespace LANTALOR.Tests
                     Assert.True(decision.Expression.IsEmpty());
                 }
 
-                // Two operands with no operator between them: refused, with no node left to be
-                // shown, built or saved.
-                decision.ExpressionString = "= $" + running.OID.HexValue + " $" + running.OID.HexValue;
-                Assert.False(decision.ParseExpressionString());
-                Assert.True(decision.Expression.IsEmpty());
+                // Two operands with no operator between them, also with the operator moved to the
+                // end: refused, with no node left to be shown, built or saved.
+                string operands = "= $" + running.OID.HexValue + " not $" + running.OID.HexValue;
+                foreach (string text in new[] { operands, operands + " and" })
+                {
+                    decision.ExpressionString = text;
+                    Assert.False(decision.ParseExpressionString());
+                    Assert.True(decision.Expression.IsEmpty());
+                }
             });
             // The parse asserts on the operator count before it refuses the text.
             Assert.All(shown, text => Assert.Contains("Too many Operands", text));
