@@ -609,8 +609,8 @@ namespace LANTALOR.Net.FlowWorks
         public override bool Validate(ValidateMode mode)
         {
             // The error queue is cleared first, so it holds only the errors from this run of
-            // validation.
-            Block.ErrorQueue.Clear();
+            // validation. An expression with no block has no queue.
+            Block?.ErrorQueue.Clear();
 
             // Check the locals and parameters in the expression to see if they're those specified for this block.
             if (!ValidateLocalsAndParams(mode, ControlNodes, false))

@@ -357,6 +357,11 @@ namespace LANTALOR.Tests
                 Assert.False(accepts("TurnOn,$" + button.OID.HexValue));
                 // An array without an index.
                 Assert.False(accepts("TurnOn,$" + lamps.OID.HexValue));
+
+                // An expression that belongs to no block parses and validates a valid text too.
+                var loose = new CControlExpression();
+                Assert.True(loose.ParseIntoExpression("ActionList(Action(TurnOn,$" + lamp.OID.HexValue + "))"));
+                Assert.True(loose.Validate(ValidateMode.Verify));
             });
             // The refused text also fails the parse's own check of it.
             Assert.All(shown, text => Assert.Contains("CControlExpression", text));
