@@ -660,12 +660,11 @@ namespace LANTALOR.Net.FlowWorks
                 {
                     if (pCtrlNode.DIRef.RootType == DataItemType.Output)
                     {
-                        // A pulse on a timer whose initial value is 0 returns true straight away
-                        // with only a warning. Any nodes after this one are then left unchecked.
+                        // A pulse whose time (the initial value) is 0 only warns; this node and
+                        // the ones after it are still checked.
                         if (pCtrlNode.DIRef.DataItem.InitialDataValue.lNumberTimerValue == 0)
                         {
                             AddValidationError(mode, FlowWorks_Resources.WARNING_CONTROL_ZERO_PULSETIME, Severity.Warning);
-                            return true;
                         }
                     }
                 }

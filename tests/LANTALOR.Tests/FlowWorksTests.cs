@@ -338,6 +338,7 @@ namespace LANTALOR.Tests
                 CDataItem lamp = NewDataItem(_project.DataWorks, DataItemType.Flag, "Lamp");
                 CDataItem button = NewDataItem(_project.DataWorks, DataItemType.Input, "Button");
                 CDataItem lamps = NewArrayDataItem(_project.DataWorks, DataItemType.Flag, "Lamps", 4);
+                CDataItem valve = NewDataItem(_project.DataWorks, DataItemType.Output, "Valve");
                 CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
                 CDataItem delay = _project.DataWorks.CreateNewParam(DataItemType.Timer, sub.OID, 0);
                 sub.UpdateParams(new List<CDataItem> { delay });
@@ -357,6 +358,13 @@ namespace LANTALOR.Tests
                 Assert.False(accepts("TurnOn,$" + button.OID.HexValue));
                 // An array without an index.
                 Assert.False(accepts("TurnOn,$" + lamps.OID.HexValue));
+                // A pulse on an output whose pulse time is 0 only warns; the pulsed output used
+                // again, or a timer started twice after it, is still refused.
+                string pulse = "Pulse,$" + valve.OID.HexValue + "),Action(";
+                Assert.Equal(0, valve.InitialDataValue.lNumberTimerValue);
+                Assert.True(accepts(pulse + "Start,$" + delay.OID.HexValue));
+                Assert.False(accepts(pulse + "TurnOn,$" + valve.OID.HexValue));
+                Assert.False(accepts(pulse + "Start,$" + delay.OID.HexValue + "),Action(Start,$" + delay.OID.HexValue));
 
                 // An expression that belongs to no block parses and validates a valid text too.
                 var loose = new CControlExpression();
