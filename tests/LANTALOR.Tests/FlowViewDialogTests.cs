@@ -127,6 +127,28 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void DataItemEntry_TakingANumberOrAnItem_TakesATypedTagnameOrNumber()
+        {
+            List<string> messages = RunUI(() =>
+            {
+                NewChart();
+                CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
+                using (var form = new Form())
+                {
+                    var entry = new DataItemEntry();
+                    form.Controls.Add(entry);
+                    form.Show();
+                    entry.Setup(DataItemType.Number, DataEntryType.IntegerConst | DataEntryType.TagOrDI | DataEntryType.Browse, 0);
+                    TypeName(entry, "Count");
+                    Assert.Same(count, entry.DataItemRef?.DataItem);
+                    TypeName(entry, "12");
+                    Assert.Equal("12", entry.ConstItemRef?.GetDisplayText());
+                }
+            });
+            Assert.Empty(messages);
+        }
+
+        [Fact]
         public void CompareDialog_AnArrayIndexedByADataItem_IsReadBackFromItsText()
         {
             List<string> messages = RunUI(() =>

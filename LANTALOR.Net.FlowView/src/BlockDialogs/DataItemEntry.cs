@@ -815,13 +815,16 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             if (textEntry == "")
                 return false;
 
-            // Any constant flag sends the text to the constant parser. The tagname lookup below
-            // runs only when none of those bits is set.
+            // Any constant flag sends the text to the constant parser first. The tagname lookup
+            // below runs when none of those bits is set, or when no constant was taken and a data
+            // item is allowed.
             var constEntry = (_entryType & (DataEntryType.IntegerConst | DataEntryType.Hex |
                 DataEntryType.FloatConst | DataEntryType.StringConst)) != 0;
 
-            if (constEntry)
-                return ProcessConstEntry(textEntry);
+            if (constEntry && ProcessConstEntry(textEntry))
+                return true;
+            if (constEntry && !_entryType.HasFlag(DataEntryType.TagOrDI))
+                return false;
 
             // For "Tank[2].Done" the parts are tagname "Tank", indexText "[2]" and fieldText
             // "Done".
@@ -932,8 +935,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                 }
             }
             // Reached when no constant parsed but a data item was allowed. ItemRef is left as it
-            // was, and the caller still raises ItemChanged_Event.
-            return true;
+            // was, and ProcessTextEntry goes on to the tagname lookup.
+            return false;
         }
 
         private void ArrayIndexMenu_Click(object sender, EventArgs e)
