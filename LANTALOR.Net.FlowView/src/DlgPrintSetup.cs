@@ -462,6 +462,9 @@ namespace LANTALOR.Net.FlowView {
 		}
 
 		private void rbZoom_Click(object sender, EventArgs e) {
+			// Clicking Zoom while it is already checked changes nothing.
+			if(_mode == Mode.Zoom || _mode == Mode.ZoomR)
+				return;
 			rbFit.Checked = false;
 
 			//clear columns and rows
@@ -498,6 +501,10 @@ namespace LANTALOR.Net.FlowView {
 		}
 
 		private void rbFit_Click(object sender, EventArgs e) {
+			// Clicking Fit To while it is already checked changes nothing; the combo is cleared
+			// then, and _maskedZoom keeps the zoom.
+			if(_mode != Mode.Zoom && _mode != Mode.ZoomR)
+				return;
 			_maskedZoom = cboZoom.SelectedItem.ToString();
 
 			switch(_mode) {

@@ -435,6 +435,57 @@ namespace LANTALOR.Tests
             File.Delete(pdf);
         }
 
+        /// <summary>Needs a printer (stubs/printer/start.sh). The print setup's Fit To or Zoom clicked while already checked.</summary>
+        [Fact]
+        public void PrintSetup_FitToOrZoomClickedWhileChecked_KeepsTheModeAndTheZoom()
+        {
+            Preferences user = App.Preferences[PrefType.User];
+            user.Prefix = "LantaLor.Print";
+            string savedMode = user.Item("Mode"), savedZoom = user.Item("Zoom");
+            var seen = new List<string>();
+            List<string> messages;
+            try
+            {
+                messages = RunUI(() =>
+                {
+                    FrmFlowChartEditor fce = NewChart();
+                    // Opened as last left: in fit mode (the zoom combo cleared), then in zoom mode.
+                    foreach (var (mode, clicked) in new[] { ("RandC", "rbFit"), ("Zoom", "rbZoom") })
+                    {
+                        user.Prefix = "LantaLor.Print";
+                        user.UpdateDataElement("Mode", mode);
+                        user.UpdateDataElement("Zoom", "75%");
+                        // Opened as File > Print does, but not modally.
+                        using (var dialog = new DlgPrintSetup())
+                        {
+                            dialog.Setup(_flowView, fce);
+                            dialog.Show();
+                            Application.DoEvents();
+                            try
+                            {
+                                // A click checks the button before its Click handler runs.
+                                Field<RadioButton>(dialog, clicked).PerformClick();
+                                seen.Add(Field<object>(dialog, "_mode") + " " + Field<string>(dialog, "_maskedZoom") + " " + Field<ComboBox>(dialog, "cboZoom").SelectedItem);
+                                // Switching over and back keeps the zoom.
+                                Field<RadioButton>(dialog, "rbFit").PerformClick();
+                                Field<RadioButton>(dialog, "rbZoom").PerformClick();
+                                seen.Add(Field<object>(dialog, "_mode") + " " + Field<ComboBox>(dialog, "cboZoom").SelectedItem);
+                            }
+                            catch (Exception e) { seen.Add(e.GetType().Name); }
+                        }
+                    }
+                });
+            }
+            finally
+            {
+                user.Prefix = "LantaLor.Print";
+                user.UpdateDataElement("Mode", savedMode);
+                user.UpdateDataElement("Zoom", savedZoom);
+            }
+            Assert.Equal(new[] { "RandC 75% ", "Zoom 75%", "Zoom  75%", "Zoom 75%" }, seen);
+            Assert.Empty(messages);
+        }
+
         #endregion
 
         #region FlowView as the IDE drives it
