@@ -340,7 +340,8 @@ namespace LANTALOR.Net.FlowView
             return Anchor==((SegmentPoint)obj).Anchor && Address==((SegmentPoint)obj).Address;
         }
         public override int GetHashCode() {
-            return base.GetHashCode();
+            // From what Equals compares, so equal points are found as the same key.
+            return Anchor.GetHashCode() ^ Address.GetHashCode();
         }
         public static bool operator==(SegmentPoint C1, SegmentPoint C2){
             // Two null references compare equal. Otherwise the call goes to Equals on the left
@@ -434,7 +435,7 @@ namespace LANTALOR.Net.FlowView
                 && ((Segment)obj).ConnectorID == ConnectorID;
         }
         public override int GetHashCode() {
-            return base.GetHashCode();
+            return Start.GetHashCode() ^ End.GetHashCode() ^ ConnectorID;
         }
         public static bool operator==(Segment S1, Segment S2){
             return ((object)S1 == null && (object)S2 == null) ? true : ((object)S1 == null) ? false : S1.Equals(S2);

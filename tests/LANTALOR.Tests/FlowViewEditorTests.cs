@@ -60,6 +60,11 @@ namespace LANTALOR.Tests
                 Assert.Equal(Anchor.BlockTop, connector.LastSegmentPoint.Anchor);
                 // Every segment is one step long and joins the next.
                 Assert.True(connector.Validate());
+                // Copies of its points and segments are found as the same keys.
+                var points = new System.Collections.Hashtable { { connector.FirstSegmentPoint, "first" } };
+                Assert.True(points.ContainsKey(new SegmentPoint(connector.FirstSegmentPoint)));
+                var segments = new HashSet<Segment>(connector);
+                Assert.All(connector, segment => Assert.True(segments.Contains(segment.DeepCopy())));
             });
             Assert.Empty(messages);
         }
