@@ -186,7 +186,9 @@ namespace LANTALOR.Net.FlowWorks {
           BooleanNodes[BooleanNodes.Count - 1].Operator = OperatorType.OpOr;
         } else if (expressionTokens[i][0] == '$') {           // Otherwise, it must be a di
           var diRef = new CDataItemRef(expressionTokens[i], FieldEncoding, Block.OID);
-          if (diRef.IsEmpty) {
+          // An operand must follow an operator ("= $A $B and" and "= $A and or $B $C" are refused),
+          // so with the count below only the last operand carries none.
+          if (diRef.IsEmpty || (BooleanNodes.Count > 0 && BooleanNodes[BooleanNodes.Count - 1].Operator == OperatorType.OpNone)) {
             Empty();
             return false;
           }
@@ -202,10 +204,9 @@ namespace LANTALOR.Net.FlowWorks {
         }
       }
 
-      // For n operands there must be exactly n-1 operators, and the last operand must carry none
-      // ("= $A $B and" has the count but not the order). On failure every node is cleared and
+      // For n operands there must be exactly n-1 operators. On failure every node is cleared and
       // false is returned.
-      if (operandCount != operatorCount + 1 || BooleanNodes[BooleanNodes.Count - 1].Operator != OperatorType.OpNone) {
+      if (operandCount != operatorCount + 1) {
         App.DebugAssert(false, "Too many Operands.");
         Empty();
         return false;

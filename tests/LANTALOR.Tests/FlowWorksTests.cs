@@ -316,16 +316,18 @@ namespace LANTALOR.Tests
                 }
 
                 // Two operands with no operator between them, also with the operator moved to the
-                // end: refused, with no node left to be shown, built or saved.
+                // end or doubled before them, and one operand with an operator after it: refused,
+                // with no node left to be shown, built or saved.
                 string operands = "= $" + running.OID.HexValue + " not $" + running.OID.HexValue;
-                foreach (string text in new[] { operands, operands + " and" })
+                foreach (string text in new[] { operands, operands + " and", operands.Replace(" not", " and or $" + running.OID.HexValue),
+                    "= $" + running.OID.HexValue + " and" })
                 {
                     decision.ExpressionString = text;
                     Assert.False(decision.ParseExpressionString());
                     Assert.True(decision.Expression.IsEmpty());
                 }
             });
-            // The parse asserts on the operator count before it refuses the text.
+            // Where the operator count is wrong the parse asserts before it refuses the text.
             Assert.All(shown, text => Assert.Contains("Too many Operands", text));
         }
 
