@@ -2495,7 +2495,7 @@ namespace LANTALOR.Net.DataAccessLayer
         oid                          = newOID;
         // If a member follows a local or parameter reference that was not found, oid is null here,
         // and SetInfo3 throws.
-        if (csExpression[index] == '.')
+        if (index < csExpression.Length && csExpression[index] == '.')
         {
           index                      += 1;
           // Only a single-digit member index is read, so .12 would leave the 2 in the expression.

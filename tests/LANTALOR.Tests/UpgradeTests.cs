@@ -173,6 +173,26 @@ namespace LANTALOR.Tests
             Assert.Equal("Call $" + new COID(0x10000B01u).HexValue + "(Param(" + newLocal.GetStringForExpression() + "))", upgraded);
         }
 
+        /// <summary>
+        /// Locals in expressions become the chart's upgraded locals, also one that ends the expression.
+        /// </summary>
+        [Fact]
+        public void ExpressionLocals_AreTheChartsLocals()
+        {
+            SetField("_arrayOIDMap", new Dictionary<COID, COID>());
+            // Local 1 (a number) and local 2 (a timer) of chart 3 as the upgrader copied them.
+            var number = new COID(ObjectType.DataItem, (byte)DataItemType.Local, (byte)DataItemType.Number, 0, 3, 1);
+            var timer = new COID(ObjectType.DataItem, (byte)DataItemType.Local, (byte)DataItemType.Timer, 0, 3, 2);
+            foreach (COID local in new[] { number, timer })
+            {
+                LantalorDataSet.DV_DataItemRow row = _ds.DV_DataItem.NewDV_DataItemRow();
+                row.OID = local.HexValue;
+                _ds.DV_DataItem.Rows.Add(row);
+            }
+
+            Assert.Equal("$" + number.HexValue, Call("UpgradeExpression", "$31800001", new COID(OldChartOID)));
+        }
+
         [Fact]
         public void MsdasqlConnectString_BecomesAnOdbcOne_OthersStayAsTheyAre()
         {
