@@ -2040,8 +2040,7 @@ namespace LANTALOR.Net.DataAccessLayer
             if (csExpression[i] == '~')
             {
               int j                   = csExpression.IndexOf("~|", i);
-              // The second argument of Substring is a length, but j + 2 is an absolute position.
-              sb.Append(csExpression.Substring(i - 1, j + 2));
+              sb.Append(csExpression.Substring(i - 1, j + 3 - i));
               i                       = j + 2;
               continue;
             }
@@ -2069,12 +2068,11 @@ namespace LANTALOR.Net.DataAccessLayer
 
                 App.DebugAssert(dataOID != null, "");
 
-                // The AxisReset or AxisEnableFlags field selection is overwritten by the dataOID
-                // assignment on the next line.
+                // A timer local selects the AxisReset or AxisEnableFlags field.
                 if (oldOID.RootType == DataItemType.Timer)
                 {
                   var axisFieldOID = boolean ? FieldType.AxisReset : FieldType.AxisEnableFlags;
-                  oldOID          = oldOID.SetField(axisFieldOID);
+                  dataOID         = dataOID.SetField(axisFieldOID);
                 }
                 oldOID            = dataOID;
                 break;

@@ -174,7 +174,8 @@ namespace LANTALOR.Tests
         }
 
         /// <summary>
-        /// Locals in expressions become the chart's upgraded locals, also one that ends the expression.
+        /// Locals in calculation and control expressions become the chart's upgraded locals: one
+        /// that ends the expression, one after a $~..~| text, and a timer one with its field.
         /// </summary>
         [Fact]
         public void ExpressionLocals_AreTheChartsLocals()
@@ -191,6 +192,8 @@ namespace LANTALOR.Tests
             }
 
             Assert.Equal("$" + number.HexValue, Call("UpgradeExpression", "$31800001", new COID(OldChartOID)));
+            Assert.Equal("Set($~ab~|,$" + number.HexValue + "),Start($" + timer.SetField(FieldType.AxisEnableFlags).HexValue + ")",
+                Call("UpgradeControlExpression", "Set($~ab~|,$31800001),Start($31800002)", new COID(OldChartOID)));
         }
 
         [Fact]
