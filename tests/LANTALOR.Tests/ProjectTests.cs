@@ -210,7 +210,9 @@ namespace LANTALOR.Tests
                 string[] lines = File.ReadAllLines(iov);
                 Assert.All(lines, l => Assert.StartsWith("0,", l));
                 string speed = lines.Single(l => l.Contains(",Speed,")), spare = lines.Single(l => l.Contains(",Spare,"));
-                File.WriteAllLines(iov, new[] { "2" + speed.Substring(1, speed.LastIndexOf(',')) + "D200", "3" + spare.Substring(1), New(DataItemType.Output, "Valve", "Y0.1") });
+                // A Modified line for an item not in the project is dropped.
+                File.WriteAllLines(iov, new[] { "2" + speed.Substring(1, speed.LastIndexOf(',')) + "D200", "3" + spare.Substring(1), New(DataItemType.Output, "Valve", "Y0.1"),
+                    $"2,{new COID(DataItemType.Number, 9).GetOldOIDValue():x8},00000000,   9,Ghost,D900" });
                 _project.Build();
                 _project.Save();
                 _project.Close();
