@@ -678,11 +678,10 @@ namespace LANTALOR.Net.Utilities
                 }
                 else if (csInput[index] == 'e' || csInput[index] == 'E')
                 {
-                    // The character after an exponent marker is always consumed, so the sign in
-                    // "1e-5" stays in the number. A trailing "e" can push index past the end,
-                    // which makes the caller's Substring throw.
+                    // A sign after an exponent marker is consumed with it, so the sign in "1e-5"
+                    // stays in the number. A trailing "e" ends the field.
                     ++index;
-                    ++index;
+                    if (index < csInput.Length && (csInput[index] == '+' || csInput[index] == '-')) ++index;
                 }
                 else
                 {

@@ -50,6 +50,13 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void ExpressionFields_KeepABinaryMinus_AndEndANumberAtATrailingE()
+        {
+            Assert.Equal(new[] { "x", "=", "1e" }, App.SplitExpressionString("x = 1e"));
+            Assert.Equal(new[] { "1e-5", "*", "2" }, App.SplitExpressionString("1e-5*2"));
+        }
+
+        [Fact]
         public void OldOIDIndex_IsTheIndexTheConversionReads()
         {
             const int oldNumber = 0x3070012A;   // 8.x data item: type 3, Number, index 0x12A
