@@ -798,15 +798,17 @@ namespace LANTALOR.Net.Utilities
         public static void CoalesceUnaryOperatorWithConstant(List<string> fields)
         {
             // The loop walks from the end. index++ offsets the loop's index-- after a merge, so
-            // the loop checks the same position again. For example, ["a","-","5"] becomes
-            // ["a","-5"].
+            // the loop checks the same position again. For example, ["(","-","5"] becomes
+            // ["(","-5"], while the binary minus in ["a","-","5"] stays a field of its own.
             for (int index = fields.Count - 1; index >= 0; index--)
             {
                 if (index > 0)
                 {
-                    // string.Contains also matches an empty field and the field "+-", not just "+"
-                    // or "-".
-                    if ("+-".Contains(fields[index - 1]))
+                    // The sign is unary when it starts the list or follows an operator (any field
+                    // that is not a name, number, $ reference, quoted constant or closing
+                    // parenthesis), and it is merged only into a number.
+                    if ((fields[index - 1] == "+" || fields[index - 1] == "-") && char.IsDigit(fields[index][0])
+                        && (index == 1 || !char.IsLetterOrDigit(fields[index - 2][0]) && "$')|".IndexOf(fields[index - 2][0]) < 0))
                     {
                         fields[index - 1] = fields[index - 1] + fields[index];
                         fields.RemoveAt(index);

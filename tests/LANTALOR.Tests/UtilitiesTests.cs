@@ -52,6 +52,9 @@ namespace LANTALOR.Tests
         [Fact]
         public void ExpressionFields_KeepABinaryMinus_AndEndANumberAtATrailingE()
         {
+            List<string> fields = App.SplitExpressionString("a - 5 , ( -5 , $1F - 2 , - b");
+            App.CoalesceUnaryOperatorWithConstant(fields);
+            Assert.Equal(new[] { "a", "-", "5", ",", "(", "-5", ",", "$1F", "-", "2", ",", "-", "b" }, fields);
             Assert.Equal(new[] { "x", "=", "1e" }, App.SplitExpressionString("x = 1e"));
             Assert.Equal(new[] { "1e-5", "*", "2" }, App.SplitExpressionString("1e-5*2"));
         }
