@@ -831,9 +831,8 @@ namespace LANTALOR.Net.Utilities
             switch (diType)
             {
                 case DataItemType.Flag:
-                    // A flag is accepted only when exactly one character is already present. An
-                    // empty text box never accepts a digit here.
-                    isValid = (text.Length == 1 && "01".IndexOf(newChar) >= 0);
+                    // A flag takes one digit, 0 or 1, typed into an empty text box.
+                    isValid = (text.Length == 0 && "01".IndexOf(newChar) >= 0);
                     break;
 
                 case DataItemType.Byte:

@@ -50,6 +50,13 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void IsValidCharacter_TakesEachTypesValuesWhileTyping()
+        {
+            Assert.True(App.IsValidCharacter('1', "", DataItemType.Flag));
+            Assert.False(App.IsValidCharacter('1', "1", DataItemType.Flag));
+        }
+
+        [Fact]
         public void ExpressionFields_KeepABinaryMinus_AndEndANumberAtATrailingE()
         {
             List<string> fields = App.SplitExpressionString("a - 5 , ( -5 , $1F - 2 , - b");
