@@ -861,10 +861,12 @@ namespace LANTALOR.Net.Utilities
                 case DataItemType.Number:
                 case DataItemType.IntegerConst:
                     int testInt;
-                    // The value is parsed as int for every type in this case, so Timer and Counter
-                    // are checked against the int range, not their own types. "-" alone fails to
-                    // parse, so a leading sign is rejected here.
-                    isValid = IsValidDecimalChar(newChar) && int.TryParse((text + newChar).ToString(), out testInt);
+                    // Each type is checked against its own range, as IsValidConstChar does: Timer as
+                    // uint, Counter as short, Number and IntegerConst as int. A lone "-" starts a
+                    // negative value of the signed types.
+                    isValid = IsValidDecimalChar(newChar) && (diType == DataItemType.Timer ? uint.TryParse(text + newChar, out _)
+                              : text + newChar == "-" || (diType == DataItemType.Counter ? short.TryParse(text + newChar, out _)
+                                                                                      : int.TryParse((text + newChar).ToString(), out testInt)));
                     break;
 
                 case DataItemType.Float:

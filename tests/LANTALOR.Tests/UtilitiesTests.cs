@@ -54,6 +54,12 @@ namespace LANTALOR.Tests
         {
             Assert.True(App.IsValidCharacter('1', "", DataItemType.Flag));
             Assert.False(App.IsValidCharacter('1', "1", DataItemType.Flag));
+            Assert.True(App.IsValidCharacter('-', "", DataItemType.Counter));
+            Assert.True(App.IsValidCharacter('-', "", DataItemType.Number));
+            Assert.False(App.IsValidCharacter('-', "", DataItemType.Timer));
+            Assert.True(App.IsValidCharacter('7', "-3276", DataItemType.Counter));
+            Assert.False(App.IsValidCharacter('8', "3276", DataItemType.Counter));
+            Assert.True(App.IsValidCharacter('0', "300000000", DataItemType.Timer));
         }
 
         [Fact]
