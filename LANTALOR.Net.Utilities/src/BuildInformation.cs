@@ -193,13 +193,15 @@ namespace LANTALOR.Net.Utilities
             table.AcceptChanges();
 
             // Counting runs only after every row is in, so a bad row above aborts before any
-            // totals change. The ToolErrorCount and ToolWarningCount arrays are not touched here,
-            // so the GetCompilerErrorCount overloads stay at 0 after a Load.
+            // totals change, and a fault counts as an error, as in UpdateCounts. The
+            // ToolErrorCount and ToolWarningCount arrays are not touched here, so the
+            // GetCompilerErrorCount overloads stay at 0 after a Load.
             foreach( BuildMessage msg in Messages)
             {
                 switch( msg.Severity)
                 {
                     case Severity.Error:
+                    case Severity.Fault:
                         ++ErrorCount;
                         ++ErrorsByTool[msg.Tool];
                         break;
@@ -207,21 +209,23 @@ namespace LANTALOR.Net.Utilities
                         ++WarningCount;
                         ++WarningsByTool[msg.Tool];
                         break;
-                    case Severity.ToolInfo:
-                        // Item counts here are keyed on the message's tool. UpdateCounts keys them
-                        // on the document object type instead.
-                        if ( msg.Tool == ToolType.FlowView)
+                    case Severity.DocInfo:
+                        // Item counts are keyed on the document object type, as UpdateCounts
+                        // keys them: flowcharts from DocInfo, screens and data sets from ToolInfo.
+                        if ( msg.DocOID.ObjType == ObjectType.Flowchart)
                         {
                             if ( msg.DocOID.ChartKind == FCKind.Standard)
                                 ++FlowchartCount;
-                            else
+                            else if ( msg.DocOID.ChartKind == FCKind.Subchart)
                                 ++SubchartCount;
                         }
-                        else if ( msg.Tool == ToolType.ScreenWorksG)
+                        break;
+                    case Severity.ToolInfo:
+                        if ( msg.DocOID.ObjType == ObjectType.Screen)
                         {
                             ++ScreenCount;
                         }
-                        else if ( msg.Tool == ToolType.DataLog)
+                        else if ( msg.DocOID.ObjType == ObjectType.DataLogSet)
                         {
                             ++DataSetCount;
                         }

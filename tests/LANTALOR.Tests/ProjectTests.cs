@@ -62,11 +62,17 @@ namespace LANTALOR.Tests
                 CFlowchart chart = NewSubchart();
                 CDataItem count = NewDataItem(_project.DataWorks, DataItemType.Number, "Count");
                 CDataLogSet logSet = NewLogSet(count);
+                BuildInformation.Clear();
+                BuildInformation.AddMessageFW(new CompilerContext(chart.OID, 0), "Fault", Severity.Fault);
+                BuildInformation.AddMessageFW(new CompilerContext(chart.OID, 0), "Chart", Severity.DocInfo);
                 _project.Save();
                 _project.Close();
 
-                // Reopened, the project has the chart and the data-log set with its items.
+                // Reopened, the project has the chart and the data-log set with its items, and its
+                // build messages are counted as when they were added.
                 _project = OpenProject(path);
+                Assert.Equal(1, BuildInformation.ErrorCount);
+                Assert.Equal(1, BuildInformation.SubchartCount);
                 Assert.Equal(chart.Name, _project.FlowWorks.FindFlowchart(chart.OID).Name);
                 CDataLogSet loaded = Assert.Single(_project.DataLogManager.LogSetList);
                 Assert.Equal(logSet.Description, loaded.Description);
