@@ -497,7 +497,7 @@ namespace LANTALOR.Net.FlowWorks
             }
 
             List<string> uOLIcode = App.SplitExpressionString(csExpression);
-            App.DebugAssert(uOLIcode.Count > 3 || uOLIcode[0] == "ActionList" || uOLIcode[1] == "(" || uOLIcode[uOLIcode.Count - 1] == ")", "Malformed Control expression");
+            App.DebugAssert(uOLIcode.Count >= 3 && uOLIcode[0] == "ActionList" && uOLIcode[1] == "(" && uOLIcode[uOLIcode.Count - 1] == ")", "Malformed Control expression");
             // The text must be at least ActionList ( ... ) with the final token a ')'. For
             // example, "ActionList()" splits into 3 tokens and parses to an empty list.
             if (uOLIcode.Count < 3 || uOLIcode[0] != "ActionList" || uOLIcode[1] != "(" || uOLIcode[uOLIcode.Count - 1] != ")")
