@@ -562,8 +562,13 @@ namespace LANTALOR.Net.FlowWorks
                 CDataItemRef node = new CDataItemRef(fieldRef, FieldEncoding, Block?.OID) { FieldType = FieldType.None };
                 ControlNodes.Add(new ControlNode(action, node));
 
-                // Each Action(...) group must be followed by ',' or ')'. Anything else throws
-                // instead of returning false, so a caller has to handle both ways of failing.
+                // Each Action(...) group must be followed by ',' or ')'. A text that ends after
+                // the group, without the closing ')' of ActionList, is refused. Anything else
+                // throws instead of returning false, so a caller has to handle both ways of failing.
+                if (index == uOLIcode.Count)
+                {
+                    return false;
+                }
                 string next = uOLIcode[index++]; // should be , or )
                 if (next != "," && next != ")") throw new LantalorParseException(FormatError("Malformed expression string."));
             }
