@@ -788,6 +788,7 @@ namespace LANTALOR.Net.FlowWorks
 
                     case ControlAction.Reset:
                         tokenStack.Add(Token.SetDWORD);
+                        controlNode.DIRef.FieldType = FieldType.TimerAccum;
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
                         tokenStack.AddUInt32(0);
                         tokenStack.Add(Token.CLRBIT);
@@ -795,8 +796,8 @@ namespace LANTALOR.Net.FlowWorks
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
                         tokenStack.Add(Token.CLRBIT);
                         // This leaves the reference's FieldType as rest-value once tokenizing
-                        // ends. Reset was parsed with FIELD_TYPE_VALUE, so any code that reads
-                        // FieldType after Tokenize sees the changed value.
+                        // ends, so any code that reads FieldType after Tokenize sees the changed
+                        // value. The clear sets the value field again, so each run clears it.
                         controlNode.DIRef.FieldType = FieldType.TimerDone;
                         controlNode.DIRef.TokenizeItemRef(tokenStack);
                         break;
