@@ -1036,11 +1036,13 @@ namespace LANTALOR.Net.FlowWorks
                 case DataItemType.Local:
                 case DataItemType.RTID:
                 case DataItemType.IntegerConst:
+                case DataItemType.BitConst:
+                case DataItemType.ByteConst:
                 case DataItemType.Enum:
                 case DataItemType.FloatConst:
                 case DataItemType.StringConst:
                     // NOT a valid param to be passed via TYPANDINDEX()
-                    string strDIType = k.DIType2Text[paramMap.GetMappedType()];
+                    string strDIType = k.DIType2Text.TryGetValue(mold, out string typeText) ? typeText : mold.ToString();
                     string str = string.Format(Resources.FlowWorks_Resources.IDS_CANT_ENCODE_IT, Block.Number.ToString(), strDIType);
                     BuildInformation.AddMessageFW(CFCCompiler.Context, str, Severity.Warning);
                     break;
