@@ -195,7 +195,7 @@ namespace LANTALOR.Tests
                 File.WriteAllLines(module, new[] { "[Module]", "Name = FwTestEfb", "DLL = FwTestEfb.dll", "Description = Test functions",
                                                    "Version = 1", "ModuleID = 10", "", "[Function1]", "Name = Lamp", "ID = 1", "Timeout = 100",
                                                    "ReturnType = Null", "Description = Sets a lamp",
-                                                   "Param1 = On, Flag, Value" });
+                                                   "Param1 = On, Flag, Value", "Param2 = Mode, Flag, TypeAndIndex" });
                 NoModalWindows(() =>
                 {
                     _project = OpenNewProject(_root, "Efb");
@@ -209,9 +209,11 @@ namespace LANTALOR.Tests
                     _project = OpenProject(path);
                     CFlowchartBase lamp = _project.FlowWorks.FCContainer.FCList.Single(fc => fc.Kind == FCKind.ExtModule);
 
-                    // The call passes the constant 1 by value, as the Call dialog fills it in.
+                    // The call passes the constant 1 by value and as a type and index, as the Call
+                    // dialog fills it in.
                     CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
-                    CBlockBase call = AddBlock(sub, BlockType.Call, 1, 1, "Call $" + lamp.OID.HexValue + "(Param($" + lamp.ParamList[0].OID.HexValue + ",1))");
+                    CBlockBase call = AddBlock(sub, BlockType.Call, 1, 1, "Call $" + lamp.OID.HexValue + "(Param($" + lamp.ParamList[0].OID.HexValue + ",1),Param($"
+                                                                          + lamp.ParamList[1].OID.HexValue + ",1))");
                     Connect(sub.StartBlock, call);
                     Connect(call, sub.SecondaryBlock);
                     sub.Save();
@@ -372,6 +374,17 @@ namespace LANTALOR.Tests
                 var loose = new CControlExpression();
                 Assert.True(loose.ParseIntoExpression("ActionList(Action(TurnOn,$" + lamp.OID.HexValue + "))"));
                 Assert.True(loose.Validate(ValidateMode.Verify));
+                // A text of one word, or one that lacks the closing parenthesis of the list, is
+                // refused.
+                Assert.False(loose.ParseIntoExpression("Action"));
+                Assert.False(loose.ParseIntoExpression("ActionList(Action(TurnOn,$" + lamp.OID.HexValue + ")"));
+
+                // A Reset gives the same code each time its block is built.
+                Assert.True(accepts("Reset,$" + delay.OID.HexValue));
+                CLantalorStack first = new CLantalorStack(), second = new CLantalorStack();
+                control.Expression.Tokenize(first);
+                control.Expression.Tokenize(second);
+                Assert.Equal(first, second);
             });
             // The refused text also fails the parse's own check of it.
             Assert.All(shown, text => Assert.Contains("CControlExpression", text));
