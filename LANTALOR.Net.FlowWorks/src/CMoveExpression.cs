@@ -1366,7 +1366,7 @@ namespace LANTALOR.Net.FlowWorks
                 if (fromStart.IsLocalOrParam)
                     {
                     fromIndexedByBool = true;
-                    fromStartByIndexed = fromStart;
+                    fromStartByIndexed = new CDataItemRef(fromStart);
                     //
                     fromStartIndex = (Int32)fromStartByIndexed.GetIndexConstant(0);
                     }
