@@ -1239,7 +1239,7 @@ namespace LANTALOR.Net.FlowWorks
                             if (ToStartOperand.IsLocalOrParam)
                                 {
                                 toIndexedByBool       = true;
-                                toStartValueByIndexed = ToStartOperand;
+                                toStartValueByIndexed = new CDataItemRef(ToStartOperand);
                                 Int32 iLast = (Int32)toStartValueByIndexed.GetIndexConstant(0);
                                 // Adjust iLast to end of range.
                                 if (GetRangeOfDestinationItems() > 0)

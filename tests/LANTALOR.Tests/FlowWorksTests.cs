@@ -233,6 +233,41 @@ namespace LANTALOR.Tests
         }
 
         [Fact]
+        public void MoveBlock_BitsOfAParamArray_CompileTheSameEachBuild_AndKeepTheirText()
+        {
+            NoModalWindows(() =>
+            {
+                _project = OpenNewProject(_root, "Bits");
+                string word = "$" + NewDataItem(_project.DataWorks, DataItemType.Number, "Word").OID.HexValue;
+                // The move's range check asks for flags at the param's logical indexes.
+                NewDataItem(_project.DataWorks, DataItemType.Flag, "Lamp1");
+                NewDataItem(_project.DataWorks, DataItemType.Flag, "Lamp2");
+                CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
+                CDataItem bits = _project.DataWorks.CreateNewArrayParam(DataItemType.Flag, sub.OID, 1);
+                sub.UpdateParams(new List<CDataItem> { bits });
+                string b = "$" + bits.OID.HexValue;
+                string[] texts = { $"MoveOneToMany({word},{b}[1],{b}[3])", $"MoveManyToOne({b}[1],{b}[3],{word})" };
+                CBlockBase split = AddBlock(sub, BlockType.Move, 1, 1, texts[0]);
+                CBlockBase join = AddBlock(sub, BlockType.Move, 2, 1, texts[1]);
+                Connect(sub.StartBlock, split);
+                Connect(split, join);
+                Connect(join, sub.SecondaryBlock);
+                sub.Save();
+
+                // Built twice while the chart stays open, as from the editor.
+                string cpl = Path.Combine(App.ProjInfo.RuntimeDir, sub.Name + ".cpl");
+                _project.Build();
+                Assert.True(BuildInformation.ErrorCount == 0, BuildMessages());
+                byte[] first = File.ReadAllBytes(cpl);
+                File.SetLastWriteTime(cpl, DateTime.Now.AddDays(-1));
+                _project.Build();
+                Assert.True(BuildInformation.ErrorCount == 0, BuildMessages());
+                Assert.Equal(first, File.ReadAllBytes(cpl));
+                Assert.Equal(texts, new[] { split.Expression.GetExpressionString(), join.Expression.GetExpressionString() });
+            });
+        }
+
+        [Fact]
         public void CalcBlock_WithKeyPressAndNotBeforeAConstant_KeepsBothAndCompiles()
         {
             NoModalWindows(() =>
