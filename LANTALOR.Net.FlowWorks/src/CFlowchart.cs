@@ -26,11 +26,9 @@ namespace LANTALOR.Net.FlowWorks
 
       if (bNew)
       {
-        // copy the empty chart xml file to the Logic directory
-        var executingNum = Assembly.GetExecutingAssembly().Location;
-        var strTmp = $"\"{executingNum}\\Empty Flowchart.xml\"";
-        App.DebugAssert(false, "Where to get name for new flowchart?");
-        File.Copy(strTmp, App.ProjInfo.LogicDir + "NewFileName?");
+        // copy the empty chart file from the Support directory to the Logic directory, named
+        // after the chart as its other files are
+        File.Copy(App.SupportDir + Project_Resources.File_EmptyFlowchart, App.ProjInfo.LogicDir + Name + ".fch");
       }
 
       BlockList = new List<CBlockBase>();
