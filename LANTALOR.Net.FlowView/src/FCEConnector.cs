@@ -724,8 +724,8 @@ namespace LANTALOR.Net.FlowView
         /// <param name="segmentPoint"></param>
         /// <returns></returns>
         public bool Contains(SegmentPoint segmentPoint) {
-            // The first point needs special attention.
-            if(this[0].Start == segmentPoint) {
+            // The first point needs special attention; an empty connector holds no point.
+            if(Count > 0 && this[0].Start == segmentPoint) {
                 return true;
             } else {
                 foreach(Segment seg in this) {

@@ -65,6 +65,9 @@ namespace LANTALOR.Tests
                 Assert.True(points.ContainsKey(new SegmentPoint(connector.FirstSegmentPoint)));
                 var segments = new HashSet<Segment>(connector);
                 Assert.All(connector, segment => Assert.True(segments.Contains(segment.DeepCopy())));
+                // A connector holds its points; an empty one holds none.
+                Assert.True(connector.Contains(connector.LastSegmentPoint));
+                Assert.False(new FCEConnector().Contains(connector.FirstSegmentPoint));
             });
             Assert.Empty(messages);
         }
