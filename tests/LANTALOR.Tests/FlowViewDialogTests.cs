@@ -465,6 +465,8 @@ namespace LANTALOR.Tests
                     AnswerNext<DbFieldSelector>(selector => { Choose(Field<ComboBox>(selector, "cbxColumns"), "level"); PressButton(selector, "OK"); });
                     DataGridView grid = Field<DataGridView>(dialog, "gridOrder");
                     Invoke(dialog, "gridOrder_CellClick", grid, new DataGridViewCellEventArgs(1, 0));
+                    // Deleting the blank entry row at the bottom leaves the sort as it is.
+                    Invoke(dialog, "gridOrder_UserDeletingRow", grid, new DataGridViewRowCancelEventArgs(grid.Rows[grid.Rows.Count - 1]));
                     PressButton(dialog, "OK");
                     Assert.Equal(DialogResult.OK, dialog.DialogResult);
                 }

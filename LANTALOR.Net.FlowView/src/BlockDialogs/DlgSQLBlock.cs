@@ -907,7 +907,9 @@ public partial class DlgSQLBlock : DlgBlockEditBase
             itemList[i].Sequence--;
             grid.Rows[i].Cells[0].Value = i; // update the id in the first column
         }
-        itemList.RemoveAt(rowIndex);
+        // A blank entry row at the bottom has no item in the list.
+        if (rowIndex < itemList.Count)
+            itemList.RemoveAt(rowIndex);
     }
 
     #endregion
