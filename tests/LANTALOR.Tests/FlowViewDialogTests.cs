@@ -139,10 +139,13 @@ namespace LANTALOR.Tests
                     form.Controls.Add(entry);
                     form.Show();
                     entry.Setup(DataItemType.Number, DataEntryType.IntegerConst | DataEntryType.TagOrDI | DataEntryType.Browse, 0);
+                    // Keys of a tagname and of a number are typed; once a number is taken, only a number's.
+                    Assert.True(KeyTaken(entry, 'C') && KeyTaken(entry, '1'));
                     TypeName(entry, "Count");
                     Assert.Same(count, entry.DataItemRef?.DataItem);
                     TypeName(entry, "12");
                     Assert.Equal("12", entry.ConstItemRef?.GetDisplayText());
+                    Assert.True(KeyTaken(entry, '5') && !KeyTaken(entry, 'C'));
                 }
             });
             Assert.Empty(messages);
@@ -683,6 +686,15 @@ namespace LANTALOR.Tests
         {
             SetText(entry, "_dataEntryTextBox", tagname);
             Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Return));
+        }
+
+        /// <summary>Whether the entry lets the key typed at the end of its text through.</summary>
+        private static bool KeyTaken(DataItemEntry entry, char key)
+        {
+            Field<TextBox>(entry, "_dataEntryTextBox").SelectionStart = entry.GetText().Length;
+            var press = new KeyPressEventArgs(key);
+            Invoke(entry, "DataEntry_KeyPress", null, press);
+            return !press.Handled;
         }
 
         #endregion

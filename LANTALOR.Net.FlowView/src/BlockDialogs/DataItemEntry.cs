@@ -593,12 +593,25 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         }
                         break;
 
+                    // With Browse the same keys pass; that is also what is left of a number-or-item
+                    // entry once a number has been taken.
                     case DataEntryType.FloatConst:
+                    case DataEntryType.FloatConst | DataEntryType.Browse:
                         okChar = "0123456789+-.".IndexOf(e.KeyChar) >= 0;
                         break;
 
                     case DataEntryType.IntegerConst:
+                    case DataEntryType.IntegerConst | DataEntryType.Browse:
                         okChar = "0123456789+-".IndexOf(e.KeyChar) >= 0;
+                        break;
+
+                    // A number or a data item: a key of the number, or one the tagname takes.
+                    case DataEntryType.FloatConst | DataEntryType.TagOrDI | DataEntryType.Browse:
+                        okChar = "0123456789+-.".IndexOf(e.KeyChar) >= 0 || ProcessCharInTagname(_dataEntryTextBox, e);
+                        break;
+
+                    case DataEntryType.IntegerConst | DataEntryType.TagOrDI | DataEntryType.Browse:
+                        okChar = "0123456789+-".IndexOf(e.KeyChar) >= 0 || ProcessCharInTagname(_dataEntryTextBox, e);
                         break;
 
                     case DataEntryType.StringConst:
@@ -613,8 +626,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
                         break;
 
                     case DataEntryType.None:
-                    // The switch compares whole values. Combined flags other than this pair fall
-                    // to default, where every key except backspace is refused.
+                    // The switch compares whole values. Combined flags not listed here fall to
+                    // default, where every key except backspace is refused.
                     case DataEntryType.Browse | DataEntryType.TagOrDI:
                         okChar = ProcessCharInTagname(_dataEntryTextBox, e);
                         break;
