@@ -122,6 +122,27 @@ namespace LANTALOR.Tests
                     Assert.Equal(DialogResult.OK, dialog.DialogResult);
                 }
                 Assert.Equal(expression, compare.ExpressionString);
+
+                // With the reference cleared, a double-click in the index shown browses, and a key
+                // in the field part is refused.
+                CDataItem levels = NewArrayDataItem(_project.DataWorks, DataItemType.Number, "Levels", 4);
+                CDataItem timer = NewDataItem(_project.DataWorks, DataItemType.Timer, "T1");
+                using (var form = new Form())
+                {
+                    var entry = new DataItemEntry { ShowArrayIndex = true, ShowField = true };
+                    form.Controls.Add(entry);
+                    form.Show();
+                    entry.Setup(new CDataItemRef(levels), DataEntryType.TagOrDI | DataEntryType.Browse, 0);
+                    Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Escape));
+                    Field<TextBox>(entry, "_dataEntryTextBox").SelectionStart = "Levels[".Length;
+                    Invoke(entry, "DataEntry_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                    Invoke(entry, "DataEntry_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                    Application.OpenForms.OfType<DataItemLookup>().Single().Close();
+                    entry.Setup(new CDataItemRef(timer), DataEntryType.TagOrDI | DataEntryType.Browse, 0);
+                    Assert.Equal("T1.Done", entry.GetText());
+                    Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Escape));
+                    Assert.False(KeyTaken(entry, 'P'));
+                }
             });
             Assert.Empty(messages);
         }

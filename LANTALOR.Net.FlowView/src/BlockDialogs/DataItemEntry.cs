@@ -467,9 +467,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             _indexType = IndexType.None;
             // Two adjacent bracket pairs mean an array index followed by a string index. For
             // "A[1][2]", IndexOf("][") is 3, the increment moves the start to 4 (the second '['),
-            // and the end is 6, so clicks at 4..6 edit the string index.
+            // and the end is 6, so clicks at 4..6 edit the string index. Without a reference
+            // (cleared by Escape) there is no index to edit, and the double-click browses.
             _indexStartLocation = theText.IndexOf("][");
-            if (_indexStartLocation > 0)             // so [x][x or [y][x]
+            if (_indexStartLocation > 0 && ItemRef != null)             // so [x][x or [y][x]
             {
                 _indexStartLocation++;
                 _indexEndLocation = theText.IndexOf(']', _indexStartLocation);
@@ -480,7 +481,7 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
             // With one bracket pair, the index belongs to the array when the item is array-like
             // and to the string otherwise. A '[' at position 0 is not treated as an index.
-            if (_indexType == IndexType.None)
+            if (_indexType == IndexType.None && ItemRef != null)
             {
                 _indexStartLocation = theText.IndexOf("[");
                 if (_indexStartLocation > 0)
@@ -667,10 +668,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
             {
                 // In the field part a key selects a field by its first letter, case-insensitive.
                 // It replaces the whole field name, and Handled stops the letter itself from being
-                // typed.
+                // typed. Without a data item reference (cleared by Escape) the key is refused.
                 var keyEntry = String.Format("{0}", Char.ToUpper(e.KeyChar));
 
-                switch (DataItemRef.RootType)
+                switch (DataItemRef?.RootType)
                 {
                     case DataItemType.Timer:
                         // Allowed letters per filter: None takes A, P, D and E; Bit takes D
