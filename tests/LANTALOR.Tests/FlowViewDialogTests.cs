@@ -123,8 +123,8 @@ namespace LANTALOR.Tests
                 }
                 Assert.Equal(expression, compare.ExpressionString);
 
-                // With the reference cleared, a double-click in the index shown browses, and a key
-                // in the field part is refused.
+                // With the reference cleared, a double-click in the index shown browses, a key in
+                // the field part is refused, and the index and field menus do nothing.
                 CDataItem levels = NewArrayDataItem(_project.DataWorks, DataItemType.Number, "Levels", 4);
                 CDataItem timer = NewDataItem(_project.DataWorks, DataItemType.Timer, "T1");
                 using (var form = new Form())
@@ -138,10 +138,12 @@ namespace LANTALOR.Tests
                     Invoke(entry, "DataEntry_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                     Invoke(entry, "DataEntry_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
                     Application.OpenForms.OfType<DataItemLookup>().Single().Close();
+                    Invoke(entry, "ArrayIndexMenu_Click", null, EventArgs.Empty);
                     entry.Setup(new CDataItemRef(timer), DataEntryType.TagOrDI | DataEntryType.Browse, 0);
                     Assert.Equal("T1.Done", entry.GetText());
                     Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Escape));
                     Assert.False(KeyTaken(entry, 'P'));
+                    Invoke(entry, "FieldMenu_Click", null, EventArgs.Empty);
                 }
             });
             Assert.Empty(messages);

@@ -965,7 +965,8 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
         private void IndexMenu_Click(IndexType indexType)
         {
-            if (_dataWorks == null)
+            // The menu stays after Escape clears the reference; then there is no index to edit.
+            if (_dataWorks == null || DataItemRef == null)
                 return;
 
             _indexType = indexType;
@@ -1030,6 +1031,9 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
         private void FieldMenu_Click(object sender, EventArgs e)
         {
+            // The menu stays after Escape clears the reference; then there is no field to edit.
+            if (DataItemRef == null)
+                return;
             App.DebugAssert(ItemRef.IsStruct);
 
             _structFieldForm = new SelectFieldForm();
