@@ -998,8 +998,8 @@ namespace LANTALOR.Net.FlowWorks
             // 
             else if (diRef.BaseType != DataItemType.ArrayRef  &&
                      diRef.BaseType != DataItemType.Constant  &&
-                     diRef.BaseType != DataItemType.ArrayRef  &&
-                     diRef.BaseType != DataItemType.ArrayParamRef)
+                     diRef.BaseType != DataItemType.Array     &&
+                     diRef.BaseType != DataItemType.ArrayParam)
                 {
                 // A positive range runs from the item's logical index forward, a negative one ends
                 // at it; range -3 at index 10 covers 8 through 10.

@@ -239,19 +239,21 @@ namespace LANTALOR.Tests
             {
                 _project = OpenNewProject(_root, "Bits");
                 string word = "$" + NewDataItem(_project.DataWorks, DataItemType.Number, "Word").OID.HexValue;
-                // The move's range check asks for flags at the param's logical indexes.
-                NewDataItem(_project.DataWorks, DataItemType.Flag, "Lamp1");
-                NewDataItem(_project.DataWorks, DataItemType.Flag, "Lamp2");
+                // Bits of a global array too; no plain flags exist, and none are needed.
+                string lamps = "$" + NewArrayDataItem(_project.DataWorks, DataItemType.Flag, "Lamps", 4).OID.HexValue;
                 CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
                 CDataItem bits = _project.DataWorks.CreateNewArrayParam(DataItemType.Flag, sub.OID, 1);
                 sub.UpdateParams(new List<CDataItem> { bits });
                 string b = "$" + bits.OID.HexValue;
-                string[] texts = { $"MoveOneToMany({word},{b}[1],{b}[3])", $"MoveManyToOne({b}[1],{b}[3],{word})" };
+                string[] texts = { $"MoveOneToMany({word},{b}[1],{b}[3])", $"MoveManyToOne({b}[1],{b}[3],{word})",
+                                   $"MoveOneToMany({word},{lamps}[1],{lamps}[3])" };
                 CBlockBase split = AddBlock(sub, BlockType.Move, 1, 1, texts[0]);
                 CBlockBase join = AddBlock(sub, BlockType.Move, 2, 1, texts[1]);
+                CBlockBase fill = AddBlock(sub, BlockType.Move, 3, 1, texts[2]);
                 Connect(sub.StartBlock, split);
                 Connect(split, join);
-                Connect(join, sub.SecondaryBlock);
+                Connect(join, fill);
+                Connect(fill, sub.SecondaryBlock);
                 sub.Save();
 
                 // Built twice while the chart stays open, as from the editor.
@@ -263,7 +265,8 @@ namespace LANTALOR.Tests
                 _project.Build();
                 Assert.True(BuildInformation.ErrorCount == 0, BuildMessages());
                 Assert.Equal(first, File.ReadAllBytes(cpl));
-                Assert.Equal(texts, new[] { split.Expression.GetExpressionString(), join.Expression.GetExpressionString() });
+                Assert.Equal(texts, new[] { split.Expression.GetExpressionString(), join.Expression.GetExpressionString(),
+                                           fill.Expression.GetExpressionString() });
             });
         }
 
