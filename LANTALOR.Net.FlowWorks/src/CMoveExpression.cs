@@ -1807,7 +1807,7 @@ namespace LANTALOR.Net.FlowWorks
             CRTID loadRTID     = FromStartOperand.GetRTID();
             CRTID saveRTID = ToStartOperand.GetRTID();
 
-            if (ToStartOperand.BaseType == DataItemType.ArrayRef)
+            if (ToStartOperand.BaseType == DataItemType.Array)
                 {
                 saveRTID = ToStartOperand.GetArrayStartingRTID();
                 UInt32 index = (UInt32)ToStartOperand.GetIndexConstant(0);
@@ -1873,7 +1873,7 @@ namespace LANTALOR.Net.FlowWorks
             CRTID fromTimeRTID = FromStartOperand.GetRTID();
             CRTID toRTID = ToStartOperand.GetRTID();
 
-            if (ToStartOperand.BaseType == DataItemType.ArrayRef)
+            if (ToStartOperand.BaseType == DataItemType.Array)
                 {
                 toRTID = ToStartOperand.GetArrayStartingRTID();
                 UInt32 index = (UInt32)ToStartOperand.GetIndexConstant(0);

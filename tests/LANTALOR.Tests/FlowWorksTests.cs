@@ -241,19 +241,23 @@ namespace LANTALOR.Tests
                 string word = "$" + NewDataItem(_project.DataWorks, DataItemType.Number, "Word").OID.HexValue;
                 // Bits of a global array too; no plain flags exist, and none are needed.
                 string lamps = "$" + NewArrayDataItem(_project.DataWorks, DataItemType.Flag, "Lamps", 4).OID.HexValue;
+                CDataItem stamps = NewArrayDataItem(_project.DataWorks, DataItemType.Byte, "Stamps", 3);
+                string s = "$" + stamps.OID.HexValue;
                 CFlowchart sub = NewChartThroughFlowView(_project, FCKind.Subchart);
                 CDataItem bits = _project.DataWorks.CreateNewArrayParam(DataItemType.Flag, sub.OID, 1);
                 sub.UpdateParams(new List<CDataItem> { bits });
                 string b = "$" + bits.OID.HexValue;
                 string[] texts = { $"MoveOneToMany({word},{b}[1],{b}[3])", $"MoveManyToOne({b}[1],{b}[3],{word})",
-                                   $"MoveOneToMany({word},{lamps}[1],{lamps}[3])" };
+                                   $"MoveOneToMany({word},{lamps}[1],{lamps}[3])", $"MoveOneToMany(Time,{s}[0],{s}[2])" };
                 CBlockBase split = AddBlock(sub, BlockType.Move, 1, 1, texts[0]);
                 CBlockBase join = AddBlock(sub, BlockType.Move, 2, 1, texts[1]);
                 CBlockBase fill = AddBlock(sub, BlockType.Move, 3, 1, texts[2]);
+                CBlockBase clock = AddBlock(sub, BlockType.Move, 4, 1, texts[3]);
                 Connect(sub.StartBlock, split);
                 Connect(split, join);
                 Connect(join, fill);
-                Connect(fill, sub.SecondaryBlock);
+                Connect(fill, clock);
+                Connect(clock, sub.SecondaryBlock);
                 sub.Save();
 
                 // Built twice while the chart stays open, as from the editor.
@@ -266,7 +270,18 @@ namespace LANTALOR.Tests
                 Assert.True(BuildInformation.ErrorCount == 0, BuildMessages());
                 Assert.Equal(first, File.ReadAllBytes(cpl));
                 Assert.Equal(texts, new[] { split.Expression.GetExpressionString(), join.Expression.GetExpressionString(),
-                                           fill.Expression.GetExpressionString() });
+                                           fill.Expression.GetExpressionString(), clock.Expression.GetExpressionString() });
+                // Hours, minutes and seconds of the clock go to the elements Stamps[0]..Stamps[2].
+                CLantalorStack tokens = new CLantalorStack(), expected = new CLantalorStack();
+                clock.Expression.Tokenize(tokens);
+                for (uint i = 0; i < 3; i++)
+                {
+                    expected.Add(Token.LoadByteAsDWORD);
+                    expected.AddRTID(new CRTID(DataItemType.CurrentTime, i));
+                    expected.Add(Token.SAVEBYTE);
+                    expected.AddRTID(stamps.ArrayRTID.GetOffsetRTID(i));
+                }
+                Assert.Equal(expected, tokens);
             });
         }
 
