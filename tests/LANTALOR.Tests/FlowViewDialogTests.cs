@@ -124,7 +124,8 @@ namespace LANTALOR.Tests
                 Assert.Equal(expression, compare.ExpressionString);
 
                 // With the reference cleared, a double-click in the index shown browses, a key in
-                // the field part is refused, and the index and field menus do nothing.
+                // the field part is refused, the index and field menus do nothing, and an index or
+                // field confirmed in a pop-up opened before the Escape sets nothing.
                 CDataItem levels = NewArrayDataItem(_project.DataWorks, DataItemType.Number, "Levels", 4);
                 CDataItem timer = NewDataItem(_project.DataWorks, DataItemType.Timer, "T1");
                 using (var form = new Form())
@@ -139,11 +140,23 @@ namespace LANTALOR.Tests
                     Invoke(entry, "DataEntry_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
                     Application.OpenForms.OfType<DataItemLookup>().Single().Close();
                     Invoke(entry, "ArrayIndexMenu_Click", null, EventArgs.Empty);
+                    entry.Setup(new CDataItemRef(levels), DataEntryType.TagOrDI | DataEntryType.Browse, 0);
+                    Invoke(entry, "ArrayIndexMenu_Click", null, EventArgs.Empty);
+                    Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Escape));
+                    Form index = Application.OpenForms.OfType<IndexEntry>().Single();
+                    Field<TextBox>(index, "_indexTextBox").Text = "1";
+                    Invoke(index, "IndexText_KeyDown", null, new KeyEventArgs(Keys.Return));
+                    Assert.Null(entry.ItemRef);
                     entry.Setup(new CDataItemRef(timer), DataEntryType.TagOrDI | DataEntryType.Browse, 0);
                     Assert.Equal("T1.Done", entry.GetText());
+                    Invoke(entry, "FieldMenu_Click", null, EventArgs.Empty);
                     Invoke(entry, "DataEntry_KeyDown", null, new KeyEventArgs(Keys.Escape));
                     Assert.False(KeyTaken(entry, 'P'));
                     Invoke(entry, "FieldMenu_Click", null, EventArgs.Empty);
+                    Form fields = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "SelectFieldForm");
+                    Field<ListBox>(fields, "listFields").SelectedIndex = 1;
+                    Invoke(fields, "SelectField_KeyDown", null, new KeyEventArgs(Keys.Return));
+                    Assert.Null(entry.ItemRef);
                 }
             });
             Assert.Empty(messages);

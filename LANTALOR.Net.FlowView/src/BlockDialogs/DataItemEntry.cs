@@ -1003,6 +1003,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
         private void IndexChanged_Callback(object sender, CItemRef itemRef)
         {
+            // Escape can clear the reference while the form is open; then there is no index to set,
+            // and the form closes itself.
+            if (DataItemRef == null)
+                return;
             App.DebugAssert(ItemRef != null);
             App.DebugAssert(ItemRef is CDataItemRef);
 
@@ -1052,6 +1056,10 @@ namespace LANTALOR.Net.FlowView.BlockDialogs
 
         private void FieldChanged_Callback(object sender, FieldType fieldType)
         {
+            // Escape can clear the reference while the form is open; then there is no field to set,
+            // and the form closes itself.
+            if (DataItemRef == null)
+                return;
             var dataItemRef = ItemRef as CDataItemRef;
 
             App.DebugAssert(ItemRef != null);
